@@ -1,0 +1,16 @@
+namespace galratro.application
+{
+    /// <summary>
+    /// Login outcomes; members without explicit values are numbered from zero in declared order, so
+    /// reordering changes stored numbers.
+    /// </summary>
+    public enum LoginState
+    {
+        NotLoginYet,
+        LogOut,
+        ActivationFail,
+        AccountDeleted,
+        PurposeNotAvailable,
+        LoginSuccessful
+    }
+}

@@ -1,0 +1,13 @@
+namespace galratro.domain
+{
+    /// <summary>
+    /// BMI ratings ordered from lowest to highest band.
+    /// </summary>
+    public enum BMICondition
+    {
+        Slim,
+        Normal,
+        OverWeight,
+        Fat
+    }
+}

@@ -1,0 +1,8 @@
+namespace galratro.domain
+{
+    public enum MuscleRatioCondition
+    {
+        Normal,
+        Unknown
+    }
+}

@@ -1,0 +1,23 @@
+using Android.Content;
+using Android.Util;
+
+using galratro.application;
+
+namespace galratro.droid
+{
+	public class PulseLineChartView : ChartViewBase
+	{
+		protected override ChartViewModelBase Model
+		{
+			get
+			{
+				// Every read builds a new view model; nothing is cached here.
+				return new PulseLineChartViewModel(core);
+			}
+		}
+
+		public PulseLineChartView(Context context, IAttributeSet attrs) : base(context, attrs)
+		{
+		}
+	}
+}

@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Webkit;
+using Android.Net.Http;
+using System.Net;
+using System.Threading;
+using Newtonsoft.Json;
+using System.Text;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using Android.Locations;
+
+namespace Mark_Attendance
+{
+    internal class MyWebChromeClient : WebChromeClient
+    {
+        public override bool OnJsAlert(WebView view, string url, string message, JsResult result)
+        {
+            Intent current = new Intent(view.Context, typeof(MainActivity));
+            if (message.IndexOf("ValidatingSignIn") >= 0)
+            {
+                Common C = new Common();
+                ProgressDialog ProgressBar = C.ShowProgressBar(view.Context, "Please wait");
+                ProgressBar.Show();
+                new Thread(new ThreadStart(() =>
+                {
+                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    {
+                        string[] Arguments = message.Split(",");
+                        bool datauploaded = false;
+                        //2.Do a http post and get that data into local variable
+
+                        WebClient WC = new WebClient();
+                        string retData = WC.GetDataFromRestService("MarkAttendanceBackend.aspx?MethodName=markattendanceuser&Empmailid=" + Uri.EscapeDataString(Arguments[1]) + "&Password=" + Uri.EscapeDataString(Arguments[2]));
+                        string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
+                        SQLiteDB<UserModel> sq = new SQLiteDB<UserModel>();
+                        datauploaded = sq.CreateAndSingleInsert(response);
+                        // send alert to js with true or false
+                        view.LoadUrl("javascript:ValidatedSignIn('" + datauploaded.ToString() + "');");
+                        ProgressBar.Hide();
+                        ProgressBar.Dismiss();
+                    });
+                })).Start();
+                result.Confirm();
+                return true;
+            }
+            else if (message.IndexOf("ExportData") >= 0)
+            {
+                Common C = new Common();
+                ProgressDialog ProgressBar = C.ShowProgressBar(view.Context, "Please wait, export data");
+                ProgressBar.Show();
+                new Thread(new ThreadStart(() =>
+                {
+                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    {
+                        SQLiteDB<DailyAttendanceModel> sq = new SQLiteDB<DailyAttendanceModel>();
+                        List<DailyAttendanceModel> allread = sq.GetList();
+                        string retData = string.Empty;
+                        if (allread != null)
+                        {
+                            foreach (DailyAttendanceModel v1 in allread)
+                            {
+                                if (v1.Tag == "0")
+                                {
+                                    v1.Tag = "1";
+
+                                    string json = JsonConvert.SerializeObject(v1);
+                                    //Replaceing Json sreialization additional charcaters which those not required
+                                    string normaldata = json.Substring(1, json.Length - 2).Replace(",", "&").Replace(":", "=").Replace("\"", "");
+                                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(normaldata);
+                                    //http post data and get response in to retDate variable
+                                    string[] Datespts = v1.AttendDate.Split("-");
+                                    string AttendanceDateOther = Datespts[2] + "-" + Datespts[1] + "-" + Datespts[0];
+                                    string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + v1.StaffCode.ToString() + "&AttendDate=" + AttendanceDateOther + "&OrginasationID=" + v1.OrginasationID + "&Intime=" + v1.Intime.Replace(v1.AttendDate, AttendanceDateOther) + "&OutTime=" + v1.OutTime.Replace(v1.AttendDate, AttendanceDateOther) + "&StartTime=" + v1.StartTime.Replace(v1.AttendDate, AttendanceDateOther) + "&EndTime=" + v1.EndTime.Replace(v1.AttendDate, AttendanceDateOther) + "&LocationRemarksIn=" + v1.LocationRemarksIn + "&LocationRemarksOut=" + v1.LocationRemarksOut + "&AddressIn=" + v1.AddressIn + "&AddressOut=" + v1.AddressOut + "&LongIn=" + v1.LongIn + "&LongOut=" + v1.LongOut + "&LatIn=" + v1.LatIn + "&LatOut=" + v1.LatOut + "&Tag=" + v1.Tag + "&UnqiueId=" + v1.UnqiueId;
+                                    WebClient WC = new WebClient();
+                                    retData = WC.PostDataToRestService(loginAPIUrl, bytes);
+                                    string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
+                                }
+                            }
+                        }
+
+                        string[] Arguments = message.Split(",");
+                        if (Arguments[1].ToString() == "SignOut")
+                        {
+                            //close all the window and exit the program
+                            ((MainActivity)view.Context).FinishAffinity();
+                            System.Environment.Exit(0);
+                        }
+                        else if (Arguments[1].ToString() == "Home")
+                        {
+                            view.LoadUrl("javascript:GotoHome();");
+                        }
+                        result.Confirm();
+                        ProgressBar.Hide();
+                        ProgressBar.Dismiss();
+                    });
+                })).Start();               
+                return true;
+            }
+            else if (message == "Logout")
+            {
+                //close the window and exit the program
+                System.Environment.Exit(0);
+                result.Confirm();
+                return true;
+            }
+            else if (message == "AllVariables")
+            {
+                SQLiteDB<UserModel> SQL = new SQLiteDB<UserModel>();
+                UserModel user = SQL.Get();
+                if (user != null)
+                {
+
+                    string empode = user.EmpCode.Trim();
+                    string empname = user.EmpName.Trim();
+                    string empmailid = user.Empmailid.Trim();
+                    string designation = user.Designation.Trim();
+                    string photofile = user.PhotoFile.Trim();
+                    string mobileno = user.MobileNo.Trim();
+                    string SRNO = user.srno.ToString().Trim();
+                    string OrginasationID = user.OrginasationID.ToString().Trim();
+                    SQLiteDB<DailyAttendanceModel> SQL1 = new SQLiteDB<DailyAttendanceModel>();
+                    DailyAttendanceModel data = SQL1.GetDailyAttendanceByAttendDate(Convert.ToInt32(SRNO), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+                    bool Entry = false;
+                    if (data != null)
+                    {
+                        Entry = true;
+                    }
+                    else
+                    {
+                        Entry = false;
+                    }
+                    view.LoadUrl("javascript:GetAllVariables('" + JsString(empode) + "','" + JsString(empname) + "','" + JsString(empmailid) + "','" + JsString(designation) + "','" + JsString(photofile) + "','" + JsString(mobileno) + "','" + JsString(SRNO) + "','" + JsString(OrginasationID) + "','" + Entry.ToString() + "');");
+                }
+                result.Confirm();
+                return true;
+            }
+            else if (message == "CheckUser")
+            {
+                SQLiteDB<UserModel> SQL = new SQLiteDB<UserModel>();
+                UserModel user = SQL.Get();
+                bool exists = false;
+                if (user != null)
+                {
+                    exists = true;
+                }
+                view.LoadUrl("javascript:UserExists('" + exists.ToString() + "');");
+                result.Confirm();
+                return true;
+            }
+            else if (message.IndexOf("SaveAttendanceData") >= 0)
+            {
+                Common C = new Common();
+                ProgressDialog ProgressBar = C.ShowProgressBar(view.Context, "Please wait");
+                ProgressBar.Show();
+                new Thread(new ThreadStart(() =>
+                {
+                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    {
+                        string data = message.Replace("SaveAttendanceData,", string.Empty).Trim();
+                        bool success = false;
+                        SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
+                        DailyAttendanceModel dt = JsonConvert.DeserializeObject<DailyAttendanceModel>(data.Replace("&", "\",\"").Replace("=", "\":\""));
+                        DailyAttendanceModel dt1 = SQL.GetDailyAttendanceByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+                        if (dt1 == null)
+                        {
+                            //Take Start time from Database and apply it to LocalVariable
+                            DailyAttendanceModel dt3 = SQL.GetStartTimeByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+
+                            DailyAttendanceModel dailyatt = new DailyAttendanceModel();
+                            dailyatt.OrginasationID = dt.OrginasationID;
+                            dailyatt.StaffCode = dt.StaffCode;
+                            dailyatt.AttendDate = dt.AttendDate;
+                            dailyatt.Intime = dt.Intime;
+                            if (dt3 == null)
+                            {
+                                //Save first attempt
+                                dailyatt.StartTime = dt.StartTime;
+                            }
+                            else
+                            {
+                                //save as query from Database
+                                dailyatt.StartTime = dt3.StartTime;
+                            }
+                            dailyatt.EndTime = dt.EndTime;
+                            dailyatt.LocationRemarksIn = dt.LocationRemarksIn;
+                            dailyatt.AddressIn = dt.AddressIn;
+                            dailyatt.LongIn = dt.LongIn;
+                            dailyatt.LatIn = dt.LatIn;
+                            dailyatt.UnqiueId = dt.UnqiueId;
+                            dailyatt.Tag = "0";
+                            string data1 = JsonConvert.SerializeObject(dailyatt);
+                            success = SQL.CreateAndSingleInsert(data1);
+                        }
+                        else
+                        {
+                            dt.UnqiueId = dt1.UnqiueId;
+                            success = SQL.UpdateAttendance(dt);
+                        }
+                        view.LoadUrl("javascript:SaveAttendanceDataTab1('" + success.ToString() + "');");
+                        result.Confirm();
+                        ProgressBar.Hide();
+                        ProgressBar.Dismiss();
+                    });
+                })).Start();
+                return true;                
+            }
+            else if (message.IndexOf("DownloadAttendance") >= 0)
+            {
+                Common C = new Common();
+                ProgressDialog ProgressBar = C.ShowProgressBar(view.Context, "Please wait");
+                ProgressBar.Show();
+                new Thread(new ThreadStart(() =>
+                {
+                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    {
+                        string[] Arguments = message.Split(",");
+                        bool success = false;
+                        SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
+                        List<DisplayDataModel> olist = SQL.GetDailyAttendanceByMonthAndYear(Convert.ToInt32(Arguments[1]), Arguments[2], Arguments[3]);
+                        
+                        string GetHtmlString = "<table border='1'><tr bgColor='#ceeff0' color='black'><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
+                        if (olist != null)
+                        {
+                            foreach (DisplayDataModel d in olist)
+                            {
+                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                            }
+                        }
+                        GetHtmlString = GetHtmlString + "</table>";
+                        MainActivity ma = ((MainActivity)view.Context);
+                        ma.GeneratePDF(Arguments[6], GetHtmlString, Arguments[3], Arguments[4]);
+
+                        ProgressBar.Hide();
+                        ProgressBar.Dismiss();
+                    });
+                })).Start();
+                result.Confirm();
+                return true;
+            }
+            else if (message.IndexOf("SendMailAttendance") >= 0)
+            {
+                Common C = new Common();
+                ProgressDialog ProgressBar = C.ShowProgressBar(view.Context, "Please wait");
+                ProgressBar.Show();
+                new Thread(new ThreadStart(() =>
+                {
+                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    {
+                        string[] Arguments = message.Split(",");
+                        bool success = false;
+                        SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
+                        List<DisplayDataModel> olist = SQL.GetDailyAttendanceByMonthAndYear(Convert.ToInt32(Arguments[1]), Arguments[2], Arguments[3]);
+
+                        string GetHtmlString = "<table border='1'><tr><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
+                        if (olist != null)
+                        {
+                            foreach (DisplayDataModel d in olist)
+                            {
+                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                            }
+                        }
+                        GetHtmlString = GetHtmlString + "</table>";
+                        MainActivity ma = ((MainActivity)view.Context);
+                        string retpath = ma.GeneratePDFForAttachment(Arguments[6], GetHtmlString, Arguments[3], Arguments[4]);
+
+                        //get senders mail ids
+                        WebClient WC = new WebClient();
+                        string retData = WC.GetDataFromRestService("MarkAttendanceBackend.aspx?MethodName=getdetailsforsendmail");
+                        string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
+                        string[] mailsenderDetials = response.Split(",");
+
+
+                        success = ma.Sendmail(mailsenderDetials[1], Convert.ToInt32(mailsenderDetials[7]), mailsenderDetials[3], mailsenderDetials[5], Arguments[5], Arguments[3], Arguments[4], retpath, Arguments[7]);
+
+                        view.LoadUrl("javascript:SendmailStatus('" + success.ToString() + "');");
+
+
+                        ProgressBar.Hide();
+                        ProgressBar.Dismiss();
+                    });
+                })).Start();
+                result.Confirm();
+                return true;           
+            }
+            else if (message.IndexOf("checkgps") >= 0)
+            {
+                bool chk = ((MainActivity)view.Context).isGpsAvailable();
+                string msg = "Please Turn On location";
+                if (chk == false)
+                {
+                    Common C = new Common();
+                    C.AlertWithOK(msg, view.Context);
+                }
+                else
+                {
+                    var locator = CrossGeolocator.Current;
+                    locator.DesiredAccuracy = 50;
+                    var position = locator.GetPositionAsync(TimeSpan.FromMilliseconds(5000)).GetAwaiter();
+                    position.OnCompleted(() =>
+                    {
+                        var getval = position.GetResult().Latitude.ToString();
+                        var getval1 = position.GetResult().Longitude.ToString();
+                        using (Geocoder geocoder = new Geocoder(Application.Context))
+                        {
+                            var addresses = geocoder.GetFromLocation(position.GetResult().Latitude, position.GetResult().Longitude, 1);
+                            if (addresses.Count > 0)
+                            {
+                                var address = addresses[0].GetAddressLine(0).ToString();
+                                view.LoadUrl("javascript:GPSStatus('" + chk.ToString() + "','" + JsString(getval) + "','" + JsString(getval1) + "','" + JsString(address) + "');");
+                            }
+                        }
+                       
+                    });
+                }
+                result.Confirm();
+                return true;
+            }
+
+            return base.OnJsAlert(view, url, message, result);
+        }
+
+        private static string JsString(string value)
+        {
+            if (value == null)
+            {
+                return string.Empty;
+            }
+            StringBuilder sb = new StringBuilder(value.Length);
+            foreach (char ch in value)
+            {
+                if (char.IsLetterOrDigit(ch) || ch == ' ' || ch == '.' || ch == ',' || ch == '-' || ch == '@' || ch == '_')
+                {
+                    sb.Append(ch);
+                }
+                else
+                {
+                    sb.Append("\\u").Append(((int)ch).ToString("x4"));
+                }
+            }
+            return sb.ToString();
+        }
+    }
+}

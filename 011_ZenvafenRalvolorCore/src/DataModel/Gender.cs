@@ -1,0 +1,9 @@
+namespace Zenvafen.Ralvolor.Core.DataModel
+{
+    public enum Gender
+    {
+        Undefined,
+        Man,
+        Woman
+    }
+}

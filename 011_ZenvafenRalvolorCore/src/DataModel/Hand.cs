@@ -1,0 +1,11 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Zenvafen.Ralvolor.Core.DataModel
+{
+    public enum Hand
+    {        
+        Undefined,
+        Left,
+        Right
+    }
+}

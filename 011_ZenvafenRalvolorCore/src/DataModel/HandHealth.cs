@@ -1,0 +1,8 @@
+namespace Zenvafen.Ralvolor.Core.DataModel
+{
+    public enum HandHealth
+    {
+        Healthy,
+        Injured
+    }
+}

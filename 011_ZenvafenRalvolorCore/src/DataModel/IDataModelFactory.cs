@@ -1,0 +1,7 @@
+namespace Zenvafen.Ralvolor.Core.DataModel
+{
+    internal interface IDataModelFactory
+    {
+        IDataModel CreateDataModel();
+    }
+}

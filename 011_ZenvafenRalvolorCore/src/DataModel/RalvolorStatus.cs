@@ -1,0 +1,12 @@
+namespace Zenvafen.Ralvolor.Core.DataModel
+{
+    public enum RalvolorStatus
+    {
+        Connected,
+        Connecting,
+        Available,
+        OutOfRange,
+        Operation,
+        Disconnected
+    }
+}

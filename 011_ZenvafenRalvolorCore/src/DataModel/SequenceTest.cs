@@ -1,0 +1,9 @@
+namespace Zenvafen.Ralvolor.Core.DataModel
+{
+    public enum SequenceTest
+    {
+        Undefined,
+        Consecutive,
+        Alternative
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenvafen.Ralvolor.Core.Enum
+{
+    public enum BatteryColor
+    {
+        White,
+        Red
+    }
+}

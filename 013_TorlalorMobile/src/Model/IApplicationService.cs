@@ -1,0 +1,9 @@
+namespace Torlalor.Mobile.Model
+{
+    public interface IApplicationService
+    {
+        string Version { get; }
+
+        void Close();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Express.Interfaces
+{
+    /// <summary>
+    /// Subscribes to and unsubscribes from refresh-token failures.
+    /// </summary>
+    public interface IRefreshTokenFailedHandler
+    {
+		void Register();
+        void Unregister();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Express.Messages
+{
+    /// <summary>
+    /// Result of closing a filter screen.
+    /// </summary>
+    public enum FilterAction
+    {
+        Cancel,
+        Apply
+    }
+}

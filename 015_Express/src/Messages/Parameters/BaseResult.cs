@@ -1,0 +1,7 @@
+namespace Express.Messages.Parameters
+{
+    public class BaseResult
+    {
+        public bool IsSuccess { get; set; }
+    }
+}

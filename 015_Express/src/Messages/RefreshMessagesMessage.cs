@@ -1,0 +1,11 @@
+using MvvmCross.Plugin.Messenger;
+
+namespace Express.Messages
+{
+	public class RefreshMessagesMessage : MvxMessage
+	{
+		public RefreshMessagesMessage(object sender) : base(sender)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using MvvmCross.Plugin.Messenger;
+
+namespace Express.Messages
+{
+    public class RefreshUnsubmittedTimecardsBadgeMessage : MvxMessage
+    {
+        public RefreshUnsubmittedTimecardsBadgeMessage(object sender) : base(sender)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using MvvmCross.Plugin.Messenger;
+
+namespace Express.Messages
+{
+    public class ShowMoreMessage : MvxMessage
+    {
+        public ShowMoreMessage(object sender) : base(sender)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Express.MobileApi.Dto.Interfaces.Lookup;
+using Express.MobileApi.Dto.Interfaces.Shared;
+using Express.MobileApi.Dto.Parameters.Shared;
+using Express.Services.Data;
+using Newtonsoft.Json;
+
+namespace Express.Models.Lookup
+{
+    /// <summary>
+    /// Lookup list of reference types.
+    /// </summary>
+    public class ReferenceTypeResponse : IReferenceTypeResponse
+    {
+        /// <summary>
+        /// The converter creates plain ListItem objects behind the IListItem interface.
+        /// </summary>
+        [JsonConverter(typeof(InterfaceListTypeConverter<IListItem, ListItem>))]
+        public IList<IListItem> Items { get; set; }
+    }
+}

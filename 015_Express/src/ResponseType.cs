@@ -1,0 +1,11 @@
+namespace Express
+{
+    public enum ResponseType
+    {
+        /// <summary>
+        /// Tells whether data came from the server or from the local cache.
+        /// </summary>
+        Live,
+        Cached
+    }
+}

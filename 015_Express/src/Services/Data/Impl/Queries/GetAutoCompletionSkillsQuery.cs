@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Express.MobileApi.Dto.Parameters;
+using Express.MobileApi.Dto.Parameters.Autocomplete;
+using Express.Services.Data.Impl.Rest;
+using Express.Services.Data.Requests;
+using Express.Core.Services.Rest;
+
+namespace Express.Services.Data.Impl.Queries
+{
+    /// <summary>
+    /// Gets the autocompletion suggestions.
+    /// </summary>
+    /// <seealso cref="RequestWithArgument{TArgument, TResult}" />
+    /// <seealso cref="ISecuredRequest" />
+    public class GetAutoCompletionSkillsQuery : RequestWithArgument<AutocompleteSkillsParams, IEnumerable<string>>, ISecuredRequest, IDeviceIdRequest, IUserAgentRequest
+    {
+        /// <summary>
+        /// Argument is changed in place, so the caller's params object is trimmed as well.
+        /// </summary>
+        public GetAutoCompletionSkillsQuery(AutocompleteSkillsParams searchParams) : base(searchParams)
+        {
+            // Trimming makes padded input match; a null query stays null.
+            Argument.Query = Argument.Query?.Trim();  
+        }
+
+        protected override async Task<Response<System.Collections.Generic.IEnumerable<string>>> ExecuteRequestCore(IRestClient restClient)
+        {
+            return await restClient.ExecuteRequestAsync<IEnumerable<string>>(Argument);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Express.ViewModels
+{
+    /// <summary>
+    /// Outcome of an application flow; Canceled differs from None.
+    /// </summary>
+    public enum ApplicationResult
+    {
+        Canceled,
+        None,
+        BuildYourProfile,
+        Success
+    }
+}

@@ -1,0 +1,12 @@
+namespace Express.ViewModels
+{
+    /// <summary>
+    /// Where to go after the confirmation view.
+    /// </summary>
+    public enum ConfirmationViewResult
+    {
+        None,
+        BuildYourProfile,
+        ReturnToJobListings
+    }
+}

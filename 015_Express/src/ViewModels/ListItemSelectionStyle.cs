@@ -1,0 +1,11 @@
+namespace Express.ViewModels
+{
+    /// <summary>
+    /// None turns off the selection look.
+    /// </summary>
+    public enum ListItemSelectionStyle
+    {
+        None,
+        Default,
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Globalization;
+using Android.Views;
+using Express.ViewModels;
+using MvvmCross.Converters;
+
+namespace Express.Droid.Converters.JobSearchFilterIconConverters
+{
+    public class KeywordVisibilityConverter : MvxValueConverter<SuggestionImage, ViewStates>
+    {
+        protected override ViewStates Convert(SuggestionImage value, Type targetType, object parameter,
+            CultureInfo culture) => value == SuggestionImage.Keyword ? ViewStates.Visible : ViewStates.Gone;
+    }
+}

@@ -1,0 +1,22 @@
+using MvvmCross.Platforms.Android.Presenters.Attributes;
+using Express.ViewModels;
+
+namespace Express.Droid.Presenters
+{
+    public class ExpressTabBarMvxModalAttribute : MvxFragmentPresentationAttribute, IExpressMvxModalAttribute
+    {
+        /// <summary>
+        /// Defaults to false unless set in the constructor.
+        /// </summary>
+        public bool ForceReplacement { get; set; }
+
+        /// <summary>
+        /// The third argument adds the screen to the back stack; the host is the TabBarViewModel
+        /// view.
+        /// </summary>
+        public ExpressTabBarMvxModalAttribute(bool forceReplacement = false) : base(typeof(TabBarViewModel), 2131362449, true)
+        {
+            ForceReplacement = forceReplacement;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Express.ViewModels;
+using MvvmCross.Platforms.Android.Presenters.Attributes;
+
+namespace Express.Droid.Presenters
+{
+    public class ExpressTourGetStartedMvxModalAttribute : MvxFragmentPresentationAttribute, IExpressMvxModalAttribute
+    {
+        public bool ForceReplacement { get; set; }
+
+        /// <summary>
+        /// The third argument adds the screen to the back stack; the host is the
+        /// TourGetStartedViewModel view.
+        /// </summary>
+        public ExpressTourGetStartedMvxModalAttribute(bool forceReplacement = false) : base(typeof(TourGetStartedViewModel), 2131362708, true)
+        {
+            ForceReplacement = forceReplacement;
+        }
+    }
+}

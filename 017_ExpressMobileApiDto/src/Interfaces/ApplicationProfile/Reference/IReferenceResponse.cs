@@ -1,0 +1,10 @@
+namespace Express.MobileApi.Dto.Interfaces.ApplicationProfile.Reference
+{
+    /// <summary>
+    /// Id of the saved reference.
+    /// </summary>
+    public interface IReferenceResponse
+    {
+        int Id { get; set; }
+    }
+}
