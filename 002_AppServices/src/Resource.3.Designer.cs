@@ -405,6 +405,34 @@ namespace AppServices {
 			
 			public const int winbackstatus = 2130837694;
 			
+			public const int StyleShadowScreenOver = 2130837703;
+			
+			public const int cancell = 2130837704;
+			
+			public const int ic_lblBorderGray = 2130837705;
+			
+			public const int ic_lblGreenLight = 2130837706;
+			
+			public const int ic_lblRedLight = 2130837707;
+			
+			public const int ic_lblTitleNew = 2130837708;
+			
+			public const int ic_lblWarning = 2130837709;
+			
+			public const int icon_msg = 2130837710;
+			
+			public const int ok = 2130837711;
+			
+			public const int semiroundcorner = 2130837712;
+			
+			public const int style_toast = 2130837713;
+			
+			public const int toastblue = 2130837714;
+			
+			public const int toastgreen = 2130837715;
+			
+			public const int user = 2130837716;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1269,12 +1297,55 @@ namespace AppServices {
 			
 			public const int wrap_content = 2131492917;
 			
+			public const int item_message_Setting = 2131493291;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Id() {
 			}
+		}
+		
+		public class Layout {
+			
+			public const int DialogEditMobile = 2130968679;
+			
+			public const int DialogForwardMessage = 2130968680;
+			
+			public const int DialogPopUpJobDist = 2130968681;
+			
+			public const int DialogPopUpTelNo = 2130968682;
+			
+			public const int DialogShowImage = 2130968683;
+			
+			public const int DialogVerifySms = 2130968684;
+			
+			public const int ListViewCallUsers = 2130968685;
+			
+			public const int ListViewPopUpTel = 2130968686;
+			
+			public const int SelectDelegationItem = 2130968687;
+			
+			public const int SpareRequestLayout = 2130968688;
+			
+			public const int listitem_users_forward = 2130968689;
+			
+			public const int parent_child = 2130968690;
+			
+			public const int parent_item = 2130968691;
+			
+			static Layout() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout() {
+			}
+		}
+		
+		public partial class Style {
+			
+			public const int AlertDialogStyle = 2131558909;
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace BLEApp
 		/// ResultCommandType. If the two do not agree, the payload comes back empty or zeroed and
 		/// the records are built from default values.
 		/// </summary>
-		public static IList<MeasureValue> TransferToMeasureValue(ReceivedResult result)
+		public static IList<MeasureValue> TransferToMeasureValue(this ReceivedResult result)
 		{
 			switch (result.ResultDataType) 
 			{

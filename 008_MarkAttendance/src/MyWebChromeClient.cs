@@ -81,6 +81,7 @@ namespace Mark_Attendance
                                     string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + v1.StaffCode.ToString() + "&AttendDate=" + AttendanceDateOther + "&OrginasationID=" + v1.OrginasationID + "&Intime=" + v1.Intime.Replace(v1.AttendDate, AttendanceDateOther) + "&OutTime=" + v1.OutTime.Replace(v1.AttendDate, AttendanceDateOther) + "&StartTime=" + v1.StartTime.Replace(v1.AttendDate, AttendanceDateOther) + "&EndTime=" + v1.EndTime.Replace(v1.AttendDate, AttendanceDateOther) + "&LocationRemarksIn=" + v1.LocationRemarksIn + "&LocationRemarksOut=" + v1.LocationRemarksOut + "&AddressIn=" + v1.AddressIn + "&AddressOut=" + v1.AddressOut + "&LongIn=" + v1.LongIn + "&LongOut=" + v1.LongOut + "&LatIn=" + v1.LatIn + "&LatOut=" + v1.LatOut + "&Tag=" + v1.Tag + "&UnqiueId=" + v1.UnqiueId;
                                     WebClient WC = new WebClient();
                                     retData = WC.PostDataToRestService(loginAPIUrl, bytes);
+                                    sq.UpdateTag(v1);
                                     string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
                                 }
                             }

@@ -284,7 +284,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    conn.Query<DailyAttendanceModel>("UPDATE DailyAttendanceModel set Tag=1 Where Id=?", DailyAttendanceModel.StaffCode);
+                    conn.Query<DailyAttendanceModel>("UPDATE DailyAttendanceModel set Tag=1 Where prid=?", DailyAttendanceModel.prid);
                     return true;
                 }
             }

@@ -73,12 +73,12 @@ namespace Zenvafen.Ralvolor.Bluetooth.Droid
             get
             {
                 if (_bluetoothAdapter == null)
-                    return BluetoothAdapterStatus.Unknown;
+                    return BluetoothAdapterStatus.NotSupported;
 
                 if (!_bluetoothAdapter.IsEnabled)
-                    return BluetoothAdapterStatus.NotPowered;
+                    return BluetoothAdapterStatus.Disabled;
 
-                return BluetoothAdapterStatus.PoweredOn;
+                return BluetoothAdapterStatus.Enabled;
             }
         }
 

@@ -6,6 +6,7 @@ namespace Express
         /// Tells whether data came from the server or from the local cache.
         /// </summary>
         Live,
-        Cached
+        Cached,
+        Dummy
     }
 }

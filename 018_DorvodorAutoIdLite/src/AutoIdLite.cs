@@ -341,10 +341,10 @@ namespace Dorvodor.AutoId.Lite
 					// find j1587 engine item (ecu id = 128)
 					newAutoIdItems.Remove(
 						newAutoIdItems.Find(
-							x => x.Protocol == Protocol.J1587 && x.EcuId == autoIdItem.EcuId.ConvertAddress(autoIdItem.Protocol)));
+							x => x.Protocol == Protocol.J1708 && x.EcuId == autoIdItem.EcuId.ConvertAddress(autoIdItem.Protocol)));
 				}
 				// try to find an engine 
-				else if (autoIdItem.Protocol == Protocol.J1587 && !IsEngine(autoIdItem.EcuId, autoIdItem.Protocol))
+				else if (autoIdItem.Protocol == Protocol.J1708 && !IsEngine(autoIdItem.EcuId, autoIdItem.Protocol))
 				{
 					// find the matching j1939 item
 					newAutoIdItems.Remove(
@@ -408,7 +408,7 @@ namespace Dorvodor.AutoId.Lite
 					}
 
 					// this is the j1587 engine address that we're looking for
-					if (foundValidVin && foundIsValidVin && autoIdItem.Protocol == Protocol.J1587 && autoIdItem.EcuId == 128)
+					if (foundValidVin && foundIsValidVin && autoIdItem.Protocol == Protocol.J1708 && autoIdItem.EcuId == 128)
 					{
 						// The J1587 engine at address 128 is preferred in the same way.
 						Vin = autoIdItem.Vin;
@@ -418,7 +418,7 @@ namespace Dorvodor.AutoId.Lite
 
 					// in this case the vins we've found are bad, and we're not going to beable to
 					// find a better source address value
-					if (!foundValidVin && Dorvodor.Vehicle.Vin.CheckIsValid(autoIdItem.Vin) != VinCheckStatus.VinTooShort &&
+					if (!foundValidVin && Dorvodor.Vehicle.Vin.CheckIsValid(autoIdItem.Vin) != VinCheckStatus.TooShort &&
 					    previousEcuId == 255 && !IsEngine(previousEcuId, previousProtocol))
 					{
 						// This branch needs previousEcuId to be 255, but previousEcuId is only
@@ -445,7 +445,7 @@ namespace Dorvodor.AutoId.Lite
 		private bool IsEngine(short ecuId, Protocol protocol)
 		{
 			// Engine addresses are 0 on J1939 and 128 (0x80) on J1587.
-			return ((ecuId == 0 && protocol == Protocol.J1939) || (ecuId == 128 && protocol == Protocol.J1587));
+			return ((ecuId == 0 && protocol == Protocol.J1939) || (ecuId == 128 && protocol == Protocol.J1708));
 		}
 
 		#endregion

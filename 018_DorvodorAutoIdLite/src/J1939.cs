@@ -207,7 +207,7 @@ namespace Dorvodor.AutoId.Lite
 
             // The engine component request is repeated here because Monitor does not set
             // ConnectedEngine.
-            if (productId == ProductId.DtnaElink && sourceAddressesFound.Contains(EngineAddress))
+            if (productId == ProductId.RalvomexElink && sourceAddressesFound.Contains(EngineAddress))
             {
                 await PerformDdecScan();
             }
@@ -242,7 +242,7 @@ namespace Dorvodor.AutoId.Lite
         {
             var vins = RequestVin();
 
-            if (productId == ProductId.DtnaElink)
+            if (productId == ProductId.RalvomexElink)
             {
                 CheckVinsForDtnaVehicle(vins);
             }
@@ -335,11 +335,11 @@ namespace Dorvodor.AutoId.Lite
                     }
                 }
 
-                if (currentScanMode == AutoIdScanMode.JCBAutoID)
+                if (currentScanMode == AutoIdScanMode.Jcb)
                 {
                     FoundItems.Add(CreateNewJcbItem(sourceAddress, "", "JCB"));
                 } 
-                else if (currentScanMode == AutoIdScanMode.DeereAutoId){
+                else if (currentScanMode == AutoIdScanMode.Deere){
                     FoundItems.Add(CreateNewDeereItem(sourceAddress, "", "DEERE"));
                 }
                 else if (currentScanMode == AutoIdScanMode.ManufacturerIdentification && sourceAddress == EngineAddress)
@@ -378,9 +378,9 @@ namespace Dorvodor.AutoId.Lite
                 ApplicationName = "DEERE",
                 Channel = 1,
                 EcuId = sourceAddress,
-                EcuLongName = ModuleDescriptions.GetDeereModuleDescription(client.Protocol, sourceAddress, true) ??
+                EcuLongName = ModuleDescriptions.GetWelveliaModuleDescription(client.Protocol, sourceAddress, true) ??
                               ModuleDescriptions.GetModuleDescription(client.Protocol, sourceAddress),
-                EcuShortName = ModuleDescriptions.GetDeereModuleDescription(client.Protocol, sourceAddress, false) ??
+                EcuShortName = ModuleDescriptions.GetWelveliaModuleDescription(client.Protocol, sourceAddress, false) ??
                                ModuleDescriptions.GetModuleDescription(client.Protocol, sourceAddress),
                 IsCritical = true,
                 IsVisible = true,
@@ -403,9 +403,9 @@ namespace Dorvodor.AutoId.Lite
                 ApplicationName = "JCB",
                 Channel = 1,
                 EcuId = sourceAddress,
-                EcuLongName = ModuleDescriptions.GetJcbModuleDescription(client.Protocol, sourceAddress, true) ??
+                EcuLongName = ModuleDescriptions.GetMelvalinModuleDescription(client.Protocol, sourceAddress, true) ??
                               ModuleDescriptions.GetModuleDescription(client.Protocol, sourceAddress),
-                EcuShortName = ModuleDescriptions.GetJcbModuleDescription(client.Protocol, sourceAddress, false) ??
+                EcuShortName = ModuleDescriptions.GetMelvalinModuleDescription(client.Protocol, sourceAddress, false) ??
                                ModuleDescriptions.GetModuleDescription(client.Protocol, sourceAddress),
                 IsCritical = true,
                 IsVisible = true,

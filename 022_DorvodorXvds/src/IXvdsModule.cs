@@ -412,7 +412,7 @@ namespace Dorvodor.Xvds
         /// <remarks>
         /// The <see cref="ProductId" /> enum can be used for this parameter.
         /// </remarks>
-        bool Register(short rp1210DeviceId, string rp1210DiscoveryString, int productId);
+        bool Register(short rp1210DeviceId, string rp1210DiscoveryString, int productId = 0);
 
 
         /// <summary>

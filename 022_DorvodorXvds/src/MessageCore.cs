@@ -209,6 +209,7 @@ namespace Dorvodor.Xvds
     }
 
 
+#if false // BatteryStatus stands twice; the copy built is the one in XvdsEnumeration.cs
     /// <summary>
     /// Enumeration representing the smart battery status/capacity identifiers.
     /// <para>There are different status bits that
@@ -279,6 +280,7 @@ namespace Dorvodor.Xvds
         /// </summary>
         DischargingAndLow = 0xC0,
     }
+#endif
 
 
     /// <summary>

@@ -93,5 +93,17 @@ namespace Dorvodor.Xvds
         /// ISO 14230 - Keyword protocol (KWP2000)
         /// </summary>
         KWP2000 = 13,
+
+        J1939_250 = 14,
+
+        VirtualJ1708 = 15,
+
+        Mdi = 16,
+
+        Hgw = 17,
+
+        J1939Tp = 18,
+
+        Uds = 19,
     }
 }

@@ -191,6 +191,8 @@ namespace Dorvodor.Xvds
         TransmissionSwitch,
         DownstreamDpfTemp,
         DpfLoadingState,
+        EngineModelCode = 176,
+        EngineModeNumber = 177,
         /// <summary>
         /// The explicit 187 leaves 176 to 186 unassigned. CrankRequestSignal and
         /// TransmissionFluidTemp continue from it as 188 and 189.

@@ -71,5 +71,6 @@ namespace Dorvodor.Xvds
         EnableHighResolutionData = 3005,
         DisableHighResolutionData = 3006,
         UpdatePublicDatapointCategories = 3007,
+        RunAppQuery = 3008,
     }
 }

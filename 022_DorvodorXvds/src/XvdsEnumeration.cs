@@ -77,7 +77,21 @@ namespace Dorvodor.Xvds
         /// <summary>
         /// Used by FFM
         /// </summary>
-        TorlalorFfm = 2048
+        TorlalorFfm = 2048,
+
+        /// <summary>
+        /// The scans AutoIdLite runs itself (J1939 only, or J1939 and J1587 together) and the
+        /// ways the app asks for them; they are not passed to the native scan mode API.
+        /// </summary>
+        J1939 = 4096,
+
+        J1587AndJ1939 = 8192,
+
+        ManufacturerIdentification = 16384,
+
+        RequestBroadcast = 12288,
+
+        UsingBroadcastLoop = 20480
     }
 
     /// <summary>
@@ -272,6 +286,7 @@ namespace Dorvodor.Xvds
         Alternate,
     }
 
+#if false // PowerSource stands twice; the copy built is the one in PowerCore.cs
     /// <summary>
     /// The implicit values are 0, 1 and 2, in this order. Reordering the members changes what
     /// native values map to.
@@ -293,6 +308,7 @@ namespace Dorvodor.Xvds
         /// </summary>
         IntrinsicPowerSource
     }
+#endif
 
     /// <summary>
     /// The explicit values match the short statusCode passed through the connection status

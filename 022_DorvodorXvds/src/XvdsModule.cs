@@ -901,20 +901,20 @@ namespace Dorvodor.Xvds
             var path = new StringBuilder(1024);
 
             // fault clearing
-            if (RunVehicleAppCommand(VehicleAppCommand.GetFaultClearingSupport, ref temp) == XvdsResult.Success && temp > 0)
+            if (RunVehicleAppCommand(VehicleAppCommand.GetFaultClearingCapabilities, ref temp) == XvdsResult.Success && temp > 0)
             {
                 faultClearingSupport = (FaultClearingSupport)temp;
                 canClearAllFaults = ((faultClearingSupport & FaultClearingSupport.AllBatch) == FaultClearingSupport.AllBatch);
             }
             else
             {
-                RunVehicleAppCommand(VehicleAppCommand.CanClearCodes, ref b);
+                RunVehicleAppCommand(VehicleAppCommand.CanClearAllFaults, ref b);
                 canClearAllFaults = b;
             }
 
             // extended fault codes
             extendedFaultInfoGroups.Clear();
-            RunVehicleAppCommand(VehicleAppCommand.GetExtFaultInfoGroups, path, null, ref b);
+            RunVehicleAppCommand(VehicleAppCommand.GetExtendedInfoGroups, path, null, ref b);
             if (path != null)
             {
                 var groupId = 0;
@@ -934,7 +934,7 @@ namespace Dorvodor.Xvds
             // event groups
             path = new StringBuilder(1024);
             eventGroups.Clear();
-            RunVehicleAppCommand(VehicleAppCommand.GetLogEventGroups, path, null, ref b);
+            RunVehicleAppCommand(VehicleAppCommand.GetEventGroups, path, null, ref b);
             if (path != null)
             {
                 var groupId = 0;
@@ -957,7 +957,7 @@ namespace Dorvodor.Xvds
 
             // options
             b = false;
-            RunVehicleAppCommand(VehicleAppCommand.GetOptions, ref b);
+            RunVehicleAppCommand(VehicleAppCommand.DoesAppNeedGuiSupport, ref b);
             needsGuiSupport = b;
 
             // app name + vehicle count

@@ -11,6 +11,8 @@ using static Android.Icu.Text.CaseMap;
 
 namespace Sense
 {
+    // ClassDbField stands twice: the fuller copy in ClassDbField.cs is the one built, this one stays out.
+#if SENSE_CLASSDATABASE_DBFIELD
     public class ClassDbField
     {
         private string name;
@@ -191,6 +193,7 @@ namespace Sense
 
        
     }
+#endif
 
     public class ClassDbDataset
     {

@@ -9,7 +9,7 @@ namespace Sense
 	/// A key definition for a key drawn on screen. Clone is shallow, so the copy shares bt,
 	/// TextFont and the string fields with the original.
 	/// </summary>
-	public class ClassKey : ICloneable
+	public partial class ClassKey : ICloneable
 	{
 		public ClassKeyButton bt;
 		int index;

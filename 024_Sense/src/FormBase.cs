@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Java.Lang;
-using Sense.DataSet;
 using Sense.PlanDs;
 using Size = Android.Util.Size;
 using Math = System.Math;

@@ -207,7 +207,7 @@ namespace galratro.application
                             height = canvas.getTextSize (text.ToString(), fontsize).height
                         };
 
-                        canvas.setStroke ("#C6C6C6", 1.0f, null);
+                        canvas.setStroke ("#C6C6C6", 1.0f, (float[])null);
                         canvas.drawLine (new Point {
                             x = point.x + size.width / 2,
                             y = point.y
@@ -249,7 +249,7 @@ namespace galratro.application
 
                 float radius = 12.0f;
 
-                canvas.setStroke ("#30bfb5", 2.0f, null);
+                canvas.setStroke ("#30bfb5", 2.0f, (float[])null);
                 Point center = new Point {
                     x = 139.0f+radius,
                     y = 66.0f+radius

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using galratro.domain;
 using SQLite;
+using Newtonsoft.Json;
 
 namespace galratro.application
 {
@@ -186,6 +187,7 @@ namespace galratro.application
                 sqlCon.CreateTable<HealthMessage>();
                 sqlCon.CreateTable<Device>();
                 sqlCon.CreateTable<HealthPhoto>();
+                sqlCon.CreateTable<MeasureValueCache>();
                 // Every name here must match a table created above; LDiaryData and HealthPhoto get
                 // only the isSync index, the rest also get date_time.
                 foreach (string table in tableArray)
@@ -275,7 +277,7 @@ namespace galratro.application
             {
                 // The lock serializes writers within this instance, and the 20 second busy timeout
                 // lets a write wait out other connections instead of failing with a busy error.
-                using (SQLiteConnectionWithLock conn = new SQLiteConnectionWithLock(new SQLiteConnectionString(getDbPath(), true), SQLiteOpenFlags.Create | SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.FullMutex))
+                using (SQLiteConnectionWithLock conn = new SQLiteConnectionWithLock(new SQLiteConnectionString(getDbPath(), SQLiteOpenFlags.Create | SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.FullMutex, true)))
                 {
                     //set busytimeout - reference http://blog.xamarin.com/solving-sqlite-lockingcontention-in-your-ios-app/
                     conn.BusyTimeout = TimeSpan.FromSeconds(20);
@@ -645,6 +647,84 @@ namespace galratro.application
                 List<object> queryResult = sqlCon.Query(table, "SELECT * FROM " + table.TableName + " WHERE diary_id=@diaryId", diary_id);
                 // An empty result gives null, not an empty list.
                 return ((queryResult != null) && (queryResult.Count() != 0)) ? new List<LikeType>(queryResult.Cast<LikeType>()) : null;
+            }
+        }
+
+        /// <summary>
+        /// 寫入量測資料 (已存在相同id則覆蓋)
+        /// </summary>
+        public void setMeasureValues<T>(IList<T> values)
+        {
+            if (values == null || values.Count == 0) return;
+
+            lock (updateObjLock)
+            {
+                using (SQLiteConnection sqlCon = new SQLiteConnection(getDbPath()))
+                {
+                    sqlCon.BusyTimeout = TimeSpan.FromSeconds(20);
+                    sqlCon.RunInTransaction(() =>
+                    {
+                        foreach (var value in values)
+                        {
+                            sqlCon.InsertOrReplace(value);
+                        }
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// 存放其他使用者(非本機帳號)的量測資料
+        /// </summary>
+        public void setMeasureValueCache(string ownerGuid, MeasureValue value)
+        {
+            using (SQLiteConnection sqlCon = new SQLiteConnection(getDbPath()))
+            {
+                sqlCon.InsertOrReplace(new MeasureValueCache()
+                {
+                    key = String.Format("{0}/{1}/{2}", ownerGuid, value.type, value.id),
+                    owner_guid = ownerGuid,
+                    type = value.type,
+                    date_time = value.date_time,
+                    json = JsonConvert.SerializeObject(value)
+                });
+            }
+        }
+
+        /// <summary>
+        /// 取得某使用者日期區間內的量測資料暫存
+        /// </summary>
+        public IList<T> getMeasureValueCaches<T>(string userGuid, DateTime start, DateTime end)
+        {
+            using (SQLiteConnection sqlCon = new SQLiteConnection(getDbPath()))
+            {
+                var type = ((MeasureValue)Activator.CreateInstance(typeof(T))).type;
+                var caches = sqlCon.Query<MeasureValueCache>("SELECT * FROM MeasureValueCache WHERE owner_guid = ? AND type = ? AND date_time BETWEEN ? AND ? order by date_time desc", userGuid, type, start, end);
+                JsonSerializerSettings jss = new JsonSerializerSettings();
+                jss.Converters.Add(new RemoteServiceRepository.MeasureValueJsonConvert());
+                return caches.Select(c => JsonConvert.DeserializeObject<T>(c.json, jss)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// 刪除某使用者的量測資料暫存
+        /// </summary>
+        public void deleteData(string guid)
+        {
+            using (SQLiteConnection sqlCon = new SQLiteConnection(getDbPath()))
+            {
+                sqlCon.Execute("DELETE FROM MeasureValueCache WHERE owner_guid = ?", guid);
+            }
+        }
+
+        /// <summary>
+        /// 刪除三個月前的量測資料暫存 (與 delExpiredValues 相同的保存期間)
+        /// </summary>
+        public void cleanDataBase()
+        {
+            using (SQLiteConnection sqlCon = new SQLiteConnection(getDbPath()))
+            {
+                sqlCon.Execute("DELETE FROM MeasureValueCache WHERE date_time < ?", DateTime.Now.AddMonths(-3).ToUniversalTime());
             }
         }
     }

@@ -11,6 +11,7 @@ namespace galratro.application
         ActivationFail,
         AccountDeleted,
         PurposeNotAvailable,
-        LoginSuccessful
+        LoginSuccessful,
+        Failed
     }
 }

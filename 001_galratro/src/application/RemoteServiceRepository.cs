@@ -14,10 +14,13 @@ namespace galratro.application
     {
 		#region 基本設定
 
-		private const string BASE_ADDRESS = "http://www.wellness-portal.example";
-		private const string CMP_BASE_ADDERSS = "http://cmpapi.carrier.example:14001";
+		// The three base addresses are settings: a run or test points them at its own server
+		// (environment GALRATRO_BASE_ADDRESS, GALRATRO_CMP_BASE_ADDRESS, GALRATRO_WIDGET_API, or set
+		// them before the first request).
+		public static string BASE_ADDRESS = Environment.GetEnvironmentVariable("GALRATRO_BASE_ADDRESS") ?? "http://www.wellness-portal.example";
+		public static string CMP_BASE_ADDERSS = Environment.GetEnvironmentVariable("GALRATRO_CMP_BASE_ADDRESS") ?? "http://cmpapi.carrier.example:14001";
 		private const string CMP_PREFIX = "/cmp_rest_ds/";
-        private const string WIDGET_API = "http://203.0.113.55:8080/";
+        public static string WIDGET_API = Environment.GetEnvironmentVariable("GALRATRO_WIDGET_API") ?? "http://203.0.113.55:8080/";
         private const string WIDGET_PREFIX = "wellness_api/";
 		private const string API_PREFIX = "/api/active.php?action=health4/";
 
@@ -416,6 +419,25 @@ namespace galratro.application
 				{ "hid", hid },
 				{ "limit", limit }
 			}).data;
+		}
+
+		/// <summary>
+		/// Readings of one type for the owner in a date range; the action is picked by T as in
+		/// AppCore._fetchHealthData.
+		/// </summary>
+		public IList<T> values<T>(string token, User owner, DateTime start, DateTime end)
+		{
+			if (typeof(T) == typeof(BloodPressure)) return (IList<T>)getBP(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(BloodSugar)) return (IList<T>)getBG(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(Step)) return (IList<T>)getStep(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(BodyFat)) return (IList<T>)getBodyFat(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(BMI)) return (IList<T>)getBMI(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(Pulse)) return (IList<T>)getPulse(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(BodyTemperature)) return (IList<T>)getTemperature(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(OffFat)) return (IList<T>)getOffFat(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(BMR)) return (IList<T>)getBMR(token, owner.Hid, start, end);
+			if (typeof(T) == typeof(MuscleRatio)) return (IList<T>)getMuscleRatio(token, owner.Hid, start, end);
+			throw new AppException(typeof(T).Name + " has no history on the server.");
 		}
 
 		public IList<HealthCard> listHealthCard(string token)

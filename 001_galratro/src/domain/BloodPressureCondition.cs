@@ -1,7 +1,8 @@
 namespace galratro.domain
 {
     /// <summary>
-    /// Blood pressure ratings from Normal up to Heavy, with Unknown last.
+    /// Blood pressure ratings from Normal up to Heavy, with Unknown after them;
+    /// Low and VeryLow (pressure below normal) come last.
     /// </summary>
     public enum BloodPressureCondition
     {
@@ -9,6 +10,8 @@ namespace galratro.domain
         Light,
         Middle,
         Heavy,
-        Unknown
+        Unknown,
+        Low,
+        VeryLow
     }
 }

@@ -8,6 +8,7 @@ namespace galratro.domain
     {
         IR_42,
         IR_40,
-        IR_20
+        IR_20,
+        Forehead
     }
 }

@@ -27,6 +27,28 @@ namespace galratro.domain
         Unknown = 0,
         FORA_IR42 = 15,
         FORA_IR40 = 16,
-        FORA_W600 = 17
+        FORA_W600 = 17,
+        // Models and keys the Android part uses that no member above names.
+        GoogleFit = 19,
+        BC500 = 20,
+        BMR = 21,
+        MUSCLERATIO = 22,
+        NEW2_BLOOD_PRESSURE = 23,
+        OMRON_HBF = 24,
+        OMRON_HEALTHCARE = 25,
+        FMD_075 = 26,
+        FMD_210 = 27,
+        FMD_555 = 28,
+        FMD_556 = 29,
+        FMD_558 = 30,
+        ForaA35 = 31,
+        ForaD35 = 32,
+        iBuddyPOD = 33,
+        VII_788BT = 34,
+        eBPM200PT = 35,
+        Omron_BP = 36,
+        Omron_SPO2 = 37,
+        OMRON_HEM7322T = 38,
+        OMRON_HBF_222T = 39
     }
 }

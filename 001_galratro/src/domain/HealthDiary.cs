@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SQLite;
 using Newtonsoft.Json;
 using galratro.domain;
-using galratro.application.RemoteServiceRepository;
+using static galratro.application.RemoteServiceRepository;
 
 namespace galratro.domain
 {

@@ -36,6 +36,15 @@ namespace galratro.domain
 			set;
 		}
 
+		/// <summary>
+		/// The user the reading belongs to; id holds that user's guid.
+		/// </summary>
+		[Ignore]
+		public StepModels models {
+			get;
+			set;
+		}
+
 		public override string type {
 			get {
 				return STEP;
@@ -80,6 +89,11 @@ namespace galratro.domain
 			ret.MaxDate = s.local_date_time;
 			return ret;
 		}
+	}
+
+	public class StepModels
+	{
+		public string id { get; set; }
 	}
 
 	public class StepReport

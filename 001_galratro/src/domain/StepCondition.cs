@@ -6,6 +6,7 @@ namespace galratro.domain
     public enum StepCondition
     {
         Normal,
-        NotReached
+        NotReached,
+        Reached
     }
 }

@@ -64,6 +64,27 @@ namespace galratro.domain
 			get;
 			set;
 		}
+
+		/// <summary>
+		/// Local id of the user: the hid, under which its cached readings are kept.
+		/// </summary>
+		[JsonIgnore]
+		public string Guid {
+			get {
+				return Hid;
+			}
+		}
+
+		/// <summary>
+		/// True for the account signed in on this device (it holds a token); its readings live
+		/// in the account's own tables. Related users come without a token.
+		/// </summary>
+		[JsonIgnore]
+		public bool IsNative {
+			get {
+				return !string.IsNullOrEmpty (Token);
+			}
+		}
 		///////////Property
 		public string Account {
 			get {

@@ -8,6 +8,9 @@ namespace galratro.domain
         Unknown = -1,
         Self = 0,
         Family = 1,
-        Hybird = 2
+        Hybird = 2,
+        WEIGHT = 3,
+        WeHealth = 4,
+        sports = 5
     }
 }

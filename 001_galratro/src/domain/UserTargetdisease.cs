@@ -8,6 +8,7 @@ namespace galratro.domain
         Unknown = -1,
         BloodPressure = 1,
         BloodSugar = 2,
-        BMI = 3
+        BMI = 3,
+        Pregnant = 4
     }
 }

@@ -25,7 +25,7 @@ using Android.Text;
 using System.Collections.Generic;
 using Android.Support.V7.App;
 
-namespace AppServices.View
+namespace AppServices.Activities
 {
     /// <summary>
     /// Screen for filing a spare-part request against a job number. The request goes out as a

@@ -12,7 +12,6 @@ using Zenvafen.Ralvolor.Core.Localization;
 using Zenvafen.Ralvolor.Core.StateMachine;
 using Zenvafen.Ralvolor.Core.ViewModels;
 using Timer = Zenvafen.Ralvolor.Core.Helpers.Timer;
-using UserSettingsLoader = Zenvafen.Ralvolor.Core.Localization.Localizer.UserSettingsLoader;
 
 namespace Zenvafen.Ralvolor.Core.Services
 {
@@ -73,7 +72,7 @@ namespace Zenvafen.Ralvolor.Core.Services
 
         public bool IsBluetoothOn()
         {
-            return _bleAdapter.Status == BluetoothAdapterStatus.PowerOn;
+            return _bleAdapter.Status == BluetoothAdapterStatus.Enabled;
         }
 
         public bool HasDeviceConnected
@@ -101,7 +100,7 @@ namespace Zenvafen.Ralvolor.Core.Services
         {
             // At the limit any failed attempt ends in a disconnect instead of another scan.
             _reconnectTime = MAX_RECONNECT;
-            var lastDeviceConnected = UserSettingsLoader.UserSetting.LastConnectDevice;
+            var lastDeviceConnected = Localizer.UserSettingsLoader.UserSetting.LastConnectDevice;
             if (!string.IsNullOrEmpty(lastDeviceConnected))
             {
                 _bleAdapter.StartScanDevices();
@@ -119,7 +118,7 @@ namespace Zenvafen.Ralvolor.Core.Services
             // Cleared first so a device found during a later scan does not trigger a pending
             // retry.
             _dataModel.RequireConnectMacAddress = "";
-            UserSettingsLoader.UpdateConnectDevice(string.Empty);
+            Localizer.UserSettingsLoader.UpdateConnectDevice(string.Empty);
             _stateMachine.Disconnected();
             // Throws when ConnectedRalvolor is null, and the state machine has already been moved by
             // then.
@@ -153,7 +152,7 @@ namespace Zenvafen.Ralvolor.Core.Services
             {
                 if (_bleDevice != null && _bleDevice.Id != null)
                 {
-                    UserSettingsLoader.UpdateConnectDevice(_bleDevice.Id.Identifier);
+                    Localizer.UserSettingsLoader.UpdateConnectDevice(_bleDevice.Id.Identifier);
                 }
                 if (_dataModel.ConnectedRalvolor != null)
                 {
@@ -256,13 +255,13 @@ namespace Zenvafen.Ralvolor.Core.Services
             if (!_dataModel.Fihms.Any(x => x.MacAddress.Equals(e.Device.Id.Identifier)))
             {
                 _dataModel.AddFoundRalvolor(foundRalvolor);
-                var lastDeviceConnected = UserSettingsLoader.UserSetting.LastConnectDevice;
+                var lastDeviceConnected = Localizer.UserSettingsLoader.UserSetting.LastConnectDevice;
 
                 // Auto-connects only during the first scan and only to the last used device.
                 if (_initialize && e.Device.Id.Identifier.Equals(lastDeviceConnected, StringComparison.OrdinalIgnoreCase))
                 {
                     _initialize = false;
-                    ConnectToRalvolor(UserSettingsLoader.UserSetting.LastConnectDevice);
+                    ConnectToRalvolor(Localizer.UserSettingsLoader.UserSetting.LastConnectDevice);
                 }
 
             }

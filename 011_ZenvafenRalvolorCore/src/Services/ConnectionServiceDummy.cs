@@ -8,7 +8,6 @@ using Zenvafen.Ralvolor.Core.DataModel;
 using Zenvafen.Ralvolor.Core.StateMachine;
 using Zenvafen.Ralvolor.Core.Localization;
 using Zenvafen.Ralvolor.Core.Helpers;
-using UserSettingsLoader = Zenvafen.Ralvolor.Core.Localization.Localizer.UserSettingsLoader;
 
 namespace Zenvafen.Ralvolor.Core.Services
 {
@@ -69,7 +68,7 @@ namespace Zenvafen.Ralvolor.Core.Services
             }
         }
 
-        public BluetoothAdapterStatus BluetoothStatus {  get { return BluetoothAdapterStatus.PowerOn; } }
+        public BluetoothAdapterStatus BluetoothStatus {  get { return BluetoothAdapterStatus.Enabled; } }
 
         /// <summary>
         /// Async void: the constructor does not wait for it and exceptions are not returned to a
@@ -90,12 +89,12 @@ namespace Zenvafen.Ralvolor.Core.Services
                 var foundRalvolor = new DataModel.Ralvolor(id, _dummyMacAddresses[macAddressCount], "Ralvolor " + id, RalvolorStatus.Available, rssi, "132");
                 _dataModel.AddFoundRalvolor(foundRalvolor);
                 macAddressCount += 1;
-                var lastDeviceConnected = UserSettingsLoader.UserSetting.LastConnectDevice;
+                var lastDeviceConnected = Localizer.UserSettingsLoader.UserSetting.LastConnectDevice;
                 // Stops the scan at the stored device, so devices after it are never listed.
                 if (_initialize && foundRalvolor.MacAddress.Equals(lastDeviceConnected))
                 {
                     _initialize = false;
-                    ConnectToRalvolor(UserSettingsLoader.UserSetting.LastConnectDevice);
+                    ConnectToRalvolor(Localizer.UserSettingsLoader.UserSetting.LastConnectDevice);
                     break;
                 }
             }
@@ -130,7 +129,7 @@ namespace Zenvafen.Ralvolor.Core.Services
                 if (RandomHelper.RandomInRange(4) != 0)
                 {
                     _dataModel.RaiseDeviceConnected();
-                    UserSettingsLoader.UpdateConnectDevice(_dataModel.ConnectedRalvolor.MacAddress);
+                    Localizer.UserSettingsLoader.UpdateConnectDevice(_dataModel.ConnectedRalvolor.MacAddress);
                     DummyBaterryValue();
                 }
                 else

@@ -73,7 +73,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
         {
             // The check runs after a 100 ms offset rather than at once; the popup flag is set from
             // inside the delayed action.
-            ExecutionHelper.ExecuteWithOffset(() => { IsPopupNoBluetoothShown = ConnectionService.BluetoothStatus != BluetoothAdapterStatus.On; }, 100);              
+            ExecutionHelper.ExecuteWithOffset(() => { IsPopupNoBluetoothShown = ConnectionService.BluetoothStatus != BluetoothAdapterStatus.Enabled; }, 100);              
         }
 
         private void DisplayConnectedFirm()
@@ -134,7 +134,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
 
             // Colour uses the bucketed value: 19 and below is red, 20 and above green. For example
             // 25 becomes 20 and is green, while 19 stays red.
-            BatteryColor = batteryLevel > 19 ? BatteryColor.Green : BatteryColor.Red;
+            BatteryColor = batteryLevel > 19 ? BatteryColor.White : BatteryColor.Red;
         }
 
         protected virtual void OnDeviceDisconnected(object sender, EventArgs e)

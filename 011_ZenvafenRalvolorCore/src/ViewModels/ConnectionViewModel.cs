@@ -100,7 +100,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
             // again.
             IsLoadedConnection = true;
 
-            if (ConnectionService.BluetoothStatus != BluetoothAdapterStatus.On)
+            if (ConnectionService.BluetoothStatus != BluetoothAdapterStatus.Enabled)
                 IsPopupNoBluetoothShown = true;
             
             base.OnDeviceDisconnected(sender, e);

@@ -40,7 +40,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
         }
 
         /// <summary>
-        /// Each get appends ten more entries (ContentInstr0 to ContentInstr9) to the same list, so
+        /// Each get appends ten more entries (ContentInstr1 to ContentInstr10, the keys the view reads) to the same list, so
         /// repeated reads return duplicates.
         /// </summary>
         public List<string> ContentInstrList
@@ -49,7 +49,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
             {
                 for (int i = 0; i < 10; i++)
                 {
-                    instrCatalog.Add(ContentInstr(string.Format("ContentInstr{0}", i)));
+                    instrCatalog.Add(ContentInstr(string.Format("ContentInstr{0}", i + 1)));
                 }
                 return instrCatalog;
             }

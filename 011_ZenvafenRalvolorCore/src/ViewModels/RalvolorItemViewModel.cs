@@ -116,7 +116,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
                 return;
 
             // Only an explicit Off is caught here; other non-On states fall through to connecting.
-            if (_connectionService.BluetoothStatus == BluetoothAdapterStatus.Off)
+            if (_connectionService.BluetoothStatus == BluetoothAdapterStatus.Disabled)
             {
                 var connection = _parent as ConnectionViewModel;
                 if (connection != null)

@@ -68,7 +68,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
         /// </summary>
         protected override async void OnDeviceDisconnected(object sender, EventArgs e)
         {
-            if (ConnectionService.BluetoothStatus == BluetoothAdapterStatus.TurnedOn)
+            if (ConnectionService.BluetoothStatus == BluetoothAdapterStatus.Enabled)
             {
                 IsPopupConnectionProblemShown = true;
             }
@@ -319,7 +319,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
                 return;
             }
 
-            if (ConnectionService.BluetoothStatus != BluetoothAdapterStatus.TurnedOn)
+            if (ConnectionService.BluetoothStatus != BluetoothAdapterStatus.Enabled)
             {
                 IsPopupNoBluetoothShown = true;
                 return;

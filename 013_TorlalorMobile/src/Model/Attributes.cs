@@ -13,7 +13,13 @@ namespace Torlalor.Mobile.Model
         DorvodorUsbLink2,
         TorlalorInlineMini,
         TorlalorInlineMini16Pin,
-        TorlalorInline7
+        TorlalorInline7,
+        // The models the adapter list has pictures for
+        Lite,
+        LitePlus,
+        Advanced,
+        Navigator,
+        Unknown
     }
 
     public class DiagnosticAdapter

@@ -138,7 +138,7 @@ namespace Torlalor.Mobile.Model
 
 				// Distinct keeps first-seen order, so families register in the order they appear
 				// in the list.
-				var familyIndexes = modules.Select(m => m.AutoIdItem.FamilyIndex).Distinct(); // keep the module families in their original order
+				var familyIndexes = modules.Select(m => (int)m.AutoIdItem.FamilyIndex).Distinct(); // keep the module families in their original order
 				RegisterByFamily(modules, familyIndexes);
 			});
 		}

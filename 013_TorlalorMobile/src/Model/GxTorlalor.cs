@@ -56,12 +56,12 @@ namespace Torlalor.Mobile.Model
             // test.
             switch((GxTestId) testId)
             {
-                case GxTestId.TotalVehicleDistance:
+                case GxTestId.VariableArgument:
                     viewModel = ServiceLocator.Current.GetInstance<DiagTestVariableArgumentViewModel>();
 					navigationService.NavigateTo("DiagTestVariableArgumentPageKey", Test);
 					break;
 
-                case GxTestId.CylinderCutoutCold:
+                case GxTestId.CylinderCutout:
                     viewModel = ServiceLocator.Current.GetInstance<DiagTestCylinderCutoutViewModel>();
 					navigationService.NavigateTo("DiagTestCylinderCutoutPageKey", Test);
 					break;
@@ -84,7 +84,7 @@ namespace Torlalor.Mobile.Model
             // Throws FormatException on a non-numeric command; LoadTest also needs a second field
             // or indexing throws.
             var command = int.Parse(fields[0]);
-            if(command == (int) GxTestCommand.LoadTest)
+            if(command == (int) GxTestCommand.StartTest)
             {
                 int testId = int.Parse(fields[1]);
                 CreateTest(Module, testId);

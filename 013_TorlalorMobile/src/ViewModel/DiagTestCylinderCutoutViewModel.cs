@@ -127,7 +127,7 @@ namespace Torlalor.Mobile.ViewModel
 			var mgsCnt = int.Parse(fields[i++]);
 			switch ((GxTestCommand)mgsCnt)
 			{
-				case GxTestCommand.XvdsIdLabel: // 201
+				case GxTestCommand.StartTest: // 201
 					dispatcher.Invoke(new Action(() =>
 						{
 							// VDSID Value
@@ -173,7 +173,7 @@ namespace Torlalor.Mobile.ViewModel
 						}));
 					break;
 
-				case GxTestCommand.CommandAccepted: // 206
+				case GxTestCommand.UpdateSuccess: // 206
 					dispatcher.Invoke(new Action(() =>
 						{
 							// 1.) get requested cylinders state
@@ -206,7 +206,7 @@ namespace Torlalor.Mobile.ViewModel
 						}));
 					break;
 
-				case GxTestCommand.CommandNotAccepted: // 217
+				case GxTestCommand.UpdateFailure: // 217
 					dispatcher.Invoke(new Action(() =>
 						{
 							CylinderState state = null;

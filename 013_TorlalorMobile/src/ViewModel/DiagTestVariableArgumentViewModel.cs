@@ -10,6 +10,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Views;
 using Dorvodor.Rp1210;
 using Dorvodor.Xvds;
+using ITimer = Torlalor.Mobile.Model.ITimer;
 
 namespace Torlalor.Mobile.ViewModel
 {

@@ -289,7 +289,7 @@ namespace Torlalor.Mobile.ViewModel
 
 				// Any result other than an XVDS connection is treated as failed; the state is
 				// reset through Disconnect.
-				if (appSentToBackground || connect.ConnectionType != ConnectionType.XVDS)
+				if (appSentToBackground || connect.ConnectionType != ConnectionType.Connected)
 				{
 					Disconnect();
 					return;
@@ -381,7 +381,7 @@ namespace Torlalor.Mobile.ViewModel
 			snapshotState = SnapshotState.None;
 
 			// Only an XVDS connection is torn down; any other type is left as it is.
-			if (connect.ConnectionType == ConnectionType.XVDS)
+			if (connect.ConnectionType == ConnectionType.Connected)
 				await connect.DisconnectAsync();
 		}
 
@@ -395,7 +395,7 @@ namespace Torlalor.Mobile.ViewModel
 		private void ConnectionService_ConnectionTypeChanged(object sender, EventArgs e)
 		{
 			var connectionType = connect.ConnectionType;
-			if (connectionType != ConnectionType.XVDS)
+			if (connectionType != ConnectionType.Connected)
 				return;
 
 			moduleService.Vin = scan.Vin;
@@ -436,7 +436,7 @@ namespace Torlalor.Mobile.ViewModel
 		/// </summary>
 		private void XvdsClient_ConnectionStatusReceived(object sender, ConnectionStatusReceivedEventArgs e)
 		{
-			if (connect.ConnectionType == ConnectionType.XVDS)
+			if (connect.ConnectionType == ConnectionType.Connected)
 			{
 				// All of the XVDS 2.0 modules have disconnected
 				if (xvdsClient.Modules.All(o => o.ConnectionStatus == ConnectionStatus.Disconnected))

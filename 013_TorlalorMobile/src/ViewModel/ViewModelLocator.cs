@@ -59,7 +59,7 @@ namespace Torlalor.Mobile.ViewModel
 			// Setting the locator provider first makes ServiceLocator.Current resolve from
 			// SimpleIoc.Default; the getters below go through ServiceLocator, so they fail if this
 			// line is removed.
-			ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
+			ServiceLocator.SetLocatorProvider(() => new SimpleIocServiceLocator(SimpleIoc.Default));
 			// Interfaces are mapped to concrete types here so view model constructors can take the
 			// interfaces and have SimpleIoc build them by constructor injection.
 			SimpleIoc.Default.Register<IModuleService, ModuleService>();

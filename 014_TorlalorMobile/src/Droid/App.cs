@@ -33,37 +33,37 @@ namespace Torlalor.Mobile.Droid
 			get {
 				if (viewModelLocator == null) {
 					AppCompatNavigationService navigationService = new AppCompatNavigationService();
-					navigationService.Configure("SelectAdapterModel", typeof(SelectAdapterModelActivity));
+					navigationService.Configure("SelectAdapterModelPageKey", typeof(SelectAdapterModelActivity));
 					// On SDK versions below 24 the XVDS client is created at registration time
 					// instead of on first resolve.
 					bool createXvdsClientImmediately = (int)Build.VERSION.SdkInt < 24;
 #region ActivityNames
                     navigationService.Configure("ErrorMessage", typeof(ErrorMessageActivity));
-                    navigationService.Configure("ModuleDataMonitor", typeof(ModuleDataMonitorActivity));
-                    navigationService.Configure("ModuleDataMonitorDetail", typeof(ModuleDataMonitorDetailActivity));
-                    navigationService.Configure("ModuleDataCategories", typeof(ModuleDataCategoriesActivity));
-                    navigationService.Configure("ModuleTripInformation", typeof(ModuleTripInformationActivity));
-                    navigationService.Configure("ModuleOverview", typeof(ModuleOverviewActivity));
-                    navigationService.Configure("ModuleDataplate", typeof(ModuleDataplateActivity));
-                    navigationService.Configure("ModuleDiagnosticTests", typeof(ModuleDiagnosticTestsActivity));
-                    navigationService.Configure("ModuleFaults", typeof(ModuleFaultsActivity));
-                    navigationService.Configure("ModuleFaultDetail", typeof(ModuleFaultDetailActivity));
-                    navigationService.Configure("Settings", typeof(SettingsActivity));
-                    navigationService.Configure("Preconditions", typeof(PreconditionsActivity));
-                    navigationService.Configure("UpdateRequired", typeof(UpdateRequiredActivity));
-                    navigationService.Configure("DiagTestVariableArgument", typeof(DiagTestVariableArgumentActivity));
-                    navigationService.Configure("DiagTestCylinderCutout", typeof(DiagTestCylinderCutoutActivity));
-                    navigationService.Configure("ContactUs", typeof(ContactUsActivity));
-                    navigationService.Configure("Splash", typeof(SplashActivity));
-                    navigationService.Configure("TermsOfService", typeof(TermsOfServiceActivity));
-                    navigationService.Configure("Features", typeof(FeaturesActivity));
-                    navigationService.Configure("StartDiagnosticTest", typeof(StartDiagnosticTestActivity));
-                    navigationService.Configure("DatalinkAdapters", typeof(DatalinkAdaptersActivity));
-                    navigationService.Configure("Intro", typeof(IntroActivity));
-                    navigationService.Configure("EquipmentSummary", typeof(EquipmentSummaryActivity));
-                    navigationService.Configure("EquipmentDataplate", typeof(EquipmentDataplateActivity));
-                    navigationService.Configure("ScanVehicle", typeof(ScanVehicleActivity));
-                    navigationService.Configure("SelectAdapter", typeof(SelectAdapterActivity));
+                    navigationService.Configure("ModuleDataMonitorPageKey", typeof(ModuleDataMonitorActivity));
+                    navigationService.Configure("ModuleDataMonitorDetailPageKey", typeof(ModuleDataMonitorDetailActivity));
+                    navigationService.Configure("ModuleDataCategoriesPageKey", typeof(ModuleDataCategoriesActivity));
+                    navigationService.Configure("ModuleTripInformationPageKey", typeof(ModuleTripInformationActivity));
+                    navigationService.Configure("ModuleOverviewPageKey", typeof(ModuleOverviewActivity));
+                    navigationService.Configure("ModuleDataplatePageKey", typeof(ModuleDataplateActivity));
+                    navigationService.Configure("ModuleDiagnosticTestsPageKey", typeof(ModuleDiagnosticTestsActivity));
+                    navigationService.Configure("ModuleFaultsPageKey", typeof(ModuleFaultsActivity));
+                    navigationService.Configure("ModuleFaultDetailPageKey", typeof(ModuleFaultDetailActivity));
+                    navigationService.Configure("SettingsPageKey", typeof(SettingsActivity));
+                    navigationService.Configure("PreconditionsPageKey", typeof(PreconditionsActivity));
+                    navigationService.Configure("UpdateRequiredPageKey", typeof(UpdateRequiredActivity));
+                    navigationService.Configure("DiagTestVariableArgumentPageKey", typeof(DiagTestVariableArgumentActivity));
+                    navigationService.Configure("DiagTestCylinderCutoutPageKey", typeof(DiagTestCylinderCutoutActivity));
+                    navigationService.Configure("ContactUsPageKey", typeof(ContactUsActivity));
+                    navigationService.Configure("SplashPageKey", typeof(SplashActivity));
+                    navigationService.Configure("TermsOfServicePageKey", typeof(TermsOfServiceActivity));
+                    navigationService.Configure("FeaturesPageKey", typeof(FeaturesActivity));
+                    navigationService.Configure("StartDiagnosticTestPageKey", typeof(StartDiagnosticTestActivity));
+                    navigationService.Configure("DatalinkAdaptersPageKey", typeof(DatalinkAdaptersActivity));
+                    navigationService.Configure("IntroPageKey", typeof(IntroActivity));
+                    navigationService.Configure("EquipmentSummaryPageKey", typeof(EquipmentSummaryActivity));
+                    navigationService.Configure("EquipmentDataplatePageKey", typeof(EquipmentDataplateActivity));
+                    navigationService.Configure("ScanVehiclePageKey", typeof(ScanVehicleActivity));
+                    navigationService.Configure("SelectAdapterPageKey", typeof(SelectAdapterActivity));
 #endregion
                     // The native library is loaded before any service that may depend on it is
                     // registered.

@@ -17,7 +17,21 @@ namespace Torlalor.Mobile.Droid
 
         public object MarshalNativeToManaged(IntPtr pNativeData)
         {
-            return "123456-ERROR_MODIFIED";
+            if (pNativeData == IntPtr.Zero)
+            {
+                return null;
+            }
+
+            // Reads 4-byte units up to the zero terminator and decodes them as UTF-32.
+            int length = 0;
+            while (Marshal.ReadInt32(pNativeData, length) != 0)
+            {
+                length += 4;
+            }
+
+            byte[] bytes = new byte[length];
+            Marshal.Copy(pNativeData, bytes, 0, length);
+            return Encoding.GetEncoding(SystemDefaults.Utf32EncodingType).GetString(bytes);
         }
 
         public IntPtr MarshalManagedToNative(object ManagedObj)

@@ -46,11 +46,11 @@ namespace Express.Helpers
         {
             switch (primaryLanguage)
             {
-                case Enums.PrimaryLanguage.English:
+                case Enums.PrimaryLanguage.USA:
                     {
                         return new CultureInfo("en-US");
                     }
-                case Enums.PrimaryLanguage.FrenchCanadian:
+                case Enums.PrimaryLanguage.Canada:
                     {
                         // FrenchCanadian maps to en-CA, the same culture used for the fr-CA
                         // fallback above.

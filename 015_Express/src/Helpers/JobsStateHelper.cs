@@ -14,7 +14,7 @@ namespace Express.Helpers
         {
             var statusText = string.Empty;
 
-            if (status.HasFlag(TrackedJobStatus.Interviewing)) { statusText = Resources.General.InterviewBooked; }
+            if (status.HasFlag(TrackedJobStatus.InterviewBooked)) { statusText = Resources.General.InterviewBooked; }
             else if (status.HasFlag(TrackedJobStatus.Applied)) { statusText = Resources.General.Applied; }
             else if (status.HasFlag(TrackedJobStatus.Saved)) { statusText = Resources.General.Saved; }
             else if (status.HasFlag(TrackedJobStatus.Viewed)) { statusText = Resources.General.Viewed; }
@@ -35,7 +35,7 @@ namespace Express.Helpers
 
             if (status.HasFlag(TrackedJobStatus.Saved)
                 || status.HasFlag(TrackedJobStatus.Applied)
-                || status.HasFlag(TrackedJobStatus.Interviewing))
+                || status.HasFlag(TrackedJobStatus.InterviewBooked))
             {
                 statusColor = ExpressColor.BottomViewGreen();
             }

@@ -14,24 +14,24 @@ namespace Express.Helpers
         {
             switch (notificationType)
             {
-                case NotificationType.Paystatement:
+                case NotificationType.Pay:
                     return AssetName.NotificationPayStatement;
                 case NotificationType.Timecardback:
-                case NotificationType.Timecarddue:
-                case NotificationType.TimecardDueExpired:
+                case NotificationType.TimeSheetReminder:
+                case NotificationType.TimeSheetLateReminder:
                 case NotificationType.Timecarddueblocked:
                 case NotificationType.TimecardDueCritical:
                     return AssetName.NotificationClock;
                 case NotificationType.JobUpdate:
                 case NotificationType.JobRecommendation:
-                case NotificationType.JobUnavailable:
+                case NotificationType.JobIsFilled:
                 case NotificationType.MobileappUpdate:
                     return AssetName.MessageJob;
                 case NotificationType.EmployeeOfMonth:
                     return AssetName.CongratulationIcon;
                 case NotificationType.Birthday:
                     return AssetName.HappyBirthdayIcon;
-                case NotificationType.Video:
+                case NotificationType.OnBoardingVideo:
                     return AssetName.VideoIcon;
                 default:
                     return AssetName.NotificationExpress;

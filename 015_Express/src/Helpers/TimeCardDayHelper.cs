@@ -13,20 +13,20 @@ namespace Express.Helpers
         /// </summary>
         public static bool IsReadOnly(this ITimeCardDay day)
         {
-            return day.Status == TimeCardDayStatus.Processing
+            return day.Status == TimeCardDayStatus.Pending
                 || day.Status == TimeCardDayStatus.Submitted
-                || day.Status == TimeCardDayStatus.Confirmed;
+                || day.Status == TimeCardDayStatus.Approved;
         }
 
         public static bool HasClockIn(this ITimeCardDay day)
         {
             // Any work event counts as a clock-in, whether or not it has ended.
-            return day.Events.Any(e => e.EventType == TimeCardEventType.Work);
+            return day.Events.Any(e => e.EventType == TimeCardEventType.Paid);
         }
 
         public static bool HasClockOut(this ITimeCardDay day)
         {
-            return day.Events.Any(e => e.EventType == TimeCardEventType.Work && e.EndTime.HasValue);
+            return day.Events.Any(e => e.EventType == TimeCardEventType.Paid && e.EndTime.HasValue);
         }
 
         public static bool HasSubmitted(this ITimeCardDay day)
@@ -56,7 +56,7 @@ namespace Express.Helpers
         /// </summary>
         public static bool IsWorking(this ITimeCardDay day)
         {
-            return day.Events.Any(e => e.EventType == TimeCardEventType.Work && !e.EndTime.HasValue) && !day.IsOnBreak();
+            return day.Events.Any(e => e.EventType == TimeCardEventType.Paid && !e.EndTime.HasValue) && !day.IsOnBreak();
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Express.Helpers
                 return false;
             }
 
-            if (lastEvent.EventType == TimeCardEventType.Break)
+            if (lastEvent.EventType == TimeCardEventType.Unpaid)
             {
                 return !lastEvent.EndTime.HasValue;
             }
@@ -137,7 +137,7 @@ namespace Express.Helpers
         public static bool TwentyFourHoursFromClockInElapsed(this ITimeCardDay day)
         {
             DateTime dateTimeNow = DateTime.Now;
-            ITimeCardEvent timeCardOpenEvent = day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Work);
+            ITimeCardEvent timeCardOpenEvent = day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Paid);
             bool clocked24HoursAgo = (timeCardOpenEvent != null) && (dateTimeNow - timeCardOpenEvent.StartTime >= TimeSpan.FromHours(24));
 
             return clocked24HoursAgo;

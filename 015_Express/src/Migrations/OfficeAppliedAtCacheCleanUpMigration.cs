@@ -38,7 +38,7 @@ namespace Express.Migrations
                 var getTrackedOfficesQueryTracked = new GetTrackedOfficesQuery(
                     new TrackedOfficesFilterParams
                     {
-                        Status = TrackedOfficeStatus.Tracked
+                        Status = TrackedOfficeStatus.Saved
                     }, cacheValidationService);
 
                 // Tracked offices are expired the same way, since that status has its own cache

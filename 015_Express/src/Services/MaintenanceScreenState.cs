@@ -7,6 +7,9 @@ namespace Express.Services
     {
         Show,
         Hide,
-        Update
+        Update,
+        Maintenance,
+        PreMaintenance,
+        Modal
     }
 }

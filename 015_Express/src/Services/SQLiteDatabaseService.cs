@@ -127,7 +127,7 @@ namespace Express.Services
                 // removes the jobs attached to it. Reinserting them afterwards keeps those local
                 // status bits alive across a new search.
                 var existingJobs = connection
-                    .GetAllWithChildren<SQLiteJobResponse>(j => (j.SQLiteJobStatus & (int)TrackedJobStatus.Tracked) == (int)TrackedJobStatus.Tracked ||
+                    .GetAllWithChildren<SQLiteJobResponse>(j => (j.SQLiteJobStatus & (int)TrackedJobStatus.Saved) == (int)TrackedJobStatus.Saved ||
                                                                 (j.SQLiteJobStatus & (int)TrackedJobStatus.Saved) == (int)TrackedJobStatus.Saved, recursive: true);
 
                 var existingResponse = connection.GetAllWithChildren<SQLiteFindJobsResponse>(recursive: true);
@@ -1271,7 +1271,7 @@ namespace Express.Services
 
                 if (persisted != null)
                 {
-                    persisted.Status = NotificationStatus.Clicked;
+                    persisted.Status = NotificationStatus.Viewed;
                     persisted.NeedSync = needsSync;
                     connection.UpdateWithChildren(persisted);
                 }
@@ -1314,7 +1314,7 @@ namespace Express.Services
                 {
                     // Replying sets the status to Replied and stores the chosen payload value on
                     // the notification.
-                    persisted.Status = NotificationStatus.Replied;
+                    persisted.Status = NotificationStatus.Submitted;
                     persisted.PayloadValue = payloadValue;
                     persisted.NeedSync = needsSync;
                     connection.UpdateWithChildren(persisted);

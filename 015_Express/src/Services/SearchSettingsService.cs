@@ -42,7 +42,7 @@ namespace Express.Services
         /// </summary>
         private readonly Distance _distance = new Distance
         {
-            Unit = DistanceUnit.Mile,
+            Unit = DistanceUnit.Miles,
             Value = 250
         };
 
@@ -53,7 +53,7 @@ namespace Express.Services
         /// </summary>
         public float GetMinRadius()
         {
-            if (GetCurrentDistanceUnit() == DistanceUnit.Mile)
+            if (GetCurrentDistanceUnit() == DistanceUnit.Miles)
                 return 5;
 
             return 5;
@@ -68,7 +68,7 @@ namespace Express.Services
         {
             get
             {
-                if (GetCurrentDistanceUnit() == DistanceUnit.Mile)
+                if (GetCurrentDistanceUnit() == DistanceUnit.Miles)
                     return 250;
 
                 return 300;
@@ -82,7 +82,7 @@ namespace Express.Services
         {
             get
             {
-                if (GetCurrentDistanceUnit() == DistanceUnit.Mile)
+                if (GetCurrentDistanceUnit() == DistanceUnit.Miles)
                     return 50;
 
                 return 80;

@@ -98,7 +98,7 @@ namespace Express.Services
         /// Per-user key: the unit key plus the email or phone number. With no user signed in the
         /// suffix is empty, so the key is shared.
         /// </summary>
-        public DistanceUnit GetDistanceUnitForUser() => (DistanceUnit)_preferences.Get($"{DistanceUnitIdKey}{GetUserKey()}", (int)DistanceUnit.Mile);
+        public DistanceUnit GetDistanceUnitForUser() => (DistanceUnit)_preferences.Get($"{DistanceUnitIdKey}{GetUserKey()}", (int)DistanceUnit.Miles);
 
         public void SetDistanceUnitForUser(DistanceUnit value)
         {
@@ -179,7 +179,7 @@ namespace Express.Services
 
         public SearchMode SearchMode
         {
-            get => (SearchMode)_preferences.Get(SearchModeSettingKey, (int)SearchMode.Distance);
+            get => (SearchMode)_preferences.Get(SearchModeSettingKey, (int)SearchMode.Jobs);
             set => _preferences.Set(SearchModeSettingKey, (int)value);
         }
 

@@ -82,12 +82,12 @@ namespace Express.Services
             switch (versionCompatibility)
             {
                 // zlm-281 Require the user to update the app
-                case AppVersion.TooOld:
+                case AppVersion.UpdateRequired:
                     await CancelOperationsAndDisplayUpdateRequiredDialog(appStoreUrl);
                     break;
                 
                 // zlm-270 Recommended versions of mobile apps prompt the user to update the app
-                case AppVersion.NotRecommended:
+                case AppVersion.UpdateRecommended:
                     DisplayUpdateRecommendedDialog(appStoreUrl);
                     break;
             }
@@ -116,7 +116,7 @@ namespace Express.Services
             cancelDialog.SelectionHandler += OptionsDialog_Cancelation;
 
             // The id is kept so the next message or Cancel can hide this dialog.
-            _dialogId = _processHUDService.ShowDialog<OptionsDialogParameters>(new OptionsDialogParameters(GetTranslation("NewVersionAvailable"), GetTranslation("ANewVersionOfTheAppIsAvailableWouldYouLikeToUpdateToTheNewVersion"), new List<DialogOption> { updateDialog, cancelDialog }));
+            _dialogId = _processHUDService.ShowDialog(new OptionsDialogParameters(GetTranslation("NewVersionAvailable"), GetTranslation("ANewVersionOfTheAppIsAvailableWouldYouLikeToUpdateToTheNewVersion"), new List<DialogOption> { updateDialog, cancelDialog }));
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Express.Services
             };
             var buttons = new List<DialogOption> { updateDialog };
 
-            _dialogId = _processHUDService.ShowDialog<OptionsDialogParameters>(new OptionsDialogParameters(GetTranslation("NewVersionAvailable"), GetTranslation("PleaseDownloadAndInstallTheLatestVersionOfTheApp"), buttons));
+            _dialogId = _processHUDService.ShowDialog(new OptionsDialogParameters(GetTranslation("NewVersionAvailable"), GetTranslation("PleaseDownloadAndInstallTheLatestVersionOfTheApp"), buttons));
         }
 
          private void OptionsDialog_Cancelation(object sender, EventArgs args)

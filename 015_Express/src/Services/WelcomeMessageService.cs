@@ -63,13 +63,13 @@ namespace Express.Services
 
         public async Task<bool> ShouldShowWelcomeMessage(IDataContext dataContext)
         {    
-            var show = await _featureSettingService.IsFeatureActive(dataContext, FeatureSettingType.WhatsNewWidget);
+            var show = await _featureSettingService.IsFeatureActive(dataContext, FeatureSettingType.WelcomeScreen);
 
             if (!show)
                 return false;
 
             var settingsResponse = await dataContext.WebSettingsService.GetSettingsAsync();
-            var settingValue = settingsResponse?.Value?.Settings?.FirstOrDefault(s => s.Key == SettingType.WhatsNewSetting)?.Value;
+            var settingValue = settingsResponse?.Value?.Settings?.FirstOrDefault(s => s.Key == SettingType.WelcomeScreenMaxAppearCount)?.Value;
             int timesToPresentTheWelcomeMessage;
 
             // A missing or non-numeric setting hides the message.

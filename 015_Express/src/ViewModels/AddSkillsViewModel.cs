@@ -113,7 +113,7 @@ namespace Express.ViewModels
                 PullToRefreshingFlag = true;
                 // A live refresh reads and writes the cache; otherwise only the cached value is
                 // read.
-                var skillsResponse = await _profileFacade.GetSkills(live ? CachedRequestMode.ReadAndWrite : CachedRequestMode.Read);
+                var skillsResponse = await _profileFacade.GetSkills(live ? CachedRequestMode.Live : CachedRequestMode.Cached);
                 if (!DtoExtensions.ResponsesContainValue(out var error, skillsResponse))
                 {
                     await ProcessHUDService.ShowDialogAsync(InstabugErrorHelper.CreateInstabugErrorParameter(error, GetScreenName()));

@@ -286,7 +286,7 @@ namespace Express.ViewModels
                         DoAddCustomSkill();
                         return;
                     }
-                    var models = suggestReponse.Value.Select(s => new Keyword{Value = s, Source = MobileApi.Dto.Jobs.Params.KeywordSource.KeywordsService});
+                    var models = suggestReponse.Value.Select(s => new Keyword{Value = s, Source = MobileApi.Dto.Jobs.Params.KeywordSource.AutoSuggestion});
                     // The translated text is used as a format string that takes the query.
                     SuggestedSkillsText = string.Format(GetTranslation("SuggestedSkillsRelatedTo"), query);
 

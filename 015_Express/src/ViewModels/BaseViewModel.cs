@@ -1,7 +1,6 @@
 using Express.Configuration;
 using Express.Converters;
 using Express.Core.Services.Data;
-using Express.Enums;
 using Express.Helpers;
 using Express.Interfaces;
 using Express.Interfaces.Dialog;
@@ -221,8 +220,8 @@ namespace Express.ViewModels
             // This only chooses a default. A unit the user has already set is never overwritten,
             // because of the early return above.
             var distanceUnit = CultureHelper.GetCultureCode() == "en-CA"
-                ? DistanceUnit.Mile
-                : DistanceUnit.Kilometer;
+                ? DistanceUnit.Miles
+                : DistanceUnit.Kilometers;
 
             SettingsService.SetDistanceUnitForUser(distanceUnit);
             this.RaiseAllPropertiesChanged();
@@ -530,7 +529,7 @@ namespace Express.ViewModels
                     // When re-authentication on secured screens is on and the user is not
                     // confirmed active, the method returns early. In that case it does not check
                     // results, subscribe to messages or refresh data.
-                    var featureResult = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.AuthenticateOnEnteringSecuredScreen);
+                    var featureResult = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EnableReauthentication);
                     if (featureResult)
                     {
                         featureResult = !(await EnsureUserIsActiveAndRegisterForIdleEvent());

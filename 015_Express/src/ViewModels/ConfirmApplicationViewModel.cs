@@ -377,8 +377,8 @@ namespace Express.ViewModels
                 {
                     var preferredContactMethodResult = await GoToPrefferedContact();
                     closeResult = preferredContactMethodResult == PreferredContactMethodResult.BuildYourProfile
-                                      ? ApplicationResult.LaunchBuildYourProfile
-                                      : ApplicationResult.UserCancelled;
+                                      ? ApplicationResult.BuildYourProfile
+                                      : ApplicationResult.Canceled;
                 }
 
                 // Tracking runs only after a successful apply and after both follow-up screens
@@ -439,8 +439,8 @@ namespace Express.ViewModels
 
             var confitmationViewResult = await ShowViewModelWithResultAndCustomParameters<ConfirmationViewModel, ConfirmationViewResult>(ConfirmationViewParameters.ConfirmationViewRequestCode, confitmationButtonParameter);
             return confitmationViewResult == ConfirmationViewResult.BuildYourProfile
-                       ? ApplicationResult.LaunchBuildYourProfile
-                       : ApplicationResult.UserCancelled;
+                       ? ApplicationResult.BuildYourProfile
+                       : ApplicationResult.Canceled;
         }
 
         private void TrackApplication(IEnumerable<ISearchResponseViewModel> selectedApplications)

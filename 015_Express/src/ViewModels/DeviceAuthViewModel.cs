@@ -324,7 +324,7 @@ namespace Express.ViewModels
                 // forgot-password entry.
                 if (setting.Succeed || setting.Value != null)
                 {
-                    await _nativeAppService.OpenUrl(setting.Value.GetValue(SettingType.ForgotPasswordUrl));
+                    await _nativeAppService.OpenUrl(setting.Value.GetValue(SettingType.PasswordResetUrl));
                 }
             });
         }

@@ -135,8 +135,8 @@ namespace Express.ViewModels
                         var settingsList = settings.ToList();
                         await this.ShowViewModelWithCustomParameters<WelcomeMessageViewModel>(new WelcomeMessageViewModelParameters
                         {
-                            WelcomeTitleText = settingsList.FirstOrDefault(s => s.Key == SettingType.WelcomeText)?.Value,
-                            WelcomeMessageHtmlText = settingsList.FirstOrDefault(s => s.Key == SettingType.WelcomeMessageHtmlFormatted)?.Value
+                            WelcomeTitleText = settingsList.FirstOrDefault(s => s.Key == SettingType.WelcomeScreenTitle)?.Value,
+                            WelcomeMessageHtmlText = settingsList.FirstOrDefault(s => s.Key == SettingType.WelcomeScreenMessage)?.Value
                         });
                     });
                     // Returns without leaving this screen; the next OnActivated, after the welcome

@@ -192,12 +192,12 @@ namespace Express.ViewModels
             {
                 // English accounts applying to French-language offices, and the reverse, are
                 // rejected. Every other pairing passes and returns null.
-                case PrimaryLanguage.English
+                case PrimaryLanguage.USA
                     when primaryLanguage == PrimaryLanguage.French:
                     return LocalizationConstants.Keys.ErrorMessageUSAccountApplyingToCanada;
 
                 case PrimaryLanguage.French
-                    when primaryLanguage == PrimaryLanguage.English:
+                    when primaryLanguage == PrimaryLanguage.USA:
                     return LocalizationConstants.Keys.ErrorMessageCanadianAccountApplyingToUS;
             }
 
@@ -303,7 +303,7 @@ namespace Express.ViewModels
         private async Task HandleApplicationResult(ApplicationResult applicationResult)
         {
             // Nothing was submitted, so no data refresh runs.
-            if (applicationResult == ApplicationResult.None || applicationResult == ApplicationResult.Cancel)
+            if (applicationResult == ApplicationResult.None || applicationResult == ApplicationResult.Canceled)
             {
                 return;
             }
@@ -348,8 +348,8 @@ namespace Express.ViewModels
             var selectedJobs = selectedResults.OfType<JobResponseViewModel>().Where(x => !x.JobState.HasFlag(TrackedJobStatus.YouRemoved));
 
             return saveAction
-                ? selectedJobs.Where(x => !x.JobState.HasFlag(TrackedJobStatus.Save)).Select(x => x.Response.Id).ToList()
-                : selectedJobs.Where(x => x.JobState.HasFlag(TrackedJobStatus.Save)).Select(x => x.Response.Id).ToList();
+                ? selectedJobs.Where(x => !x.JobState.HasFlag(TrackedJobStatus.Saved)).Select(x => x.Response.Id).ToList()
+                : selectedJobs.Where(x => x.JobState.HasFlag(TrackedJobStatus.Saved)).Select(x => x.Response.Id).ToList();
         }
 
         protected static List<int> FilterSelectedOfficesId(IEnumerable<ISearchResponseViewModel> selectedResults, bool saveAction = false)
@@ -359,8 +359,8 @@ namespace Express.ViewModels
             var selectedOffices = selectedResults.OfType<OfficeResponseViewModel>().Where(x => !x.OfficeStatus.HasFlag(TrackedOfficeStatus.YouRemoved));
 
             return saveAction
-                ? selectedOffices.Where(x => !x.OfficeStatus.HasFlag(TrackedOfficeStatus.Save)).Select(x => x.Response.SiteCtlNum).ToList()
-                : selectedOffices.Where(x => x.OfficeStatus.HasFlag(TrackedOfficeStatus.Save)).Select(x => x.Response.SiteCtlNum).ToList();
+                ? selectedOffices.Where(x => !x.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)).Select(x => x.Response.SiteCtlNum).ToList()
+                : selectedOffices.Where(x => x.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)).Select(x => x.Response.SiteCtlNum).ToList();
         }
 
         protected async Task SendEmailAndShowDialogIfEmailNotAvailable(string email, string subject = null)

@@ -43,16 +43,16 @@ namespace Express.ViewModels
             {
                 switch (_notification.Type)
                 {
-                    case NotificationType.ScheduleInterview:
+                    case NotificationType.InterviewScheduled:
                         return GetTranslation("ViewJobLocation");
-                    case NotificationType.CompleteYourProfile:
-                    case NotificationType.UpdateYourProfile:
+                    case NotificationType.IncompleteDetails:
+                    case NotificationType.ReviewProfile:
                     case NotificationType.CheckForUpdatesOnProfile:
                         return GetTranslation("UpdateYourProfile");
                     case NotificationType.Shift:
                     case NotificationType.ContinuousShift:
                         return GetTranslation("ViewJobDetails");
-                    case NotificationType.TimeEntry:
+                    case NotificationType.TimeSheetReminder:
                         return GetTranslation("SubmitTimecard");
                     case NotificationType.DenyTimeEntry:
                         return GetTranslation("ReviewTimecard");
@@ -97,17 +97,17 @@ namespace Express.ViewModels
         /// Types listed here get the navigate button; a type absent from this list hides it even if
         /// NavigateButtonTitle has a label for it.
         /// </summary>
-        public bool ShowNavigateButton => _notification.Type == NotificationType.ScheduleInterview ||
-                                          _notification.Type == NotificationType.CompleteYourProfile ||
+        public bool ShowNavigateButton => _notification.Type == NotificationType.InterviewScheduled ||
+                                          _notification.Type == NotificationType.IncompleteDetails ||
                                           _notification.Type == NotificationType.Shift ||
                                           _notification.Type == NotificationType.ScheduleShift ||
                                           _notification.Type == NotificationType.UpcomingShift ||
                                           _notification.Type == NotificationType.ContinuousShift ||
                                           _notification.Type == NotificationType.BenchmarkPerformance ||
-                                          _notification.Type == NotificationType.TimeEntry ||
+                                          _notification.Type == NotificationType.TimeSheetReminder ||
                                           _notification.Type == NotificationType.DenyTimeEntry ||
-                                          _notification.Type == NotificationType.TimeEntry ||
-                                          _notification.Type == NotificationType.UpdateYourProfile ||
+                                          _notification.Type == NotificationType.TimeSheetReminder ||
+                                          _notification.Type == NotificationType.ReviewProfile ||
                                           _notification.Type == NotificationType.CheckForUpdatesOnProfile;
 
         #endregion

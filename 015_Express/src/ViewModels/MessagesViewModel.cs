@@ -81,7 +81,7 @@ namespace Express.ViewModels
         {
             try
             {
-                if (notification.NotificationResponse.Status == NotificationStatus.Posted)
+                if (notification.NotificationResponse.Status == NotificationStatus.New)
                 {
                     await MarkNotificationAsRead(notification);
                 }
@@ -180,7 +180,7 @@ namespace Express.ViewModels
                 _notifications = value;
                 // count notifications with status New to display badge count
                 NewNotificationsCount = _notifications
-                    .Count(n => n.NotificationResponse.Status == NotificationStatus.Posted);
+                    .Count(n => n.NotificationResponse.Status == NotificationStatus.New);
 
                 // set badge count to tab bar item
                 MessengerService
@@ -299,7 +299,7 @@ namespace Express.ViewModels
         {
             switch (_notificationResponse.Status)
             {
-                case NotificationStatus.Posted:
+                case NotificationStatus.New:
                     return General.New;
                 case NotificationStatus.Viewed:
                     return General.Viewed;
@@ -319,7 +319,7 @@ namespace Express.ViewModels
         {
             switch (_notificationResponse.Status)
             {
-                case NotificationStatus.Posted:
+                case NotificationStatus.New:
                     return ExpressColor.StatusRed();
                 case NotificationStatus.Viewed:
                 case NotificationStatus.Submitted:

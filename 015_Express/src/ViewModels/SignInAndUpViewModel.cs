@@ -449,7 +449,7 @@ namespace Express.ViewModels
                 // The settings value is read when either condition holds.
                 if (response.Succeed || response.Value != null)
                 {
-                    await _nativeAppService.OpenUrl(response.Value.GetValue(SettingType.ForgotPassword));
+                    await _nativeAppService.OpenUrl(response.Value.GetValue(SettingType.PasswordResetUrl));
                 }
             });
         }

@@ -81,8 +81,8 @@ namespace Express.ViewModels
         private void OnMaybeLater()
         {
             Tracker.TrackUserFlow(OpenedFromProfile
-                ? AnalyticsConstants.UserFlowAction.SweepstakeMaybeLaterOpenedFromProfile
-                : AnalyticsConstants.UserFlowAction.SweepstakeMaybeLaterOpenedAutomatically);
+                ? AnalyticsConstants.UserFlowAction.SweepstakeCancelProfile
+                : AnalyticsConstants.UserFlowAction.SweepstakeMaybeLaterPopup);
             CloseInternal();
         }
 
@@ -97,8 +97,8 @@ namespace Express.ViewModels
         private async Task OnEnterNow()
         {
             Tracker.TrackUserFlow(OpenedFromProfile
-                ? AnalyticsConstants.UserFlowAction.SweepstakeEnterNowOpenedFromProfile
-                : AnalyticsConstants.UserFlowAction.SweepstakeEnterNowOpenedAutomatically);
+                ? AnalyticsConstants.UserFlowAction.SweepstakeEnterNowProfile
+                : AnalyticsConstants.UserFlowAction.SweepstakeEnterNowPopup);
             // The web page opens with the draw's own URL and title.
             var webViewParameters = new WebViewParameters {Url = Sweepstake.Url, ViewTitle = Sweepstake.Title};
             await this.
@@ -112,8 +112,8 @@ namespace Express.ViewModels
         private void ClosePopup()
         {
             Tracker.TrackUserFlow(OpenedFromProfile
-                ? AnalyticsConstants.UserFlowAction.SweepstakeCloseOpenedFromProfile
-                : AnalyticsConstants.UserFlowAction.SweepstakeCloseOpenedAutomatically);
+                ? AnalyticsConstants.UserFlowAction.SweepstakeCloseProfile
+                : AnalyticsConstants.UserFlowAction.SweepstakeClosePopup);
             CloseInternal();
         }
 

@@ -171,27 +171,27 @@ namespace Express.ViewModels
 
             List<int> blockedTabs = new List<int>();
 
-            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.UseSearch))
+            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.JobSearch))
             {
                 blockedTabs.Add(SearchTabIndex);
             }
 
-            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.UseWatchlist))
+            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.WatchList))
             {
                 blockedTabs.Add(WatchlistTabIndex);
             }
 
-            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.UseMyJobs))
+            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.MyJobs))
             {
                 blockedTabs.Add(MyJobsTabIndex);
             }
 
-            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.UseMessages))
+            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.Messages))
             {
                 blockedTabs.Add(MessagesTabIndex);
             }
 
-            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.UseProfile))
+            if (!message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.Profile))
             {
                 blockedTabs.Add(ProfileTabIndex);
             }
@@ -374,15 +374,15 @@ namespace Express.ViewModels
                 // the target tab is still chosen but no job or interview is opened.
                 switch (_navigationHint)
                 {
-                    case NavigationHint.Search:
+                    case NavigationHint.JobSearch:
                         InitialTabIndex = SearchTabIndex;
                         break;
 
-                    case NavigationHint.Schedule:
+                    case NavigationHint.MyJobsActive:
                         InitialTabIndex = MyJobsTabIndex;
                         break;
 
-                    case NavigationHint.AssignmentDetails:
+                    case NavigationHint.MyJobDetails:
                         InitialTabIndex = MyJobsTabIndex;
                         if (!navHint.Key.IsNullOrEmpty())
                         {
@@ -390,7 +390,7 @@ namespace Express.ViewModels
                         }
                         break;
 
-                    case NavigationHint.Shifts:
+                    case NavigationHint.MyJobSchedule:
                         InitialTabIndex = MyJobsTabIndex;
                         if (!navHint.Key.IsNullOrEmpty())
                         {
@@ -398,7 +398,7 @@ namespace Express.ViewModels
                         }
                         break;
 
-                    case NavigationHint.Location:
+                    case NavigationHint.MyJobLocation:
                         InitialTabIndex = MyJobsTabIndex;
                         if (!navHint.Key.IsNullOrEmpty())
                         {

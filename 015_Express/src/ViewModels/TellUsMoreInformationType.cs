@@ -6,6 +6,8 @@ namespace Express.ViewModels
     public enum TellUsMoreInformationType
     {
         CreatePersonalInformation,
-        CreateForApplyForJob
+        CreateForApplyForJob,
+        Preferences,
+        Profile
     };
 }

@@ -20,11 +20,9 @@ using Express.ViewModels.Filters;
 using Express.ViewModels.Profile;
 using Express.MobileApi.Dto.Interfaces.Shared;
 using Plugin.Calendars.Abstractions;
-using Express.App.Extensions;
 using Express.Services.Dialog.Parameters.Events;
 using Express.Services.Jobs.Parameters;
 using Express.Helpers;
-using Express.Services.EventService;
 using Serilog;
 using Express.CustomAttributes;
 using MvvmCross.Commands;
@@ -624,8 +622,8 @@ namespace Express.ViewModels
                     var profileParameters = new SetupAccountParameters
                     (
                         TellUsMoreInformationType == TellUsMoreInformationType.CreatePersonalInformation
-                            ? SetupAccountCode.CreatePersonalInformation
-                            : SetupAccountCode.CreateWorkingAvailability,
+                            ? SetupAccountCode.Create
+                            : SetupAccountCode.Setup,
                         parameters,
                         _countrySeekingWorkIn
                     );

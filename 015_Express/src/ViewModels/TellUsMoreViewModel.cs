@@ -480,7 +480,7 @@ namespace Express.ViewModels
                     var setupAccountParameters = new SetupAccountParameters(
                         TellUsMoreInformationType == TellUsMoreInformationType.CreatePersonalInformation
                             ? SetupAccountCode.ApplyForJob
-                            : SetupAccountCode.Register, personalInformationParams, _countrySeekingWorkIn);
+                            : SetupAccountCode.Create, personalInformationParams, _countrySeekingWorkIn);
                     var result = await ShowViewModelWithResultAndCustomParameters<SetupAccountViewModel, bool>(
                         SetupAccountParameters.RequestCode, setupAccountParameters);
 

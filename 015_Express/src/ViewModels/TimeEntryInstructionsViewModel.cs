@@ -77,11 +77,11 @@ namespace Express.ViewModels
                 Title = title,
                 EnglishCommand = new MvxAsyncCommand(async () =>
                 {
-                    await LoadPDF(title, SettingType.InstructionsPDFEnglish);
+                    await LoadPDF(title, SettingType.TimeEntryInstructions_PDF_EN);
                 }),
                 SpanishCommand = new MvxAsyncCommand(async () =>
                 {
-                    await LoadPDF(title, SettingType.InstructionsPDFSpanish);
+                    await LoadPDF(title, SettingType.TimeEntryInstructions_PDF_ES);
                 })
             };
         }
@@ -139,11 +139,11 @@ namespace Express.ViewModels
                 Title = title,
                 EnglishCommand = new MvxAsyncCommand(async () =>
                 {
-                    await LoadVideo(SettingType.InstructionsVideoEnglish);
+                    await LoadVideo(SettingType.TimeEntryInstructions_Video_EN);
                 }),
                 SpanishCommand = new MvxAsyncCommand(async () =>
                 {
-                    await LoadVideo(SettingType.InstructionsVideoSpanish);
+                    await LoadVideo(SettingType.TimeEntryInstructions_Video_ES);
                 })
             };
         }

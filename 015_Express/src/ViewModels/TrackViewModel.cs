@@ -6,7 +6,7 @@ using Express.Helpers;
 using Express.Interfaces;
 using Express.Interfaces.Dialog;
 using Express.Messages;
-using Express.Messages.RefineMessage;
+using static Express.Messages.RefineMessage;
 using Express.Models;
 using Express.Models.Extensions;
 using Express.Models.Helpers;
@@ -406,8 +406,8 @@ namespace Express.ViewModels
             foreach (var id in itemsSelectedForRemove)
             {
                 Tracker.TrackUserFlow(mode == SearchMode.Jobs
-                                      ? AnalyticsConstants.UserFlowAction.DeleteSavedJob
-                                      : AnalyticsConstants.UserFlowAction.DeleteSavedOffice,
+                                      ? AnalyticsConstants.UserFlowAction.RemovedJob
+                                      : AnalyticsConstants.UserFlowAction.RemovedOffice,
                                       id.ToString());
             }
 

@@ -80,16 +80,16 @@ namespace Express.ViewModels
             {
                 CreateListItemViewModel(
                     GetTranslation(nameof(General.Professional)),
-                    SettingType.WorkAttireProfessional),
+                    SettingType.WorkAttireUrl_Professional),
                 CreateListItemViewModel(
                     GetTranslation(nameof(General.BusinessCasual)),
-                    SettingType.WorkAttireBusinessCasual),
+                    SettingType.WorkAttireUrl_BusinessCasual),
                 CreateListItemViewModel(
                     GetTranslation(nameof(General.BlueCollar)),
-                    SettingType.WorkAttireBlueCollar),
+                    SettingType.WorkAttireUrl_BlueCollar),
                 CreateListItemViewModel(
                     GetTranslation(nameof(General.Casual)),
-                    SettingType.WorkAttireCasual)
+                    SettingType.WorkAttireUrl_Casual)
             };
         }
 

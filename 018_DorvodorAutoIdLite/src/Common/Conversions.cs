@@ -10,9 +10,9 @@ namespace Dorvodor.AutoId.Lite.Common
     public static class Conversions
     {
         /// <summary>
-        /// Any protocol type without a case returns Invalid rather than throwing.
+        /// Any protocol type without a case returns None rather than throwing.
         /// </summary>
-        public static Dorvodor.Xvds.Protocol ConvertProtocol(Dorvodor.Rp1210Api.Protocol protocol)
+        public static Dorvodor.Xvds.Protocol ConvertProtocol(this Dorvodor.Rp1210Api.Protocol protocol)
         {
             switch (protocol.ProtocolType)
             {
@@ -32,7 +32,7 @@ namespace Dorvodor.AutoId.Lite.Common
                     return Dorvodor.Xvds.Protocol.VirtualJ1708;
 
                 default:
-                    return Dorvodor.Xvds.Protocol.Invalid;
+                    return Dorvodor.Xvds.Protocol.None;
             }
         }
 
@@ -41,7 +41,7 @@ namespace Dorvodor.AutoId.Lite.Common
         /// and ConvertAddress(130, J1708) gives 3. Only three pairs map. Every other address, and
         /// every other protocol including J1939_250, gives -1.
         /// </summary>
-        public static short ConvertAddress(short address, Dorvodor.Xvds.Protocol protocol)
+        public static short ConvertAddress(this short address, Dorvodor.Xvds.Protocol protocol)
         {
             if (protocol == Dorvodor.Xvds.Protocol.J1939)
             {

@@ -15,7 +15,7 @@ namespace Torlalor.Mobile.Droid.Activities
     {
         private ContactUsViewModel vm
         {
-            get { return App.Locator.ContactUsViewModel; }
+            get { return App.ViewModelLocator.ContactUsViewModel; }
         }
         public override TorlalorViewModel BaseViewModel
         {

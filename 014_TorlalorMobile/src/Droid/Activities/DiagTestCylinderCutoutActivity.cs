@@ -20,7 +20,7 @@ namespace Torlalor.Mobile.Droid.Activities
         private List<Binding> _bindings = new List<Binding>();
 
         public override TorlalorViewModel BaseViewModel => _viewModel;
-        private DiagTestCylinderCutoutViewModel _viewModel => ViewModelLocator.Instance.DiagTestCylinderCutoutViewModel;
+        private DiagTestCylinderCutoutViewModel _viewModel => App.ViewModelLocator.DiagTestCylinderCutoutViewModel;
 
         public GridLayout _parentView => FindViewById<GridLayout>(Resource.Id.diag_test_cyl_cutout_grid);
         public ListView _datapointLv => FindViewById<ListView>(Resource.Id.ListView_smartCockpit);

@@ -29,7 +29,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// <summary>
         /// Gets the DiagTestVariableArgumentViewModel as the ViewModel by calling the ViewModelLocator
         /// </summary>
-        private DiagTestVariableArgumentViewModel ViewModel => ViewModelLocator.Instance.DiagTestVariableArgumentViewModel;
+        private DiagTestVariableArgumentViewModel ViewModel => App.ViewModelLocator.DiagTestVariableArgumentViewModel;
 
         /// <summary>
         /// Gets the Start Button
@@ -131,8 +131,8 @@ namespace Torlalor.Mobile.Droid.Activities
             ViewModel.Test = NavigationService.GetAndRemoveParameter<DiagnosticTest>(Intent);
 
             // Set up the button commands
-            StartButton.SetCommand("Command", ViewModel.StartTestCommand);
-            StopButton.SetCommand("Command", ViewModel.StopTestCommand);
+            StartButton.SetCommand("Click", ViewModel.StartTestCommand);
+            StopButton.SetCommand("Click", ViewModel.StopTestCommand);
 
             //Handle text being changed for exchange value into control
             Entry.TextChanged += (o, s) => { };

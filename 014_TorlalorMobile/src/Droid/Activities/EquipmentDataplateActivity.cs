@@ -12,7 +12,6 @@ using Torlalor.Mobile.ViewModel;
 
 using Java.Lang;
 
-using Dorvodor.AutoId.Model;
 
 namespace Torlalor.Mobile.Droid.Activities
 {
@@ -29,7 +28,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// ------------------------------------------------------------------------------------
         private EquipmentDataplateViewModel VM
         {
-            get { return ViewModelLocator.Instance.EquipmentDataplateViewModel; }
+            get { return App.ViewModelLocator.EquipmentDataplateViewModel; }
         }
 
         /// ------------------------------------------------------------------------------------

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Droid.Model;
-using Torlalor.Mobile.Extensions;
 using Torlalor.Mobile.Model;
 using Torlalor.Mobile.ViewModel;
 
@@ -22,7 +21,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// </summary>
         public EquipmentSummaryViewModel SummaryViewModel
         {
-            get { return ViewModelLocator.Current.EquipmentSummaryViewModel; }
+            get { return App.ViewModelLocator.EquipmentSummaryViewModel; }
         }
 
         /// <summary>

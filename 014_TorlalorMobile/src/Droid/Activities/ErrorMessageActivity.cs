@@ -33,7 +33,7 @@ namespace Torlalor.Mobile.Droid.Activities
         public ErrorMessageActivity() : base()
         {
             // The cast requires the registered IErrorDialogService to be an ErrorDialogService,
-            // since Title, Content and Link are read from it.
+            // since Caption, Message and OnLinkClicked are read from it.
             ErrorDialogService = (ErrorDialogService)ServiceLocator.Current.GetInstance<IErrorDialogService>();
         }
 
@@ -61,18 +61,18 @@ namespace Torlalor.Mobile.Droid.Activities
 
             // Text is set on every start rather than in OnCreate, so it reflects whatever the
             // service holds when the screen becomes visible.
-            Title_TextView.Text = ErrorDialogService.Title;
+            Title_TextView.Text = ErrorDialogService.Caption;
 
             // Html.FromHtml is deprecated in API levels 24.
             if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24)
             {
                 // Legacy mode keeps the older spacing between HTML block elements that the
                 // single-argument overload used.
-                Content_TextView.SetText(Html.FromHtml(ErrorDialogService.Content, FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
+                Content_TextView.SetText(Html.FromHtml(ErrorDialogService.Message, FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
             }
             else
             {
-                Content_TextView.SetText(Html.FromHtml(ErrorDialogService.Content), TextView.BufferType.Spannable);
+                Content_TextView.SetText(Html.FromHtml(ErrorDialogService.Message), TextView.BufferType.Spannable);
             }
             
             OverridePendingTransition(0, 0);
@@ -123,7 +123,7 @@ namespace Torlalor.Mobile.Droid.Activities
                 case MotionEventActions.Up:
                     // The action is optional; when Link is null a tap does nothing.
                     if (widget == Content_TextView)
-                        ErrorDialogService.Link?.Invoke();
+                        ErrorDialogService.OnLinkClicked?.Invoke();
                     break;
             }
 

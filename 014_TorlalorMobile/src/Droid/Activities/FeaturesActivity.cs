@@ -8,7 +8,6 @@ using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Droid.Model;
-using Torlalor.Mobile.Extensions;
 using Torlalor.Mobile.ViewModel;
 using GalaSoft.MvvmLight.Helpers;
 
@@ -22,7 +21,7 @@ namespace Torlalor.Mobile.Droid.Activities
     {
         private FeaturesViewModel FeaturesViewModel
         {
-            get { return ViewModelLocator.Current.FeaturesViewModel; }
+            get { return App.ViewModelLocator.FeaturesViewModel; }
         }   
 
         private TorlalorButton FeaturesButton

@@ -6,9 +6,7 @@ using Android.Support.V7.View.Menu;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
-using Torlalor.Mobile.Droid.Core;
 using Torlalor.Mobile.Droid.Model;
-using Torlalor.Mobile.Extensions;
 using Torlalor.Mobile.ViewModel;
 using GalaSoft.MvvmLight.Helpers;
 
@@ -22,7 +20,7 @@ namespace Torlalor.Mobile.Droid.Activities
     {
         private IntroViewModel IntroViewModel
         {
-            get { return ViewModelLocator.Current.IntroViewModel; }
+            get { return App.ViewModelLocator.IntroViewModel; }
         }
 
         private TorlalorButton IntroButton

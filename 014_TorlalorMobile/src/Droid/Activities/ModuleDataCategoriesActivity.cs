@@ -22,7 +22,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// ------------------------------------------------------------------------------------
         private ModuleDataCategoriesViewModel VM
         {
-            get { return ViewModelLocator.Instance.ModuleDataCategoriesViewModel; }
+            get { return App.ViewModelLocator.ModuleDataCategoriesViewModel; }
         }
 
         /// ------------------------------------------------------------------------------------

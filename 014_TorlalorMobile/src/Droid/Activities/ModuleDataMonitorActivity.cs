@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using Android.Views;
 using Android.Support.V7.View.Menu;
 using Android.Graphics;
-using Xamarin.Android.Net;
 
 namespace Torlalor.Mobile.Droid.Activities
 {
@@ -76,7 +75,7 @@ namespace Torlalor.Mobile.Droid.Activities
         {
             // Resolved through App.Locator on every access; OnCreate sets its Category each time
             // this screen is created.
-            get { return App.Locator.ModuleDataMonitorViewModel; }
+            get { return App.ViewModelLocator.ModuleDataMonitorViewModel; }
         }
 
         public ListView DatapointList

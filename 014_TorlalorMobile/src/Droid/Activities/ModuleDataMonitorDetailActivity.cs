@@ -15,7 +15,7 @@ namespace Torlalor.Mobile.Droid.Activities
     class ModuleDataMonitorDetailActivity : TorlalorActivity
     {
         public override TorlalorViewModel BaseViewModel { get { return ViewModel; } }
-        public ModuleDataMonitorDetailViewModel ViewModel { get { return ViewModelLocator.ModuleDataMonitorDetailViewModel; } }
+        public ModuleDataMonitorDetailViewModel ViewModel { get { return App.ViewModelLocator.ModuleDataMonitorDetailViewModel; } }
         TextView Value_TextView;
         TextView MinValue_TextView;
         TextView MaxValue_TextView;

@@ -20,7 +20,7 @@ namespace Torlalor.Mobile.Droid.Activities
     internal class ModuleDataplateActivity : TorlalorActivity
     {
         public override TorlalorViewModel BaseViewModel => ViewModel;
-        private ModuleDataplateViewModel ViewModel => ViewModelLocatorSingleton.ModuleDataplateViewModel;
+        private ModuleDataplateViewModel ViewModel => App.ViewModelLocator.ModuleDataplateViewModel;
 
         public ListView DatapointList => FindViewById<ListView>(Resource.Id.lvDataPoint);
 

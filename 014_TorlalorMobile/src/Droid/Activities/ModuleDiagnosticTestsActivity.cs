@@ -25,7 +25,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// ------------------------------------------------------------------------------------
         private ModuleDiagnosticTestsViewModel VM
         {
-            get { return ViewModelLocator.Instance.DiagnosticTestsViewModel; }
+            get { return App.ViewModelLocator.DiagnosticTestsViewModel; }
         }
 
         /// ------------------------------------------------------------------------------------

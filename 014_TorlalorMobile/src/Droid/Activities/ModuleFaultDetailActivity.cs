@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Droid.Activities;
 using Torlalor.Mobile.ViewModel;
-using Dorvodor.Rp1210.Mobile.Extensions;
 using GalaSoft.MvvmLight.Helpers;
 using Android.Content.PM;
 using Android.Support.V7.View.Menu;
@@ -29,7 +28,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// </summary>
         private List<GalaSoft.MvvmLight.Helpers.Binding> gb = new List<GalaSoft.MvvmLight.Helpers.Binding>();
         public override TorlalorViewModel BaseViewModel => FaultDetailViewModel;
-        public ModuleFaultDetailViewModel FaultDetailViewModel => DroidCallbacks.Instance.ModuleFaultDetailViewModel;
+        public ModuleFaultDetailViewModel FaultDetailViewModel => App.ViewModelLocator.ModuleFaultDetailViewModel;
         public ListView DatapointsListView => FindViewById<ListView>(Resource.Id.ModuleFaultDetailDatapoints);
         public ListView FreezeFrameListView => FindViewById<ListView>(Resource.Id.FaultFreezeFrameDatapoints);
         public TextView CustomerAckText => FindViewById<TextView>(Resource.Id.CustomerAck);

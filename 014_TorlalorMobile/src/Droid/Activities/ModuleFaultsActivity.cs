@@ -32,7 +32,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
 		public ModuleFaultsViewModel ViewModel
 		{
-			get { return ViewModelLocator.CurrentInstance.ModuleFaultsViewModel; }
+			get { return App.ViewModelLocator.ModuleFaultsViewModel; }
 		}
 
 		public TorlalorButton ClearFaultsButton

@@ -3,7 +3,6 @@ using Android.Support.V7.View.Menu;
 using Android.Views;
 using Android.Widget;
 
-using Torlalor.Mobile.Platform;
 using Torlalor.Mobile.ViewModel;
 using Android.Support.V7.App;
 using Torlalor.Mobile.Localization;
@@ -18,7 +17,7 @@ namespace Torlalor.Mobile.Droid.Activities
     class ModuleOverviewActivity : TorlalorActivity
     {
         public override TorlalorViewModel BaseViewModel => Vm;
-        public ModuleOverviewViewModel Vm => ServiceLocator.Current.ModuleOverviewViewModel;
+        public ModuleOverviewViewModel Vm => App.ViewModelLocator.ModuleOverviewViewModel;
         public ListView ModuleSelectionListView => FindViewById<ListView>(Resource.Id.ModuleSelection);
 
         public override bool OnCreateOptionsMenu(IMenu menu)

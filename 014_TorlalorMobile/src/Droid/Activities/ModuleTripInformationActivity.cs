@@ -9,11 +9,9 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using Torlalor.Mobile.Droid.Adapters;
 using Torlalor.Mobile.Droid.Model;
 using Torlalor.Mobile.Localization;
 using Torlalor.Mobile.Model;
-using Torlalor.Mobile.Platform;
 using Torlalor.Mobile.ViewModel;
 
 using GalaSoft.MvvmLight.Helpers;
@@ -28,7 +26,7 @@ namespace Torlalor.Mobile.Droid.Activities
     class ModuleTripInformationActivity : TorlalorActivity
     {
         public override TorlalorViewModel BaseViewModel => Vm;
-        ModuleTripInformationViewModel Vm => ServiceLocator.Current.ModuleTripInformationViewModel;
+        ModuleTripInformationViewModel Vm => App.ViewModelLocator.ModuleTripInformationViewModel;
         public ListView DatapointsListView => FindViewById<ListView>(Resource.Id.ModuleSelection);
 
         public override bool OnCreateOptionsMenu(IMenu menu)

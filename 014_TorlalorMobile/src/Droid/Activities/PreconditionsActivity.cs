@@ -14,7 +14,7 @@ namespace Torlalor.Mobile.Droid.Activities
     [Activity(Label = "PreconditionsActivity", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     class PreconditionsActivity : TorlalorActivity
     {
-        private PreconditionsViewModel vm => App.Locator.PreconditionsViewModel;
+        private PreconditionsViewModel vm => App.ViewModelLocator.PreconditionsViewModel;
         private ListView triggerList => FindViewById<ListView>(Resource.Id.TriggerList);
 
         public override TorlalorViewModel BaseViewModel => vm;

@@ -16,7 +16,7 @@ namespace Torlalor.Mobile.Droid.Activities
     internal class ScanVehicleActivity : TorlalorActivity
     {
         private readonly List<Binding> _bindings = new List<Binding>();
-        public ViewModel.ScanVehicleViewModel ViewModel => global::Torlalor.Mobile.Droid.ViewModelLocator.Instance.ScanVehicleViewModel;
+        public ViewModel.ScanVehicleViewModel ViewModel => App.ViewModelLocator.ScanVehicleViewModel;
 
         public LinearLayout Datalink => FindViewById<LinearLayout>(Resource.Id.datalink);
         public LinearLayout ContactTorlalor => FindViewById<LinearLayout>(Resource.Id.contact_torlalor);

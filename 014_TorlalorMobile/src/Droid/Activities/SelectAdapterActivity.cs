@@ -24,7 +24,7 @@ namespace Torlalor.Mobile.Droid.Activities
         private readonly List<Binding> _bindings = new List<Binding>();
 
         public ViewModel.SelectAdapterViewModel ViewModel =>
-            global::Torlalor.Mobile.Droid.ViewModelLocator.Instance.SelectAdapterViewModel;
+            App.ViewModelLocator.SelectAdapterViewModel;
 
         public ListView DeviceList => FindViewById<ListView>(Resource.Id.device_list);
         public SwipeRefreshLayout SwipeRefreshLayout => FindViewById<SwipeRefreshLayout>(Resource.Id.swipeRefreshLayout);

@@ -16,7 +16,6 @@ using System.Collections.Generic;
 using Torlalor.Mobile.ViewModel;
 using Android.Content.PM;
 using Android.Graphics;
-using Xamarin.Android.Net;
 
 namespace Torlalor.Mobile.Droid.Activities
 {
@@ -30,7 +29,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
         public SelectAdapterModelViewModel AdapterModelViewModel
         {
-            get { return App.Locator.SelectAdapterModelViewModel; }
+            get { return App.ViewModelLocator.SelectAdapterModelViewModel; }
         }
 
         public ListView AdapterList

@@ -11,9 +11,6 @@ using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Views;
 using Torlalor.Mobile.Model;
 using Dorvodor.Rp1210;
-using Dorvodor.Xvds.Mobile;
-using Dorvodor.Xvds.Mobile.EXml;
-using Dorvodor.Xvds.Mobile.EXml.Recorders;
 
 namespace Torlalor.Mobile.Droid.Activities
 {
@@ -24,7 +21,7 @@ namespace Torlalor.Mobile.Droid.Activities
     internal class SettingsFragment : PreferenceFragment, ISharedPreferencesOnSharedPreferenceChangeListener
     {
         public ViewModel.SettingsViewModel ViewModel =>
-            global::Torlalor.Mobile.Droid.ViewModelLocator.Instance.SettingsViewModel;
+            App.ViewModelLocator.SettingsViewModel;
 
         public override void OnCreate(Bundle savedInstanceState)
         {

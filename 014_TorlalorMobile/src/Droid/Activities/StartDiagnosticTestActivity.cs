@@ -22,7 +22,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
         private StartDiagnosticTestViewModel ViewModel
         {
-            get { return App.Locator.StartDiagnosticTestViewModel; }
+            get { return App.ViewModelLocator.StartDiagnosticTestViewModel; }
         }
 
         #region Controls

@@ -22,7 +22,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
         private TermsOfServiceViewModel ViewModel
         {
-            get { return App.Locator.TermsOfServiceViewModel; }
+            get { return App.ViewModelLocator.TermsOfServiceViewModel; }
         }
 
         #region Controls

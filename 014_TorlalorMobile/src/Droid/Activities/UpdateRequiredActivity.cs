@@ -10,8 +10,6 @@ using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Droid.Model;
 using Torlalor.Mobile.Model;
-using Torlalor.Mobile.Model.Extensions;
-using Torlalor.Mobile.Resources;
 using Torlalor.Mobile.ViewModel;
 using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Views;
@@ -39,7 +37,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
         private UpdateRequiredViewModel ViewModel
         {
-            get { return App.Locator.UpdateRequiredViewModel; }
+            get { return App.ViewModelLocator.UpdateRequiredViewModel; }
         }
 
         #region Controls

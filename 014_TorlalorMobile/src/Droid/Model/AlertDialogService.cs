@@ -9,6 +9,8 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Model;
+using Torlalor.Mobile.Droid.Activities;
+using Torlalor.Mobile.Localization;
 using GalaSoft.MvvmLight.Views;
 
 namespace Torlalor.Mobile.Droid.Model

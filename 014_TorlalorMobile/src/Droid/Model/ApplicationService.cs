@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Torlalor.Mobile.Droid.Activities;
 using Android.Content;
 using Environment = System.Environment;
 

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using Dorvodor.Rp1210.Mobile.Defaults;
 using Dorvodor.Xvds;
-using Dorvodor.Rp1210.Mobile.Defaults.XVDSDefaults;
 
 namespace Torlalor.Mobile.Droid.Model
 {
@@ -24,6 +23,24 @@ namespace Torlalor.Mobile.Droid.Model
         public DroidCallbacks(IXvdsCallbacks callbacks)
         {
             DroidCallbacks._listener = callbacks;
+        }
+
+        /// <summary>
+        /// The instance the app asks for the version its cached settings belong to; it binds no
+        /// listener.
+        /// </summary>
+        public static DroidCallbacks Singleton { get; } = new DroidCallbacks();
+
+        private DroidCallbacks()
+        {
+        }
+
+        /// <summary>
+        /// Returns the running app version, which cached settings are compared with.
+        /// </summary>
+        public string CallRefreshRequiredCallback()
+        {
+            return App.Version;
         }
 
         /*

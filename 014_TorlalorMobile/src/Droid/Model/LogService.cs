@@ -1,5 +1,4 @@
 using Android.Util;
-using Torlalor.Mobile.Properties;
 
 namespace Torlalor.Mobile.Droid.Model
 {

@@ -42,102 +42,102 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_CategorySelectionNotify(int ModHandle, string CategoryName)
         {
-            return Libxvds.WI_CategorySelectionNotify(ModHandle, CategoryName);
+            return XvdsApiMono.WI_CategorySelectionNotify(ModHandle, CategoryName);
         }
 
         public short WI_ChangeUnit(int ModHandle, UnitType Unit)
         {
-            return Libxvds.WI_ChangeUnit(ModHandle, Unit);
+            return XvdsApiMono.WI_ChangeUnit(ModHandle, Unit);
         }
 
         public short WI_ClearAllCallbacks()
         {
-            return Libxvds.WI_ClearAllCallbacks();
+            return XvdsApiMono.WI_ClearAllCallbacks();
         }
 
         public short WI_ClearConnectionStatusCallBack()
         {
-            return Libxvds.WI_ClearConnectionStatusCallBack();
+            return XvdsApiMono.WI_ClearConnectionStatusCallBack();
         }
 
         public short WI_ClearControllerFaultCode(int ModHandle, uint GroupID, long BinNumber, int Key)
         {
-            return Libxvds.WI_ClearControllerFaultCode(ModHandle, GroupID, BinNumber, Key);
+            return XvdsApiMono.WI_ClearControllerFaultCode(ModHandle, GroupID, BinNumber, Key);
         }
 
         public short WI_ClearControllerFaultCodes(int ModHandle, string ComponentName, bool ClearAll)
         {
-            return Libxvds.WI_ClearControllerFaultCodes(ModHandle, ComponentName, ClearAll);
+            return XvdsApiMono.WI_ClearControllerFaultCodes(ModHandle, ComponentName, ClearAll);
         }
 
         public short WI_ClearDataInputMsgCallBack()
         {
-            return Libxvds.WI_ClearDataInputMsgCallBack();
+            return XvdsApiMono.WI_ClearDataInputMsgCallBack();
         }
 
         public short WI_ClearDatapointCallBack()
         {
-            return Libxvds.WI_ClearDatapointCallBack();
+            return XvdsApiMono.WI_ClearDatapointCallBack();
         }
 
         public short WI_ClearDPNotify(int Cookie)
         {
-            return Libxvds.WI_ClearDPNotify(Cookie);
+            return XvdsApiMono.WI_ClearDPNotify(Cookie);
         }
 
         public short WI_ClearDPNotifyEx(int ModHandle, uint[] Vdsids, short VdsidBufSize)
         {
-            return Libxvds.WI_ClearDPNotifyEx(ModHandle, Vdsids, VdsidBufSize);
+            return XvdsApiMono.WI_ClearDPNotifyEx(ModHandle, Vdsids, VdsidBufSize);
         }
 
         public short WI_ClearDPNotifyWithReasonCallBack()
         {
-            return Libxvds.WI_ClearDPNotifyWithReasonCallBack();
+            return XvdsApiMono.WI_ClearDPNotifyWithReasonCallBack();
         }
 
         public short WI_ClearFaultCodeCallBack()
         {
-            return Libxvds.WI_ClearFaultCodeCallBack();
+            return XvdsApiMono.WI_ClearFaultCodeCallBack();
         }
 
         public short WI_ClearFaultInfoCallBack()
         {
-            return Libxvds.WI_ClearFaultInfoCallBack();
+            return XvdsApiMono.WI_ClearFaultInfoCallBack();
         }
 
         public short WI_ClearFaultNotify(int Cookie)
         {
-            return Libxvds.WI_ClearFaultNotify(Cookie);
+            return XvdsApiMono.WI_ClearFaultNotify(Cookie);
         }
 
         public short WI_ClearGaugeMsgCallBack()
         {
-            return Libxvds.WI_ClearGaugeMsgCallBack();
+            return XvdsApiMono.WI_ClearGaugeMsgCallBack();
         }
 
         public short WI_ClearGeneralMsgCallBack()
         {
-            return Libxvds.WI_ClearGeneralMsgCallBack();
+            return XvdsApiMono.WI_ClearGeneralMsgCallBack();
         }
 
         public short WI_ClearGenericDataInputMsgCallBack()
         {
-            return Libxvds.WI_ClearGenericDataInputMsgCallBack();
+            return XvdsApiMono.WI_ClearGenericDataInputMsgCallBack();
         }
 
         public short WI_ClearGenericMsgCallBack()
         {
-            return Libxvds.WI_ClearGenericMsgCallBack();
+            return XvdsApiMono.WI_ClearGenericMsgCallBack();
         }
 
         public short WI_ClearHeartBeatStatusCallBack()
         {
-            return Libxvds.WI_ClearHeartBeatStatusCallBack();
+            return XvdsApiMono.WI_ClearHeartBeatStatusCallBack();
         }
 
         public short WI_ClearModNotify(int ModHandle)
         {
-            return Libxvds.WI_ClearModNotify(ModHandle);
+            return XvdsApiMono.WI_ClearModNotify(ModHandle);
         }
 
         public short WI_ClearNotifyHandler()
@@ -147,7 +147,7 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_Destroy()
         {
-            return Libxvds.WI_Destroy();
+            return XvdsApiMono.WI_Destroy();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetApplicationDesc(int ModHandle, StringBuilder ApplicationDesc, short DescrLen, DescriptionType TextType)
         {
             var data = CreateUtf32BufferFromStringBuilder(ApplicationDesc, DescrLen);
-            var retVal = Libxvds.WI_GetApplicationDesc(ModHandle, data, DescrLen, TextType);
+            var retVal = XvdsApiMono.WI_GetApplicationDesc(ModHandle, data, DescrLen, TextType);
             CopyUtf32BufferIntoStringBuilder(data, ApplicationDesc);
             return retVal;
         }
@@ -182,7 +182,7 @@ namespace Torlalor.Mobile.Droid.Model
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetCategoryBinInfo(ModHandle, VehicleIndex, CategoryIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetCategoryBinInfo(ModHandle, VehicleIndex, CategoryIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
             // TrimEnd removes only trailing NULs, so a name that fills the whole array comes back
             // at full length with nothing removed.
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
@@ -194,7 +194,7 @@ namespace Torlalor.Mobile.Droid.Model
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetCategoryBinInfoByID(ModHandle, VehicleIndex, CategoryID, ref CatType, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetCategoryBinInfoByID(ModHandle, VehicleIndex, CategoryID, ref CatType, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -202,17 +202,17 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetCategoryCount(int ModHandle, short VehicleIndex, out short CategoryCount)
         {
-            return Libxvds.WI_GetCategoryCount(ModHandle, VehicleIndex, out CategoryCount);
+            return XvdsApiMono.WI_GetCategoryCount(ModHandle, VehicleIndex, out CategoryCount);
         }
 
         public short WI_GetCategoryDatapointCount(int ModHandle, short VehicleIndex, short CategoryIndex, out short Count)
         {
-            return Libxvds.WI_GetCategoryDatapointCount(ModHandle, VehicleIndex, CategoryIndex, out Count);
+            return XvdsApiMono.WI_GetCategoryDatapointCount(ModHandle, VehicleIndex, CategoryIndex, out Count);
         }
 
         public short WI_GetCategoryDatapointID(int ModHandle, short VehicleIndex, short CategoryIndex, short DatapointIndex, out uint VdsID)
         {
-            return Libxvds.WI_GetCategoryDatapointID(ModHandle, VehicleIndex, CategoryIndex, DatapointIndex, out VdsID);
+            return XvdsApiMono.WI_GetCategoryDatapointID(ModHandle, VehicleIndex, CategoryIndex, DatapointIndex, out VdsID);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetCategoryDPIDsByIndex(int Context, short VehicleIndex, short CategoryIndex, uint[] Vdsids, ref short DPCount)
         {
-            return Libxvds.WI_GetCategoryDPIDsByIndex(Context, VehicleIndex, CategoryIndex, Vdsids, out DPCount);
+            return XvdsApiMono.WI_GetCategoryDPIDsByIndex(Context, VehicleIndex, CategoryIndex, Vdsids, out DPCount);
         }
 
         /// <summary>
@@ -229,24 +229,24 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetCategoryDPs(int ModHandle, short VehicleIndex, int CategoryID, uint[] Vdsids, ref short MaxCountVdsids, out short CategoryIndex)
         {
-            return Libxvds.WI_GetCategoryDPs(ModHandle, VehicleIndex, CategoryID, Vdsids, ref MaxCountVdsids, out CategoryIndex);
+            return XvdsApiMono.WI_GetCategoryDPs(ModHandle, VehicleIndex, CategoryID, Vdsids, ref MaxCountVdsids, out CategoryIndex);
         }
 
         public short WI_GetCategoryType(int ModHandle, short VehicleIndex, short CategoryIndex, out XvdsCategoryType CategoryType)
         {
-            return Libxvds.WI_GetCategoryType(ModHandle, VehicleIndex, CategoryIndex, out CategoryType);
+            return XvdsApiMono.WI_GetCategoryType(ModHandle, VehicleIndex, CategoryIndex, out CategoryType);
         }
 
         public short WI_GetCategoryVisibility(int ModHandle, short VehicleIndex, short CategoryIndex, out bool Visible)
         {
-            return Libxvds.WI_GetCategoryVisibility(ModHandle, VehicleIndex, CategoryIndex, out Visible);
+            return XvdsApiMono.WI_GetCategoryVisibility(ModHandle, VehicleIndex, CategoryIndex, out Visible);
         }
 
         public short WI_GetComponentBinInfo(int ModHandle, short VehicleIndex, short ComponentIndex, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength, out string ASCIIName, short MaxASCIINameLength)
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetComponentBinInfo(ModHandle, VehicleIndex, ComponentIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetComponentBinInfo(ModHandle, VehicleIndex, ComponentIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -254,27 +254,27 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetComponentCount(int ModHandle, short VehicleIndex, out short Count)
         {
-            return Libxvds.WI_GetComponentCount(ModHandle, VehicleIndex, out Count);
+            return XvdsApiMono.WI_GetComponentCount(ModHandle, VehicleIndex, out Count);
         }
 
         public short WI_GetComponentDatapointCount(int ModHandle, short VehicleIndex, short ComponentIndex, out short Count)
         {
-            return Libxvds.WI_GetComponentDatapointCount(ModHandle, VehicleIndex, ComponentIndex, out Count);
+            return XvdsApiMono.WI_GetComponentDatapointCount(ModHandle, VehicleIndex, ComponentIndex, out Count);
         }
 
         public short WI_GetComponentDatapointID(int ModHandle, short VehicleIndex, short ComponentIndex, short DatapointIndex, out uint VdsID)
         {
-            return Libxvds.WI_GetComponentDatapointID(ModHandle, VehicleIndex, ComponentIndex, DatapointIndex, out VdsID);
+            return XvdsApiMono.WI_GetComponentDatapointID(ModHandle, VehicleIndex, ComponentIndex, DatapointIndex, out VdsID);
         }
 
         public short WI_GetComponentEnabledState(int ModHandle, string VehicleName, string ComponentName, out bool Enabled)
         {
-            return Libxvds.WI_GetComponentEnabledState(ModHandle, VehicleName, ComponentName, out Enabled);
+            return XvdsApiMono.WI_GetComponentEnabledState(ModHandle, VehicleName, ComponentName, out Enabled);
         }
 
         public short WI_GetComponentVisibility(int ModHandle, short VehicleIndex, short ComponentIndex, out bool Visible)
         {
-            return Libxvds.WI_GetComponentVisibility(ModHandle, VehicleIndex, ComponentIndex, out Visible);
+            return XvdsApiMono.WI_GetComponentVisibility(ModHandle, VehicleIndex, ComponentIndex, out Visible);
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetDatapointAttribute(int ModHandle, uint DatapointID, XvdsTime HistoryID, XvdsAttribute AttributeMask, ReturnType returnType, StringBuilder ValStr, int ValLen, out int ReturnLen)
         {
             var data = CreateUtf32BufferFromStringBuilder(ValStr, ValLen);
-            var retVal = Libxvds.WI_GetDatapointAttribute(ModHandle, DatapointID, HistoryID, AttributeMask, returnType, data, ValLen, out ReturnLen);
+            var retVal = XvdsApiMono.WI_GetDatapointAttribute(ModHandle, DatapointID, HistoryID, AttributeMask, returnType, data, ValLen, out ReturnLen);
             CopyUtf32BufferIntoStringBuilder(data, ValStr);
             return retVal;
         }
@@ -293,7 +293,7 @@ namespace Torlalor.Mobile.Droid.Model
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetDatapointBinInfo(ModHandle, Vdsid, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetDatapointBinInfo(ModHandle, Vdsid, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -301,12 +301,12 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetDatapointCount(int ModHandle, out short Count)
         {
-            return Libxvds.WI_GetDatapointCount(ModHandle, out Count);
+            return XvdsApiMono.WI_GetDatapointCount(ModHandle, out Count);
         }
 
         public short WI_GetDatapointID(int ModHandle, short Index, out uint VdsID)
         {
-            return Libxvds.WI_GetDatapointID(ModHandle, Index, out VdsID);
+            return XvdsApiMono.WI_GetDatapointID(ModHandle, Index, out VdsID);
         }
 
         /// <summary>
@@ -316,14 +316,14 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetDatapointValue(int Context, uint VdsID, UnitType UnitType, out NotificationType ValueType, StringBuilder ValStr, int ValLen, out int ReturnLength)
         {
             var data = CreateUtf32BufferFromStringBuilder(ValStr, ValLen);
-            var retVal = Libxvds.WI_GetDatapointValue(Context, VdsID, UnitType, out ValueType, data, ValLen, out ReturnLength);
+            var retVal = XvdsApiMono.WI_GetDatapointValue(Context, VdsID, UnitType, out ValueType, data, ValLen, out ReturnLength);
             CopyUtf32BufferIntoStringBuilder(data, ValStr);
             return retVal;
         }
 
         public short WI_GetDatapointVisibility(int ModHandle, uint VdsID, out bool Visible)
         {
-            return Libxvds.WI_GetDatapointVisibility(ModHandle, VdsID, out Visible);
+            return XvdsApiMono.WI_GetDatapointVisibility(ModHandle, VdsID, out Visible);
         }
 
         public short WI_GetDefaultBus(out short Bus)
@@ -358,17 +358,17 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetDPEnumGroupCount(int ModHandle, uint Vdsid, out short GroupCount)
         {
-            return Libxvds.WI_GetDPEnumGroupCount(ModHandle, Vdsid, out GroupCount);
+            return XvdsApiMono.WI_GetDPEnumGroupCount(ModHandle, Vdsid, out GroupCount);
         }
 
         public short WI_GetDPEnumGroupInfo(int ModHandle, uint Vdsid, short GroupIndex, out int GroupID, out int GroupResID)
         {
-            return Libxvds.WI_GetDPEnumGroupInfo(ModHandle, Vdsid, GroupIndex, out GroupID, out GroupResID);
+            return XvdsApiMono.WI_GetDPEnumGroupInfo(ModHandle, Vdsid, GroupIndex, out GroupID, out GroupResID);
         }
 
         public short WI_GetDPEnumGroupItemCount(int ModHandle, uint Vdsid, short GroupIndex, out short ItemCount)
         {
-            return Libxvds.WI_GetDPEnumGroupItemCount(ModHandle, Vdsid, GroupIndex, out ItemCount);
+            return XvdsApiMono.WI_GetDPEnumGroupItemCount(ModHandle, Vdsid, GroupIndex, out ItemCount);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetDPEnumGroupItemInfo(int ModHandle, uint Vdsid, short GroupIndex, short ItemIndex, out int ItemID, out int ItemResID, out int ItemValue, string Format)
         {
             var data = new byte[256];
-            var retVal = Libxvds.WI_GetDPEnumGroupItemInfo(ModHandle, Vdsid, GroupIndex, ItemIndex, out ItemID, out ItemResID, out ItemValue, data);
+            var retVal = XvdsApiMono.WI_GetDPEnumGroupItemInfo(ModHandle, Vdsid, GroupIndex, ItemIndex, out ItemID, out ItemResID, out ItemValue, data);
             Format = Encoding.UTF8.GetString(data, 0, data.Length).TrimEnd('\0');
             return retVal;
         }
@@ -388,7 +388,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetDPStatus(int ModHandle, uint VdsId, [MarshalAs(UnmanagedType.Bool)] out bool Visible, [MarshalAs(UnmanagedType.Bool)] out bool Enabled)
         {
-            return Libxvds.WI_GetDPStatus(ModHandle, VdsId, out Visible, out Enabled);
+            return XvdsApiMono.WI_GetDPStatus(ModHandle, VdsId, out Visible, out Enabled);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetExtendedFaultCodeInfo(int ModHandle, long BinNumber, bool IsPidID, int PidSidID, short FMI, short BufSize, out int[] VdsidList, out short CountVdsid)
         {
-            return Libxvds.WI_GetExtendedFaultCodeInfo(ModHandle, BinNumber, IsPidID, PidSidID, FMI, BufSize, out VdsidList, out CountVdsid);
+            return XvdsApiMono.WI_GetExtendedFaultCodeInfo(ModHandle, BinNumber, IsPidID, PidSidID, FMI, BufSize, out VdsidList, out CountVdsid);
         }
 
         public short WI_GetExtendedModuleDefinitionByIndex(short Index, out short AppID, out int ModuleID, StringBuilder AppDesc, short AppDescSize, out byte Major, out byte Minor, out byte Revision, out byte Build, [MarshalAs(UnmanagedType.U1)] out bool IsSuite, out RegistrationStatus Status, out short UsageCount, out short MaxEvaluationCount)
@@ -408,7 +408,7 @@ namespace Torlalor.Mobile.Droid.Model
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetFaultCodeAttributeBinInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, AttributeIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetFaultCodeAttributeBinInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, AttributeIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -416,12 +416,12 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetFaultCodeAttributeCount(int ModHandle, short VehicleIndex, short ComponentIndex, short FaultGroupIndex, short FaultIndex, out short Count)
         {
-            return Libxvds.WI_GetFaultCodeAttributeCount(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, FaultIndex, out Count);
+            return XvdsApiMono.WI_GetFaultCodeAttributeCount(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, FaultIndex, out Count);
         }
 
         public short WI_GetFaultCodeAttributeIDByIndex(int ModHandle, int FaultGroupID, long BinNumber, short AttrIndex, out short AttributeID)
         {
-            return Libxvds.WI_GetFaultCodeAttributeIDByIndex(ModHandle, FaultGroupID, BinNumber, AttrIndex, out AttributeID);
+            return XvdsApiMono.WI_GetFaultCodeAttributeIDByIndex(ModHandle, FaultGroupID, BinNumber, AttrIndex, out AttributeID);
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetFaultCodeAttributeNameByIndex(int ModHandle, short VehicleIndex, short ComponentIndex, short GroupIndex, short FaultIndex, short AttrIndex, StringBuilder AttrName)
         {
             var data = CreateUtf32BufferFromStringBuilder(AttrName, AttrName.Capacity);
-            var retVal = Libxvds.WI_GetFaultCodeAttributeNameByIndex(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, AttrIndex, data);
+            var retVal = XvdsApiMono.WI_GetFaultCodeAttributeNameByIndex(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, AttrIndex, data);
             CopyUtf32BufferIntoStringBuilder(data, AttrName);
             return retVal;
         }
@@ -451,7 +451,7 @@ namespace Torlalor.Mobile.Droid.Model
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
             var refUrl = new byte[ReferenceUrlLength];
-            var retVal = Libxvds.WI_GetFaultCodeBinExtendedInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength, out BinNumber, out ReadAccessLevel, out WriteAccessLevel, refUrl, ReferenceUrlLength);
+            var retVal = XvdsApiMono.WI_GetFaultCodeBinExtendedInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength, out BinNumber, out ReadAccessLevel, out WriteAccessLevel, refUrl, ReferenceUrlLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             // The URL buffer is sized in bytes, not characters, because it is not UTF-32.
             ReferenceUrl = Encoding.UTF8.GetString(refUrl, 0, refUrl.Length).TrimEnd('\0');
@@ -463,7 +463,7 @@ namespace Torlalor.Mobile.Droid.Model
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetFaultCodeBinInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength, out BinNumber);
+            var retVal = XvdsApiMono.WI_GetFaultCodeBinInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, FaultIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength, out BinNumber);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -471,7 +471,7 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetFaultCodeIndexByBinaryNumber(int ModHandle, short VehicleIndex, short ComponentIndex, short FaultGroupIndex, long BinNumber, out short FaultIndex)
         {
-            return Libxvds.WI_GetFaultCodeIndexByBinaryNumber(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, BinNumber, out FaultIndex);
+            return XvdsApiMono.WI_GetFaultCodeIndexByBinaryNumber(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, BinNumber, out FaultIndex);
         }
 
         /// <summary>
@@ -480,14 +480,14 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetFaultCodeTips(int ModHandle, int GroupID, long BinNumber, StringBuilder Value, out short BufSize)
         {
-            return Libxvds.WI_GetFaultCodeTips(ModHandle, GroupID, BinNumber, Value, out BufSize);
+            return XvdsApiMono.WI_GetFaultCodeTips(ModHandle, GroupID, BinNumber, Value, out BufSize);
         }
 
         public short WI_GetFaultGroupBinInfo(int ModHandle, short VehicleIndex, short ComponentIndex, short GroupIndex, DescriptionType DescriptionType, out uint Vdsid, StringBuilder Description, short DescriptionLength, out string ASCIIName, short MaxASCIINameLength)
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetFaultGroupBinInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, DescriptionType, out Vdsid, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetFaultGroupBinInfo(ModHandle, VehicleIndex, ComponentIndex, GroupIndex, DescriptionType, out Vdsid, desc, DescriptionLength, name, MaxASCIINameLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -495,32 +495,32 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetFaultGroupCount(int ModHandle, short VehicleIndex, short ComponentIndex, out short GroupCount)
         {
-            return Libxvds.WI_GetFaultGroupCount(ModHandle, VehicleIndex, ComponentIndex, out GroupCount);
+            return XvdsApiMono.WI_GetFaultGroupCount(ModHandle, VehicleIndex, ComponentIndex, out GroupCount);
         }
 
         public short WI_GetFaultGroupFaultCodeCount(int ModHandle, short VehicleIndex, short ComponentIndex, short FaultGroupIndex, out short Count)
         {
-            return Libxvds.WI_GetFaultGroupFaultCodeCount(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, out Count);
+            return XvdsApiMono.WI_GetFaultGroupFaultCodeCount(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, out Count);
         }
 
         public short WI_GetFaultNotifySupport(int ModHandle, FaultNotifySupport SupportStatus)
         {
-            return Libxvds.WI_GetFaultNotifySupport(ModHandle, SupportStatus);
+            return XvdsApiMono.WI_GetFaultNotifySupport(ModHandle, SupportStatus);
         }
 
         public short WI_GetFaultRelatedVDSIDs(int ModHandle, long BinNumber, short MaxBufSize, uint[] Vdsids, out short VdsidCount)
         {
-            return Libxvds.WI_GetFaultRelatedVDSIDs(ModHandle, BinNumber, MaxBufSize, Vdsids, out VdsidCount);
+            return XvdsApiMono.WI_GetFaultRelatedVDSIDs(ModHandle, BinNumber, MaxBufSize, Vdsids, out VdsidCount);
         }
 
         public short WI_GetIndexValuesForFaultGroupByID(int ModHandle, uint FaultGroupID, out short VehicleIndex, out short ComponentIndex, out short FaultGroupIndex)
         {
-            return Libxvds.WI_GetIndexValuesForFaultGroupByID(ModHandle, FaultGroupID, out VehicleIndex, out ComponentIndex, out FaultGroupIndex);
+            return XvdsApiMono.WI_GetIndexValuesForFaultGroupByID(ModHandle, FaultGroupID, out VehicleIndex, out ComponentIndex, out FaultGroupIndex);
         }
 
         public short WI_GetInstalledModulesCount(out short Count)
         {
-            return Libxvds.WI_GetInstalledModulesCount(out Count);
+            return XvdsApiMono.WI_GetInstalledModulesCount(out Count);
         }
 
         /// <summary>
@@ -528,7 +528,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetLanguage(int ModHandle, StringBuilder Language, short MaxLen)
         {
-            return Libxvds.WI_GetLanguage(ModHandle, Language, MaxLen);
+            return XvdsApiMono.WI_GetLanguage(ModHandle, Language, MaxLen);
         }
 
         public short WI_GetModIndexFromDLLName(string DllName, out int ModIndex)
@@ -558,12 +558,12 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetNumModules(out int NumModules)
         {
-            return Libxvds.WI_GetNumModules(out NumModules);
+            return XvdsApiMono.WI_GetNumModules(out NumModules);
         }
 
         public short WI_GetPIDForVDSID(int ModHandle, uint Vdsid, out uint PID)
         {
-            return Libxvds.WI_GetPIDForVDSID(ModHandle, Vdsid, out PID);
+            return XvdsApiMono.WI_GetPIDForVDSID(ModHandle, Vdsid, out PID);
         }
 
         public short WI_GetProfileString(int ModHandle, string SectionName, string KeyName, string DefaultValue, StringBuilder ReturnValue, uint Size)
@@ -573,7 +573,7 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetReceivedFaultCode(int ModHandle, short FaultIndex, out uint GroupID, out long BinNumber, out uint TimeStamp, out bool Cleared)
         {
-            return Libxvds.WI_GetReceivedFaultCode(ModHandle, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared);
+            return XvdsApiMono.WI_GetReceivedFaultCode(ModHandle, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared);
         }
 
         /// <summary>
@@ -581,22 +581,22 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetReceivedFaultCode(int ModHandle, short FaultIndex, out uint GroupID, out long BinNumber, out uint TimeStamp, out bool Cleared, out int Key)
         {
-            return Libxvds.WI_GetReceivedFaultCode(ModHandle, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared, out Key);
+            return XvdsApiMono.WI_GetReceivedFaultCode(ModHandle, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared, out Key);
         }
 
         public short WI_GetReceivedFaultCodeCount(int ModHandle, out short Count)
         {
-            return Libxvds.WI_GetReceivedFaultCodeCount(ModHandle, out Count);
+            return XvdsApiMono.WI_GetReceivedFaultCodeCount(ModHandle, out Count);
         }
 
         public short WI_GetReceivedFaultCodeCountEx(int ModHandle, FaultType faultType, out short Count)
         {
-            return Libxvds.WI_GetReceivedFaultCodeCountEx(ModHandle, faultType, out Count);
+            return XvdsApiMono.WI_GetReceivedFaultCodeCountEx(ModHandle, faultType, out Count);
         }
 
         public short WI_GetReceivedFaultCodeEx(int ModHandle, FaultType faultType, short FaultIndex, out uint GroupID, out long BinNumber, out uint TimeStamp, out bool Cleared)
         {
-            return Libxvds.WI_GetReceivedFaultCodeEx(ModHandle, faultType, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared);
+            return XvdsApiMono.WI_GetReceivedFaultCodeEx(ModHandle, faultType, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared);
         }
 
         /// <summary>
@@ -604,7 +604,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetReceivedFaultCodeEx(int ModHandle, FaultType faultType, short FaultIndex, out uint GroupID, out long BinNumber, out uint TimeStamp, out bool Cleared, out int Key)
         {
-            return Libxvds.WI_GetReceivedFaultCodeEx(ModHandle, faultType, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared, out Key);
+            return XvdsApiMono.WI_GetReceivedFaultCodeEx(ModHandle, faultType, FaultIndex, out GroupID, out BinNumber, out TimeStamp, out Cleared, out Key);
         }
 
         /// <summary>
@@ -613,7 +613,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetRP1210Implementations(StringBuilder RP1210Implementations, ref short Length)
         {
-            return Libxvds.WI_GetRP1210Implementations(RP1210Implementations, out Length);
+            return XvdsApiMono.WI_GetRP1210Implementations(RP1210Implementations, out Length);
         }
 
         public short WI_GetScaledAttributeByID(int ModHandle, int GroupID, long BinNumber, DescriptionType FormatType, int AttributeID, StringBuilder Value)
@@ -628,7 +628,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetScaledAttributeByID(int ModHandle, int GroupID, long BinNumber, DescriptionType FormatType, int AttributeID, StringBuilder Value, int Key)
         {
             var data = CreateUtf32BufferFromStringBuilder(Value, Value.Capacity);
-            var retVal = Libxvds.WI_GetScaledAttributeByID(ModHandle, GroupID, BinNumber, FormatType, AttributeID, data, Key);
+            var retVal = XvdsApiMono.WI_GetScaledAttributeByID(ModHandle, GroupID, BinNumber, FormatType, AttributeID, data, Key);
             CopyUtf32BufferIntoStringBuilder(data, Value);
             return retVal;
         }
@@ -639,7 +639,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetScaledAttributeByName(int ModHandle, int GroupID, long BinNumber, DescriptionType FormatType, string AttributeName, StringBuilder Value)
         {
             var data = CreateUtf32BufferFromStringBuilder(Value, Value.Capacity);
-            var retVal = Libxvds.WI_GetScaledAttributeByName(ModHandle, GroupID, BinNumber, FormatType, AttributeName, data);
+            var retVal = XvdsApiMono.WI_GetScaledAttributeByName(ModHandle, GroupID, BinNumber, FormatType, AttributeName, data);
             CopyUtf32BufferIntoStringBuilder(data, Value);
             return retVal;
         }
@@ -650,7 +650,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_GetScaledAttributeByName(int ModHandle, int GroupID, long BinNumber, DescriptionType FormatType, string AttributeName, StringBuilder Value, int Key)
         {
             var data = CreateUtf32BufferFromStringBuilder(Value, Value.Capacity);
-            var retVal = Libxvds.WI_GetScaledAttributeByName(ModHandle, GroupID, BinNumber, FormatType, AttributeName, data, Key);
+            var retVal = XvdsApiMono.WI_GetScaledAttributeByName(ModHandle, GroupID, BinNumber, FormatType, AttributeName, data, Key);
             CopyUtf32BufferIntoStringBuilder(data, Value);
             return retVal;
         }
@@ -672,7 +672,7 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetVDSIDsForPID(int ModHandle, uint PID, short MaxBufSize, uint[] Vdsids, out short VdsidCount)
         {
-            return Libxvds.WI_GetVDSIDsForPID(ModHandle, PID, MaxBufSize, Vdsids, out VdsidCount);
+            return XvdsApiMono.WI_GetVDSIDsForPID(ModHandle, PID, MaxBufSize, Vdsids, out VdsidCount);
         }
 
         /// <summary>
@@ -680,14 +680,14 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetVdsIdsFromUdiList(int lModHandle, int[] adwUdisIn, uint dwUdisInCount, uint[] adwVdsIdsOut, ref uint dwVdsIdsOutCount)
         {
-            return Libxvds.WI_GetVdsIdsFromUdiList(lModHandle, adwUdisIn, dwUdisInCount, adwVdsIdsOut, out dwVdsIdsOutCount);
+            return XvdsApiMono.WI_GetVdsIdsFromUdiList(lModHandle, adwUdisIn, dwUdisInCount, adwVdsIdsOut, out dwVdsIdsOutCount);
         }
 
         public short WI_GetVehicleBinInfo(int ModHandle, short VehicleIndex, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength, out string ASCIIName, short MaxASCIINameLength)
         {
             var name = new byte[MaxASCIINameLength];
             var desc = CreateUtf32BufferFromStringBuilder(Description, DescriptionLength);
-            var retVal = Libxvds.WI_GetVehicleBinInfo(ModHandle, VehicleIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
+            var retVal = XvdsApiMono.WI_GetVehicleBinInfo(ModHandle, VehicleIndex, DescriptionType, desc, DescriptionLength, name, MaxASCIINameLength);
             ASCIIName = Encoding.UTF8.GetString(name, 0, name.Length).TrimEnd('\0');
             CopyUtf32BufferIntoStringBuilder(desc, Description);
             return retVal;
@@ -695,12 +695,12 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_GetVehicleCount(int ModHandle, out short VehicleCount)
         {
-            return Libxvds.WI_GetVehicleCount(ModHandle, out VehicleCount);
+            return XvdsApiMono.WI_GetVehicleCount(ModHandle, out VehicleCount);
         }
 
         public short WI_IncrementUsageCount(int ModuleID)
         {
-            return Libxvds.WI_IncrementUsageCount(ModuleID);
+            return XvdsApiMono.WI_IncrementUsageCount(ModuleID);
         }
 
         /// <summary>
@@ -708,7 +708,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_Initialize(string Transport, string Language)
         {
-            return Libxvds.WI_Initialize(Transport, Language);
+            return XvdsApiMono.WI_Initialize(Transport, Language);
         }
 
         public short WI_LoadResourceString(int ModHandle, int ResID, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength)
@@ -718,27 +718,27 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_RefreshAutoIDList(AutoIdScanMode scanMode)
         {
-            return Libxvds.WI_RefreshAutoIDList(scanMode);
+            return XvdsApiMono.WI_RefreshAutoIDList(scanMode);
         }
 
         public short WI_RegisterModule(out int ModHandle, int Index, string Language, string FileName)
         {
-            return Libxvds.WI_RegisterModule(out ModHandle, Index, Language, FileName);
+            return XvdsApiMono.WI_RegisterModule(out ModHandle, Index, Language, FileName);
         }
 
         public short WI_RegisterModuleEx(out int ModHandle, int ModuleID, string Language, string BinFileName, string RP1210Name)
         {
-            return Libxvds.WI_RegisterModuleEx(out ModHandle, ModuleID, Language, BinFileName, RP1210Name);
+            return XvdsApiMono.WI_RegisterModuleEx(out ModHandle, ModuleID, Language, BinFileName, RP1210Name);
         }
 
         public short WI_RegisterWithModuleInfo(out int ModHandle, int Index, string Language, string RP1210Name, byte[] pModuleInfo)
         {
-            return Libxvds.WI_RegisterWithModuleInfo(out ModHandle, Index, Language, RP1210Name, pModuleInfo);
+            return XvdsApiMono.WI_RegisterWithModuleInfo(out ModHandle, Index, Language, RP1210Name, pModuleInfo);
         }
 
         public short WI_RetrieveFaultCodes(int ModHandle)
         {
-            return Libxvds.WI_RetrieveFaultCodes(ModHandle);
+            return XvdsApiMono.WI_RetrieveFaultCodes(ModHandle);
         }
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_RunVehicleAppCommand(int ModHandle, VehicleAppCommand Command, StringBuilder IOParam, ref short IOParamBufSize, byte[] IOParamRaw, ref short IOParamRawBufSize, ref int Result)
         {
             var data = CreateUtf32BufferFromStringBuilder(IOParam, IOParamBufSize);
-            var retVal = Libxvds.WI_RunVehicleAppCommand(ModHandle, Command, data, ref IOParamBufSize, IOParamRaw, ref IOParamRawBufSize, ref Result);
+            var retVal = XvdsApiMono.WI_RunVehicleAppCommand(ModHandle, Command, data, ref IOParamBufSize, IOParamRaw, ref IOParamRawBufSize, ref Result);
             CopyUtf32BufferIntoStringBuilder(data, IOParam);
             return retVal;
         }
@@ -761,19 +761,19 @@ namespace Torlalor.Mobile.Droid.Model
         public short WI_SendUIMsgResp(int ModHandle, short Selection, string Data)
         {
             var data = CreateUtf32BufferFromString(Data);
-            var retVal = Libxvds.WI_SendUIMsgResp(ModHandle, Selection, data);
+            var retVal = XvdsApiMono.WI_SendUIMsgResp(ModHandle, Selection, data);
             Data = CreateStringFromUtf32Buffer(data);
             return retVal;
         }
 
         public short WI_SetAbort(int ModHandle, bool AbortFlag)
         {
-            return Libxvds.WI_SetAbort(ModHandle, AbortFlag);
+            return XvdsApiMono.WI_SetAbort(ModHandle, AbortFlag);
         }
 
         public short WI_SetAllFaultsCleared(int ModHandle)
         {
-            return Libxvds.WI_SetAllFaultsCleared(ModHandle);
+            return XvdsApiMono.WI_SetAllFaultsCleared(ModHandle);
         }
 
         /// <summary>
@@ -781,17 +781,17 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_SetConnectionStatusCallBack(ConnectionStatusCallback Func)
         {
-            return Libxvds.WI_SetConnectionStatusCallBack(Func);
+            return XvdsApiMono.WI_SetConnectionStatusCallBack(Func);
         }
 
         public short WI_SetDataInputMsgCallBack(DataInputMsgCallback Func)
         {
-            return Libxvds.WI_SetDataInputMsgCallBack(Func);
+            return XvdsApiMono.WI_SetDataInputMsgCallBack(Func);
         }
 
         public short WI_SetDatapointCallBack(DatapointCallback Func)
         {
-            return Libxvds.WI_SetDatapointCallBack(Func);
+            return XvdsApiMono.WI_SetDatapointCallBack(Func);
         }
 
         public short WI_SetDefaultBus(short Bus)
@@ -819,7 +819,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_SetDPNotify(int ModHandle, uint Vdsid, NotificationType NotifType, bool OneShot, out int Cookie)
         {
-            return Libxvds.WI_SetDPNotify(ModHandle, Vdsid, NotifType, OneShot, out Cookie);
+            return XvdsApiMono.WI_SetDPNotify(ModHandle, Vdsid, NotifType, OneShot, out Cookie);
         }
 
         /// <summary>
@@ -827,32 +827,32 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_SetDPNotifyEx(int ModHandle, uint[] Vdsids, short VdsidCount, NotificationType NotifType, bool OneShot)
         {
-            return Libxvds.WI_SetDPNotifyEx(ModHandle, Vdsids, VdsidCount, NotifType, OneShot);
+            return XvdsApiMono.WI_SetDPNotifyEx(ModHandle, Vdsids, VdsidCount, NotifType, OneShot);
         }
 
         public short WI_SetDPNotifyWithReasonCallBack(DatapointWithReasonCallback func)
         {
-            return Libxvds.WI_SetDPNotifyWithReasonCallBack(func);
+            return XvdsApiMono.WI_SetDPNotifyWithReasonCallBack(func);
         }
 
         public short WI_SetEnumType(int ModHandle, short EnumType)
         {
-            return Libxvds.WI_SetEnumType(ModHandle, EnumType);
+            return XvdsApiMono.WI_SetEnumType(ModHandle, EnumType);
         }
 
         public short WI_SetFaultCodeCallBack(FaultCodeCallback Func)
         {
-            return Libxvds.WI_SetFaultCodeCallBack(Func);
+            return XvdsApiMono.WI_SetFaultCodeCallBack(Func);
         }
 
         public short WI_SetFaultGroupCleared(int ModHandle, uint FaultGroupID)
         {
-            return Libxvds.WI_SetFaultGroupCleared(ModHandle, FaultGroupID);
+            return XvdsApiMono.WI_SetFaultGroupCleared(ModHandle, FaultGroupID);
         }
 
         public short WI_SetFaultInfoCallBack(FaultInfoCallback Func)
         {
-            return Libxvds.WI_SetFaultInfoCallBack(Func);
+            return XvdsApiMono.WI_SetFaultInfoCallBack(Func);
         }
 
         /// <summary>
@@ -860,37 +860,37 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_SetFaultNotify(int ModHandle, uint Vdsid, NotificationType NotifType, bool OneShot, out int Cookie)
         {
-            return Libxvds.WI_SetFaultNotify(ModHandle, Vdsid, NotifType, OneShot, out Cookie);
+            return XvdsApiMono.WI_SetFaultNotify(ModHandle, Vdsid, NotifType, OneShot, out Cookie);
         }
 
         public short WI_SetGaugeMsgCallBack(GaugeMsgCallback Func)
         {
-            return Libxvds.WI_SetGaugeMsgCallBack(Func);
+            return XvdsApiMono.WI_SetGaugeMsgCallBack(Func);
         }
 
         public short WI_SetGeneralMsgCallBack(GeneralMsgCallback Func)
         {
-            return Libxvds.WI_SetGeneralMsgCallBack(Func);
+            return XvdsApiMono.WI_SetGeneralMsgCallBack(Func);
         }
 
         public short WI_SetGenericDataInputMsgCallBack(GenericDataInputMsgCallback Func)
         {
-            return Libxvds.WI_SetGenericDataInputMsgCallBack(Func);
+            return XvdsApiMono.WI_SetGenericDataInputMsgCallBack(Func);
         }
 
         public short WI_SetGenericMsgCallBack(GenericMsgCallback Func)
         {
-            return Libxvds.WI_SetGenericMsgCallBack(Func);
+            return XvdsApiMono.WI_SetGenericMsgCallBack(Func);
         }
 
         public short WI_SetHeartBeatStatusCallBack(HeartbeatCallback Func)
         {
-            return Libxvds.WI_SetHeartBeatStatusCallBack(Func);
+            return XvdsApiMono.WI_SetHeartBeatStatusCallBack(Func);
         }
 
         public short WI_SetModNotify(int ModHandle)
         {
-            return Libxvds.WI_SetModNotify(ModHandle);
+            return XvdsApiMono.WI_SetModNotify(ModHandle);
         }
 
         public short WI_SetNotifyHandler(NotifyCallback Func, Object Context)
@@ -900,7 +900,7 @@ namespace Torlalor.Mobile.Droid.Model
 
         public short WI_SetProfileString(int ModHandle, string SectionName, string KeyName, string Value, out int KeySet)
         {
-            return Libxvds.WI_SetProfileString(ModHandle, SectionName, KeyName, Value, out KeySet);
+            return XvdsApiMono.WI_SetProfileString(ModHandle, SectionName, KeyName, Value, out KeySet);
         }
 
         public short WI_SetSystemBundleInfo(short SystemBundle, byte Major, byte Minor, byte Revision, byte GenericParam)
@@ -918,12 +918,12 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_SubscribeForDPNotifications(int lModHandle, uint[] ulVdsid, short count, NotificationType entType, [MarshalAs(UnmanagedType.Bool)] bool bOneShot, [MarshalAs(UnmanagedType.Bool)] bool bCurrentValueNotifyEnabled)
         {
-            return Libxvds.WI_SubscribeForDPNotifications(lModHandle, ulVdsid, count, entType, bOneShot, bCurrentValueNotifyEnabled);
+            return XvdsApiMono.WI_SubscribeForDPNotifications(lModHandle, ulVdsid, count, entType, bOneShot, bCurrentValueNotifyEnabled);
         }
 
         public short WI_GetCurrentPowerState(out PowerSource Power_Source, out BatteryStatus Battery_Flag, out uint Battery_Charge_Percent)
         {
-            return Libxvds.WI_GetCurrentPowerState(out Power_Source, out Battery_Flag, out Battery_Charge_Percent);
+            return XvdsApiMono.WI_GetCurrentPowerState(out Power_Source, out Battery_Flag, out Battery_Charge_Percent);
         }
 
         /// <summary>
@@ -932,22 +932,22 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_SubscribePowerNotifications(out short Cookie, PowerNotificationCallback Func, ref IntPtr Param)
         {
-            return Libxvds.WI_SubscribePowerNotifications(out Cookie, Func, ref Param);
+            return XvdsApiMono.WI_SubscribePowerNotifications(out Cookie, Func, ref Param);
         }
 
         public short WI_UnsubscribePowerNotifications(short Cookie)
         {
-            return Libxvds.WI_UnsubscribePowerNotifications(Cookie);
+            return XvdsApiMono.WI_UnsubscribePowerNotifications(Cookie);
         }
 
         public short WI_UnregisterModule(int ModHandle)
         {
-            return Libxvds.WI_UnregisterModule(ModHandle);
+            return XvdsApiMono.WI_UnregisterModule(ModHandle);
         }
 
         public short WI_UnregisterModules()
         {
-            return Libxvds.WI_UnregisterModules();
+            return XvdsApiMono.WI_UnregisterModules();
         }
 
         /// <summary>

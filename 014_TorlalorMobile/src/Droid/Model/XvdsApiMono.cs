@@ -30,8 +30,8 @@ namespace Torlalor.Mobile.Droid.Model
         /// back into it, and the marshaler has to copy the result back to the managed string.
         /// </summary>
         [DllImport(LibraryName, EntryPoint = "WI_Initialize", CharSet = CharSet.Unicode)]
-        public static extern Int16 WI_Initialize([MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String Transport,
-                                                 [Out, In, MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String Language);
+        public static extern Int16 WI_Initialize([MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String Transport,
+                                                 [Out, In, MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String Language);
 
         [DllImport(LibraryName, EntryPoint = "WI_Destroy", CharSet = CharSet.Unicode)]
         public static extern Int16 WI_Destroy();
@@ -49,8 +49,8 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         [DllImport(LibraryName, EntryPoint = "WI_RegisterModule", CharSet = CharSet.Unicode)]
         public static extern Int16 WI_RegisterModule(out Int32 ModHandle, Int32 Index,
-                                                     [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String Language,
-                                                     [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String FileName);
+                                                     [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String Language,
+                                                     [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String FileName);
 
         /// <summary>
         /// Language, BinFileName and RP1210Name all go through the UTF-32 marshaler. Giving any of
@@ -58,9 +58,9 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         [DllImport(LibraryName, EntryPoint = "WI_RegisterModuleEx", CharSet = CharSet.Unicode)]
         public static extern Int16 WI_RegisterModuleEx(out Int32 ModHandle, Int32 ModuleID,
-                                                       [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String Language,
-                                                       [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String BinFileName,
-                                                       [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String RP1210Name);
+                                                       [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String Language,
+                                                       [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String BinFileName,
+                                                       [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String RP1210Name);
 
         /// <summary>
         /// pModuleInfo is passed as a raw byte block with no length, so the native side has to know
@@ -68,8 +68,8 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         [DllImport(LibraryName, EntryPoint = "WI_RegisterWithModuleInfo", CharSet = CharSet.Unicode)]
         public static extern Int16 WI_RegisterWithModuleInfo(out Int32 ModHandle, Int32 Index,
-                                                             [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String Language,
-                                                             [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Model.Utf32StringMarshaler")] String RP1210Name,
+                                                             [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String Language,
+                                                             [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Torlalor.Mobile.Droid.Utf32StringMarshaler")] String RP1210Name,
                                                              Byte[] pModuleInfo);
 
         [DllImport(LibraryName, EntryPoint = "WI_GetNumModules", CharSet = CharSet.Unicode)]

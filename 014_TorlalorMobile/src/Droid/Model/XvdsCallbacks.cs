@@ -38,23 +38,23 @@ namespace Torlalor.Mobile.Droid.Model
             set { _callbacks = value; }
         }
 
-        public ConnectionStatusCallback ConnectionStatusCallback => Callbacks.ConnectionStatusCallback;
+        public ConnectionStatusCallback ConnectionStatusCallback => DroidCallbacks.ConnectionStatus;
 
-        public DataInputMsgCallback DataInputMessageCallback => Callbacks.DataInputMessageCallback;
+        public DataInputMsgCallback DataInputMessageCallback => DroidCallbacks.DataInputMsg;
 
-        public DatapointWithReasonCallback DatapointCallback => Callbacks.DatapointCallback;
+        public DatapointWithReasonCallback DatapointCallback => DroidCallbacks.Datapoint;
 
-        public FaultCodeCallback FaultCodeCallback => Callbacks.FaultCodeCallback;
+        public FaultCodeCallback FaultCodeCallback => DroidCallbacks.FaultCode;
 
-        public FaultInfoCallback FaultInformationCallback => Callbacks.FaultInformationCallback;
+        public FaultInfoCallback FaultInformationCallback => DroidCallbacks.FaultInformation;
 
-        public GaugeMsgCallback GaugeMessageCallback => Callbacks.GaugeMessageCallback;
+        public GaugeMsgCallback GaugeMessageCallback => DroidCallbacks.GaugeMessage;
 
-        public GeneralMsgCallback GeneralMessageCallback => Callbacks.GeneralMessageCallback;
+        public GeneralMsgCallback GeneralMessageCallback => DroidCallbacks.GeneralMessage;
 
-        public GenericDataInputMsgCallback GenericDataInputMessageCallback => Callbacks.GenericDataInputMessageCallback;
+        public GenericDataInputMsgCallback GenericDataInputMessageCallback => DroidCallbacks.GenericDataInputMessage;
 
-        public GenericMsgCallback GenericMessageCallback => Callbacks.GenericMessageCallback;
+        public GenericMsgCallback GenericMessageCallback => DroidCallbacks.GenericMessage;
 
         /// <summary>
         /// Returns null rather than a delegate from Callbacks, so the library gets no

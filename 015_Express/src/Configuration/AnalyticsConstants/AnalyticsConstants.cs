@@ -1,5 +1,7 @@
-namespace Express.Configuration.AnalyticsConstants
+namespace Express.Configuration
 {
+    public static class AnalyticsConstants
+    {
     /// <summary>
     /// Categories and actions are sent as enum names, so renaming a member changes reported
     /// analytics events.
@@ -76,4 +78,5 @@ namespace Express.Configuration.AnalyticsConstants
         UserSignedUpDuringOfficeApply,
         SkillsAddedDuringOfficeApply
     }
+}
 }

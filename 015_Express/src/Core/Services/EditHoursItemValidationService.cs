@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Express.Enums;
 using Express.Helpers;
 using Express.Interfaces;
 using Express.Models;
@@ -36,7 +35,7 @@ namespace Express.Core.Services
 
             validationResults.Add(new ValidationResult
             {
-                IsValid = clockIn == null || (clockIn >= jobDetails.AssignmentStart && (jobDetails.AssignmentEnd == null || (clockIn <= Helpers.TimeHelpers.EndOfDay((DateTime)jobDetails.AssignmentEnd)))),
+                IsValid = clockIn == null || (clockIn >= jobDetails.AssignmentStart && (jobDetails.AssignmentEnd == null || (clockIn <= Express.Helpers.TimeHelpers.EndOfDay((DateTime)jobDetails.AssignmentEnd)))),
                 Message = GetTranslation("WorkTimeMustBeWithinJobAssignmentDates")
             });
             return validationResults;
@@ -51,7 +50,7 @@ namespace Express.Core.Services
             // EarliestPossible applies.
             var currentTimeCardDay = timecard.Days.ElementAtOrDefault(currentPageIndex-1);
             if (currentTimeCardDay != null)
-                previousShiftEndTime = TimeHelpers.GetLatestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.EntryPoint)?.EndTime, previousShiftEndTime);
+                previousShiftEndTime = TimeHelpers.GetLatestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Shift)?.EndTime, previousShiftEndTime);
 
             return new ValidationResult
             {
@@ -73,7 +72,7 @@ namespace Express.Core.Services
             validationResults.Add(ValidateClockOutBeforeNextShift(timecard, currentPageIndex, clockOut));
 
             // Unlike clock-in, a null DateTimeItem fails here even when DateHasValue was true.
-            validationResults.Add(new ValidationResult { IsValid = clockOut != null && clockOut >= jobDetails.AssignmentStart && (jobDetails.AssignmentEnd == null || (clockOut <= Helpers.TimeHelpers.EndOfDay((DateTime)jobDetails.AssignmentEnd))), Message = GetTranslation("WorkTimeMustBeWithinJobAssignmentDates") });
+            validationResults.Add(new ValidationResult { IsValid = clockOut != null && clockOut >= jobDetails.AssignmentStart && (jobDetails.AssignmentEnd == null || (clockOut <= Express.Helpers.TimeHelpers.EndOfDay((DateTime)jobDetails.AssignmentEnd))), Message = GetTranslation("WorkTimeMustBeWithinJobAssignmentDates") });
             return validationResults;
         }
 
@@ -85,7 +84,7 @@ namespace Express.Core.Services
             // LastPossible wins.
             var currentTimeCardDay = timecard.Days.ElementAtOrDefault(currentPageIndex + 1);
             if (currentTimeCardDay != null)
-                nextShiftStartTime = TimeHelpers.GetEarliestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.EntryPoint)?.StartTime, nextShiftStartTime);
+                nextShiftStartTime = TimeHelpers.GetEarliestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Shift)?.StartTime, nextShiftStartTime);
 
             return new ValidationResult
             {

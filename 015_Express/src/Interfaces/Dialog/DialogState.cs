@@ -9,6 +9,7 @@ namespace Express.Interfaces.Dialog
         Ok,
         Error,
         Dismiss,
-        Spinner
+        Spinner,
+        HUDDismissible
     }
 }

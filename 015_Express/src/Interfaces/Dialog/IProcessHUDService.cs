@@ -32,5 +32,10 @@ namespace Express.Interfaces.Dialog
         /// Fades dialogs out while block runs.
         /// </summary>
         Task FadeOutUntilBlockExecutionAsync(bool animated, Func<Task> block);
+        void AddListingsFound(System.Collections.IEnumerable listings);
+        bool IsAlreadyAlertingUserAbout(ProcessHUDAlertType alertType);
+        Task<bool> IsAlreadyAlertingUserAboutIssueAsync(ProcessHUDAlertType alertType);
+        void HideAlert(ProcessHUDAlertType alertType);
+        Task ShowAndHideAlertAsync(ProcessHUDAlertType alertType);
     }
 }

@@ -8,6 +8,10 @@ namespace Express.Models.Search
         MapAllSearchResults,
         MapFocusedSearchResults,
         ListAllSearchResults,
-        ListFocusedSearchResults
+        ListFocusedSearchResults,
+        Minimized,
+        OfficeMinimized,
+        Conroll,
+        OffictConroll
     }
 }

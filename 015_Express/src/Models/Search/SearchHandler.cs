@@ -93,7 +93,7 @@ namespace Express.Models.Search
 
 			// Cached fetches force the cached response; normal fetches leave the choice to the
 			// service.
-			var requestMode = cached ? CachedRequestMode.Force : CachedRequestMode.Auto;
+			var requestMode = cached ? CachedRequestMode.Cached : CachedRequestMode.Auto;
 			if (_searchSettingsService.GetSearchMode() == SearchMode.Jobs)
 			{
 				await SearchJobs(requestMode);
@@ -131,7 +131,7 @@ namespace Express.Models.Search
 		private async Task ExtendAppliedOffices(IFindOfficeResponse officeResponse)
 		{
 			// Only offices the user has applied to are looked up; matching is by SiteCtlNum.
-			var trackedOfficesResponse = await _dataContext.OfficesService.GetTrackedOffices(Express.MobileApi.Dto.Parameters.Shared.Enums.TrackedOfficeStatus.applied);
+			var trackedOfficesResponse = await _dataContext.OfficesService.GetTrackedOffices(Express.MobileApi.Dto.Parameters.Shared.Enums.TrackedOfficeStatus.Applied);
 			if (trackedOfficesResponse.Value != null)
 			{
 				foreach (var office in officeResponse.Offices)
@@ -305,7 +305,7 @@ namespace Express.Models.Search
 		{
 			var distance = _searchSettingsService.GetFilterRadius();
 			var radiusUnits = _searchSettingsService.GetDistance();
-			if (radiusUnits?.Unit == DistanceUnit.Mi)
+			if (radiusUnits?.Unit == DistanceUnit.Miles)
 				distance = UnitsHelper.MilesToKilometers(distance);
 			return UnitsHelper.KilometersToMeters(distance * 1.2);
 		}

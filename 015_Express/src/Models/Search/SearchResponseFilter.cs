@@ -32,7 +32,7 @@ namespace Express.Models.Search
 			{
 				MaxSearchRadius = _searchSettingsService.GetMaxRadius(),
 				MinSearchRadius = _searchSettingsService.GetMinRadius(),
-				SortingType = searchSortingType == RefineMessage.SortingBy.Default ? defaultSortingType : searchSortingType,
+				SortingType = searchSortingType == RefineMessage.SortingBy.Unspecified ? defaultSortingType : searchSortingType,
 				ViewType = JobSearchViewType.Search,
 				CurrentSearchRadius = _searchSettingsService.GetFilterRadius(),
 				SearchMode = _searchSettingsService.GetSearchMode(),

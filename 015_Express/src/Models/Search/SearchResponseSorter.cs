@@ -25,7 +25,7 @@ namespace Express.Models.Search
 		{
 			if (offices == null)
 				return new List<OfficeResponseViewModel>();
-			if (sortingType == RefineMessage.SortingBy.Default)
+			if (sortingType == RefineMessage.SortingBy.Unspecified)
 				sortingType = _searchSettingsService.GetDefaultOfficeSortingType();
 
 			switch (sortingType)
@@ -46,7 +46,7 @@ namespace Express.Models.Search
 		{
 			if (jobs == null)
 				return new List<JobResponseViewModel>();
-			if (sortingType == RefineMessage.SortingBy.Default)
+			if (sortingType == RefineMessage.SortingBy.Unspecified)
 				sortingType = _searchSettingsService.GetDefaultJobSortingType();
 
 			switch (sortingType)

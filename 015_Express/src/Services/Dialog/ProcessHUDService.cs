@@ -226,7 +226,7 @@ namespace Express.Services.Dialog
             var settingsResponse = await _webSettingsService.GetCachedSettings();
             // A missing setting or text that is not a boolean leaves the state false, which picks
             // the "reporting off" message.
-            bool.TryParse(settingsResponse?.TryGetValue(SettingType.IsAutomatedReportingEnabledForAndroid), out var automatedReportingState);
+            bool.TryParse(settingsResponse?.TryGetValue(SettingType.AutomatedReportingOfSystemError), out var automatedReportingState);
             // Must run before ShowError, since it fills an empty title and message from the
             // reporting state.
             parameters.UpdateTitleAndMessage(automatedReportingState);
@@ -383,6 +383,49 @@ namespace Express.Services.Dialog
             await block();
             Release();
             FadeInAllDialogs(animated);
+        }
+
+        /// <summary>
+        /// Alerts shown now; an alert type leaves the set when it is hidden or its banner closes.
+        /// </summary>
+        private readonly HashSet<ProcessHUDAlertType> _activeAlerts = new HashSet<ProcessHUDAlertType>();
+
+        /// <summary>
+        /// Number of listings the last search found, shown with the banners.
+        /// </summary>
+        public int ListingsFound { get; private set; }
+
+        public void AddListingsFound(System.Collections.IEnumerable listings)
+        {
+            ListingsFound = listings?.Cast<object>().Count() ?? 0;
+        }
+
+        public bool IsAlreadyAlertingUserAbout(ProcessHUDAlertType alertType) => _activeAlerts.Contains(alertType);
+
+        public Task<bool> IsAlreadyAlertingUserAboutIssueAsync(ProcessHUDAlertType alertType) => Task.FromResult(IsAlreadyAlertingUserAbout(alertType));
+
+        public void HideAlert(ProcessHUDAlertType alertType)
+        {
+            _activeAlerts.Remove(alertType);
+        }
+
+        /// <summary>
+        /// Shows the banner of the alert for the default HUD time, then hides it.
+        /// </summary>
+        public async Task ShowAndHideAlertAsync(ProcessHUDAlertType alertType)
+        {
+            _activeAlerts.Add(alertType);
+            try
+            {
+                var text = alertType == ProcessHUDAlertType.Location
+                    ? General.ItAppearsYourLocationIsDisabled
+                    : General.EnablePushNotifications;
+                await ShowDialogAsync(new AsyncOkDialogParameters(text) { Type = DialogState.FriendlyMessage, Duration = ProcessHUDConstants.DefaultHUDTime });
+            }
+            finally
+            {
+                _activeAlerts.Remove(alertType);
+            }
         }
 
         protected abstract IStandardDialog CreateStandardDialog();

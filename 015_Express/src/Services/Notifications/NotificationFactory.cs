@@ -48,15 +48,15 @@ namespace Express.Services.Notifications
                 // without a warning.
                 switch (notification.Type)
                 {
-                    case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.InterviewScheduledNotification:
+                    case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.InterviewScheduled:
                         payload = CreateNotificationPayload<InterviewScheduledPayload>(notification);
                         break;
-                    case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.ConfirmTimesheetReminder:
+                    case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.EndOfFirstDay:
                         payload = CreateNotificationPayload<EndOfFirstDayPayload>(notification);
                         break;
                     case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.JobOfferOneDayLeft:
                     case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.JobOfferNewCount:
-                    case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.HiredForNow:
+                    case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.UserAssigned:
                         payload = CreateNotificationPayload<AssignedJobPayload>(notification);
                         break;
                     case MobileApi.Dto.Parameters.Notification.Enums.NotificationType.TimesheetDecision:

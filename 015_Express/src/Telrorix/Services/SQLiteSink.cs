@@ -1,10 +1,10 @@
-using Telrorix.Models;
-using Telrorix.Services.Persistence;
+using Express.Models;
+using Express.Services.Persistence;
 using Serilog.Core;
 using Serilog.Events;
 using System;
 
-namespace Telrorix.Services
+namespace Express.Services
 {
     /// <summary>
     /// Serilog sink that writes each event as a LogEntry through the database logger service;

@@ -3,24 +3,24 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using Telrorix.Configuration;
-using Telrorix.Core.Services.Data;
-using Telrorix.Core.Services.Rest;
-using Telrorix.Extensions;
-using Telrorix.Helpers;
-using Telrorix.Interfaces;
-using Telrorix.Messages;
-using Telrorix.Models;
-using Telrorix.MobileApi.Dto.Interfaces.Jobs;
-using Telrorix.MobileApi.Dto.Interfaces.Office;
-using Telrorix.MobileApi.Dto.Interfaces.Settings;
-using Telrorix.MobileApi.Dto.Parameters.Settings;
-using Telrorix.Services.Data.Impl.Rest;
+using Express.Configuration;
+using Express.Core.Services.Data;
+using Express.Core.Services.Rest;
+using Express.Extensions;
+using Express.Helpers;
+using Express.Interfaces;
+using Express.Messages;
+using Express.Models;
+using Express.MobileApi.Dto.Interfaces.Jobs;
+using Express.MobileApi.Dto.Interfaces.Office;
+using Express.MobileApi.Dto.Interfaces.Settings;
+using Express.MobileApi.Dto.Parameters.Settings;
+using Express.Services.Data.Impl.Rest;
 using MvvmCross.Plugin.Messenger;
 using Serilog;
-using static Telrorix.Configuration.AnalyticsConstants;
+using static Express.Configuration.AnalyticsConstants;
 
-namespace Telrorix.Services
+namespace Express.Services
 {
     /// <summary>
     /// Shares pay statements, the app link, job offers and offices as plain text through the text
@@ -59,7 +59,7 @@ namespace Telrorix.Services
                 var subject = Resources.General.ShareAppMessageSubject;
                 // Any missing layer (null response, null value or no AndroidAppUrl setting) leaves
                 // appLink null, which the fallback below replaces.
-                var appLink = (await dataContext.WebSettingsService.GetSettingsAsync())?.Value?.GetValue(SettingType.AndroidAppUrl);
+                var appLink = (await dataContext.WebSettingsService.GetSettingsAsync())?.Value?.GetValue(SettingType.AppStoreApplicationUrl);
 
                 if (appLink.IsNullOrEmpty())
                 {
@@ -125,13 +125,13 @@ namespace Telrorix.Services
             var branches = new StringBuilder();
             // The message is followed by a newline and each office line starts with another,
             // giving a blank line between entries; Trim below removes the trailing newline.
-            var sb = new StringBuilder($"{shareMessage}{global::System.Environment.NewLine}");
+            var sb = new StringBuilder($"{shareMessage}{(global::System.Environment.NewLine)}");
 
             foreach (var office in officesList)
             {
                 branches.Append(office.OfficeName ?? "");
 
-                sb.AppendLine($"{global::System.Environment.NewLine}{office.OfficeName} {office.OfficeUrl ?? "http://www.jobsportal.example"}");
+                sb.AppendLine($"{(global::System.Environment.NewLine)}{office.OfficeName} {office.OfficeUrl ?? "http://www.jobsportal.example"}");
                 
                 // Compares by reference to the last item, so if the same office object appears
                 // twice, the separator is skipped after its earlier copy too.
@@ -185,7 +185,7 @@ namespace Telrorix.Services
         async Task<string> GetJobsBaseUrl(IDataContext dataContext)
         {
             var response = await dataContext.WebSettingsService.GetSettingsAsync();
-            var baseUrl = response?.Value?.GetValue(SettingType.SearchIdUrl);
+            var baseUrl = response?.Value?.GetValue(SettingType.JobLinkBaseUrl);
 
             // Falls back to the default job URL when the settings call yields nothing or an empty
             // value.

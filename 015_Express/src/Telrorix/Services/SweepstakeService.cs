@@ -1,16 +1,16 @@
-using Telrorix.Core.Services.Data;
-using Telrorix.Interfaces;
-using Telrorix.Messages;
-using Telrorix.Services.Data.Impl.Rest;
-using Telrorix.Services.Strategies.Sweepstake;
-using Telrorix.Utils;
-using Telrorix.Utils.Interfaces;
+using Express.Core.Services.Data;
+using Express.Interfaces;
+using Express.Messages;
+using Express.Services.Data.Impl.Rest;
+using Express.Services.Strategies.Sweepstake;
+using Express.Utils;
+using Express.Utils.Interfaces;
 using MvvmCross.Plugin.Messenger;
 using Serilog;
 using System;
 using System.Threading.Tasks;
 
-namespace Telrorix.Services
+namespace Express.Services
 {
     /// <summary>
     /// Decides when to run the sweepstake: on a scheduled campaign time if one is stored, otherwise

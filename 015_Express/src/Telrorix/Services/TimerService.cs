@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-namespace Telrorix.Services
+namespace Express.Services
 {
     /// <summary>
     /// Repeating or one-shot timer driven by Task.Delay; ticks run on whatever context resumes

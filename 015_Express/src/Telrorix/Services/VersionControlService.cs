@@ -1,16 +1,16 @@
-using Telrorix.Configuration;
-using Telrorix.Core.Services.Data;
-using Telrorix.Core.Services.Rest;
-using Telrorix.Interfaces;
-using Telrorix.Messages;
-using Telrorix.MobileApi.Dto.Interfaces.Settings;
-using Telrorix.MobileApi.Dto.Parameters;
-using Telrorix.MobileApi.Dto.Parameters.Settings;
-using Telrorix.Models.Settings;
-using Telrorix.Resources;
-using Telrorix.Services.Data;
-using Telrorix.Services.Data.Impl.Rest;
-using Telrorix.Services.Support;
+using Express.Configuration;
+using Express.Core.Services.Data;
+using Express.Core.Services.Rest;
+using Express.Interfaces;
+using Express.Messages;
+using Express.MobileApi.Dto.Interfaces.Settings;
+using Express.MobileApi.Dto.Parameters;
+using Express.MobileApi.Dto.Parameters.Settings;
+using Express.Models.Settings;
+using Express.Resources;
+using Express.Services.Data;
+using Express.Services.Data.Impl.Rest;
+using Express.Services.Support;
 using MvvmCross.Plugin.Messenger;
 using Serilog;
 using System;
@@ -18,7 +18,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Telrorix.Services
+namespace Express.Services
 {
     /// <summary>
     /// Checks every hour whether the installed app version is still supported and publishes the

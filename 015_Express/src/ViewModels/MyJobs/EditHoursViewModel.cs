@@ -449,7 +449,7 @@ namespace Express.ViewModels.MyJobs
                                   .Where(e => !e.IsEmpty)
                                   .Select(e => new TimeCardEvent
                                                {
-                                                   EventType = TimeCardEventType.Break,
+                                                   EventType = TimeCardEventType.Unpaid,
                                                    TimeCaptureId = e.TimeCaptureId,
                                                    StartTime = e.StartDateTime.Value,
                                                    EndTime = e.EndDateTime,

@@ -46,7 +46,7 @@ namespace Express.ViewModels.MyJobs
             };
 
             var listItems = viewModel.CurrentDay.Events
-                .Where(e => e.EventType == TimeCardEventType.Break)
+                .Where(e => e.EventType == TimeCardEventType.Unpaid)
                 .OrderBy(e => e.StartTime);
 
             // Starting after the `clock in` view; add the shift's breaks chronologically.

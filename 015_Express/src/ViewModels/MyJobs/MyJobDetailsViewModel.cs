@@ -305,7 +305,7 @@ namespace Express.ViewModels.MyJobs
             var response = await DataContext.MyJobsService
                                             .GetMyJob(
                                                 JobDetails.Key,
-                                                live ? CachedRequestMode.UpdateFromServer : CachedRequestMode.Auto);
+                                                live ? CachedRequestMode.Live : CachedRequestMode.Auto);
 
             // On failure the current details stay as they are and DataUpdated is not raised.
             if (!DtoExtensions.ResponsesContainValue(out Error error, response))

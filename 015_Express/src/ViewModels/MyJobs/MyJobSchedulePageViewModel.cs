@@ -87,7 +87,7 @@ namespace Express.ViewModels.MyJobs
         {
             get
             {
-                if (CurrentStatus != TimeCardDayStatus.Future)
+                if (CurrentStatus != TimeCardDayStatus.Scheduled)
                     return SplatColor.FromKnownColor(KnownColor.Black);
 
                 return ExpressColor.TimeCardGray();
@@ -236,7 +236,7 @@ namespace Express.ViewModels.MyJobs
 
         private List<ITimelineItem> GetTimelineEventViewModels()
         {
-            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.ClockIn);
+            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Shift);
             // With no clock-in, submitted or approved days show an empty timeline. Other days get
             // one blank entry as a placeholder for the clock-in.
             if (clockInEvent == null)
@@ -248,7 +248,7 @@ namespace Express.ViewModels.MyJobs
             }
 
             var timelineEvents = new List<ITimelineItem> { new TimelineEventViewModel(clockInEvent, false) };
-            var breakEvents = Day.Events.Where(e => e.EventType == TimeCardEventType.Break).OrderBy(e => e.StartTime);
+            var breakEvents = Day.Events.Where(e => e.EventType == TimeCardEventType.Unpaid).OrderBy(e => e.StartTime);
             // Breaks are numbered from 1 in order of start time. Count() and ElementAt()
             // re-enumerate the ordered query on each pass.
             for (int i = 0; i < breakEvents.Count(); i++)
@@ -334,9 +334,9 @@ namespace Express.ViewModels.MyJobs
         {
             // Callers check HasClockIn first, because this dereferences the first ClockIn event
             // without a null check.
-            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.ClockIn);
+            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Shift);
 
-            var breakEvents = Day.Events.Where(e => e.EventType == TimeCardEventType.Break).OrderBy(e => e.StartTime);
+            var breakEvents = Day.Events.Where(e => e.EventType == TimeCardEventType.Unpaid).OrderBy(e => e.StartTime);
 
             if (!breakEvents.Any())
                 return (clockInEvent.EndTime ?? DateTime.Now).Subtract(clockInEvent.StartTime);
@@ -373,10 +373,10 @@ namespace Express.ViewModels.MyJobs
                             currentStatus = scheduled + " - " + GetTranslation("Submitted");
                         }
                         break;
-                    case TimeCardDayStatus.NotScheduled:
+                    case TimeCardDayStatus.Off:
                         currentStatus = GetTranslation("NotScheduled");
                         break;
-                    case TimeCardDayStatus.Future:
+                    case TimeCardDayStatus.Scheduled:
                         currentStatus = GetTranslation("Scheduled");
                         break;
                     case TimeCardDayStatus.Removed:
@@ -401,7 +401,7 @@ namespace Express.ViewModels.MyJobs
         {
             get
             {
-                if (CurrentStatus == TimeCardDayStatus.Future)
+                if (CurrentStatus == TimeCardDayStatus.Scheduled)
                     return ExpressColor.TimeCardPurple();
 
                 if (CurrentStatus == TimeCardDayStatus.Active || CurrentStatus == TimeCardDayStatus.Complete)
@@ -428,7 +428,7 @@ namespace Express.ViewModels.MyJobs
         /// </summary>
         private static bool IsEventAfterDateTime(TimelineEventViewModel timelineEvent, DateTime dateTime)
         {
-            if (timelineEvent.Model.EventType == TimeCardEventType.ClockIn)
+            if (timelineEvent.Model.EventType == TimeCardEventType.Shift)
             {
                 if (timelineEvent.IsClockOut)
                 {

@@ -547,7 +547,7 @@ namespace Express.ViewModels.MyJobs
                     //that we have the last time which was entered even after break end
                     //Use case is to prevent the user to be able to clock out 
                     //between the shift of break end and the start of the new shift. 
-                    var lastWorkEndTime = lastDay.Events.First(e => e.EventType == TimeCardEventType.Work)
+                    var lastWorkEndTime = lastDay.Events.First(e => e.EventType == TimeCardEventType.Paid)
                         .EndTime;
 
                     // Refuses a clock in when the previous day's work ended on this shift's date
@@ -585,7 +585,7 @@ namespace Express.ViewModels.MyJobs
 
             var evt = new TimeCardEvent()
             {
-                EventType = TimeCardEventType.Work,
+                EventType = TimeCardEventType.Paid,
                 StartTime = DateTime.SpecifyKind(timeNow, DateTimeKind.Unspecified),
                 Coordinates = currentLocation
             };
@@ -769,7 +769,7 @@ namespace Express.ViewModels.MyJobs
         {
             var breakEvent = new TimeCardEvent()
             {
-                EventType = TimeCardEventType.Break,
+                EventType = TimeCardEventType.Unpaid,
                 StartTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified),
             };
 
@@ -788,7 +788,7 @@ namespace Express.ViewModels.MyJobs
             var day = Pages.ElementAt(CurrentPageIndex).Day;
             // Closes the latest break. LastOrDefault returns null when there is no break, and
             // setting EndTime then throws.
-            day.Events.LastOrDefault(e => e.EventType == TimeCardEventType.Break).EndTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+            day.Events.LastOrDefault(e => e.EventType == TimeCardEventType.Unpaid).EndTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
 
             await UpdateTimeCard();
         }
@@ -797,7 +797,7 @@ namespace Express.ViewModels.MyJobs
         {
             var day = Pages.ElementAt(CurrentPageIndex).Day;
             // Clock out stamps the end of the first work event. It throws if the day has none.
-            day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Work).EndTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+            day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Paid).EndTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
 
             await UpdateTimeCard();
         }

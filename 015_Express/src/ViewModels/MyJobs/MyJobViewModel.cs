@@ -27,7 +27,6 @@ using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using Serilog;
-using View = Express.Services.View;
 using Express.MobileApi.Dto.Interfaces.Interviews;
 using Express.ViewModels;
 
@@ -336,10 +335,10 @@ namespace Express.ViewModels.MyJobs
         {
             await ExecuteInCatchBlockWithErrorHandling(async () =>
             {
-                DetailsEnabled = await ShouldDisplayTab(FeatureSettingType.JobDetailsTab);
-                ScheduleEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.ScheduleTab);
+                DetailsEnabled = await ShouldDisplayTab(FeatureSettingType.MyJobsActiveDetail);
+                ScheduleEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.MyJobsActiveSchedule);
                 // Interviews never get a Location tab, whatever the feature setting says.
-                LocationEnabled = MyJobMode != MyJobMode.AsInterviewView && await ShouldDisplayTab(FeatureSettingType.LocationTab);
+                LocationEnabled = MyJobMode != MyJobMode.AsInterviewView && await ShouldDisplayTab(FeatureSettingType.MyJobsActiveLocation);
 
                 var tuples = new List<Tuple<MyJobState, bool>>
                 {
@@ -463,7 +462,7 @@ namespace Express.ViewModels.MyJobs
                 var beginningOfWeek = _myJobScheduleViewModel.StartingDate.BeginningOfWeek();
 
                 // This is computed from the pages already loaded, before the fresh fetches below.
-                var dayWithStatusActiveExist = _myJobScheduleViewModel.Pages.Any(x => x.Day.Status == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardDayStatus.Worked);
+                var dayWithStatusActiveExist = _myJobScheduleViewModel.Pages.Any(x => x.Day.Status == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardDayStatus.Complete);
 
                 // The two requests start together and are awaited together with WhenAll; the
                 // spinner is hidden before that wait.

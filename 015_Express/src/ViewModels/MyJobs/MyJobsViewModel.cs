@@ -223,7 +223,7 @@ namespace Express.ViewModels.MyJobs
 			{
 				PullToRefreshingFlag = true;
 
-				var featureIsActive = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.WebPortalJobHistory);
+				var featureIsActive = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.MyJobsPrevious);
 				PastJobsTabEnabled = featureIsActive;
 
 				await FetchJobs(live);
@@ -692,7 +692,7 @@ namespace Express.ViewModels.MyJobs
 		{
 			await ExecuteInCatchBlockWithErrorHandling(async () =>
 			{
-				var featureIsActive = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.WebPortalJobHistory);
+				var featureIsActive = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.MyJobsPrevious);
 				PastJobsTabEnabled = featureIsActive;
 
 				if (!featureIsActive)

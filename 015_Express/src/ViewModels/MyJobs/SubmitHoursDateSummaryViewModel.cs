@@ -40,7 +40,7 @@ namespace Express.ViewModels.MyJobs
         /// <summary>
         /// The clocked-in notice also shows for an active break or a day still marked Worked.
         /// </summary>
-        public bool ShowClockedInIncomplete => HasIncompleteTimeEntry || BreakTimeActive || Status == TimeCardDayStatus.Worked;
+        public bool ShowClockedInIncomplete => HasIncompleteTimeEntry || BreakTimeActive || Status == TimeCardDayStatus.Complete;
         public bool IsEditable { get; set; }
         public SplatColor SubmitHoursTableItemPrimaryTextColor => HasIncompleteTimeEntry ? SplatColor.FromArgb(179, 30, 58): SplatColor.FromArgb(35, 31, 32);
         public SplatColor SubmitHoursTableItemSecondaryTextColor => HasIncompleteTimeEntry ? SplatColor.FromArgb(179, 30, 58) : SplatColor.FromArgb(74, 74, 74);

@@ -317,7 +317,7 @@ namespace Express.ViewModels.MyJobs
                 return string.Empty;
             }
 
-            var shiftEvent = dayEvents.FirstOrDefault(x => x.EventType == Express.MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.WorkCLock);
+            var shiftEvent = dayEvents.FirstOrDefault(x => x.EventType == Express.MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Shift);
             if(shiftEvent == null)
             {
                 return string.Empty;

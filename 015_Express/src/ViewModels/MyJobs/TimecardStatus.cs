@@ -9,5 +9,7 @@ namespace Express.ViewModels.MyJobs
         Submitted,
         Removed,
         Approved,
+        Unknown,
+        PayDateSet
     }
 }

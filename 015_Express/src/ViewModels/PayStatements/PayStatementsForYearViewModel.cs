@@ -82,7 +82,7 @@ namespace Express.ViewModels.PayStatements
 
 			// A live refresh skips the cache entirely; otherwise stale cache is used only when the
 			// live request fails.
-			var response = await DataContext.StatementsService.GetYearChecks(_selectedYear, live ? CachedRequestMode.DisableCache : CachedRequestMode.StaleCacheAfterLiveRequestFail);
+			var response = await DataContext.StatementsService.GetYearChecks(_selectedYear, live ? CachedRequestMode.Live : CachedRequestMode.Auto);
 
 			// A failed or empty response keeps the current items and shows no error.
 			if (response.Succeed && response.Value != null)
@@ -113,7 +113,7 @@ namespace Express.ViewModels.PayStatements
 			if (message.IsFeatureSettingGetSuccessfully)
 			{
 				// The W2 view checks the W2s feature; every other view type checks PayStatements.
-				FeatureSettingType type = _viewType == YearSelectionViewModel.YearSelectionViewType.W2 ? FeatureSettingType.W2s : FeatureSettingType.PayStatements;
+				FeatureSettingType type = _viewType == YearSelectionViewModel.YearSelectionViewType.W2 ? FeatureSettingType.ProfileW2Forms : FeatureSettingType.ProfilePayStatements;
 				bool payStatementsDisplayEnabled = message.FeatureSettingsResponse.IsFeatureSettingActive(type);
 				if (!payStatementsDisplayEnabled)
 				{

@@ -131,7 +131,7 @@ namespace Express.ViewModels.PayStatements
             if (message.IsFeatureSettingGetSuccessfully)
             {
                 // Each view type is gated by its own feature setting.
-                var featureSettingType = _viewType == YearSelectionViewType.W2 ? FeatureSettingType.CheckDeliveryW2s : FeatureSettingType.Stubs;
+                var featureSettingType = _viewType == YearSelectionViewType.W2 ? FeatureSettingType.ProfileW2Forms : FeatureSettingType.ProfilePayStatements;
                 // If the feature is switched off while the screen is open, the user is told and
                 // the screen closes with true so the caller can close too.
                 if (!message.FeatureSettingsResponse.IsFeatureSettingActive(featureSettingType))

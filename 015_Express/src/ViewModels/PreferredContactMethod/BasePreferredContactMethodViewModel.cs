@@ -153,8 +153,8 @@ namespace Express.ViewModels.PreferredContactMethod
 			{
 				return new List<ListItemValueViewModel>()
 				{
-					new ListItemValueViewModel((int)ContactType.Notification, NotifyMeText, ContactType.Notification),
-					new ListItemValueViewModel((int)ContactType.SMS, TextMeText, ContactType.SMS),
+					new ListItemValueViewModel((int)ContactType.InApp, NotifyMeText, ContactType.InApp),
+					new ListItemValueViewModel((int)ContactType.Text, TextMeText, ContactType.Text),
 					new ListItemValueViewModel((int)ContactType.Email, EmailMeText, ContactType.Email),
 					new ListItemValueViewModel((int)ContactType.Phone, CallMeText, ContactType.Phone)
 				};
@@ -195,7 +195,7 @@ namespace Express.ViewModels.PreferredContactMethod
 		{
 			get => (ContactType)PreferredContactMethod.Model;
 			// First throws if the value has no entry in ContactMethodList, for example
-			// ContactType.Undefined.
+			// ContactType.Unknown.
 			set => PreferredContactMethod = ContactMethodList.First(i => (ContactType)i.Model == value);
 		}
 
@@ -204,13 +204,13 @@ namespace Express.ViewModels.PreferredContactMethod
 			PreferredContactMethod = item;
 		}
 
-		public bool NotifyFlag => PreferredContactType == ContactType.Notification;
+		public bool NotifyFlag => PreferredContactType == ContactType.InApp;
 
 		public bool EmailFlag => PreferredContactType == ContactType.Email;
 
 		public bool CallFlag => PreferredContactType == ContactType.Phone;
 
-		public bool TextFlag => PreferredContactType == ContactType.SMS;
+		public bool TextFlag => PreferredContactType == ContactType.Text;
 
 		private async Task DoGoToSettings()
 		{
@@ -270,7 +270,7 @@ namespace Express.ViewModels.PreferredContactMethod
 
 		public virtual void DoNotifyMe()
 		{
-			PreferredContactType = ContactType.Notification;
+			PreferredContactType = ContactType.InApp;
 		}
 
 		private void DoCallMe()
@@ -295,7 +295,7 @@ namespace Express.ViewModels.PreferredContactMethod
 		{
 			if (!PersonalInformation.CellPhone.IsNullOrEmpty())
 			{
-				PreferredContactType = ContactType.SMS;
+				PreferredContactType = ContactType.Text;
 			}
 			else
 			{
@@ -322,7 +322,7 @@ namespace Express.ViewModels.PreferredContactMethod
 			string dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
 			// A live request uses the default cache mode; otherwise stale cached data is used only
 			// when the live request fails.
-			CachedRequestMode cacheRequestMode = live ? CachedRequestMode.Default : CachedRequestMode.StaleCacheAfterLiveRequestFail;
+			CachedRequestMode cacheRequestMode = live ? CachedRequestMode.Auto : CachedRequestMode.Auto;
 
 			var response = await _profileFacade.GetPreferredContactMethod(cacheRequestMode);
 			// The spinner is hidden before the response is checked, so it closes on both success
@@ -333,7 +333,7 @@ namespace Express.ViewModels.PreferredContactMethod
 			{
 				// Undefined leaves the current selection, which defaults to Notification, and
 				// would throw in the PreferredContactType setter.
-				if (response.Value.PreferredContactMethod != ContactType.Undefined)
+				if (response.Value.PreferredContactMethod != ContactType.Unknown)
 				{
 					// Stored before the setter runs, so an unchanged selection is not saved again.
 					_fetchedContactType = response.Value.PreferredContactMethod;

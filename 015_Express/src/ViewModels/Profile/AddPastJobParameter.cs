@@ -2,7 +2,6 @@ using MvvmCross.Commands;
 using Express.ViewModels.ApiUtils;
 using Express.ViewModels.Profile.Details;
 using Express.MobileApi.Dto.Interfaces.ApplicationProfile.WorkHistory;
-using Express.ViewModels.Country;
 using Express.ViewModels.Profile.PastJobs.PastJob;
 
 namespace Express.ViewModels.Profile

@@ -126,7 +126,7 @@ namespace Express.ViewModels.Profile
         {
             // A live request skips the cache; otherwise cached values come first and are then
             // refreshed.
-            var response = await DataContext.ProfileService.GetAgreementsMethod(live ? Services.Data.Impl.Rest.CachedRequestMode.Live : Services.Data.Impl.Rest.CachedRequestMode.CacheThenLive);
+            var response = await DataContext.ProfileService.GetAgreementsMethod(live ? Services.Data.Impl.Rest.CachedRequestMode.Live : Services.Data.Impl.Rest.CachedRequestMode.Cached);
             // On failure the flags keep whatever Prepare set.
             if (!response.Succeed) return;
             MeetsAgeRequirement = response.Value.MeetsAgeRequirement ?? false;

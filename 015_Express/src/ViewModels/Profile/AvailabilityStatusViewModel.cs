@@ -113,7 +113,7 @@ namespace Express.ViewModels.Profile
             if (!message.IsFeatureSettingGetSuccessfully) return;
             // An active feature leaves the screen open; otherwise the user is told and the screen
             // closes with a true result.
-            if (message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.AvailabilityUpdate)) return;
+            if (message.FeatureSettingsResponse.IsFeatureSettingActive(FeatureSettingType.ProfileAvailabilityStatus)) return;
 
             await ProcessHUDService.ShowDialogAsync(new AsyncOkDialogParameters(GetTranslation("ThisFeatureLockedOut")));
             this.CloseWithResult(this, AvailabilityStatusParameters.RequestCode, true);
@@ -162,7 +162,7 @@ namespace Express.ViewModels.Profile
                 return _datesAvailable.Select(item => new SimpleCheckBoxItemViewModel
                 {
                     Title = item.OfficeName,
-                    Indicator = item.Today || item.Tomorrow ? ListItemIndicator.Checkmark : ListItemIndicator.Circle,
+                    Indicator = item.Today || item.Tomorrow ? ListItemIndicator.Checked : ListItemIndicator.Unchecked,
                     SelectionCommand = new MvxCommand(() => SelectOffice(item)),
                     CanSelect = true,
                     SelectionStyle = ListItemSelectionStyle.None

@@ -97,7 +97,7 @@ namespace Express.ViewModels.Profile
         {
             // A live refresh always goes to the network; otherwise the cache is used and the
             // network only when that fails.
-            Response<IEnumerable<IWorkHistory>> response = await DataContext.ProfileService.GetWorkHistory(live ? CachedRequestMode.GetFromNetwork : CachedRequestMode.GetFromCacheOrNetworkIfFailed);
+            Response<IEnumerable<IWorkHistory>> response = await DataContext.ProfileService.GetWorkHistory(live ? CachedRequestMode.Live : CachedRequestMode.Cached);
 
             if (!DtoExtensions.ResponsesContainValue(out Error firstError, response))
             {
@@ -210,7 +210,7 @@ namespace Express.ViewModels.Profile
 
             string dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
 
-            Response<IEnumerable<IWorkHistory>> response = await DataContext.ProfileService.GetWorkHistory(live ? CachedRequestMode.GetFromNetwork : CachedRequestMode.GetFromCache);
+            Response<IEnumerable<IWorkHistory>> response = await DataContext.ProfileService.GetWorkHistory(live ? CachedRequestMode.Live : CachedRequestMode.Cached);
 
             // Hidden before the result is checked so the spinner never stays up behind an error
             // dialog.

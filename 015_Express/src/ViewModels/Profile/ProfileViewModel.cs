@@ -315,7 +315,7 @@ namespace Express.ViewModels.Profile
         private async Task<ListSectionViewModel> FetchNextShift(bool live)
         {
             var myJobs =
-                await DataContext.MyJobsService.GetMyDetailedJobsSortedAsync(Express.MobileApi.Dto.Parameters.MyJobs.Enums.MyJobType.WorkHistory, OnFetchingJobsError, PullLiveData(live));
+                await DataContext.MyJobsService.GetMyDetailedJobsSortedAsync(Express.MobileApi.Dto.Parameters.MyJobs.Enums.MyJobType.Past, OnFetchingJobsError, PullLiveData(live));
 
             if (!myJobs.Any())
             {
@@ -548,10 +548,10 @@ namespace Express.ViewModels.Profile
             var sections = new List<ListSectionViewModel>();
             await ExecuteInCatchBlockWithErrorHandling(async () =>
             {
-                bool availabilityEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.Availability);
-                bool payStatementsEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.PayStatements);
-                bool employmentDocumentationEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EmploymentDocumentation);
-                bool w2FormsEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.W2Forms);
+                bool availabilityEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.ProfileAvailabilityStatus);
+                bool payStatementsEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.ProfilePayStatements);
+                bool employmentDocumentationEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.ProfileEmploymentDocumentation);
+                bool w2FormsEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.ProfileW2Forms);
 
                 var sweepstakeResponse = await DataContext.SweepstakeDataService.GetSweepstake(Express.Services.Data.Impl.Rest.CachedRequestMode.Auto);
 
@@ -908,7 +908,7 @@ namespace Express.ViewModels.Profile
         {
             // A completed part shows a tick, otherwise a details arrow. Items that need sign-in
             // show no indicator when logged out.
-            var indicator = hasSection ? ListItemIndicator.Completed : ListItemIndicator.Details;
+            var indicator = hasSection ? ListItemIndicator.Checked : ListItemIndicator.Details;
 
             indicator = (requiresAuthentication && !IsUserAuthenticated)
                 ? ListItemIndicator.None
@@ -1233,7 +1233,7 @@ namespace Express.ViewModels.Profile
                 }
                 
                 var isEducationDatesEnabled 
-                    = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EducationDates);
+                    = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EducationDatesEnabled);
 
                 // The spinner stays up through both education lookups and the feature check, and
                 // is hidden just before navigation.
@@ -1481,5 +1481,11 @@ namespace Express.ViewModels.Profile
            });
            this.RaiseAllPropertiesChanged();
         }
+
+        /// <summary>
+        /// Live data when asked for, otherwise the cached data.
+        /// </summary>
+        private CachedRequestMode PullLiveData(bool pullLiveData)
+            => pullLiveData ? CachedRequestMode.Live : CachedRequestMode.Cached;
     }
 }

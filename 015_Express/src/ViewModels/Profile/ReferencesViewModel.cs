@@ -46,9 +46,9 @@ namespace Express.ViewModels.Profile
         /// </summary>
         public string PhoneNumber => string.IsNullOrEmpty(_reference.BusinessPhone) ? _reference.HomePhone : _reference.BusinessPhone;
 
-        public string PositionNameTitle => $"{Resources.General.Title}:";
-        public string CompanyNameTitle => $"{Resources.General.Company}:";
-        public string PhoneNumberTitle => $"{Resources.General.Phone}:";
+        public string PositionNameTitle => $"{Express.Resources.General.Title}:";
+        public string CompanyNameTitle => $"{Express.Resources.General.Company}:";
+        public string PhoneNumberTitle => $"{Express.Resources.General.Phone}:";
     }
 
     public class ReferencesParameters

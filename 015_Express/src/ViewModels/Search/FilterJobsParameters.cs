@@ -1,4 +1,4 @@
-using Express.Messages.RefineMessage;
+using static Express.Messages.RefineMessage;
 using Express.Models.Shared;
 namespace Express.ViewModels.Search
 {

@@ -362,7 +362,7 @@ namespace Express.ViewModels.Search
                     return GetTranslation("ViewCurrentJobOpenings");
                 }
 
-                if (JobStatus.HasFlag(TrackedJobStatus.Interviewed))
+                if (JobStatus.HasFlag(TrackedJobStatus.InterviewBooked))
                 {
                     return GetTranslation("CallToScheduleAnInterview");
                 }
@@ -387,7 +387,7 @@ namespace Express.ViewModels.Search
             {
                 // Disabled while a refresh is running, except for interviewed jobs whose action
                 // only places a call.
-                return (!UpdatingDataFlag || JobStatus.HasFlag(TrackedJobStatus.Interviewed));
+                return (!UpdatingDataFlag || JobStatus.HasFlag(TrackedJobStatus.InterviewBooked));
             }
         }
 
@@ -515,7 +515,7 @@ namespace Express.ViewModels.Search
                     return;
                 }
 
-                if (JobStatus.HasFlag(TrackedJobStatus.Interviewed))
+                if (JobStatus.HasFlag(TrackedJobStatus.InterviewBooked))
                 {
                     if (_contactService.CallPhoneNumber(_currentJobOffer.Office.OfficePhone) == false)
                     {

@@ -132,11 +132,11 @@ namespace Express.ViewModels.Search
             {
                 // Scheduled is checked before Interviewed, so a job with both flags shows its
                 // interview date.
-                if (JobState.HasFlag(TrackedJobStatus.Scheduled))
+                if (JobState.HasFlag(TrackedJobStatus.InterviewBooked))
                 {
                     return JobResponseActionType.InterviewDate;
                 }
-                else if (JobState.HasFlag(TrackedJobStatus.Interviewed))
+                else if (JobState.HasFlag(TrackedJobStatus.InterviewBooked))
                 {
                     return JobResponseActionType.ScheduleInterview;
                 }

@@ -219,8 +219,8 @@ namespace Express.ViewModels.Search
         private void ApplyFilter()
         {
             Tracker.TrackUserFlow(IsOfficesSearch
-                                      ? AnalyticsConstants.UserFlowAction.EXPRESS_OFFICE_SEARCH_SET
-                                      : AnalyticsConstants.UserFlowAction.JOB_SEARCH_SET);
+                                      ? AnalyticsConstants.UserFlowAction.ExecutedOfficeSearch
+                                      : AnalyticsConstants.UserFlowAction.ExecutedJobSearch);
             
             // Zoom levels are reset so the results map fits the new criteria instead of restoring
             // a previous view.
@@ -332,7 +332,7 @@ namespace Express.ViewModels.Search
             var keywords = Keywords.ToList();
             // Remove the last keyword if it is unknow, because the user has typed a string instead of selecting one suggestion
             var lastKeyWord = keywords.LastOrDefault();
-            if (lastKeyWord != null && lastKeyWord.Source == KeywordSource.Unknow)
+            if (lastKeyWord != null && lastKeyWord.Source == KeywordSource.User)
             {
                 keywords.Remove(lastKeyWord);
             }
@@ -474,7 +474,7 @@ namespace Express.ViewModels.Search
                     {
                         Name = $"{GetTranslation("ResultsFor")} \"{lastKeyword.Value}\"",
                         Suggestions = autoCompletionResult.Value
-                                                          .Select(s => new Keyword { Value = s, Source = KeywordSource.Autocomplete })
+                                                          .Select(s => new Keyword { Value = s, Source = KeywordSource.AutoSuggestion })
                                                           .Select(m => new SuggestionViewModel
                                                           {
                                                               Title = m.Value,
@@ -507,7 +507,7 @@ namespace Express.ViewModels.Search
                         Name = GetTranslation("NearResults"),
                         Suggestions = suggestionsResponse.Value
                                                          .Matches.Concat(suggestionsResponse.Value.AdjustedMatches)
-                                                         .Select(s => new Keyword { Value = s, Source = KeywordSource.Autocomplete })
+                                                         .Select(s => new Keyword { Value = s, Source = KeywordSource.AutoSuggestion })
                                                          .Select(m => new SuggestionViewModel
                                                          {
                                                              Title = m.Value,

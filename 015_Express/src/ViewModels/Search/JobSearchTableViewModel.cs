@@ -196,7 +196,7 @@ namespace Express.ViewModels.Search
                 }
                 // This check also passes when every item is Applied, so it has to come after the
                 // Applied check or Applied would never be returned.
-                if (jobsSelected.All(j => j.JobState.HasFlag(TrackedJobStatus.Applied) || j.JobState.HasFlag(TrackedJobStatus.Tracking)))
+                if (jobsSelected.All(j => j.JobState.HasFlag(TrackedJobStatus.Applied) || j.JobState.HasFlag(TrackedJobStatus.Saved)))
                 {
                     return ActionState.Removing;
                 }
@@ -204,11 +204,11 @@ namespace Express.ViewModels.Search
             else
             {
                 BottomActionsViewModel.NumberOfSelectedItems = officesSelected.Count;
-                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Favorited)))
+                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)))
                 {
                     return ActionState.Applied;
                 }
-                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Favorited) || j.OfficeStatus.HasFlag(TrackedOfficeStatus.Tracking)))
+                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved) || j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)))
                 {
                     return ActionState.Removing;
                 }

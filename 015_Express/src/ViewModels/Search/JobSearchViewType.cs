@@ -6,6 +6,7 @@ namespace Express.ViewModels.Search
     public enum JobSearchViewType
     {
         Search,
-        Track
+        Track,
+        Apply
     }
 }

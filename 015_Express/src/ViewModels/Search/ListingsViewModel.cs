@@ -332,9 +332,9 @@ namespace Express.ViewModels.Search
 
             await ExecuteInCatchBlockWithErrorHandling(async () =>
             {
-                RefineEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.Refine);
+                RefineEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.JobSearchRefine);
 
-                if (!(await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.Listings)))
+                if (!(await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.JobSearch)))
                 {
                     ProcessHUDService.HideDialog(_noItemsToDisplayDialogMessageId);
                 }
@@ -552,7 +552,7 @@ namespace Express.ViewModels.Search
         {
             await ExecuteInCatchBlockWithErrorHandling(async () =>
             {
-                RefineEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.Refine);
+                RefineEnabled = await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.JobSearchRefine);
                  
                 // Feature availability is checked again on each tap, because the flag from the
                 // last settings update may be stale.

@@ -1,6 +1,5 @@
 using Express.MobileApi.Dto.Attributes;
 using Express.MobileApi.Dto.Converters;
-using Express.MobileApi.Dto.Dto.Jobs;
 using Express.MobileApi.Dto.Interfaces.Jobs;
 using Newtonsoft.Json;
 using System.Collections.Generic;

@@ -23,6 +23,8 @@ namespace Express.MobileApi.Dto.Parameters.Settings
         EnableReauthentication = 17,
         WelcomeScreen = 18,
         EmailLogin = 19,
-        EducationDatesEnabled = 20
+        EducationDatesEnabled = 20,
+        BannerVerification = 21,
+        FilterMapSearchResultsByRadius = 22
     }
 }

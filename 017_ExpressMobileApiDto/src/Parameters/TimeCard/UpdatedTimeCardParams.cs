@@ -18,7 +18,7 @@ namespace Express.MobileApi.Dto.Parameters.TimeCard
         /// The converter maps the interface to the concrete time card type so the body can be read
         /// back.
         /// </summary>
-        [JsonConverter(typeof(EntityConverter<Dto.Dto.TimeCard, ITimeCard>))]
+        [JsonConverter(typeof(EntityConverter<Parameters.TimeCard.TimeCard, ITimeCard>))]
         public Interfaces.TimeCard.ITimeCard TimeCard { get; set; }
 
         /// <summary>

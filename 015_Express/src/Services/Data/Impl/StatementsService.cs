@@ -62,7 +62,7 @@ namespace Express.Services.Data.Impl
         /// </summary>
         public async Task<Response<StorageFileInfo>> GetPdf(IGetPdfParameters parameters, CachedFileRequestMode mode = null) 
         {
-            if (parameters.PdfType == PdfType.Statements)
+            if (parameters.PdfType == PdfType.PayStatements)
                 return await GetStatementsPdf(parameters.Year, parameters.CtlNum, mode);
             else
                 return await GetW2Pdf(parameters.Year, mode);

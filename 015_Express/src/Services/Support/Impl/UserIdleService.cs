@@ -212,7 +212,7 @@ namespace Express.Services.Support.Impl
         {
             var timeToLogoutInMinutesResponse = await _dataContext.WebSettingsService.GetSettingsAsync();
             var settingsResponse = timeToLogoutInMinutesResponse?.Value;
-            var timeToLogoutInMinutes = settingsResponse?.GetValue(SettingType.SessionTimeout);
+            var timeToLogoutInMinutes = settingsResponse?.GetValue(SettingType.MinimalIdleTimeInterval);
             int.TryParse(timeToLogoutInMinutes, out int idleTime);
 
             // A missing, unparsable, zero or negative setting falls back to 15 minutes.

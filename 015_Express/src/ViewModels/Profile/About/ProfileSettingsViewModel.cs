@@ -208,7 +208,7 @@ namespace Express.ViewModels.Profile.About
 			// stop the screen from loading. Sign Out is added after this, so it always comes last.
 			await ExecuteInCatchBlockWithErrorHandling(async () =>
 			{
-				if (await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.MobileShare))
+				if (await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.AppSharing))
 				{
 					sections.Add(
 						new ListSectionViewModel
@@ -293,7 +293,7 @@ namespace Express.ViewModels.Profile.About
 			// left out and the rest of the section is still built.
 			await ExecuteInCatchBlockWithErrorHandling(async () =>
 			{
-				if (await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.MobileReauthentication))
+				if (await _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EnableReauthentication))
 				{
 					var idleTime = await UserIdleService.GetMinimalIdleTimeInMinutes();
 					// The translated text is a format string. The minimal idle time in minutes

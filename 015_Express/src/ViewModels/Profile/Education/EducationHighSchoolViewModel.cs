@@ -104,7 +104,7 @@ namespace Express.ViewModels.Profile.Education
         /// <summary>
         /// Save stays disabled until some option is chosen.
         /// </summary>
-        public bool IsSaveEnabled => HighSchoolState != HighSchoolGraducateTypes.None;
+        public bool IsSaveEnabled => HighSchoolState != HighSchoolGraducateTypes.Undefined;
 
         #endregion
 
@@ -119,7 +119,7 @@ namespace Express.ViewModels.Profile.Education
                 .ShowDialog(new SpinnerDialogParameters(GetTranslation(key: "Loading")));
 
             var item = await DataContext.ProfileService.GetHighSchoolCompletionStatus(
-                live ? CachedRequestMode.RefreshCurrentEntry : CachedRequestMode.ReturnCachedEntryThenUpdate);
+                live ? CachedRequestMode.Live : CachedRequestMode.Cached);
 
             ProcessHUDService.HideDialog(id);
 
@@ -189,23 +189,23 @@ namespace Express.ViewModels.Profile.Education
         /// </summary>
         private void DoYes()
         {
-            HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.Graduate 
-                ? HighSchoolGraducateTypes.None
-                : HighSchoolGraducateTypes.Graduate;
+            HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.Yes 
+                ? HighSchoolGraducateTypes.Undefined
+                : HighSchoolGraducateTypes.Yes;
         }
 
         private void DoNo()
         {
-            HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.NotGraduate 
-                ? HighSchoolGraducateTypes.None 
-                : HighSchoolGraducateTypes.NotGraduate;
+            HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.No 
+                ? HighSchoolGraducateTypes.Undefined 
+                : HighSchoolGraducateTypes.No;
         }
 
         private void DoGDE()
         {
-            HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.Ged 
-                ? HighSchoolGraducateTypes.None 
-                : HighSchoolGraducateTypes.Ged;
+            HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.GED 
+                ? HighSchoolGraducateTypes.Undefined 
+                : HighSchoolGraducateTypes.GED;
         }
         #endregion
     }

@@ -864,8 +864,8 @@ namespace Express.ViewModels.Profile.Education
             // Undergrad and MajorStudiesSubject items both fill the major and degree fields.
             // SkillTradeLicense items fill the skill and certificate fields. The degree or
             // certificate is rebuilt only when the item reports one.
-            if (EducationHistoryItem.ItemType == EducationLevel.MajorStudiesSubject ||
-                EducationHistoryItem.ItemType == EducationLevel.Undergrad)
+            if (EducationHistoryItem.ItemType == EducationLevel.Undergraduate2 ||
+                EducationHistoryItem.ItemType == EducationLevel.Undergraduate1)
             {
                 SelectedSkillMajor = new ListItemValueViewModel(EducationHistoryItem.Subject);
                 MajorStudiesSubject = new MajorStudiesSubject
@@ -876,7 +876,7 @@ namespace Express.ViewModels.Profile.Education
                 Degree = SelectedCertificateDegree is { } ? new Degree
                     { Id = SelectedCertificateDegree.Id, Name = SelectedCertificateDegree.Name } : null;
             }
-            else if (EducationHistoryItem.ItemType == EducationLevel.SkillTradeLicense)
+            else if (EducationHistoryItem.ItemType == EducationLevel.Technical)
             {
                 SelectedSkillMajor = new ListItemValueViewModel(EducationHistoryItem.Subject);
                 SkillTradeLicense = new SkillTradeLicense
@@ -1206,17 +1206,17 @@ namespace Express.ViewModels.Profile.Education
 
             // Only these three levels are copied. For any other ItemType, the params ItemType is
             // left at its default.
-            if (ItemType == EducationLevel.Undergrad)
+            if (ItemType == EducationLevel.Undergraduate1)
             {
-                educationHistoryItemParams.ItemType = EducationLevel.Undergrad;
+                educationHistoryItemParams.ItemType = EducationLevel.Undergraduate1;
             }
-            else if (ItemType == EducationLevel.MajorStudiesSubject)
+            else if (ItemType == EducationLevel.Undergraduate2)
             {
-                educationHistoryItemParams.ItemType = EducationLevel.MajorStudiesSubject;
+                educationHistoryItemParams.ItemType = EducationLevel.Undergraduate2;
             }
-            else if (ItemType == EducationLevel.SkillTradeLicense)
+            else if (ItemType == EducationLevel.Technical)
             {
-                educationHistoryItemParams.ItemType = EducationLevel.SkillTradeLicense;
+                educationHistoryItemParams.ItemType = EducationLevel.Technical;
             }
 
             return educationHistoryItemParams;

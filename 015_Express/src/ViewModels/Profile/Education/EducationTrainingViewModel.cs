@@ -96,7 +96,7 @@ namespace Express.ViewModels.Profile.Education
                 PullToRefreshingFlag = live;
                 var eduHisResponseTask = DataContext.ProfileService.GetEducationHistoryItemMethod(live ? CachedRequestMode.Live : CachedRequestMode.Auto);
                 var highSchoolTask = DataContext.ProfileService.GetHighSchoolCompletionStatus(live ? CachedRequestMode.Live : CachedRequestMode.Auto);
-                var educationDatesTask = _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EducationTrainingHistoryDates);
+                var educationDatesTask = _featureSettingsService.IsFeatureActive(DataContext, FeatureSettingType.EducationDatesEnabled);
 
                 await Task.WhenAll(eduHisResponseTask, highSchoolTask, educationDatesTask);
 
@@ -183,7 +183,7 @@ namespace Express.ViewModels.Profile.Education
                 SchoolType = SchoolType.Training,
                 ProfileSectionStatus = ProfileSectionStatus.Adding,
                 DialogToHideId = dialogId,
-                ItemType = EducationLevel.TechnicalTraining,
+                ItemType = EducationLevel.Technical,
                 ShowDates = _showDates
             };
             var result = await ShowViewModelWithResultAndCustomParameters<EducationTrainingGraduateViewModel, bool>("EducationTrainingGraduateRequestCode", parameters);
@@ -200,9 +200,9 @@ namespace Express.ViewModels.Profile.Education
             // The first degree added is Undergraduate. Once one exists, the next one added is
             // GraduateSchool. _undergraduateEducation must already be set by FillEducationItems,
             // or Any throws.
-            var educationLevel = _undergraduateEducation.Any(g => g.ItemType == EducationLevel.Undergraduate) 
-                ? EducationLevel.GraduateSchool 
-                : EducationLevel.Undergraduate;
+            var educationLevel = _undergraduateEducation.Any(g => g.ItemType == EducationLevel.Undergraduate1) 
+                ? EducationLevel.Undergraduate2 
+                : EducationLevel.Undergraduate1;
 
             var parameters = new EducationTrainingGraduateParameters
             {
@@ -269,9 +269,9 @@ namespace Express.ViewModels.Profile.Education
 		{
 			List<IEducationHistoryItem> historyItems = educationItems.ToList();
 
-            List<IEducationHistoryItem> training = historyItems.FindAll(item => item.ItemType == EducationLevel.TechnicalTraining);
-            List<IEducationHistoryItem> undergraduateEducation = historyItems.FindAll(item => item.ItemType == EducationLevel.Undergraduate
-                || item.ItemType == EducationLevel.GraduateSchool);
+            List<IEducationHistoryItem> training = historyItems.FindAll(item => item.ItemType == EducationLevel.Technical);
+            List<IEducationHistoryItem> undergraduateEducation = historyItems.FindAll(item => item.ItemType == EducationLevel.Undergraduate1
+                || item.ItemType == EducationLevel.Undergraduate2);
 
             // Kept for DoUndergraduate, which uses it to pick the level of the next degree.
             _undergraduateEducation = undergraduateEducation;
@@ -356,7 +356,7 @@ namespace Express.ViewModels.Profile.Education
                     return GetTranslation("HighSchoolYesTitle");
                 case HighSchoolGraducateTypes.No:
                     return GetTranslation("HighSchoolNoTitle");
-                case HighSchoolGraducateTypes.Ged:
+                case HighSchoolGraducateTypes.GED:
                     return GetTranslation("HighSchoolGedTitle");
                 default:
                     return "";
@@ -376,7 +376,7 @@ namespace Express.ViewModels.Profile.Education
                 var parameters = new EducationTrainingGraduateParameters
                 {
                     EducationHistoryItem = item,
-                    SchoolType = (item.ItemType == EducationLevel.TechnicalTraining ? SchoolType.Training : SchoolType.Education),
+                    SchoolType = (item.ItemType == EducationLevel.Technical ? SchoolType.Training : SchoolType.Education),
                     ProfileSectionStatus = ProfileSectionStatus.Editing,
                     DialogToHideId = dialogId,
                     ItemType = item.ItemType,

@@ -6,6 +6,8 @@ namespace Express.MobileApi.Dto.Parameters.ApplicationProfile.Enums
     public enum PrimaryLanguage
     {
         USA = 1,
-        Canada = 44
+        Canada = 44,
+        French = 2,
+        Spanish = 3
     }
 }

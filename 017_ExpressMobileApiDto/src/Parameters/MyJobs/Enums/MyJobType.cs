@@ -6,6 +6,8 @@ namespace Express.MobileApi.Dto.Parameters.MyJobs.Enums
     public enum MyJobType
     {
         Active = 1,
-        Past = 2
+        Past = 2,
+        Assignment = 3,
+        C2C = 4
     }
 }

@@ -12,6 +12,9 @@ namespace Express.MobileApi.Dto.Parameters.Shared.Enums
         Saved = 1,
         Viewed = 2,
         Applied = 4,
-        InterviewBooked = 8
+        InterviewBooked = 8,
+        Expired = 16,
+        Hidden = 32,
+        YouRemoved = 64
     }
 }

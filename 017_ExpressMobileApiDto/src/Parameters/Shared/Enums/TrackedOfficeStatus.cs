@@ -10,6 +10,7 @@ namespace Express.MobileApi.Dto.Parameters.Shared.Enums
     {
         None = 0,
         Saved = 1,
-        Applied = 2
+        Applied = 2,
+        YouRemoved = 4
     }
 }

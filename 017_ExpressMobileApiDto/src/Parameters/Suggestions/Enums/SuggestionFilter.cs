@@ -6,6 +6,7 @@ namespace Express.MobileApi.Dto.Parameters.Suggestions.Enums
     public enum SuggestionFilter
     {
         Location = 1,
-        Jobs = 2
+        Jobs = 2,
+        PSC = 3
     }
 }

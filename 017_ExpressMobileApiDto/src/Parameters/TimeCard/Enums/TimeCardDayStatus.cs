@@ -13,6 +13,8 @@ namespace Express.MobileApi.Dto.Parameters.TimeCard.Enums
         Removed = 5,
         Approved = 6,
         Complete = 7,
-        Pending = 8
+        Pending = 8,
+        Saved = 9,
+        NotAssigned = 10
     }
 }

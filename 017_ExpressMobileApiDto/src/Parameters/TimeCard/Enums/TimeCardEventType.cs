@@ -6,6 +6,7 @@ namespace Express.MobileApi.Dto.Parameters.TimeCard.Enums
     public enum TimeCardEventType
     {
         Paid = 1,
-        Unpaid = 2
+        Unpaid = 2,
+        Shift = 3
     }
 }

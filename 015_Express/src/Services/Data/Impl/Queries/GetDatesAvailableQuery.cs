@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Express.Core.Exceptions.Logic;
-using Express.Core.Models.Profile.Availability;
 using Express.MobileApi.Dto.Interfaces.ApplicationProfile.Availability;
 using Express.MobileApi.Dto.Parameters.ApplicationProfile;
 using Express.Services.Data.Impl.Rest;

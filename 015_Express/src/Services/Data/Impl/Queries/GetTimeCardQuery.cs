@@ -27,7 +27,7 @@ namespace Express.Services.Data.Impl.Queries
 
 		protected override async Task<Response<ITimeCard>> ExecuteRequestCore(IRestClient restClient)
 		{
-			var response = await restClient.ExecuteRequestAsync<TimeCard>(Argument);
+			var response = await restClient.ExecuteRequestAsync<Models.TimeCard.TimeCard>(Argument);
 			return new Response<ITimeCard>
 			{
 				Error = response.Error,

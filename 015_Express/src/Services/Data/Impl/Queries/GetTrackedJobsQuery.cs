@@ -40,8 +40,8 @@ namespace Express.Services.Data.Impl.Queries
         {
             // The Default filter reads both Default and Expired jobs from the cache, so expired
             // jobs still appear in the default list offline.
-            if (Argument.Status == TrackedJobStatus.Default)
-                return await databaseContext.DatabaseService.GetTrackedJobs(TrackedJobStatus.Default, TrackedJobStatus.Expired);
+            if (Argument.Status == TrackedJobStatus.None)
+                return await databaseContext.DatabaseService.GetTrackedJobs(TrackedJobStatus.None, TrackedJobStatus.Expired);
 
             return await databaseContext.DatabaseService.GetTrackedJobs(Argument.Status);
         }

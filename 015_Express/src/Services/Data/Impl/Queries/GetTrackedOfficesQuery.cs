@@ -39,8 +39,8 @@ namespace Express.Services.Data.Impl.Queries
         {
             // The Default filter reads both Default and Saved offices from the cache, so saved
             // offices still appear in the default list offline.
-            if (Argument.Status == TrackedOfficeStatus.Default)
-                return await databaseContext.DatabaseService.GetTrackedOffices(TrackedOfficeStatus.Default, TrackedOfficeStatus.Saved);
+            if (Argument.Status == TrackedOfficeStatus.None)
+                return await databaseContext.DatabaseService.GetTrackedOffices(TrackedOfficeStatus.None, TrackedOfficeStatus.Saved);
 
             return await databaseContext.DatabaseService.GetTrackedOffices(Argument.Status);
         }

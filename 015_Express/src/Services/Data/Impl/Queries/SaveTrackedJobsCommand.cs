@@ -26,7 +26,7 @@ namespace Express.Services.Data.Impl.Queries
 				{
 					// The cast exposes JobIds from the shared base type; the false flag marks a
 					// confirmed save, unlike the cache path.
-					await context.DatabaseService.TrackJobs((Argument as TrackedJobsParamsBase).JobIds, TrackedJobStatus.Tracked, false);
+					await context.DatabaseService.TrackJobs((Argument as TrackedJobsParamsBase).JobIds, TrackedJobStatus.Saved, false);
 				}
 			}
 
@@ -39,7 +39,7 @@ namespace Express.Services.Data.Impl.Queries
 		/// </summary>
 		protected override async Task UpdateRequestCacheCore(SaveTrackedJobsParams data, IDatabaseContext databaseContext)
 		{
-			await databaseContext.DatabaseService.TrackJobs((data as TrackedJobsParamsBase).JobIds, TrackedJobStatus.Tracked, true);
+			await databaseContext.DatabaseService.TrackJobs((data as TrackedJobsParamsBase).JobIds, TrackedJobStatus.Saved, true);
 		}
 	}
 }

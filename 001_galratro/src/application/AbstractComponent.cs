@@ -1,0 +1,9 @@
+namespace galratro.application
+{
+	/// <summary>
+	/// Common marker of the view components (chart, pie chart, gender).
+	/// </summary>
+	public interface AbstractComponent
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Express.Services.ContextualHelp;
+
+namespace Express.ViewModels
+{
+    public interface IMyJobsContextualViewModel : IContextualHelpViewModel, ITabBarButtonContextualHelp
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Express.ViewModels.MyJobs
+{
+    public interface IEditHoursItemValidator
+    {
+        bool IsFieldValid { get; }
+    }
+}

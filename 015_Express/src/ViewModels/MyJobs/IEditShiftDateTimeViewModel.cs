@@ -1,0 +1,7 @@
+namespace Express.ViewModels.MyJobs
+{
+    public interface IEditShiftDateTimeViewModel
+    {
+        bool IsNextDay { get; }
+    }
+}

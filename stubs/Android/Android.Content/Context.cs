@@ -1,0 +1,82 @@
+// Stand-in for android.content.Context: resources, preferences, files, system services and starting activities.
+using System;
+using System.IO;
+using Android.Content.Res;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        public const string ActivityService = "activity";
+        public const string AlarmService = "alarm";
+        public const string AudioService = "audio";
+        public const string BluetoothService = "bluetooth";
+        public const string ClipboardService = "clipboard";
+        public const string ConnectivityService = "connectivity";
+        public const string DownloadService = "download";
+        public const string InputMethodService = "input_method";
+        public const string KeyguardService = "keyguard";
+        public const string LayoutInflaterService = "layout_inflater";
+        public const string LocationService = "location";
+        public const string NfcService = "nfc";
+        public const string NotificationService = "notification";
+        public const string PowerService = "power";
+        public const string SensorService = "sensor";
+        public const string TelephonyService = "phone";
+        public const string UsbService = "usb";
+        public const string VibratorService = "vibrator";
+        public const string WifiService = "wifi";
+        public const string WindowService = "window";
+
+        protected Context() { }
+        protected Context(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public virtual Resources Resources => Resources.For(GetType().Assembly);
+        public virtual Android.Content.Res.AssetManager Assets => new Android.Content.Res.AssetManager(GetType().Assembly);
+        public virtual Context ApplicationContext => (Context)ActivityThread.Application ?? this;
+        public virtual string PackageName => (ActivityThread.AppAssembly ?? GetType().Assembly).GetName().Name.ToLowerInvariant();
+        public virtual ContentResolver ContentResolver => new ContentResolver();
+        public virtual Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager();
+        public virtual Java.IO.File FilesDir => Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "files"));
+        public virtual Java.IO.File CacheDir => Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "cache"));
+        public virtual Java.IO.File GetExternalFilesDir(string type) => Dir(Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Android", "data", PackageName, "files", type ?? ""));
+        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Path.Combine(Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "databases")).AbsolutePath, name));
+        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "app_" + name));
+
+        static Java.IO.File Dir(string path) { Directory.CreateDirectory(path); return new Java.IO.File(path); }
+
+        public virtual Stream OpenFileOutput(string name, FileCreationMode mode) =>
+            new FileStream(Path.Combine(FilesDir.AbsolutePath, name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
+        public virtual Stream OpenFileInput(string name) => File.OpenRead(Path.Combine(FilesDir.AbsolutePath, name));
+
+        public string GetString(int resId) => Resources.GetString(resId);
+        public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
+        public Java.Lang.ICharSequence GetText(int resId) => new Java.Lang.String(Resources.GetString(resId));
+
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
+
+        public virtual object GetSystemService(string name) => SystemServices.Get(this, name);
+
+        public virtual void StartActivity(Intent intent)
+        {
+            if (intent.ComponentType != null && typeof(Android.App.Activity).IsAssignableFrom(intent.ComponentType))
+                ActivityThread.Launch(intent, this as Android.App.Activity);
+            else
+            {
+                ActivityThread.SentIntents.Add(intent);
+                ActivityThread.Print("[intent to another app] " + intent);
+            }
+        }
+        public void StartActivity(Type type) => StartActivity(new Intent(this, type));
+
+        public virtual ComponentName StartService(Intent service) => Android.App.Service.Start(this, service);
+        public virtual bool StopService(Intent service) => Android.App.Service.Stop(service);
+        public virtual void SendBroadcast(Intent intent) => BroadcastReceiver.Broadcast(this, intent);
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { BroadcastReceiver.Register(receiver, filter); return null; }
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => BroadcastReceiver.Unregister(receiver);
+
+        public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for android.graphics.drawable.Drawable (remembers which resource or colour it is; no pixels).
+namespace Android.Graphics.Drawables
+{
+    public class Drawable : Java.Lang.Object
+    {
+        public string ResourceName { get; set; }
+        public int Alpha { get; set; } = 255;
+        public virtual int IntrinsicWidth => 0;
+        public virtual int IntrinsicHeight => 0;
+        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
+        public void SetBounds(int left, int top, int right, int bottom) { }
+    }
+}

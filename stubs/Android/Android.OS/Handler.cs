@@ -1,0 +1,47 @@
+// Stand-in for android.os.Handler: posts go to the host's UI queue (delayed ones when due).
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+
+namespace Android.OS
+{
+    public class Handler : Java.Lang.Object
+    {
+        readonly Action<Message> callback;
+        readonly HashSet<object> removed = new HashSet<object>();
+
+        public Handler() { }
+        public Handler(Looper looper) { }
+        public Handler(Action<Message> handler) { callback = handler; }
+        public Handler(Looper looper, Action<Message> handler) { callback = handler; }
+        protected Handler(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public Looper Looper => Looper.MainLooper;
+
+        public virtual void HandleMessage(Message msg) { callback?.Invoke(msg); }
+
+        void Enqueue(object key, Action a, long delay)
+        {
+            lock (removed) removed.Remove(key);
+            ActivityThread.Post(() => { lock (removed) if (removed.Contains(key)) return; a(); }, delay);
+        }
+
+        public bool Post(Action action) { Enqueue(action, action, 0); return true; }
+        public bool Post(Java.Lang.IRunnable r) { Enqueue(r, r.Run, 0); return true; }
+        public bool PostDelayed(Action action, long delayMillis) { Enqueue(action, action, delayMillis); return true; }
+        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Enqueue(r, r.Run, delayMillis); return true; }
+        public void RemoveCallbacks(Action action) { lock (removed) removed.Add(action); }
+        public void RemoveCallbacks(Java.Lang.IRunnable r) { lock (removed) removed.Add(r); }
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { lock (removed) removed.Add(this); }
+
+        public Message ObtainMessage() => new Message { Target = this };
+        public Message ObtainMessage(int what) => new Message { Target = this, What = what };
+        public Message ObtainMessage(int what, Java.Lang.Object obj) => new Message { Target = this, What = what, Obj = obj };
+        public Message ObtainMessage(int what, int arg1, int arg2, Java.Lang.Object obj) => new Message { Target = this, What = what, Arg1 = arg1, Arg2 = arg2, Obj = obj };
+        public bool SendMessage(Message msg) { msg.Target = this; Enqueue(msg, () => HandleMessage(msg), 0); return true; }
+        public bool SendMessageDelayed(Message msg, long delayMillis) { msg.Target = this; Enqueue(msg, () => HandleMessage(msg), delayMillis); return true; }
+        public bool SendEmptyMessage(int what) => SendMessage(ObtainMessage(what));
+        public bool SendEmptyMessageDelayed(int what, long delayMillis) => SendMessageDelayed(ObtainMessage(what), delayMillis);
+        public void RemoveMessages(int what) { }
+    }
+}

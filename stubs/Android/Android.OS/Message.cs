@@ -1,0 +1,16 @@
+// Stand-in for android.os.Message.
+namespace Android.OS
+{
+    public sealed class Message : Java.Lang.Object
+    {
+        public int What { get; set; }
+        public int Arg1 { get; set; }
+        public int Arg2 { get; set; }
+        public Java.Lang.Object Obj { get; set; }
+        public Handler Target { get; set; }
+        public Bundle Data { get; set; } = new Bundle();
+        public static Message Obtain() => new Message();
+        public static Message Obtain(Handler h, int what) => new Message { Target = h, What = what };
+        public void SendToTarget() => Target.SendMessage(this);
+    }
+}

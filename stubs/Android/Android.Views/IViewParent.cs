@@ -1,0 +1,8 @@
+// Stand-in for android.view.ViewParent.
+namespace Android.Views
+{
+    public interface IViewParent : Android.Runtime.IJavaObject
+    {
+        IViewParent Parent { get; }
+    }
+}

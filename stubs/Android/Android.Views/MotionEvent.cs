@@ -1,0 +1,20 @@
+// Stand-in for android.view.MotionEvent.
+namespace Android.Views
+{
+    public class MotionEvent : Java.Lang.Object
+    {
+        public MotionEvent(MotionEventActions action, float x, float y) { Action = action; ActionMasked = action; RawX = X = x; RawY = Y = y; }
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, x, y);
+        public MotionEventActions Action { get; }
+        public MotionEventActions ActionMasked { get; }
+        public float X { get; }
+        public float Y { get; }
+        public float RawX { get; }
+        public float RawY { get; }
+        public float GetX() => X;
+        public float GetY() => Y;
+        public int PointerCount => 1;
+    }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255 }
+}

@@ -1,0 +1,22 @@
+// Stand-in for android.view.ViewPropertyAnimator: values are applied at once (no animation).
+using System;
+
+namespace Android.Views
+{
+    public class ViewPropertyAnimator : Java.Lang.Object
+    {
+        readonly View view;
+        Action end;
+        public ViewPropertyAnimator(View view) { this.view = view; }
+        public ViewPropertyAnimator Alpha(float v) { view.Alpha = v; return this; }
+        public ViewPropertyAnimator TranslationX(float v) { view.TranslationX = v; return this; }
+        public ViewPropertyAnimator TranslationY(float v) { view.TranslationY = v; return this; }
+        public ViewPropertyAnimator Rotation(float v) { view.Rotation = v; return this; }
+        public ViewPropertyAnimator ScaleX(float v) { view.ScaleX = v; return this; }
+        public ViewPropertyAnimator ScaleY(float v) { view.ScaleY = v; return this; }
+        public ViewPropertyAnimator SetDuration(long d) => this;
+        public ViewPropertyAnimator SetStartDelay(long d) => this;
+        public ViewPropertyAnimator WithEndAction(Action a) { end = a; return this; }
+        public void Start() { end?.Invoke(); end = null; }
+    }
+}

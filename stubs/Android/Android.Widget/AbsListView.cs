@@ -1,0 +1,41 @@
+// Stand-in for android.widget.AbsListView: checked items (choice mode).
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+
+namespace Android.Widget
+{
+    public abstract class AbsListView : AdapterView<IListAdapter>
+    {
+        readonly HashSet<int> checkedItems = new HashSet<int>();
+        protected AbsListView(Context context) : base(context) { }
+        protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public virtual ChoiceMode ChoiceMode { get; set; }
+        public int CheckedItemPosition => checkedItems.Count == 1 ? new List<int>(checkedItems)[0] : InvalidPosition;
+        public int CheckedItemCount => checkedItems.Count;
+        public bool IsItemChecked(int position) => checkedItems.Contains(position);
+        public void SetItemChecked(int position, bool value)
+        {
+            if (ChoiceMode == ChoiceMode.Single && value) checkedItems.Clear();
+            if (value) checkedItems.Add(position); else checkedItems.Remove(position);
+        }
+        public void ClearChoices() => checkedItems.Clear();
+        public bool FastScrollEnabled { get; set; }
+        public bool TextFilterEnabled { get; set; }
+        public void SmoothScrollToPosition(int position) { }
+
+        public override bool PerformItemClick(Android.Views.View view, int position, long id)
+        {
+            if (ChoiceMode == ChoiceMode.Single) SetItemChecked(position, true);
+            else if (ChoiceMode == ChoiceMode.Multiple) SetItemChecked(position, !IsItemChecked(position));
+            return base.PerformItemClick(view, position, id);
+        }
+    }
+
+    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2, MultipleModal = 3 }
+}

@@ -1,0 +1,116 @@
+// Stand-in for android.widget.TextView: holds its text, hint, colour; raises text-change events.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Text;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public class TextView : View
+    {
+        string text = "";
+        public TextView(Context context) : base(context) { }
+        public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
+        public event EventHandler<TextChangedEventArgs> TextChanged;
+        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        public virtual string Text
+        {
+            get => text;
+            set
+            {
+                var old = text;
+                var nv = value ?? "";
+                if (filters != null)
+                    foreach (var f in filters)
+                    {
+                        var r = f.FilterFormatted(new Java.Lang.String(nv), 0, nv.Length, new SpannedString(""), 0, 0);
+                        if (r != null) nv = r.ToString();
+                    }
+                BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(new Java.Lang.String(old), 0, old.Length, nv.Length));
+                text = nv;
+                foreach (var w in watchers) w.OnTextChanged(new Java.Lang.String(text), 0, old.Length, text.Length);
+                TextChanged?.Invoke(this, new TextChangedEventArgs(new Java.Lang.String(text), 0, old.Length, text.Length));
+                var editable = new SpannableStringBuilder(text);
+                foreach (var w in watchers) w.AfterTextChanged(editable);
+                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
+            }
+        }
+        public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
+        public virtual string Hint { get; set; }
+        public Java.Lang.ICharSequence HintFormatted { get => Hint == null ? null : new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
+        public virtual string Error { get; set; }
+        public virtual InputTypes InputType { get; set; }
+        /// <summary>The android:inputType value of the layout (stand-in record).</summary>
+        public string InputTypeName { get; set; }
+        public virtual GravityFlags Gravity { get; set; }
+        public virtual float TextSize { get; set; } = 14;
+        public Android.Graphics.Typeface Typeface { get; set; }
+        public int CurrentTextColor { get; private set; } = Android.Graphics.Color.Black;
+        public int Length() => Text.Length;
+        public int LineCount => Text.Split('\n').Length;
+        public int SelectionStart { get; private set; }
+        public int SelectionEnd { get; private set; }
+        public int MaxLines { get; set; }
+        public bool SingleLine { get; set; }
+        public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+
+        public void SetText(string t, BufferType type) => Text = t;
+        public void SetText(int resid) => Text = Context.GetString(resid);
+        public void SetText(Java.Lang.ICharSequence t, BufferType type) => Text = t?.ToString();
+        public void SetText(char[] chars, int start, int len) => Text = new string(chars, start, len);
+        public void Append(string t) => Text = Text + t;
+        public void SetTextColor(Android.Graphics.Color color) => CurrentTextColor = color;
+        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
+        public void SetTypeface(Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) => Typeface = tf;
+        public void SetHint(int resid) => Hint = Context.GetString(resid);
+        public void SetError(string error, Android.Graphics.Drawables.Drawable icon) => Error = error;
+        public void SetSingleLine(bool single) => SingleLine = single;
+        public void SetLines(int lines) { }
+        public void SetMaxLines(int lines) => MaxLines = lines;
+        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
+        public void SetSelection(int index) { SelectionStart = SelectionEnd = index; }
+        public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
+
+        readonly System.Collections.Generic.List<ITextWatcher> watchers = new System.Collections.Generic.List<ITextWatcher>();
+        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
+        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
+
+        IInputFilter[] filters;
+        public IInputFilter[] GetFilters() => filters ?? new IInputFilter[0];
+        public void SetFilters(IInputFilter[] f) => filters = f;
+
+        IOnEditorActionListener editorListener;
+        public void SetOnEditorActionListener(IOnEditorActionListener l) => editorListener = l;
+
+        /// <summary>What the keyboard's action key does (Done/Go/Send …).</summary>
+        public virtual bool OnEditorAction(Android.Views.InputMethods.ImeAction action)
+        {
+            if (editorListener != null && editorListener.OnEditorAction(this, action, null)) return true;
+            if (EditorAction != null) { var e = new EditorActionEventArgs(false, action, null); EditorAction(this, e); return e.Handled; }
+            return false;
+        }
+
+        public interface IOnEditorActionListener : IJavaObject
+        {
+            bool OnEditorAction(TextView v, Android.Views.InputMethods.ImeAction actionId, KeyEvent e);
+        }
+
+        public class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(bool handled, Android.Views.InputMethods.ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
+            public bool Handled { get; set; }
+            public Android.Views.InputMethods.ImeAction ActionId { get; }
+            public KeyEvent Event { get; }
+        }
+
+        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+    }
+}

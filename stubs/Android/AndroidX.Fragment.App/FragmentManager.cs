@@ -1,0 +1,213 @@
+// Stand-in for androidx.fragment.app FragmentManager: runs transactions (the fragment's view is put into its container view),
+// keeps the back stack, and moves fragments along with the activity's lifecycle.
+using System.Collections.Generic;
+using System.Linq;
+using Android.Runtime;
+using Android.Views;
+
+namespace AndroidX.Fragment.App
+{
+    public class FragmentManager : Java.Lang.Object, IFragmentHost
+    {
+        // fragment states: 0 none, 1 created, 2 view created/activity created, 3 started, 4 resumed
+        readonly FragmentActivity activity;
+        readonly Fragment parent;
+        readonly List<Fragment> added = new List<Fragment>();
+        readonly List<FragmentTransaction> backStack = new List<FragmentTransaction>();
+        readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
+        int hostState;
+
+        public FragmentManager(FragmentActivity activity) : this(activity, null) { }
+        public FragmentManager(FragmentActivity activity, Fragment parent)
+        {
+            this.activity = activity; this.parent = parent;
+            hostState = parent != null ? parent.StateInternal : activity.IsResumed ? 4 : 1;
+            if (parent == null) activity.FragmentHosts.Add(this);
+        }
+
+        public IList<Fragment> Fragments => added.ToList();
+        public int BackStackEntryCount => backStack.Count;
+        public bool IsDestroyed => activity.IsDestroyed;
+        public event System.EventHandler BackStackChanged;
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.Id == id);
+        public Fragment FindFragmentByTag(string tag) => added.LastOrDefault(f => f.Tag == tag);
+
+        internal void Enqueue(FragmentTransaction t)
+        {
+            pending.Add(t);
+            ActivityThread.Post(() => ExecutePendingTransactions());
+        }
+
+        public bool ExecutePendingTransactions()
+        {
+            bool any = false;
+            while (pending.Count > 0) { var t = pending[0]; pending.RemoveAt(0); Run(t); any = true; }
+            return any;
+        }
+
+        ViewGroup Container(int id)
+        {
+            if (id == 0) return null;
+            var v = parent != null ? parent.View?.FindViewById(id) : activity.FindViewById(id);
+            return v as ViewGroup ?? throw new Java.Lang.IllegalArgumentException("No view found for id 0x" + id.ToString("x") + " (" + ResourceTable.GetName("Id", id) + ") for fragment");
+        }
+
+        internal void Run(FragmentTransaction t)
+        {
+            foreach (var op in t.Ops)
+            {
+                switch (op.Kind)
+                {
+                    case FragmentTransaction.Kind.Add:
+                        AddFragment(op.Fragment, op.Container, op.Tag);
+                        break;
+                    case FragmentTransaction.Kind.Replace:
+                        op.Removed = added.Where(f => f.Id == op.Container && f != op.Fragment).ToList();
+                        foreach (var f in op.Removed) RemoveFragment(f);
+                        AddFragment(op.Fragment, op.Container, op.Tag);
+                        break;
+                    case FragmentTransaction.Kind.Remove:
+                    case FragmentTransaction.Kind.Detach:
+                        RemoveFragment(op.Fragment);
+                        break;
+                    case FragmentTransaction.Kind.Attach:
+                        AddFragment(op.Fragment, op.Fragment.Id, op.Fragment.Tag);
+                        break;
+                    case FragmentTransaction.Kind.Show:
+                    case FragmentTransaction.Kind.Hide:
+                        bool hide = op.Kind == FragmentTransaction.Kind.Hide;
+                        if (op.Fragment.IsHidden != hide)
+                        {
+                            op.Fragment.IsHidden = hide;
+                            if (op.Fragment.View != null) op.Fragment.View.Visibility = hide ? ViewStates.Gone : ViewStates.Visible;
+                            op.Fragment.OnHiddenChanged(hide);
+                        }
+                        break;
+                }
+            }
+            if (t.AddToBack) { backStack.Add(t); BackStackChanged?.Invoke(this, System.EventArgs.Empty); }
+            activity.InvalidateOptionsMenu();
+        }
+
+        void AddFragment(Fragment f, int container, string tag)
+        {
+            if (added.Contains(f)) return;
+            f.Activity = activity; f.FragmentManager = this; f.ParentFragment = parent;
+            f.Id = container; f.Tag = tag ?? f.Tag; f.IsAdded = true; f.IsRemoving = false; f.IsDetached = false;
+            added.Add(f);
+            f.ContainerInternal = Container(container);
+            MoveTo(f, hostState);
+        }
+
+        void RemoveFragment(Fragment f)
+        {
+            if (!added.Contains(f)) return;
+            f.IsRemoving = true;
+            MoveTo(f, 0);
+            added.Remove(f);
+            f.IsAdded = false;
+        }
+
+        void MoveTo(Fragment f, int target)
+        {
+            while (f.StateInternal < target)
+            {
+                switch (f.StateInternal)
+                {
+                    case 0:
+                        f.OnAttach(activity);
+#pragma warning disable CS0612
+                        f.OnAttach((Android.App.Activity)activity);
+#pragma warning restore CS0612
+                        f.OnCreate(f.Arguments == null ? null : null);
+                        f.StateInternal = 1;
+                        break;
+                    case 1:
+                        var inflater = LayoutInflater.From(activity);
+                        f.View = f.OnCreateView(inflater, f.ContainerInternal, null);
+                        if (f.View != null)
+                        {
+                            if (f.ContainerInternal != null && f.View.Parent == null) f.ContainerInternal.AddView(f.View);
+                            if (f.IsHidden) f.View.Visibility = ViewStates.Gone;
+                            f.OnViewCreated(f.View, null);
+                        }
+                        f.OnActivityCreated(null);
+                        f.StateInternal = 2;
+                        f.AfterViewCreatedInternal();
+                        break;
+                    case 2: f.StateInternal = 3; f.OnStart(); break;
+                    case 3: f.StateInternal = 4; f.IsResumed = true; f.OnResume(); break;
+                }
+                f.ChildManagerIfAny?.ParentMoved(f.StateInternal);
+            }
+            while (f.StateInternal > target)
+            {
+                f.ChildManagerIfAny?.ParentMoved(f.StateInternal - 1);
+                switch (f.StateInternal)
+                {
+                    case 4: f.IsResumed = false; f.OnPause(); f.StateInternal = 3; break;
+                    case 3: f.OnStop(); f.StateInternal = 2; break;
+                    case 2:
+                        f.OnDestroyView();
+                        if (f.View?.Parent is ViewGroup g) g.RemoveView(f.View);
+                        f.BeforeViewDestroyedInternal();
+                        f.View = null;
+                        f.StateInternal = 1;
+                        break;
+                    case 1: f.OnDestroy(); f.OnDetach(); f.StateInternal = 0; break;
+                }
+            }
+        }
+
+        internal void ParentMoved(int state)
+        {
+            hostState = state;
+            foreach (var f in added.ToList()) MoveTo(f, state);
+        }
+
+        public void OnActivityLifecycle(string step)
+        {
+            int s = step switch { "create" => 1, "start" => 3, "resume" => 4, "pause" => 3, "stop" => 2, "destroy" => 0, _ => hostState };
+            if (step == "start" || step == "resume") ExecutePendingTransactions();
+            if (step == "create") { hostState = 2; ExecutePendingTransactions(); return; }
+            if (step == "stop") s = 2;
+            ParentMoved(s);
+        }
+
+        public void CreateOptionsMenu(IMenu menu, MenuInflater inflater)
+        {
+            foreach (var f in added.Where(f => f.HasOptionsMenu && !f.IsHidden).ToList()) f.OnCreateOptionsMenu(menu, inflater);
+        }
+        public bool OptionsItemSelected(IMenuItem item) => added.Where(f => f.HasOptionsMenu && !f.IsHidden).ToList().Any(f => f.OnOptionsItemSelected(item));
+        public void ActivityResult(int requestCode, Android.App.Result resultCode, Android.Content.Intent data) { }
+
+        public void PopBackStack() => ActivityThread.Post(() => PopBackStackImmediate());
+        public void PopBackStack(string name, int flags) => ActivityThread.Post(() => PopBackStackImmediate());
+        public bool PopBackStackImmediate()
+        {
+            ExecutePendingTransactions();
+            if (backStack.Count == 0) return false;
+            var t = backStack[backStack.Count - 1];
+            backStack.RemoveAt(backStack.Count - 1);
+            foreach (var op in Enumerable.Reverse(t.Ops))
+            {
+                switch (op.Kind)
+                {
+                    case FragmentTransaction.Kind.Add: RemoveFragment(op.Fragment); break;
+                    case FragmentTransaction.Kind.Replace:
+                        RemoveFragment(op.Fragment);
+                        foreach (var f in op.Removed) AddFragment(f, op.Container, f.Tag);
+                        break;
+                    case FragmentTransaction.Kind.Remove:
+                    case FragmentTransaction.Kind.Detach: AddFragment(op.Fragment, op.Fragment.Id, op.Fragment.Tag); break;
+                    case FragmentTransaction.Kind.Show: op.Fragment.IsHidden = true; if (op.Fragment.View != null) op.Fragment.View.Visibility = ViewStates.Gone; break;
+                    case FragmentTransaction.Kind.Hide: op.Fragment.IsHidden = false; if (op.Fragment.View != null) op.Fragment.View.Visibility = ViewStates.Visible; break;
+                }
+            }
+            BackStackChanged?.Invoke(this, System.EventArgs.Empty);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for java.lang.System.
+namespace Java.Lang
+{
+    public static class JavaSystem
+    {
+        public static long CurrentTimeMillis() => System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
+        public static void Exit(int status)
+        {
+            foreach (var a in Android.Runtime.ActivityThread.Activities.ToArray()) a.Finish();
+            Android.Runtime.ActivityThread.Print("[exit " + status + "]");
+        }
+        public static void Gc() => System.GC.Collect();
+    }
+}

@@ -1,0 +1,938 @@
+// Stand-in for the data behind the galratro REST server: accounts, activation, profile, relations, readings per
+// type, diary, articles, device bindings, messages, settings, initial data, widgets and carrier SIM cards.
+// Everything lives in one JSON document (Data) that tests and runs may seed; every answer is read from it.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GalratroServer
+{
+    public class GalratroStore
+    {
+        private const int PAGE_SIZE = 10;
+        private readonly object _lock = new object();
+        private int _nextId = 1;
+
+        /// <summary>
+        /// Action of a reading history call and the key its readings are kept under.
+        /// </summary>
+        private static readonly Dictionary<string, string> ReadingActions = new Dictionary<string, string> {
+            { "getBP", "bp" }, { "getBG", "bg" }, { "getPulse", "pulse" }, { "getStep", "step" },
+            { "getBodyFat", "body_fat" }, { "getBMI", "bmi" }, { "getTemperature", "temperature" },
+            { "getOffFat", "off_fat" }, { "getBMR", "bmr" }, { "getMuscleRatio", "muscle_ratio" }
+        };
+
+        /// <summary>
+        /// Set of a syncData upload and the key its readings are kept under.
+        /// </summary>
+        private static readonly Dictionary<string, string> SyncSets = new Dictionary<string, string> {
+            { "bp_set", "bp" }, { "bg_set", "bg" }, { "pulse_set", "pulse" }, { "bmi_set", "bmi" },
+            { "body_fat_set", "body_fat" }, { "temperature_set", "temperature" }, { "step_set", "step" },
+            { "spo2_set", "spo2" }, { "weight_set", "weight" }
+        };
+
+        /// <summary>
+        /// Member of the overview and the key of the readings its latest value comes from.
+        /// </summary>
+        private static readonly Dictionary<string, string> OverviewMembers = new Dictionary<string, string> {
+            { "bpdata", "bp" }, { "bgdata", "bg" }, { "pulsedata", "pulse" }, { "stepdata", "step" },
+            { "temperaturedata", "temperature" }, { "bmidata", "bmi" }, { "body_fatdata", "body_fat" },
+            { "weightdata", "weight" }, { "offfatdata", "off_fat" }, { "bmrdata", "bmr" }, { "muscleratiodata", "muscle_ratio" }
+        };
+
+        public GalratroStore()
+        {
+            Data = new JObject();
+        }
+
+        public JObject Data { get; private set; }
+
+        public string BaseAddress { get; set; }
+
+        public void Load(string json)
+        {
+            lock (_lock)
+            {
+                Data = (JObject)parse(json);
+            }
+        }
+
+        #region seeding and reading back (tests, runs)
+
+        /// <summary>
+        /// Puts a JSON value at a path of Data, e.g. Put("initial", "{...}") or Put("widgets.org1", "[...]").
+        /// </summary>
+        public void Put(string path, string json)
+        {
+            lock (_lock)
+            {
+                var parts = path.Split('.');
+                node(parts.Take(parts.Length - 1))[parts.Last()] = parse(json);
+            }
+        }
+
+        /// <summary>
+        /// Appends a JSON value to the array at a path of Data.
+        /// </summary>
+        public void Add(string path, string json)
+        {
+            lock (_lock)
+            {
+                var parts = path.Split('.');
+                list(node(parts.Take(parts.Length - 1)), parts.Last()).Add(parse(json));
+            }
+        }
+
+        public JToken Get(string path)
+        {
+            lock (_lock)
+            {
+                return Data.SelectToken(path);
+            }
+        }
+
+        public string HidOf(string account)
+        {
+            return (string)Get("accounts['" + account + "'].profile.hid");
+        }
+
+        public string ActiveKeyOf(string account)
+        {
+            return (string)Get("accounts['" + account + "'].active_key");
+        }
+
+        public string PasswordOf(string account)
+        {
+            return (string)Get("accounts['" + account + "'].password");
+        }
+
+        #endregion
+
+        #region REST API (/api/active.php?action=health4/<action>)
+
+        public JToken Api(string action, JObject p)
+        {
+            lock (_lock)
+            {
+                try
+                {
+                    return new JObject { ["data"] = answer(action, p) };
+                }
+                catch (ApiError e)
+                {
+                    return new JObject { ["err_code"] = e.Code, ["detail"] = e.Message, ["message"] = e.Message };
+                }
+            }
+        }
+
+        private JToken answer(string action, JObject p)
+        {
+            if (ReadingActions.ContainsKey(action))
+            {
+                var self = user(p);
+                var hid = visibleHid(self, (string)p["hid"]);
+                DateTime start = date((string)p["start_date"]), end = date((string)p["end_date"]);
+                return new JArray(readings(hid, ReadingActions[action])
+                    .Where(r => date((string)r["date_time"]) >= start && date((string)r["date_time"]) <= end)
+                    .OrderByDescending(r => date((string)r["date_time"])));
+            }
+            switch (action)
+            {
+                case "initial":
+                    return Data["initial"] ?? new JObject();
+                case "checkAccount":
+                    return new JObject { ["is_exist"] = accounts()[(string)p["account"]] != null };
+                case "registry":
+                case "registryFB":
+                    return registry(p);
+                case "login":
+                case "loginFB":
+                    return login(p);
+                case "validateAccount":
+                    {
+                        var self = user(p);
+                        if ((string)self["active_key"] != (string)p["active_key"])
+                            throw new ApiError("402", "The activation key is wrong.");
+                        self["profile"]["active"] = "1";
+                        return null;
+                    }
+                case "resendActiveKey":
+                    user(p)["active_key"] = newKey();
+                    return null;
+                case "getProfile":
+                    return user(p)["profile"];
+                case "setProfile":
+                    {
+                        var profile = (JObject)user(p)["profile"];
+                        foreach (var field in p.Properties().Where(f => f.Name != "t"))
+                            profile[field.Name] = field.Value;
+                        return null;
+                    }
+                case "setAvatar":
+                    {
+                        var self = user(p);
+                        self["profile"]["avatardata"] = p["avatardata"];
+                        self["profile"]["avatarurl"] = BaseAddress + "/avatar/" + (string)self["profile"]["hid"];
+                        return null;
+                    }
+                case "setHeightWeight":
+                case "setBodypoint":
+                    {
+                        var self = p["t"] != null ? user(p) : userByToken((string)p["token"]);
+                        self["profile"]["height"] = p["height"];
+                        self["profile"]["weight"] = p["weight"];
+                        return null;
+                    }
+                case "setStepGoal":
+                    user(p)["profile"]["step_goal"] = p["step_goal"];
+                    return null;
+                case "setCustomSugar":
+                    {
+                        var profile = user(p)["profile"];
+                        profile["custom_sugar_ac"] = p["sugar_ac"];
+                        profile["custom_sugar_pc"] = p["sugar_pc"];
+                        return null;
+                    }
+                case "resetPassword":
+                    {
+                        var self = user(p);
+                        if ((string)self["password"] != (string)p["old_password"])
+                            throw new ApiError("403", "The old password is wrong.");
+                        if (string.IsNullOrEmpty((string)p["new_password"]))
+                            throw new ApiError("400", "The new password is empty.");
+                        self["password"] = p["new_password"];
+                        self["reset_password"] = "1";
+                        return null;
+                    }
+                case "forgotPassword":
+                    {
+                        var account = (JObject)accounts()[(string)p["phone_number"] ?? ""];
+                        if (account == null)
+                            throw new ApiError("404", "No account has this phone number.");
+                        account["password"] = newKey();
+                        // The new password is a default one that must be changed at the next login.
+                        account["reset_password"] = "0";
+                        return null;
+                    }
+                case "setDeviceToken":
+                    user(p)["device_token"] = new JObject { ["platform"] = p["platform"], ["phone_id"] = p["phone_id"], ["push_key"] = p["push_key"] };
+                    return null;
+                case "setLatLng":
+                    user(p)["location"] = new JObject { ["phone_id"] = p["phone_id"], ["lat"] = p["lat"], ["lng"] = p["lng"] };
+                    return null;
+
+                case "listRelation":
+                    return listRelation(user(p));
+                case "addRelation":
+                    {
+                        var self = user(p);
+                        var other = accountByHid((string)p["hid"]);
+                        if (other == null || (string)other["profile"]["hid"] == hidOf(self))
+                            throw new ApiError("404", "No user has this id.");
+                        var relations = list(node(new[] { "relations" }), hidOf(self));
+                        if (!relations.Any(r => (string)r["hid"] == (string)p["hid"]))
+                            relations.Add(new JObject { ["hid"] = p["hid"], ["relation"] = p["relation"], ["sort"] = (relations.Count + 1).ToString() });
+                        return null;
+                    }
+                case "deleteRelation":
+                    {
+                        var relations = list(node(new[] { "relations" }), hidOf(user(p)));
+                        var found = relations.FirstOrDefault(r => (string)r["hid"] == (string)p["hid"]);
+                        if (found == null)
+                            throw new ApiError("404", "No relation with this id.");
+                        found.Remove();
+                        return null;
+                    }
+                case "sortRelation":
+                    {
+                        var relations = list(node(new[] { "relations" }), hidOf(user(p)));
+                        var order = (JArray)parse((string)p["data"])["data"];
+                        for (int i = 0; i < order.Count; i++)
+                        {
+                            var found = relations.FirstOrDefault(r => (string)r["hid"] == (string)order[i]["hid"]);
+                            if (found != null) found["sort"] = (i + 1).ToString();
+                        }
+                        return null;
+                    }
+
+                case "getTemperatureByCount":
+                    {
+                        var hid = visibleHid(user(p), (string)p["hid"]);
+                        return new JArray(readings(hid, "temperature").OrderByDescending(r => date((string)r["date_time"])).Take(int.Parse((string)p["limit"])));
+                    }
+                case "setTimeSlot":
+                    {
+                        var reading = readings(hidOf(user(p)), "bg").FirstOrDefault(r => (string)r["id"] == (string)p["bg_id"]);
+                        if (reading == null)
+                            throw new ApiError("404", "No blood sugar reading with this id.");
+                        reading["timeSlot"] = p["time_slot"];
+                        return null;
+                    }
+                case "syncData":
+                    return syncData(p);
+                case "getHealthOverview":
+                    return overview(user(p), (string)p["hid"]);
+                case "getHealthAnalysis":
+                    return analysis(user(p), p);
+                case "getHealthRecommendation":
+                    return Data.SelectToken("recommendations['" + visibleHid(user(p), (string)p["hid"]) + "']");
+
+                case "getMessageList":
+                    {
+                        var hid = visibleHid(user(p), (string)p["hid"]);
+                        return page(list(node(new[] { "messages" }), hid), (string)p["page"]);
+                    }
+                case "setMessageRead":
+                    {
+                        var message = list(node(new[] { "messages" }), hidOf(user(p))).FirstOrDefault(m => (string)m["id"] == (string)p["id"]);
+                        if (message == null)
+                            throw new ApiError("404", "No message with this id.");
+                        message["is_read"] = "1";
+                        return null;
+                    }
+                case "getNotification":
+                    {
+                        var self = user(p);
+                        return self["notification"] ?? (self["notification"] = new JObject { ["mission"] = true, ["step"] = true, ["relation"] = true, ["care"] = true, ["warning"] = true, ["btstart"] = true });
+                    }
+                case "setNotification":
+                    {
+                        var self = user(p);
+                        var notification = (JObject)answer("getNotification", p);
+                        notification[(string)p["type"]] = (string)p["state"] == "true";
+                        return null;
+                    }
+                case "getHealthService":
+                    return list(node(new[] { "health_services" }), hidOf(user(p)));
+                case "listHealthCard":
+                    return list(node(new[] { "health_cards" }), hidOf(user(p)));
+                case "addHealthCard":
+                    list(node(new[] { "health_cards" }), hidOf(user(p))).Add(new JObject { ["serial"] = p["serial"] });
+                    return null;
+                case "removeHealthCard":
+                    {
+                        var card = list(node(new[] { "health_cards" }), hidOf(user(p))).FirstOrDefault(c => (string)c["serial"] == (string)p["serial"]);
+                        if (card == null)
+                            throw new ApiError("404", "No health card with this serial.");
+                        card.Remove();
+                        return null;
+                    }
+
+                case "getHealthDiary":
+                    {
+                        var hid = visibleHid(user(p), (string)p["hid"]);
+                        var diaries = list(Data, "diaries").Where(d => (string)d["hid"] == hid && (string)d["state"] != "deleted")
+                            .OrderByDescending(d => date((string)d["date_time"]));
+                        int size = int.Parse((string)p["num_per_page"] ?? PAGE_SIZE.ToString());
+                        int index = Math.Max(1, int.Parse((string)p["page"] ?? "1"));
+                        return new JArray(diaries.Skip(size * (index - 1)).Take(size));
+                    }
+                case "getHealthDiaryById":
+                    {
+                        visibleHid(user(p), (string)p["hid"]);
+                        return diary((string)p["diary_id"]);
+                    }
+                case "getHealthJournal":
+                    {
+                        var self = user(p);
+                        var hids = listRelation(self).Select(r => (string)r["hid"]).Concat(new[] { hidOf(self) }).ToList();
+                        return new JArray(list(Data, "diaries").Where(d => hids.Contains((string)d["hid"]) && (string)d["state"] != "deleted")
+                            .OrderByDescending(d => date((string)d["date_time"])));
+                    }
+                case "updateHealthDiary":
+                    return updateDiary(user(p), p);
+                case "addHealthDiary":
+                    list(node(new[] { "diary_serials" }), hidOf(user(p))).Add(p["serial"]);
+                    return null;
+                case "deleteHealthDiary":
+                    {
+                        var self = user(p);
+                        var found = diary((string)p["diary_id"]);
+                        if ((string)found["hid"] != hidOf(self))
+                            throw new ApiError("403", "Only the writer may delete a diary.");
+                        found["state"] = "deleted";
+                        return null;
+                    }
+                case "healthDiaryLike":
+                    return like(user(p), p);
+                case "setHealthDiaryMessage":
+                    {
+                        var self = user(p);
+                        var found = diary((string)p["diary_id"]);
+                        list(found, "message").Add(new JObject { ["hid"] = hidOf(self), ["nickname"] = self["profile"]["nickname"], ["message"] = p["message"], ["date_time"] = now() });
+                        return null;
+                    }
+                case "uploadHealthPhoto":
+                    {
+                        var self = user(p);
+                        var stored = new JArray();
+                        foreach (JObject photo in (JArray)p["data"] ?? new JArray())
+                        {
+                            photo["isSync"] = "true";
+                            photo["hid"] = hidOf(self);
+                            list(Data, "photos").Add(photo);
+                            stored.Add(photo);
+                        }
+                        return stored;
+                    }
+                case "deletePhoto":
+                    {
+                        var photo = list(Data, "photos").FirstOrDefault(f => (string)f["id"] == (string)p["photo_id"] && (string)f["hid"] == hidOf(user(p)));
+                        if (photo == null)
+                            throw new ApiError("404", "No photo with this id.");
+                        photo.Remove();
+                        return null;
+                    }
+                case "getWeatherInfo":
+                    user(p);
+                    return Data["weather"];
+
+                case "getArticleType":
+                    user(p);
+                    return Data.SelectToken("article_types['" + (string)p["type"] + "']") ?? new JObject();
+                case "getArticleList":
+                    {
+                        var self = user(p);
+                        var articles = list(Data, "articles").Where(a => (string)a["type"] == (string)p["type"]
+                            && (string.IsNullOrEmpty((string)p["sub_type"]) || (string)a["sub_type"] == (string)p["sub_type"]));
+                        return new JArray(page(new JArray(articles), (string)p["page"]).Select(a => withFavorite(self, a)));
+                    }
+                case "getArticleContent":
+                    {
+                        var self = user(p);
+                        var found = article((string)p["id"], (string)p["article_origin"]);
+                        found["views"] = (int?)found["views"] + 1 ?? 1;
+                        return withFavorite(self, found);
+                    }
+                case "getFavoriteList":
+                    {
+                        var self = user(p);
+                        var favorites = list(node(new[] { "favorites" }), hidOf(self)).Select(f => (string)f).ToList();
+                        return new JArray(list(Data, "articles").Where(a => favorites.Contains(articleKey(a))
+                            && (string.IsNullOrEmpty((string)p["type"]) || (string)a["type"] == (string)p["type"])).Select(a => withFavorite(self, a)));
+                    }
+                case "setFavorite":
+                    {
+                        var self = user(p);
+                        var key = articleKey(article((string)p["id"], (string)p["article_origin"]));
+                        var favorites = list(node(new[] { "favorites" }), hidOf(self));
+                        if (!favorites.Any(f => (string)f == key)) favorites.Add(key);
+                        return null;
+                    }
+                case "removeFavorite":
+                    {
+                        var key = (string)p["article_origin"] + "/" + (string)p["id"];
+                        var found = list(node(new[] { "favorites" }), hidOf(user(p))).FirstOrDefault(f => (string)f == key);
+                        if (found == null)
+                            throw new ApiError("404", "The article is not a favourite.");
+                        found.Remove();
+                        return null;
+                    }
+                case "shareArticle":
+                    {
+                        var self = user(p);
+                        var found = article((string)p["id"], (string)p["article_origin"]);
+                        foreach (var hid in ((string)p["hid"] ?? "").Split(',').Where(h => h.Length > 0))
+                        {
+                            visibleHid(self, hid);
+                            list(node(new[] { "messages" }), hid).Add(new JObject {
+                                ["id"] = (_nextId++).ToString(), ["date_time"] = now(), ["from"] = hidOf(self),
+                                ["fromName"] = self["profile"]["nickname"], ["header"] = found["title"], ["to"] = hid,
+                                ["body"] = p["message"], ["link"] = found["url"]
+                            });
+                        }
+                        return null;
+                    }
+
+                case "getUserEquipment":
+                    return list(node(new[] { "equipment" }), hidOf(user(p)));
+                case "setDevice":
+                    {
+                        var equipment = list(node(new[] { "equipment" }), hidOf(user(p)));
+                        var known = list(Data["initial"] as JObject ?? new JObject(), "devices").FirstOrDefault(d => (string)d["id"] == (string)p["id"]);
+                        var device = known != null ? (JObject)known.DeepClone() : new JObject { ["id"] = p["id"] };
+                        device["connect_code"] = p["connect_code"];
+                        if (p["extension"] != null) device["extension"] = p["extension"];
+                        var old = equipment.FirstOrDefault(d => (string)d["id"] == (string)p["id"]);
+                        if (old != null) old.Remove();
+                        equipment.Add(device);
+                        return null;
+                    }
+                case "removeDevice":
+                    {
+                        var found = list(node(new[] { "equipment" }), hidOf(user(p))).FirstOrDefault(d => (string)d["id"] == (string)p["id"] && (string)d["connect_code"] == (string)p["connect_code"]);
+                        if (found == null)
+                            throw new ApiError("404", "The device is not bound.");
+                        found.Remove();
+                        return null;
+                    }
+                case "getEquipment":
+                case "getDeviceInfo":
+                    {
+                        var self = user(p);
+                        return list(node(new[] { "equipment" }), hidOf(self)).FirstOrDefault(d => (string)d["id"] == (string)p["id"])
+                            ?? list(Data["initial"] as JObject ?? new JObject(), "devices").FirstOrDefault(d => (string)d["id"] == (string)p["id"]);
+                    }
+                case "removeCloudSteps":
+                    {
+                        var hid = hidOf(user(p));
+                        var steps = readings(hid, "step");
+                        foreach (var step in steps.Where(s => (string)s["model"] == (string)p["id"]).ToList()) step.Remove();
+                        return null;
+                    }
+                case "setBGMeter":
+                case "setBPMeter":
+                    list(node(new[] { "meters", action == "setBGMeter" ? "bg" : "bp" }), hidOf(user(p))).Add(p["serial"]);
+                    return null;
+                case "removeBGMeter":
+                case "removeBPMeter":
+                    {
+                        var found = list(node(new[] { "meters", action == "removeBGMeter" ? "bg" : "bp" }), hidOf(user(p))).FirstOrDefault(s => (string)s == (string)p["serial"]);
+                        if (found == null)
+                            throw new ApiError("404", "The meter is not bound.");
+                        found.Remove();
+                        return null;
+                    }
+                case "getGarminOauthConfirmUrl":
+                case "getXiaomiConfirmUrl":
+                    {
+                        var self = user(p);
+                        var vendor = action == "getGarminOauthConfirmUrl" ? "garmin" : "xiaomi";
+                        return new JObject { ["url"] = BaseAddress + "/oauth/" + vendor + "?hid=" + hidOf(self), ["isExist"] = oauthBound(self, vendor) };
+                    }
+                case "isGarminTokenExist":
+                case "isXiaomiTokenExist":
+                    {
+                        var self = user(p);
+                        return new JObject { ["isExist"] = oauthBound(self, action == "isGarminTokenExist" ? "garmin" : "xiaomi") };
+                    }
+                case "getMSISDN":
+                    {
+                        user(p);
+                        var msisdn = (string)Data.SelectToken("sims['" + (string)p["device_id"] + "']");
+                        if (msisdn == null)
+                            throw new ApiError("404", "No SIM card is known for this device.");
+                        return new JObject { ["device_id"] = p["device_id"], ["MSISDN"] = msisdn, ["status"] = 1 };
+                    }
+                case "getWidget":
+                    return Data.SelectToken("widgets['" + (string)p["org_id"] + "']");
+            }
+            throw new ApiError("404", "Unknown action " + action + ".");
+        }
+
+        private JToken registry(JObject p)
+        {
+            var account = (string)p["account"];
+            if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty((string)p["password"]))
+                throw new ApiError("400", "Account and password are required.");
+            if ((string)p["password"] != (string)p["confirm_password"] && p["confirm_password"] != null)
+                throw new ApiError("400", "The passwords differ.");
+            if (accounts()[account] != null)
+                throw new ApiError("409", "The account exists already.");
+            var token = Guid.NewGuid().ToString("N");
+            accounts()[account] = new JObject
+            {
+                ["password"] = p["password"],
+                ["token"] = token,
+                ["active_key"] = newKey(),
+                ["reset_password"] = "1",
+                ["profile"] = new JObject
+                {
+                    ["hid"] = "h" + (_nextId++),
+                    ["account"] = account,
+                    ["nickname"] = p["nickname"],
+                    ["avatardata"] = p["avatar"],
+                    ["active"] = "0"
+                }
+            };
+            return new JObject { ["t"] = token };
+        }
+
+        private JToken login(JObject p)
+        {
+            var account = (JObject)accounts()[(string)p["account"] ?? ""];
+            if (account == null || (string)account["password"] != (string)p["password"])
+                throw new ApiError("401", "The account or the password is wrong.");
+            account["token"] = Guid.NewGuid().ToString("N");
+            if (p["push_key"] != null)
+                account["device_token"] = new JObject { ["platform"] = p["platform"], ["phone_id"] = p["phone_id"], ["push_key"] = p["push_key"] };
+            return new JObject { ["t"] = account["token"], ["state"] = account["profile"]["active"], ["reset_password"] = account["reset_password"] };
+        }
+
+        private JArray listRelation(JObject self)
+        {
+            var result = new JArray();
+            foreach (var relation in list(node(new[] { "relations" }), hidOf(self)).OrderBy(r => int.Parse((string)r["sort"] ?? "0")))
+            {
+                var other = accountByHid((string)relation["hid"]);
+                var entry = new JObject();
+                foreach (var field in ((JObject)other["profile"]).Properties().Where(f => f.Name != "avatardata"))
+                    entry[field.Name] = field.Value.Type == JTokenType.Null ? "" : field.Value.ToString();
+                entry["relation"] = (string)relation["relation"];
+                entry["sort"] = (string)relation["sort"];
+                result.Add(entry);
+            }
+            return result;
+        }
+
+        private JToken syncData(JObject p)
+        {
+            var self = user(p);
+            var hid = hidOf(self);
+            var data = (JObject)p["data"] ?? new JObject();
+            var result = new JObject { ["last_update_date"] = now() };
+            foreach (var set in SyncSets)
+            {
+                var stored = new JArray();
+                foreach (JObject reading in (data[set.Key] as JArray) ?? new JArray())
+                {
+                    var all = readings(hid, set.Value);
+                    var old = all.FirstOrDefault(r => (string)r["guid"] == (string)reading["guid"]);
+                    if (string.IsNullOrEmpty((string)reading["id"]))
+                        reading["id"] = old != null ? old["id"] : (_nextId++).ToString();
+                    reading["date_time"] = iso((string)reading["date_time"]);
+                    reading["isSync"] = "true";
+                    if (old != null) old.Remove();
+                    all.Add(reading);
+                    stored.Add(reading);
+                }
+                result[set.Key] = stored;
+            }
+            var diaries = new JArray();
+            foreach (JObject item in (data["diary"] as JArray) ?? new JArray())
+            {
+                item["hid"] = hid;
+                diaries.Add(storeDiary(item));
+            }
+            result["diary"] = diaries;
+            return result;
+        }
+
+        private JToken updateDiary(JObject self, JObject p)
+        {
+            var item = new JObject
+            {
+                ["diary_id"] = p["diary_id"],
+                ["hid"] = hidOf(self),
+                ["date_time"] = p["date"],
+                ["emotion_id"] = p["emotion_id"],
+                ["diet"] = new JObject { ["type"] = p["diet_type"], ["comment"] = p["diet_comment"], ["photos"] = photos(p, "diet_photo") },
+                ["activity"] = new JObject { ["type"] = p["activity_type"], ["comment"] = p["activity_comment"], ["time"] = p["activity_time"] },
+                ["check"] = new JObject { ["a1c"] = p["a1c"], ["total_cholesterol"] = p["total_cholesterol"], ["comment"] = p["check_comment"], ["photos"] = photos(p, "check_photo") },
+                ["medicine"] = new JObject { ["compliance"] = p["medicine_compliance"], ["comment"] = p["medicine_comment"] }
+            };
+            return storeDiary(item);
+        }
+
+        private static JArray photos(JObject p, string prefix)
+        {
+            return new JArray(Enumerable.Range(1, 3).Select(i => (string)p[prefix + i]).Where(s => !string.IsNullOrEmpty(s)).Select(s => new JObject { ["url"] = s }));
+        }
+
+        /// <summary>
+        /// A diary with an unknown or local id is added with a new id; a known id is replaced, keeping its likes and messages.
+        /// </summary>
+        private JObject storeDiary(JObject item)
+        {
+            var diaries = list(Data, "diaries");
+            var old = diaries.FirstOrDefault(d => (string)d["diary_id"] == (string)item["diary_id"]);
+            if (old != null)
+            {
+                item["like_emotions"] = old["like_emotions"];
+                item["message"] = old["message"];
+                old.Remove();
+            }
+            else
+            {
+                item["diary_id"] = (_nextId++).ToString();
+            }
+            item["date_time"] = iso((string)item["date_time"]) ?? now();
+            item["state"] = "default";
+            item["isSync"] = "true";
+            diaries.Add(item);
+            return item;
+        }
+
+        private JToken like(JObject self, JObject p)
+        {
+            var found = diary((string)p["hd_id"]);
+            var likes = list(found, "like_emotions");
+            var type = (string)p["like_type"];
+            var entry = likes.FirstOrDefault(l => (string)l["like_type"] == type);
+            if (entry == null)
+            {
+                entry = new JObject { ["diary_id"] = found["diary_id"], ["like_type"] = type, ["like_users"] = "", ["total"] = 0 };
+                likes.Add(entry);
+            }
+            var users = ((string)entry["like_users"]).Split(',').Where(u => u.Length > 0).ToList();
+            users.Remove(hidOf(self));
+            if ((string)p["delete"] != "1" && (string)p["delete"] != "true")
+                users.Add(hidOf(self));
+            entry["like_users"] = string.Join(",", users);
+            entry["total"] = users.Count;
+            return null;
+        }
+
+        private JToken overview(JObject self, string hid)
+        {
+            hid = visibleHid(self, hid);
+            var owner = accountByHid(hid);
+            var result = new JObject { ["targetdisease"] = owner["profile"]["targetdisease"], ["avatarurl"] = owner["profile"]["avatarurl"] };
+            foreach (var member in OverviewMembers)
+            {
+                result[member.Key] = readings(hid, member.Value).OrderByDescending(r => date((string)r["date_time"])).FirstOrDefault();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Shares (in percent) of the blood sugar readings before meal, after meal and other that are low, normal
+        /// or high, the blood pressure readings per grade, and the average steps, in the asked range.
+        /// </summary>
+        private JToken analysis(JObject self, JObject p)
+        {
+            var hid = visibleHid(self, (string)p["hid"]);
+            DateTime start = date((string)p["start_date"]), end = date((string)p["end_date"]);
+            Func<string, List<JObject>> inRange = kind => readings(hid, kind).Cast<JObject>()
+                .Where(r => date((string)r["date_time"]) >= start && date((string)r["date_time"]) <= end).ToList();
+            var bgs = inRange("bg");
+            var bps = inRange("bp");
+            var steps = inRange("step");
+            Func<IEnumerable<JObject>, JObject> bg = values =>
+            {
+                var v = values.Select(r => num(r["bg"])).ToList();
+                return new JObject
+                {
+                    ["avg"] = v.Count == 0 ? 0 : Math.Round(v.Average(), 1),
+                    ["low"] = share(v, x => x < 70),
+                    ["normal"] = share(v, x => x >= 70 && x < 140),
+                    ["high"] = share(v, x => x >= 140)
+                };
+            };
+            Func<string, double, double, double, JObject> bp = (field, mild, moderate, severe) =>
+            {
+                var v = bps.Select(r => num(r[field])).ToList();
+                return new JObject
+                {
+                    ["avg"] = v.Count == 0 ? 0 : Math.Round(v.Average(), 1),
+                    ["normal"] = share(v, x => x < mild),
+                    ["mild"] = share(v, x => x >= mild && x < moderate),
+                    ["moderate"] = share(v, x => x >= moderate && x < severe),
+                    ["severe"] = share(v, x => x >= severe)
+                };
+            };
+            return new JObject
+            {
+                ["bg_ac"] = bg(bgs.Where(r => (string)r["timeSlot"] == "AC")),
+                ["bg_pc"] = bg(bgs.Where(r => (string)r["timeSlot"] == "PC")),
+                ["bg_other"] = bg(bgs.Where(r => (string)r["timeSlot"] != "AC" && (string)r["timeSlot"] != "PC")),
+                ["bp_sys"] = bp("sys", 140, 160, 180),
+                ["bp_dia"] = bp("dia", 90, 100, 110),
+                ["step_avg"] = steps.Count == 0 ? 0 : Math.Round(steps.Average(r => num(r["step"])), 0)
+            };
+        }
+
+        private static double share(List<double> values, Func<double, bool> test)
+        {
+            return values.Count == 0 ? 0 : Math.Round(100.0 * values.Count(test) / values.Count, 1);
+        }
+
+        private static double num(JToken value)
+        {
+            double result;
+            return double.TryParse((string)value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0;
+        }
+
+        #endregion
+
+        #region carrier SIM platform (/cmp_rest_ds/<action>) and widgets (wellness_api/<action>)
+
+        public JToken Cmp(string action, NameValueCollection q)
+        {
+            lock (_lock)
+            {
+                var reply = new JObject { ["appid"] = q["appid"], ["transid"] = q["transid"], ["ebid"] = q["ebid"], ["token"] = q["token"] };
+                // A request without a token is refused as not authenticated (status 7).
+                if (string.IsNullOrEmpty(q["token"]) || string.IsNullOrEmpty(q["appid"]))
+                {
+                    reply["status"] = 7;
+                    reply["message"] = "Authentication failed.";
+                    return reply;
+                }
+                JToken found = null;
+                switch (action)
+                {
+                    case "cardInfoAndStatus":
+                        found = Data.SelectToken("cards['" + q["msisdn"] + "'].info");
+                        break;
+                    case "gprsUsageInfoSingle_pre":
+                        found = Data.SelectToken("cards['" + q["msisdn"] + "'].gprs");
+                        break;
+                    case "ecCardLifeCyleStatistics":
+                        found = Data["card_statistics"] as JArray;
+                        break;
+                }
+                if (found == null)
+                {
+                    reply["status"] = 12;
+                    reply["message"] = "No data for this card.";
+                    return reply;
+                }
+                reply["status"] = 0;
+                reply["result"] = found is JArray ? found : new JArray(found);
+                return reply;
+            }
+        }
+
+        public JToken Widget(string action, JObject body)
+        {
+            lock (_lock)
+            {
+                var widgets = action == "getWidgetByOrgId" ? Data.SelectToken("widgets['" + (string)body["org_id"] + "']") : null;
+                return new JObject { ["status"] = widgets == null ? "404" : "0", ["message"] = widgets == null ? "No widgets." : "", ["data"] = widgets ?? new JArray() };
+            }
+        }
+
+        #endregion
+
+        #region helpers
+
+        private JObject accounts()
+        {
+            return node(new[] { "accounts" });
+        }
+
+        private JObject user(JObject p)
+        {
+            return userByToken((string)p["t"]);
+        }
+
+        private JObject userByToken(string token)
+        {
+            var found = accounts().Properties().Select(a => (JObject)a.Value).FirstOrDefault(a => !string.IsNullOrEmpty(token) && (string)a["token"] == token);
+            if (found == null)
+                throw new ApiError("401", "The token is not valid.");
+            return found;
+        }
+
+        private JObject accountByHid(string hid)
+        {
+            return accounts().Properties().Select(a => (JObject)a.Value).FirstOrDefault(a => string.Equals((string)a["profile"]["hid"], hid, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static string hidOf(JObject account)
+        {
+            return (string)account["profile"]["hid"];
+        }
+
+        /// <summary>
+        /// A user sees their own data and that of their relations.
+        /// </summary>
+        private string visibleHid(JObject self, string hid)
+        {
+            if (string.IsNullOrEmpty(hid) || string.Equals(hid, hidOf(self), StringComparison.OrdinalIgnoreCase))
+                return hidOf(self);
+            var relation = list(node(new[] { "relations" }), hidOf(self)).FirstOrDefault(r => string.Equals((string)r["hid"], hid, StringComparison.OrdinalIgnoreCase));
+            if (relation == null)
+                throw new ApiError("403", "The user is not a relation.");
+            return hidOf(accountByHid(hid));
+        }
+
+        private JArray readings(string hid, string kind)
+        {
+            return list(node(new[] { "readings", hid }), kind);
+        }
+
+        private JObject diary(string id)
+        {
+            var found = list(Data, "diaries").FirstOrDefault(d => (string)d["diary_id"] == id && (string)d["state"] != "deleted");
+            if (found == null)
+                throw new ApiError("404", "No diary with this id.");
+            return (JObject)found;
+        }
+
+        private JObject article(string id, string origin)
+        {
+            var found = list(Data, "articles").FirstOrDefault(a => (string)a["id"] == id && (string.IsNullOrEmpty(origin) || (string)a["article_origin"] == origin));
+            if (found == null)
+                throw new ApiError("404", "No article with this id.");
+            return (JObject)found;
+        }
+
+        private static string articleKey(JToken article)
+        {
+            return (string)article["article_origin"] + "/" + (string)article["id"];
+        }
+
+        private JObject withFavorite(JObject self, JToken article)
+        {
+            var copy = (JObject)article.DeepClone();
+            copy["favorite"] = list(node(new[] { "favorites" }), hidOf(self)).Any(f => (string)f == articleKey(article));
+            return copy;
+        }
+
+        private bool oauthBound(JObject self, string vendor)
+        {
+            return (bool?)Data.SelectToken("oauth['" + hidOf(self) + "']." + vendor) ?? false;
+        }
+
+        private static JArray page(JArray items, string page)
+        {
+            int index = Math.Max(1, int.Parse(string.IsNullOrEmpty(page) ? "1" : page));
+            return new JArray(items.Skip(PAGE_SIZE * (index - 1)).Take(PAGE_SIZE));
+        }
+
+        private JObject node(IEnumerable<string> path)
+        {
+            JObject current = Data;
+            foreach (var name in path)
+            {
+                if (!(current[name] is JObject)) current[name] = new JObject();
+                current = (JObject)current[name];
+            }
+            return current;
+        }
+
+        private static JArray list(JObject parent, string name)
+        {
+            if (!(parent[name] is JArray)) parent[name] = new JArray();
+            return (JArray)parent[name];
+        }
+
+        private static string newKey()
+        {
+            return new Random().Next(100000, 999999).ToString();
+        }
+
+        private static string now()
+        {
+            return DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+        }
+
+        private static DateTime date(string value)
+        {
+            if (string.IsNullOrEmpty(value)) return DateTime.MinValue;
+            return DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
+        }
+
+        private static string iso(string value)
+        {
+            return string.IsNullOrEmpty(value) ? null : date(value).ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+        }
+
+        private static JToken parse(string json)
+        {
+            using (var reader = new JsonTextReader(new StringReader(json)) { DateParseHandling = DateParseHandling.None })
+            {
+                return JToken.ReadFrom(reader);
+            }
+        }
+
+        #endregion
+    }
+}
