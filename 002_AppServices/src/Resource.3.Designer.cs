@@ -1325,6 +1325,8 @@ namespace AppServices {
 			
 			public const int ListViewPopUpTel = 2130968686;
 			
+			public const int MainMenu = 2130968692;
+			
 			public const int SelectDelegationItem = 2130968687;
 			
 			public const int SpareRequestLayout = 2130968688;

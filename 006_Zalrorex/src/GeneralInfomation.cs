@@ -113,10 +113,10 @@ namespace Zalrorex
         {
             base.OnStart();
             // This call runs before IsEnabled is checked. If the device has no NFC, mAdapter is
-            // null and the IsEnabled check on the next line would throw.
+            // null and checkNFC has already said so.
             NfcCommands.checkNFC(this, mAdapter, this);
             // The "tap to read" prompt is only shown when NFC is on.
-            if (mAdapter.IsEnabled)
+            if (mAdapter != null && mAdapter.IsEnabled)
                 dialogFragment.Show(frmManager, "GeneralInformation");
         }
         protected override void OnNewIntent(Intent intent)

@@ -243,7 +243,7 @@ namespace Zalrorex
                     break;
 
                 case Resource.Id.nav_sendData:
-                    string reCeiver = Application.Context.GetSharedPreferences("ReceiverEmail", FileCreationMode.Private).GetString("ReceiverEmail", "");
+                    string reCeiver = Application.Context.GetSharedPreferences("Zalrorex", FileCreationMode.Private).GetString("ReceiverEmail", "");
                     Android.Net.Uri fileUri = Android.Net.Uri.FromFile(new Java.IO.File(mFunction.filePath));
                     Intent i = new Intent(Intent.ActionSend);
                     i.PutExtra(Android.Content.Intent.ExtraEmail, new string[] { reCeiver, "" });
@@ -261,7 +261,7 @@ namespace Zalrorex
                     break;
 
                 case Resource.Id.nav_email:
-                    fragment = new FragmentReceiverEmail();
+                    fragment = new FragmentConfiguration();
                     ReplaceFragment(fragment);
                     SupportActionBar.Title = "Configuration";
                     break;
@@ -371,7 +371,7 @@ namespace Zalrorex
             {
                 base.OnPostExecute(result);
                 pd.Dismiss();
-                string reCeiver = Application.Context.GetSharedPreferences("ReceiverEmail", FileCreationMode.Private).GetString("ReceiverEmail", "");
+                string reCeiver = Application.Context.GetSharedPreferences("Zalrorex", FileCreationMode.Private).GetString("ReceiverEmail", "");
                 Android.Net.Uri fileUri = Android.Net.Uri.FromFile(new Java.IO.File(pathPdf));
                 Intent i = new Intent(Intent.ActionSend);
                 i.PutExtra(Android.Content.Intent.ExtraEmail, new string[] { reCeiver, "" });
@@ -406,8 +406,8 @@ namespace Zalrorex
 
 
                 var stream = new System.IO.FileStream(pathPdf, FileMode.Create);
-                Font myTextfontReport = new Font(Font.HELVETICA, 10, Font.NORMAL, iTextSharp.text.Color.BLACK);
-                Font myTextFontTitle = new Font(Font.HELVETICA, 15, Font.BOLDITALIC, iTextSharp.text.Color.BLUE);
+                Font myTextfontReport = new Font(Font.HELVETICA, 10, Font.NORMAL, iTextSharp.text.BaseColor.Black);
+                Font myTextFontTitle = new Font(Font.HELVETICA, 15, Font.BOLDITALIC, iTextSharp.text.BaseColor.Blue);
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4, 30, 10, 20, 20);
                 PdfWriter writer = PdfWriter.GetInstance(doc, stream);

@@ -54,7 +54,7 @@ namespace Zalrorex
 
             // The NFC check runs before each prompt. The prompt appears only when NFC is enabled.
             NfcCommands.checkNFC(this, mAdapter, this);
-            if (mAdapter.IsEnabled)
+            if (mAdapter != null && mAdapter.IsEnabled)
             {
                 
                 dialogfm.Show(fm, "Read Data");

@@ -600,7 +600,7 @@ namespace Zalrorex
             NfcCommands.checkNFC(this, mAdapter, this);
 
             // The tap prompt is shown only when NFC is enabled.
-            if (mAdapter.IsEnabled)
+            if (mAdapter != null && mAdapter.IsEnabled)
             {
                 dialogFragment.Show(FragmentManager, "Setting");
             }
@@ -1779,7 +1779,7 @@ namespace Zalrorex
 
             IntentFilter[] filters = new IntentFilter[] { tagDetected };
             //foreground
-            if (mAdapter.IsEnabled)
+            if (mAdapter != null && mAdapter.IsEnabled)
                 mAdapter.EnableForegroundDispatch(this, mPendingIntent, filters, null);
         }
 

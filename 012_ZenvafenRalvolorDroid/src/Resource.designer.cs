@@ -14,130 +14,131 @@ namespace Zenvafen.Ralvolor.Droid
 		{
 			global::Zenvafen.Ralvolor.Bluetooth.Droid.Resource.String.ApplicationName = global::Zenvafen.Ralvolor.Droid.Resource.String.ApplicationName;
 			global::Zenvafen.Ralvolor.Bluetooth.Droid.Resource.String.Hello = global::Zenvafen.Ralvolor.Droid.Resource.String.Hello;
-			global::HockeyApp.Resource.Color.hockeyapp_background_header = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_background_header;
-			global::HockeyApp.Resource.Color.hockeyapp_background_light = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_background_light;
-			global::HockeyApp.Resource.Color.hockeyapp_background_white = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_background_white;
-			global::HockeyApp.Resource.Color.hockeyapp_button_background = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_button_background;
-			global::HockeyApp.Resource.Color.hockeyapp_button_background_pressed = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_button_background_pressed;
-			global::HockeyApp.Resource.Color.hockeyapp_button_background_selected = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_button_background_selected;
-			global::HockeyApp.Resource.Color.hockeyapp_text_black = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_black;
-			global::HockeyApp.Resource.Color.hockeyapp_text_light = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_light;
-			global::HockeyApp.Resource.Color.hockeyapp_text_normal = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_normal;
-			global::HockeyApp.Resource.Color.hockeyapp_text_white = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_white;
-			global::HockeyApp.Resource.Drawable.hockeyapp_btn_background = global::Zenvafen.Ralvolor.Droid.Resource.Drawable.hockeyapp_btn_background;
-			global::HockeyApp.Resource.Id.button_add_response = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_add_response;
-			global::HockeyApp.Resource.Id.button_attachment = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_attachment;
-			global::HockeyApp.Resource.Id.button_login = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_login;
-			global::HockeyApp.Resource.Id.button_refresh = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_refresh;
-			global::HockeyApp.Resource.Id.button_send = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_send;
-			global::HockeyApp.Resource.Id.button_update = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_update;
-			global::HockeyApp.Resource.Id.input_email = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_email;
-			global::HockeyApp.Resource.Id.input_message = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_message;
-			global::HockeyApp.Resource.Id.input_name = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_name;
-			global::HockeyApp.Resource.Id.input_password = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_password;
-			global::HockeyApp.Resource.Id.input_subject = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_subject;
-			global::HockeyApp.Resource.Id.label_author = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_author;
-			global::HockeyApp.Resource.Id.label_date = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_date;
-			global::HockeyApp.Resource.Id.label_last_updated = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_last_updated;
-			global::HockeyApp.Resource.Id.label_message = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_message;
-			global::HockeyApp.Resource.Id.label_text = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_text;
-			global::HockeyApp.Resource.Id.label_title = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_title;
-			global::HockeyApp.Resource.Id.label_version = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_version;
-			global::HockeyApp.Resource.Id.list_attachments = global::Zenvafen.Ralvolor.Droid.Resource.Id.list_attachments;
-			global::HockeyApp.Resource.Id.list_feedback_messages = global::Zenvafen.Ralvolor.Droid.Resource.Id.list_feedback_messages;
-			global::HockeyApp.Resource.Id.text_headline = global::Zenvafen.Ralvolor.Droid.Resource.Id.text_headline;
-			global::HockeyApp.Resource.Id.view_header = global::Zenvafen.Ralvolor.Droid.Resource.Id.view_header;
-			global::HockeyApp.Resource.Id.web_update_details = global::Zenvafen.Ralvolor.Droid.Resource.Id.web_update_details;
-			global::HockeyApp.Resource.Id.wrapper_attachments = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_attachments;
-			global::HockeyApp.Resource.Id.wrapper_feedback = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_feedback;
-			global::HockeyApp.Resource.Id.wrapper_feedback_scroll = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_feedback_scroll;
-			global::HockeyApp.Resource.Id.wrapper_messages = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_messages;
-			global::HockeyApp.Resource.Id.wrapper_messages_buttons = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_messages_buttons;
-			global::HockeyApp.Resource.Layout.hockeyapp_activity_expiry_info = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_expiry_info;
-			global::HockeyApp.Resource.Layout.hockeyapp_activity_feedback = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_feedback;
-			global::HockeyApp.Resource.Layout.hockeyapp_activity_login = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_login;
-			global::HockeyApp.Resource.Layout.hockeyapp_activity_update = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_update;
-			global::HockeyApp.Resource.Layout.hockeyapp_fragment_update = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_fragment_update;
-			global::HockeyApp.Resource.Layout.hockeyapp_view_feedback_message = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_view_feedback_message;
-			global::HockeyApp.Resource.String.hockeyapp_crash_dialog_app_name_fallback = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_app_name_fallback;
-			global::HockeyApp.Resource.String.hockeyapp_crash_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_message;
-			global::HockeyApp.Resource.String.hockeyapp_crash_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_negative_button;
-			global::HockeyApp.Resource.String.hockeyapp_crash_dialog_neutral_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_neutral_button;
-			global::HockeyApp.Resource.String.hockeyapp_crash_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_positive_button;
-			global::HockeyApp.Resource.String.hockeyapp_crash_dialog_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_title;
-			global::HockeyApp.Resource.String.hockeyapp_dialog_error_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_error_message;
-			global::HockeyApp.Resource.String.hockeyapp_dialog_error_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_error_title;
-			global::HockeyApp.Resource.String.hockeyapp_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_negative_button;
-			global::HockeyApp.Resource.String.hockeyapp_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_positive_button;
-			global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_message;
-			global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_negative_button;
-			global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_positive_button;
-			global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_title;
-			global::HockeyApp.Resource.String.hockeyapp_error_no_network_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_error_no_network_message;
-			global::HockeyApp.Resource.String.hockeyapp_expiry_info_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_expiry_info_text;
-			global::HockeyApp.Resource.String.hockeyapp_expiry_info_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_expiry_info_title;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_attach_file = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attach_file;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_attach_picture = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attach_picture;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_attachment_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attachment_button_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_attachment_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attachment_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_attachment_loading = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attachment_loading;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_email_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_email_hint;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_failed_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_failed_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_failed_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_failed_title;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_fetching_feedback_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_fetching_feedback_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_generic_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_generic_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_last_updated_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_last_updated_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_max_attachments_allowed = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_max_attachments_allowed;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_message_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_message_hint;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_name_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_name_hint;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_refresh_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_refresh_button_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_response_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_response_button_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_select_file = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_select_file;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_select_picture = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_select_picture;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_send_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_send_button_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_send_generic_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_send_generic_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_send_network_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_send_network_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_sending_feedback_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_sending_feedback_text;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_subject_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_subject_hint;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_title;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_validate_email_empty = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_email_empty;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_validate_email_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_email_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_validate_name_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_name_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_validate_subject_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_subject_error;
-			global::HockeyApp.Resource.String.hockeyapp_feedback_validate_text_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_text_error;
-			global::HockeyApp.Resource.String.hockeyapp_login_email_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_email_hint;
-			global::HockeyApp.Resource.String.hockeyapp_login_headline_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_headline_text;
-			global::HockeyApp.Resource.String.hockeyapp_login_headline_text_email_only = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_headline_text_email_only;
-			global::HockeyApp.Resource.String.hockeyapp_login_login_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_login_button_text;
-			global::HockeyApp.Resource.String.hockeyapp_login_missing_credentials_toast = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_missing_credentials_toast;
-			global::HockeyApp.Resource.String.hockeyapp_login_password_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_password_hint;
-			global::HockeyApp.Resource.String.hockeyapp_paint_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_message;
-			global::HockeyApp.Resource.String.hockeyapp_paint_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_negative_button;
-			global::HockeyApp.Resource.String.hockeyapp_paint_dialog_neutral_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_neutral_button;
-			global::HockeyApp.Resource.String.hockeyapp_paint_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_positive_button;
-			global::HockeyApp.Resource.String.hockeyapp_paint_indicator_toast = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_indicator_toast;
-			global::HockeyApp.Resource.String.hockeyapp_paint_menu_clear = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_menu_clear;
-			global::HockeyApp.Resource.String.hockeyapp_paint_menu_save = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_menu_save;
-			global::HockeyApp.Resource.String.hockeyapp_paint_menu_undo = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_menu_undo;
-			global::HockeyApp.Resource.String.hockeyapp_permission_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_dialog_negative_button;
-			global::HockeyApp.Resource.String.hockeyapp_permission_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_dialog_positive_button;
-			global::HockeyApp.Resource.String.hockeyapp_permission_update_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_update_message;
-			global::HockeyApp.Resource.String.hockeyapp_permission_update_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_update_title;
-			global::HockeyApp.Resource.String.hockeyapp_update_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_button;
-			global::HockeyApp.Resource.String.hockeyapp_update_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_message;
-			global::HockeyApp.Resource.String.hockeyapp_update_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_negative_button;
-			global::HockeyApp.Resource.String.hockeyapp_update_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_positive_button;
-			global::HockeyApp.Resource.String.hockeyapp_update_dialog_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_title;
-			global::HockeyApp.Resource.String.hockeyapp_update_mandatory_toast = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_mandatory_toast;
-			global::HockeyApp.Resource.String.hockeyapp_update_version_details_label = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_version_details_label;
-			global::HockeyApp.Resource.String.library_name = global::Zenvafen.Ralvolor.Droid.Resource.String.library_name;
-			global::HockeyApp.Resource.Style.HockeyApp_ButtonStyle = global::Zenvafen.Ralvolor.Droid.Resource.Style.HockeyApp_ButtonStyle;
-			global::HockeyApp.Resource.Style.HockeyApp_EditTextStyle = global::Zenvafen.Ralvolor.Droid.Resource.Style.HockeyApp_EditTextStyle;
-			global::HockeyApp.Resource.Style.HockeyApp_SingleLineInputStyle = global::Zenvafen.Ralvolor.Droid.Resource.Style.HockeyApp_SingleLineInputStyle;
-			global::iTextSharpLGPLMonoForAndroid.Resource.String.library_name = global::Zenvafen.Ralvolor.Droid.Resource.String.library_name;
-			global::PCLStorage.Resource.String.ApplicationName = global::Zenvafen.Ralvolor.Droid.Resource.String.ApplicationName;
-			global::PCLStorage.Resource.String.Hello = global::Zenvafen.Ralvolor.Droid.Resource.String.Hello;
-			global::XamiTextSharpLGPL.Droid.Resource.String.library_name = global::Zenvafen.Ralvolor.Droid.Resource.String.library_name;
+			// Left out of the build: HockeyApp, PCLStorage and the Android iTextSharp libraries' own Resource classes are not part of this build (see README).
+			// global::HockeyApp.Resource.Color.hockeyapp_background_header = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_background_header;
+			// global::HockeyApp.Resource.Color.hockeyapp_background_light = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_background_light;
+			// global::HockeyApp.Resource.Color.hockeyapp_background_white = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_background_white;
+			// global::HockeyApp.Resource.Color.hockeyapp_button_background = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_button_background;
+			// global::HockeyApp.Resource.Color.hockeyapp_button_background_pressed = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_button_background_pressed;
+			// global::HockeyApp.Resource.Color.hockeyapp_button_background_selected = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_button_background_selected;
+			// global::HockeyApp.Resource.Color.hockeyapp_text_black = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_black;
+			// global::HockeyApp.Resource.Color.hockeyapp_text_light = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_light;
+			// global::HockeyApp.Resource.Color.hockeyapp_text_normal = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_normal;
+			// global::HockeyApp.Resource.Color.hockeyapp_text_white = global::Zenvafen.Ralvolor.Droid.Resource.Color.hockeyapp_text_white;
+			// global::HockeyApp.Resource.Drawable.hockeyapp_btn_background = global::Zenvafen.Ralvolor.Droid.Resource.Drawable.hockeyapp_btn_background;
+			// global::HockeyApp.Resource.Id.button_add_response = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_add_response;
+			// global::HockeyApp.Resource.Id.button_attachment = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_attachment;
+			// global::HockeyApp.Resource.Id.button_login = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_login;
+			// global::HockeyApp.Resource.Id.button_refresh = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_refresh;
+			// global::HockeyApp.Resource.Id.button_send = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_send;
+			// global::HockeyApp.Resource.Id.button_update = global::Zenvafen.Ralvolor.Droid.Resource.Id.button_update;
+			// global::HockeyApp.Resource.Id.input_email = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_email;
+			// global::HockeyApp.Resource.Id.input_message = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_message;
+			// global::HockeyApp.Resource.Id.input_name = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_name;
+			// global::HockeyApp.Resource.Id.input_password = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_password;
+			// global::HockeyApp.Resource.Id.input_subject = global::Zenvafen.Ralvolor.Droid.Resource.Id.input_subject;
+			// global::HockeyApp.Resource.Id.label_author = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_author;
+			// global::HockeyApp.Resource.Id.label_date = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_date;
+			// global::HockeyApp.Resource.Id.label_last_updated = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_last_updated;
+			// global::HockeyApp.Resource.Id.label_message = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_message;
+			// global::HockeyApp.Resource.Id.label_text = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_text;
+			// global::HockeyApp.Resource.Id.label_title = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_title;
+			// global::HockeyApp.Resource.Id.label_version = global::Zenvafen.Ralvolor.Droid.Resource.Id.label_version;
+			// global::HockeyApp.Resource.Id.list_attachments = global::Zenvafen.Ralvolor.Droid.Resource.Id.list_attachments;
+			// global::HockeyApp.Resource.Id.list_feedback_messages = global::Zenvafen.Ralvolor.Droid.Resource.Id.list_feedback_messages;
+			// global::HockeyApp.Resource.Id.text_headline = global::Zenvafen.Ralvolor.Droid.Resource.Id.text_headline;
+			// global::HockeyApp.Resource.Id.view_header = global::Zenvafen.Ralvolor.Droid.Resource.Id.view_header;
+			// global::HockeyApp.Resource.Id.web_update_details = global::Zenvafen.Ralvolor.Droid.Resource.Id.web_update_details;
+			// global::HockeyApp.Resource.Id.wrapper_attachments = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_attachments;
+			// global::HockeyApp.Resource.Id.wrapper_feedback = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_feedback;
+			// global::HockeyApp.Resource.Id.wrapper_feedback_scroll = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_feedback_scroll;
+			// global::HockeyApp.Resource.Id.wrapper_messages = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_messages;
+			// global::HockeyApp.Resource.Id.wrapper_messages_buttons = global::Zenvafen.Ralvolor.Droid.Resource.Id.wrapper_messages_buttons;
+			// global::HockeyApp.Resource.Layout.hockeyapp_activity_expiry_info = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_expiry_info;
+			// global::HockeyApp.Resource.Layout.hockeyapp_activity_feedback = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_feedback;
+			// global::HockeyApp.Resource.Layout.hockeyapp_activity_login = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_login;
+			// global::HockeyApp.Resource.Layout.hockeyapp_activity_update = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_activity_update;
+			// global::HockeyApp.Resource.Layout.hockeyapp_fragment_update = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_fragment_update;
+			// global::HockeyApp.Resource.Layout.hockeyapp_view_feedback_message = global::Zenvafen.Ralvolor.Droid.Resource.Layout.hockeyapp_view_feedback_message;
+			// global::HockeyApp.Resource.String.hockeyapp_crash_dialog_app_name_fallback = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_app_name_fallback;
+			// global::HockeyApp.Resource.String.hockeyapp_crash_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_message;
+			// global::HockeyApp.Resource.String.hockeyapp_crash_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_negative_button;
+			// global::HockeyApp.Resource.String.hockeyapp_crash_dialog_neutral_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_neutral_button;
+			// global::HockeyApp.Resource.String.hockeyapp_crash_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_positive_button;
+			// global::HockeyApp.Resource.String.hockeyapp_crash_dialog_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_crash_dialog_title;
+			// global::HockeyApp.Resource.String.hockeyapp_dialog_error_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_error_message;
+			// global::HockeyApp.Resource.String.hockeyapp_dialog_error_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_error_title;
+			// global::HockeyApp.Resource.String.hockeyapp_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_negative_button;
+			// global::HockeyApp.Resource.String.hockeyapp_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_dialog_positive_button;
+			// global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_message;
+			// global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_negative_button;
+			// global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_positive_button;
+			// global::HockeyApp.Resource.String.hockeyapp_download_failed_dialog_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_download_failed_dialog_title;
+			// global::HockeyApp.Resource.String.hockeyapp_error_no_network_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_error_no_network_message;
+			// global::HockeyApp.Resource.String.hockeyapp_expiry_info_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_expiry_info_text;
+			// global::HockeyApp.Resource.String.hockeyapp_expiry_info_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_expiry_info_title;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_attach_file = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attach_file;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_attach_picture = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attach_picture;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_attachment_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attachment_button_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_attachment_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attachment_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_attachment_loading = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_attachment_loading;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_email_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_email_hint;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_failed_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_failed_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_failed_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_failed_title;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_fetching_feedback_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_fetching_feedback_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_generic_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_generic_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_last_updated_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_last_updated_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_max_attachments_allowed = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_max_attachments_allowed;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_message_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_message_hint;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_name_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_name_hint;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_refresh_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_refresh_button_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_response_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_response_button_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_select_file = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_select_file;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_select_picture = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_select_picture;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_send_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_send_button_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_send_generic_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_send_generic_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_send_network_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_send_network_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_sending_feedback_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_sending_feedback_text;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_subject_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_subject_hint;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_title;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_validate_email_empty = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_email_empty;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_validate_email_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_email_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_validate_name_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_name_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_validate_subject_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_subject_error;
+			// global::HockeyApp.Resource.String.hockeyapp_feedback_validate_text_error = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_feedback_validate_text_error;
+			// global::HockeyApp.Resource.String.hockeyapp_login_email_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_email_hint;
+			// global::HockeyApp.Resource.String.hockeyapp_login_headline_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_headline_text;
+			// global::HockeyApp.Resource.String.hockeyapp_login_headline_text_email_only = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_headline_text_email_only;
+			// global::HockeyApp.Resource.String.hockeyapp_login_login_button_text = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_login_button_text;
+			// global::HockeyApp.Resource.String.hockeyapp_login_missing_credentials_toast = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_missing_credentials_toast;
+			// global::HockeyApp.Resource.String.hockeyapp_login_password_hint = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_login_password_hint;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_message;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_negative_button;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_dialog_neutral_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_neutral_button;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_dialog_positive_button;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_indicator_toast = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_indicator_toast;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_menu_clear = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_menu_clear;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_menu_save = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_menu_save;
+			// global::HockeyApp.Resource.String.hockeyapp_paint_menu_undo = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_paint_menu_undo;
+			// global::HockeyApp.Resource.String.hockeyapp_permission_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_dialog_negative_button;
+			// global::HockeyApp.Resource.String.hockeyapp_permission_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_dialog_positive_button;
+			// global::HockeyApp.Resource.String.hockeyapp_permission_update_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_update_message;
+			// global::HockeyApp.Resource.String.hockeyapp_permission_update_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_permission_update_title;
+			// global::HockeyApp.Resource.String.hockeyapp_update_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_button;
+			// global::HockeyApp.Resource.String.hockeyapp_update_dialog_message = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_message;
+			// global::HockeyApp.Resource.String.hockeyapp_update_dialog_negative_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_negative_button;
+			// global::HockeyApp.Resource.String.hockeyapp_update_dialog_positive_button = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_positive_button;
+			// global::HockeyApp.Resource.String.hockeyapp_update_dialog_title = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_dialog_title;
+			// global::HockeyApp.Resource.String.hockeyapp_update_mandatory_toast = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_mandatory_toast;
+			// global::HockeyApp.Resource.String.hockeyapp_update_version_details_label = global::Zenvafen.Ralvolor.Droid.Resource.String.hockeyapp_update_version_details_label;
+			// global::HockeyApp.Resource.String.library_name = global::Zenvafen.Ralvolor.Droid.Resource.String.library_name;
+			// global::HockeyApp.Resource.Style.HockeyApp_ButtonStyle = global::Zenvafen.Ralvolor.Droid.Resource.Style.HockeyApp_ButtonStyle;
+			// global::HockeyApp.Resource.Style.HockeyApp_EditTextStyle = global::Zenvafen.Ralvolor.Droid.Resource.Style.HockeyApp_EditTextStyle;
+			// global::HockeyApp.Resource.Style.HockeyApp_SingleLineInputStyle = global::Zenvafen.Ralvolor.Droid.Resource.Style.HockeyApp_SingleLineInputStyle;
+			// global::iTextSharpLGPLMonoForAndroid.Resource.String.library_name = global::Zenvafen.Ralvolor.Droid.Resource.String.library_name;
+			// global::PCLStorage.Resource.String.ApplicationName = global::Zenvafen.Ralvolor.Droid.Resource.String.ApplicationName;
+			// global::PCLStorage.Resource.String.Hello = global::Zenvafen.Ralvolor.Droid.Resource.String.Hello;
+			// global::XamiTextSharpLGPL.Droid.Resource.String.library_name = global::Zenvafen.Ralvolor.Droid.Resource.String.library_name;
 		}
 		
 		public class Animation
@@ -479,6 +480,108 @@ namespace Zenvafen.Ralvolor.Droid
 			// aapt resource value: 0x7f0a0048
 			public const int default_circle_indicator_stroke_color = 2131361864;
 			
+			// aapt resource value: 0x7f0a0049
+			public const int active_color = 2131361865;
+			
+			// aapt resource value: 0x7f0a004a
+			public const int both_active_color = 2131361866;
+			
+			// aapt resource value: 0x7f0a004b
+			public const int bright_blue_font_color = 2131361867;
+			
+			// aapt resource value: 0x7f0a004c
+			public const int button_blue_background_color = 2131361868;
+			
+			// aapt resource value: 0x7f0a004d
+			public const int button_grey_background_color = 2131361869;
+			
+			// aapt resource value: 0x7f0a004e
+			public const int dark_grey_font_color = 2131361870;
+			
+			// aapt resource value: 0x7f0a004f
+			public const int dark_grey_font_color_for_graph = 2131361871;
+			
+			// aapt resource value: 0x7f0a0050
+			public const int dark_pink_font_color = 2131361872;
+			
+			// aapt resource value: 0x7f0a0051
+			public const int disable_color = 2131361873;
+			
+			// aapt resource value: 0x7f0a0052
+			public const int firmness_left_color = 2131361874;
+			
+			// aapt resource value: 0x7f0a0053
+			public const int firmness_right_color = 2131361875;
+			
+			// aapt resource value: 0x7f0a0054
+			public const int grey_font_color = 2131361876;
+			
+			// aapt resource value: 0x7f0a0055
+			public const int inactive_color = 2131361877;
+			
+			// aapt resource value: 0x7f0a0056
+			public const int l1 = 2131361878;
+			
+			// aapt resource value: 0x7f0a0057
+			public const int l2 = 2131361879;
+			
+			// aapt resource value: 0x7f0a0058
+			public const int l3 = 2131361880;
+			
+			// aapt resource value: 0x7f0a0059
+			public const int l_avg = 2131361881;
+			
+			// aapt resource value: 0x7f0a005a
+			public const int light_grey_font_color = 2131361882;
+			
+			// aapt resource value: 0x7f0a005b
+			public const int low_battery_color = 2131361883;
+			
+			// aapt resource value: 0x7f0a005c
+			public const int not_test1 = 2131361884;
+			
+			// aapt resource value: 0x7f0a005d
+			public const int not_test2 = 2131361885;
+			
+			// aapt resource value: 0x7f0a005e
+			public const int not_test3 = 2131361886;
+			
+			// aapt resource value: 0x7f0a005f
+			public const int r1 = 2131361887;
+			
+			// aapt resource value: 0x7f0a0060
+			public const int r2 = 2131361888;
+			
+			// aapt resource value: 0x7f0a0061
+			public const int r3 = 2131361889;
+			
+			// aapt resource value: 0x7f0a0062
+			public const int r_avg = 2131361890;
+			
+			// aapt resource value: 0x7f0a0063
+			public const int tp_active_color = 2131361891;
+			
+			// aapt resource value: 0x7f0a0064
+			public const int tp_inactive_color = 2131361892;
+			
+			// aapt resource value: 0x7f0a0065
+			public const int ts_background_line = 2131361893;
+			
+			// aapt resource value: 0x7f0a0066
+			public const int ts_main_line = 2131361894;
+			
+			// aapt resource value: 0x7f0a0067
+			public const int ts_old_line = 2131361895;
+			
+			// aapt resource value: 0x7f0a0068
+			public const int warning_txt = 2131361896;
+			
+			// aapt resource value: 0x7f0a0069
+			public const int white_background_color = 2131361897;
+			
+			// aapt resource value: 0x7f0a006a
+			public const int white_font_color = 2131361898;
+			
 			static Color()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -638,6 +741,12 @@ namespace Zenvafen.Ralvolor.Droid
 			
 			// aapt resource value: 0x7f060000
 			public const int item_touch_helper_max_drag_scroll_per_frame = 2131099648;
+			
+			// aapt resource value: 0x7f060031
+			public const int size_padding_normal = 2131099697;
+			
+			// aapt resource value: 0x7f060032
+			public const int size_text_normal = 2131099698;
 			
 			static Dimension()
 			{
@@ -867,6 +976,81 @@ namespace Zenvafen.Ralvolor.Droid
 			
 			// aapt resource value: 0x7f020047
 			public const int XSplashImage = 2130837575;
+			
+			// aapt resource value: 0x7f020048
+			public const int TargetValue = 2130837576;
+			
+			// aapt resource value: 0x7f020049
+			public const int TargetValueNotEmpty = 2130837577;
+			
+			// aapt resource value: 0x7f02004a
+			public const int ToggleSwitchLeftStateActive = 2130837578;
+			
+			// aapt resource value: 0x7f02004b
+			public const int ToggleSwitchLeftStateDefault = 2130837579;
+			
+			// aapt resource value: 0x7f02004c
+			public const int ToggleSwitchLeftStateDisabled = 2130837580;
+			
+			// aapt resource value: 0x7f02004d
+			public const int ToggleSwitchLeftStateInactive = 2130837581;
+			
+			// aapt resource value: 0x7f02004e
+			public const int ToggleSwitchRightStateActive = 2130837582;
+			
+			// aapt resource value: 0x7f02004f
+			public const int ToggleSwitchRightStateDefault = 2130837583;
+			
+			// aapt resource value: 0x7f020050
+			public const int ToggleSwitchRightStateDisabled = 2130837584;
+			
+			// aapt resource value: 0x7f020051
+			public const int ToggleSwitchRightStateInactive = 2130837585;
+			
+			// aapt resource value: 0x7f020052
+			public const int left_hand_left_normal = 2130837586;
+			
+			// aapt resource value: 0x7f020053
+			public const int left_hand_left_selected = 2130837587;
+			
+			// aapt resource value: 0x7f020054
+			public const int left_hand_sel = 2130837588;
+			
+			// aapt resource value: 0x7f020055
+			public const int left_hand_smallsel = 2130837589;
+			
+			// aapt resource value: 0x7f020056
+			public const int left_hand_smallunsel = 2130837590;
+			
+			// aapt resource value: 0x7f020057
+			public const int left_hand_unsel = 2130837591;
+			
+			// aapt resource value: 0x7f020058
+			public const int modal_popup_alert = 2130837592;
+			
+			// aapt resource value: 0x7f020059
+			public const int nav_item_bg_color = 2130837593;
+			
+			// aapt resource value: 0x7f02005a
+			public const int nav_item_bg_color_active = 2130837594;
+			
+			// aapt resource value: 0x7f02005b
+			public const int right_hand_right_normal = 2130837595;
+			
+			// aapt resource value: 0x7f02005c
+			public const int right_hand_right_selected = 2130837596;
+			
+			// aapt resource value: 0x7f02005d
+			public const int right_hand_sel = 2130837597;
+			
+			// aapt resource value: 0x7f02005e
+			public const int right_hand_smallsel = 2130837598;
+			
+			// aapt resource value: 0x7f02005f
+			public const int right_hand_smallunsel = 2130837599;
+			
+			// aapt resource value: 0x7f020060
+			public const int right_hand_unsel = 2130837600;
 			
 			static Drawable()
 			{
@@ -1322,6 +1506,153 @@ namespace Zenvafen.Ralvolor.Droid
 			// aapt resource value: 0x7f07004d
 			public const int yesButton = 2131165261;
 			
+			// aapt resource value: 0x7f070093
+			public const int SequenceHandLeftText = 2131165331;
+			
+			// aapt resource value: 0x7f070094
+			public const int SequenceHandRightText = 2131165332;
+			
+			// aapt resource value: 0x7f070095
+			public const int SequenceLeftImage = 2131165333;
+			
+			// aapt resource value: 0x7f070096
+			public const int SequenceLeftText = 2131165334;
+			
+			// aapt resource value: 0x7f070097
+			public const int SequenceRightImage = 2131165335;
+			
+			// aapt resource value: 0x7f070098
+			public const int SequenceRightText = 2131165336;
+			
+			// aapt resource value: 0x7f070099
+			public const int avgBtn = 2131165337;
+			
+			// aapt resource value: 0x7f07009a
+			public const int btn_exit = 2131165338;
+			
+			// aapt resource value: 0x7f07009b
+			public const int buttonConnectionPopupOk = 2131165339;
+			
+			// aapt resource value: 0x7f07009c
+			public const int buttonExitCancel = 2131165340;
+			
+			// aapt resource value: 0x7f07009d
+			public const int buttonExitYes = 2131165341;
+			
+			// aapt resource value: 0x7f07009e
+			public const int buttonTpPopupOk = 2131165342;
+			
+			// aapt resource value: 0x7f07009f
+			public const int button_popup_go = 2131165343;
+			
+			// aapt resource value: 0x7f0700a0
+			public const int clearAll = 2131165344;
+			
+			// aapt resource value: 0x7f0700a1
+			public const int currentValue = 2131165345;
+			
+			// aapt resource value: 0x7f0700a2
+			public const int horizontalScroll = 2131165346;
+			
+			// aapt resource value: 0x7f0700a3
+			public const int imgview_popup_background = 2131165347;
+			
+			// aapt resource value: 0x7f0700a4
+			public const int item_hint = 2131165348;
+			
+			// aapt resource value: 0x7f0700a5
+			public const int item_max = 2131165349;
+			
+			// aapt resource value: 0x7f0700a6
+			public const int item_name = 2131165350;
+			
+			// aapt resource value: 0x7f0700a7
+			public const int item_unit = 2131165351;
+			
+			// aapt resource value: 0x7f0700a8
+			public const int item_value = 2131165352;
+			
+			// aapt resource value: 0x7f0700a9
+			public const int lefthand_image = 2131165353;
+			
+			// aapt resource value: 0x7f0700aa
+			public const int lefthand_text = 2131165354;
+			
+			// aapt resource value: 0x7f0700ab
+			public const int okBtn = 2131165355;
+			
+			// aapt resource value: 0x7f0700ac
+			public const int pager = 2131165356;
+			
+			// aapt resource value: 0x7f0700ad
+			public const int popoupExportSuccess = 2131165357;
+			
+			// aapt resource value: 0x7f0700ae
+			public const int popupCloseBtn = 2131165358;
+			
+			// aapt resource value: 0x7f0700af
+			public const int popup_layout = 2131165359;
+			
+			// aapt resource value: 0x7f0700b0
+			public const int righthand_image = 2131165360;
+			
+			// aapt resource value: 0x7f0700b1
+			public const int righthand_text = 2131165361;
+			
+			// aapt resource value: 0x7f0700b2
+			public const int scrollView = 2131165362;
+			
+			// aapt resource value: 0x7f0700b3
+			public const int scrolledContainer = 2131165363;
+			
+			// aapt resource value: 0x7f0700b4
+			public const int sequenceHand = 2131165364;
+			
+			// aapt resource value: 0x7f0700b5
+			public const int tareBtn = 2131165365;
+			
+			// aapt resource value: 0x7f0700b6
+			public const int testBtn = 2131165366;
+			
+			// aapt resource value: 0x7f0700b7
+			public const int testParameterSubHandLeftImage = 2131165367;
+			
+			// aapt resource value: 0x7f0700b8
+			public const int testParameterSubHandLeftText = 2131165368;
+			
+			// aapt resource value: 0x7f0700b9
+			public const int testParameterSubHandRightImage = 2131165369;
+			
+			// aapt resource value: 0x7f0700ba
+			public const int testParameterSubHandRightText = 2131165370;
+			
+			// aapt resource value: 0x7f0700bb
+			public const int tvVersion = 2131165371;
+			
+			// aapt resource value: 0x7f0700bc
+			public const int txtStartDelayValue = 2131165372;
+			
+			// aapt resource value: 0x7f0700bd
+			public const int txtStartDelayValue1 = 2131165373;
+			
+			// aapt resource value: 0x7f0700be
+			public const int txtStartDelayValue2 = 2131165374;
+			
+			// aapt resource value: 0x7f0700bf
+			public const int txt_hint = 2131165375;
+			
+			// aapt resource value: 0x7f0700c0
+			public const int uploadBtn = 2131165376;
+			
+			// aapt resource value: 0x7f0700c1
+			public const int vBgConnectedWarning = 2131165377;
+			
+			// aapt resource value: 0x7f0700c2
+			public const int vBgIdQuetion = 2131165378;
+			
+			// aapt resource value: 0x7f0700c3
+			public const int v_overlay = 2131165379;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1483,6 +1814,72 @@ namespace Zenvafen.Ralvolor.Droid
 			// aapt resource value: 0x7f03002b
 			public const int TSMaxItemView = 2130903083;
 			
+			// aapt resource value: 0x7f03002c
+			public const int PopupBluetoothAlreadyConnected = 2130903084;
+			
+			// aapt resource value: 0x7f03002d
+			public const int PopupBluetoothDisConnect = 2130903085;
+			
+			// aapt resource value: 0x7f03002e
+			public const int PopupBluetoothIdQuestion = 2130903086;
+			
+			// aapt resource value: 0x7f03002f
+			public const int PopupConfirmMessageTareButton = 2130903087;
+			
+			// aapt resource value: 0x7f030030
+			public const int PopupDataReachedLimit = 2130903088;
+			
+			// aapt resource value: 0x7f030031
+			public const int PopupException = 2130903089;
+			
+			// aapt resource value: 0x7f030032
+			public const int PopupLeaveTestYesNoContent = 2130903090;
+			
+			// aapt resource value: 0x7f030033
+			public const int PopupNeedRerunTest = 2130903091;
+			
+			// aapt resource value: 0x7f030034
+			public const int PopupSendingMailStatus = 2130903092;
+			
+			// aapt resource value: 0x7f030035
+			public const int PopupSuccessfullMessageTareButton = 2130903093;
+			
+			// aapt resource value: 0x7f030036
+			public const int PopupTestParam = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int PopupTpNoConnection = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int PopupTsConnectionProblem = 2130903096;
+			
+			// aapt resource value: 0x7f030039
+			public const int PopupUploadConfirm = 2130903097;
+			
+			// aapt resource value: 0x7f03003a
+			public const int TsItem = 2130903098;
+			
+			// aapt resource value: 0x7f03003b
+			public const int TsMaxItem = 2130903099;
+			
+			// aapt resource value: 0x7f03003c
+			public const int activity_popup = 2130903100;
+			
+			// aapt resource value: 0x7f03003d
+			public const int p_popup_no_bluetooth = 2130903101;
+			
+			// aapt resource value: 0x7f03003e
+			public const int p_popup_no_wifi = 2130903102;
+			
+			// aapt resource value: 0x7f03003f
+			public const int p_popup_reconnect = 2130903103;
+			
+			// aapt resource value: 0x7f030040
+			public const int subview_count_down = 2130903104;
+			
+			// aapt resource value: 0x7f030041
+			public const int TestItemView = 2130903105;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1501,6 +1898,12 @@ namespace Zenvafen.Ralvolor.Droid
 			
 			// aapt resource value: 0x7f050001
 			public const int StopTestSignal = 2131034113;
+			
+			// aapt resource value: 0x7f050002
+			public const int TestStarted = 2131034114;
+			
+			// aapt resource value: 0x7f050003
+			public const int TestStoped = 2131034115;
 			
 			static Raw()
 			{

@@ -37,6 +37,15 @@ namespace Torlalor.Mobile
         /// Shared by all constructors; attrs is null when created from code, so only the layout
         /// defaults apply then.
         /// </summary>
+        /// <summary>
+        /// The caption under the button.
+        /// </summary>
+        public string Text
+        {
+            get { return _buttonText.Text; }
+            set { _buttonText.Text = value; }
+        }
+
         private void Initialize(Context context, Android.Util.IAttributeSet attrs)
         {
             SetGravity(Android.Views.GravityFlags.Center);

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Java.Lang;
+using String = System.String;
 
 namespace Dorvodor.Rp1210.Mobile.Android
 {

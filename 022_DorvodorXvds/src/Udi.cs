@@ -194,7 +194,7 @@ namespace Dorvodor.Xvds
         EngineModelCode = 176,
         EngineModeNumber = 177,
         /// <summary>
-        /// The explicit 187 leaves 176 to 186 unassigned. CrankRequestSignal and
+        /// The explicit 187 leaves 178 to 186 unassigned. CrankRequestSignal and
         /// TransmissionFluidTemp continue from it as 188 and 189.
         /// </summary>
         EgtSensor2 = 187,

@@ -812,7 +812,7 @@ namespace Dorvodor.Xvds
             {
                 lock (this.listModules)
                 {
-                    foreach (var module in this.listModules)
+                    foreach (var module in this.listModules.ToList())
                     {
                         if (module.Value.Registered)
                         {

@@ -292,7 +292,7 @@ namespace GalratroServer
                         var message = list(node(new[] { "messages" }), hidOf(user(p))).FirstOrDefault(m => (string)m["id"] == (string)p["id"]);
                         if (message == null)
                             throw new ApiError("404", "No message with this id.");
-                        message["is_read"] = "1";
+                        message["read"] = true;
                         return null;
                     }
                 case "getNotification":
@@ -364,7 +364,7 @@ namespace GalratroServer
                     {
                         var self = user(p);
                         var found = diary((string)p["diary_id"]);
-                        list(found, "message").Add(new JObject { ["hid"] = hidOf(self), ["nickname"] = self["profile"]["nickname"], ["message"] = p["message"], ["date_time"] = now() });
+                        list(found, "message").Add(new JObject { ["date_time"] = now(), ["from"] = self["profile"]["nickname"], ["fromAvatar"] = self["profile"]["avatarurl"], ["body"] = p["message"] });
                         return null;
                     }
                 case "uploadHealthPhoto":
@@ -635,7 +635,7 @@ namespace GalratroServer
         }
 
         /// <summary>
-        /// A diary with an unknown or local id is added with a new id; a known id is replaced, keeping its likes and messages.
+        /// A diary without an id is added with a new id; a known id is replaced, keeping its likes and messages.
         /// </summary>
         private JObject storeDiary(JObject item)
         {
@@ -647,7 +647,7 @@ namespace GalratroServer
                 item["message"] = old["message"];
                 old.Remove();
             }
-            else
+            else if (string.IsNullOrEmpty((string)item["diary_id"]))
             {
                 item["diary_id"] = (_nextId++).ToString();
             }
@@ -658,23 +658,33 @@ namespace GalratroServer
             return item;
         }
 
+        /// <summary>
+        /// One like per user and diary: a new like type replaces the user's earlier one; delete "1" takes it back.
+        /// </summary>
         private JToken like(JObject self, JObject p)
         {
             var found = diary((string)p["hd_id"]);
             var likes = list(found, "like_emotions");
-            var type = (string)p["like_type"];
-            var entry = likes.FirstOrDefault(l => (string)l["like_type"] == type);
-            if (entry == null)
+            var hid = hidOf(self);
+            foreach (var entry in likes.ToList())
             {
-                entry = new JObject { ["diary_id"] = found["diary_id"], ["like_type"] = type, ["like_users"] = "", ["total"] = 0 };
-                likes.Add(entry);
+                var users = ((string)entry["like_users"]).Split(',').Where(u => u.Length > 0 && u != hid).ToList();
+                entry["like_users"] = string.Join(",", users);
+                entry["total"] = users.Count;
             }
-            var users = ((string)entry["like_users"]).Split(',').Where(u => u.Length > 0).ToList();
-            users.Remove(hidOf(self));
-            if ((string)p["delete"] != "1" && (string)p["delete"] != "true")
-                users.Add(hidOf(self));
-            entry["like_users"] = string.Join(",", users);
-            entry["total"] = users.Count;
+            if ((string)p["delete"] != "1")
+            {
+                var type = (string)p["like_type"];
+                var entry = likes.FirstOrDefault(l => (string)l["like_type"] == type);
+                if (entry == null)
+                {
+                    entry = new JObject { ["diary_id"] = found["diary_id"], ["like_type"] = type, ["like_users"] = "", ["total"] = 0 };
+                    likes.Add(entry);
+                }
+                var users = ((string)entry["like_users"]).Split(',').Where(u => u.Length > 0).Concat(new[] { hid }).ToList();
+                entry["like_users"] = string.Join(",", users);
+                entry["total"] = users.Count;
+            }
             return null;
         }
 

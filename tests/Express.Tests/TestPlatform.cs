@@ -12,6 +12,7 @@ using Express.Configuration;
 using Express.Interfaces;
 using Express.Migrations.Interfaces;
 using Express.Services.Persistence;
+using Express.Services;
 using Express.Services.Support;
 using SQLite;
 
@@ -81,29 +82,55 @@ namespace Express.Tests
         }
     }
 
-    public class TestKeyValueStoreService : IKeyValueStoreService
+    public class TestKeyValueStoreService : KeyValueStoreService
     {
         public readonly ConcurrentDictionary<string, string> Values = new ConcurrentDictionary<string, string>();
 
-        public bool SetValueForKey(string key, string value)
+        public override bool SetValueForKey(string key, string value)
         {
             Values[key] = value;
             return true;
         }
 
-        public bool TryGetValueForKey(string key, out string value) => Values.TryGetValue(key, out value);
+        public override string GetValueForKey(string key) => Values.TryGetValue(key, out var value) ? value : null;
 
-        public bool DeleteValueForKey(string key) => Values.TryRemove(key, out _);
-
-        public bool DeleteAllValues(string prefix)
+        public override bool ReplaceAllValuesWith(string prefix, string value)
         {
             foreach (var key in Values.Keys.Where(k => k.StartsWith(prefix ?? string.Empty)).ToList())
             {
-                Values.TryRemove(key, out _);
+                Values[key] = value;
             }
 
             return true;
         }
+    }
+
+    public class TestPermissionsService : PermissionsService
+    {
+        public TestPermissionsService(Serilog.ILogger logger, IKeyValueStoreService keyValueStore) : base(logger, keyValueStore)
+        {
+        }
+
+        public bool NotificationsGranted { get; set; }
+
+        public override Task<bool> IsNotificationPermissionGranted() => Task.FromResult(NotificationsGranted);
+    }
+
+    /// <summary>
+    /// Location services of the device: off unless a test turns them on.
+    /// </summary>
+    public class TestLocationService : LocationServiceBase
+    {
+        public TestLocationService(IPermissionsService permissionService, IDatabaseService dataService, Serilog.ILogger logger)
+            : base(permissionService, dataService, logger)
+        {
+        }
+
+        public bool Enabled { get; set; }
+
+        public override Task<bool> IsEnabledAsync() => Task.FromResult(Enabled);
+
+        public override Task EnableLocationServicesAsync() => Task.CompletedTask;
     }
 
     public class TestDatabaseConnectionFactory : IDatabaseConnectionFactory

@@ -100,7 +100,7 @@ namespace galratro.application
                         try{
                             // This fetches the full history since 2000 so the local copy can be
                             // rebuilt, not just the requested range.
-                            var allValues = service.values<T>(token, owner, new DateTime(2000, 1, 1), DateTime.Now);
+                            var allValues = service.values<T>(token, owner, new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Local), DateTime.Now);
                             // For a non-native owner, the owner's local rows are deleted first and
                             // then rewritten from the server, so stale rows do not survive.
                             if(!owner.IsNative){

@@ -127,7 +127,7 @@ namespace AppServices.Dialog
             if (!string.IsNullOrEmpty(SnCode))
             {
                 AppSnMessages snMessage = new AppSnMessages();
-                // MxCode is a fixed "MX" on send; the real code comes back through the ref MxCode
+                // MxCode is a fixed "MX" on send; the real code comes back through the out MxCode
                 // argument of insertMessage.
                 snMessage.MxCode = "MX";
                 snMessage.ToCode = SnCode;
@@ -145,7 +145,7 @@ namespace AppServices.Dialog
                 {
                     // A non-empty result counts as success; null or empty is treated the same as
                     // being offline.
-                    if (!string.IsNullOrEmpty(api.insertMessage(snMessage, ref MxCode, ref HostRegDateTime)))
+                    if (!string.IsNullOrEmpty(api.insertMessage(snMessage, out MxCode, out HostRegDateTime)))
                     {
                         showToastMessage(view.Context, "پیام به " + FullName + " با موفقیت ارسال گردید.", Color.White, Resource.Drawable.ic_lblTitleNew, 13, ToastLength.Long, Resource.Drawable.ic_lblGreenLight);
                         if (Dismissed != null)

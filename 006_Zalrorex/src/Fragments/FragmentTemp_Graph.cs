@@ -56,9 +56,8 @@ namespace Zalrorex.Fragments
       {
 
          PlotModel plot = new PlotModel();
-         plot.LegendPosition = LegendPosition.BottomRight;
+         plot.Legends.Add(new OxyPlot.Legends.Legend { LegendPosition = OxyPlot.Legends.LegendPosition.BottomRight, LegendOrientation = OxyPlot.Legends.LegendOrientation.Horizontal });
          plot.IsLegendVisible = true;
-         plot.LegendOrientation = LegendOrientation.Horizontal;
          plot.PlotType = OxyPlot.PlotType.Polar;
          DateTimeAxis dateAxis = new DateTimeAxis
          {

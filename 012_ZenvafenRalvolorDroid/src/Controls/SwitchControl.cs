@@ -80,7 +80,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
         {
             // Weight sum 2 with each button weighted 1 and width 0 splits the width evenly between
             // the two buttons.
-            Orientation = Orientation.Horizontal;
+            Orientation = Android.Widget.Orientation.Horizontal;
             WeightSum = 2f;
 
             _leftButton = new Button(Context);
@@ -103,17 +103,17 @@ namespace Zenvafen.Ralvolor.Droid.Controls
             // The buttons start in the disabled look, and the field is set directly so no
             // StateChanged event fires during construction.
             Disable();
-            _switchControlState = SwitchToggleState.Disabled;
+            _switchControlState = SwitchToggleState.Disable;
         }
 
         private void LeftButtonClickListener(object sender, EventArgs e)
         {
-            State = SwitchToggleState.LeftActive;
+            State = SwitchToggleState.Left;
         }
 
         private void RightButtonClickListener(object sender, EventArgs e)
         {
-            State = SwitchToggleState.RightActive;
+            State = SwitchToggleState.Right;
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
         {
             // Disabled is accepted from any state and only resets the visuals to the default
             // drawables.
-            if (value == SwitchToggleState.Disabled)
+            if (value == SwitchToggleState.Disable)
             {
                 Disable();
                 return value;
@@ -133,10 +133,10 @@ namespace Zenvafen.Ralvolor.Droid.Controls
 
             switch (_switchControlState)
             {
-                case SwitchToggleState.Disabled:
+                case SwitchToggleState.Disable:
                     switch (value)
                     {
-                        case SwitchToggleState.BothInactive:
+                        case SwitchToggleState.None:
                             // From Disabled, in single mode, neither "both" state is allowed, so
                             // the control stays disabled.
                             if (_isSelectedOnlyOne)
@@ -146,7 +146,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                             DeactivateLeft();
                             DeactivateRight();
                             return value;
-                        case SwitchToggleState.BothActive:
+                        case SwitchToggleState.Both:
                             if (_isSelectedOnlyOne)
                             {
                                 return _switchControlState;
@@ -154,11 +154,11 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                             ActivateLeft();
                             ActivateRight();
                             return value;
-                        case SwitchToggleState.LeftActive:
+                        case SwitchToggleState.Left:
                             ActivateLeft();
                             DeactivateRight();
                             return value;
-                        case SwitchToggleState.RightActive:
+                        case SwitchToggleState.Right:
                             ActivateRight();
                             DeactivateLeft();
                             // This case falls through to the common return below, giving the same
@@ -168,10 +168,10 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                     return value;
                 // From BothInactive only activations are handled; requesting BothInactive again
                 // falls out of the switch and returns BothInactive.
-                case SwitchToggleState.BothInactive:
+                case SwitchToggleState.None:
                     switch (value)
                     {
-                        case SwitchToggleState.BothActive:
+                        case SwitchToggleState.Both:
                             if (_isSelectedOnlyOne)
                             {
                                 return _switchControlState;
@@ -179,10 +179,10 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                             ActivateLeft();
                             ActivateRight();
                             return value;
-                        case SwitchToggleState.LeftActive:
+                        case SwitchToggleState.Left:
                             ActivateLeft();
                             return value;
-                        case SwitchToggleState.RightActive:
+                        case SwitchToggleState.Right:
                             ActivateRight();
                             return value;
                     }
@@ -190,65 +190,65 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                 // Requesting one side while both are active turns that side off and leaves the
                 // other, so the stored state is the opposite side, e.g. BothActive plus LeftActive
                 // gives RightActive.
-                case SwitchToggleState.BothActive:
+                case SwitchToggleState.Both:
                     switch (value)
                     {
-                        case SwitchToggleState.BothInactive:
+                        case SwitchToggleState.None:
                             DeactivateLeft();
                             DeactivateRight();
                             return value;
-                        case SwitchToggleState.LeftActive:
+                        case SwitchToggleState.Left:
                             DeactivateLeft();
-                            return SwitchToggleState.RightActive;
-                        case SwitchToggleState.RightActive:
+                            return SwitchToggleState.Right;
+                        case SwitchToggleState.Right:
                             DeactivateRight();
-                            return SwitchToggleState.LeftActive;
+                            return SwitchToggleState.Left;
                     }
                     break;
                 // Clicking the active left button again is ignored in single mode; in dual mode it
                 // deactivates left and gives BothInactive.
-                case SwitchToggleState.LeftActive:
+                case SwitchToggleState.Left:
                     switch (value)
                     {
-                        case SwitchToggleState.BothInactive:
+                        case SwitchToggleState.None:
                             DeactivateLeft();
                             DeactivateRight();
                             return value;
-                        case SwitchToggleState.BothActive:
+                        case SwitchToggleState.Both:
                             if (_isSelectedOnlyOne)
                             {
                                 return _switchControlState;
                             }
                             ActivateRight();
                             return value;
-                        case SwitchToggleState.LeftActive:
+                        case SwitchToggleState.Left:
                             if (_isSelectedOnlyOne)
                             {
                                 return _switchControlState;
                             }
                             DeactivateLeft();
-                            return SwitchToggleState.BothInactive;
-                        case SwitchToggleState.RightActive:
+                            return SwitchToggleState.None;
+                        case SwitchToggleState.Right:
                             // In single mode the selection moves to the right side; in dual mode
                             // the right is added and both are active.
                             if (_isSelectedOnlyOne)
                             {
                                 DeactivateLeft();
                                 ActivateRight();
-                                return SwitchToggleState.RightActive;
+                                return SwitchToggleState.Right;
                             }
                             ActivateRight();
-                            return SwitchToggleState.BothActive;
+                            return SwitchToggleState.Both;
                     }
                     break;
-                case SwitchToggleState.RightActive:
+                case SwitchToggleState.Right:
                     switch (value)
                     {
-                        case SwitchToggleState.BothInactive:
+                        case SwitchToggleState.None:
                             DeactivateLeft();
                             DeactivateRight();
                             return value;
-                        case SwitchToggleState.BothActive:
+                        case SwitchToggleState.Both:
                             if (_isSelectedOnlyOne)
                             {
                                 return _switchControlState;
@@ -257,28 +257,28 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                             return value;
                         // This mirrors the LeftActive branch: single mode moves the selection,
                         // dual mode adds the left side.
-                        case SwitchToggleState.LeftActive:
+                        case SwitchToggleState.Left:
                             if (_isSelectedOnlyOne)
                             {
                                 DeactivateRight();
                                 ActivateLeft();
-                                return SwitchToggleState.LeftActive;
+                                return SwitchToggleState.Left;
                             }
                             ActivateLeft();
-                            return SwitchToggleState.BothActive;
-                        case SwitchToggleState.RightActive:
+                            return SwitchToggleState.Both;
+                        case SwitchToggleState.Right:
                             if (_isSelectedOnlyOne)
                             {
                                 return _switchControlState;
                             }
                             DeactivateRight();
-                            return SwitchToggleState.BothInactive;
+                            return SwitchToggleState.None;
                     }
                     break;
             }
             // Any request not handled above, such as repeating BothActive, ends up here as
             // BothInactive without changing any visuals.
-            return SwitchToggleState.BothInactive;
+            return SwitchToggleState.None;
         }
 
         /// <summary>

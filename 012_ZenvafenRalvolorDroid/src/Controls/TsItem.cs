@@ -149,7 +149,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                 {
                     // Next only recolours the marker when PsHand is set; the row background is
                     // cleared either way.
-                    case TestItemState.Next:
+                    case TestItemState.None:
                         if(PsHand != null)
                         {
                             SetMarkerColor(PsHand);
@@ -160,12 +160,12 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                         break;
                     // Now passes PsHand even when it is null, in which case no branch of
                     // SetBackgroundByHand matches and only the text colours change.
-                    case TestItemState.Now:
+                    case TestItemState.Focused:
                         SetBackgroundByHand(PsHand);
                         _name.SetTextColor(ColorHelper.WhiteFontColor);
                         _hint.SetTextColor(ColorHelper.WhiteFontColor);
                         break;
-                    case TestItemState.Completed:
+                    case TestItemState.Marked:
                         SetBackgroundColor(Color.Transparent);
                         _name.SetTextColor(ColorHelper.DarkGreyFontColor);
                         _hint.SetTextColor(ColorHelper.LightGreyFontColor);
@@ -220,7 +220,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
             _max = FindViewById<TextView>(Resource.Id.item_max);
             // Init applies the Now state before PsHand can be set, so at construction only the
             // white name and hint colours take effect.
-            State = TestItemState.Now;
+            State = TestItemState.Focused;
         }
 
         public string PsHand

@@ -10,11 +10,11 @@ namespace Zenvafen.Ralvolor.Droid.Converters
     public class BatteryColorToColorValueConverter : MvxValueConverter<BatteryColor, Color>
     {
         /// <summary>
-        /// Only Low maps to the warning colour; every other value uses white.
+        /// Only Red (low) maps to the warning colour; every other value uses white.
         /// </summary>
         protected override Color Convert(BatteryColor value, Type targetType, object parameter, CultureInfo culture)
         {
-            if(value == BatteryColor.Low)            
+            if(value == BatteryColor.Red)            
                 return ColorHelper.LowBatteryColor;
 
             return ColorHelper.WhiteFontColor;

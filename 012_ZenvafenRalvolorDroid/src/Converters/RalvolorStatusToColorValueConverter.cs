@@ -13,13 +13,13 @@ namespace Zenvafen.Ralvolor.Droid.Converters
         {
             switch (value)
             {
-                case RalvolorStatus.Up:
+                case RalvolorStatus.Connected:
                     return ColorHelper.BrightBlueFontColor;
 
-                case RalvolorStatus.Down:
+                case RalvolorStatus.Disconnected:
                     return ColorHelper.DarkPinkFontColor;
 
-                // Every status other than Up and Down, including any value added later, falls back
+                // Every status other than Connected and Disconnected, including any value added later, falls back
                 // to grey.
                 default:
                     return ColorHelper.GreyFontColor;

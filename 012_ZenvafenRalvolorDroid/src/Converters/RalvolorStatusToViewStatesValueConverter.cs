@@ -10,9 +10,9 @@ namespace Zenvafen.Ralvolor.Droid.Converters
     {
         protected override ViewStates Convert(RalvolorStatus value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only a known Up or Down status is shown; every other status hides the view.
-            if (value == RalvolorStatus.Up
-                || value == RalvolorStatus.Down)
+            // Only a known Connected or Disconnected status is shown; every other status hides the view.
+            if (value == RalvolorStatus.Connected
+                || value == RalvolorStatus.Disconnected)
                 return ViewStates.Visible;
 
             return ViewStates.Gone;

@@ -178,7 +178,7 @@ namespace Zenvafen.Ralvolor.Droid
 
             // 最下段に表示する説明文
             var layout = new LinearLayout(context);
-            layout.Orientation = Orientation.Vertical;
+            layout.Orientation = Android.Widget.Orientation.Vertical;
             layout.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 
             ColorStateList color = ContextCompat.GetColorStateList(context, Resource.Color.warning_txt);

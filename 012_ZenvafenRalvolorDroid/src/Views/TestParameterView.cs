@@ -350,7 +350,7 @@ namespace Zenvafen.Ralvolor.Droid.Views
 
                 _sequenceTestClicked = value;
 
-                if (value == SequenceTest.RightLeft)
+                if (value == SequenceTest.Alternative)
                 {
                     SequenceRightImage.SetImageResource(Resource.Drawable.right_hand_sel);
                     SequenceRightImage.SetScaleType(ImageView.ScaleType.CenterInside);
@@ -365,7 +365,7 @@ namespace Zenvafen.Ralvolor.Droid.Views
                     SequenceTestRightText.SetTextColor(ColorHelper.TPActiveColor);
                     SequenceTestLeftText.SetTextColor(ColorHelper.TPActiveColor);
                 }
-                else if (value == SequenceTest.LeftRight)
+                else if (value == SequenceTest.Consecutive)
                 {
                     SequenceRightImage.SetImageResource(Resource.Drawable.right_hand_unsel);
                     SequenceRightImage.SetScaleType(ImageView.ScaleType.CenterInside);

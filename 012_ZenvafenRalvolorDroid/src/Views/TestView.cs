@@ -402,7 +402,7 @@ namespace Zenvafen.Ralvolor.Droid.Views
         }
 
         /// <summary>
-        /// For NA both hands are highlighted. NA and unknown values leave the current value's
+        /// For Undefined (all tests done) both hands are highlighted. Undefined and unknown values leave the current value's
         /// colour unchanged.
         /// </summary>
         public Hand Hand
@@ -428,7 +428,7 @@ namespace Zenvafen.Ralvolor.Droid.Views
                         _rightImage.SetImageResource(Resource.Drawable.right_hand_right_selected);
                         _currentValue.SetTextColor(ColorHelper.DarkPinkFontColor);
                         break;
-                    case Hand.NA:
+                    case Hand.Undefined:
                         _leftText.SetTextColor(ColorHelper.HandLeftTextColor);
                         _leftImage.SetImageResource(Resource.Drawable.left_hand_left_selected);
                         _rightText.SetTextColor(ColorHelper.DarkPinkFontColor);

@@ -147,7 +147,7 @@ namespace Torlalor.Mobile.Model
 
             foreach (var module in array)
             {
-                if (module.Protocol == Protocol.J1587 && module.EcuId == 128)
+                if (module.Protocol == Protocol.J1708 && module.EcuId == 128)
                 {
                     sorted.Add(module);
                     prioritized.Remove(module);
@@ -169,7 +169,7 @@ namespace Torlalor.Mobile.Model
             // Remove ends the loop before the enumerator can throw.
             foreach (var module in prioritized)
             {
-                if (module.Protocol == Protocol.Kwp2000 && module.EcuId == 0)
+                if (module.Protocol == Protocol.KWP2000 && module.EcuId == 0)
                 {
                     sorted.Add(module);
                     prioritized.Remove(module);
@@ -179,7 +179,7 @@ namespace Torlalor.Mobile.Model
 
             foreach (var module in prioritized)
             {
-                if (module.Protocol == Protocol.Iso15765)
+                if (module.Protocol == Protocol.ISO15765)
                 {
                     sorted.Add(module);
                     prioritized.Remove(module);
@@ -199,7 +199,7 @@ namespace Torlalor.Mobile.Model
 
             foreach (var module in prioritized)
             {
-                if (module.Protocol == Protocol.J1587 && module.EcuId == 136)
+                if (module.Protocol == Protocol.J1708 && module.EcuId == 136)
                 {
                     sorted.Add(module);
                     prioritized.Remove(module);
@@ -219,7 +219,7 @@ namespace Torlalor.Mobile.Model
 
             foreach (var module in prioritized)
             {
-                if (module.Protocol == Protocol.J1587 && module.EcuId == 130)
+                if (module.Protocol == Protocol.J1708 && module.EcuId == 130)
                 {
                     sorted.Add(module);
                     prioritized.Remove(module);

@@ -571,7 +571,7 @@ namespace Torlalor.Mobile.ViewModel
             {
                 foreach (IXvdsDatapoint datapoint in category.GetDatapoints())
                 {
-                    datapoint.UpdateAttributes(DatapointAttributes.CurrentValue);
+                    datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                     datapoint.UpdateDescriptions();
 
                     DatapointModel model = new DatapointModel(datapoint)

@@ -124,7 +124,7 @@ namespace Torlalor.Mobile.ViewModel
 						o.SymbolicName.Equals(categorySymbName, System.StringComparison.OrdinalIgnoreCase));
 					if (category != null)
 					{
-						foreach (var dp in category.GetDatapoints(DatapointAttributes.Equipment, true, true))
+						foreach (var dp in category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true))
 						{
 							var dpModel = new DatapointModel(dp);
 							datapointModels.Add(dpModel);

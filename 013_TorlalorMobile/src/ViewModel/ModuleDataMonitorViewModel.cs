@@ -147,7 +147,7 @@ namespace Torlalor.Mobile.ViewModel
 				{
 					// Both attribute sets are requested so each row carries descriptions plus
 					// source and destination data.
-					var datapoints = category.GetDatapoints(DatapointAttributes.Descriptions | DatapointAttributes.SourceDestinationData, true, true);
+					var datapoints = category.GetDatapoints(DatapointAttributes.None | DatapointAttributes.ValueWithUnits, true, true);
 					foreach (var datapoint in datapoints)
 					{
 						var datapointModel = new DatapointModel(datapoint)

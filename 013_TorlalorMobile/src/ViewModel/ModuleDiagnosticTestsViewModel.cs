@@ -77,7 +77,7 @@ namespace Torlalor.Mobile.ViewModel
 			base.OnViewWillAppear();
 
 			// Request diagnostic test UDIs from the server. This will populate the datapoint list.
-			Module.XvdsModule.RunVehicleAppCommand(VehicleAppCommand.DiagnosticTestsStart);
+			Module.XvdsModule.RunVehicleAppCommand(VehicleAppCommand.EnterTestsView);
 
 			// Retrieve test datapoints from XVDS.
 			Tests = new ObservableCollection<DiagnosticTest>();
@@ -94,8 +94,8 @@ namespace Torlalor.Mobile.ViewModel
 		{
 			base.OnViewWillDisappear();
 
-            // Paired with the DiagnosticTestsStart sent when the view appears.
-            Module.XvdsModule.RunVehicleAppCommand(VehicleAppCommand.DiagnosticTestsStop);
+            // Paired with the EnterTestsView sent when the view appears.
+            Module.XvdsModule.RunVehicleAppCommand(VehicleAppCommand.LeaveTestsView);
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Torlalor.Mobile.ViewModel
 			{
 				foreach (IXvdsCategory category in Module.XvdsModule.GetCategories(XvdsCategoryType.Diagnostics, true))
 				{
-					IList<IXvdsDatapoint> categoryDatapoints = category.GetDatapoints(DatapointAttributes.CalibrationId);
+					IList<IXvdsDatapoint> categoryDatapoints = category.GetDatapoints(DatapointAttributes.Udi);
 					testDatapoints.AddRange(categoryDatapoints);
 				}
 			});
@@ -211,7 +211,7 @@ namespace Torlalor.Mobile.ViewModel
                 switch (value)
                 {
                     case "KOEO":
-                        ConditionalValue KOEO1 = GetConditionalValue(Udi.EngineState, TriggerType.Equal, "0");
+                        ConditionalValue KOEO1 = GetConditionalValue(Udi.EngineSpeed, TriggerType.Equal, "0");
                         if (KOEO1 == null)
                         {
                             continue;
@@ -223,7 +223,7 @@ namespace Torlalor.Mobile.ViewModel
                     case "KOER":
                         // Engine running is expressed as at least 400 on the engine state
                         // datapoint.
-                        ConditionalValue KOER1 = GetConditionalValue(Udi.EngineState, TriggerType.Minimum, "400");
+                        ConditionalValue KOER1 = GetConditionalValue(Udi.EngineSpeed, TriggerType.Minimum, "400");
                         if (KOER1 == null)
                         {
                             continue;
@@ -255,7 +255,7 @@ namespace Torlalor.Mobile.ViewModel
             if (datapoint != null)
             {
                 datapoint.UpdateDescriptions();
-                datapoint.UpdateAttributes(DatapointAttributes.CurrentValue);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 
                 if (metricValue == null)
                 {

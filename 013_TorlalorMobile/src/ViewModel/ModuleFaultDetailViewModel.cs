@@ -159,7 +159,7 @@ namespace Torlalor.Mobile.ViewModel
 				foreach (var datapoint in datapoints)
 				{
 					// update the datapoints longdescription and shortdescriptions to the desired units
-					datapoint.UpdateAttributes(DatapointAttributes.Descriptions);
+					datapoint.UpdateAttributes(DatapointAttributes.None);
 					// Descriptions are refreshed before the model is built so it captures text in
 					// the units in use.
 					datapoint.UpdateDescriptions();
@@ -219,7 +219,7 @@ namespace Torlalor.Mobile.ViewModel
 				// request frame "0" first
 				var frameKey = 0;
 				frameKeyStr.AppendFormat("§{0}", frameKey);
-				faultCode.Module.RunVehicleAppCommand(VehicleAppCommand.GetCategoryForFaultCode, frameKeyStr, dataBuffer, ref dataBufferSize, ref result);
+				faultCode.Module.RunVehicleAppCommand(VehicleAppCommand.GetFreezeFrameCategoryIdByIndex, frameKeyStr, dataBuffer, ref dataBufferSize, ref result);
 
 				// there may be multiple freeze-frames, in which case the vehicle application will repeat the return for each frame key (until it decides it has emptied its collection)
 				// first get the updated list of XVDS Category objects associated with the fault code object
@@ -232,7 +232,7 @@ namespace Torlalor.Mobile.ViewModel
 					// if the category is valid, then for each XvdsDatapoint in the category's DatapointCollection, add to a list of FreezeFrameDatapoints object
 					if(null != icat)
 					{
-						var datapoints = icat.GetDatapoints(DatapointAttributes.Descriptions);
+						var datapoints = icat.GetDatapoints(DatapointAttributes.None);
 						// The first frame that yields a category creates the rows with FirstValue;
 						// each later frame only overwrites LastValue, so with three frames
 						// LastValue holds frame 2.
@@ -268,7 +268,7 @@ namespace Torlalor.Mobile.ViewModel
 					// then request next frame without moving forward in the command queue
 					frameKeyStr = new StringBuilder(fcKeyStr);
 					frameKeyStr.AppendFormat("§{0}", ++frameKey);
-					faultCode.Module.RunVehicleAppCommand(VehicleAppCommand.GetCategoryForFaultCode, frameKeyStr, dataBuffer, ref dataBufferSize, ref result);
+					faultCode.Module.RunVehicleAppCommand(VehicleAppCommand.GetFreezeFrameCategoryIdByIndex, frameKeyStr, dataBuffer, ref dataBufferSize, ref result);
 				}
 			});
 

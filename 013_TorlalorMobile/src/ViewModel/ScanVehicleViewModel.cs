@@ -439,7 +439,7 @@ namespace Torlalor.Mobile.ViewModel
 			if (connect.ConnectionType == ConnectionType.Connected)
 			{
 				// All of the XVDS 2.0 modules have disconnected
-				if (xvdsClient.Modules.All(o => o.ConnectionStatus == ConnectionStatus.Disconnected))
+				if (xvdsClient.Modules.All(o => o.ConnectionStatus == ConnectionStatus.VehicleDisconnected))
 				{
 					dispatcher.Invoke(() => DisconnectCommand.Execute(null));
 				}

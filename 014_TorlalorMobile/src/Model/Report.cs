@@ -6,7 +6,7 @@ using Android.Graphics;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Dorvodor.Xvds;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Font = iTextSharp.text.Font;
 
 namespace Torlalor.Mobile.Model

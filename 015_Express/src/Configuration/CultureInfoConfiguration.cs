@@ -7,6 +7,6 @@ namespace Express.Configuration
         /// <summary>
         /// Cultures the app has texts for.
         /// </summary>
-        public static readonly IReadOnlyCollection<string> SupportedCultures = new[] { "en-US", "en-CA" };
+        public static readonly IList<string> SupportedCultures = new List<string> { "en-US", "en-CA" };
     }
 }

@@ -7,6 +7,6 @@ namespace Express.Configuration
         /// <summary>
         /// Country ids in which jobs can be searched and applied for.
         /// </summary>
-        public static readonly IReadOnlyCollection<int> SupportedCountryIds = new[] { (int)CountryEnum.USA, (int)CountryEnum.Canada };
+        public static readonly IList<int> SupportedCountryIds = new List<int> { (int)CountryEnum.USA, (int)CountryEnum.Canada };
     }
 }

@@ -22,7 +22,7 @@ namespace Express.Helpers
         /// Inclusive bounds: latitude -90..90 and longitude -180..180; a null value fails both
         /// patterns and returns false.
         /// </summary>
-        public static bool CoordinatesWithinMaxAndMinRange(ICoordinates coordinates)
+        public static bool CoordinatesWithinMaxAndMinRange(this ICoordinates coordinates)
         {
             var latRangeIsvalid = coordinates is { Latitude: >= -90 } && coordinates is { Latitude: <= 90 };
             var lonRangeIsvalid = coordinates is { Longitude: >= -180 } && coordinates is { Longitude: <= 180 };

@@ -8,7 +8,7 @@ namespace Express.Helpers
 {
     public static class InstabugErrorHelper
     {
-        public static AsyncErrorDialogParameters CreateInstabugErrorParameter(Error error, string screenName)
+        public static AsyncErrorDialogParameters CreateInstabugErrorParameter(this Error error, string screenName)
         {
             InstabugErrorData errorData = CreateInstabugErrorData(screenName, error);
             return new AsyncErrorDialogParametersBuilder()

@@ -7,6 +7,7 @@ namespace Express.Services
     using Express.Interfaces.Dialog;
     using Express.Messages;
     using Express.Models;
+    using Express.Models.Enums;
     using Express.Models.Settings;
     using Express.MobileApi.Dto.Interfaces.Settings;
     using Express.Services.Data;

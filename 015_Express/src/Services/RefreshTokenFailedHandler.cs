@@ -56,12 +56,12 @@ namespace Express.Services
             var presenterHelper = Mvx.IoCProvider.Resolve<IPresenterHelper>();
 
             // Logout is awaited first so the UI resets only once the session is cleared.
-            await _authService.Logout(fromNetworkRequest: true);
+            await _authService.Logout(force: true);
             _processHud.HideAllDialogs();
             presenterHelper.CloseModalFlow();
             _messenger.Publish(new ClearTabsMessage(this));
             _messenger.Publish(new TabBarSectionMessage(this, TabBarSectionMessage.TabBarSections.Profile,
-                shouldResetStack: false));
+                popToRoot: false));
             // The alert comes last, after the tabs have been reset, so the dialog shows over the
             // Profile tab.
             if (message.ShouldAlertUser)

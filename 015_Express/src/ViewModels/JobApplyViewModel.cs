@@ -27,6 +27,7 @@ using Express.ViewModels.Search;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Serilog;
+using Express.Interfaces.Dialog;
 
 namespace Express.ViewModels
 {

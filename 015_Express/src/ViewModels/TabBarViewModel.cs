@@ -360,7 +360,7 @@ namespace Express.ViewModels
                 {
                     // A logged-out start is turned into a refresh-token error so that the catch
                     // below sends it through the shared service-exception handling.
-                    throw new RefreshTokenInvalidException();
+                    throw new RefreshTokenInvalidException(System.Net.HttpStatusCode.Unauthorized);
                 }
 
                 if (navHint == null)
@@ -545,10 +545,10 @@ namespace Express.ViewModels
                 }
                 else
                 {
-                    ListingsViewModel.DisplayFirstListings();
+                    await ListingsViewModel.OnLocationPermissionSet();
                 }
             }
-            else if (_currentTab == (int)TabBarSectionMessage.TabBarSections.Search && string.IsNullOrEmpty(ListingsViewModel.Keywords))
+            else if (_currentTab == (int)TabBarSectionMessage.TabBarSections.Search && string.IsNullOrEmpty(ListingsViewModel.PlainTextKeywords))
             {
                 ProcessHUDService.HideAlert(ProcessHUDAlertType.Location);
             }
@@ -572,7 +572,7 @@ namespace Express.ViewModels
 
                 try
                 {
-                    ProcessHUDService.AddListingsFound(ListingsViewModel.Listings);
+                    ProcessHUDService.AddListingsFound(ListingsViewModel.AllResponses);
 
                     if (!ProcessHUDService.IsAlreadyAlertingUserAbout(ProcessHUDAlertType.Notification)
                         && CheckedForNotificationPermissions)

@@ -295,8 +295,8 @@ namespace Express.ViewModels
                                                      // These ids come from the rows the user selected,
                                                      // without cloning.
                                                      var itemsSelectedForRemove = mode == SearchMode.Jobs
-                                                                                 ? GetReadyToActionJobIds(selectedResults, withClone: false) :
-                                                                                   FilterSelectedOfficesId(selectedResults, withClone: false);
+                                                                                 ? GetReadyToActionJobIds(selectedResults, saveAction: false) :
+                                                                                   FilterSelectedOfficesId(selectedResults, saveAction: false);
 
                                                      // For a swipe delete, message.Id names the single
                                                      // swiped row. The id is matched against job Ids and
@@ -563,7 +563,7 @@ namespace Express.ViewModels
                     var distance = CoordinatesExtension.GetDistanceWithSource(job.Coordinates, lastLocation, _currentDistanceUnit, DistanceSource.Location);
                     // _searchTableViewModel must already be set. Selection is restored through
                     // IsJobSelected so a refresh doesn't clear the user's checks.
-                    jobs.Add(new JobResponseViewModel(job, distance, SelectHandleAction, SearchResponseViewModelUsage.ForTrackView, isJobSelected: _searchTableViewModel.IsJobSelected(job)));
+                    jobs.Add(new JobResponseViewModel(job, distance, SelectHandleAction, SearchResponseViewModelUsage.ForTrackView, selected: _searchTableViewModel.IsJobSelected(job)));
                 }
 
                 return jobs;
@@ -583,7 +583,7 @@ namespace Express.ViewModels
                 foreach (var office in officesResponse.Value)
                 {
                     var distance = CoordinatesExtension.GetDistanceWithSource(office.Coordinates, lastLocation, _currentDistanceUnit, DistanceSource.Location);
-                    offices.Add(new OfficeResponseViewModel(office, distance, SelectHandleAction, SearchResponseViewModelUsage.ForTrackView, isOfficeSelected: _searchTableViewModel.IsOfficeSelected(office)));
+                    offices.Add(new OfficeResponseViewModel(office, distance, SelectHandleAction, SearchResponseViewModelUsage.ForTrackView, selected: _searchTableViewModel.IsOfficeSelected(office)));
                 }
 
                 return offices;

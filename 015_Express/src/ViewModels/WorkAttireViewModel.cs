@@ -17,6 +17,7 @@ using MvvmCross.ViewModels;
 using MvvmCross.Navigation;
 using Express.Core.Services.Data;
 using Serilog;
+using Express.Interfaces.Dialog;
 
 namespace Express.ViewModels
 {

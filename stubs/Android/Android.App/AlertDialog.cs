@@ -124,6 +124,8 @@ namespace Android.App
         {
             readonly AlertSpec s = new AlertSpec();
             public Builder(Context context) { Context = context; }
+            /// <summary>What the builder has collected (used by the support/androidx builders).</summary>
+            public AlertSpec Spec => s;
             public Builder(Context context, int themeResId) : this(context) { }
             public Context Context { get; }
 

@@ -18,6 +18,8 @@ namespace Android.App
         public virtual void OnTrimMemory(TrimMemory level) { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
 
+        /// <summary>Xamarin's name for the callbacks interface (nested in Application).</summary>
+        public interface IActivityLifecycleCallbacks : Android.App.IActivityLifecycleCallbacks { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => ActivityLifecycle.Callbacks.Add(callback);
         public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => ActivityLifecycle.Callbacks.Remove(callback);
 

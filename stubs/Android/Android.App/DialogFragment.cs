@@ -23,6 +23,7 @@ namespace Android.App
         public virtual void OnDismiss(IDialogInterface dialog) { if (!dismissed) Dismiss(); }
         public virtual void OnCancel(IDialogInterface dialog) { }
         public void SetStyle(int style, int theme) { }
+        public void SetStyle(DialogFragmentStyle style, int theme) { }
 
         public virtual void Show(FragmentManager manager, string tag)
         {

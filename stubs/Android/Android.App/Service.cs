@@ -20,6 +20,7 @@ namespace Android.App
         public virtual StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
         public abstract IBinder OnBind(Intent intent);
         public virtual void OnDestroy() { }
+        public virtual void OnTaskRemoved(Intent rootIntent) { }
         public void StopSelf() { lock (running) running.Remove(GetType()); OnDestroy(); }
         public void StartForeground(int id, Notification notification) { }
         public void StopForeground(bool removeNotification) { }
@@ -46,6 +47,7 @@ namespace Android.App
             return true;
         }
 
+        public static Type[] RunningTypes() { lock (running) return new List<Type>(running.Keys).ToArray(); }
         public static Service Running(Type t) { lock (running) return running.TryGetValue(t, out var s) ? s : null; }
     }
 

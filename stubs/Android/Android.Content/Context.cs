@@ -58,6 +58,7 @@ namespace Android.Content
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
 
         public virtual object GetSystemService(string name) => SystemServices.Get(this, name);
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new Android.Content.Res.TypedArray(set, attrs);
 
         public virtual void StartActivity(Intent intent)
         {

@@ -15,6 +15,8 @@ namespace Android.Content
             Factories[Context.LayoutInflaterService] = c => Android.Views.LayoutInflater.From(c);
             Factories[Context.PowerService] = c => new Android.OS.PowerManager();
             Factories[Context.InputMethodService] = c => new Android.Views.InputMethods.InputMethodManager();
+            Factories[Context.ConnectivityService] = c => new Android.Net.ConnectivityManager();
+            Factories[Context.ActivityService] = c => new Android.App.ActivityManager();
         }
 
         public static object Get(Context context, string name)

@@ -15,6 +15,9 @@ namespace Android.Graphics
         public static Bitmap CreateBitmap(Bitmap source) => new Bitmap(source.Width, source.Height);
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap(dstWidth, dstHeight);
         public void Recycle() => IsRecycled = true;
+        Config config = Config.Argb8888;
+        public Config GetConfig() => config;
+        public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Width, Height) { config = config };
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {

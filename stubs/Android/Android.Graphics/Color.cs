@@ -6,18 +6,18 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int argb) { Argb = argb; }
-        public Color(byte r, byte g, byte b) : this(r, g, b, 255) { }
-        public Color(byte r, byte g, byte b, byte a) { Argb = (a << 24) | (r << 16) | (g << 8) | b; }
-        public Color(int r, int g, int b) : this((byte)r, (byte)g, (byte)b, 255) { }
+        public Color(int argb) { value = argb; }
+        public Color(byte r, byte g, byte b) : this(r, g, b, (byte)255) { }
+        public Color(byte r, byte g, byte b, byte a) { value = (a << 24) | (r << 16) | (g << 8) | b; }
+        public Color(int r, int g, int b) : this((byte)r, (byte)g, (byte)b, (byte)255) { }
         public Color(int r, int g, int b, int a) : this((byte)r, (byte)g, (byte)b, (byte)a) { }
 
-        public int Argb { get; }
-        public byte A => (byte)(Argb >> 24);
-        public byte R => (byte)(Argb >> 16);
-        public byte G => (byte)(Argb >> 8);
-        public byte B => (byte)Argb;
-        public int ToArgb() => Argb;
+        readonly int value;
+        public byte A => (byte)(value >> 24);
+        public byte R => (byte)(value >> 16);
+        public byte G => (byte)(value >> 8);
+        public byte B => (byte)value;
+        public int ToArgb() => value;
 
         public static Color ParseColor(string colorString)
         {
@@ -34,12 +34,12 @@ namespace Android.Graphics
         public static int GetBlueComponent(int color) => color & 0xff;
         public static int GetAlphaComponent(int color) => (color >> 24) & 0xff;
 
-        public static implicit operator int(Color c) => c.Argb;
-        public static bool operator ==(Color a, Color b) => a.Argb == b.Argb;
-        public static bool operator !=(Color a, Color b) => a.Argb != b.Argb;
-        public override bool Equals(object obj) => obj is Color c && c.Argb == Argb;
-        public override int GetHashCode() => Argb;
-        public override string ToString() => "#" + ((uint)Argb).ToString("X8");
+        public static implicit operator int(Color c) => c.value;
+        public static bool operator ==(Color a, Color b) => a.value == b.value;
+        public static bool operator !=(Color a, Color b) => a.value != b.value;
+        public override bool Equals(object obj) => obj is Color c && c.value == value;
+        public override int GetHashCode() => value;
+        public override string ToString() => "#" + ((uint)value).ToString("X8");
 
         public static Color Transparent => new Color(0);
         public static Color Black => new Color(0, 0, 0);
@@ -47,6 +47,7 @@ namespace Android.Graphics
         public static Color Red => new Color(255, 0, 0);
         public static Color Green => new Color(0, 128, 0);
         public static Color Blue => new Color(0, 0, 255);
+        public static Color DarkBlue => new Color(0, 0, 139);
         public static Color Yellow => new Color(255, 255, 0);
         public static Color Gray => new Color(128, 128, 128);
         public static Color DarkGray => new Color(169, 169, 169);

@@ -1,7 +1,7 @@
 // Stand-in for android.net.Uri (a .NET Uri or a path underneath).
 namespace Android.Net
 {
-    public class Uri : Java.Lang.Object
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         readonly string text;
         Uri(string text) { this.text = text; }

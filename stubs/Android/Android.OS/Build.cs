@@ -15,7 +15,7 @@ namespace Android.OS
         {
             public static readonly BuildVersionCodes SdkInt = BuildVersionCodes.Q;
             public static readonly string Release = "10";
-            public static readonly int Sdk = 29;
+            public static readonly string Sdk = "29";
         }
     }
 

@@ -7,6 +7,7 @@ using Android.Views;
 
 namespace Android.Support.V4.App
 {
+    using View = Android.Views.View; // Android.Support.V4.View is a namespace too
     public class Fragment : Java.Lang.Object
     {
         FragmentManager childManager;

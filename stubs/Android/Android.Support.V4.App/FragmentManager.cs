@@ -7,6 +7,7 @@ using Android.Views;
 
 namespace Android.Support.V4.App
 {
+    using View = Android.Views.View; // Android.Support.V4.View is a namespace too
     public class FragmentManager : Java.Lang.Object, IFragmentHost
     {
         // fragment states: 0 none, 1 created, 2 view created/activity created, 3 started, 4 resumed

@@ -4,6 +4,7 @@ namespace Android.Util
     public static class Log
     {
         static int W(string level, string tag, string msg) { System.Console.Error.WriteLine(level + "/" + tag + ": " + msg); return 0; }
+        public static int WriteLine(LogPriority priority, string tag, string msg) => W(priority.ToString().Substring(0, 1), tag, msg);
         static string F(string format, object[] args) => args == null || args.Length == 0 ? format : string.Format(format, args);
         public static int Debug(string tag, string msg) => W("D", tag, msg);
         public static int Debug(string tag, string format, params object[] args) => W("D", tag, F(format, args));

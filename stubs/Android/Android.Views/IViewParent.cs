@@ -4,5 +4,6 @@ namespace Android.Views
     public interface IViewParent : Android.Runtime.IJavaObject
     {
         IViewParent Parent { get; }
+        void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
     }
 }

@@ -65,6 +65,17 @@ namespace Android.Views
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
         public event EventHandler<KeyEventArgs> KeyPress;
+        /// <summary>Raised when the host lays the view out again (no layout pass here).</summary>
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+        public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
+        protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        public int ScrollX { get; set; }
+        public int ScrollY { get; set; }
+        public virtual void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
+        public virtual TextAlignment TextAlignment { get; set; }
+        static int nextGeneratedId = 0x00100000;
+        public static int GenerateViewId() => System.Threading.Interlocked.Increment(ref nextGeneratedId);
+        public static View Inflate(Context context, int resource, ViewGroup root) => LayoutInflater.From(context).Inflate(resource, root);
 
         IOnClickListener clickListener;
         IOnLongClickListener longClickListener;
@@ -156,6 +167,7 @@ namespace Android.Views
         public void StartAnimation(Android.Views.Animations.Animation animation) { }
         public void ClearAnimation() { }
 
+        /// <summary>Drawing cache: a blank bitmap of the view's size (at least 1x1: nothing is laid out here).</summary>
         public virtual bool DrawingCacheEnabled { get; set; }
         public virtual void BuildDrawingCache() { }
         public virtual void BuildDrawingCache(bool autoScale) { }
@@ -169,6 +181,12 @@ namespace Android.Views
         public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
         public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
+        public class LayoutChangeEventArgs : EventArgs
+        {
+            public LayoutChangeEventArgs(int left, int top, int right, int bottom, int oldLeft, int oldTop, int oldRight, int oldBottom) { Left = left; Top = top; Right = right; Bottom = bottom; OldLeft = oldLeft; OldTop = oldTop; OldRight = oldRight; OldBottom = oldBottom; }
+            public int Left { get; } public int Top { get; } public int Right { get; } public int Bottom { get; }
+            public int OldLeft { get; } public int OldTop { get; } public int OldRight { get; } public int OldBottom { get; }
+        }
         public class LongClickEventArgs : EventArgs
         {
             public LongClickEventArgs(bool handled) { Handled = handled; }

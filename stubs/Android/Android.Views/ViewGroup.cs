@@ -10,6 +10,7 @@ namespace Android.Views
 {
     public abstract class ViewGroup : View, IViewParent, IViewManager
     {
+        public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { }
         readonly List<View> children = new List<View>();
 
         protected ViewGroup(Context context) : base(context) { }

@@ -7,6 +7,10 @@ namespace Android.Views
     {
         public event EventHandler GlobalLayout;
         public bool IsAlive => true;
-        public void RaiseGlobalLayout() => GlobalLayout?.Invoke(this, EventArgs.Empty);
+        public void RaiseGlobalLayout() { GlobalLayout?.Invoke(this, EventArgs.Empty); foreach (var l in globalLayoutListeners.ToArray()) l.OnGlobalLayout(); }
+        readonly System.Collections.Generic.List<IOnGlobalLayoutListener> globalLayoutListeners = new System.Collections.Generic.List<IOnGlobalLayoutListener>();
+        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayoutListeners.Add(listener);
+        public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayoutListeners.Remove(listener);
+        public interface IOnGlobalLayoutListener : Android.Runtime.IJavaObject { void OnGlobalLayout(); }
     }
 }

@@ -58,6 +58,7 @@ namespace Android.Views
     public class Display : Java.Lang.Object
     {
         public void GetMetrics(Android.Util.DisplayMetrics outMetrics) { outMetrics.WidthPixels = 360; outMetrics.HeightPixels = 640; }
+        public void GetSize(Android.Graphics.Point outSize) { outSize.X = Width; outSize.Y = Height; }
         public int Width => 360;
         public int Height => 640;
         public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;

@@ -11,6 +11,7 @@ namespace Android.Widget
     {
         public HorizontalScrollView(Context context) : base(context) { }
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public void SmoothScrollBy(int dx, int dy) => ScrollTo(ScrollX + dx, ScrollY + dy);
         public HorizontalScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }

@@ -9,6 +9,8 @@ namespace Android.Widget
 {
     public class ImageView : View
     {
+        public bool AdjustViewBounds { get; set; }
+        public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
         public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }

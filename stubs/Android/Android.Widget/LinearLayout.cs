@@ -15,7 +15,7 @@ namespace Android.Widget
         protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
-        public int WeightSum { get; set; }
+        public float WeightSum { get; set; }
         public GravityFlags Gravity { get; set; }
         public void SetGravity(GravityFlags g) => Gravity = g;
 

@@ -68,6 +68,7 @@ namespace Android.Widget
         public void SetText(char[] chars, int start, int len) => Text = new string(chars, start, len);
         public void Append(string t) => Text = Text + t;
         public void SetTextColor(Android.Graphics.Color color) => CurrentTextColor = color;
+        public void SetTextColor(Android.Content.Res.ColorStateList colors) => CurrentTextColor = colors.DefaultColor;
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public void SetTypeface(Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) => Typeface = tf;
         public void SetHint(int resid) => Hint = Context.GetString(resid);
@@ -91,11 +92,10 @@ namespace Android.Widget
         public void SetOnEditorActionListener(IOnEditorActionListener l) => editorListener = l;
 
         /// <summary>What the keyboard's action key does (Done/Go/Send …).</summary>
-        public virtual bool OnEditorAction(Android.Views.InputMethods.ImeAction action)
+        public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction action)
         {
-            if (editorListener != null && editorListener.OnEditorAction(this, action, null)) return true;
-            if (EditorAction != null) { var e = new EditorActionEventArgs(false, action, null); EditorAction(this, e); return e.Handled; }
-            return false;
+            if (editorListener != null && editorListener.OnEditorAction(this, action, null)) return;
+            if (EditorAction != null) { var e = new EditorActionEventArgs(false, action, null); EditorAction(this, e); }
         }
 
         public interface IOnEditorActionListener : IJavaObject

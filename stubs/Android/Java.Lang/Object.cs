@@ -26,6 +26,17 @@ namespace Java.Lang
             return null;
         }
 
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+        {
+            return GetObject<T>(handle, transfer);
+        }
+
+        // binding members (generated Java bindings override these; no Java VM here)
+        public virtual Java.Interop.JniPeerMembers JniPeerMembers => null;
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+        protected virtual Type ThresholdType => GetType();
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer) { Handle = value; }
+
         /// <summary>Creates a managed peer the way Android does: the default constructor, else the (IntPtr, JniHandleOwnership) one.</summary>
         public static object CreateInstance(Type type)
         {

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Cirrious.CrossCore;
+using Cirrious.CrossCore.Core;
 using Cirrious.MvvmCross.Views;
 
 namespace Cirrious.MvvmCross.ViewModels
@@ -29,12 +30,22 @@ namespace Cirrious.MvvmCross.ViewModels
 
         protected void RaisePropertyChanged([CallerMemberName] string whichProperty = "")
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(whichProperty));
+            Raise(new PropertyChangedEventArgs(whichProperty));
         }
 
         protected void RaiseAllPropertiesChanged()
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
+            Raise(new PropertyChangedEventArgs(string.Empty));
+        }
+
+        /// <summary>As in v3, change notifications reach listeners on the UI thread when the platform has one.</summary>
+        private void Raise(PropertyChangedEventArgs args)
+        {
+            IMvxMainThreadDispatcher dispatcher;
+            if (Mvx.TryResolve(out dispatcher))
+                dispatcher.RequestMainThreadAction(() => PropertyChanged?.Invoke(this, args));
+            else
+                PropertyChanged?.Invoke(this, args);
         }
 
         protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)

@@ -43,6 +43,5 @@ namespace MvvmCross.ViewModels
         protected abstract Task NavigateToFirstViewModel(object hint = null);
 
         public virtual bool IsStarted => _isStarted == 1;
-
     }
 }

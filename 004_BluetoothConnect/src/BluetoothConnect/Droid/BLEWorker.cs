@@ -18,7 +18,7 @@ using System.Threading.Tasks;
 namespace BluetoothConnect.Droid
 {
 
-    public class BLEWorker : Java.Lang.Object, BluetoothAdapter.ILeScanCallback
+    public class BLEWorker : Java.Lang.Object, global::Android.Bluetooth.BluetoothAdapter.ILeScanCallback
     {
         #region Delegation
 
@@ -80,7 +80,7 @@ namespace BluetoothConnect.Droid
 
         public BluetoothManager BLEManager { get; set; }
 
-        public BluetoothAdapter BLEAdapter { get; set; }
+        public global::Android.Bluetooth.BluetoothAdapter BLEAdapter { get; set; }
 
         public GattCallback BLECallback { get; set; }
 
@@ -849,7 +849,7 @@ namespace BluetoothConnect.Droid
                         {
                             Result = new ReceivedResult()
                             {
-                                ResultCommandType = CommandType.Temperature,
+                                ResultCommandType = CommandType.NormalTemperature,
                                 ResultDataType = ResultType.Temperature,
                                 Temperature = temperature
                             }
@@ -887,7 +887,7 @@ namespace BluetoothConnect.Droid
                         {
                             Result = new ReceivedResult()
                             {
-                                ResultCommandType = CommandType.BloodPressure,
+                                ResultCommandType = CommandType.NormalBloodPressure,
                                 ResultDataType = ResultType.BloodPressure,
                                 BloodPressure = bloodPressure
                             }
@@ -1022,7 +1022,7 @@ namespace BluetoothConnect.Droid
 
 
                                         //reset
-                                        var args = new BluetoothComposeResultCreatedEventArgs() { Result = new ReceivedResult() { ResultDataType = ResultType.Timestamp } };
+                                        var args = new BluetoothComposeResultCreatedEventArgs() { Result = new ReceivedResult() { ResultDataType = ResultType.NoResult } };
 
                                         Parent.BluetoothResultZero(characteristic, args);
 
@@ -1188,8 +1188,8 @@ namespace BluetoothConnect.Droid
                             System.Console.WriteLine("Fora Body Weigh = " + weightRecord.mWeight.ToString());
 
                             var receivedResult = new ReceivedResult();
-                            receivedResult.ResultCommandType = CommandType.WeightScale;
-                            receivedResult.ResultDataType = ResultType.WeightScale;
+                            receivedResult.ResultCommandType = CommandType.NormalWeightScaleRecord;
+                            receivedResult.ResultDataType = ResultType.WeightScaleRecord;
 
                             Parent.DeviceResponse.WeightScaleRecords.Add(weightRecord);
                             try
@@ -1246,8 +1246,8 @@ namespace BluetoothConnect.Droid
             private void RaiseBluetoothComposeResultCreatedEvent()
             {
                 var args = new ReceivedResult();
-                args.ResultCommandType = CommandType.BloodPressureAndGlucoseOffline;
-                args.ResultDataType = ResultType.Records;
+                args.ResultCommandType = CommandType.ForaMeasureRecord;
+                args.ResultDataType = ResultType.BloodPressureGlucoseRecord;
                 args.BloodPressures = new List<BLEApp.BloodPressure>();
                 args.BloodGlucoses = new List<BLEApp.BloodGlucose>();
 

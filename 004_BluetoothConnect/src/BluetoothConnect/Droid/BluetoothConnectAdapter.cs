@@ -5,6 +5,9 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
 using galratro.domain;
+using Device = BLEApp.Device;
+using BloodPressure = BLEApp.BloodPressure;
+using DeviceInfo = BLEApp.DeviceInfo;
 
 namespace BluetoothConnect.Droid
 {
@@ -146,8 +149,8 @@ namespace BluetoothConnect.Droid
 
                 var result = new ReceivedResult()
                 {
-                    ResultCommandType = CommandType.GetStatus,
-                    ResultDataType = ResultType.GetTemperature,
+                    ResultCommandType = CommandType.NormalTemperature,
+                    ResultDataType = ResultType.Temperature,
                     Temperature = e.TemperatureValue
                 };
                 tcs.SetResult(result);
@@ -176,8 +179,8 @@ namespace BluetoothConnect.Droid
 
                 var result = new ReceivedResult()
                 {
-                    ResultCommandType = CommandType.GetMeasurement,
-                ResultDataType = ResultType.GetBloodPressure,
+                    ResultCommandType = CommandType.NormalBloodPressure,
+                ResultDataType = ResultType.BloodPressure,
                     BloodPressure= e.HeartRateValue
                 };
                 tcs.SetResult(result);
@@ -250,7 +253,7 @@ namespace BluetoothConnect.Droid
                     completed = true;
                     var result = new ReceivedResult()
                     {
-                        ResultDataType = ResultType.GetResultEmpty,
+                        ResultDataType = ResultType.NoResult,
                     };
                     tcs.SetResult(result);
                 }
@@ -263,8 +266,8 @@ namespace BluetoothConnect.Droid
             {
                 var result = new ReceivedResult()
                                 {
-                    ResultCommandType = CommandType.GetRecord,
-                    ResultDataType = ResultType.GetResultSucess,
+                    ResultCommandType = CommandType.ForaMeasureRecord,
+                    ResultDataType = ResultType.BloodPressureGlucoseRecord,
                     BloodPressures = new List<BloodPressure>(),
                     BloodGlucoses = new List<BloodGlucose>()
                 };
@@ -311,7 +314,7 @@ namespace BluetoothConnect.Droid
                 {
                     tcs.TrySetResult(new ReceivedResult()
                     {
-                        ResultDataType = ResultType.GetResultReadError,
+                        ResultDataType = ResultType.NoResponse,
                     });
                 }
 
@@ -518,6 +521,15 @@ namespace BluetoothConnect.Droid
             Worker.DeviceDiscovered -= handleDeviceDiscovered;
         }
 
+        /// <summary>
+        /// Connects and reads the FORA serial number, the device information the callers use.
+        /// </summary>
+        public async Task<DeviceInfo> info(BTDevice device)
+        {
+            var serialNumber = await ReadForaDeviceSerialNumber(device.ToDevice());
+            return new DeviceInfo { SerialNumber = serialNumber };
+        }
+
         public async Task<string> ReadForaDeviceSerialNumber(Device device)
         {
             await Task.Delay(2 * 1000);
@@ -549,11 +561,11 @@ namespace BluetoothConnect.Droid
             handleWeightScaleRead = (object sender, WeightScaleRecordArgs e) =>
             {
                 Worker.WeightScaleRecordEvent -= handleWeightScaleRead;
-                OperationState recordOperation = e.@record;
+                ReceivedResult recordOperation = e.@record;
                 var results = new ReceivedResult()
                 {
-                    ResultCommandType = CommandType.GetMeasureBody,
-                    ResultDataType = ResultType.GetResultMesaureBody,
+                    ResultCommandType = CommandType.NormalWeightScaleRecord,
+                    ResultDataType = ResultType.WeightScaleRecord,
                     WeightScaleRecords = recordOperation.WeightScaleRecords,
                 };
 

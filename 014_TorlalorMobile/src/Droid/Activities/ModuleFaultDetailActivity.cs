@@ -82,7 +82,7 @@ namespace Torlalor.Mobile.Droid.Activities
             EditBS.Text = FaultDetailViewModel.Fault.Status;
             EditActive.Text = FaultDetailViewModel.Fault.Id;
             FailureMode.Text = FaultDetailViewModel.Fault.Spn;
-            FaultStatus.IsActive = FaultDetailViewModel.Fault.IsActive;
+            FaultStatus.IsActiveFault = FaultDetailViewModel.Fault.IsActive;
             // Whenever the freeze-frame read starts or stops, the progress and the customer note
             // are toggled.
             gb.Add(this.SetBinding(() => FaultDetailViewModel.ReadingFreezeFrame).WhenSourceChanges(() =>

@@ -50,6 +50,21 @@ namespace Torlalor.Mobile.Droid.Activities
             get { return ToolbarTitle; }
         }
 
+        protected TextView TitleText
+        {
+            get { return ToolbarTitle; }
+        }
+
+        protected TextView VinText
+        {
+            get { return FindViewById<TextView>(Resource.Id.toolbar_vin); }
+        }
+
+        protected ImageView ModuleImage
+        {
+            get { return TitleBarImageView; }
+        }
+
         protected TextView TorlalorHeader
         {
             get { return FindViewById<TextView>(Resource.Id.torlalor_header); }

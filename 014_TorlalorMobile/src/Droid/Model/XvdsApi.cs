@@ -7,7 +7,6 @@ using Torlalor.Mobile.Droid.Activities;
 using Dorvodor.Vehicle;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Java.Nio;
 
 namespace Torlalor.Mobile.Droid.Model
 {

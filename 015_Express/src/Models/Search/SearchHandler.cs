@@ -274,7 +274,7 @@ namespace Express.Models.Search
 			var userCoordinates = userLocation.ToCoordinates();
 			// Moves under 0.5 km since the last accepted position are ignored, so small GPS jitter
 			// does not trigger a refetch.
-			if (_userCoordinates != null && userCoordinates.GetDistance(_userCoordinates).Value < SignificantLocationChangeInKilometers)
+			if (_userCoordinates != null && userCoordinates.GetDistance(_userCoordinates, DistanceUnit.Kilometers).Value < SignificantLocationChangeInKilometers)
 				return false;
 
 			// Recorded before the remaining checks, so a later call measures its movement from
@@ -282,7 +282,7 @@ namespace Express.Models.Search
 			_userCoordinates = userCoordinates;
 			var userCoordinatesDistance = double.MaxValue;
 			if (_searchSettingsService.GetCoordinates() != null)
-				userCoordinatesDistance = _userCoordinates.GetDistance(_searchSettingsService.GetCoordinates())?.Value ?? double.MaxValue;
+				userCoordinatesDistance = _userCoordinates.GetDistance(_searchSettingsService.GetCoordinates(), DistanceUnit.Kilometers)?.Value ?? double.MaxValue;
 			if (userCoordinatesDistance < SignificantLocationChangeInKilometers)
 				return false;
 

@@ -94,7 +94,7 @@ namespace Express.Services.DeepLink
 
             // Navigation data is built only when both the job and the time card came back with
             // values.
-            if (new Response[] {jobDetailsResult, timeCardResult}.ResponsesContainValue())
+            if (DtoExtensions.ResponsesContainValue(new Response[] {jobDetailsResult, timeCardResult}))
             {
                 // OvertimePolicy is taken from the job details, not from the time card.
                 _myJobParameters = new MyJobParameters

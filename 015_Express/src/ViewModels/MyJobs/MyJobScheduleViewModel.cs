@@ -760,7 +760,7 @@ namespace Express.ViewModels.MyJobs
             ProcessHUDService.ShowDialog(new OptionsDialogParameters(GetTranslation("ConfirmYourLocation"), 
                 
                 string.Format(GetTranslation("ItAppearsYouAreCurrentlyNotAtYourLocation"), 
-                _jobDetails.GetFullJobAddressString(includeLineBreak: false)), dialogOptions));
+                _jobDetails.GetFullJobAddressString(withCompanyName: false)), dialogOptions));
 
             return await tcs.Task;
         }
@@ -919,7 +919,7 @@ namespace Express.ViewModels.MyJobs
 
             var timeCardResponse = await DataContext.TimeCardService.GetTimeCard(timeCardParams, cachedRequestMode);
             
-            if (!ResponsesContainValue(out var error, timeCardResponse))
+            if (!DtoExtensions.ResponsesContainValue(out var error, timeCardResponse))
             {
                 var parameters = InstabugErrorHelper.CreateInstabugErrorParameter(error, GetScreenName());
                 await ProcessHUDService.ShowDialogAsync(parameters);
@@ -989,7 +989,7 @@ namespace Express.ViewModels.MyJobs
             //Update JobDetails
             var jobDetailsResponse = await DataContext.MyJobsService.GetMyJob(JobDetails.Key, live ? CachedRequestMode.Live : CachedRequestMode.Cached);
 
-            if (!ResponsesContainValue(out var error, jobDetailsResponse))
+            if (!DtoExtensions.ResponsesContainValue(out var error, jobDetailsResponse))
             {
                 //Create generic error alert
                 var parameters = InstabugErrorHelper.CreateInstabugErrorParameter(error, GetScreenName());

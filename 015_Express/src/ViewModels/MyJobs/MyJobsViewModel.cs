@@ -133,7 +133,7 @@ namespace Express.ViewModels.MyJobs
 		public ContextualHelpElementData GetTabBarButtonPosition()
 		{
 			return GetContextualHelpElement(TabBarButtonPositionProvider,
-				tooltipText: GetTranslation("ManageYourActiveJobsAndViewPreviousJobs"));
+				textMessage: GetTranslation("ManageYourActiveJobsAndViewPreviousJobs"));
 		}
 
 		public ICommand ShowActiveJobsCommand { get; private set; }

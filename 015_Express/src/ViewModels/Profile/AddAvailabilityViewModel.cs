@@ -837,7 +837,7 @@ namespace Express.ViewModels.Profile
             var dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
             var listTask = await DataContext.LookupService.GetReferalSource();
             // The list is replaced only when the lookup response holds a value.
-            if (new[] { listTask }.ResponsesContainValue())
+            if (DtoExtensions.ResponsesContainValue(new[] { listTask }))
             {
                 // A missing Items collection yields null here rather than an empty list.
                 CurrentDisplayList = listTask.Value.Items?.Select(s => new ListItemValueViewModel(s)).ToList();

@@ -194,7 +194,7 @@ namespace Express.ViewModels.Profile
             var yesOption = new DialogOption(GetTranslation("Yes"));
             yesOption.SelectionHandler += OptionsDialog_Confirmation;
 
-            var noOption = new DialogOption(GetTranslation("No"), isDefault: true);
+            var noOption = new DialogOption(GetTranslation("No"), isHighlighted: true);
             noOption.SelectionHandler += OptionsDialog_Cancelation;
 
             _updateWiFiSettingsDialogId = ProcessHUDService.ShowDialog(new OptionsDialogParameters(

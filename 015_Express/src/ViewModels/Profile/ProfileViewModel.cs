@@ -700,7 +700,7 @@ namespace Express.ViewModels.Profile
                 {
                     Tracker.TrackUserFlow(AnalyticsConstants.UserFlowAction.SweepstakeSpecialOffers);
 
-                    await ProcessHUDService.FadeOutUntilBlockExecutionAsync(block: async () =>
+                    await ProcessHUDService.FadeOutUntilBlockExecutionAsync(false, block: async () =>
                     {
                         try
                         {
@@ -726,7 +726,7 @@ namespace Express.ViewModels.Profile
             {
                 Items = new List<ListItemViewModel>
                 {
-                    CreateProfileCompletionViewModel(_sections == null ? 0 : _sections.LocalProgress())
+                    CreateProfileCompletionViewModel(_sections == null ? 0 : (float)_sections.LocalProgress())
                 }
             };
         }

@@ -213,7 +213,7 @@ namespace Express.ViewModels.Search
         private void CancelFilter()
         {
             // A null result tells the caller the search was cancelled.
-            this.CloseWithResult<IJobSearchCriteria>(JobSearchFilterParameters.RequestCode, null);
+            CloseWithResult<IJobSearchCriteria>(this, JobSearchFilterParameters.RequestCode, null);
         }
 
         private void ApplyFilter()
@@ -231,7 +231,7 @@ namespace Express.ViewModels.Search
                 Location = Location
             };
 
-            this.CloseWithResult<IJobSearchCriteria>(JobSearchFilterParameters.RequestCode, results);
+            CloseWithResult<IJobSearchCriteria>(this, JobSearchFilterParameters.RequestCode, results);
         }
 
         private async Task ProvideSuggestions(JobSearchFilterOption filterOption)

@@ -308,7 +308,7 @@ namespace Express.ViewModels.Search
         private async Task ReloadJobsFromLocalCache()
         {
             SendMessageAboutFetchingResult(true);
-            await _searchHandler.Fetch(forceNonLive: true);
+            await _searchHandler.Fetch(cached: true);
         }
 
         private async Task UpdateDataAndReloadView()
@@ -318,7 +318,7 @@ namespace Express.ViewModels.Search
             {
                 if (_locationPermissionSet && !FetchingSearchResults)
                 {
-                    await _searchHandler.Fetch(forceNonLive: !_shouldFetchLive);
+                    await _searchHandler.Fetch(cached: !_shouldFetchLive);
                 }
             });
         }
@@ -997,7 +997,7 @@ namespace Express.ViewModels.Search
             _locationPermissionSet = true;
             if (!FetchingSearchResults && !wasPermissionSet)
             {
-                await _searchHandler.Fetch(forceNonLive: true);
+                await _searchHandler.Fetch(cached: true);
             }
         }
         #endregion

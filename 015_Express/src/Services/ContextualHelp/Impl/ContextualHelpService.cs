@@ -64,7 +64,8 @@ namespace Express.Services.ContextualHelp.Impl
         /// </summary>
         private ContextualHelpScreen<IListingsContextualViewModel> CreateListings(bool resetState)
         {
-            var listingsContextualHelpScreen = new ContextualHelpScreen<IListingsContextualViewModel>
+            ContextualHelpScreen<IListingsContextualViewModel> listingsContextualHelpScreen = null;
+            listingsContextualHelpScreen = new ContextualHelpScreen<IListingsContextualViewModel>
             {
                 ContextualHelpElements = new List<SimpleContextualHelpElementBase>
                 {
@@ -99,7 +100,8 @@ namespace Express.Services.ContextualHelp.Impl
 
         private ContextualHelpScreen<ITrackContextualViewModel> CreateTrack(bool resetState)
         {
-            var trackContextualHelpScreen = new ContextualHelpScreen<ITrackContextualViewModel>
+            ContextualHelpScreen<ITrackContextualViewModel> trackContextualHelpScreen = null;
+            trackContextualHelpScreen = new ContextualHelpScreen<ITrackContextualViewModel>
             {
                 ContextualHelpElements = new List<SimpleContextualHelpElementBase>
                 {
@@ -118,7 +120,8 @@ namespace Express.Services.ContextualHelp.Impl
 
         private ContextualHelpScreen<IMyJobsContextualViewModel> CreateMyJobs(bool resetState)
         {
-            var myJobsContextualHelpScreen = new ContextualHelpScreen<IMyJobsContextualViewModel>
+            ContextualHelpScreen<IMyJobsContextualViewModel> myJobsContextualHelpScreen = null;
+            myJobsContextualHelpScreen = new ContextualHelpScreen<IMyJobsContextualViewModel>
             {
                 ContextualHelpElements = new List<SimpleContextualHelpElementBase>
                 {
@@ -133,7 +136,8 @@ namespace Express.Services.ContextualHelp.Impl
 
         private ContextualHelpScreen<IMyJobScheduleContextualViewModel> CreateMyJobSchedule(bool resetState)
         {
-            var myJobScheduleContextualHelpScreen = new ContextualHelpScreen<IMyJobScheduleContextualViewModel>
+            ContextualHelpScreen<IMyJobScheduleContextualViewModel> myJobScheduleContextualHelpScreen = null;
+            myJobScheduleContextualHelpScreen = new ContextualHelpScreen<IMyJobScheduleContextualViewModel>
             {
                 ContextualHelpElements = new List<SimpleContextualHelpElementBase>
                 {

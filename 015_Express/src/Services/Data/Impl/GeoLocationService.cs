@@ -12,6 +12,7 @@ using Express.Services.Data.Impl.Queries;
 using Express.Services.Data.Impl.Rest;
 using Express.Services.Support;
 using Serilog;
+using Express.Core.Services.Rest;
 
 namespace Express.Services.Data.Impl
 {

@@ -90,7 +90,7 @@ namespace Express.Services.Data.Impl
             // through the callback.
             var jobResponse = await GetMyJobs(type, mode);
 
-            if (!jobResponse.ResponsesContainValue())
+            if (!DtoExtensions.ResponsesContainValue(jobResponse))
             {
                 // The callback is optional. With null, a failure just yields an empty list.
                 if (onRequestHasFailed != null)
@@ -196,7 +196,7 @@ namespace Express.Services.Data.Impl
 
             // Returns null, not an empty list, both on failure and when there are no interviews.
             // Callers must check for null.
-            if (!interviewResponse.ResponsesContainValue() || !interviewResponse.Value.Any())
+            if (!DtoExtensions.ResponsesContainValue(interviewResponse) || !interviewResponse.Value.Any())
             {
                 return null;
             }
@@ -253,7 +253,7 @@ namespace Express.Services.Data.Impl
             var request = new GetHasUnsubmittedTimesheetQuery(parameter);
 
             var response = await ExecuteRequestAsync(request);
-            if (!response.ResponsesContainValue())
+            if (!DtoExtensions.ResponsesContainValue(response))
             {
                 // A failed request reports false, the same as having no unsubmitted timecards.
                 return false;

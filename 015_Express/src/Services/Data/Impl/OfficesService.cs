@@ -152,7 +152,7 @@ namespace Express.Services.Data.Impl
 
             // Success means the response contains a value. A response without one counts as a
             // failure even if the call itself completed.
-            if (!response.ResponsesContainValue())
+            if (!DtoExtensions.ResponsesContainValue(response))
             {
                 // The callback is optional. With null, a failure just returns false.
                 if (onRequestHasFailed != null)

@@ -23,6 +23,7 @@ using Express.MobileApi.Dto.Parameters;
 using Express.MobileApi.Dto.Parameters.ApplicationProfile.WorkHistory;
 using Express.MobileApi.Dto.Parameters.Lookup;
 using Express.MobileApi.Dto.Parameters.State;
+using Express.MobileApi.Dto.Parameters.ApplicationProfile.Enums;
 
 namespace Express.Services.Facade.Impl
 {
@@ -125,7 +126,7 @@ namespace Express.Services.Facade.Impl
             var response = await GetPreferredContactMethod(mode);
             // Checked only after Succeed; if a successful response can carry a null Value, this
             // throws.
-            return response.Succeed && response.Value.PreferredContactMethod != PreferredCommunicationChannelType.NotSet;
+            return response.Succeed && response.Value.PreferredContactMethod != ContactType.Unknown;
         }
 
         public async Task<Response> SavePreferredContactMethod(PreferredCommunicationChannelParams preferredContactParams)

@@ -260,7 +260,7 @@ namespace Express.ViewModels.Profile.About
                             }
                             else
                             {
-                                _contextualHelpService.Stop();
+                                _contextualHelpService.Stop(null);
                             }
 						},
                         ListItemIndicator.DetailsNoIdent),

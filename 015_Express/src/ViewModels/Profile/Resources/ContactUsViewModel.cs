@@ -118,7 +118,7 @@ namespace Express.ViewModels.Profile.Resources
                 // A single-message dialog with no body text.
                 case SendEmailStatus.NoPhoneOrEmailMessage:
                     await ProcessHUDService.ShowDialogAsync(
-                        new AsyncTitleMessageDismissDialogParameters(this.GetTranslation(key: "NoPhoneOrEmailMessage")));
+                        new AsyncTitleMessageDismissDialogParameters(this.GetTranslation(key: "NoPhoneOrEmailMessage"), null));
                     break;
                 case SendEmailStatus.EmailNotSupported:
                     await ProcessHUDService.ShowDialogAsync(

@@ -16,7 +16,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
         {
         }
 
-        public override string RequestKey => new GetCountriesQuery(new CountriesParams()).CachedRequestKey;
+        public override string RequestKey => new GetCountriesQuery(new CountriesParams(), CacheValidationService).CachedRequestKey;
 
         public override async Task<bool> Update()
         {

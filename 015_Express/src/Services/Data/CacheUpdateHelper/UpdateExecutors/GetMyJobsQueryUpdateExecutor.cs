@@ -22,7 +22,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
         /// Only the Active query's key decides whether an update is due; the Past list is refreshed
         /// alongside it.
         /// </summary>
-        public override string RequestKey => new GetMyJobsQuery(new EmployedParams { MyJobtype = MyJobType.Active }).CachedRequestKey;
+        public override string RequestKey => new GetMyJobsQuery(new EmployedParams { MyJobtype = MyJobType.Active }, CacheValidationService).CachedRequestKey;
 
         public override async Task<bool> Update()
         {

@@ -11,7 +11,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
     /// </summary>
     public class GetNotificationsQueryUpdateExecutor : RequestUpdateExecutor
     {
-        public override string RequestKey => new GetNotificationsQuery(new MobileNotificationsParams()).CachedRequestKey;
+        public override string RequestKey => new GetNotificationsQuery(new MobileNotificationsParams(), CacheValidationService, null).CachedRequestKey;
 
         public GetNotificationsQueryUpdateExecutor(ICacheValidationService cacheValidationService, IDataContext dataContext)
             : base(cacheValidationService, dataContext)

@@ -12,7 +12,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
     /// </summary>
     public class GetPayStatementYearsQueryUpdateExecutor : SimpleAuthenticatedUserRequestUpdateExecutor
     {
-        public override string RequestKey => new GetPayStatementYearsQuery(new YearsParams()).CachedRequestKey;
+        public override string RequestKey => new GetPayStatementYearsQuery(new YearsParams(), CacheValidationService).CachedRequestKey;
 
         public GetPayStatementYearsQueryUpdateExecutor(ICacheValidationService cacheValidationService, IDataContext dataContext, IAccountService accountService)
             : base(cacheValidationService, dataContext, accountService)

@@ -19,7 +19,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
         /// <summary>
         /// Cache validity is checked against this key, built from a query with default parameters.
         /// </summary>
-        public override string RequestKey => new GetPersonalInformationQuery(new GetProfileParams()).CachedRequestKey;
+        public override string RequestKey => new GetPersonalInformationQuery(new GetProfileParams(), CacheValidationService).CachedRequestKey;
 
         public override async Task<bool> Update()
         {

@@ -19,7 +19,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
         /// <summary>
         /// Cache validity is checked against this key, built from a query with default parameters.
         /// </summary>
-        public override string RequestKey => new GetProfileSectionsQuery(new GetSectionsParams()).CachedRequestKey;
+        public override string RequestKey => new GetProfileSectionsQuery(new GetSectionsParams(), CacheValidationService).CachedRequestKey;
 
         public override async Task<bool> Update()
         {

@@ -21,7 +21,7 @@ namespace Express.Services.Data.CacheUpdateHelper.UpdateExecutors
         /// Only the Saved query's key decides whether an update is due; Applied is refreshed
         /// alongside it.
         /// </summary>
-        public override string RequestKey => new GetTrackedJobsQuery(new TrackedJobsFilterParams{ Status = TrackedJobStatus.Saved }).CachedRequestKey;
+        public override string RequestKey => new GetTrackedJobsQuery(new TrackedJobsFilterParams{ Status = TrackedJobStatus.Saved }, CacheValidationService).CachedRequestKey;
 
         public override async Task<bool> Update()
         {

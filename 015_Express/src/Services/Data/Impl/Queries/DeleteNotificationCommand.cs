@@ -30,7 +30,7 @@ namespace Express.Services.Data.Impl.Queries
                 using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.ReadWrite))
                 {
                     // Live path: the server has already deleted it, so the local row is removed.
-                    await context.DatabaseService.DeleteNotification(Argument.Id);
+                    await context.DatabaseService.DeleteNotification(Argument.Id, false);
                 }
             }
             return response;

@@ -37,7 +37,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // When applied offline, the row is flagged as modified offline so it can be told apart
             // from server-confirmed changes.
-            await databaseContext.DatabaseService.MarkNotificationRead(data.Id, isModifiedOffline: true);
+            await databaseContext.DatabaseService.MarkNotificationRead(data.Id, needsSync: true);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Express.Services.Data.Impl.Queries
             {
                 using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.ReadWrite))
                 {
-                    await context.DatabaseService.UntrackJobs(Argument.JobIds, TrackedJobStatus.None, isModifiedOffline: false);
+                    await context.DatabaseService.UntrackJobs(Argument.JobIds, TrackedJobStatus.None, markEdited: false);
                 }
             }
 
@@ -39,7 +39,7 @@ namespace Express.Services.Data.Impl.Queries
         /// </summary>
         protected override async Task UpdateRequestCacheCore(RemoveTrackedJobsParams data, IDatabaseContext databaseContext)
         {
-            await databaseContext.DatabaseService.UntrackJobs(data.JobIds, TrackedJobStatus.None, isModifiedOffline: true);
+            await databaseContext.DatabaseService.UntrackJobs(data.JobIds, TrackedJobStatus.None, markEdited: true);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Express.Services.Data.Impl.Queries
             {
                 using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.ReadWrite))
                 {
-                    await context.DatabaseService.UntrackOffices(Argument.SiteCtlnums, TrackedOfficeStatus.None, isModifiedOffline: false);
+                    await context.DatabaseService.UntrackOffices(Argument.SiteCtlnums, TrackedOfficeStatus.None, needSync: false);
                 }
             }
             return response;
@@ -39,7 +39,7 @@ namespace Express.Services.Data.Impl.Queries
         /// </summary>
         protected override async Task UpdateRequestCacheCore(RemoveTrackedOfficesParams data, IDatabaseContext databaseContext)
         {
-            await databaseContext.DatabaseService.UntrackOffices(data.SiteCtlnums, TrackedOfficeStatus.None, isModifiedOffline: true);
+            await databaseContext.DatabaseService.UntrackOffices(data.SiteCtlnums, TrackedOfficeStatus.None, needSync: true);
         }
     }
 }

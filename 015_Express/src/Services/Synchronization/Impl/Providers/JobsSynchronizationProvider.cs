@@ -7,6 +7,7 @@ using Express.MobileApi.Dto.Interfaces.Jobs;
 using Express.Extensions;
 using Express.Core.Dto.Parameters.TrackedJobs;
 using Express.MobileApi.Dto.Parameters;
+using Express.MobileApi.Dto.Parameters.Shared.Enums;
 
 namespace Express.Services.Synchronization.Impl.Providers
 {

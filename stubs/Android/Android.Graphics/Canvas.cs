@@ -1,0 +1,29 @@
+// Stand-in for android.graphics.Canvas: nothing is drawn here (no pixels); a canvas over a bitmap keeps its size.
+namespace Android.Graphics
+{
+    public class Canvas : Java.Lang.Object
+    {
+        public Canvas() { }
+        public Canvas(Bitmap bitmap) { Bitmap = bitmap; }
+
+        public Bitmap Bitmap { get; }
+        public int Width => Bitmap?.Width ?? 0;
+        public int Height => Bitmap?.Height ?? 0;
+
+        public void DrawColor(Color color) { }
+        public void DrawColor(Color color, PorterDuff.Mode mode) { }
+        public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
+        public void DrawText(string text, float x, float y, Paint paint) { }
+        public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
+        public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
+        public void DrawRect(RectF rect, Paint paint) { }
+        public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
+        public void DrawPath(Path path, Paint paint) { }
+        public float ScaleFactorX { get; private set; } = 1f;
+        public float ScaleFactorY { get; private set; } = 1f;
+        public void Scale(float sx, float sy) { ScaleFactorX *= sx; ScaleFactorY *= sy; }
+        public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
+    }
+}

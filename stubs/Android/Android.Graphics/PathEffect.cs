@@ -1,0 +1,7 @@
+// Stand-in for android.graphics.PathEffect.
+namespace Android.Graphics
+{
+    public class PathEffect : Java.Lang.Object
+    {
+    }
+}

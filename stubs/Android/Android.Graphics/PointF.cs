@@ -1,0 +1,11 @@
+// Stand-in for android.graphics.PointF.
+namespace Android.Graphics
+{
+    public class PointF : Java.Lang.Object
+    {
+        public PointF() { }
+        public PointF(float x, float y) { X = x; Y = y; }
+        public float X { get; set; }
+        public float Y { get; set; }
+    }
+}

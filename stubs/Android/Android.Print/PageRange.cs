@@ -1,0 +1,11 @@
+// Stand-in for android.print.PageRange (inclusive first/last page).
+namespace Android.Print
+{
+    public sealed class PageRange : Java.Lang.Object
+    {
+        public PageRange(int start, int end) { Start = start; End = end; }
+        public int Start { get; }
+        public int End { get; }
+        public static readonly PageRange AllPages = new PageRange(0, int.MaxValue);
+    }
+}

@@ -1,0 +1,90 @@
+// Stand-in for android.support.v7.widget.RecyclerView: a list container. Its adapter's rows are all made and bound
+// when the adapter is set or says its data changed (no scrolling, no recycling), so every row is a child view.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Support.V7.Widget
+{
+    public class RecyclerView : ViewGroup
+    {
+        Adapter adapter;
+        readonly List<ViewHolder> holders = new List<ViewHolder>();
+
+        public RecyclerView(Context context) : base(context) { }
+        public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
+        protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public LayoutManager Layout { get; private set; }
+        public bool HasFixedSize { get; private set; }
+
+        public Adapter GetAdapter() => adapter;
+
+        public void SetAdapter(Adapter value)
+        {
+            if (adapter != null) adapter.Owners.Remove(this);
+            adapter = value;
+            if (adapter != null) adapter.Owners.Add(this);
+            Rebind();
+        }
+
+        public void SetLayoutManager(LayoutManager layout) => Layout = layout;
+        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
+
+        /// <summary>The holder of the row now at this position (null when there is none).</summary>
+        public ViewHolder FindViewHolderForAdapterPosition(int position) => position >= 0 && position < holders.Count ? holders[position] : null;
+
+        internal void Rebind()
+        {
+            RemoveAllViews();
+            holders.Clear();
+            if (adapter == null) return;
+            for (int i = 0; i < adapter.ItemCount; i++)
+            {
+                var holder = adapter.OnCreateViewHolder(this, adapter.GetItemViewType(i));
+                holder.AdapterPosition = holder.LayoutPosition = i;
+                holder.ItemViewType = adapter.GetItemViewType(i);
+                adapter.OnBindViewHolder(holder, i);
+                holders.Add(holder);
+                AddView(holder.ItemView);
+            }
+        }
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            internal readonly List<RecyclerView> Owners = new List<RecyclerView>();
+
+            public abstract int ItemCount { get; }
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+            public virtual int GetItemViewType(int position) => 0;
+            public virtual long GetItemId(int position) => -1;
+
+            public void NotifyDataSetChanged() { foreach (var r in Owners.ToArray()) r.Rebind(); }
+            public void NotifyItemChanged(int position) => NotifyDataSetChanged();
+            public void NotifyItemInserted(int position) => NotifyDataSetChanged();
+            public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) => NotifyDataSetChanged();
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) => NotifyDataSetChanged();
+        }
+
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            protected ViewHolder(View itemView) { ItemView = itemView; }
+
+            public View ItemView { get; }
+            public int AdapterPosition { get; internal set; } = -1;
+            public int LayoutPosition { get; internal set; } = -1;
+            public int ItemViewType { get; internal set; }
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+        }
+    }
+}

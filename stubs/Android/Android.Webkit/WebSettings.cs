@@ -1,0 +1,9 @@
+// Stand-in for android.webkit.WebSettings: the page settings a WebView holds.
+namespace Android.Webkit
+{
+    public class WebSettings : Java.Lang.Object
+    {
+        public bool JavaScriptEnabled { get; set; }
+        public string DefaultTextEncodingName { get; set; }
+    }
+}

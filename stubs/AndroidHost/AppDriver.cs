@@ -1,0 +1,394 @@
+// Stand-in for the device and its user: starts an Android app of this repo on the Mono.Android stand-in and drives
+// its screens (show/tap/type/check/select/menu/alert/back). Used by the start command and by the apps' tests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidHost
+{
+    public class AppDriver
+    {
+        AppDriver(Assembly app) { App = app; }
+
+        public Assembly App { get; }
+        public Activity Current => ActivityThread.Current;
+        public Dialog Dialog => ActivityThread.CurrentDialog;
+        public IReadOnlyList<string> Toasts => ActivityThread.Toasts;
+        public IReadOnlyList<Intent> SentIntents => ActivityThread.SentIntents;
+        public bool IsClosed => ActivityThread.Current == null;
+        /// <summary>What the app printed through the host (toasts, dialogs, intents to other apps).</summary>
+        public IReadOnlyList<string> Output => ActivityThread.Output;
+
+        /// <summary>Starts the app of a part folder (e.g. "006_Zalrorex") or an assembly name; storage goes under storageRoot.</summary>
+        public static AppDriver Start(string partOrAssembly, string storageRoot = null)
+        {
+            var asm = LoadApp(partOrAssembly);
+            return Start(asm, storageRoot);
+        }
+
+        public static AppDriver Start(Assembly app, string storageRoot = null)
+        {
+            ActivityThread.Reset();
+            SystemServices.Clear();
+            if (storageRoot != null) Android.OS.Environment.StorageRoot = storageRoot;
+            ActivityThread.UiThread = System.Threading.Thread.CurrentThread;
+            ActivityThread.AppAssembly = app;
+            LoadReferences(app, new HashSet<string>());
+            var d = new AppDriver(app);
+            var types = AppTypes(app);
+            var appType = types.FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttribute<ApplicationAttribute>() != null)
+                ?? types.FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly == app);
+            var application = appType != null ? (Application)Java.Lang.Object.CreateInstance(appType) : new Application();
+            ActivityThread.Application = application;
+            if (appType != null) application.OnCreate();
+            var main = types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ?? throw new InvalidOperationException("No [Activity(MainLauncher = true)] in " + app.GetName().Name);
+            ActivityThread.Launch(new Intent(Intent.ActionMain) { ComponentType = main }.AddCategory(Intent.CategoryLauncher), null);
+            d.Pump();
+            return d;
+        }
+
+        static List<Type> AppTypes(Assembly app)
+        {
+            var list = new List<Type>();
+            foreach (var a in new[] { app }.Concat(ResourceTable.Assemblies(app).Where(x => x != app && x != typeof(Activity).Assembly)))
+            {
+                try { list.AddRange(a.GetTypes()); } catch (ReflectionTypeLoadException e) { list.AddRange(e.Types.Where(t => t != null)); }
+            }
+            return list;
+        }
+
+        static void LoadReferences(Assembly a, HashSet<string> seen)
+        {
+            foreach (var r in a.GetReferencedAssemblies())
+            {
+                if (!seen.Add(r.Name) || r.Name.StartsWith("System") || r.Name.StartsWith("Microsoft")) continue;
+                try { LoadReferences(Assembly.Load(r), seen); } catch (Exception) { }
+            }
+        }
+
+        /// <summary>Finds the app assembly for a part folder: the csproj's AssemblyName (or file name), else the folder name without its number.</summary>
+        public static Assembly LoadApp(string arg)
+        {
+            var names = new List<string>();
+            var dir = FindPartFolder(arg);
+            if (dir != null)
+                foreach (var proj in Directory.GetFiles(dir, "*.csproj"))
+                {
+                    var text = File.ReadAllText(proj);
+                    var m = System.Text.RegularExpressions.Regex.Match(text, "<AssemblyName>([^<]+)</AssemblyName>");
+                    names.Add(m.Success ? m.Groups[1].Value : Path.GetFileNameWithoutExtension(proj));
+                }
+            var bare = Path.GetFileName(arg.TrimEnd('/', '\\'));
+            names.Add(System.Text.RegularExpressions.Regex.Replace(bare, @"^\d+_", ""));
+            names.Add(bare);
+            foreach (var n in names.Distinct())
+            {
+                try { return Assembly.Load(new AssemblyName(n)); } catch (Exception) { }
+                var file = Path.Combine(AppContext.BaseDirectory, n + ".dll");
+                if (File.Exists(file)) return Assembly.LoadFrom(file);
+                var hit = Directory.GetFiles(AppContext.BaseDirectory, "*.dll").FirstOrDefault(f => Path.GetFileNameWithoutExtension(f).Equals(n, StringComparison.OrdinalIgnoreCase));
+                if (hit != null) return Assembly.LoadFrom(hit);
+            }
+            throw new FileNotFoundException("No app assembly for '" + arg + "' (tried " + string.Join(", ", names.Distinct()) + "); is its project referenced by stubs/AndroidHost?");
+        }
+
+        static string FindPartFolder(string arg)
+        {
+            if (Directory.Exists(arg)) return arg;
+            for (var d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, arg))) return Path.Combine(d.FullName, arg);
+            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, arg))) return Path.Combine(d.FullName, arg);
+            return null;
+        }
+
+        // ---- running the UI queue ----
+
+        /// <summary>Runs what the UI queue holds and waits for background tasks (AsyncTask) to come back.</summary>
+        public void Pump(int timeoutMillis = 20000) => ActivityThread.Pump(timeoutMillis);
+        /// <summary>Lets time pass (delayed posts fall due) while running the UI queue.</summary>
+        public void Wait(int millis) { ActivityThread.Wait(millis); Pump(); }
+        /// <summary>Runs the UI queue until the condition holds (or the timeout passes); returns whether it holds.</summary>
+        public bool WaitFor(Func<bool> condition, int timeoutMillis = 10000)
+        {
+            var end = DateTime.UtcNow.AddMilliseconds(timeoutMillis);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end) return false;
+                if (!ActivityThread.RunDue()) System.Threading.Thread.Sleep(5);
+            }
+            return true;
+        }
+
+        // ---- finding views ----
+
+        public int IdOf(string name)
+        {
+            if (name.StartsWith("android:")) name = name.Substring(8);
+            int id = ResourceTable.GetId("Id", name, App, false);
+            if (id == 0)
+            {
+                var f = typeof(Android.Resource.Id).GetFields().FirstOrDefault(x => x.Name.Equals(name.Replace("_", ""), StringComparison.OrdinalIgnoreCase));
+                if (f != null) id = (int)f.GetValue(null);
+            }
+            return id;
+        }
+
+        public string NameOf(int id) => id == -1 || id == 0 ? null : ResourceTable.GetName("Id", id, App);
+
+        /// <summary>The view with this id name on the shown dialog or the current screen (null when there is none).</summary>
+        public View Find(string idName)
+        {
+            int id = IdOf(idName);
+            if (id == 0) return null;
+            var d = Dialog;
+            var v = d?.ContentRoot?.FindViewById(id);
+            if (v != null) return v;
+            return Current?.FindViewById(id);
+        }
+
+        public T Find<T>(string idName) where T : View => (T)(Find(idName) ?? throw new InvalidOperationException("no view '" + idName + "' on the screen"));
+
+        View Usable(string idName, bool mustBeEnabled = true)
+        {
+            var v = Find(idName) ?? throw new InvalidOperationException("no view '" + idName + "' on the screen");
+            if (!v.IsShown) throw new InvalidOperationException("'" + idName + "' is hidden");
+            if (mustBeEnabled && !v.Enabled) throw new InvalidOperationException("'" + idName + "' is disabled");
+            return v;
+        }
+
+        // ---- commands ----
+
+        /// <summary>A tap: a view by id name, or on the shown dialog a button ("positive", "negative", "neutral" or its text).</summary>
+        public void Tap(string idName)
+        {
+            if (Dialog is AlertDialog ad && TapDialogButton(ad, idName)) { Pump(); return; }
+            var v = Usable(idName);
+            if (v.Parent is AdapterView av && !(v is AdapterView))
+            {
+                int pos = av.GetPositionForView(v);
+                if (pos >= 0) { av.ClickRow(pos); Pump(); return; }
+            }
+            if (!v.PerformClick() && !(v is CompoundButton)) Console.Error.WriteLine("W/Host: '" + idName + "' has no click handler");
+            Pump();
+        }
+
+        bool TapDialogButton(AlertDialog d, string name)
+        {
+            int[] which = { DialogInterface.ButtonPositive, DialogInterface.ButtonNegative, DialogInterface.ButtonNeutral };
+            string[] names = { "positive", "negative", "neutral" };
+            for (int i = 0; i < 3; i++)
+                if (d.Spec.ButtonText[i] != null && (name.Equals(names[i], StringComparison.OrdinalIgnoreCase) || name.Equals(d.Spec.ButtonText[i], StringComparison.OrdinalIgnoreCase)))
+                {
+                    d.Click(which[i]);
+                    return true;
+                }
+            return false;
+        }
+
+        /// <summary>Types text into a text field (replacing what it held).</summary>
+        public void Type(string idName, string text)
+        {
+            var v = Usable(idName);
+            if (!(v is TextView tv)) throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a text field");
+            tv.RequestFocus();
+            tv.Text = text;
+            Pump();
+        }
+
+        /// <summary>Toggles a check box / switch / radio button (as a tap on it does).</summary>
+        public void Check(string idName)
+        {
+            var v = Usable(idName);
+            if (v is CompoundButton cb) cb.PerformClick();
+            else if (v is CheckedTextView ct) { ct.Toggle(); ct.PerformClick(); }
+            else throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a checkable view");
+            Pump();
+        }
+
+        /// <summary>Picks row <paramref name="position"/> of a list/spinner ("dialog" = the shown dialog's list).</summary>
+        public void Select(string idName, int position)
+        {
+            if (idName == "dialog")
+            {
+                if (!(Dialog is AlertDialog d)) throw new InvalidOperationException("no list dialog is shown");
+                d.ClickItem(position);
+                Pump();
+                return;
+            }
+            var v = Usable(idName);
+            if (!(v is AdapterView av)) throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a list");
+            if (position < 0 || position >= av.Count) throw new InvalidOperationException("'" + idName + "' has " + av.Count + " rows; no row " + position);
+            av.ClickRow(position);
+            Pump();
+        }
+
+        /// <summary>Picks a menu item by id name: the options menu first, then menus that views on the screen carry (navigation drawer, toolbar).</summary>
+        public void Menu(string idName)
+        {
+            var act = Current ?? throw new InvalidOperationException("no activity");
+            int id = IdOf(idName);
+            var item = act.OptionsMenu.AllItems().FirstOrDefault(i => i.ItemId == id && id != 0)
+                ?? act.OptionsMenu.AllItems().FirstOrDefault(i => string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
+            if (item != null)
+            {
+                if (!item.IsVisible || !item.IsEnabled) throw new InvalidOperationException("menu item '" + idName + "' is " + (item.IsVisible ? "disabled" : "hidden"));
+                act.SelectMenuItem(item);
+                Pump();
+                return;
+            }
+            foreach (var host in AllViews(act.ContentRoot).OfType<IMenuHost>())
+            {
+                var mi = host.HostMenu?.AllItems().FirstOrDefault(i => (i.ItemId == id && id != 0) || string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
+                if (mi != null) { host.SelectHostMenuItem(mi); Pump(); return; }
+            }
+            throw new InvalidOperationException("no menu item '" + idName + "'");
+        }
+
+        /// <summary>What a web page's alert() shows: passed to the screen's WebView chrome client when there is one.</summary>
+        public void Alert(string text)
+        {
+            var page = AlertHandler == null ? AllViews(Current?.ContentRoot).OfType<Android.Webkit.WebView>().FirstOrDefault() : null;
+            if (page != null) { page.Alert(text); Pump(); return; }
+            var handler = AlertHandler ?? throw new InvalidOperationException("no WebView page on the screen takes alert()");
+            handler(this, text);
+            Pump();
+        }
+
+        /// <summary>Set by a WebView stand-in (or a test) to say what alert(text) does on the current page.</summary>
+        public static Action<AppDriver, string> AlertHandler;
+
+        /// <summary>The back key: closes the shown dialog, else goes back in the current activity.</summary>
+        public void Back()
+        {
+            var d = Dialog;
+            if (d != null) d.OnBackPressed();
+            else Current?.OnBackPressed();
+            Pump();
+        }
+
+        // ---- the screen ----
+
+        static IEnumerable<View> AllViews(View v)
+        {
+            if (v == null) yield break;
+            yield return v;
+            if (v is ViewGroup g) foreach (var c in g.Children.ToList()) foreach (var x in AllViews(c)) yield return x;
+        }
+
+        /// <summary>The screen as text: the activity, its views (id, type, text, state), menu, shown dialog.</summary>
+        public string Show()
+        {
+            var sb = new StringBuilder();
+            var act = Current;
+            if (act == null) return "(no activity: the app is closed)\n";
+            sb.Append("== ").Append(act.GetType().FullName);
+            if (!string.IsNullOrEmpty(act.Title)) sb.Append(" \"").Append(act.Title).Append('"');
+            sb.Append(" ==\n");
+            if (act.ContentRoot != null) foreach (var c in act.ContentRoot.Children.ToList()) Dump(sb, c, 0);
+            var menu = act.OptionsMenu.AllItems().Where(i => i.IsVisible).ToList();
+            if (menu.Count > 0) sb.Append("menu: ").Append(string.Join(", ", menu.Select(i => (NameOf(i.ItemId) ?? "-") + " \"" + i.Title + "\""))).Append('\n');
+            var d = Dialog;
+            if (d != null)
+            {
+                sb.Append("-- dialog: ").Append(d.Describe()).Append(" --\n");
+                Dump(sb, d.ContentRoot, 1);
+            }
+            return sb.ToString();
+        }
+
+        void Dump(StringBuilder sb, View v, int depth)
+        {
+            if (v == null || v.Visibility == ViewStates.Gone) return;
+            var name = NameOf(v.Id);
+            var text = Describe(v);
+            bool show = name != null || text != null || v is AdapterView;
+            if (show)
+            {
+                sb.Append(new string(' ', depth * 2)).Append(name ?? "-").Append(' ').Append(v.GetType().Name);
+                if (text != null) sb.Append(' ').Append(text);
+                if (v.Visibility == ViewStates.Invisible) sb.Append(" [invisible]");
+                if (!v.Enabled) sb.Append(" [disabled]");
+                sb.Append('\n');
+                depth++;
+            }
+            if (v is AdapterView av)
+            {
+                for (int i = 0; i < av.Count; i++)
+                {
+                    var row = av.RowAt(i);
+                    var texts = AllViews(row).Select(Describe).Where(t => t != null).ToList();
+                    sb.Append(new string(' ', depth * 2)).Append('[').Append(i).Append("] ").Append(string.Join(" ", texts));
+                    if (av is AbsListView lv && lv.IsItemChecked(i)) sb.Append(" [checked]");
+                    if (av is Spinner && av.SelectedItemPosition == i) sb.Append(" [selected]");
+                    sb.Append('\n');
+                }
+                return;
+            }
+            if (v is ViewGroup g) foreach (var c in g.Children.ToList()) Dump(sb, c, depth);
+        }
+
+        static string Describe(View v)
+        {
+            switch (v)
+            {
+                case CompoundButton cb: return "\"" + cb.Text + "\"" + (cb.Checked ? " [x]" : " [ ]");
+                case CheckedTextView ct: return "\"" + ct.Text + "\"" + (ct.Checked ? " [x]" : "");
+                case EditText et: return "\"" + et.Text + "\"" + (string.IsNullOrEmpty(et.Hint) ? "" : " (hint: " + et.Hint + ")") + (et.Error != null ? " (error: " + et.Error + ")" : "");
+                case TextView tv: return string.IsNullOrEmpty(tv.Text) ? null : "\"" + tv.Text + "\"";
+                case ProgressBar pb: return pb.Progress + "/" + pb.Max;
+                case ImageView iv: return iv.ImageResourceName != null ? "(" + iv.ImageResourceName + ")" : null;
+                case Android.Webkit.WebView web: return "(" + web.Url + ")" + (web.JavaScriptCalls.Count > 0 ? " last call: " + web.JavaScriptCalls[web.JavaScriptCalls.Count - 1] : "");
+                default: return (v as IHostDescribable)?.HostDescription;
+            }
+        }
+
+        // ---- the console ----
+
+        /// <summary>Runs one typed command line; returns what to print.</summary>
+        public string Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return "";
+            try
+            {
+                switch (parts[0].ToLowerInvariant())
+                {
+                    case "show": return Show();
+                    case "tap": Need(parts, 2); Tap(parts[1]); break;
+                    case "type": Need(parts, 2); Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+                    case "check": Need(parts, 2); Check(parts[1]); break;
+                    case "select": Need(parts, 3); Select(parts[1], int.Parse(parts[2])); break;
+                    case "menu": Need(parts, 2); Menu(string.Join(" ", parts.Skip(1))); break;
+                    case "alert": Alert(line.Trim().Substring(5).Trim()); break;
+                    case "back": Back(); break;
+                    case "wait": Wait(parts.Length > 1 ? int.Parse(parts[1]) : 1000); break;
+                    default: return "unknown command '" + parts[0] + "' (show, tap <id>, type <id> <text>, check <id>, select <id> <position>, menu <id>, alert <text>, back, wait <ms>, quit)\n";
+                }
+            }
+            catch (InvalidOperationException e) { return e.Message + "\n"; }
+            catch (FormatException e) { return e.Message + "\n"; }
+            return null;
+        }
+
+        static void Need(string[] parts, int n)
+        {
+            if (parts.Length < n) throw new InvalidOperationException("'" + parts[0] + "' needs " + (n - 1) + " argument(s)");
+        }
+    }
+
+    /// <summary>A stand-in view that says what it shows in the screen dump.</summary>
+    public interface IHostDescribable
+    {
+        string HostDescription { get; }
+    }
+}

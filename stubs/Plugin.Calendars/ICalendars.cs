@@ -1,0 +1,23 @@
+// Stand-in for Plugin.Calendars.Abstractions.ICalendars. AddOrUpdateCalendarAsync and GetEventsAsync are the
+// plugin's own calls through which a test puts a calendar on the device and reads what the app added.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Plugin.Calendars.Abstractions
+{
+    public interface ICalendars
+    {
+        Task<IList<Calendar>> GetCalendarsAsync();
+
+        Task<Calendar> GetCalendarByIdAsync(string externalId);
+
+        Task<IList<CalendarEvent>> GetEventsAsync(Calendar calendar, DateTime start, DateTime end);
+
+        Task AddOrUpdateCalendarAsync(Calendar calendar);
+
+        Task AddOrUpdateEventAsync(Calendar calendar, CalendarEvent calendarEvent);
+
+        Task<bool> AddEventReminderAsync(CalendarEvent calendarEvent, CalendarEventReminder reminder);
+    }
+}

@@ -1,0 +1,33 @@
+// Host side of the Xamarin.Essentials stand-in (no such type in Xamarin.Essentials): what the device would report.
+// Devices report nothing unless a test feeds them: no location, network as the machine has it, permission requests
+// answered with PermissionAnswer; pages the app opens are recorded.
+using System;
+using System.Collections.Generic;
+
+namespace Xamarin.Essentials
+{
+    public static class EssentialsHost
+    {
+        private static NetworkAccess? _networkOverride;
+
+        /// <summary>The device position Geolocation returns; null means no position could be found.</summary>
+        public static Location Location { get; set; }
+
+        /// <summary>What the user answers when a permission is requested.</summary>
+        public static PermissionStatus PermissionAnswer { get; set; } = PermissionStatus.Granted;
+
+        /// <summary>Pages and apps the app asked to open (Browser.OpenAsync), in order.</summary>
+        public static List<Uri> OpenedUris { get; } = new List<Uri>();
+
+        /// <summary>When set, Connectivity reports this instead of the machine's network (and raises its change event).</summary>
+        public static NetworkAccess? NetworkOverride
+        {
+            get => _networkOverride;
+            set
+            {
+                _networkOverride = value;
+                Connectivity.OnConnectivityChanged();
+            }
+        }
+    }
+}

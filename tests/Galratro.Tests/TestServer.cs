@@ -1,0 +1,40 @@
+using System;
+using galratro.application;
+
+namespace Galratro.Tests
+{
+    /// <summary>
+    /// One GalratroServer stand-in on 127.0.0.1 for the whole test run; the core's three base addresses point at it.
+    /// </summary>
+    public static class TestServer
+    {
+        private static readonly object _lock = new object();
+        private static GalratroServer.GalratroServer _server;
+
+        public static GalratroServer.GalratroStore Store { get { Start(); return _server.Store; } }
+
+        public static void Start()
+        {
+            lock (_lock)
+            {
+                if (_server != null) return;
+                _server = new GalratroServer.GalratroServer().Start();
+                RemoteServiceRepository.BASE_ADDRESS = _server.BaseAddress;
+                RemoteServiceRepository.CMP_BASE_ADDERSS = _server.BaseAddress;
+                RemoteServiceRepository.WIDGET_API = _server.WidgetAddress;
+                _server.Store.Put("initial", @"{
+                    ""family_appellationAry"": { ""1"": ""父親"", ""2"": ""母親"" },
+                    ""devices"": [
+                        { ""id"": ""FORA_D40G"", ""protocol"": ""BLE"", ""connect_code"": ""BLE_DEVICE"", ""name"": ""FORA"", ""desc"": ""D40G"", ""model"": ""D40G"" },
+                        { ""id"": ""GARMIN"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""Garmin"", ""desc"": ""Connect"" },
+                        { ""id"": ""FORA_NB_IOT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""NB-IoT"" }
+                    ],
+                    ""bp_stdandard"": [], ""bg_stdandard"": [],
+                    ""privacy_policy"": ""https://portal.example/privacy"", ""terms_of_service"": ""https://portal.example/terms"",
+                    ""about_us"": ""https://portal.example/about"", ""system"": ""https://portal.example/news"",
+                    ""version"": ""https://portal.example/version/"", ""misfit"": ""https://portal.example/misfit"", ""buy"": ""https://portal.example/buy""
+                }");
+            }
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Android.Locations;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using Xunit;
+
+namespace MarkAttendance.Tests
+{
+    public class MarkAttendanceTests
+    {
+        [Fact]
+        public void SignIn_WrongPasswordIsRefused_RightOneStoresTheUser()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                Assert.Equal("ValidatedSignIn('False');", app.Send("ValidatingSignIn,ann@example.com,wrong", "ValidatedSignIn"));
+                app.SignIn();
+                Assert.Equal("GetAllVariables('E7','Ann Rao','ann@example.com','Clerk','','9000000000','1','3','False');", app.Send("AllVariables", "GetAllVariables"));
+            }
+        }
+
+        [Fact]
+        public void CheckUser_TellsWhetherAUserIsStored()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                Assert.Equal("UserExists('False');", app.Send("CheckUser", "UserExists"));
+                app.SignIn();
+                Assert.Equal("UserExists('True');", app.Send("CheckUser", "UserExists"));
+            }
+        }
+
+        [Fact]
+        public void CheckGps_WithAPosition_SendsPositionAndAddress()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                ((GeolocatorImplementation)CrossGeolocator.Current).DeviceFix = new Position(12.97, 77.59);
+                Address place = new Address(new Java.Util.Locale("en", "IN")) { Latitude = 12.9701, Longitude = 77.5901 };
+                place.SetAddressLine(0, "MG Road, Bengaluru");
+                lock (Geocoder.KnownPlaces) Geocoder.KnownPlaces.Add(place);
+
+                Assert.Equal("GPSStatus('True','12.97','77.59','MG Road, Bengaluru');", app.Send("checkgps", "GPSStatus"));
+            }
+        }
+
+        [Fact]
+        public void CheckGps_WithoutGps_AsksToTurnOnLocation()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.Driver.Alert("checkgps");
+                Assert.Contains("Please Turn On location", app.Driver.Show());
+                Assert.DoesNotContain(app.Page.JavaScriptCalls, c => c.StartsWith("GPSStatus("));
+            }
+        }
+
+        [Fact]
+        public void CheckInThenCheckOut_OpensAndClosesTodaysEntry()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                Assert.Equal("SaveAttendanceDataTab1('True');", app.CheckIn("Office"));
+                Assert.EndsWith(",'True');", app.Send("AllVariables", "GetAllVariables"));
+                // a second check-in while today's entry is open is not saved
+                Assert.Equal("SaveAttendanceDataTab1('False');", app.CheckIn("Office"));
+
+                Assert.Equal("SaveAttendanceDataTab1('True');", app.CheckOut("Home"));
+                Assert.EndsWith(",'False');", app.Send("AllVariables", "GetAllVariables"));
+            }
+        }
+
+        [Fact]
+        public void ExportData_SendsEachRowOnce()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                app.CheckIn("Office");
+                app.CheckOut("Home");
+                app.Send("ExportData,Home", "GotoHome");
+                app.Send("ExportData,Home", "GotoHome");
+
+                Assert.Single(app.Server.Attendance);
+                Assert.Equal("Office", app.Server.Attendance[0]["LocationRemarksIn"]);
+                Assert.Equal("Home", app.Server.Attendance[0]["LocationRemarksOut"]);
+                Assert.Equal(AttendanceApp.Today.Substring(6) + "-" + AttendanceApp.Today.Substring(3, 2) + "-" + AttendanceApp.Today.Substring(0, 2), app.Server.Attendance[0]["AttendDate"]);
+            }
+        }
+
+        [Fact]
+        public void DownloadAttendance_WritesTheMonthlyPdf()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                app.CheckIn("Office");
+                app.CheckOut("Home");
+                string month = AttendanceApp.Today.Substring(3, 2), year = AttendanceApp.Today.Substring(6);
+                app.Driver.Alert("DownloadAttendance,1," + month + "," + year + ",March,ann@example.com,E7,Ann Rao");
+
+                string pdf = Path.Combine(app.Storage, "sdcard", "Download", "Attendance_E7_March_" + year + ".pdf");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.Toasts.Any(t => t.Contains(pdf))));
+                Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
+            }
+        }
+
+        [Fact]
+        public void SendMailAttendance_MailsTheReport_OrReportsTheFailure()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                app.CheckIn("Office");
+                string month = AttendanceApp.Today.Substring(3, 2), year = AttendanceApp.Today.Substring(6);
+                string message = "SendMailAttendance,1," + month + "," + year + ",March,boss@example.com,E7,Ann Rao";
+
+                Assert.Equal("SendmailStatus('True');", app.Send(message, "SendmailStatus"));
+                Assert.Equal("boss@example.com", Assert.Single(app.Smtp.Mails).To.Single());
+                Assert.Contains("Attendance_E7_March_" + year + ".pdf", app.Smtp.Mails[0].Data);
+
+                app.Smtp.Dispose();
+                Assert.Equal("SendmailStatus('False');", app.Send(message, "SendmailStatus"));
+            }
+        }
+
+        [Fact]
+        public void Logout_EndsTheApp()
+        {
+            // the app ends its process, so it runs in a host process of its own
+            string host = Path.Combine(Path.GetDirectoryName(typeof(AndroidHost.AppDriver).Assembly.Location), "AndroidHost.dll");
+            string storage = Path.Combine(Path.GetTempPath(), "markattendance-tests", "logout");
+            Directory.CreateDirectory(storage);
+            ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(host) };
+            start.ArgumentList.Add(host);
+            start.ArgumentList.Add("Mark_Attendance");
+            start.Environment["ANDROID_STORAGE_ROOT"] = storage;
+            start.Environment["XDG_DATA_HOME"] = storage;
+            using (Process p = Process.Start(start))
+            {
+                p.StandardInput.WriteLine("alert Logout");
+                p.StandardInput.WriteLine("show");
+                Assert.True(p.WaitForExit(30000));
+                Assert.Equal(0, p.ExitCode);
+                Assert.DoesNotContain("Mark_Attendance.MainActivity", p.StandardOutput.ReadToEnd().Split("> ").Last());
+            }
+        }
+    }
+}
