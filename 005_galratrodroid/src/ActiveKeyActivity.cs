@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using Android.Widget;
 using Android.OS;
-using GalraTro.Droid;
 using galratro.application;
 using Android.Content;
 

@@ -15,7 +15,6 @@ using Android.Runtime;
 using galratro.domain;
 using Android.Widget;
 using Android.Support.V7.App;
-using HellowordApp.Events;
 using Android.Support.V4.App;
 using Android.Content.PM;
 using System.Diagnostics;
@@ -456,13 +455,13 @@ namespace galratro.droid {
 			/// </summary>
 			private int GetIcon(BloodSugarCondition condition) {
 				switch (condition) {
-				case BloodSugarCondition.NORMAL:
+				case BloodSugarCondition.Normal:
 					return Resource.Drawable.ic_arrow_down;
-				case BloodSugarCondition.DANGER:
+				case BloodSugarCondition.Higher:
 					return Resource.Drawable.ic_error;
-				case BloodSugarCondition.ATTENTION:
+				case BloodSugarCondition.WarnHigher:
 					return Resource.Drawable.ic_notice;
-				case BloodSugarCondition.WARNING:
+				case BloodSugarCondition.Lower:
 					return Resource.Drawable.ic_attetion;
 				default:
 					return 0;

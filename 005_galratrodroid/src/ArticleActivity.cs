@@ -277,7 +277,7 @@ namespace galratro.droid
                     intent.SetType("text/plain");
                     intent.PutExtra(Android.Content.Intent.ExtraText, shareText);
                     // Each entry is labelled with the app's own name and icon.
-                    filterActivity.Add(new LabeledIntent(intent, packageName, activity.LoadLabel(PackageManager), activity.Icon));
+                    filterActivity.Add(new Android.Content.PM.LabeledIntent(intent, packageName, activity.LoadLabel(PackageManager), activity.Icon));
                 }
             }
             return filterActivity.ToArray();

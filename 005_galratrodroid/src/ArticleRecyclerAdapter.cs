@@ -7,7 +7,6 @@ using galratro.application;
 using ImageViews;
 using Android.Widget;
 using Android.Support.V7.App;
-using galratro.Droid;
 using Android.Content;
 using Uri = Android.Net.Uri;
 using Android.App;

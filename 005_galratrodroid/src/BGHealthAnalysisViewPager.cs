@@ -52,9 +52,9 @@ namespace galratro.droid
                     Title = core.lang("BLOOD_SUGAR"),
                     TitleLabels = new List<string>
                     {
-                        core.lang(BloodSugarCondition.low),
-                        core.lang(BloodSugarCondition.normal),
-                        core.lang(BloodSugarCondition.high),
+                        core.lang(BloodSugarCondition.Lower),
+                        core.lang(BloodSugarCondition.Normal),
+                        core.lang(BloodSugarCondition.Higher),
                     },
                     ValueLabels = new List<string>
                     {
@@ -64,11 +64,11 @@ namespace galratro.droid
                     },
                     Colors = new List<string>
                     {
-                        core.colorForAnalysis(BloodSugarCondition.low),
-                        core.colorForAnalysis(BloodSugarCondition.normal),
-                        core.colorForAnalysis(BloodSugarCondition.high),
+                        core.colorForAnalysis(BloodSugarCondition.Lower),
+                        core.colorForAnalysis(BloodSugarCondition.Normal),
+                        core.colorForAnalysis(BloodSugarCondition.Higher),
                     },
-                    EmptyColor = core.colorForAnalysis(BloodSugarCondition.empty),
+                    EmptyColor = core.colorForAnalysis(BloodSugarCondition.Unknown),
                 };
                 // The three pages differ only in the description key. Each starts empty, with zero
                 // counts, the empty icon, "--" as the mean and the empty colour.
@@ -79,9 +79,9 @@ namespace galratro.droid
                         {
                             0, 0, 0,
                         };
-                        view.Icon = BitmapFactory.DecodeResource(this.Resources, this.icon(BloodSugarCondition.empty));
+                        view.Icon = BitmapFactory.DecodeResource(this.Resources, this.icon(BloodSugarCondition.Unknown));
                         view.Mean = emptyMeanFormat;
-                        view.ColorOfMean = core.colorForAnalysis(BloodSugarCondition.empty);
+                        view.ColorOfMean = core.colorForAnalysis(BloodSugarCondition.Unknown);
                         view.DescriptionOfTitle = core.lang("AVERAGE_OF_BEFORE_METAL");
                         break;
                     case 1:
@@ -89,9 +89,9 @@ namespace galratro.droid
                         {
                             0, 0, 0,
                         };
-                        view.Icon = BitmapFactory.DecodeResource(this.Resources, this.icon(BloodSugarCondition.empty));
+                        view.Icon = BitmapFactory.DecodeResource(this.Resources, this.icon(BloodSugarCondition.Unknown));
                         view.Mean = emptyMeanFormat;
-                        view.ColorOfMean = core.colorForAnalysis(BloodSugarCondition.empty);
+                        view.ColorOfMean = core.colorForAnalysis(BloodSugarCondition.Unknown);
                         view.DescriptionOfTitle = core.lang("AVERAGE_OF_AFTER_METAL");
                         break;
                     case 2:
@@ -99,9 +99,9 @@ namespace galratro.droid
                         {
                             0, 0, 0,
                         };
-                        view.Icon = BitmapFactory.DecodeResource(this.Resources, this.icon(BloodSugarCondition.empty));
+                        view.Icon = BitmapFactory.DecodeResource(this.Resources, this.icon(BloodSugarCondition.Unknown));
                         view.Mean = emptyMeanFormat;
-                        view.ColorOfMean = core.colorForAnalysis(BloodSugarCondition.empty);
+                        view.ColorOfMean = core.colorForAnalysis(BloodSugarCondition.Unknown);
                         view.DescriptionOfTitle = core.lang("AVERAGE_OF_OTHER_METAL");
                         break;
                 }
@@ -117,7 +117,7 @@ namespace galratro.droid
             var analysisBefore = analysis.bg_ac;
             // The status comes only from the average, judged against the before-meal context and
             // the owner. A missing analysis skips checkBG and shows the empty state.
-            var conditionBefore = analysisBefore != null ? core.checkBG(analysisBefore.avg, "BEFORE_METAL", owner) : BloodSugarCondition.empty;
+            var conditionBefore = analysisBefore != null ? core.checkBG(analysisBefore.avg, "BEFORE_METAL", owner) : BloodSugarCondition.Unknown;
             view1.ValueLabels = new List<string>
             {
                 analysisBefore != null ? AppCore.format(analysisBefore.low, valueFormat) : emptyValueFormat,
@@ -141,7 +141,7 @@ namespace galratro.droid
             HealthAnalysisContentView view2 = this.views[1];
             var analysisAfter = analysis.bg_pc;
             // Same steps as the before-meal page, with the after-meal context.
-            var conditionAfter = analysisAfter != null ? core.checkBG(analysisAfter.avg, "AFTER_METAL", owner) : BloodSugarCondition.empty;
+            var conditionAfter = analysisAfter != null ? core.checkBG(analysisAfter.avg, "AFTER_METAL", owner) : BloodSugarCondition.Unknown;
             view2.ValueLabels = new List<string>
             {
                 analysisAfter != null ? AppCore.format(analysisAfter.low, valueFormat) : emptyValueFormat,
@@ -162,7 +162,7 @@ namespace galratro.droid
             HealthAnalysisContentView view3 = this.views[2];
             var analysisOther = analysis.bg_other;
             // Other readings are judged with the "PRN" context.
-            var conditionOther = analysisOther != null ? core.checkBG(analysisOther.avg, "PRN", owner) : BloodSugarCondition.empty;
+            var conditionOther = analysisOther != null ? core.checkBG(analysisOther.avg, "PRN", owner) : BloodSugarCondition.Unknown;
             view3.ValueLabels = new List<string>
             {
                 analysisOther != null ? AppCore.format(analysisOther.low, valueFormat) : emptyValueFormat,
@@ -190,13 +190,13 @@ namespace galratro.droid
         {
             switch (condition)
             {
-                case BloodSugarCondition.low:
+                case BloodSugarCondition.Lower:
                     return Resource.Drawable.bg_analysis_low;
-                case BloodSugarCondition.normal:
+                case BloodSugarCondition.Normal:
                     return Resource.Drawable.bg_analysis_normal;
-                case BloodSugarCondition.near:
+                case BloodSugarCondition.WarnHigher:
                     return Resource.Drawable.bg_analysis_near;
-                case BloodSugarCondition.high:
+                case BloodSugarCondition.Higher:
                     return Resource.Drawable.bg_analysis_high;
                 default:
                     return Resource.Drawable.bg_analysis_empty;

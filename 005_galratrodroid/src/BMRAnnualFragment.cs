@@ -91,7 +91,7 @@ namespace galratro.droid
             // not missed. OnDestroyView removes it again, so each created view has exactly one
             // subscription.
             this.model.DataUpdated += OnDataUpdated;
-            this.model.DurationType = Duration.YEAR;
+            this.model.DurationType = Duration.Year;
             this.model.thisYear();
             // The chart reads the duration type only after the model has been set to YEAR.
             this.BMILineChartView.Duration = this.model.DurationType;
@@ -176,7 +176,7 @@ namespace galratro.droid
 
             // The absolute value is shown because the direction of change is conveyed by the arrow
             // icon. For example, a change of -12.5 displays as 12.5 with a down arrow.
-            this.lblBMIChangedValue.Text = repo == null ? empty : AppCore.format(Math.Abs(repo.BMRChanges));
+            this.lblBMIChangedValue.Text = repo == null ? empty : AppCore.format(Math.Abs(repo.BMRChanges), "0.0");
             this.lblBMIRange.Text = repo == null ? empty : this.getConditionText(repo.NewestCondition);
 
             // The dark grey fallback colours the status label when there is no report.

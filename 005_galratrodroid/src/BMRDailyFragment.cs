@@ -11,7 +11,6 @@ using Android.Support.V4.App;
 
 using galratro.application;
 using galratro.domain;
-using galratro.infrastructure;
 
 using static Android.Support.V4.View.ViewPager;
 
@@ -76,7 +75,7 @@ namespace galratro.droid
             // Subscribe before today() so the update it raises reaches this fragment;
             // OnDestroyView removes the handler again.
             model.DataUpdated += DataUpdated;
-            model.DurationType = Duration.DAILY;
+            model.DurationType = Duration.Day;
             this.initUI(view);
 
             model.today();

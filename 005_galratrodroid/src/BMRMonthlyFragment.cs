@@ -66,7 +66,7 @@ namespace galratro.droid
             this.btnBefore.Click += (sender, e) => { if (model == null) { return; } this.model.previous(); };
             // Subscribing before thisMonth() lets the data it loads reach OnDataUpdated.
             this.model.DataUpdated += this.OnDataUpdated;
-            this.model.DurationType = Duration.MONTHLY;
+            this.model.DurationType = Duration.Month;
             this.model.thisMonth();
             // The chart takes its period type after the model is switched to monthly.
             this.BMILineChartView.Duration = this.model.DurationType;

@@ -68,7 +68,7 @@ namespace galratro.droid
             this.btnBefore.Click += (sender, e) => { if (model == null) { return; } this.model.previous(); };
             // Subscribing before thisWeek() lets the data it loads reach OnDataUpdated.
             this.model.DataUpdated += this.OnDataUpdated;
-            this.model.DurationType = Duration.WEEKLY;
+            this.model.DurationType = Duration.Week;
             this.model.thisWeek();
             this.BMILineChartView.Duration = this.model.DurationType;
             this.updateView();

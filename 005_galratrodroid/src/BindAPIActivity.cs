@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using galratro.application;
 using galratro.domain;
-using Java.Security;
 
 namespace galratro.droid
 {

@@ -39,7 +39,7 @@ namespace galratro.droid
 
             SetContentView(Resource.Layout.BindGarmin);
 
-            model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.Garmin);
+            model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.GARMIN);
             registViewModel (model);
 
             // The bind runs with the oauth_token value that the client takes from the callback

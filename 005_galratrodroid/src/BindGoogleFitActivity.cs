@@ -50,7 +50,7 @@ namespace galratro.droid
 
 			// The view model is created before the client and UI because initUI reads
 			// model.checkIfConnected() for the switch's first state.
-			model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.Android_GoogleFit);
+			model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.GoogleFit);
 			registViewModel(model); 
 			
 			initFitnessClient();
@@ -118,7 +118,7 @@ namespace galratro.droid
 			// The switch starts on only if the model reports a connection and a Google Fit device
 			// with an empty connect code is already among the connected devices.
 			scEnableCounter.Checked = model.checkIfConnected() && ApplicationCore.instance.ConnectedDevices
-				.FirstOrDefault(d => d.id == DeviceIdentifier.Android_GoogleFit && d.connect_code == string.Empty) != null;
+				.FirstOrDefault(d => d.id == DeviceIdentifier.GoogleFit && d.connect_code == string.Empty) != null;
 			// The handler is attached after the initial Checked value is set, so setting it here
 			// does not start a bind or unbind.
 			scEnableCounter.CheckedChange += onCheckedChange;

@@ -39,7 +39,7 @@ namespace galratro.droid
 
             SetContentView(Resource.Layout.BindMiband);
 
-            model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.Mi);
+            model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.MIBAND);
             registViewModel (model);
 
             // The client fires the bind once it sees the access page. The activity finishes on

@@ -39,7 +39,7 @@ namespace galratro.droid
 
             SetContentView(Resource.Layout.BindMisfit);
 
-            model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.Misfit);
+            model = new BindSportDeviceViewModel(ApplicationCore.instance, DeviceIdentifier.MISFIT);
             registViewModel (model);
 
             // The bind runs with the authorization code that the client takes from the redirect

@@ -1,10 +1,5 @@
 using galratro.application;
-using galratro.data;
-using galratro.domain.manager;
-using galratro.domain.store;
 using galratro.domain;
-using galratro.service;
-using Java.Util.Regex;
 using System;
 using System.Linq;
 using Android.App;

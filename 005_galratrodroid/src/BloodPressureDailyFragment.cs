@@ -147,7 +147,7 @@ namespace galratro.droid
 			model.DataUpdated += OnDataUpdated;
 			// The duration is set before updateView so the chart and the duration label describe a
 			// single day.
-			model.DurationType = Duration.daily;
+			model.DurationType = Duration.Day;
             
             this.BPWaterfallChartView.Duration = model.DurationType;
             updateView();
@@ -325,13 +325,13 @@ namespace galratro.droid
         {
             switch (condition)
             {
-                case BloodPressureCondition.normal:
+                case BloodPressureCondition.Normal:
 					return Resource.Drawable.blood_pressure_status_normal_past;
-                case BloodPressureCondition.low:
+                case BloodPressureCondition.Low:
 					return Resource.Drawable.blood_pressure_status_low_past;
-				case BloodPressureCondition.caution:
+				case BloodPressureCondition.Light:
 					return Resource.Drawable.blood_pressure_status_warning_past;
-				case BloodPressureCondition.highBloodPressure:
+				case BloodPressureCondition.Heavy:
 					return Resource.Drawable.blood_pressure_status_highblood_past;
                 default:
 					// Any condition without its own icon falls back to the normal icon.

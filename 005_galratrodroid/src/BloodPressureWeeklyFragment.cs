@@ -180,7 +180,7 @@ namespace galratro.droid
 
 			// The duration type is set before thisWeek() so the model computes a one-week
 			// Begin/End range, which the chart then copies.
-			model.DurationType = Duration.WEEKLY;
+			model.DurationType = Duration.Week;
 			model.thisWeek();
 			BPLineChartView.Duration = model.DurationType;
 			BPLineChartView.setDateTimeRange(model.Begin, model.End);

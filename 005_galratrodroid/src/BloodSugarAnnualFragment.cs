@@ -7,7 +7,6 @@ namespace galratro.droid
     using Android.Support.V4.App;
     using Android.Views;
     using Android.Widget;
-    using Facebook.Accountkit;
     using galratro.application;
     using galratro.domain;
 
@@ -169,7 +168,7 @@ namespace galratro.droid
             model.DataUpdated += OnDataUpdated;
             // The duration type is set before thisYear, since the Begin and End of the period
             // depend on it.
-            model.DurationType = galratro.application.Duration.YEARLY;
+            model.DurationType = galratro.application.Duration.Year;
             model.thisYear();
 
             cvHistory.Owner = model.Owner;

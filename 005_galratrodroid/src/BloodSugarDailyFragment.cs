@@ -548,13 +548,13 @@ namespace galratro.droid
 		{
             switch (condition)
             {
-                case BloodSugarCondition.Low:
+                case BloodSugarCondition.Lower:
                     return Resource.Drawable.bg_icon_lower;
 				case BloodSugarCondition.Normal:
                     return Resource.Drawable.bg_icon_normal;
-				case BloodSugarCondition.High:
+				case BloodSugarCondition.WarnHigher:
                     return Resource.Drawable.bg_icon_higher;
-				case BloodSugarCondition.Heavy:
+				case BloodSugarCondition.Higher:
                     return Resource.Drawable.bg_icon_heavy;
 			}
 			return 0;

@@ -7,7 +7,6 @@ using Android.Content;
 using galratro.domain;
 using galratro.application;
 using Android.Views;
-using galratro.enumeration;
 using Android.Support.V4.App;
 using Android.Graphics;
 
@@ -141,7 +140,7 @@ namespace galratro.droid
             // this fragment.
             model.DataUpdated += OnDataUpdated;
             // The model is switched to three-month periods before moving to the current one.
-            model.DurationType = Duration.season;
+            model.DurationType = Duration.Season;
             model.thisSeason();
 
             // The chart needs the owner and duration before its date range is set.

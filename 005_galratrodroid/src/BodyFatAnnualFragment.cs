@@ -109,7 +109,7 @@ namespace galratro.droid
             this.model.DataUpdated += OnDataUpdated;
             // DurationType is set before thisYear(), so the model computes the current year's
             // range.
-            this.model.DurationType = Duration.Annual;
+            this.model.DurationType = Duration.Year;
             this.model.thisYear();
             // The chart takes the owner, duration and range from the model after the period is
             // set, so the axis matches the first load.
@@ -191,7 +191,7 @@ namespace galratro.droid
                 string unknown = "--";
                 // The magnitude is shown as text and the sign is shown by the arrow icon. For
                 // example, a change of -1.5 shows as 1.5 with the down arrow.
-                txtFatChangedValue.Text = (report == null ? unknown : AppCore.format(Math.Abs(report.BodyFatChanges)));
+                txtFatChangedValue.Text = (report == null ? unknown : AppCore.format(Math.Abs(report.BodyFatChanges), "0.0"));
                 // An exact zero change hides the arrow, because neither icon branch would apply.
                 if (report != null && !report.BodyFatChanges.Equals(0))
                 {
@@ -218,8 +218,8 @@ namespace galratro.droid
                 txtFatCondition.Visibility = ViewStates.Visible;
                 txtFatCondition.SetBackgroundColor(Color.ParseColor(source.Count>0 ? core.color(source[0], model.Owner) : core.color(BodyFatCondition.Normal)));
 
-                txtWeightChangedValue.Text =(report==null?unknown:AppCore.format(Math.Abs(report.WeightChanges)));
-                txtWeightDecription.Text = string.Format("{0}{2} - {1}{2}", report == null ? unknown : AppCore.format(report.OldestWeight), report == null ? unknown : AppCore.format(report.NewestWeight), core.lang("WEIGHT_UNIT")); 
+                txtWeightChangedValue.Text =(report==null?unknown:AppCore.format(Math.Abs(report.WeightChanges), "0.0"));
+                txtWeightDecription.Text = string.Format("{0}{2} - {1}{2}", report == null ? unknown : AppCore.format(report.OldestWeight, "0.0"), report == null ? unknown : AppCore.format(report.NewestWeight, "0.0"), core.lang("WEIGHT_UNIT")); 
                 if (report != null && !report.WeightChanges.Equals(0))
                 {
                     imgWeightArrow.Visibility = ViewStates.Visible;

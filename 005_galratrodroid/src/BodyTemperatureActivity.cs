@@ -481,11 +481,11 @@ namespace galratro.droid
                         drawable = this.Resources.GetDrawable(Resource.Drawable.icon_temperature_normal);
                         strLevel = core.lang("BODY_TEMPERATURE_STATUS_NORMAL");
                         break;
-                    case BodyTemperatureCondition.Fever:
+                    case BodyTemperatureCondition.High:
                         drawable = this.Resources.GetDrawable(Resource.Drawable.icon_temperature_fever);
                         strLevel = core.lang("BODY_TEMPERATURE_STATUS_HIGHER");
                         break;
-                    case BodyTemperatureCondition.Cold:
+                    case BodyTemperatureCondition.Low:
                         drawable = this.Resources.GetDrawable(Resource.Drawable.icon_temperature_low);
                         strLevel = core.lang("BODY_TEMPERATURE_STATUS_LOWER");
                         break;

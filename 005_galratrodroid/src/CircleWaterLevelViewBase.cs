@@ -5,10 +5,8 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Android.Animation;
 using Android.Graphics;
 using Environment = Android.OS.Environment;
-using HellowordApp.Events;
 using galratro.domain;
 using galratro.application;
 

@@ -51,7 +51,7 @@ namespace galratro.droid
                 // screen.
                 case DeviceIdentifier.ForaA35:
                 case DeviceIdentifier.ForaD35:
-                case DeviceIdentifier.ForaIR40:
+                case DeviceIdentifier.FORA_IR40:
                     {
                         var intent = new Intent(context, typeof(BindAPIActivity));
                         intent.PutExtra(BindAPIActivity.INT_DEVICE_MODEL, (int)deviceDefine.id);
@@ -68,7 +68,7 @@ namespace galratro.droid
                 case DeviceIdentifier.iBuddyPOD:
                 case DeviceIdentifier.FMD_075:
                 case DeviceIdentifier.FMD_210:
-                case DeviceIdentifier.ForaIR20:
+                case DeviceIdentifier.FORA_IR20:
                     {
                         var intent = new Intent(context, typeof(BindForaBleDeviceActivity));
                         intent.PutExtra(BindForaBleDeviceActivity.INT_DEVICE_MODEL, (int)deviceDefine.id);
@@ -98,7 +98,7 @@ namespace galratro.droid
                         break;
                     }
                 // An id not listed below opens no screen and gives no feedback.
-                case DeviceIdentifier.Garmin:
+                case DeviceIdentifier.GARMIN:
                     {
                         var intent = new Intent(context, typeof(BindGarminActivity));
                         intent.PutExtra(BindGarminActivity.STR_DEVICE_TITLE, deviceTitle);

@@ -42,7 +42,7 @@ namespace galratro.droid
     /// <summary>
     /// Starts at NULL so the first call always installs a child fragment.
     /// </summary>
-    private UserPurpose state = UserPurpose.NULL;
+    private UserPurpose state = UserPurpose.Unknown;
 
     private void setDiaryFragment()
     {

@@ -132,7 +132,7 @@ namespace galratro.droid
 
                 Weather weather = diary.weather;
                 diaryViewHolder.LlWeather.Visibility = weather == null ? ViewStates.Gone : ViewStates.Visible;
-                diaryViewHolder.LayoutWeather.setWeather(weather);
+                diaryViewHolder.LayoutWeather.setWeather(weather, false);
 
                 //---------//---------//---------//---------//---------//---------//---------//---------//---------//---------//常規資料
 
@@ -265,7 +265,7 @@ namespace galratro.droid
             //---------//---------//---------//---------//---------//---------//---------//---------//---------//---------//常規資料
 
             diaryViewHolder.LlWeather.Visibility = weather == null ? ViewStates.Gone : ViewStates.Visible;
-            diaryViewHolder.LayoutWeather.setWeather(weather);
+            diaryViewHolder.LayoutWeather.setWeather(weather, false);
 
             //按讚區塊
 
@@ -336,7 +336,7 @@ namespace galratro.droid
                 float topRadius = measureValue == null ? 6 * _context.Resources.DisplayMetrics.Density : 0;
                 // The bottom is rounded only when no sport, medicine or report block follows.
                 float bottomRadius = (activity == null && medicinet == null && check == null) ? 6 * _context.Resources.DisplayMetrics.Density : 0;
-                diaryViewHolder.PhotoFood.SetPhotoData(_context, diet.photos);
+                diaryViewHolder.PhotoFood.SetPhotoData(_context, diet.photos, false);
                 diaryViewHolder.PhotoFood.setCornerRadius(topRadius, topRadius, bottomRadius, bottomRadius);
                 diaryViewHolder.PhotoFood.Visibility = diet.photos == null ? ViewStates.Gone : ViewStates.Visible;
             }
@@ -373,7 +373,7 @@ namespace galratro.droid
                 // rounded only when nothing is shown above it.
                 float topRadius = (measureValue == null && diet == null && activity == null && medicinet == null) ? 6 * _context.Resources.DisplayMetrics.Density : 0;
                 float bottomRadius = 6 * _context.Resources.DisplayMetrics.Density;
-                diaryViewHolder.PhotoReport.SetPhotoData(_context, check.photos);
+                diaryViewHolder.PhotoReport.SetPhotoData(_context, check.photos, false);
                 diaryViewHolder.PhotoReport.setCornerRadius(topRadius, topRadius, bottomRadius, bottomRadius);
                 diaryViewHolder.PhotoReport.Visibility = check.photos == null ? ViewStates.Gone : ViewStates.Visible;
             }
@@ -407,7 +407,7 @@ namespace galratro.droid
             float topRadius = diary.reference == null ? 6 * _context.Resources.DisplayMetrics.Density : 0;
             float bottomRadius = (string.IsNullOrEmpty(diet.type) && string.IsNullOrEmpty(diet.comment)) ? 6 * _context.Resources.DisplayMetrics.Density : 0;
             diaryViewHolder.RlPhotos.Visibility = diet.photos == null ? ViewStates.Gone : ViewStates.Visible;
-            diaryViewHolder.LayoutPhoto.SetPhotoData(_context, diet.photos);
+            diaryViewHolder.LayoutPhoto.SetPhotoData(_context, diet.photos, false);
             diaryViewHolder.LayoutPhoto.setCornerRadius(topRadius, topRadius, bottomRadius, bottomRadius);
             diaryViewHolder.LayoutPhoto.Visibility = ViewStates.Visible;
         }
@@ -467,7 +467,7 @@ namespace galratro.droid
             // photos.
             float bottomRadius = (double.IsNaN(check.total_cholesterol) && double.IsNaN(check.a1c) && string.IsNullOrEmpty(check.comment)) ? 6 * _context.Resources.DisplayMetrics.Density : 0;
             diaryViewHolder.RlPhotos.Visibility = check.photos == null ? ViewStates.Gone : ViewStates.Visible;
-            diaryViewHolder.LayoutPhoto.SetPhotoData(_context, check.photos);
+            diaryViewHolder.LayoutPhoto.SetPhotoData(_context, check.photos, false);
             diaryViewHolder.LayoutPhoto.setCornerRadius(topRadius, topRadius, bottomRadius, bottomRadius);
             diaryViewHolder.LayoutPhoto.Visibility = ViewStates.Visible;
         }

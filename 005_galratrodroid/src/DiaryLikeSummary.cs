@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using galratro.application.ViewModels;
 using galratro.domain;
-using galratro.utils;
 
 namespace galratro.droid
 {

@@ -13,7 +13,6 @@ using Android.Widget;
 
 using galratro.application;
 using galratro.domain;
-using galratro.platforms;
 
 namespace galratro.droid
 {

@@ -5,8 +5,6 @@ using Android.Runtime;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using galratro.domain.ViewModel;
-using galratro.platforms;
 using galratro.application;
 using galratro.application.ViewModels;
 using galratro.domain;
@@ -40,7 +38,7 @@ namespace galratro.droid
         public TextView TxtTime { get; private set; }
         public LinearLayout LlWeather { get; private set; }
         public DiaryWeatherLayput LayoutWeather { get; private set; }
-        public DiaryMessage LayoutDiaryMessage { get; private set; }
+        public DiaryMessageNoticeLayout LayoutDiaryMessage { get; private set; }
         public DiaryMeasureValueLayout LayoutMeasureValue { get; private set; }
         public ImageView ImgLike { get; private set; }
         public LinearLayout llFloatLike { get; private set; }
@@ -80,7 +78,7 @@ namespace galratro.droid
             TxtTime = itemview.FindViewById<TextView>(Resource.Id.TxtTime);
             LlWeather = itemview.FindViewById<LinearLayout>(Resource.Id.LlWeather);
             LayoutWeather = itemview.FindViewById<DiaryWeatherLayput>(Resource.Id.layoutWeather);
-            LayoutDiaryMessage = itemview.FindViewById<DiaryMessage>(Resource.Id.layoutDiaryMessage);
+            LayoutDiaryMessage = itemview.FindViewById<DiaryMessageNoticeLayout>(Resource.Id.layoutDiaryMessage);
             LayoutMeasureValue = itemview.FindViewById<DiaryMeasureValueLayout>(Resource.Id.layoutMeasureValue);
             ImgLike = itemview.FindViewById<ImageView>(Resource.Id.imgLike);
             llFloatLike = itemview.FindViewById<LinearLayout>(Resource.Id.llFloatLike);
@@ -118,7 +116,7 @@ namespace galratro.droid
         public TextView TxtTime { get; private set; }
         public LinearLayout LlWeather { get; private set; }
         public DiaryWeatherLayput LayoutWeather { get; private set; }
-        public DiaryMessage LayoutDiaryMessage { get; private set; }
+        public DiaryMessageNoticeLayout LayoutDiaryMessage { get; private set; }
         public DiaryMeasureValueLayout LayoutMeasureValue { get; private set; }
         public ImageView ImgLike { get; private set; }
         public LinearLayout llFloatLike { get; private set; }
@@ -145,7 +143,7 @@ namespace galratro.droid
             TxtTime = itemview.FindViewById<TextView>(Resource.Id.TxtTime);
             LlWeather = itemview.FindViewById<LinearLayout>(Resource.Id.LlWeather);
             LayoutWeather = itemview.FindViewById<DiaryWeatherLayput>(Resource.Id.layoutWeather);
-            LayoutDiaryMessage = itemview.FindViewById<DiaryMessage>(Resource.Id.layoutDiaryMessage);
+            LayoutDiaryMessage = itemview.FindViewById<DiaryMessageNoticeLayout>(Resource.Id.layoutDiaryMessage);
             LayoutMeasureValue = itemview.FindViewById<DiaryMeasureValueLayout>(Resource.Id.layoutMeasureValue);
             ImgLike = itemview.FindViewById<ImageView>(Resource.Id.imgLike);
             llFloatLike = itemview.FindViewById<LinearLayout>(Resource.Id.llFloatLike);

@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Widget;
 using galratro.application;
 using galratro.domain;
-using galratro.domain.extentions;
 
 namespace galratro.droid
 {
@@ -291,7 +290,7 @@ namespace galratro.droid
 				this.shadow = new BitmapDrawable(b);
 			}
 
-			public override void OnProvideShadowMetrics(Point size, Point touch)
+			public override void OnProvideShadowMetrics(Android.Graphics.Point size, Android.Graphics.Point touch)
 			{
 				int w = View.Width, h = View.Height;
 				shadow.SetBounds(0, 0, w, h);

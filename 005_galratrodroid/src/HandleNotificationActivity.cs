@@ -20,7 +20,7 @@ namespace galratro.droid
 			var info = JsonConvert.DeserializeObject<NotificationInfo>(Intent.GetStringExtra("NotificationInfo"));
       
             // Without login the splash screen opens instead of the home tabs.
-            if (core.AppLoginState != LoginState.Login)
+            if (core.AppLoginState != LoginState.LoginSuccessful)
 			{
 				StartActivity(typeof(SplashActivity));
 			}

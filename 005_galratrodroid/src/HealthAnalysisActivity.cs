@@ -262,7 +262,7 @@ namespace galratro.droid
 
             // The pager for the user's target disease is inserted at index 0 so it comes first.
             // The other pager follows at index 1.
-            if (model.UserTargetdisease == UserTargetdisease.blood_pressure)
+            if (model.UserTargetdisease == UserTargetdisease.BloodPressure)
             {
                 layoutAnalysisContent.AddView(bpHealthAnalysisViewPager, 0);
                 layoutAnalysisContent.AddView(bgHealthAnalysisViewPager, 1);
@@ -697,7 +697,7 @@ namespace galratro.droid
                 // The glucose pager is shown if the user's target disease is glucose. It is also
                 // shown if any of the three glucose groups has data, so readings still appear for
                 // a blood pressure user.
-                bgHealthAnalysisViewPager.Visibility = model.UserTargetdisease == UserTargetdisease.bg
+                bgHealthAnalysisViewPager.Visibility = model.UserTargetdisease == UserTargetdisease.BloodSugar
                     || (bgAnalysis?.bg_ac != null)
                     || bgAnalysis?.bg_pc != null
                     || bgAnalysis?.bg_other != null
@@ -707,7 +707,7 @@ namespace galratro.droid
                 bpHealthAnalysisViewPager.setBPAnalysis(bpAnalysis);
                 // Same rule for blood pressure: shown for a blood pressure user, or whenever
                 // systolic or diastolic data is present.
-                bpHealthAnalysisViewPager.Visibility = model.UserTargetdisease == UserTargetdisease.blood_pressure
+                bpHealthAnalysisViewPager.Visibility = model.UserTargetdisease == UserTargetdisease.BloodPressure
                     || (bpAnalysis?.bp_sys != null)
                     || (bpAnalysis?.bp_dia != null)
                     ? ViewStates.Visible : ViewStates.Gone;

@@ -9,7 +9,6 @@ using Android.Widget;
 using galratro.domain;
 using galratro.application;
 using Android.Graphics.Drawables;
-using galratro.utility;
 
 namespace galratro.droid
 {

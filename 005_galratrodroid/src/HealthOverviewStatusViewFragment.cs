@@ -10,7 +10,6 @@ namespace galratro.droid
     using Android.OS;
     using Android.Views;
 
-    using com.selvania.ixtabex.util;
     
     using galratro.application;
     using galratro.domain;

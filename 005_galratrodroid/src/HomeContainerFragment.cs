@@ -7,7 +7,6 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Net.Wifi;
 using Android.OS;
 using Android.Support.V4.App;
 using Android.Support.V4.Content.Res;
@@ -114,12 +113,12 @@ namespace galratro.droid{
          get {
             var target = model.TargetDisease;
             switch (target) {
-               case UserTargetdisease.HighBP:
+               case UserTargetdisease.BloodPressure:
                case UserTargetdisease.Pregnant:
                   return model.IsSelf ? Resource.Layout.uidashboardpregnantself : Resource.Layout.uidashboardpregnantbkj;
-               case UserTargetdisease.Diabetes:
+               case UserTargetdisease.BloodSugar:
                   return model.IsSelf ? Resource.Layout.uidashboardcommonself : Resource.Layout.uidashboardcommonbkj;
-               case UserTargetdisease.Weight:
+               case UserTargetdisease.BMI:
                   return model.IsSelf ? Resource.Layout.uidashboardweightself : Resource.Layout.uidashboardweightbkj;
                default:
                   return -1;
@@ -156,7 +155,7 @@ namespace galratro.droid{
       /// </summary>
       private void updateRecommendation(object sender, EventArgs e) {
          Activity.RunOnUiThread(() => {
-            var lang = model.Recommendation == null ? "Loading..." : model.TargetDisease == UserTargetdisease.Weight ? core.lang("HEALTH_RECOMMENDATION_WEIGHT") : model.Recommendation.body;
+            var lang = model.Recommendation == null ? "Loading..." : model.TargetDisease == UserTargetdisease.BMI ? core.lang("HEALTH_RECOMMENDATION_WEIGHT") : model.Recommendation.body;
             btnRecommendation.Text = lang;
             if (model.Recommendation != null && !string.IsNullOrEmpty(model.Recommendation.link)) {
                // Resources needs the fragment to be attached, so the arrow is skipped once it is
@@ -175,7 +174,7 @@ namespace galratro.droid{
                }
             }
 
-            if (model.TargetDisease == UserTargetdisease.Weight) {
+            if (model.TargetDisease == UserTargetdisease.BMI) {
                btnRecommendation.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, null);
             }
          });
@@ -312,14 +311,14 @@ namespace galratro.droid{
             }
 
             btnRecommendation = subview.FindViewById<Button>(Resource.Id.btnRecommendation);
-            var recommendLang = model.Recommendation == null ? "Loading..." : model.TargetDisease == UserTargetdisease.Weight ? core.lang("HEALTH_RECOMMENDATION_WEIGHT") : model.Recommendation.body;
+            var recommendLang = model.Recommendation == null ? "Loading..." : model.TargetDisease == UserTargetdisease.BMI ? core.lang("HEALTH_RECOMMENDATION_WEIGHT") : model.Recommendation.body;
             btnRecommendation.Text = recommendLang;
             if (model.Recommendation != null && !string.IsNullOrEmpty(model.Recommendation.link)) {
                btnRecommendation.SetCompoundDrawablesWithIntrinsicBounds(null, null,
                   Resources.GetDrawable(Resource.Drawable.right_arrow_green), null);
             }
 
-            if (model.TargetDisease == UserTargetdisease.Weight) {
+            if (model.TargetDisease == UserTargetdisease.BMI) {
                btnRecommendation.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, null);
             }
 
@@ -356,7 +355,7 @@ namespace galratro.droid{
       /// The weight tip has no link, so taps are ignored for it.
       /// </summary>
       private void OnRecommendationClick(object sender, EventArgs e) {
-         if (model.TargetDisease == UserTargetdisease.Weight) {
+         if (model.TargetDisease == UserTargetdisease.BMI) {
             return;
          }
 
@@ -542,10 +541,10 @@ namespace galratro.droid{
 
          actionDict.Add(typeof(BloodSugar), () => {
             var bs_condition_icon = new Dictionary<Enum, int> {
-               {BloodSugarCondition.Hypo, Resource.Drawable.bloodsugar_dashboard_4L},
+               {BloodSugarCondition.Lower, Resource.Drawable.bloodsugar_dashboard_4L},
                {BloodSugarCondition.Normal, Resource.Drawable.bloodsugar_dashboard_4H},
-               {BloodSugarCondition.High, Resource.Drawable.bloodsugar_dashboard_5H},
-               {BloodSugarCondition.VeryHigh, Resource.Drawable.bloodsugar_dashboard_5M},
+               {BloodSugarCondition.WarnHigher, Resource.Drawable.bloodsugar_dashboard_5H},
+               {BloodSugarCondition.Higher, Resource.Drawable.bloodsugar_dashboard_5M},
             };
             if (value != null) {
                if (value.IsUnmeasured) {
@@ -567,10 +566,10 @@ namespace galratro.droid{
 
          actionDict.Add(typeof(BMI), () => {
             var bmi_condition_icon = new Dictionary<Enum, int> {
-               {BMICondition.Underweight, Resource.Drawable.weight_dashboard_head_2L},
+               {BMICondition.Slim, Resource.Drawable.weight_dashboard_head_2L},
                {BMICondition.Normal, Resource.Drawable.weight_dashboard_head_1},
-               {BMICondition.Overweight, Resource.Drawable.weight_dashboard_head_2H},
-               {BMICondition.Obesity, Resource.Drawable.weight_dashboard_head_3},
+               {BMICondition.OverWeight, Resource.Drawable.weight_dashboard_head_2H},
+               {BMICondition.Fat, Resource.Drawable.weight_dashboard_head_3},
             };
 
             // Default head icon, used when there is no reading or it is unmeasured.
@@ -649,7 +648,7 @@ namespace galratro.droid{
             // a key. Any condition not in this table would throw on lookup.
             var bp_condition = value == null ? BloodPressureCondition.Normal : core.check((BloodPressure)value);
             var bp_condition_icon = new Dictionary<Enum, int> {
-               {BloodPressureCondition.High, Resource.Drawable.bloodpressure_h},
+               {BloodPressureCondition.Heavy, Resource.Drawable.bloodpressure_h},
                {BloodPressureCondition.Normal, Resource.Drawable.bloodpressure_n},
                {BloodPressureCondition.Low, Resource.Drawable.bloodpressure_l},
                {BloodPressureCondition.VeryLow, Resource.Drawable.bloodpressure_ll},
@@ -675,10 +674,10 @@ namespace galratro.droid{
 
          actionDict.Add(typeof(BloodSugar), () => {
             var bs_condition_icon = new Dictionary<Enum, int> {
-               {BloodSugarCondition.Hypo, Resource.Drawable.bloodsugar_dashboard_4L},
+               {BloodSugarCondition.Lower, Resource.Drawable.bloodsugar_dashboard_4L},
                {BloodSugarCondition.Normal, Resource.Drawable.bloodsugar_dashboard_4H},
-               {BloodSugarCondition.High, Resource.Drawable.bloodsugar_dashboard_5H},
-               {BloodSugarCondition.VeryHigh, Resource.Drawable.bloodsugar_dashboard_5M},
+               {BloodSugarCondition.WarnHigher, Resource.Drawable.bloodsugar_dashboard_5H},
+               {BloodSugarCondition.Higher, Resource.Drawable.bloodsugar_dashboard_5M},
             };
             var bs_condition = value == null ? BloodSugarCondition.Normal : core.check((BloodSugar)value, Owner);
             icon = bs_condition_icon[bs_condition];
@@ -710,10 +709,10 @@ namespace galratro.droid{
          actionDict.Add(typeof(BMI), () => {
             var bmi_condition = value == null ? BMICondition.Normal : core.check((BMI)value);
             var bmi_condition_icon = new Dictionary<Enum, int> {
-               {BMICondition.Underweight, Resource.Drawable.weight_dashboard_head_2L},
+               {BMICondition.Slim, Resource.Drawable.weight_dashboard_head_2L},
                {BMICondition.Normal, Resource.Drawable.weight_dashboard_head_1},
-               {BMICondition.Overweight, Resource.Drawable.weight_dashboard_head_2H},
-               {BMICondition.Obesity, Resource.Drawable.weight_dashboard_head_3},
+               {BMICondition.OverWeight, Resource.Drawable.weight_dashboard_head_2H},
+               {BMICondition.Fat, Resource.Drawable.weight_dashboard_head_3},
             };
 
             icon = bmi_condition_icon[bmi_condition];
@@ -726,7 +725,7 @@ namespace galratro.droid{
             // The condition is always Normal here, so the icon never reflects the reading.
             var bodyfat_condition = BodyFatCondition.Normal;
             var bmi_condition_icon = new Dictionary<Enum, int> {
-               {BodyFatCondition.High, Resource.Drawable.weight_dashboard_head_2H},
+               {BodyFatCondition.Fat, Resource.Drawable.weight_dashboard_head_2H},
                {BodyFatCondition.Normal, Resource.Drawable.weight_dashboard_head_1},
             };
 
@@ -739,10 +738,10 @@ namespace galratro.droid{
          actionDict.Add(typeof(Weight), () => {
             var weight_condition = value == null ? WeightCondition.Normal : core.check((Weight)value, Owner);
             var weight_condition_icon = new Dictionary<Enum, int> {
-               {WeightCondition.Low, Resource.Drawable.weight_dashboard_wei_2L},
+               {WeightCondition.Slim, Resource.Drawable.weight_dashboard_wei_2L},
                {WeightCondition.Normal, Resource.Drawable.weight_dashboard_wei_1},
-               {WeightCondition.High, Resource.Drawable.weight_dashboard_wei_2H},
-               {WeightCondition.Overweight, Resource.Drawable.weight_dashboard_wei_3},
+               {WeightCondition.Fat, Resource.Drawable.weight_dashboard_wei_2H},
+               {WeightCondition.OverWeight, Resource.Drawable.weight_dashboard_wei_3},
             };
             icon = weight_condition_icon[weight_condition];
             valueString = value != null ? string.Format("{0:F1}", value.values[0]) : "--";

@@ -11,7 +11,6 @@ using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
 using galratro.application;
-using galratro.droid.app;
 
 namespace galratro.droid
 {

@@ -14,7 +14,6 @@ using Android.App;
 using Android.Runtime;
 using Android.Graphics;
 using Android.Views.Animations;
-using Android.Animation;
 using Android.Util;
 namespace galratro.droid
 {
@@ -279,7 +278,7 @@ namespace galratro.droid
 
 			// The indicator is hidden for individual-purpose users or when there are no pages;
 			// CurrentUser must not be null here.
-			pageIndicator.Visibility = ApplicationCore.instance.CurrentUser.purpose == UserPurpose.INDIVIDUAL || _users.Count == 0 ? ViewStates.Gone : ViewStates.Visible;
+			pageIndicator.Visibility = ApplicationCore.instance.CurrentUser.purpose == UserPurpose.Self || _users.Count == 0 ? ViewStates.Gone : ViewStates.Visible;
 		}
 
 		void OnSportDeviceRequest()

@@ -110,13 +110,13 @@ namespace galratro.droid
             // Any disease not listed falls back to the blood pressure layout.
             switch (this.owner.targetdisease)
             {
-                case domain.UserTargetdisease.Hypertension:
+                case domain.UserTargetdisease.BloodPressure:
                     viewId = Resource.Layout.view_report_bp;
                     break;
-                case domain.UserTargetdisease.Diabetes:
+                case domain.UserTargetdisease.BloodSugar:
                     viewId = Resource.Layout.view_report_glucose;
                     break;
-                case domain.UserTargetdisease.IHD:
+                case domain.UserTargetdisease.BMI:
                     viewId = Resource.Layout.view_report_bmi;
                     break;
                 default:
@@ -142,13 +142,13 @@ namespace galratro.droid
             // when the Intent is built.
             switch (this.owner.targetdisease)
             {
-                case galratro.domain.UserTargetdisease.Diabetes:
+                case galratro.domain.UserTargetdisease.BloodSugar:
                     type = galratro.droid.UIHelper.findHistoryActivity(typeof(galratro.domain.BloodSugar));
                     break;
-                case galratro.domain.UserTargetdisease.Hypertension:
+                case galratro.domain.UserTargetdisease.BloodPressure:
                     type = galratro.droid.UIHelper.findHistoryActivity(typeof(galratro.domain.BloodPressure));
                     break;
-                case galratro.domain.UserTargetdisease.IHD:
+                case galratro.domain.UserTargetdisease.BMI:
                     type = galratro.droid.UIHelper.findHistoryActivity(typeof(galratro.domain.BMI));
                     break;
             }

@@ -50,13 +50,13 @@ namespace galratro.droid
 			int resId = -1;
 			switch (owner.targetdisease)
 			{
-				case UserTargetdisease.HIGH_BLOOD_PRESSURE:
+				case UserTargetdisease.BloodPressure:
 					resId = Resource.Layout.activity_human_bp;
 					break;
-				case UserTargetdisease.DIABETES:
+				case UserTargetdisease.BloodSugar:
 					resId = Resource.Layout.activity_human_bg;
 					break;
-				case UserTargetdisease.OBESITY:
+				case UserTargetdisease.BMI:
 					resId = Resource.Layout.activity_human_bmi;
 					break;
 
@@ -81,14 +81,14 @@ namespace galratro.droid
 			Type type = null;
 			switch (owner.targetdisease)
 			{
-				case UserTargetdisease.DIABETES:
+				case UserTargetdisease.BloodSugar:
 					type = UIHelper.findHistoryActivity(typeof(BloodSugar));
 					break;
-				case UserTargetdisease.HIGH_BLOOD_PRESSURE:
+				case UserTargetdisease.BloodPressure:
 					type = UIHelper.findHistoryActivity(typeof(BloodPressure));
 					break;
 
-				case UserTargetdisease.OBESITY:
+				case UserTargetdisease.BMI:
 					type = UIHelper.findHistoryActivity(typeof(BMI));
 					break;
 			}

@@ -20,7 +20,7 @@ namespace galratro.droid
 		bool _isThumbnails;
 
 		LruCache _cache = ApplicationCore.instance.ImagesCache;
-		IImageHelper imageHelper = new AndroidImageHelper();
+		AndroidImageHelper imageHelper = new AndroidImageHelper();
 		IFileHelper fileHelper = new AndroidFileHelper();
 		private int _inSampleSize = 1;
 		private string imageURL = string.Empty;

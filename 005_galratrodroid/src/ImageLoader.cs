@@ -74,7 +74,7 @@ namespace galratro.droid
 				{
 					Success = (res) =>
 					{
-						IImageHelper imageHelper = new AndroidImageHelper();
+						AndroidImageHelper imageHelper = new AndroidImageHelper();
 
 						result = imageHelper.decode(res) as Bitmap;
 						_cache.Put(url, result);
@@ -192,7 +192,7 @@ namespace galratro.droid
 			{
 				Task.Factory.StartNew(() =>
 				{ 
-					IImageHelper imageHelper = new AndroidImageHelper();
+					AndroidImageHelper imageHelper = new AndroidImageHelper();
 					IFileHelper fileHelper = new AndroidFileHelper();
 					var fileName = System.IO.Path.GetFileName(url);
 					var localFilePath = System.IO.Path.Combine(fileHelper.DiaryImagePath, fileName);

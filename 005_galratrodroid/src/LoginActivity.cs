@@ -53,16 +53,16 @@ namespace galratro.droid
 			// States not listed leave the intent without a target class, yet it is still started.
 			switch (model.AppLoginState)
 			{
-			case LoginState.LoginState1:
+			case LoginState.ActivationFail:
 				intent.SetClass(this, typeof(ActiveKeyActivity));
 				break;
-			case LoginState.LoginState3:
+			case LoginState.PurposeNotAvailable:
 				intent.SetClass(this, typeof(SetProfileActivity));
 				break;
-			case LoginState.LoginState4:
+			case LoginState.LoginSuccessful:
 				intent.SetClass(this, typeof(HomeTabActivity));
 				break;
-			case LoginState.LoginState0:
+			case LoginState.Arrived:
 				intent.SetClass(this, typeof(MainActivity));	
 				break;
 

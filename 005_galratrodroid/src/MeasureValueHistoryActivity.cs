@@ -216,19 +216,19 @@ namespace galratro.droid
 			showLoading();
 			var tabHost = FindViewById<FragmentTabHost>(Resource.Id.tabHost);
 			switch (this.model.DurationType) {
-			case Duration.Today:
+			case Duration.Day:
 				this.model.today ();
 				break;
-			case Duration.Weekly:
+			case Duration.Week:
 				this.model.thisWeek ();
 				break;
-			case Duration.Monthly:
+			case Duration.Month:
 				this.model.thisMonth ();
 				break;
-			case Duration.Seasonal:
+			case Duration.Season:
 				this.model.thisSeason ();
 				break;
-			case Duration.Annual:
+			case Duration.Year:
 				this.model.thisYear ();
 				break;
 			default:

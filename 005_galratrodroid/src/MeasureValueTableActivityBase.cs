@@ -350,7 +350,7 @@ namespace galratro.droid
 
             // Density converts the dp offset in showPopupWindow to pixels. At density 2.0, -75 dp
             // becomes -150 px.
-            density = Resources.System.DisplayMetrics.Density;
+            density = Android.Content.Res.Resources.System.DisplayMetrics.Density;
 
             // -2 is WRAP_CONTENT for width and height. Focusable, a non-null background and
             // OutsideTouchable together let a touch outside close the popup.

@@ -164,7 +164,7 @@ namespace galratro.droid
             lblGender.Text = core.lang("GENDER");
 
             txtGender = FindViewById<TextView>(Resource.Id.txtGender);
-            txtGender.Text = model.Gender == galratro.domain.UserGender.MAE ? core.lang("MALE") : core.lang("FEMALE");
+            txtGender.Text = model.Gender == galratro.domain.UserGender.Male ? core.lang("MALE") : core.lang("FEMALE");
 
             // Key order sets the picker order: index 0 is MALE, sent as 1, and index 1 is FEMALE,
             // sent as 0. intIndex follows the same order.
@@ -173,7 +173,7 @@ namespace galratro.droid
             dicGender.Add(core.lang("FEMALE"), 0);
             // Captured by the click handler and updated on OK, so reopening the picker starts at
             // the last choice.
-            int intIndex = model.Gender == galratro.domain.UserGender.MAE ? 0 : 1;
+            int intIndex = model.Gender == galratro.domain.UserGender.Male ? 0 : 1;
             txtGender.Click += (b, d) =>
             {
                 // The dialog is pinned to the bottom at full width, 50 pixels above the edge.
@@ -233,7 +233,7 @@ namespace galratro.droid
             lblTargetDisease.Text = core.lang("PURPOSE");
 
             txtTargetdisease = FindViewById<TextView>(Resource.Id.txtTargetdisease2);
-            txtTargetdisease.Text = model.Purpose == galratro.domain.UserPurpose.SELF ? core.lang("PURPOSE_SELF") : model.Purpose == galratro.domain.UserPurpose.FAMILY ? core.lang("PURPOSE_FAMILY") : core.lang("Both");
+            txtTargetdisease.Text = model.Purpose == galratro.domain.UserPurpose.Self ? core.lang("PURPOSE_SELF") : model.Purpose == galratro.domain.UserPurpose.Family ? core.lang("PURPOSE_FAMILY") : core.lang("Both");
 
             btnTargetDisease = FindViewById<Button>(Resource.Id.btnTargetdisease);
             btnTargetDisease.Click += (sender, e) =>
@@ -465,7 +465,7 @@ namespace galratro.droid
                 {
                     // Falls back to 0 when the result has no purpose extra.
                     purpose = data.GetIntExtra("purpose", 0);
-                    txtTargetdisease.Text = ((galratro.domain.UserPurpose)purpose == galratro.domain.UserPurpose.FAMILY ? core.lang("PURPOSE_FAMILY") : ((galratro.domain.UserPurpose)purpose == galratro.domain.UserPurpose.SELF ? core.lang("PURPOSE_SELF") : core.lang("Both")));
+                    txtTargetdisease.Text = ((galratro.domain.UserPurpose)purpose == galratro.domain.UserPurpose.Family ? core.lang("PURPOSE_FAMILY") : ((galratro.domain.UserPurpose)purpose == galratro.domain.UserPurpose.Self ? core.lang("PURPOSE_SELF") : core.lang("Both")));
                 }
             }
             else

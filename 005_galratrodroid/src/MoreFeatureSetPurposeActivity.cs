@@ -275,7 +275,7 @@ namespace galratro.droid
                         else if (currFragment is galratro.droid.MoreFeatureSetPurposeActivity.SetBloodPressureFragment || currFragment is galratro.droid.MoreFeatureSetPurposeActivity.SetBloodSugarFragment)
                         {
                             //如果是 只有追蹤自己的慢性疾病 , 最後一頁 , 完成
-                            if (model.Purpose == galratro.domain.UserPurpose.FollowSelf)
+                            if (model.Purpose == galratro.domain.UserPurpose.Self)
                             {
                                 btnNext.Text = ApplicationCore.instance.lang("FINISH");
                             }
@@ -283,7 +283,7 @@ namespace galratro.droid
                         else if (currFragment is MoreFeatureSetPurposeActivity.SetFollowSelfFragment)
                         {
                             //如果是 只有追蹤體重的慢性疾病 的話, 最後一頁 , 完成
-                            if(model.Targetdisease == galratro.domain.UserTargetdisease.Weight && model.Purpose == galratro.domain.UserPurpose.FollowSelf)
+                            if(model.Targetdisease == galratro.domain.UserTargetdisease.BMI && model.Purpose == galratro.domain.UserPurpose.Self)
                             {
                                 btnNext.Text = ApplicationCore.instance.lang("FINISH");
                             }
@@ -394,12 +394,12 @@ namespace galratro.droid
                     {
                         switch (model.Purpose)
                         {
-                            case UserPurpose.FollowSelf:
-                            case UserPurpose.Both:
+                            case UserPurpose.Self:
+                            case UserPurpose.Hybird:
                                 //如果是只有追蹤自己的慢性疾病 或 同時追蹤自己與家人時 , 執行
                                 _next = fragmentList[FragmentType.FollowSelf];
                                 break;
-                            case UserPurpose.FollowFamily:
+                            case UserPurpose.Family:
                                 //只追蹤家人
                                 _next = fragmentList[FragmentType.FollowFamily];
                                 break;
@@ -414,15 +414,15 @@ namespace galratro.droid
                         // nowhere.
                         switch (model.Targetdisease)
                         {
-                            case UserTargetdisease.Bp:
+                            case UserTargetdisease.BloodPressure:
                                 _next = fragmentList[FragmentType.BloodPressure];
                                 break;
-                            case UserTargetdisease.Diab:
+                            case UserTargetdisease.BloodSugar:
                                 _next = fragmentList[FragmentType.BloodSugar];
                                 break;
-                            case UserTargetdisease.Weight:
+                            case UserTargetdisease.BMI:
                                 {
-                                    if (model.Purpose == UserPurpose.Both)
+                                    if (model.Purpose == UserPurpose.Hybird)
                                     {
                                         _next = fragmentList[FragmentType.FollowFamily];
                                     }
@@ -436,10 +436,10 @@ namespace galratro.droid
                         // that reading page is the last.
                         switch (model.Purpose)
                         {
-                            case UserPurpose.FollowFamily:
+                            case UserPurpose.Family:
                                 //只追蹤家人
                                 break;
-                            case UserPurpose.Both:
+                            case UserPurpose.Hybird:
                                 //追蹤雙方
                                 _next = fragmentList[FragmentType.FollowFamily];
                                 break;
@@ -449,10 +449,10 @@ namespace galratro.droid
                     {
                         switch (model.Purpose)
                         {
-                            case UserPurpose.FollowFamily:
+                            case UserPurpose.Family:
                                 //只追蹤家人，這一頁不需解決
                                 break;
-                            case UserPurpose.Both:
+                            case UserPurpose.Hybird:
                                 //雙方追踪
                                 _next = fragmentList[FragmentType.FollowFamily];
                                 break;
@@ -658,13 +658,13 @@ namespace galratro.droid
                 {
                     switch (model.Purpose)
                     {
-                        case UserPurpose.FollowSelf:
+                        case UserPurpose.Self:
                             radioButtonFollowSelf.Checked = true;
                             break;
-                        case UserPurpose.FollowFamily:
+                        case UserPurpose.Family:
                             radioButtonFollowFamily.Checked = true;
                             break;
-                        case UserPurpose.Both:
+                        case UserPurpose.Hybird:
                             radioButtonFollowBoth.Checked = true;
                             break;
                     }
@@ -676,19 +676,19 @@ namespace galratro.droid
             void setRadioButtonChecked()
             {
                 //取得前一頁MoreFeatureProfileActivity的目的狀態
-                var purpose = this.Activity.Intent.GetIntExtra("purpose", (int)UserPurpose.FollowSelf);
+                var purpose = this.Activity.Intent.GetIntExtra("purpose", (int)UserPurpose.Self);
                 //MoreFeatureSetPurposeActivity的初始狀態必須根據MoreFeatureProfileActivity的選擇來
-                if (purpose == (int)UserPurpose.FollowSelf)
+                if (purpose == (int)UserPurpose.Self)
                 {
                     radioGroupPurpose.Check(Resource.Id.radioButtonFollowSelf);
                     OnCheckedChanged(radioGroupPurpose, Resource.Id.radioButtonFollowSelf);
                 }
-                if (purpose == (int)UserPurpose.FollowFamily)
+                if (purpose == (int)UserPurpose.Family)
                 {
                     radioGroupPurpose.Check(Resource.Id.radioButtonFollowFamily);
                     OnCheckedChanged(radioGroupPurpose, Resource.Id.radioButtonFollowFamily);
                 }
-                if (purpose == (int)UserPurpose.Both)
+                if (purpose == (int)UserPurpose.Hybird)
                 {
                     radioGroupPurpose.Check(Resource.Id.radioButtonFollowBoth);
                     OnCheckedChanged(radioGroupPurpose, Resource.Id.radioButtonFollowBoth);
@@ -704,13 +704,13 @@ namespace galratro.droid
                 switch (checkedId)
                 {
                     case Resource.Id.radioButtonFollowSelf:
-                        model.Purpose = UserPurpose.FollowSelf;
+                        model.Purpose = UserPurpose.Self;
                         break;
                     case Resource.Id.radioButtonFollowFamily:
-                        model.Purpose = UserPurpose.FollowFamily;
+                        model.Purpose = UserPurpose.Family;
                         break;
                     case Resource.Id.radioButtonFollowBoth:
-                        model.Purpose = UserPurpose.Both;
+                        model.Purpose = UserPurpose.Hybird;
                         break;
                 }
                 RefreshButtonStatu();
@@ -757,16 +757,16 @@ namespace galratro.droid
                 // checked id.
                 switch (model.Targetdisease)
                 {
-                    case UserTargetdisease.Initial:
+                    case UserTargetdisease.Unknown:
                         radioButtonBloodPressure.Checked = radioButtonBloodSugar.Checked = radioButtonWeight.Checked = false;
                         break;
-                    case UserTargetdisease.Bp:
+                    case UserTargetdisease.BloodPressure:
                         radioButtonBloodPressure.Checked = true;
                         break;
-                    case UserTargetdisease.Diab:
+                    case UserTargetdisease.BloodSugar:
                         radioButtonBloodSugar.Checked = true;
                         break;
-                    case UserTargetdisease.Weight:
+                    case UserTargetdisease.BMI:
                         radioButtonWeight.Checked = true;
                         break;
                 }
@@ -791,14 +791,14 @@ namespace galratro.droid
                 switch (checkedId)
                 {
                     case Resource.Id.radioButtonBloodPressure:
-                        model.Targetdisease = UserTargetdisease.Bp;
+                        model.Targetdisease = UserTargetdisease.BloodPressure;
                         break;
                     case Resource.Id.radioButtonBloodSugar:
-                        model.Targetdisease = UserTargetdisease.Diab;
+                        model.Targetdisease = UserTargetdisease.BloodSugar;
                         break;
                     //4.0.5後新增，有些某些情境下連動，但要有App可以只測體重的狀態
                     case Resource.Id.radioButtonWeight:
-                        model.Targetdisease = UserTargetdisease.Weight;
+                        model.Targetdisease = UserTargetdisease.BMI;
                         break;
                 }
                 RefreshButtonStatu();
@@ -919,7 +919,7 @@ namespace galratro.droid
                 Double.TryParse(model.a1c, out tmp);
                 //原本低於6.5會填000.0，現在前面有0要跳掉
                 txtBloodSugar.Text =(model.a1c != "N" && model.a1c != ApplicationCore.instance.lang("NOT_MEASURED") && !string.IsNullOrEmpty(model.a1c)) ? 
-                                        tmp.format("0.0") : string.Empty;
+                                        AppCore.format(tmp, "0.0") : string.Empty;
 
                 btnDoNotKnow.Text = ApplicationCore.instance.lang("DoNotKnow");
                 btnDoNotKnow.Checked = (model.a1c == "N") ? true : false;

@@ -55,29 +55,29 @@ namespace galratro.droid
             rlSugarContent = FindViewById<RelativeLayout>(Resource.Id.rl_sugarcontent);
             // The A1c section shows only for SUGAR at start; after that the diabetes button's
             // handler toggles it.
-            rlSugarContent.Visibility = (targetDissease == UserTargetdisease.SUGAR) ? ViewStates.Visible : ViewStates.Gone;
+            rlSugarContent.Visibility = (targetDissease == UserTargetdisease.BloodSugar) ? ViewStates.Visible : ViewStates.Gone;
 
             btnPressure = FindViewById<RadioButton>(Resource.Id.btn_pressure);
             btnPressure.Text = core.lang("HYPERTENSION");
-            btnPressure.Checked = targetDissease == UserTargetdisease.PRESSURE;
+            btnPressure.Checked = targetDissease == UserTargetdisease.BloodPressure;
             btnPressure.CheckedChange += (object sender, CompoundButton.CheckedChangeEventArgs e) =>
             {
                 if (btnPressure.Checked)
                 {
-                    targetDissease = UserTargetdisease.PRESSURE;
+                    targetDissease = UserTargetdisease.BloodPressure;
                 }
             };
 
             btnSugar = FindViewById<RadioButton>(Resource.Id.btn_sugar);
             btnSugar.Text = core.lang("DIABETES");
-            btnSugar.Checked = targetDissease == UserTargetdisease.SUGAR;
+            btnSugar.Checked = targetDissease == UserTargetdisease.BloodSugar;
             btnSugar.CheckedChange += (object sender, CompoundButton.CheckedChangeEventArgs e) =>
             {
                 // Only the button that became checked writes the value, so the uncheck event from
                 // the other radio button never overwrites it.
                 if (btnSugar.Checked)
                 {
-                    targetDissease = UserTargetdisease.SUGAR;
+                    targetDissease = UserTargetdisease.BloodSugar;
                 }
                 rlSugarContent.Visibility = btnSugar.Checked ? ViewStates.Visible : ViewStates.Gone;
             };

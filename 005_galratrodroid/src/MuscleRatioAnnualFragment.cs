@@ -88,7 +88,7 @@ namespace galratro.droid
             // Subscribing before thisYear() ensures the update raised by loading the current year
             // is received. OnDestroyView unsubscribes.
             this.model.DataUpdated += OnDataUpdated;
-            this.model.DurationType = Duration.YEAR;
+            this.model.DurationType = Duration.Year;
             this.model.thisYear();
             this.MuscleRatioLineChartView.Duration = this.model.DurationType;
 
@@ -170,7 +170,7 @@ namespace galratro.droid
 
             // The magnitude is shown alone and the arrow carries the sign. For example, -1.2 shows
             // as 1.2 with a down arrow.
-            this.lblBMIChangedValue.Text = repo == null ? empty : AppCore.format(Math.Abs(repo.MuscleRatioChanges)); ;
+            this.lblBMIChangedValue.Text = repo == null ? empty : AppCore.format(Math.Abs(repo.MuscleRatioChanges), "0.0"); ;
             this.lblBMIRange.Text = repo == null ? empty : this.getConditionText(repo.NewestCondition);
 
             this.lblBMIRange.SetBackgroundColor(Color.ParseColor(repo == null ? "#333333" : this.core.color(repo.NewestCondition)));

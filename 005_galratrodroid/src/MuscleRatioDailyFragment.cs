@@ -67,7 +67,7 @@ namespace galratro.droid
             // The subscription is made before initUI and today() so the first load is delivered.
             // OnDestroyView removes it.
             model.DataUpdated += DataUpdated;
-            model.DurationType = Duration.DAY;
+            model.DurationType = Duration.Day;
 
             initUI(view);
 

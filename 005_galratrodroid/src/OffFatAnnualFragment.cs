@@ -103,7 +103,7 @@ namespace galratro.droid
 			// Subscribing before thisYear() means any DataUpdated raised while the year is loading
 			// reaches this fragment.
 			model.DataUpdated += OnDataUpdated;
-			model.DurationType = Duration.ThisYear;
+			model.DurationType = Duration.Year;
 			model.thisYear();
 			// The chart takes its period type from the model after it has been set, so the axis
 			// matches the annual range.

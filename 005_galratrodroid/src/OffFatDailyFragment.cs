@@ -110,7 +110,7 @@ namespace galratro.droid
             model.DataUpdated += OnDataUpdated;
             // The duration is set before updateView so the first model.Duration text describes a
             // single day.
-            model.DurationType = Duration.DAY;
+            model.DurationType = Duration.Day;
             updateView();
 
             return view;
@@ -259,7 +259,7 @@ namespace galratro.droid
         private void OnItemViewBinding(View itemView, object itemValue, int position)
         {
             Color backgroundColor = position % 2 == 0 || position == 0 ? Color.White : Color.ParseColor("#f9f9f9");
-            Color offFatColor = Color.ParseColor(core.check(values[position]) == OffFatCondition.DEFAULT ? "#333333" : core.color(values[position]));
+            Color offFatColor = Color.ParseColor(core.check(values[position]) == OffFatCondition.Normal ? "#333333" : core.color(values[position]));
             itemView.SetBackgroundColor(backgroundColor);
             OffFat value = values[position];
             itemView.FindViewById<TextView>(Resource.Id.txt_value_time).Text = AppCore.format(value.local_date_time, "yyyy/MM/dd HH:mm");
@@ -273,11 +273,11 @@ namespace galratro.droid
         {
             switch (condition)
             {
-                case BMICondition.SLIM:
+                case BMICondition.Slim:
                     return Resource.Drawable.ic_margin_bmr_overweight;
-                case BMICondition.OVERWEIGHT:
+                case BMICondition.OverWeight:
                     return Resource.Drawable.ic_margin_bmr_little;
-                case BMICondition.FAT:
+                case BMICondition.Fat:
                     return Resource.Drawable.ic_margin_bmr_fat;
                 default:
                     return Resource.Drawable.ic_margin_bmr_normal;

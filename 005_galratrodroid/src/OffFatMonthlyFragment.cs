@@ -101,7 +101,7 @@ namespace galratro.droid
 			// Subscribing before thisMonth() means any DataUpdated raised while the month is
 			// loading reaches this fragment.
 			model.DataUpdated += OnDataUpdated;
-			model.DurationType = Duration.ThisMonth;
+			model.DurationType = Duration.Month;
 			model.thisMonth();
 			// The chart takes its period type from the model after it has been set, so the axis
 			// matches the monthly range.

@@ -104,7 +104,7 @@ namespace galratro.droid
 			// Subscribing before thisWeek() means any DataUpdated raised while the week is loading
 			// reaches this fragment.
 			model.DataUpdated += OnDataUpdated;
-			model.DurationType = Duration.ThisWeek;
+			model.DurationType = Duration.Week;
 			model.thisWeek();
 			// The chart takes its period type from the model after it has been set, so the axis
 			// matches the weekly range.

@@ -8,8 +8,6 @@ using Android.Views;
 using Android.Widget;
 using galratro.application;
 using galratro.domain;
-using galratro.service;
-using Java.Util.Regex;
 using System;
 using System.Linq;
 using System.Threading;

@@ -117,7 +117,7 @@ namespace galratro.droid
 
 			// DurationType is set before thisYear() and copied to the chart afterwards, so the
 			// chart's axis matches the period the model loads.
-			model.DurationType = Duration.YEAR;
+			model.DurationType = Duration.Year;
 			model.thisYear();
 			PulseLineChartView.Duration = model.DurationType;
 			// Draws the initial state straight away; source is still empty here, so the empty

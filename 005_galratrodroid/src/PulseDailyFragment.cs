@@ -158,7 +158,7 @@ namespace galratro.droid
 
 			model.DataUpdated += OnDataUpdated;
 			// Set before the chart copies it so the chart draws a one-day axis.
-			model.DurationType = Duration.DAY;
+			model.DurationType = Duration.Day;
 
 			PulseLollipopChartView.Duration = model.DurationType;
 
@@ -298,9 +298,9 @@ namespace galratro.droid
 		{
 			switch (condition)
 			{
-				case PulseCondition.Low: return Resource.Drawable.pulse_low;
+				case PulseCondition.Slow: return Resource.Drawable.pulse_low;
 				case PulseCondition.Normal: return Resource.Drawable.pulse_normal;
-				case PulseCondition.High: return Resource.Drawable.pulse_high;
+				case PulseCondition.Fast: return Resource.Drawable.pulse_high;
 			}
 			return 0;
 		}

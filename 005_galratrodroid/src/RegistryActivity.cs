@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using galratro.application;
 using Java.IO;
-using galratro.droid.util;
 using Android.Graphics;
 
 namespace galratro.droid

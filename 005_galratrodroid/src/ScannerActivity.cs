@@ -138,7 +138,7 @@ namespace galratro.droid
 				} else {
 					Intent data = new Intent ();
 					data.PutExtra("qrCode", result.Text);
-					SetResult (Result.Ok, data);
+					SetResult (Android.App.Result.Ok, data);
 					Finish ();
 				}
 			}, options);

@@ -8,12 +8,8 @@ using System.Collections.Generic;
 using System.Linq;
 using galratro.domain;
 using galratro.application;
-using galratro.data;
 using System;
 using Android.Text;
-using galratro.library;
-using static galratro.application.MessageViewModel;
-using galratro.data.Remote;
 using static Android.Views.ViewGroup;
 
 namespace galratro.droid
@@ -176,15 +172,15 @@ namespace galratro.droid
             switch (purpose)
             {
                 case 1:
-                    model.Purpose = UserPurpose.FollowSelf;
+                    model.Purpose = UserPurpose.Self;
                     initPreFragment(FragmentType.FollowSelf);
                     break;
                 case 2:
-                    model.Purpose = UserPurpose.FollowFamily;
+                    model.Purpose = UserPurpose.Family;
                     initPreFragment(FragmentType.FollowFamily);
                     break;
                 case 3:
-                    model.Purpose = UserPurpose.Both;
+                    model.Purpose = UserPurpose.Hybird;
                     initPreFragment(FragmentType.FollowSelf);
                     break;
             }
@@ -194,7 +190,7 @@ namespace galratro.droid
 
             // The condition screens belong only to the self-tracking path, so a FollowFamily
             // purpose skips this block and the two below.
-            if (model.Purpose != UserPurpose.FollowFamily)
+            if (model.Purpose != UserPurpose.Family)
             {
                 if (followSelf.Equals(-1))
                 {
@@ -207,17 +203,17 @@ namespace galratro.droid
                 switch (followSelf)
                 {
                     case 1:
-                        model.Targetdisease = UserTargetdisease.Blood_Presure;
+                        model.Targetdisease = UserTargetdisease.BloodPressure;
                         initPreFragment(FragmentType.BloodPressure);
                         break;
                     case 2:
-                        model.Targetdisease = UserTargetdisease.Blood_Sugar;
+                        model.Targetdisease = UserTargetdisease.BloodSugar;
                         initPreFragment(FragmentType.BloodSugar);
                         break;
                     case 3:
-                        model.Targetdisease = UserTargetdisease.Weight;
+                        model.Targetdisease = UserTargetdisease.BMI;
 
-                        if (model.Purpose == UserPurpose.Both)
+                        if (model.Purpose == UserPurpose.Hybird)
                         {
                             initPreFragment(FragmentType.FollowFamily);
                         }
@@ -228,9 +224,9 @@ namespace galratro.droid
 
             // Reached only when the saved condition is blood sugar. The family screen follows only
             // once a value (a number or "N") has been saved.
-            if (model.Purpose != UserPurpose.FollowFamily)
+            if (model.Purpose != UserPurpose.Family)
             {
-                if (model.Targetdisease == UserTargetdisease.Blood_Sugar)
+                if (model.Targetdisease == UserTargetdisease.BloodSugar)
                 {
                     // 血糖
                     var bloodSugar = settings.GetString(Const_BloodSugar, string.Empty);
@@ -243,7 +239,7 @@ namespace galratro.droid
                     model.stringValue("a1c", bloodSugar);
 
                     // 追蹤家人
-                    if (model.Purpose == UserPurpose.Both)
+                    if (model.Purpose == UserPurpose.Hybird)
                     {
                         initPreFragment(FragmentType.FollowFamily);
                     }
@@ -253,9 +249,9 @@ namespace galratro.droid
             // Reached only when the saved condition is blood pressure. The systolic value alone
             // decides whether this step counts as answered; the diastolic value is read without a
             // check.
-            if (model.Purpose != UserPurpose.FollowFamily)
+            if (model.Purpose != UserPurpose.Family)
             {
-                if (model.Targetdisease == UserTargetdisease.Blood_Presure)
+                if (model.Targetdisease == UserTargetdisease.BloodPressure)
                 {
                     // 血壓
                     var bloodPressure_SYS = settings.GetString(Const_BloodPressure_SYS, string.Empty);
@@ -271,7 +267,7 @@ namespace galratro.droid
                     model.stringValue("dia", bloodPressure_DIA);
 
                     // 追蹤家人
-                    if (model.Purpose == UserPurpose.Both)
+                    if (model.Purpose == UserPurpose.Hybird)
                     {
                         initPreFragment(FragmentType.FollowFamily);
                     }
@@ -445,13 +441,13 @@ namespace galratro.droid
                 {
                     switch (this.model.Purpose)
                     {
-                        case UserPurpose.FollowFamily: // 追蹤家人
+                        case UserPurpose.Family: // 追蹤家人
 
                             StartActivity(typeof(SetProfileCompleteActivity));
 
                         break;
-                        case UserPurpose.FollowSelf: // 追蹤自己
-                        case UserPurpose.Both: // 兩個都有
+                        case UserPurpose.Self: // 追蹤自己
+                        case UserPurpose.Hybird: // 兩個都有
 
                             StartActivity(typeof(SetEquipmentActivity));
 
@@ -506,14 +502,14 @@ namespace galratro.droid
                     }
                     else if (currFragment is SetBloodPressureFragment || currFragment is SetBloodSugarFragment)
                     {
-                        if (model.Purpose == UserPurpose.FollowSelf)
+                        if (model.Purpose == UserPurpose.Self)
                         {
                             btnNext.Text = ApplicationCore.instance.lang("FINISH");
                         }
                     }
-                    else if (currFragment is SetFollowSelfFragment && model.Targetdisease != UserTargetdisease.None)
+                    else if (currFragment is SetFollowSelfFragment && model.Targetdisease != UserTargetdisease.Unknown)
                     {
-                        if (model.Targetdisease == UserTargetdisease.Weight && model.Purpose == UserPurpose.FollowSelf)
+                        if (model.Targetdisease == UserTargetdisease.BMI && model.Purpose == UserPurpose.Self)
                         {
                             btnNext.Text = ApplicationCore.instance.lang("FINISH");
                         }
@@ -533,7 +529,7 @@ namespace galratro.droid
 
             if (currFragment is SetGenderFragment)
             {
-                btnNext.Enabled = !(model.Gender == UserGender.None);
+                btnNext.Enabled = !(model.Gender == UserGender.Unknown);
             }
 
             if (currFragment is SetBloodSugarFragment)
@@ -689,13 +685,13 @@ namespace galratro.droid
                     {
                         switch (this.model.Purpose)
                         {
-                            case UserPurpose.FollowSelf:
+                            case UserPurpose.Self:
                                 _next = fragmentList[FragmentType.FollowSelf];
                                 break;
-                            case UserPurpose.FollowFamily:
+                            case UserPurpose.Family:
                                 _next = fragmentList[FragmentType.FollowFamily];
                                 break;
-                            case UserPurpose.Both:
+                            case UserPurpose.Hybird:
                                 _next = fragmentList[FragmentType.FollowSelf];
                                 break;
                         }
@@ -704,15 +700,15 @@ namespace galratro.droid
                     {
                         switch (this.model.Targetdisease)
                         {
-                            case UserTargetdisease.Blood_Presure:
+                            case UserTargetdisease.BloodPressure:
                                 _next = fragmentList[FragmentType.BloodPressure];
                                 break;
-                            case UserTargetdisease.Blood_Sugar:
+                            case UserTargetdisease.BloodSugar:
                                 _next = fragmentList[FragmentType.BloodSugar];
                                 break;
-                            case UserTargetdisease.Weight:
+                            case UserTargetdisease.BMI:
 
-                                if (model.Purpose == UserPurpose.Both)
+                                if (model.Purpose == UserPurpose.Hybird)
                                 {
                                     _next = fragmentList[FragmentType.FollowFamily];
                                 }
@@ -722,14 +718,14 @@ namespace galratro.droid
                     }
                     else if (this is SetBloodPressureFragment)
                     {
-                        if (this.model.Purpose == UserPurpose.Both)
+                        if (this.model.Purpose == UserPurpose.Hybird)
                         {
                             _next = fragmentList[FragmentType.FollowFamily];
                         }
                     }
                     else if (this is SetBloodSugarFragment)
                     {
-                        if (this.model.Purpose == UserPurpose.Both)
+                        if (this.model.Purpose == UserPurpose.Hybird)
                         {
                             _next = fragmentList[FragmentType.FollowFamily];
                         }
@@ -1368,13 +1364,13 @@ namespace galratro.droid
                 {
                     switch (model.Purpose)
                     {
-                        case UserPurpose.FollowSelf:
+                        case UserPurpose.Self:
                             radioButtonFollowSelf.Checked = true;
                             break;
-                        case UserPurpose.FollowFamily:
+                        case UserPurpose.Family:
                             radioButtonFollowFamily.Checked = true;
                             break;
-                        case UserPurpose.Both:
+                        case UserPurpose.Hybird:
                             radioButtonFollowBoth.Checked = true;
                             break;
                     }
@@ -1390,17 +1386,17 @@ namespace galratro.droid
                 switch (checkedId)
                 {
                     case Resource.Id.radioButtonFollowSelf:
-                        model.Purpose = UserPurpose.FollowSelf;
+                        model.Purpose = UserPurpose.Self;
                         // Purpose is saved as 1 for FollowSelf, 2 for FollowFamily and 3 for Both,
                         // the codes getSaveStatus reads.
                         settings.Edit().PutInt(Const_Purpose, 1).Commit();
                         break;
                     case Resource.Id.radioButtonFollowFamily:
-                        model.Purpose = UserPurpose.FollowFamily;
+                        model.Purpose = UserPurpose.Family;
                         settings.Edit().PutInt(Const_Purpose, 2).Commit();
                         break;
                     case Resource.Id.radioButtonFollowBoth:
-                        model.Purpose = UserPurpose.Both;
+                        model.Purpose = UserPurpose.Hybird;
                         settings.Edit().PutInt(Const_Purpose, 3).Commit();
                         break;
                 }
@@ -1452,16 +1448,16 @@ namespace galratro.droid
                 {
                     switch (model.Targetdisease)
                     {
-                        case UserTargetdisease.None:
+                        case UserTargetdisease.Unknown:
                             radioButtonBloodPressure.Checked = radioButtonBloodSugar.Checked = radioButtonWeight.Checked = false;
                             break;
-                        case UserTargetdisease.Blood_Presure:
+                        case UserTargetdisease.BloodPressure:
                             radioButtonBloodPressure.Checked = true;
                             break;
-                        case UserTargetdisease.Blood_Sugar:
+                        case UserTargetdisease.BloodSugar:
                             radioButtonBloodSugar.Checked = true;
                             break;
-                        case UserTargetdisease.Weight:
+                        case UserTargetdisease.BMI:
                             radioButtonWeight.Checked = true;
                             break;
                     }
@@ -1489,17 +1485,17 @@ namespace galratro.droid
                 switch (checkedId)
                 {
                     case Resource.Id.radioButtonBloodPressure:
-                        model.Targetdisease = UserTargetdisease.Blood_Presure;
+                        model.Targetdisease = UserTargetdisease.BloodPressure;
                         // Saved as 1 for blood pressure, 2 for blood sugar and 3 for weight, the
                         // codes getSaveStatus reads.
                         settings.Edit().PutInt(Const_FollowSelf, 1).Commit();
                         break;
                     case Resource.Id.radioButtonBloodSugar:
-                        model.Targetdisease = UserTargetdisease.Blood_Sugar;
+                        model.Targetdisease = UserTargetdisease.BloodSugar;
                         settings.Edit().PutInt(Const_FollowSelf, 2).Commit();
                         break;
                     case Resource.Id.radioButtonWeight:
-                        model.Targetdisease = UserTargetdisease.Weight;
+                        model.Targetdisease = UserTargetdisease.BMI;
                         settings.Edit().PutInt(Const_FollowSelf, 3).Commit();
                         break;
                 }

@@ -93,13 +93,13 @@ namespace galratro.droid
             // Any login state not matched below falls through to the login screen.
             switch (_model.AppLoginState)
 			{
-                case LoginState.CustomerService:
+                case LoginState.ActivationFail:
                     intent.SetClass(this, typeof(ActiveKeyActivity));
 					break;
-                case LoginState.FirstTimeLogin:
+                case LoginState.PurposeNotAvailable:
                     intent.SetClass(this, typeof(SetProfileActivity));
 					break;
-                case LoginState.LastUsedInApp:
+                case LoginState.LoginSuccessful:
                     intent.SetClass(this, typeof(HomeTabActivity));
 					break;
                 case LoginState.Arrived:

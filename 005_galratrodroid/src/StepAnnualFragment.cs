@@ -123,7 +123,7 @@ namespace galratro.droid
 			// Subscribing before thisYear() ensures the first data update for the year reaches
 			// this fragment.
 			model.DataUpdated += OnDataUpdated;
-			model.DurationType = Duration.BY_YEAR;
+			model.DurationType = Duration.Year;
 			model.thisYear();
 
 			StepBarChartView.Owner = model.Owner;

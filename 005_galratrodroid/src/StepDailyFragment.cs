@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.App;
-using galratro.droid.Helpers.Fitness;
 using galratro.domain;
 using galratro.application;
 using Android.Support.V4.App;
@@ -302,7 +301,7 @@ namespace galratro.droid
 			// The handler is attached before today() so the first load's update is not missed. It
 			// is detached in OnDestroyView.
 			model.DataUpdated += OnDataUpdated;
-			model.DurationType = Duration.Daily;
+			model.DurationType = Duration.Day;
 			model.today();
 
 			StepMeterView.Owner = model.Owner;

@@ -120,7 +120,7 @@ namespace galratro.droid
 			this.model.DataUpdated += OnDataUpdated;
 
 
-			this.model.DurationType = Duration.MONTH;
+			this.model.DurationType = Duration.Month;
 			this.model.thisMonth();
 
 			this.StepBarChartView.Owner = model.Owner;

@@ -118,7 +118,7 @@ namespace galratro.droid
 			// Subscribe before moving to this week so the update raised by thisWeek() is not
 			// missed. The model is switched to weekly mode before the period is set.
 			model.DataUpdated += OnDataUpdated;
-			model.DurationType = Duration.BY_WEEK;
+			model.DurationType = Duration.Week;
 			model.thisWeek();
 
 			// The chart is given its owner, mode and range here, and updateView then renders the

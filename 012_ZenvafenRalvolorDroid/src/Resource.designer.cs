@@ -1653,6 +1653,165 @@ namespace Zenvafen.Ralvolor.Droid
 			// aapt resource value: 0x7f0700c3
 			public const int v_overlay = 2131165379;
 			
+			// aapt resource value: 0x7f0700c4
+			public const int btnAbout = 2131165380;
+			
+			// aapt resource value: 0x7f0700c5
+			public const int btnAgree = 2131165381;
+			
+			// aapt resource value: 0x7f0700c6
+			public const int btnClose = 2131165382;
+			
+			// aapt resource value: 0x7f0700c7
+			public const int btnContinue = 2131165383;
+			
+			// aapt resource value: 0x7f0700c8
+			public const int btnDisconnectYes = 2131165384;
+			
+			// aapt resource value: 0x7f0700c9
+			public const int btnGoConnect = 2131165385;
+			
+			// aapt resource value: 0x7f0700ca
+			public const int btnGoConnection = 2131165386;
+			
+			// aapt resource value: 0x7f0700cb
+			public const int btnHowToUse = 2131165387;
+			
+			// aapt resource value: 0x7f0700cc
+			public const int btnReconnect = 2131165388;
+			
+			// aapt resource value: 0x7f0700cd
+			public const int btnRerunNo = 2131165389;
+			
+			// aapt resource value: 0x7f0700ce
+			public const int btnRerunYes = 2131165390;
+			
+			// aapt resource value: 0x7f0700cf
+			public const int btnStartTest = 2131165391;
+			
+			// aapt resource value: 0x7f0700d0
+			public const int btnTareOk = 2131165392;
+			
+			// aapt resource value: 0x7f0700d1
+			public const int btnTermOfUse = 2131165393;
+			
+			// aapt resource value: 0x7f0700d2
+			public const int btnUploadOk = 2131165394;
+			
+			// aapt resource value: 0x7f0700d3
+			public const int handLeft = 2131165395;
+			
+			// aapt resource value: 0x7f0700d4
+			public const int handRight = 2131165396;
+			
+			// aapt resource value: 0x7f0700d5
+			public const int itemName = 2131165397;
+			
+			// aapt resource value: 0x7f0700d6
+			public const int itemStatus = 2131165398;
+			
+			// aapt resource value: 0x7f0700d7
+			public const int leftAverage = 2131165399;
+			
+			// aapt resource value: 0x7f0700d8
+			public const int listDevices = 2131165400;
+			
+			// aapt resource value: 0x7f0700d9
+			public const int listLeftTests = 2131165401;
+			
+			// aapt resource value: 0x7f0700da
+			public const int listRightTests = 2131165402;
+			
+			// aapt resource value: 0x7f0700db
+			public const int ralvolorItem = 2131165403;
+			
+			// aapt resource value: 0x7f0700dc
+			public const int rightAverage = 2131165404;
+			
+			// aapt resource value: 0x7f0700dd
+			public const int sequenceAlternative = 2131165405;
+			
+			// aapt resource value: 0x7f0700de
+			public const int sequenceConsecutive = 2131165406;
+			
+			// aapt resource value: 0x7f0700df
+			public const int tsItem = 2131165407;
+			
+			// aapt resource value: 0x7f0700e0
+			public const int txtAvailable = 2131165408;
+			
+			// aapt resource value: 0x7f0700e1
+			public const int txtBattery = 2131165409;
+			
+			// aapt resource value: 0x7f0700e2
+			public const int txtConnectionProblem = 2131165410;
+			
+			// aapt resource value: 0x7f0700e3
+			public const int txtContent = 2131165411;
+			
+			// aapt resource value: 0x7f0700e4
+			public const int txtDeviceName = 2131165412;
+			
+			// aapt resource value: 0x7f0700e5
+			public const int txtDisconnecting = 2131165413;
+			
+			// aapt resource value: 0x7f0700e6
+			public const int txtErrorMessage = 2131165414;
+			
+			// aapt resource value: 0x7f0700e7
+			public const int txtExitQuestion = 2131165415;
+			
+			// aapt resource value: 0x7f0700e8
+			public const int txtMessage = 2131165416;
+			
+			// aapt resource value: 0x7f0700e9
+			public const int txtMissing = 2131165417;
+			
+			// aapt resource value: 0x7f0700ea
+			public const int txtNoBluetooth = 2131165418;
+			
+			// aapt resource value: 0x7f0700eb
+			public const int txtNoConnection = 2131165419;
+			
+			// aapt resource value: 0x7f0700ec
+			public const int txtNoWifi = 2131165420;
+			
+			// aapt resource value: 0x7f0700ed
+			public const int txtPatientNumber = 2131165421;
+			
+			// aapt resource value: 0x7f0700ee
+			public const int txtQuestion = 2131165422;
+			
+			// aapt resource value: 0x7f0700ef
+			public const int txtReceiverEmail = 2131165423;
+			
+			// aapt resource value: 0x7f0700f0
+			public const int txtReconnect = 2131165424;
+			
+			// aapt resource value: 0x7f0700f1
+			public const int txtRoundDuration = 2131165425;
+			
+			// aapt resource value: 0x7f0700f2
+			public const int txtSeconds = 2131165426;
+			
+			// aapt resource value: 0x7f0700f3
+			public const int txtSequence = 2131165427;
+			
+			// aapt resource value: 0x7f0700f4
+			public const int txtStartHand = 2131165428;
+			
+			// aapt resource value: 0x7f0700f5
+			public const int txtStatus = 2131165429;
+			
+			// aapt resource value: 0x7f0700f6
+			public const int txtTitle = 2131165430;
+			
+			// aapt resource value: 0x7f0700f7
+			public const int txtTitleTest = 2131165431;
+			
+			// aapt resource value: 0x7f0700f8
+			public const int txtWarning = 2131165432;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

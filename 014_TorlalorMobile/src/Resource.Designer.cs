@@ -596,55 +596,64 @@ namespace Torlalor.Mobile.Droid
 			public const int titlebar_image = 2131034243;
 			
 			// aapt resource value: 0x7F050084
-			public const int toolbar_title = 2131034244;
+			public const int toolbar_action_button = 2131034244;
 			
 			// aapt resource value: 0x7F050085
-			public const int toolbar_vin = 2131034245;
+			public const int toolbar_action_image = 2131034245;
 			
 			// aapt resource value: 0x7F050086
-			public const int torlalor_header = 2131034246;
+			public const int toolbar_background = 2131034246;
 			
 			// aapt resource value: 0x7F050087
-			public const int torlalor_header_camera = 2131034247;
+			public const int toolbar_title = 2131034247;
 			
 			// aapt resource value: 0x7F050088
-			public const int tvDescriptionDefault = 2131034248;
+			public const int toolbar_vin = 2131034248;
 			
 			// aapt resource value: 0x7F050089
-			public const int tv_button_text = 2131034249;
+			public const int torlalor_header = 2131034249;
 			
 			// aapt resource value: 0x7F05008A
-			public const int tv_progress_bar_text = 2131034250;
+			public const int torlalor_header_camera = 2131034250;
 			
 			// aapt resource value: 0x7F05008B
-			public const int txtCategory = 2131034251;
+			public const int tvDescriptionDefault = 2131034251;
 			
 			// aapt resource value: 0x7F05008C
-			public const int txtCurrentValue = 2131034252;
+			public const int tv_button_text = 2131034252;
 			
 			// aapt resource value: 0x7F05008D
-			public const int txtDescription = 2131034253;
+			public const int tv_progress_bar_text = 2131034253;
 			
 			// aapt resource value: 0x7F05008E
-			public const int txtPreconditionName = 2131034254;
+			public const int txtCategory = 2131034254;
 			
 			// aapt resource value: 0x7F05008F
-			public const int txtPreconditionTitle = 2131034255;
+			public const int txtCurrentValue = 2131034255;
 			
 			// aapt resource value: 0x7F050090
-			public const int txtTest = 2131034256;
+			public const int txtDescription = 2131034256;
 			
 			// aapt resource value: 0x7F050091
-			public const int txtUpdateRequired = 2131034257;
+			public const int txtPreconditionName = 2131034257;
 			
 			// aapt resource value: 0x7F050092
-			public const int txtVin = 2131034258;
+			public const int txtPreconditionTitle = 2131034258;
 			
 			// aapt resource value: 0x7F050093
-			public const int value = 2131034259;
+			public const int txtTest = 2131034259;
 			
 			// aapt resource value: 0x7F050094
-			public const int webView = 2131034260;
+			public const int txtUpdateRequired = 2131034260;
+			
+			// aapt resource value: 0x7F050095
+			public const int txtVin = 2131034261;
+			
+			// aapt resource value: 0x7F050096
+			public const int value = 2131034262;
+			
+			// aapt resource value: 0x7F050097
+			public const int webView = 2131034263;
 			
 			static Id()
 			{

@@ -1,11 +1,11 @@
 namespace Express
 {
     /// <summary>
-    /// Country ids of the lookup service.
+    /// Country ids of the lookup service (UserPrimaryLanguageHelper maps French speakers to 70).
     /// </summary>
     public enum CountryEnum
     {
         USA = 1,
-        Canada = 44
+        Canada = 70
     }
 }

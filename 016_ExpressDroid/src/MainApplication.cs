@@ -58,7 +58,7 @@ namespace Express.Droid
             // The base call runs first so MvvmCross setup exists before anything below resolves
             // services from Mvx.IoCProvider.
             base.OnCreate();
-            Platform.Init(this);
+            Xamarin.Essentials.Platform.Init(this);
             AppCenter.Start("<app-center-app-secret>", typeof(Analytics), typeof(Crashes));
             MvvmCross.Platforms.Android.Core.MvxAndroidSetupSingleton.EnsureSingletonAvailable(this).EnsureInitialized();
             // Activity callbacks are registered only after setup is ensured, because every
@@ -78,7 +78,7 @@ namespace Express.Droid
             {
                 // Unhandled exceptions go to the shared handler as fatal, so they are reported
                 // before the process ends.
-                BaseViewModel.ExceptionHandler(exception, ExceptionLevel.Fatal, string.Empty, exception.Message);
+                BaseViewModel.ExceptionHandler(exception, ExceptionLevel.CRASH, string.Empty, exception.Message);
             }
         }
 

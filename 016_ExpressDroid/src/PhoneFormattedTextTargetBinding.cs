@@ -4,12 +4,10 @@ using Android.Widget;
 using Express.Extensions;
 using MvvmCross.Binding;
 using MvvmCross.Binding.Bindings.Target;
-using MvvmCross.Binding.Combiners;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.Target;
 using System;
 using System.Linq;
-using static Express.Constants.ExpressConstants;
 
 namespace Express.Droid
 {

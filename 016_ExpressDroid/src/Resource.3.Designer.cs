@@ -10,6 +10,787 @@ namespace Express.Droid {
 
         public partial class Id {
             
+            // aapt resource value: 0x7f0a0001
+            public const int FormFieldViewEditTextField = 2131361793;
+            
+            // aapt resource value: 0x7f0a0002
+            public const int FrameLayoutSelected = 2131361794;
+            
+            // aapt resource value: 0x7f0a0394
+            public const int FrameModalContainer = 2131362708;
+            
+            // aapt resource value: 0x7f0a0003
+            public const int MyJobsMapItemContent = 2131361795;
+            
+            // aapt resource value: 0x7f0a0004
+            public const int OfficeLocationOnlyImage = 2131361796;
+            
+            // aapt resource value: 0x7f0a0005
+            public const int OfficeMapOrLocationImage = 2131361797;
+            
+            // aapt resource value: 0x7f0a0006
+            public const int TextViewSweepstakesRules = 2131361798;
+            
+            // aapt resource value: 0x7f0a0007
+            public const int TextViewSweepstakesUrl = 2131361799;
+            
+            // aapt resource value: 0x7f0a0008
+            public const int action_create_new_profile = 2131361800;
+            
+            // aapt resource value: 0x7f0a0009
+            public const int additionalInformationFieldHolder = 2131361801;
+            
+            // aapt resource value: 0x7f0a000a
+            public const int addressHolder = 2131361802;
+            
+            // aapt resource value: 0x7f0a000b
+            public const int applicantIdHolder = 2131361803;
+            
+            // aapt resource value: 0x7f0a000c
+            public const int authLogoutButton = 2131361804;
+            
+            // aapt resource value: 0x7f0a000d
+            public const int availabilityList = 2131361805;
+            
+            // aapt resource value: 0x7f0a000e
+            public const int bSave = 2131361806;
+            
+            // aapt resource value: 0x7f0a000f
+            public const int back_button = 2131361807;
+            
+            // aapt resource value: 0x7f0a0010
+            public const int btnHighSchoolGED = 2131361808;
+            
+            // aapt resource value: 0x7f0a0011
+            public const int btnHighSchoolNo = 2131361809;
+            
+            // aapt resource value: 0x7f0a0012
+            public const int btnHighSchoolYes = 2131361810;
+            
+            // aapt resource value: 0x7f0a0013
+            public const int btnOk = 2131361811;
+            
+            // aapt resource value: 0x7f0a0014
+            public const int btn_cancel = 2131361812;
+            
+            // aapt resource value: 0x7f0a0015
+            public const int btn_clear_keywords = 2131361813;
+            
+            // aapt resource value: 0x7f0a0016
+            public const int btn_clear_location = 2131361814;
+            
+            // aapt resource value: 0x7f0a0017
+            public const int btn_done = 2131361815;
+            
+            // aapt resource value: 0x7f0a0018
+            public const int button_container = 2131361816;
+            
+            // aapt resource value: 0x7f0a0019
+            public const int button_ok = 2131361817;
+            
+            // aapt resource value: 0x7f0a001a
+            public const int buttonsLayout = 2131361818;
+            
+            // aapt resource value: 0x7f0a001b
+            public const int card = 2131361819;
+            
+            // aapt resource value: 0x7f0a001c
+            public const int cellphoneHolder = 2131361820;
+            
+            // aapt resource value: 0x7f0a001d
+            public const int center_button = 2131361821;
+            
+            // aapt resource value: 0x7f0a001e
+            public const int change_password_button = 2131361822;
+            
+            // aapt resource value: 0x7f0a001f
+            public const int cityHolder = 2131361823;
+            
+            // aapt resource value: 0x7f0a0020
+            public const int city_text = 2131361824;
+            
+            // aapt resource value: 0x7f0a0021
+            public const int clockContent = 2131361825;
+            
+            // aapt resource value: 0x7f0a0022
+            public const int clockInButton = 2131361826;
+            
+            // aapt resource value: 0x7f0a0023
+            public const int clockOutButton = 2131361827;
+            
+            // aapt resource value: 0x7f0a0024
+            public const int close_button = 2131361828;
+            
+            // aapt resource value: 0x7f0a0025
+            public const int companyNameHolder = 2131361829;
+            
+            // aapt resource value: 0x7f0a0026
+            public const int confirmButton = 2131361830;
+            
+            // aapt resource value: 0x7f0a0027
+            public const int confirmInformationView = 2131361831;
+            
+            // aapt resource value: 0x7f0a0028
+            public const int confirmationWillAttendHolder = 2131361832;
+            
+            // aapt resource value: 0x7f0a0029
+            public const int confirmation_subtitle_label = 2131361833;
+            
+            // aapt resource value: 0x7f0a002a
+            public const int container = 2131361834;
+            
+            // aapt resource value: 0x7f0a002b
+            public const int content = 2131361835;
+            
+            // aapt resource value: 0x7f0a002c
+            public const int countryList = 2131361836;
+            
+            // aapt resource value: 0x7f0a002d
+            public const int datePickerButton = 2131361837;
+            
+            // aapt resource value: 0x7f0a002e
+            public const int daysOfWeekFieldHolder = 2131361838;
+            
+            // aapt resource value: 0x7f0a002f
+            public const int dbexport_button = 2131361839;
+            
+            // aapt resource value: 0x7f0a0030
+            public const int defaultBackButton = 2131361840;
+            
+            // aapt resource value: 0x7f0a0031
+            public const int denyButton = 2131361841;
+            
+            // aapt resource value: 0x7f0a0032
+            public const int departmentHolder = 2131361842;
+            
+            // aapt resource value: 0x7f0a0033
+            public const int deviceAuthNoAccessLink = 2131361843;
+            
+            // aapt resource value: 0x7f0a0034
+            public const int dialogLayout = 2131361844;
+            
+            // aapt resource value: 0x7f0a0035
+            public const int dialog_confirm_btn = 2131361845;
+            
+            // aapt resource value: 0x7f0a0036
+            public const int dialog_error_icon = 2131361846;
+            
+            // aapt resource value: 0x7f0a0037
+            public const int dialog_error_message = 2131361847;
+            
+            // aapt resource value: 0x7f0a0038
+            public const int dialog_message = 2131361848;
+            
+            // aapt resource value: 0x7f0a0039
+            public const int dialog_progress = 2131361849;
+            
+            // aapt resource value: 0x7f0a003a
+            public const int dialog_report_bug_btn = 2131361850;
+            
+            // aapt resource value: 0x7f0a003b
+            public const int dialog_submessage = 2131361851;
+            
+            // aapt resource value: 0x7f0a003c
+            public const int dialog_success_icon = 2131361852;
+            
+            // aapt resource value: 0x7f0a003d
+            public const int dialog_warning_icon = 2131361853;
+            
+            // aapt resource value: 0x7f0a003e
+            public const int distance_away_text = 2131361854;
+            
+            // aapt resource value: 0x7f0a003f
+            public const int distance_away_title = 2131361855;
+            
+            // aapt resource value: 0x7f0a0040
+            public const int doneLabel = 2131361856;
+            
+            // aapt resource value: 0x7f0a0041
+            public const int done_button = 2131361857;
+            
+            // aapt resource value: 0x7f0a0042
+            public const int done_focus_button = 2131361858;
+            
+            // aapt resource value: 0x7f0a0043
+            public const int editText = 2131361859;
+            
+            // aapt resource value: 0x7f0a0044
+            public const int editText_keywords = 2131361860;
+            
+            // aapt resource value: 0x7f0a0045
+            public const int editText_location = 2131361861;
+            
+            // aapt resource value: 0x7f0a0046
+            public const int edit_text = 2131361862;
+            
+            // aapt resource value: 0x7f0a0047
+            public const int endingJobDateIcon = 2131361863;
+            
+            // aapt resource value: 0x7f0a0048
+            public const int environment_1 = 2131361864;
+            
+            // aapt resource value: 0x7f0a0049
+            public const int environment_2 = 2131361865;
+            
+            // aapt resource value: 0x7f0a004a
+            public const int environment_3 = 2131361866;
+            
+            // aapt resource value: 0x7f0a004b
+            public const int environment_name = 2131361867;
+            
+            // aapt resource value: 0x7f0a004c
+            public const int et_Input = 2131361868;
+            
+            // aapt resource value: 0x7f0a004d
+            public const int et_Password = 2131361869;
+            
+            // aapt resource value: 0x7f0a004e
+            public const int et_Username = 2131361870;
+            
+            // aapt resource value: 0x7f0a004f
+            public const int eulaTextView = 2131361871;
+            
+            // aapt resource value: 0x7f0a0050
+            public const int eulaWebView = 2131361872;
+            
+            // aapt resource value: 0x7f0a0051
+            public const int expand_button = 2131361873;
+            
+            // aapt resource value: 0x7f0a0052
+            public const int favorite_toggle_button = 2131361874;
+            
+            // aapt resource value: 0x7f0a0053
+            public const int field_current_password = 2131361875;
+            
+            // aapt resource value: 0x7f0a0054
+            public const int field_new_password = 2131361876;
+            
+            // aapt resource value: 0x7f0a0055
+            public const int field_password_confirm = 2131361877;
+            
+            // aapt resource value: 0x7f0a0056
+            public const int firstNameHolder = 2131361878;
+            
+            // aapt resource value: 0x7f0a0057
+            public const int focusControllerView = 2131361879;
+            
+            // aapt resource value: 0x7f0a0058
+            public const int focus_password_title_textview = 2131361880;
+            
+            // aapt resource value: 0x7f0a0059
+            public const int form_edit_field_chars_limit_textview = 2131361881;
+            
+            // aapt resource value: 0x7f0a005a
+            public const int form_edit_field_edit_text = 2131361882;
+            
+            // aapt resource value: 0x7f0a005b
+            public const int form_edit_field_show_hide_text = 2131361883;
+            
+            // aapt resource value: 0x7f0a005c
+            public const int form_field_header_status_textview = 2131361884;
+            
+            // aapt resource value: 0x7f0a005d
+            public const int form_field_header_textview = 2131361885;
+            
+            // aapt resource value: 0x7f0a005e
+            public const int fragment_navigation_controller_content_frame = 2131361886;
+            
+            // aapt resource value: 0x7f0a005f
+            public const int header_faded_linear = 2131361887;
+            
+            // aapt resource value: 0x7f0a0060
+            public const int hideDeviceAuthViewButton = 2131361888;
+            
+            // aapt resource value: 0x7f0a0061
+            public const int homePhoneHolder = 2131361889;
+            
+            // aapt resource value: 0x7f0a0062
+            public const int hope_image_view = 2131361890;
+            
+            // aapt resource value: 0x7f0a0063
+            public const int hoursFieldHolder = 2131361891;
+            
+            // aapt resource value: 0x7f0a0064
+            public const int ibFacebook = 2131361892;
+            
+            // aapt resource value: 0x7f0a0065
+            public const int ibTwitter = 2131361893;
+            
+            // aapt resource value: 0x7f0a0066
+            public const int id_search_country_edit_text = 2131361894;
+            
+            // aapt resource value: 0x7f0a0067
+            public const int image = 2131361895;
+            
+            // aapt resource value: 0x7f0a0068
+            public const int image_view_triangle_down = 2131361896;
+            
+            // aapt resource value: 0x7f0a0069
+            public const int information_wraper = 2131361897;
+            
+            // aapt resource value: 0x7f0a006a
+            public const int inputConfirmUsername = 2131361898;
+            
+            // aapt resource value: 0x7f0a006b
+            public const int inputEmailAddress = 2131361899;
+            
+            // aapt resource value: 0x7f0a006c
+            public const int inputEmailAddressConfirm = 2131361900;
+            
+            // aapt resource value: 0x7f0a006d
+            public const int inputFirstName = 2131361901;
+            
+            // aapt resource value: 0x7f0a006e
+            public const int inputLastName = 2131361902;
+            
+            // aapt resource value: 0x7f0a006f
+            public const int inputPhoneNumber = 2131361903;
+            
+            // aapt resource value: 0x7f0a0070
+            public const int inputUsername = 2131361904;
+            
+            // aapt resource value: 0x7f0a0071
+            public const int invalidating_scroll_view = 2131361905;
+            
+            // aapt resource value: 0x7f0a0072
+            public const int ivTourPhoto = 2131361906;
+            
+            // aapt resource value: 0x7f0a0073
+            public const int jobSearchTableView = 2131361907;
+            
+            // aapt resource value: 0x7f0a0074
+            public const int job_details_description_text = 2131361908;
+            
+            // aapt resource value: 0x7f0a0075
+            public const int job_details_email_text = 2131361909;
+            
+            // aapt resource value: 0x7f0a0076
+            public const int job_item_title_text = 2131361910;
+            
+            // aapt resource value: 0x7f0a0077
+            public const int job_search_navigation = 2131361911;
+            
+            // aapt resource value: 0x7f0a0078
+            public const int jobdetails = 2131361912;
+            
+            // aapt resource value: 0x7f0a0079
+            public const int jobsearchtable_container = 2131361913;
+            
+            // aapt resource value: 0x7f0a007a
+            public const int jobsearchtableview_item_root2 = 2131361914;
+            
+            // aapt resource value: 0x7f0a007b
+            public const int keywords_linear_layout = 2131361915;
+            
+            // aapt resource value: 0x7f0a007c
+            public const int labelTitle = 2131361916;
+            
+            // aapt resource value: 0x7f0a007d
+            public const int lastNameHolder = 2131361917;
+            
+            // aapt resource value: 0x7f0a007e
+            public const int layoutSplash = 2131361918;
+            
+            // aapt resource value: 0x7f0a007f
+            public const int layout_content = 2131361919;
+            
+            // aapt resource value: 0x7f0a0080
+            public const int lbltvClockInTime = 2131361920;
+            
+            // aapt resource value: 0x7f0a0081
+            public const int line2Holder = 2131361921;
+            
+            // aapt resource value: 0x7f0a0082
+            public const int listings_container = 2131361922;
+            
+            // aapt resource value: 0x7f0a0083
+            public const int listings_wrapper = 2131361923;
+            
+            // aapt resource value: 0x7f0a0084
+            public const int listview_sites = 2131361924;
+            
+            // aapt resource value: 0x7f0a0085
+            public const int ll_dragging_icon = 2131361925;
+            
+            // aapt resource value: 0x7f0a0086
+            public const int ll_dragging_line = 2131361926;
+            
+            // aapt resource value: 0x7f0a0087
+            public const int location_text_suffix = 2131361927;
+            
+            // aapt resource value: 0x7f0a0088
+            public const int mainPageContent = 2131361928;
+            
+            // aapt resource value: 0x7f0a0089
+            public const int map_btnDirections = 2131361929;
+            
+            // aapt resource value: 0x7f0a008a
+            public const int map_tvAddress1 = 2131361930;
+            
+            // aapt resource value: 0x7f0a008b
+            public const int map_tvAddress2 = 2131361931;
+            
+            // aapt resource value: 0x7f0a008c
+            public const int map_tvClientName = 2131361932;
+            
+            // aapt resource value: 0x7f0a008d
+            public const int map_tvHint = 2131361933;
+            
+            // aapt resource value: 0x7f0a008e
+            public const int menuItemsRecyclerView = 2131361934;
+            
+            // aapt resource value: 0x7f0a008f
+            public const int message = 2131361935;
+            
+            // aapt resource value: 0x7f0a0090
+            public const int middleNameHolder = 2131361936;
+            
+            // aapt resource value: 0x7f0a0091
+            public const int mobilePhoneHolder = 2131361937;
+            
+            // aapt resource value: 0x7f0a0092
+            public const int mySkillsScrollView = 2131361938;
+            
+            // aapt resource value: 0x7f0a0093
+            public const int my_jobs_view_pager = 2131361939;
+            
+            // aapt resource value: 0x7f0a0094
+            public const int myjobs_schedulePages = 2131361940;
+            
+            // aapt resource value: 0x7f0a0095
+            public const int nameHolder = 2131361941;
+            
+            // aapt resource value: 0x7f0a0096
+            public const int next = 2131361942;
+            
+            // aapt resource value: 0x7f0a0097
+            public const int next_button = 2131361943;
+            
+            // aapt resource value: 0x7f0a0098
+            public const int officeDetailsPager = 2131361944;
+            
+            // aapt resource value: 0x7f0a0099
+            public const int office_selected_container = 2131361945;
+            
+            // aapt resource value: 0x7f0a009a
+            public const int one_click_apply_button = 2131361946;
+            
+            // aapt resource value: 0x7f0a009b
+            public const int open = 2131361947;
+            
+            // aapt resource value: 0x7f0a009c
+            public const int passwordInputText = 2131361948;
+            
+            // aapt resource value: 0x7f0a009d
+            public const int pastJobFormScrollView = 2131361949;
+            
+            // aapt resource value: 0x7f0a009e
+            public const int positionTitleHolder = 2131361950;
+            
+            // aapt resource value: 0x7f0a009f
+            public const int posting_date_text = 2131361951;
+            
+            // aapt resource value: 0x7f0a00a0
+            public const int preferredNameHolder = 2131361952;
+            
+            // aapt resource value: 0x7f0a00a1
+            public const int prev_button = 2131361953;
+            
+            // aapt resource value: 0x7f0a00a2
+            public const int previous = 2131361954;
+            
+            // aapt resource value: 0x7f0a00a3
+            public const int pullToRefreshHelp = 2131361955;
+            
+            // aapt resource value: 0x7f0a00a4
+            public const int rate_of_pay_text = 2131361956;
+            
+            // aapt resource value: 0x7f0a00a5
+            public const int rate_of_pay_title = 2131361957;
+            
+            // aapt resource value: 0x7f0a00a6
+            public const int recent_recyclerview_swipe_item_text = 2131361958;
+            
+            // aapt resource value: 0x7f0a00a7
+            public const int recruiterIdHolder = 2131361959;
+            
+            // aapt resource value: 0x7f0a00a8
+            public const int recyclerview = 2131361960;
+            
+            // aapt resource value: 0x7f0a00a9
+            public const int referenceTypeList = 2131361961;
+            
+            // aapt resource value: 0x7f0a00aa
+            public const int refine_mode_text_container = 2131361962;
+            
+            // aapt resource value: 0x7f0a00ab
+            public const int relationshipHolder = 2131361963;
+            
+            // aapt resource value: 0x7f0a00ac
+            public const int remove_text = 2131361964;
+            
+            // aapt resource value: 0x7f0a00ad
+            public const int return_to_job_list_button = 2131361965;
+            
+            // aapt resource value: 0x7f0a00ae
+            public const int root_layout = 2131361966;
+            
+            // aapt resource value: 0x7f0a00af
+            public const int root_layout_container = 2131361967;
+            
+            // aapt resource value: 0x7f0a00b0
+            public const int root_layout_modal_overlay = 2131361968;
+            
+            // aapt resource value: 0x7f0a00b1
+            public const int rv = 2131361969;
+            
+            // aapt resource value: 0x7f0a00b2
+            public const int save = 2131361970;
+            
+            // aapt resource value: 0x7f0a00b3
+            public const int saveButton = 2131361971;
+            
+            // aapt resource value: 0x7f0a00b4
+            public const int saveNewPastJobButton = 2131361972;
+            
+            // aapt resource value: 0x7f0a00b5
+            public const int saveTrainingProgramButton = 2131361973;
+            
+            // aapt resource value: 0x7f0a00b6
+            public const int save_btn = 2131361974;
+            
+            // aapt resource value: 0x7f0a00b7
+            public const int save_button = 2131361975;
+            
+            // aapt resource value: 0x7f0a00b8
+            public const int save_text = 2131361976;
+            
+            // aapt resource value: 0x7f0a00b9
+            public const int scheduleWeekView = 2131361977;
+            
+            // aapt resource value: 0x7f0a00ba
+            public const int scrollView = 2131361978;
+            
+            // aapt resource value: 0x7f0a00bb
+            public const int scroll_view = 2131361979;
+            
+            // aapt resource value: 0x7f0a00bc
+            public const int search_form_container = 2131361980;
+            
+            // aapt resource value: 0x7f0a00bd
+            public const int search_keywords_edit_text = 2131361981;
+            
+            // aapt resource value: 0x7f0a00be
+            public const int search_mode_image_view = 2131361982;
+            
+            // aapt resource value: 0x7f0a00bf
+            public const int search_results_progress = 2131361983;
+            
+            // aapt resource value: 0x7f0a00c0
+            public const int section_map_wraper = 2131361984;
+            
+            // aapt resource value: 0x7f0a00c1
+            public const int section_office_background_image = 2131361985;
+            
+            // aapt resource value: 0x7f0a00c2
+            public const int seekbarMaxDistance = 2131361986;
+            
+            // aapt resource value: 0x7f0a00c3
+            public const int share_save_separator_view = 2131361987;
+            
+            // aapt resource value: 0x7f0a00c4
+            public const int share_text = 2131361988;
+            
+            // aapt resource value: 0x7f0a00c5
+            public const int short_description = 2131361989;
+            
+            // aapt resource value: 0x7f0a00c6
+            public const int skills_recyclerview = 2131361990;
+            
+            // aapt resource value: 0x7f0a00c7
+            public const int startDateFieldHolder = 2131361991;
+            
+            // aapt resource value: 0x7f0a00c8
+            public const int startingJobDateIcon = 2131361992;
+            
+            // aapt resource value: 0x7f0a00c9
+            public const int stateListHolder = 2131361993;
+            
+            // aapt resource value: 0x7f0a00ca
+            public const int status_pill_text = 2131361994;
+            
+            // aapt resource value: 0x7f0a00cb
+            public const int swipeRefreshLayout = 2131361995;
+            
+            // aapt resource value: 0x7f0a00cc
+            public const int syncContainerFragment = 2131361996;
+            
+            // aapt resource value: 0x7f0a00cd
+            public const int syncIdHolder = 2131361997;
+            
+            // aapt resource value: 0x7f0a00ce
+            public const int synchronizationBarTextView = 2131361998;
+            
+            // aapt resource value: 0x7f0a00cf
+            public const int tabLayout = 2131361999;
+            
+            // aapt resource value: 0x7f0a0291
+            public const int tab_bar_modal_container = 2131362449;
+            
+            // aapt resource value: 0x7f0a00d0
+            public const int table_list_header = 2131362000;
+            
+            // aapt resource value: 0x7f0a00d1
+            public const int tabs = 2131362001;
+            
+            // aapt resource value: 0x7f0a00d2
+            public const int telrorix_employee_frame_wrapper = 2131362002;
+            
+            // aapt resource value: 0x7f0a00d3
+            public const int telrorix_employee_text = 2131362003;
+            
+            // aapt resource value: 0x7f0a00d4
+            public const int telrorix_office_address = 2131362004;
+            
+            // aapt resource value: 0x7f0a00d5
+            public const int telrorix_office_call = 2131362005;
+            
+            // aapt resource value: 0x7f0a00d6
+            public const int telrorix_office_hours = 2131362006;
+            
+            // aapt resource value: 0x7f0a00d7
+            public const int telrorix_office_info_layout = 2131362007;
+            
+            // aapt resource value: 0x7f0a00d8
+            public const int telrorix_office_name = 2131362008;
+            
+            // aapt resource value: 0x7f0a00d9
+            public const int telrorix_office_phone_number = 2131362009;
+            
+            // aapt resource value: 0x7f0a00da
+            public const int textInputNewUserSkill = 2131362010;
+            
+            // aapt resource value: 0x7f0a00db
+            public const int textView = 2131362011;
+            
+            // aapt resource value: 0x7f0a00dc
+            public const int textViewFormFieldHeader = 2131362012;
+            
+            // aapt resource value: 0x7f0a00dd
+            public const int textview_content = 2131362013;
+            
+            // aapt resource value: 0x7f0a00de
+            public const int textview_turn_off_tips = 2131362014;
+            
+            // aapt resource value: 0x7f0a00df
+            public const int timePicker = 2131362015;
+            
+            // aapt resource value: 0x7f0a00e0
+            public const int title = 2131362016;
+            
+            // aapt resource value: 0x7f0a00e1
+            public const int tlMyJobsOptions = 2131362017;
+            
+            // aapt resource value: 0x7f0a00e2
+            public const int tourViewPager = 2131362018;
+            
+            // aapt resource value: 0x7f0a00e3
+            public const int track_view_tabs = 2131362019;
+            
+            // aapt resource value: 0x7f0a00e4
+            public const int trainingProgramScrollView = 2131362020;
+            
+            // aapt resource value: 0x7f0a00e5
+            public const int transparent_view = 2131362021;
+            
+            // aapt resource value: 0x7f0a00e6
+            public const int triangleView = 2131362022;
+            
+            // aapt resource value: 0x7f0a00e7
+            public const int turnOffTipsTextView = 2131362023;
+            
+            // aapt resource value: 0x7f0a00e8
+            public const int tvBack = 2131362024;
+            
+            // aapt resource value: 0x7f0a00e9
+            public const int tvSkip = 2131362025;
+            
+            // aapt resource value: 0x7f0a00ea
+            public const int tvTourText = 2131362026;
+            
+            // aapt resource value: 0x7f0a00eb
+            public const int txt_Marker = 2131362027;
+            
+            // aapt resource value: 0x7f0a00ec
+            public const int viewFormDatePicker2 = 2131362028;
+            
+            // aapt resource value: 0x7f0a00ed
+            public const int viewFormDatePicker6 = 2131362029;
+            
+            // aapt resource value: 0x7f0a00ee
+            public const int viewFormField1 = 2131362030;
+            
+            // aapt resource value: 0x7f0a00ef
+            public const int viewFormField10 = 2131362031;
+            
+            // aapt resource value: 0x7f0a00f0
+            public const int viewFormField11 = 2131362032;
+            
+            // aapt resource value: 0x7f0a00f1
+            public const int viewFormField12 = 2131362033;
+            
+            // aapt resource value: 0x7f0a00f2
+            public const int viewFormField13 = 2131362034;
+            
+            // aapt resource value: 0x7f0a00f3
+            public const int viewFormField14 = 2131362035;
+            
+            // aapt resource value: 0x7f0a00f4
+            public const int viewFormField15 = 2131362036;
+            
+            // aapt resource value: 0x7f0a00f5
+            public const int viewFormField16 = 2131362037;
+            
+            // aapt resource value: 0x7f0a00f6
+            public const int viewFormField2 = 2131362038;
+            
+            // aapt resource value: 0x7f0a00f7
+            public const int viewFormField3 = 2131362039;
+            
+            // aapt resource value: 0x7f0a00f8
+            public const int viewFormField4 = 2131362040;
+            
+            // aapt resource value: 0x7f0a00f9
+            public const int viewFormField5 = 2131362041;
+            
+            // aapt resource value: 0x7f0a00fa
+            public const int viewFormField6 = 2131362042;
+            
+            // aapt resource value: 0x7f0a00fb
+            public const int viewFormField7 = 2131362043;
+            
+            // aapt resource value: 0x7f0a00fc
+            public const int viewFormField8 = 2131362044;
+            
+            // aapt resource value: 0x7f0a00fd
+            public const int viewFormField9 = 2131362045;
+            
+            // aapt resource value: 0x7f0a00fe
+            public const int viewPager = 2131362046;
+            
+            // aapt resource value: 0x7f0a00ff
+            public const int webView = 2131362047;
+            
+            // aapt resource value: 0x7f0a0100
+            public const int welcomeMessageWebView = 2131362048;
+            
+            // aapt resource value: 0x7f0a0101
+            public const int yourNameField = 2131362049;
+            
+            // aapt resource value: 0x7f0a0102
+            public const int zipCodeHolder = 2131362050;
+            
+            
             static Id() {
                 Android.Runtime.ResourceIdManager.UpdateIdValues();
             }
@@ -132,6 +913,364 @@ namespace Express.Droid {
         }
         
         public class Layout {
+            
+            // aapt resource value: 0x7f0d0157
+            public const int ExtraSplashScreenView = 2131558743;
+            
+            // aapt resource value: 0x7f0d0158
+            public const int SynchronizationBarLayout = 2131558744;
+            
+            // aapt resource value: 0x7f0d0159
+            public const int TrackView = 2131558745;
+            
+            // aapt resource value: 0x7f0d015a
+            public const int activity_splash = 2131558746;
+            
+            // aapt resource value: 0x7f0d015b
+            public const int apply_preferred_contact_method_view = 2131558747;
+            
+            // aapt resource value: 0x7f0d015c
+            public const int bottom_actions_view = 2131558748;
+            
+            // aapt resource value: 0x7f0d015d
+            public const int calendar_week_item = 2131558749;
+            
+            // aapt resource value: 0x7f0d015e
+            public const int calendartable_view = 2131558750;
+            
+            // aapt resource value: 0x7f0d015f
+            public const int cell_add_button = 2131558751;
+            
+            // aapt resource value: 0x7f0d0160
+            public const int cell_add_education_button = 2131558752;
+            
+            // aapt resource value: 0x7f0d0161
+            public const int cell_availability_status_summary = 2131558753;
+            
+            // aapt resource value: 0x7f0d0162
+            public const int cell_education = 2131558754;
+            
+            // aapt resource value: 0x7f0d0163
+            public const int cell_education_section = 2131558755;
+            
+            // aapt resource value: 0x7f0d0164
+            public const int cell_faq_answer = 2131558756;
+            
+            // aapt resource value: 0x7f0d0165
+            public const int cell_faq_question = 2131558757;
+            
+            // aapt resource value: 0x7f0d0166
+            public const int cell_job_summary = 2131558758;
+            
+            // aapt resource value: 0x7f0d0167
+            public const int cell_job_upcomming_interview = 2131558759;
+            
+            // aapt resource value: 0x7f0d0168
+            public const int cell_jobs = 2131558760;
+            
+            // aapt resource value: 0x7f0d0169
+            public const int cell_jobs_detail = 2131558761;
+            
+            // aapt resource value: 0x7f0d016a
+            public const int cell_jobs_header = 2131558762;
+            
+            // aapt resource value: 0x7f0d016b
+            public const int cell_jobs_show_more = 2131558763;
+            
+            // aapt resource value: 0x7f0d016c
+            public const int cell_my_jobs = 2131558764;
+            
+            // aapt resource value: 0x7f0d016d
+            public const int cell_my_shift = 2131558765;
+            
+            // aapt resource value: 0x7f0d016e
+            public const int cell_office = 2131558766;
+            
+            // aapt resource value: 0x7f0d016f
+            public const int cell_pay_statement_summary = 2131558767;
+            
+            // aapt resource value: 0x7f0d0170
+            public const int cell_profile_completion = 2131558768;
+            
+            // aapt resource value: 0x7f0d0171
+            public const int cell_profile_next_shift = 2131558769;
+            
+            // aapt resource value: 0x7f0d0172
+            public const int cell_profile_sweepstake = 2131558770;
+            
+            // aapt resource value: 0x7f0d0173
+            public const int cell_switch = 2131558771;
+            
+            // aapt resource value: 0x7f0d0174
+            public const int cell_timeline_item = 2131558772;
+            
+            // aapt resource value: 0x7f0d0175
+            public const int cell_timeline_item_info = 2131558773;
+            
+            // aapt resource value: 0x7f0d0176
+            public const int cell_timesheet = 2131558774;
+            
+            // aapt resource value: 0x7f0d0177
+            public const int cell_timesheet_break = 2131558775;
+            
+            // aapt resource value: 0x7f0d0178
+            public const int cell_unsubmitted_timesheet = 2131558776;
+            
+            // aapt resource value: 0x7f0d0179
+            public const int cell_vehicle = 2131558777;
+            
+            // aapt resource value: 0x7f0d017a
+            public const int confirm_application_form = 2131558778;
+            
+            // aapt resource value: 0x7f0d017b
+            public const int confirm_information = 2131558779;
+            
+            // aapt resource value: 0x7f0d017c
+            public const int country_seeking_work_in = 2131558780;
+            
+            // aapt resource value: 0x7f0d017d
+            public const int debug_webApi_environment_view = 2131558781;
+            
+            // aapt resource value: 0x7f0d017e
+            public const int dialog_view = 2131558782;
+            
+            // aapt resource value: 0x7f0d017f
+            public const int editText_title = 2131558783;
+            
+            // aapt resource value: 0x7f0d0180
+            public const int edit_personal_information_view = 2131558784;
+            
+            // aapt resource value: 0x7f0d0181
+            public const int feedback_fragment = 2131558785;
+            
+            // aapt resource value: 0x7f0d0182
+            public const int focus_controller_view = 2131558786;
+            
+            // aapt resource value: 0x7f0d0183
+            public const int form_field_edit_content_layout = 2131558787;
+            
+            // aapt resource value: 0x7f0d0184
+            public const int form_field_footer_content_layout = 2131558788;
+            
+            // aapt resource value: 0x7f0d0185
+            public const int form_field_header_content_layout = 2131558789;
+            
+            // aapt resource value: 0x7f0d0186
+            public const int fragment_about_web_view = 2131558790;
+            
+            // aapt resource value: 0x7f0d0187
+            public const int fragment_add_past_job = 2131558791;
+            
+            // aapt resource value: 0x7f0d0188
+            public const int fragment_add_user_skill = 2131558792;
+            
+            // aapt resource value: 0x7f0d0189
+            public const int fragment_availability_status = 2131558793;
+            
+            // aapt resource value: 0x7f0d018a
+            public const int fragment_bindable_webview = 2131558794;
+            
+            // aapt resource value: 0x7f0d018b
+            public const int fragment_change_distance_unit = 2131558795;
+            
+            // aapt resource value: 0x7f0d018c
+            public const int fragment_change_pasword = 2131558796;
+            
+            // aapt resource value: 0x7f0d018d
+            public const int fragment_confirm_timesheet = 2131558797;
+            
+            // aapt resource value: 0x7f0d018e
+            public const int fragment_contact_us = 2131558798;
+            
+            // aapt resource value: 0x7f0d018f
+            public const int fragment_education_high_school = 2131558799;
+            
+            // aapt resource value: 0x7f0d0190
+            public const int fragment_education_training = 2131558800;
+            
+            // aapt resource value: 0x7f0d0191
+            public const int fragment_education_training_graduate = 2131558801;
+            
+            // aapt resource value: 0x7f0d0192
+            public const int fragment_employment_history = 2131558802;
+            
+            // aapt resource value: 0x7f0d0193
+            public const int fragment_eula = 2131558803;
+            
+            // aapt resource value: 0x7f0d0194
+            public const int fragment_faqs = 2131558804;
+            
+            // aapt resource value: 0x7f0d0195
+            public const int fragment_filter_jobs = 2131558805;
+            
+            // aapt resource value: 0x7f0d0196
+            public const int fragment_interview_details = 2131558806;
+            
+            // aapt resource value: 0x7f0d0197
+            public const int fragment_job_details_pager = 2131558807;
+            
+            // aapt resource value: 0x7f0d0198
+            public const int fragment_job_search_filter = 2131558808;
+            
+            // aapt resource value: 0x7f0d0199
+            public const int fragment_jobsearch_swipebale = 2131558809;
+            
+            // aapt resource value: 0x7f0d019a
+            public const int fragment_licences = 2131558810;
+            
+            // aapt resource value: 0x7f0d019b
+            public const int fragment_message_details = 2131558811;
+            
+            // aapt resource value: 0x7f0d019c
+            public const int fragment_my_job_interview = 2131558812;
+            
+            // aapt resource value: 0x7f0d019d
+            public const int fragment_myjobs = 2131558813;
+            
+            // aapt resource value: 0x7f0d019e
+            public const int fragment_myjobs_item_map = 2131558814;
+            
+            // aapt resource value: 0x7f0d019f
+            public const int fragment_myskillslist = 2131558815;
+            
+            // aapt resource value: 0x7f0d01a0
+            public const int fragment_navigation_controller = 2131558816;
+            
+            // aapt resource value: 0x7f0d01a1
+            public const int fragment_pay_statements_for_year = 2131558817;
+            
+            // aapt resource value: 0x7f0d01a2
+            public const int fragment_pdf = 2131558818;
+            
+            // aapt resource value: 0x7f0d01a3
+            public const int fragment_preferred_contact_method_settings = 2131558819;
+            
+            // aapt resource value: 0x7f0d01a4
+            public const int fragment_profile = 2131558820;
+            
+            // aapt resource value: 0x7f0d01a5
+            public const int fragment_settings_toggle = 2131558821;
+            
+            // aapt resource value: 0x7f0d01a6
+            public const int fragment_skillslist = 2131558822;
+            
+            // aapt resource value: 0x7f0d01a7
+            public const int fragment_tabbar_myjobs_schedule = 2131558823;
+            
+            // aapt resource value: 0x7f0d01a8
+            public const int fragment_tabbar_myjobs_schedule_page = 2131558824;
+            
+            // aapt resource value: 0x7f0d01a9
+            public const int fragment_version_information = 2131558825;
+            
+            // aapt resource value: 0x7f0d01aa
+            public const int fragment_work_attire = 2131558826;
+            
+            // aapt resource value: 0x7f0d01ab
+            public const int fragment_year_selection = 2131558827;
+            
+            // aapt resource value: 0x7f0d01ac
+            public const int jobdetails_item = 2131558828;
+            
+            // aapt resource value: 0x7f0d01ad
+            public const int location_markerview = 2131558829;
+            
+            // aapt resource value: 0x7f0d01ae
+            public const int maintainance_screen_view = 2131558830;
+            
+            // aapt resource value: 0x7f0d01af
+            public const int map_info_window = 2131558831;
+            
+            // aapt resource value: 0x7f0d01b0
+            public const int messages_view = 2131558832;
+            
+            // aapt resource value: 0x7f0d01b1
+            public const int office_details_fragment = 2131558833;
+            
+            // aapt resource value: 0x7f0d01b2
+            public const int office_details_pager_fragment = 2131558834;
+            
+            // aapt resource value: 0x7f0d01b3
+            public const int options_dialog = 2131558835;
+            
+            // aapt resource value: 0x7f0d01b4
+            public const int password_dialog = 2131558836;
+            
+            // aapt resource value: 0x7f0d01b5
+            public const int recyclerview_swipe_item = 2131558837;
+            
+            // aapt resource value: 0x7f0d01b6
+            public const int references_view = 2131558838;
+            
+            // aapt resource value: 0x7f0d01b7
+            public const int search_fragment = 2131558839;
+            
+            // aapt resource value: 0x7f0d01b8
+            public const int setup_account_legacy_view = 2131558840;
+            
+            // aapt resource value: 0x7f0d01b9
+            public const int submit_hours_view = 2131558841;
+            
+            // aapt resource value: 0x7f0d01ba
+            public const int tour_page = 2131558842;
+            
+            // aapt resource value: 0x7f0d01bb
+            public const int view_context_help_upside_down = 2131558843;
+            
+            // aapt resource value: 0x7f0d01bc
+            public const int view_contextual_help_dialog_normal = 2131558844;
+            
+            // aapt resource value: 0x7f0d01bd
+            public const int view_debug = 2131558845;
+            
+            // aapt resource value: 0x7f0d01be
+            public const int view_device_auth = 2131558846;
+            
+            // aapt resource value: 0x7f0d01bf
+            public const int view_job_details = 2131558847;
+            
+            // aapt resource value: 0x7f0d01c0
+            public const int view_location_services_disabled = 2131558848;
+            
+            // aapt resource value: 0x7f0d01c1
+            public const int view_myjob_edit_hours = 2131558849;
+            
+            // aapt resource value: 0x7f0d01c2
+            public const int view_myjobs = 2131558850;
+            
+            // aapt resource value: 0x7f0d01c3
+            public const int view_myjobs_details = 2131558851;
+            
+            // aapt resource value: 0x7f0d01c4
+            public const int view_setup_account = 2131558852;
+            
+            // aapt resource value: 0x7f0d01c5
+            public const int view_sign_in = 2131558853;
+            
+            // aapt resource value: 0x7f0d01c6
+            public const int view_sweepstake = 2131558854;
+            
+            // aapt resource value: 0x7f0d01c7
+            public const int view_tell_us_more = 2131558855;
+            
+            // aapt resource value: 0x7f0d01c8
+            public const int view_tell_us_more_legacy = 2131558856;
+            
+            // aapt resource value: 0x7f0d01c9
+            public const int view_time_entry_instructions = 2131558857;
+            
+            // aapt resource value: 0x7f0d01ca
+            public const int view_tip_help_dialog_arrows = 2131558858;
+            
+            // aapt resource value: 0x7f0d01cb
+            public const int view_tour = 2131558859;
+            
+            // aapt resource value: 0x7f0d01cc
+            public const int view_tour_get_started = 2131558860;
+            
+            // aapt resource value: 0x7f0d01cd
+            public const int view_welcome_message = 2131558861;
+            
             
             // aapt resource value: 0x7f0d0000
             public const int abc_action_bar_title_item = 2131558400;
@@ -1311,6 +2450,243 @@ namespace Express.Droid {
             private Plurals() {
             }
         }
+        public partial class Animation {
+            
+            // aapt resource value: 0x7f010001
+            public const int fadein = 2130771969;
+            
+            // aapt resource value: 0x7f010002
+            public const int filter_form_slide_in_dialog_animation = 2130771970;
+            
+            // aapt resource value: 0x7f010003
+            public const int filter_form_slide_in_top_animation = 2130771971;
+            
+            // aapt resource value: 0x7f010004
+            public const int filter_form_slide_out_dialog_animation = 2130771972;
+            
+            // aapt resource value: 0x7f010005
+            public const int filter_form_slide_out_top_animation = 2130771973;
+            
+            // aapt resource value: 0x7f010006
+            public const int slide_down = 2130771974;
+            
+            // aapt resource value: 0x7f010007
+            public const int slide_in_left = 2130771975;
+            
+            // aapt resource value: 0x7f010008
+            public const int slide_in_opaque = 2130771976;
+            
+            // aapt resource value: 0x7f010009
+            public const int slide_in_right = 2130771977;
+            
+            // aapt resource value: 0x7f01000a
+            public const int slide_out_left = 2130771978;
+            
+            // aapt resource value: 0x7f01000b
+            public const int slide_out_opaque = 2130771979;
+            
+            // aapt resource value: 0x7f01000c
+            public const int slide_out_right = 2130771980;
+            
+            // aapt resource value: 0x7f01000d
+            public const int slide_up = 2130771981;
+            
+            // aapt resource value: 0x7f01000e
+            public const int transition_empty = 2130771982;
+            
+            static Animation() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Animation() {
+            }
+        }
+        
+        public partial class Color {
+            
+            // aapt resource value: 0x7f060001
+            public const int button_background = 2131099649;
+            
+            // aapt resource value: 0x7f060002
+            public const int crimsonColor = 2131099650;
+            
+            // aapt resource value: 0x7f060003
+            public const int disable_text_color = 2131099651;
+            
+            // aapt resource value: 0x7f060004
+            public const int dodgerBlueColor = 2131099652;
+            
+            // aapt resource value: 0x7f060005
+            public const int enabled_text_color = 2131099653;
+            
+            // aapt resource value: 0x7f060006
+            public const int express_gray_63 = 2131099654;
+            
+            // aapt resource value: 0x7f060007
+            public const int express_grey = 2131099655;
+            
+            // aapt resource value: 0x7f060008
+            public const int express_orange = 2131099656;
+            
+            // aapt resource value: 0x7f060009
+            public const int express_red = 2131099657;
+            
+            // aapt resource value: 0x7f06000a
+            public const int green_color = 2131099658;
+            
+            // aapt resource value: 0x7f06000b
+            public const int header_color = 2131099659;
+            
+            // aapt resource value: 0x7f06000c
+            public const int invalid_field_text_color = 2131099660;
+            
+            // aapt resource value: 0x7f06000d
+            public const int jobDetails = 2131099661;
+            
+            // aapt resource value: 0x7f06000e
+            public const int mainFontColorDarkGrey = 2131099662;
+            
+            // aapt resource value: 0x7f06000f
+            public const int optional_text_color = 2131099663;
+            
+            // aapt resource value: 0x7f060010
+            public const int recyclerview_delete_background = 2131099664;
+            
+            // aapt resource value: 0x7f060011
+            public const int white_color = 2131099665;
+            
+            static Color() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Color() {
+            }
+        }
+        
+        public partial class Dimension {
+            
+            // aapt resource value: 0x7f070001
+            public const int input_margin = 2131165185;
+            
+            // aapt resource value: 0x7f070002
+            public const int map_marker_x_y_offset = 2131165186;
+            
+            // aapt resource value: 0x7f070003
+            public const int my_jobs_pull_to_refresh_height = 2131165187;
+            
+            // aapt resource value: 0x7f070004
+            public const int search_fragment_keywords_collapsed_text_size = 2131165188;
+            
+            // aapt resource value: 0x7f070005
+            public const int search_fragment_keywords_text_size = 2131165189;
+            
+            // aapt resource value: 0x7f070006
+            public const int status_label_border = 2131165190;
+            
+            static Dimension() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Dimension() {
+            }
+        }
+        
+        public partial class Style {
+            
+            // aapt resource value: 0x7f140001
+            public const int ButtonOnCustomDialog = 2132017153;
+            
+            // aapt resource value: 0x7f140002
+            public const int ButtonOnCustomDialogDestructive = 2132017154;
+            
+            // aapt resource value: 0x7f140003
+            public const int ButtonOnCustomDialogPrimary = 2132017155;
+            
+            // aapt resource value: 0x7f140004
+            public const int DialogAnimation = 2132017156;
+            
+            // aapt resource value: 0x7f140005
+            public const int FullScreenDialogTransparent = 2132017157;
+            
+            // aapt resource value: 0x7f140006
+            public const int PopupWindowAnimation = 2132017158;
+            
+            static Style() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style() {
+            }
+        }
+        
+        public partial class Attribute {
+            
+            // aapt resource value: 0x7f040001
+            public const int contentType = 2130968577;
+            
+            // aapt resource value: 0x7f040002
+            public const int editFieldView = 2130968578;
+            
+            // aapt resource value: 0x7f040003
+            public const int editTextDigits = 2130968579;
+            
+            // aapt resource value: 0x7f040004
+            public const int editTextInputType = 2130968580;
+            
+            // aapt resource value: 0x7f040005
+            public const int footerErrorLabelView = 2130968581;
+            
+            // aapt resource value: 0x7f040006
+            public const int headerLabelView = 2130968582;
+            
+            // aapt resource value: 0x7f040007
+            public const int maxHeightDp = 2130968583;
+            
+            static Attribute() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Attribute() {
+            }
+        }
+        
+        public partial class Styleable {
+            
+            public static int[] BindableWebView = new int[] {  };
+            
+            public static int[] FormFieldView = new int[] { 2130968577, 2130968578, 2130968579, 2130968580, 2130968581, 2130968582 };
+            
+            // aapt resource value: 0
+            public const int FormFieldView_contentType = 0;
+            
+            // aapt resource value: 1
+            public const int FormFieldView_editFieldView = 1;
+            
+            // aapt resource value: 2
+            public const int FormFieldView_editTextDigits = 2;
+            
+            // aapt resource value: 3
+            public const int FormFieldView_editTextInputType = 3;
+            
+            // aapt resource value: 4
+            public const int FormFieldView_footerErrorLabelView = 4;
+            
+            // aapt resource value: 5
+            public const int FormFieldView_headerLabelView = 5;
+            
+            public static int[] FrameLayoutWithMaxHeight = new int[] { 2130968583 };
+            
+            // aapt resource value: 0
+            public const int FrameLayoutWithMaxHeight_maxHeightDp = 0;
+            
+            static Styleable() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Styleable() {
+            }
+        }
+        
     }
 }
 #pragma warning restore 1591

@@ -5,6 +5,127 @@ namespace Express.Droid {
         
         public partial class Drawable {
             
+            // aapt resource value: 0x7f0802a2
+            public const int ApplicationIcon_ON = 2131231394;
+            
+            // aapt resource value: 0x7f0802a3
+            public const int Schedule_ON = 2131231395;
+            
+            // aapt resource value: 0x7f0802a4
+            public const int Search_ON = 2131231396;
+            
+            // aapt resource value: 0x7f0802a5
+            public const int backgound_border_gray = 2131231397;
+            
+            // aapt resource value: 0x7f0802a6
+            public const int backgound_form_field_error = 2131231398;
+            
+            // aapt resource value: 0x7f0802a7
+            public const int button_background = 2131231399;
+            
+            // aapt resource value: 0x7f0802a8
+            public const int button_background_notvalid = 2131231400;
+            
+            // aapt resource value: 0x7f0802a9
+            public const int common_state_assistance = 2131231401;
+            
+            // aapt resource value: 0x7f0802aa
+            public const int dot_mapspin = 2131231402;
+            
+            // aapt resource value: 0x7f0802ab
+            public const int form_field_background_correct = 2131231403;
+            
+            // aapt resource value: 0x7f0802ac
+            public const int form_field_background_error = 2131231404;
+            
+            // aapt resource value: 0x7f0802ad
+            public const int form_field_status_left = 2131231405;
+            
+            // aapt resource value: 0x7f0802ae
+            public const int form_field_status_right = 2131231406;
+            
+            // aapt resource value: 0x7f0802af
+            public const int gradient = 2131231407;
+            
+            // aapt resource value: 0x7f0802b0
+            public const int ic_billing = 2131231408;
+            
+            // aapt resource value: 0x7f0802b1
+            public const int ic_business_purple = 2131231409;
+            
+            // aapt resource value: 0x7f0802b2
+            public const int ic_details = 2131231410;
+            
+            // aapt resource value: 0x7f0802b3
+            public const int ic_job = 2131231411;
+            
+            // aapt resource value: 0x7f0802b4
+            public const int ic_job_apply = 2131231412;
+            
+            // aapt resource value: 0x7f0802b5
+            public const int ic_location = 2131231413;
+            
+            // aapt resource value: 0x7f0802b6
+            public const int ic_message = 2131231414;
+            
+            // aapt resource value: 0x7f0802b7
+            public const int ic_notifications = 2131231415;
+            
+            // aapt resource value: 0x7f0802b8
+            public const int ic_person = 2131231416;
+            
+            // aapt resource value: 0x7f0802b9
+            public const int input_field_background = 2131231417;
+            
+            // aapt resource value: 0x7f0802ba
+            public const int map_location_pin = 2131231418;
+            
+            // aapt resource value: 0x7f0802bb
+            public const int map_pin_office_marker = 2131231419;
+            
+            // aapt resource value: 0x7f0802bc
+            public const int map_pin_office_marker_orange = 2131231420;
+            
+            // aapt resource value: 0x7f0802bd
+            public const int mapsPin = 2131231421;
+            
+            // aapt resource value: 0x7f0802be
+            public const int office_background = 2131231422;
+            
+            // aapt resource value: 0x7f0802bf
+            public const int office_city_placeholder = 2131231423;
+            
+            // aapt resource value: 0x7f0802c0
+            public const int office_map_placeholder = 2131231424;
+            
+            // aapt resource value: 0x7f0802c1
+            public const int pending_summary_hearder = 2131231425;
+            
+            // aapt resource value: 0x7f0802c2
+            public const int pin_cluster = 2131231426;
+            
+            // aapt resource value: 0x7f0802c3
+            public const int pin_cluster_selected = 2131231427;
+            
+            // aapt resource value: 0x7f0802c4
+            public const int profile_bottom_button_background = 2131231428;
+            
+            // aapt resource value: 0x7f0802c5
+            public const int profile_top_button_background = 2131231429;
+            
+            // aapt resource value: 0x7f0802c6
+            public const int spinner_item = 2131231430;
+            
+            // aapt resource value: 0x7f0802c7
+            public const int spinner_item_selected = 2131231431;
+            
+            // aapt resource value: 0x7f0802c8
+            public const int timeline_background = 2131231432;
+            
+            // aapt resource value: 0x7f0802c9
+            public const int timeline_background_purple = 2131231433;
+            
+            
             public const int abc_ab_share_pack_mtrl_alpha = 2131230837;
             
             public const int abc_action_bar_item_background_material = 2131230838;

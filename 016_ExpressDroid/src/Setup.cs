@@ -19,7 +19,6 @@ using Express.Droid.Services.Support;
 using Express.Extensions;
 using Express.Interfaces;
 using Express.Interfaces.Dialog;
-using Express.Localization;
 using Express.Migrations.Interfaces;
 using Express.ViewModels;
 using Express.Services;
@@ -34,17 +33,14 @@ using MvvmCross.Localization;
 using MvvmCross.Platforms.Android.Presenters;
 using Serilog;
 using Express.Configuration;
-using static Express.Localization.LocalizationKeys;
 using Serilog.Core;
 using MvvmCross.Platforms.Android.Binding.Target;
 using Android.Views;
 using Android.Widget;
-using Express.Droid.Binding;
 using Android.Util;
 using Android.Graphics.Drawables;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Binding.Bindings.Target.Construction;
-using static Express.Constants.ExpressConstants;
 
 namespace Express.Droid
 {
@@ -167,7 +163,7 @@ namespace Express.Droid
             registry.RegisterCustomBindingFactory<FormFieldView>(
                 "Text", formFieldView => new TextFormFieldBinding(formFieldView));
             registry.RegisterCustomBindingFactory<FormFieldView>(
-                "Status", formFieldView => new FormFieldViewBinding.StatusFormFieldBinding(formFieldView));
+                "Status", formFieldView => new CustomBindings.FormFieldViewBinding.StatusFormFieldBinding(formFieldView));
             registry.RegisterCustomBindingFactory<FormFieldView>(
                 "EditTextCharLimit", formFieldView => new EditTextCharLimitFormFieldBinding(formFieldView));
             registry.RegisterCustomBindingFactory<FormFieldView>(

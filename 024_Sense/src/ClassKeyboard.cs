@@ -582,7 +582,7 @@ namespace Sense
                                 // as in "01" is kept. Numeric fields store it as an int.
                                 // Convert.ToInt32 throws on text that is not an integer, and any
                                 // other validation type stores nothing.
-                                if (((TextBoxDb)control).ValidateFor == ValidationType.Alpha) //Damit Pl√§tze auf Board 1 = '01' nicht so eingetragen wird
+                                if (((TextBoxDb)control).ValidateFor == ValidationType.Text) //Damit Pl√§tze auf Board 1 = '01' nicht so eingetragen wird
                                 {
                                     ((TextBoxDb)control).SetValue(keys[button.Index].Text1);
                                 }

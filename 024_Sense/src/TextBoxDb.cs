@@ -731,7 +731,7 @@ namespace Sense
                     DecimalPlaces = lengthfielddecimals;
                 }
 
-                if (DbField.Type == ValidationType.Sql)
+                if (DbField.Type == ValidationType.Text)
                 {
                     if (Text.Trim() == "")
                         DbField.strVal = null;
@@ -810,9 +810,9 @@ namespace Sense
 
 
                 // Recalculation runs only when the committed value differs from the old one.
-                // Changes in whitespace alone are ignored for Sql fields, and null and "" are
+                // Changes in whitespace alone are ignored for text fields, and null and "" are
                 // treated as equal.
-                if (DbField.Type == ValidationType.Sql)
+                if (DbField.Type == ValidationType.Text)
                 {
                     string check = DbField.strVal;
                     string checkold = DbField.strValOld;

@@ -257,7 +257,7 @@ namespace Sense
                 base.OnDraw(canvas);
                 Android.Graphics.Rect rect = new Android.Graphics.Rect();
                 Android.Graphics.Paint mPainter = new Android.Graphics.Paint();
-                mPainter.SetStyle(Paint.Style.Stroke);
+                mPainter.SetStyle(Android.Graphics.Paint.Style.Stroke);
                 mPainter.Color = Android.Graphics.Color.Black;
                 mPainter.StrokeWidth = 3;
                 GetLocalVisibleRect(rect);

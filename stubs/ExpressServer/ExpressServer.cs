@@ -93,7 +93,7 @@ namespace ExpressServer
                     }
 
                     var call = new Call(request.HttpMethod.ToUpperInvariant(), path, query,
-                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account);
+                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"] };
                     reply = Route(call);
                 }
 
@@ -147,6 +147,7 @@ namespace ExpressServer
             public Dictionary<string, string> Query { get; }
             public JToken Body { get; }
             public ExpressStore.Account Account { get; }
+            public string DeviceId { get; set; }
 
             public string Q(string name) => Query.TryGetValue(name, out var v) ? v : null;
             public string B(string name) => (Body as JObject)?.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))?.Value?.ToString();
@@ -203,6 +204,10 @@ namespace ExpressServer
                 case "api/suggestions": return Ok(new JObject { ["Matches"] = new JArray(Matching(c.Q("Query") ?? c.Q("Keyword") ?? string.Empty)), ["AdjustedMatches"] = new JArray() });
                 case "api/geo/autocomplete": return Ok(new JArray(Places(c.Q("Input") ?? c.Q("Query") ?? string.Empty).Select(pl => new JObject { ["Description"] = pl["Description"], ["PlaceId"] = pl["PlaceId"] })));
                 case "api/geo/location": return GeoLocation(c);
+                case "api/notifications/register":
+                    // Devices register for push messages before and after signing in.
+                    Store.PushRegistrations.Add(new JObject { ["DeviceId"] = c.DeviceId, ["User"] = c.Account?.Username, ["Registration"] = c.Body });
+                    return Ok(new JObject());
             }
 
             if (p.StartsWith("api/lookup/"))
@@ -273,7 +278,6 @@ namespace ExpressServer
                 case "api/notifications":
                     if (c.Method == "GET") return Ok(new JArray(a.Notifications));
                     return Ok(new JObject());
-                case "api/notifications/register": a.PushTokens.Add(c.B("Token") ?? c.B("PushToken") ?? c.Body?.ToString()); return Ok(new JObject());
                 case "api/activity/sharejobs": a.SharedJobs.Add(c.Body as JObject ?? new JObject()); return Ok(new JObject());
                 case "api/activity/activeusers": return Ok(new JValue(Store.Tokens.Values.Distinct().Count()));
                 case "api/profile/sections": return Ok(Sections(a));
@@ -311,54 +315,97 @@ namespace ExpressServer
             return NotFound;
         }
 
+        /// <summary>Addresses that write one item of a list kept under another address.</summary>
+        private static readonly Dictionary<string, string> ListOf = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["api/profile/reference"] = "api/profile/references",
+            ["api/profile/workhistory"] = "api/profile/workhistories",
+            ["api/profile/skill"] = "api/profile/skills",
+            ["api/profile/educationhistoryitem"] = "api/profile/educationhistoryitem",
+        };
+
+        /// <summary>Addresses that answer with a list.</summary>
+        private static readonly HashSet<string> Lists = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "api/profile/references", "api/profile/workhistories", "api/profile/skills", "api/profile/educationhistoryitem", "api/profile/datesavailable"
+        };
+
         /// <summary>
         /// Endpoints that keep one document per user: a write stores the body, a read returns the
-        /// last one stored (a delete removes it). "…/{id}" forms act on the list kept under the
-        /// address without the id.
+        /// last one stored. Lists (references, work history, skills, education) grow by one item per
+        /// write, and their "…/{id}" forms read, replace or delete that item.
         /// </summary>
         private Reply Document(ExpressStore.Account a, Call c, string p)
         {
             var last = c.Segments.Last();
             var isItem = c.Segments.Length > 3 && last.All(char.IsDigit);
             var key = isItem ? string.Join("/", c.Segments.Take(c.Segments.Length - 1)).ToLowerInvariant() : p;
+            if (ListOf.TryGetValue(key, out var listKey))
+            {
+                key = listKey;
+            }
+
+            if (p == "api/profile/skill/remove")
+            {
+                var names = (c.Body as JArray)?.Select(s => s.Type == JTokenType.Object ? (string)s["Name"] : s.ToString()).ToList() ?? new List<string> { c.B("Name") };
+                if (a.Profile.TryGetValue("api/profile/skills", out var skills))
+                {
+                    foreach (var skill in skills.Where(s => names.Contains((string)s["Name"])).ToList()) skill.Remove();
+                }
+
+                return Ok(new JObject());
+            }
+
+            var isList = Lists.Contains(key);
+            a.Profile.TryGetValue(key, out var stored);
+            if (isList && stored == null)
+            {
+                stored = a.Profile[key] = new JArray();
+            }
 
             if (c.Method == "GET")
             {
-                if (a.Profile.TryGetValue(key, out var stored))
+                if (isList && isItem)
                 {
-                    return Ok(isItem && stored is JArray list ? list.FirstOrDefault(i => i["Id"]?.ToString() == last) : stored);
+                    return Ok(((JArray)stored).FirstOrDefault(i => i["Id"]?.ToString() == last));
                 }
 
-                return Ok(new JArray());
+                return Ok(stored ?? (p.EndsWith("primarylanguage") ? (JToken)new JValue(1) : new JObject()));
             }
 
             if (c.Method == "DELETE")
             {
-                if (isItem && a.Profile.TryGetValue(key, out var stored) && stored is JArray list)
+                if (isList)
                 {
-                    foreach (var item in list.Where(i => i["Id"]?.ToString() == last).ToList()) item.Remove();
-                    return Ok(list);
+                    foreach (var item in ((JArray)stored).Where(i => i["Id"]?.ToString() == last).ToList()) item.Remove();
+                    return Ok(stored);
                 }
 
                 a.Profile.Remove(key);
                 return Ok(new JObject());
             }
 
-            var body = c.Body ?? new JObject();
-            if (a.Profile.TryGetValue(key, out var existing) && existing is JArray items && body is JObject one)
+            var body = c.Body?.DeepClone() ?? new JObject();
+            if (isList)
             {
-                // Lists grow by one item per write; an item with a known id replaces that item.
-                if (one["Id"] == null || one["Id"].Type == JTokenType.Null || (int?)one["Id"] == 0)
+                var items = (JArray)stored;
+                foreach (var one in body is JArray many ? many.OfType<JObject>().ToList() : new List<JObject> { (JObject)body })
                 {
-                    one["Id"] = items.Count == 0 ? 1 : items.Max(i => (int?)i["Id"] ?? 0) + 1;
+                    if (isItem) one["Id"] = int.Parse(last);
+                    if (one["Id"] == null || one["Id"].Type == JTokenType.Null || (int?)one["Id"] == 0)
+                    {
+                        one["Id"] = items.Count == 0 ? 1 : items.Max(i => (int?)i["Id"] ?? 0) + 1;
+                    }
+
+                    var same = items.FirstOrDefault(i => i["Id"]?.ToString() == one["Id"].ToString());
+                    if (same != null) same.Replace(one); else items.Add(one);
+                    body = one;
                 }
 
-                var same = items.FirstOrDefault(i => i["Id"]?.ToString() == one["Id"].ToString());
-                if (same != null) same.Replace(one); else items.Add(one);
-                return Ok(one);
+                return Ok(body);
             }
 
-            a.Profile[key] = body.DeepClone();
+            a.Profile[key] = body;
             return Ok(body);
         }
 
@@ -424,7 +471,7 @@ namespace ExpressServer
         {
             if (c.Account.Password != c.B("Password"))
             {
-                return Error(400, "InvalidPassword", "The current password is not correct.");
+                return Error(401, "InvalidPassword", "The current password is not correct.");
             }
 
             if (string.IsNullOrEmpty(c.B("NewPassword")))
@@ -571,16 +618,25 @@ namespace ExpressServer
             return Ok(card);
         }
 
-        private JObject Sections(ExpressStore.Account a)
+        /// <summary>
+        /// Which profile sections the user has filled, worked out from what is stored.
+        /// </summary>
+        private static JObject Sections(ExpressStore.Account a)
         {
-            var sections = new JObject();
-            foreach (var entry in a.Profile)
+            bool Has(string key) => a.Profile.TryGetValue(key, out var value) && (value is JArray list ? list.Count > 0 : value.HasValues);
+            var sections = new JObject
             {
-                var name = entry.Key.Split('/').Last();
-                sections["Has" + char.ToUpperInvariant(name[0]) + name.Substring(1)] = entry.Value is JArray list ? list.Count > 0 : entry.Value.HasValues;
-            }
-
-            sections["HasPersonalInformation"] = a.PersonalInformation.HasValues;
+                ["Profile"] = a.PersonalInformation.HasValues,
+                ["Availibility"] = Has("api/profile/availability"),
+                ["EducationTraining"] = Has("api/profile/educationhistoryitem") || Has("api/profile/educationhistory"),
+                ["EmploymentHistory"] = Has("api/profile/workhistories"),
+                ["References"] = Has("api/profile/references"),
+                ["Skills"] = Has("api/profile/skills"),
+                ["Agreement"] = Has("api/profile/agreements"),
+                ["WelcomeVideoAvailable"] = false
+            };
+            var filled = sections.Properties().Count(p => p.Name != "WelcomeVideoAvailable" && (bool)p.Value);
+            sections["Progress"] = Math.Round(filled * 100m / 7, 2);
             return sections;
         }
 

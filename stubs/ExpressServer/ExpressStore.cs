@@ -30,7 +30,6 @@ namespace ExpressServer
             public readonly Dictionary<int, List<JObject>> PayChecks = new Dictionary<int, List<JObject>>();
             public readonly List<int> W2Years = new List<int>();
             public readonly List<JObject> Notifications = new List<JObject>();
-            public readonly List<string> PushTokens = new List<string>();
             public readonly List<JObject> SharedJobs = new List<JObject>();
         }
 
@@ -56,6 +55,9 @@ namespace ExpressServer
         public string CurrentVersion = "0.0";
         public string AppStoreUrl = "https://play.example/store/apps/express";
         public int MaxDailyOfficeApplications = 3;
+
+        /// <summary>Push registrations: device id, user (if signed in) and what was sent.</summary>
+        public readonly List<JObject> PushRegistrations = new List<JObject>();
 
         /// <summary>Every request seen: method, path and the headers that matter.</summary>
         public readonly List<string> RequestLog = new List<string>();

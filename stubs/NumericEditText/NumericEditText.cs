@@ -1,5 +1,6 @@
 // Stand-in for Akamud.Numericedittext.NumericEditText: an EditText whose text is read as a number
-// (group separators of the current culture ignored; text that is not a number reads as the default 0).
+// (digits of any script, e.g. Persian, read as their values; group separators of the current culture ignored;
+// text that is not a number reads as the default 0).
 using System;
 using System.Globalization;
 using Android.Content;
@@ -18,7 +19,10 @@ namespace Akamud.Numericedittext
         public double GetNumericValueOrDefault(double defaultValue = 0)
         {
             NumberFormatInfo format = CultureInfo.CurrentCulture.NumberFormat;
-            string text = (Text ?? "").Replace(format.NumberGroupSeparator, "");
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in Text ?? "")
+                digits.Append(char.IsDigit(c) ? (char)('0' + (int)char.GetNumericValue(c)) : c);
+            string text = digits.ToString().Replace(format.NumberGroupSeparator, "");
             return double.TryParse(text, NumberStyles.Number, format, out double value) ? value : defaultValue;
         }
     }

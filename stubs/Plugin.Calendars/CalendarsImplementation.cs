@@ -56,6 +56,15 @@ namespace Plugin.Calendars
             }
         }
 
+        public Task<bool> DeleteCalendarAsync(Calendar calendar)
+        {
+            lock (_locker)
+            {
+                _events.Remove(calendar.ExternalID ?? string.Empty);
+                return Task.FromResult(_calendars.RemoveAll(c => c.ExternalID == calendar.ExternalID) > 0);
+            }
+        }
+
         public Task AddOrUpdateEventAsync(Calendar calendar, CalendarEvent calendarEvent)
         {
             lock (_locker)

@@ -1,5 +1,6 @@
-// Stand-in for Plugin.Calendars.Abstractions.ICalendars. AddOrUpdateCalendarAsync and GetEventsAsync are the
-// plugin's own calls through which a test puts a calendar on the device and reads what the app added.
+// Stand-in for Plugin.Calendars.Abstractions.ICalendars. AddOrUpdateCalendarAsync, GetEventsAsync and
+// DeleteCalendarAsync are the plugin's own calls through which a test puts a calendar on the device, reads what the
+// app added and removes it again.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -15,6 +16,8 @@ namespace Plugin.Calendars.Abstractions
         Task<IList<CalendarEvent>> GetEventsAsync(Calendar calendar, DateTime start, DateTime end);
 
         Task AddOrUpdateCalendarAsync(Calendar calendar);
+
+        Task<bool> DeleteCalendarAsync(Calendar calendar);
 
         Task AddOrUpdateEventAsync(Calendar calendar, CalendarEvent calendarEvent);
 

@@ -1,4 +1,6 @@
 // Stand-in for Plugin.Fingerprint.CrossFingerprint: the device's sensor; a test may set Current to a sensor of its own.
+// The Android activity resolver is kept (as Func<object>, so no Android assembly is needed); no prompt is shown here.
+using System;
 using Plugin.Fingerprint.Abstractions;
 
 namespace Plugin.Fingerprint
@@ -11,6 +13,13 @@ namespace Plugin.Fingerprint
         {
             get => _current ??= new FingerprintImplementation();
             set => _current = value;
+        }
+
+        public static Func<object> CurrentActivityResolver { get; private set; }
+
+        public static void SetCurrentActivityResolver(Func<object> resolver)
+        {
+            CurrentActivityResolver = resolver;
         }
     }
 }

@@ -19,6 +19,21 @@ namespace Xamarin.Essentials
         /// <summary>Pages and apps the app asked to open (Browser.OpenAsync), in order.</summary>
         public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
+        /// <summary>Puts the device back as new: no location, permissions not asked, machine network, no preferences.</summary>
+        public static void Reset()
+        {
+            Location = null;
+            PermissionAnswer = PermissionStatus.Granted;
+            Permissions.BasePlatformPermission.ClearStatuses();
+            lock (OpenedUris)
+            {
+                OpenedUris.Clear();
+            }
+
+            NetworkOverride = null;
+            Preferences.Clear();
+        }
+
         /// <summary>When set, Connectivity reports this instead of the machine's network (and raises its change event).</summary>
         public static NetworkAccess? NetworkOverride
         {

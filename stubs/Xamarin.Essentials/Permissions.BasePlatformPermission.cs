@@ -24,6 +24,8 @@ namespace Xamarin.Essentials
                 return Task.FromResult(status);
             }
 
+            internal static void ClearStatuses() => Statuses.Clear();
+
             public override bool ShouldShowRationale()
             {
                 return Statuses.TryGetValue(GetType(), out var status) && status == PermissionStatus.Denied;

@@ -42,6 +42,9 @@ namespace Express.Tests
         public TestPlatformProviderService Platform { get; }
         public TestSecureStoreService SecureStore { get; } = new TestSecureStoreService();
         public TestKeyValueStoreService KeyValueStore { get; } = new TestKeyValueStoreService();
+        /// <summary>Every log event of the app, as text.</summary>
+        public TestLogSink Log { get; } = new TestLogSink();
+
         public TestProcessHUDService Hud => (TestProcessHUDService)Mvx.IoCProvider.Resolve<IProcessHUDService>();
 
         public ExpressTestHost(Action<ExpressServer.ExpressStore> seed = null)
@@ -60,6 +63,17 @@ namespace Express.Tests
         }
 
         public T Resolve<T>() where T : class => Mvx.IoCProvider.Resolve<T>();
+
+        /// <summary>Signs the seeded user in through the app's authentication facade.</summary>
+        public async Task SignInAsync(string user = Seeds.User, string password = Seeds.Password)
+        {
+            var facade = Resolve<Express.Services.Facade.IAuthenticationFacade>();
+            var dataContext = Resolve<Express.Core.Services.Data.IDataContext>();
+            dataContext.SetValidDataContextUsageEvidence(new Evidence());
+            facade.DataContext = dataContext;
+            var response = await facade.SignIn(user, password);
+            Assert.True(response.Succeed, response.Error?.Message);
+        }
 
         /// <summary>Runs the app's start (AppStart) and waits until the first screen is shown.</summary>
         public async Task StartAsync()
@@ -81,11 +95,50 @@ namespace Express.Tests
             }
         }
 
-        /// <summary>Waits until a view model of the given type is on screen and returns it.</summary>
+        /// <summary>
+        /// Loads a view model the way a tab page or fragment of the app does and puts it on screen.
+        /// </summary>
+        public T LoadAndShow<T>(Action<T> viewCreated = null) where T : class, IMvxViewModel
+        {
+            var viewModel = Express.Extensions.MvxExtensions.LoadViewModel<T>(Resolve<IMvxViewModelLoader>());
+            viewCreated?.Invoke(viewModel);
+            Presenter.Show(new MvxViewModelInstanceRequest(viewModel)).GetAwaiter().GetResult();
+            return viewModel;
+        }
+
+        /// <summary>Awaits the task, failing with the app's log if it takes longer than the timeout.</summary>
+        public async Task Within(Task task, int timeoutMs = 15000)
+        {
+            if (await Task.WhenAny(task, Task.Delay(timeoutMs)) != task)
+            {
+                throw new TimeoutException("The task did not finish in time. Shown: "
+                    + string.Join(", ", Presenter.History.Select(v => v.GetType().Name)) + "\nLog:\n" + LogTail());
+            }
+
+            await task;
+        }
+
+        public string LogTail(int lines = 40)
+            => string.Join("\n", Log.Lines.Where(l => !l.StartsWith("Debug")).Reverse().Take(lines).Reverse());
+
+        /// <summary>Waits until a view model of the given type has been shown and returns the last one.</summary>
         public async Task<T> WaitFor<T>(int timeoutMs = 10000) where T : class
         {
-            await WaitUntil(() => Presenter.Shown.OfType<T>().Any(), timeoutMs);
-            return Presenter.Shown.OfType<T>().Last();
+            try
+            {
+                await WaitUntil(() => Presenter.History.OfType<T>().Any(), timeoutMs);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException($"{typeof(T).Name} was not shown. Shown: "
+                    + string.Join(", ", Presenter.History.Select(v => v.GetType().Name)) + "\nLog:\n" + LogTail());
+            }
+
+            return Presenter.History.OfType<T>().Last();
+        }
+
+        private class Evidence : IValidDataContextUsageEvidence
+        {
         }
 
         public void Dispose()
@@ -113,6 +166,8 @@ namespace Express.Tests
             {
                 var ioc = Mvx.IoCProvider;
                 ioc.RegisterSingleton<ILogger>(() => new LoggerConfiguration()
+                    .MinimumLevel.Verbose()
+                    .WriteTo.Sink(_host.Log)
                     .WriteTo.Logger(lc => lc.WriteTo.SQLite(ioc.Resolve<IDatabaseLoggerService>()))
                     .CreateLogger());
                 ioc.RegisterSingleton<IPresenterHelper>(_host.Presenter);
@@ -143,6 +198,14 @@ namespace Express.Tests
                 ioc.RegisterSingleton(NothingService.Create<IUserAgentService>());
             }
         }
+    }
+
+    public class TestLogSink : Serilog.Core.ILogEventSink
+    {
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+        public void Emit(Serilog.Events.LogEvent logEvent)
+            => Lines.Enqueue($"{logEvent.Level}: {logEvent.RenderMessage()} {logEvent.Exception}");
     }
 
     /// <summary>

@@ -15,9 +15,9 @@ namespace Express.Tests
                 await host.StartAsync();
 
                 await host.WaitFor<TourGetStartedViewModel>();
-                System.Console.WriteLine(string.Join("\n", host.Presenter.History.Select(s => s.GetType().Name)));
-                System.Console.WriteLine(string.Join("\n", host.Store.RequestLog));
-                System.Console.WriteLine(string.Join("\n", host.Hud.Shown));
+
+
+
                 Assert.IsType<ExtraSplashScreenViewModel>(host.Presenter.History.First());
             }
         }

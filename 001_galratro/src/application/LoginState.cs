@@ -12,6 +12,8 @@ namespace galratro.application
         AccountDeleted,
         PurposeNotAvailable,
         LoginSuccessful,
-        Failed
+        Failed,
+        // the state 005 routes to MainActivity (SplashActivity, LoginActivity); nothing in the core sets it yet
+        Arrived
     }
 }

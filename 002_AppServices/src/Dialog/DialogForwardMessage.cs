@@ -172,7 +172,7 @@ namespace AppServices.Dialog
         }
 
         /// <summary>
-        /// Both SnCode and FullName are taken from the unfiltered list at the clicked position.
+        /// Both SnCode and FullName are taken from the shown (filtered) list at the clicked position.
         /// </summary>
         private void LstForwardMessage_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
@@ -180,7 +180,7 @@ namespace AppServices.Dialog
             // selected at once.
             e.View.Selected = true;
             e.View.SetBackgroundResource(Resource.Drawable.ic_lblBorderGray);
-            AppUserForward userForward = listUserForward[e.Position];
+            AppUserForward userForward = adapter[e.Position];
             SnCode = userForward.SnCode;
             FullName = userForward.FullName;
         }

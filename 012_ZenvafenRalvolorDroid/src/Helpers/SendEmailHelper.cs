@@ -11,6 +11,12 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
         private const string SenderAddress = "report-sender@mail.example";
 
         /// <summary>
+        /// SMTP server; runs and tests point it at this machine (RALVOLOR_SMTP_HOST / RALVOLOR_SMTP_PORT).
+        /// </summary>
+        public static string SmtpHost = Environment.GetEnvironmentVariable("RALVOLOR_SMTP_HOST") ?? "smtp.mail.example";
+        public static int SmtpPort = int.TryParse(Environment.GetEnvironmentVariable("RALVOLOR_SMTP_PORT"), out var port) ? port : 25;
+
+        /// <summary>
         /// Holds the result of the last SendEmail call only; it stays false until a send succeeds.
         /// </summary>
         public bool IsSendMailSuccessfully { get; private set; }
@@ -21,7 +27,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
             try
             {
                 MailMessage mail = new MailMessage();
-                SmtpClient SmtpServer = new SmtpClient("smtp.mail.example");
+                SmtpClient SmtpServer = new SmtpClient(SmtpHost);
 
                 // Mail config
                 mail.From = new MailAddress(SenderAddress);
@@ -46,7 +52,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
                 }
 
                 //SET SERVER AND ACCOUNT
-                SmtpServer.Port = 25;
+                SmtpServer.Port = SmtpPort;
                 SmtpServer.Credentials = new System.Net.NetworkCredential(
                    SenderAddress.Length > 0 ? SenderAddress : string.Empty, "<SMTP_PASSWORD>", "mail.example");
                 SmtpServer.EnableSsl = true;

@@ -121,7 +121,13 @@ namespace Torlalor.Mobile.Model
         Maximum,
         Equal,
         NotEqual,
-        InRange
+        InRange,
+        // The kinds of test-record preconditions the preconditions screen names
+        EngineHoursDeltaFromLastTestRecord,
+        TimeSinceLastTestRecord,
+        DistanceSinceLastTestRecord,
+        ElapsedTime,
+        TotalEngineHours
     }
 
     public enum VariableArgumentTestStatus

@@ -405,7 +405,7 @@ namespace Torlalor.Mobile.Model
                 {
                     foreach (IXvdsCategory category in categories)
                     {
-                        var tripDatapoints = category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true);
+                        var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                         datapoints.AddRange(tripDatapoints);
                     }
                 }
@@ -415,7 +415,7 @@ namespace Torlalor.Mobile.Model
                     {
                         if (category.SymbolicName.StartsWith("TripData", StringComparison.OrdinalIgnoreCase))
                         {
-                            var tripDatapoints = category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true);
+                            var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                             datapoints.AddRange(tripDatapoints);
                         }
                     }
@@ -457,7 +457,7 @@ namespace Torlalor.Mobile.Model
             {
                 foreach (IXvdsCategory category in categories)
                 {
-                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true);
+                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                     datapoints.AddRange(tripDatapoints);
                 }
             }
@@ -480,7 +480,7 @@ namespace Torlalor.Mobile.Model
             {
                 foreach (IXvdsCategory category in categories)
                 {
-                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true);
+                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                     datapoints.AddRange(tripDatapoints);
                 }
             }
@@ -491,7 +491,7 @@ namespace Torlalor.Mobile.Model
                 categories = allCategories.Where(o => o.SymbolicName.StartsWith("Vehicle Info", StringComparison.Ordinal));
                 foreach (IXvdsCategory category in categories)
                 {
-                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true);
+                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                     datapoints.AddRange(tripDatapoints);
                 }
             }
@@ -688,7 +688,7 @@ namespace Torlalor.Mobile.Model
                 if (datapoint != null)
                 {
                     // Update the datapoint value.
-                    datapoint.UpdateAttributes(DatapointAttributes.Units);
+                    datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                     if (datapoint.IsValidValue)
                     {
                         return datapoint.Value;
@@ -951,7 +951,7 @@ namespace Torlalor.Mobile.Model
             if (datapoint != null)
             {
                 // Update the datapoint value.
-                datapoint.UpdateAttributes(DatapointAttributes.Units);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 if (datapoint.IsValidValue)
                 {
                     moduleModel.Model = datapoint.Value;
@@ -964,7 +964,7 @@ namespace Torlalor.Mobile.Model
             if (datapoint != null)
             {
                 // Update the datapoint value.
-                datapoint.UpdateAttributes(DatapointAttributes.Units);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 if (datapoint.IsValidValue)
                 {
                     moduleModel.SerialNumber = datapoint.Value;
@@ -981,7 +981,7 @@ namespace Torlalor.Mobile.Model
         /// <returns>The datapoints for the category.</returns>
         public List<IXvdsDatapoint> GetCategoryDatapointsWithValues(IXvdsCategory category)
         {
-            var datapointsForReturn = category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true).ToList();
+            var datapointsForReturn = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true).ToList();
 
             // The handler only logs; values reach the returned datapoints through the subscription
             // itself.

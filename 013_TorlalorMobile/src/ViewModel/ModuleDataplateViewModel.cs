@@ -173,7 +173,7 @@ namespace Torlalor.Mobile.ViewModel
                 if (category != null)
                 {
                     // Only datapoints carrying the Mdi or MilOn attributes are read.
-                    foreach (var datapoint in category.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Units, true, true))
+                    foreach (var datapoint in category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true))
                     {
                         datapoints.Add(new DatapointModel(datapoint));
                     }

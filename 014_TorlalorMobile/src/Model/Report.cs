@@ -31,7 +31,7 @@ namespace Torlalor.Mobile.Model
             float topMargin = Utilities.InchesToPoints(1.25f);
             float bottomMargin = Utilities.InchesToPoints(.75f);
 
-            iTextSharp.text.Document document = new iTextSharp.text.Document(PageSize.LETTER, leftMargin, leftMargin,
+            iTextSharp.text.Document document = new iTextSharp.text.Document(PageSize.Letter, leftMargin, leftMargin,
                 topMargin, bottomMargin);
             
             // File.OpenWrite does not truncate the file. If a longer file already exists at this
@@ -254,7 +254,7 @@ namespace Torlalor.Mobile.Model
         {
             PdfPCell cell = new PdfPCell();
             cell.Colspan = 2;
-            cell.BorderColor = Color.DARK_GRAY;
+            cell.BorderColor = Color.DarkGray;
             cell.BorderWidthLeft = 0;
             cell.BorderWidthTop = 0;
             cell.BorderWidthRight = 0;
@@ -363,7 +363,7 @@ namespace Torlalor.Mobile.Model
         private PdfPCell CreateTableHeaderCell()
         {
             PdfPCell cell = new PdfPCell();
-            cell.BackgroundColor = Color.DARK_GRAY;
+            cell.BackgroundColor = Color.DarkGray;
             cell.Border = 0;
             cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             cell.FixedHeight = 18;
@@ -404,7 +404,7 @@ namespace Torlalor.Mobile.Model
         private void DrawFaultModuleHeader(PdfPTable table, string column1Text, string column2Text)
         {
             var cell = new PdfPCell();
-            cell.BorderColor = Color.DARK_GRAY;
+            cell.BorderColor = Color.DarkGray;
             cell.BorderWidthLeft = 0;
             cell.BorderWidthTop = 0;
             cell.BorderWidthRight = 0;
@@ -448,7 +448,7 @@ namespace Torlalor.Mobile.Model
         private PdfPCell CreateModuleHeaderCell()
         {
             PdfPCell cell = new PdfPCell();
-            cell.BorderColor = Color.DARK_GRAY;
+            cell.BorderColor = Color.DarkGray;
             cell.BorderWidthTop = 0;
             cell.BorderWidthLeft = 0;
             cell.BorderWidthRight = 0;
@@ -549,12 +549,12 @@ namespace Torlalor.Mobile.Model
         /// </summary>
         static Report()
         {
-            _headerFont = new Font(Font.HELVETICA, 13, Font.BOLD, Color.BLACK);
-            _contentFont = new Font(Font.HELVETICA, 10, Font.NORMAL, Color.BLACK);
-            _contentBoldFont = new Font(Font.HELVETICA, 10, Font.BOLD, Color.BLACK);
-            _columnHeaderFont = new Font(Font.HELVETICA, 11, Font.BOLD, GrayColor.GRAYBLACK);
-            _columnHeaderFontLarge = new Font(Font.HELVETICA, 11, Font.BOLD, GrayColor.GRAYWHITE);
-            _footerFont = new Font(Font.HELVETICA, 6, Font.NORMAL, Color.BLACK);
+            _headerFont = new Font(Font.HELVETICA, 13, Font.BOLD, Color.Black);
+            _contentFont = new Font(Font.HELVETICA, 10, Font.NORMAL, Color.Black);
+            _contentBoldFont = new Font(Font.HELVETICA, 10, Font.BOLD, Color.Black);
+            _columnHeaderFont = new Font(Font.HELVETICA, 11, Font.BOLD, GrayColor.Grayblack);
+            _columnHeaderFontLarge = new Font(Font.HELVETICA, 11, Font.BOLD, GrayColor.Graywhite);
+            _footerFont = new Font(Font.HELVETICA, 6, Font.NORMAL, Color.Black);
         }
     }
 }

@@ -19,6 +19,19 @@ namespace Express.Extensions
 
         public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
+        /// <summary>
+        /// The common beginning of both texts, e.g. "(405) 5" and "(405) 55" give "(405) 5".
+        /// </summary>
+        public static string Intersection(this string value, string other)
+        {
+            if (value == null || other == null)
+                return string.Empty;
+            var length = 0;
+            while (length < value.Length && length < other.Length && value[length] == other[length])
+                length++;
+            return value.Substring(0, length);
+        }
+
         public static bool IsNullOrWhiteSpace(this string value) => string.IsNullOrWhiteSpace(value);
 
         /// <summary>

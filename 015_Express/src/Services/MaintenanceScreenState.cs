@@ -7,9 +7,6 @@ namespace Express.Services
     {
         Show,
         Hide,
-        Update,
-        Maintenance,
-        PreMaintenance,
-        Modal
+        Update
     }
 }

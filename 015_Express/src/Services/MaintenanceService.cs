@@ -168,7 +168,7 @@ namespace Express.Services
                 {
                     // The screen state comes from IsInMaintenanceMode, not from which field was
                     // on, so this flag must be set before the check is meaningful.
-                    var screenState = IsInMaintenanceMode ? MaintenanceScreenState.Maintenance : MaintenanceScreenState.PreMaintenance;
+                    var screenState = IsInMaintenanceMode ? MaintenanceScreenState.Update : MaintenanceScreenState.Show;
                     maintenanceWithParametersMessage = new MaintenanceWithParametersMessage(this).BuildMaintenanceParameters(maintenanceObject, screenState);
                 }
                 else
@@ -191,7 +191,7 @@ namespace Express.Services
 
         private MaintenanceWithParametersMessage CreateDefaultMessage()
         {
-            var screenState = IsInMaintenanceMode ? MaintenanceScreenState.Maintenance : MaintenanceScreenState.PreMaintenance;
+            var screenState = IsInMaintenanceMode ? MaintenanceScreenState.Update : MaintenanceScreenState.Show;
             return new MaintenanceWithParametersMessage(this).BuildMaintenanceParametersDefault(screenState);
         }
 

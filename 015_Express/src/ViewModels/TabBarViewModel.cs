@@ -263,7 +263,7 @@ namespace Express.ViewModels
 
             try
             {
-                if (message.MaintenanceScreenState == MaintenanceScreenState.Modal)
+                if (message.MaintenanceScreenState == MaintenanceScreenState.Show)
                 {
                     await this.ShowViewModelAsModalWithCustomParameters<MaintenanceScreenViewModel>(message.ToViewModelMessage());
                 }

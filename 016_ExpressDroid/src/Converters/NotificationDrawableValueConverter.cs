@@ -22,11 +22,11 @@ namespace Express.Droid.Converters
             {
                 case NotificationType.MessageReceived:
                     return Resource.Drawable.ic_message;
-                case NotificationType.JobCreated:
-                case NotificationType.JobUpdated:
-                case NotificationType.AcceptedForJob:
-                case NotificationType.TimesheetApproved:
-                case NotificationType.JobClosed:
+                case NotificationType.JobRecommendation:
+                case NotificationType.JobUpdate:
+                case NotificationType.UserAssigned:
+                case NotificationType.TimesheetDecision:
+                case NotificationType.JobIsFilled:
                     return Resource.Drawable.ic_job;
                 case NotificationType.SubscriptionChargeFailure:
                     return Resource.Drawable.ic_billing;

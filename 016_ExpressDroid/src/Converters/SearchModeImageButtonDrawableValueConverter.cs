@@ -12,7 +12,7 @@ namespace Express.Droid.Converters
         protected override Drawable Convert(SearchMode searchMode, Type targetType, object parameter, CultureInfo culture)
         {
             // People shows the person icon; every other mode shows the business icon.
-            return searchMode == SearchMode.People ? Application.Context.GetDrawable(Resource.Drawable.ic_person) :
+            return searchMode == SearchMode.Jobs ? Application.Context.GetDrawable(Resource.Drawable.ic_person) :
                 Application.Context.GetDrawable(Resource.Drawable.ic_business_purple);
         }
     }

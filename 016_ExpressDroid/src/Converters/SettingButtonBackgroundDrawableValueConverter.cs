@@ -15,9 +15,9 @@ namespace Express.Droid.Converters
             // one.
             switch (value)
             {
-                case ProfileSettingButtonViewModel.ButtonType.Top:
+                case ProfileSettingButtonViewModel.ButtonType.DefaultGray:
                     return Application.Context.GetDrawable(Resource.Drawable.profile_top_button_background);
-                case ProfileSettingButtonViewModel.ButtonType.Bottom:
+                case ProfileSettingButtonViewModel.ButtonType.RemoveRed:
                     return Application.Context.GetDrawable(Resource.Drawable.profile_bottom_button_background);
                 default:
                     return Application.Context.GetDrawable(Resource.Drawable.profile_top_button_background);

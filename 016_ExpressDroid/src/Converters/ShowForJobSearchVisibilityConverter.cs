@@ -14,9 +14,9 @@ namespace Express.Droid.Converters
             // the view.
             if (reverseParameter != null)
             {
-                return value == SearchMode.People ? ViewStates.Visible : ViewStates.Gone;
+                return value == SearchMode.Jobs ? ViewStates.Visible : ViewStates.Gone;
             }
-            return value == SearchMode.Companies ? ViewStates.Visible : ViewStates.Gone;
+            return value == SearchMode.Offices ? ViewStates.Visible : ViewStates.Gone;
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Android.Content;
 using Android.Graphics.Drawables;
-using Express.ColorConvert;
 using Express.Configuration;
 using Express.Droid;
 using MvvmCross.Converters;

@@ -127,7 +127,7 @@ namespace Express.Droid.CustomControls
 
             switch (state)
             {
-                case DialogState.Warning:
+                case DialogState.FriendlyMessage:
                     _ivWarning.Visibility = ViewStates.Visible;
                     SetErrorMessageTextView(errorMessage);
                     ConfigureDismissButton();
@@ -146,17 +146,17 @@ namespace Express.Droid.CustomControls
                         _ivWarning.Visibility = ViewStates.Visible;
                     }
                     break;
-                case DialogState.Success:
+                case DialogState.Ok:
                     _ivOk.Visibility = ViewStates.Visible;
                     SetConfirmButton();
                     break;
-                case DialogState.Wait:
+                case DialogState.Spinner:
                     // Wait cannot be cancelled by the user, and it keeps that setting for later
                     // states that do not set it again.
                     SetCancelable(false);
                     _progressBar.Visibility = ViewStates.Visible;
                     break;
-                case DialogState.Default:
+                case DialogState.Dismiss:
                     _ivWarning.Visibility = ViewStates.Visible;
                     SetConfirmButton();
                     break;

@@ -60,9 +60,9 @@ namespace Express.Droid.CustomControls
             // NumberPassword changes it.
             switch (KeyboardType)
             {
-                case SoftKeyboardType.TextPassword:
+                case SoftKeyboardType.Qwerty:
                     break;
-                case SoftKeyboardType.NumberPassword:
+                case SoftKeyboardType.Number:
                     etPasswordField.SetRawInputType(Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberVariationPassword);
                     break;
             }

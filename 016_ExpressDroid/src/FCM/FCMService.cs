@@ -39,7 +39,7 @@ namespace Express.Droid.FCM
             }
             catch
             {
-                Log.Error(Tag, "Can't resolve ILogger");
+                Android.Util.Log.Error(Tag, "Can't resolve ILogger");
             }
 
             try
@@ -48,7 +48,7 @@ namespace Express.Droid.FCM
             }
             catch
             {
-                Log.Error(Tag, "Can't resolve INotificationFactory");
+                Android.Util.Log.Error(Tag, "Can't resolve INotificationFactory");
             }
 
             try
@@ -57,13 +57,13 @@ namespace Express.Droid.FCM
             }
             catch
             {
-                Log.Error(Tag, "Can't resolve INotificationService");
+                Android.Util.Log.Error(Tag, "Can't resolve INotificationService");
             }
         }
 
         public override void OnMessageReceived(RemoteMessage message)
         {
-            Log.Info("FCM", $"Push notification received. Data: {message.Data}.");
+            Android.Util.Log.Info("FCM", $"Push notification received. Data: {message.Data}.");
 
             // Payload key "data". When it is missing, data stays null and the message is only
             // logged.

@@ -5,21 +5,15 @@ using System.Threading.Tasks;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Sysalin.Library.Droid.Metadata;
-using Sysalin.Library.Droid.Presenters;
-using Express.Droid.Animations;
 using Express.Droid.Views;
 using Express.Messages;
 using Express.Models.Enums;
 using Express.Droid.Presenters;
 using Express.Extensions;
 using Express.Services;
-using Express.Services.EventBrite;
-using Express.Services.StaticData;
 using Express.ViewModels;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Droid.Copied.Resources;
 using AndroidX.Fragment.App;
 using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 
@@ -84,7 +78,7 @@ namespace Express.Droid.Fragments
             get => _isDeviceAuthVisible;
             set
             {
-                if (value == AuthVisibilityEnum.NotSet)
+                if (value == AuthVisibilityEnum.Undefined)
                 {
                     return;
                 }
@@ -93,12 +87,12 @@ namespace Express.Droid.Fragments
 
                 var isAuthViewAdded = IsAuthViewInStack();
 
-                if (!isAuthViewAdded && _isDeviceAuthVisible == AuthVisibilityEnum.Visible)
+                if (!isAuthViewAdded && _isDeviceAuthVisible == AuthVisibilityEnum.Show)
                 {
                     AddDeviceAuthView();
                 }
 
-                if (isAuthViewAdded && _isDeviceAuthVisible == AuthVisibilityEnum.Hidden)
+                if (isAuthViewAdded && _isDeviceAuthVisible == AuthVisibilityEnum.Hide)
                 {
                     RemoveDeviceAuthView();
                 }

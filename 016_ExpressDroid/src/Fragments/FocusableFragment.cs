@@ -10,13 +10,10 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
-using Sysalin.Library.Droid.EventArgs;
 using Express.Droid.CustomControls;
 using Express.Interfaces;
 using Express.ViewModels;
-using Express.Droid.Animations;
 using Express.Droid.Presenters;
-using MvvmCross.Droid.Copied.Binding;
 using System;
 using System.Collections.Generic;
 

@@ -96,11 +96,11 @@ namespace Express.Droid.Fragments
 
             if (savePickerDate)
             {
-                ViewModel?.MonthYearPickerViewModel?.DoneCommand?.Execute();
+                ViewModel?.MonthYearPickerViewModel?.DoneCommand?.Execute(null);
                 return;
             }
 
-            ViewModel?.MonthYearPickerViewModel?.CancelCommand?.Execute();
+            ViewModel?.MonthYearPickerViewModel?.CancelCommand?.Execute(null);
         }
 
         /// <summary>

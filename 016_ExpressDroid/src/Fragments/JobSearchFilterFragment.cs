@@ -12,7 +12,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
-using Express.Droid.Animations;
 using Express.Droid.Presenters;
 using Express.ViewModels.Search;
 using Java.Lang;
@@ -151,14 +150,14 @@ namespace Express.Droid.Fragments
                 // animation.
                 if (args.ActionId is ImeAction.Done)
                 {
-                    ViewModel.ApplyFilterCommand.Execute();
+                    ViewModel.ApplyFilterCommand.Execute(null);
                 }
             };
             _editTextLocation.EditorAction += (sender, args) =>
             {
                 if (args.ActionId is ImeAction.Done)
                 {
-                    ViewModel.ApplyFilterCommand.Execute();
+                    ViewModel.ApplyFilterCommand.Execute(null);
                 }
             };
 

@@ -16,7 +16,7 @@ namespace Express.Droid.Helpers
         /// Returns the first result's marker shifted left when it is on screen, and otherwise a
         /// point left of the map centre.
         /// </summary>
-        public Point GetFirstMarkerPosition(GoogleMap map, SearchMode searchMode, IEnumerable<ISearchResponseViewModel> responses, Resources resources)
+        public Point GetFirstMarkerPosition(GoogleMap map, SearchMode searchMode, IEnumerable<ISearchResponseViewModel> responses, Android.Content.Res.Resources resources)
         {
             // The offset dimension is turned from pixels back into dp.
             var pixels = (int) (resources.GetDimension(Resource.Dimension.map_marker_x_y_offset) / resources.DisplayMetrics.Density);

@@ -20,7 +20,7 @@ namespace Express.Droid.Helpers
         private const int Success = 0;
         private const int ServiceVersionUpdateRequired = 2;
 
-        public static bool CheckIfCanShowMapAndShowWarningIfNot(Context context)
+        public static bool CheckIfCanShowMapAndShowWarningIfNot(this Context context)
         {
             var hudService = Mvx.IoCProvider.Resolve<IProcessHUDService>();
             // A map is allowed only when services are present and need no update.

@@ -10,13 +10,22 @@ namespace Express.Droid.Presenters
         /// </summary>
         public bool ForceReplacement { get; set; }
 
+        public bool IsModal { get; }
+
+        public bool PresentFullscreen { get; }
+
+        public bool ShowWhenShowingBottomNavigation { get; }
+
         /// <summary>
         /// The third argument adds the screen to the back stack; the host is the TabBarViewModel
         /// view.
         /// </summary>
-        public ExpressTabBarMvxModalAttribute(bool forceReplacement = false) : base(typeof(TabBarViewModel), 2131362449, true)
+        public ExpressTabBarMvxModalAttribute(bool forceReplacement = false, bool isModal = true, bool presentFullscreen = true, bool showWhenShowingBottomNavigation = false) : base(typeof(TabBarViewModel), 2131362449, true)
         {
             ForceReplacement = forceReplacement;
+            IsModal = isModal;
+            PresentFullscreen = presentFullscreen;
+            ShowWhenShowingBottomNavigation = showWhenShowingBottomNavigation;
         }
     }
 }

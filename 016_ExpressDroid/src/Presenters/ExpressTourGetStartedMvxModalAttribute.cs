@@ -7,13 +7,22 @@ namespace Express.Droid.Presenters
     {
         public bool ForceReplacement { get; set; }
 
+        public bool IsModal { get; }
+
+        public bool PresentFullscreen { get; }
+
+        public bool ShowWhenShowingBottomNavigation { get; }
+
         /// <summary>
         /// The third argument adds the screen to the back stack; the host is the
         /// TourGetStartedViewModel view.
         /// </summary>
-        public ExpressTourGetStartedMvxModalAttribute(bool forceReplacement = false) : base(typeof(TourGetStartedViewModel), 2131362708, true)
+        public ExpressTourGetStartedMvxModalAttribute(bool forceReplacement = false, bool isModal = true, bool presentFullscreen = true, bool showWhenShowingBottomNavigation = false) : base(typeof(TourGetStartedViewModel), 2131362708, true)
         {
             ForceReplacement = forceReplacement;
+            IsModal = isModal;
+            PresentFullscreen = presentFullscreen;
+            ShowWhenShowingBottomNavigation = showWhenShowingBottomNavigation;
         }
     }
 }

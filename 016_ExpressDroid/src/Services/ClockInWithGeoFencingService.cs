@@ -32,7 +32,7 @@ namespace Express.Droid.Services
 				{
 					// Both permission and services are present, so clock-in goes on with no
 					// prompt.
-					return HandleLocationResult.Continue;
+					return HandleLocationResult.Available;
 				}
 				else
 				{

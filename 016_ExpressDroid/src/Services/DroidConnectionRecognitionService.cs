@@ -20,7 +20,7 @@ namespace Express.Droid.Services
             // network throws.
             if (ni.Type != ConnectivityType.Mobile)
             {
-                return CellularNetworkType.Wifi;
+                return CellularNetworkType.None;
             }
 
             // The radio technology is read only for mobile connections.
@@ -39,19 +39,19 @@ namespace Express.Droid.Services
                     return CellularNetworkType.Ehrpd;
 
                 case NetworkType.Evdo0:
-                    return CellularNetworkType.EvdoR0;
+                    return CellularNetworkType.Evdo0;
 
                 case NetworkType.EvdoA:
-                    return CellularNetworkType.EvdoRevA;
+                    return CellularNetworkType.EvdoA;
 
                 case NetworkType.EvdoB:
-                    return CellularNetworkType.EvdoRevB;
+                    return CellularNetworkType.EvdoB;
 
                 case NetworkType.Gprs:
                     return CellularNetworkType.Gprs;
 
                 case NetworkType.Gsm:
-                    return CellularNetworkType.Unknown;
+                    return CellularNetworkType.Other;
 
                 case NetworkType.Hsdpa:
                     return CellularNetworkType.Hsdpa;
@@ -66,23 +66,23 @@ namespace Express.Droid.Services
                     return CellularNetworkType.Hsupa;
 
                 case NetworkType.Iden:
-                    return CellularNetworkType.Idene;
+                    return CellularNetworkType.Iden;
 
                 case NetworkType.Iwlan:
-                    return CellularNetworkType.Unknown;
+                    return CellularNetworkType.Other;
 
                 case NetworkType.Lte:
                     return CellularNetworkType.Lte;
 
                 case NetworkType.OneXrtt:
-                    return CellularNetworkType.Cdma1x;
+                    return CellularNetworkType.OneXrtt;
 
                 case NetworkType.TdScdma:
                     return CellularNetworkType.Cdma;
 
                 // Radio types not listed above count as Unknown.
                 default:
-                    return CellularNetworkType.Unknown;
+                    return CellularNetworkType.Other;
             }
         }
     }

@@ -46,18 +46,18 @@ namespace Express.Droid.Services
         public SendEmailStatus SendEmail(string emailAddress, string subject = null)
         {
             if (!_platformProviderService.IsMailClientSupported())
-                return SendEmailStatus.NotSupported;
+                return SendEmailStatus.EmailNotSupported;
 
             Uri uri = CreateDroidUri.CreateMailUri(emailAddress, subject);
             if (uri == null)
-                return SendEmailStatus.InvalidAddress;
+                return SendEmailStatus.NoPhoneOrEmailMessage;
 
             // The SendTo action with a mailto-style URI limits the choice to e-mail apps.
             Intent intent = new Intent(Intent.ActionSendto);
             intent.SetData(uri);
             intent.SetFlags(ActivityFlags.NewTask);
             Android.App.Application.Context.StartActivity(intent);
-            return SendEmailStatus.Success;
+            return SendEmailStatus.EmailHasBeenSentSuccessfully;
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using Express.Droid.Presenters;
 using MvvmCross.Platforms.Android.Presenters;
-using INavigationService = Express.Interfaces.INavigationService;
 using Express.Interfaces;
 using Serilog;
 using Express.Droid.Views;

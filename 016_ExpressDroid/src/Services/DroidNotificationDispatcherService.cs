@@ -34,13 +34,13 @@ namespace Express.Droid.Services
 
         public void IncreaseTabBarNotificationMessageBadge(int numberOfMessages)
         {
-            _messenger.Publish(new TabBarBadgeMessage(this, TabBarSectionMessage.TabBarSections.More, numberOfMessages));
+            _messenger.Publish(new TabBarBadgeMessage(this, TabBarSectionMessage.TabBarSections.Messages, numberOfMessages));
         }
 
         public void HandleNotificationAction(INotificationWithPayload notification)
         {
             _presenter.CloseModalFlow();
-            _messenger.Publish(new TabBarSectionMessage(this, TabBarSectionMessage.TabBarSections.More, true));
+            _messenger.Publish(new TabBarSectionMessage(this, TabBarSectionMessage.TabBarSections.Messages, true));
         }
 
         public void DispatchLocalNotificationWithPayload(INotificationWithPayload notificationContent, string data)

@@ -1,10 +1,8 @@
 using Android.Runtime;
 using Android.Views;
 using MvvmCross.Binding.BindingContext;
-using Express.Droid.Binding.Converters;
 using Express.Droid.CustomControls;
 using Express.Droid.Fragments;
-using Express.Droid.Interfaces;
 using Express.Droid.Presenters;
 using Express.ViewModels;
 using Express.ViewModels.Profile;

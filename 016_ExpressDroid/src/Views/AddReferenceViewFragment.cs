@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
-using Express.Droid.Binding.Converters;
 using Express.Droid.CustomControls;
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;

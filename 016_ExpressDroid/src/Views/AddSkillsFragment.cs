@@ -8,7 +8,6 @@ using MvvmCross.Droid.Support.V7.RecyclerView;
 using MvvmCross.WeakSubscription;
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;
-using Express.Localization;
 using Express.ViewModels;
 using System.ComponentModel;
 using System.Linq;
@@ -31,7 +30,7 @@ namespace Express.Droid.Views
             {
                 // The ViewModel must already exist here, because the layout depends on its
                 // AddSkillType.
-                return ViewModel.AddSkillType == AddSkillsViewModel.AddSkillsViewType.SkillList
+                return ViewModel.AddSkillType == AddSkillsViewModel.AddSkillsViewType.AddSkillsJobApply
                     ? Resource.Layout.fragment_skillslist
                     : Resource.Layout.fragment_myskillslist;
             }

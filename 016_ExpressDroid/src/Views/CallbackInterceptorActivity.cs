@@ -34,7 +34,7 @@ namespace Express.Droid.Views
 			Mvx.IoCProvider.Resolve<MvvmCross.Plugin.Messenger.IMvxMessenger>()
 					.Publish(new IdentityModelMessage(this, Intent.DataString, BrowserResultType.Success));
 			// Only the presence of the key decides the route; its stored value is never inspected.
-			var i = Mvx.IoCProvider.Resolve<IKeyValueStoreService>().TryGetValueForKey<string>("TourComplete", out var isTourCompleted)
+			var i = Mvx.IoCProvider.Resolve<IKeyValueStoreService>().TryGetValueForKey("TourComplete", out var isTourCompleted)
 							? new Intent(this, typeof(TabBarView))
 							: new Intent(this, typeof(TourGetStartedView));
 			StartActivity(i);

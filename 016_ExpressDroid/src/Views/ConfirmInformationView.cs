@@ -17,7 +17,7 @@ namespace Express.Droid.Views
     public class ConfirmInformationView : BaseFragment<ConfirmInformationViewModel>
     {
         private View _saveButton;
-        private CustomControls.InvalidatingScrollView _scrollView;
+        private Droid.CustomControls.InvalidatingScrollView _scrollView;
 
         protected override int FragmentId => Resource.Layout.confirm_information;
 
@@ -26,7 +26,7 @@ namespace Express.Droid.Views
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
             _saveButton = view.FindViewById(Resource.Id.save_button);
-            _scrollView = view.FindViewById<CustomControls.InvalidatingScrollView>(Resource.Id.confirmInformationView);
+            _scrollView = view.FindViewById<Droid.CustomControls.InvalidatingScrollView>(Resource.Id.confirmInformationView);
 
             // A weak subscription avoids the button keeping this fragment alive through its click
             // handler.

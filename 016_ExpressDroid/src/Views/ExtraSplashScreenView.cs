@@ -16,7 +16,6 @@ using Express.Services.Dialog.Parameters;
 using Express.ViewModels;
 
 using MvvmCross;
-using MvvmCross.Droid.Views.Attributes;
 
 namespace Express.Droid.Views
 {
@@ -89,7 +88,7 @@ namespace Express.Droid.Views
       if (GoogleApiAvailability.Instance.IsUserResolvableError(errorCode))
       {
         _logger.Error("GoogleApiAvailability UserResolvableError");
-        await _processHudService.ShowDialogDismissibleOnlyByUserAsync(new AsyncOkDialogParameters(Express.Resources.General.UpdateOfGooglePlayServicesProviderFailed) { Type = DialogState.Normal }, ExtraSplashScreenViewModel.SplashScreenDialogId);
+        await _processHudService.ShowDialogDismissibleOnlyByUserAsync(new AsyncOkDialogParameters(Express.Resources.General.UpdateOfGooglePlayServicesProviderFailed) { Type = DialogState.FriendlyMessage }, ExtraSplashScreenViewModel.SplashScreenDialogId);
       }
       else
       {

@@ -6,7 +6,6 @@ using Express.Droid.Fragments;
 using Express.Droid.Fragments.Interfaces;
 using Express.Droid.Presenters;
 using Express.ViewModels.Search;
-using MvvmCross.Droid.Views.Attributes;
 
 namespace Express.Droid.Views
 {

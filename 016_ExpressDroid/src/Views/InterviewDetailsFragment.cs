@@ -2,12 +2,10 @@ using Android.OS;
 using Android.Runtime;
 
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Droid.Views.Attributes;
 using MvvmCross.Plugin.Messenger;
 
 
 using Android.Views;
-using Express.Common;
 using Express.Messages;
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;

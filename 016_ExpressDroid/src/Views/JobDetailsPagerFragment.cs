@@ -6,7 +6,6 @@ using Express.Droid.Adapters;
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;
 using Express.ViewModels.Search;
-using MvvmCross.Droid.Views.Attributes;
 using System.Threading.Tasks;
 
 namespace Express.Droid.Views

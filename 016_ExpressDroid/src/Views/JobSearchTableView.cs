@@ -8,16 +8,13 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using MvvmCross.Binding;
 using MvvmCross.Droid.Support.V7.RecyclerView;
-using MvvmCross.Droid.Views.Attributes;
 using MvvmCross.Plugin.Messenger;
 
 
-using Express.Common;
 using Express.Droid.Adapters;
 using Express.Droid.Callbacks;
 using Express.Droid.Fragments;
 using Express.Droid.Helpers;
-using Express.Droid.Interfaces;
 using Express.Droid.Presenters;
 using Express.Messages;
 using Express.Models.Shared;
@@ -107,7 +104,7 @@ namespace Express.Droid.Views
     public float ListViewFirstCellHeight(SearchMode searchMode)
     {
       // Fixed first-row heights, with office rows being taller than job rows.
-      return searchMode == SearchMode.Office ? 137 : 125;
+      return searchMode == SearchMode.Offices ? 137 : 125;
     }
 
 
@@ -143,7 +140,7 @@ namespace Express.Droid.Views
           break;
       }
 
-      messenger.Publish(new BottomActionsMessage(this, BottomAction.SearchAndRemove, removedItem ));
+      messenger.Publish(new BottomActionsMessage(this, BottomAction.SwipeDelete, removedItem ));
     }
 
     private void HideRemoveContextButton()

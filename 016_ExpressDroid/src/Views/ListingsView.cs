@@ -23,7 +23,7 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Com.Google.Maps.Android.UI;
 using Express.Configuration;
-using Express.Configuration.AnalyticsConstants;
+using static Express.Configuration.AnalyticsConstants;
 using Express.Droid.Callbacks;
 using Express.Droid.Clustering;
 using Express.Droid.Converters;
@@ -426,7 +426,7 @@ namespace Express.Droid.Views
 
             // Office pins are added without clearing earlier ones. Callers clear the map first
             // through UpdateMapLayout.
-            if (ViewModel.SearchMode == SearchMode.Office)
+            if (ViewModel.SearchMode == SearchMode.Offices)
             {
                 foreach (var responsePoint in Offices)
                 {
@@ -467,14 +467,14 @@ namespace Express.Droid.Views
             {
                 switch (cluster.ClusterType)
                 {
-                    case ClusterType.NewCluster:
-                    case ClusterType.ConvertedItem:
+                    case ClusterType.ToCreate:
+                    case ClusterType.ToCreateWithAnimation:
                         CreateCluster(cluster);
                         break;
-                    case ClusterType.UpdatedCluster:
+                    case ClusterType.NeedUpdate:
                         UpdateCluster(cluster);
                         break;
-                    case ClusterType.RemovedItem:
+                    case ClusterType.ToDestroy:
                         DestroyCluster(cluster);
                         break;
                 }
@@ -497,7 +497,7 @@ namespace Express.Droid.Views
 
             // A converted item slides from its route start to its end. New clusters appear in
             // place without animation.
-            if (cluster.ClusterType == ClusterType.ConvertedItem)
+            if (cluster.ClusterType == ClusterType.ToCreateWithAnimation)
             {
                 AnimateCluster(cluster, marker, null);
             }
@@ -599,7 +599,7 @@ namespace Express.Droid.Views
             {
                 // No hint is placed while the list is animating back to the map or while the
                 // keyword fields are hidden.
-                if (ViewModel.CurrentMapState == MapState.ListToMapTransition || !ViewModel.ShowSearchFields)
+                if (ViewModel.CurrentMapState == MapState.Conroll || !ViewModel.ShowSearchFields)
                 {
                     return null;
                 }
@@ -706,7 +706,7 @@ namespace Express.Droid.Views
 
             ViewModel.ClusterPositionProvider = () =>
             {
-                if (ViewModel.CurrentMapState == MapState.ListToMapTransition ||
+                if (ViewModel.CurrentMapState == MapState.Conroll ||
                     ViewModel.AllResponses == null ||
                     _map == null)
                 {
@@ -817,17 +817,17 @@ namespace Express.Droid.Views
                     // The map state moves between resting and transition states in pairs: Listings
                     // to ListToMapTransition, and Office to OfficeListToMapTransition. Collapsing
                     // reverses these.
-                    if (ViewModel.CurrentMapState == MapState.Listings)
+                    if (ViewModel.CurrentMapState == MapState.Minimized)
                     {
-                        ViewModel.CurrentMapState = MapState.ListToMapTransition;
+                        ViewModel.CurrentMapState = MapState.Conroll;
                     }
 
-                    if (ViewModel.CurrentMapState == MapState.Office)
+                    if (ViewModel.CurrentMapState == MapState.OfficeMinimized)
                     {
-                        ViewModel.CurrentMapState = MapState.OfficeListToMapTransition;
+                        ViewModel.CurrentMapState = MapState.OffictConroll;
                     }
 
-                    Tracker.TrackUserFlow(UserFlowAction.MapListingsOpenList);
+                    Tracker.TrackUserFlow(UserFlowAction.RevealedJobListing);
                 }
 
                 _listingsFragment.ScrollToTop();
@@ -845,14 +845,14 @@ namespace Express.Droid.Views
                 _searchKeywordsEditText.Background = _searchKeywordsEditTextBackground;
                 _searchKeywordsEditText.SetTextSize(ComplexUnitType.Px, Resources.GetDimension(Resource.Dimension.search_fragment_keywords_text_size));
 
-                if (ViewModel.CurrentMapState == MapState.ListToMapTransition)
+                if (ViewModel.CurrentMapState == MapState.Conroll)
                 {
-                    ViewModel.CurrentMapState = MapState.Listings;
+                    ViewModel.CurrentMapState = MapState.Minimized;
                 }
 
-                if (ViewModel.CurrentMapState == MapState.OfficeListToMapTransition)
+                if (ViewModel.CurrentMapState == MapState.OffictConroll)
                 {
-                    ViewModel.CurrentMapState = MapState.Office;
+                    ViewModel.CurrentMapState = MapState.OfficeMinimized;
                 }
 
                 // List scrolling is enabled only while the sheet is open, so drags on the
@@ -913,8 +913,8 @@ namespace Express.Droid.Views
             // current level, so only the first job-search centering derives a zoom from the
             // distance.
             if (ViewModel.LastZoomLevel != -1 ||
-                ViewModel.CurrentMapState == MapState.Office ||
-                ViewModel.CurrentMapState == MapState.OfficeListToMapTransition)
+                ViewModel.CurrentMapState == MapState.OfficeMinimized ||
+                ViewModel.CurrentMapState == MapState.OffictConroll)
             {
                 return;
             }
@@ -1059,13 +1059,13 @@ namespace Express.Droid.Views
         {
             switch (obj.NextAction)
             {
-                case ListingsChangeMessage.ListingsAction.CollapseList:
+                case ListingsChangeMessage.ListingsAction.HideTable:
                     _bottomSheetListView.State = BottomSheetBehavior.StateCollapsed;
                     break;
-                case ListingsChangeMessage.ListingsAction.ExpandList:
+                case ListingsChangeMessage.ListingsAction.ShowTable:
                     _bottomSheetListView.State = BottomSheetBehavior.StateExpanded;
                     break;
-                case ListingsChangeMessage.ListingsAction.BackFromDetail:
+                case ListingsChangeMessage.ListingsAction.DeselectPin:
                     if (ViewModel.IsOnOfficeSearchMode)
                     {
                         UpdateOfficeMarker(_selectedMarker, false);
@@ -1198,7 +1198,7 @@ namespace Express.Droid.Views
         {
             if (reason == GoogleMap.OnCameraMoveStartedReasonGesture)
             {
-                Tracker.TrackUserFlow(UserFlowAction.MapListingsMoveMap, Enum.GetName(typeof(UserFlowAction), UserFlowAction.MapListingsMoveMap));
+                Tracker.TrackUserFlow(UserFlowAction.MovedMap, Enum.GetName(typeof(UserFlowAction), UserFlowAction.MovedMap));
             }
         }
 

@@ -1,6 +1,5 @@
 using Android.Runtime;
 
-using MvvmCross.Droid.Views.Attributes;
 
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Express.Droid.Fragments;
-using Express.Droid.Models;
 using Express.ViewModels.MyJobs;
 using MvvmCross.Platforms.Android.Binding;
 

@@ -14,11 +14,11 @@ using AndroidX.ViewPager.Widget;
 using Express.Core;
 using Express.Droid.Adapters;
 using Express.Droid.Fragments;
-using Express.Droid.Models;
 using Express.Droid.Presenters;
 using Express.Droid.Views.CustomControls;
 using Express.Droid.Views.MyJob;
 using Express.ViewModels.MyJobs;
+using Express.ViewModels;
 using Google.Android.Material.Tabs;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.IoC;
@@ -92,7 +92,7 @@ namespace Express.Droid.Views
             _viewPager = _myJobsView.FindViewById<CustomViewPager>(Resource.Id.my_jobs_view_pager);
             _pageTabs = _myJobsView.FindViewById<TabLayout>(Resource.Id.tabs);
 
-            if (MyJobMode == MyJobMode.Interview)
+            if (MyJobMode == MyJobMode.AsInterviewView)
             {
                 _myJobStrategy = new MyJobAsInterviewStrategy(ViewModel);
             }
@@ -140,7 +140,7 @@ namespace Express.Droid.Views
                 ViewModel.UpdateSelection((MyJobState)e.Position);
             };
 
-            if (MyJobMode != MyJobMode.Interview)
+            if (MyJobMode != MyJobMode.AsInterviewView)
             {
                 // Map updates assume the location tab is at index 2, which exists only outside
                 // interview mode.
@@ -167,7 +167,7 @@ namespace Express.Droid.Views
                     .SetTag("DetailsTab")
                     .SetIcon(Resource.Drawable.ic_details);
 
-            if (MyJobMode != MyJobMode.Interview)
+            if (MyJobMode != MyJobMode.AsInterviewView)
             {
                 _pageTabs.GetTabAt(1)
                     .SetText(ViewModel.ScheduleButtonTitle)
@@ -192,17 +192,17 @@ namespace Express.Droid.Views
                 _jobViewState = value;
                 switch (_jobViewState)
                 {
-                    case MyJobState.Details:
+                    case MyJobState.JobDetails:
                         _viewPager.SetCurrentItem(0, true);
                         _pageTabs.GetTabAt(0).Select();
                         break;
-                    case MyJobState.Schedule:
+                    case MyJobState.JobSchedule:
                         _viewPager.SetCurrentItem(1, true);
                         var scheduleTab = _pageTabs.GetTabAt(1);
                         scheduleTab.Select();
                         (((DroidNavigationController)_adapter.InstantiateItem(_viewPager, _viewPager.CurrentItem))?.GetLastFragment() as MyJobScheduleFragment)?.CreateContextualHelp();
                         break;
-                    case MyJobState.Location:
+                    case MyJobState.JobLocation:
                         _viewPager.SetCurrentItem(2, true);
                         _pageTabs.GetTabAt(2).Select();
                         break;

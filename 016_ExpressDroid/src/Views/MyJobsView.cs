@@ -110,17 +110,17 @@ namespace Express.Droid.Views
             switch (tab.Tag.ToString())
             {
                 case "ActiveTab":
-                    ViewModel.ShowActiveJobsCommand.Execute();
+                    ViewModel.ShowActiveJobsCommand.Execute(null);
                     break;
 
                 case "PastTab":
-                    ViewModel.ShowPastJobsCommand.Execute();
+                    ViewModel.ShowPastJobsCommand.Execute(null);
                     break;
             }
 
             // Selection is set again from the view model's job type, so the tab shown always
             // follows the state the command left.
-            if (ViewModel.JobType == MobileApi.Dto.Parameters.MyJobs.Enums.MyJobType.New)
+            if (ViewModel.JobType == MobileApi.Dto.Parameters.MyJobs.Enums.MyJobType.Active)
             {
                 _pageTabs.GetTabAt(0).Select();
             } else
@@ -213,7 +213,7 @@ namespace Express.Droid.Views
                 var yOfButton = tabBarViewHeight - _marginBottom;
                 var xOfButton = widthOfButton * 2 + widthOfButton / 4;
 
-                return new Services.ContextualHelp.Impl.ContextualHelpElementData(_view, xOfButton, yOfButton, true);
+                return new Services.ContextualHelp.ContextualHelpElementData(_view, xOfButton, yOfButton, true);
             };
         }
 

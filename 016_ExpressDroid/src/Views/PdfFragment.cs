@@ -14,7 +14,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Core.Content;
 
-using Express.Common;
 using Express.Droid.CustomControls;
 using Express.Droid.Fragments;
 using Express.Droid.Helpers;
@@ -27,7 +26,6 @@ using iTextSharp.text.pdf;
 using Java.IO;
 
 using MvvmCross;
-using MvvmCross.Droid.Views.Attributes;
 
 using File = Java.IO.File;
 using Thread = Java.Lang.Thread;
@@ -276,7 +274,7 @@ namespace Express.Droid.Views
       {
         Log.Debug("error_CheckIfPdfFileCanByOpen", "wrong password: " + e);
 
-        var passwordDialogParameters = new AsyncPasswordDialogParameters(General.AskForPassword, description, SoftKeyboardType.Text);
+        var passwordDialogParameters = new AsyncPasswordDialogParameters(General.AskForPassword, description, SoftKeyboardType.Qwerty);
         var password = await HudService.ShowDialogAsync(passwordDialogParameters);
         // A null password means the dialog was cancelled, so the fragment closes instead of
         // prompting again.

@@ -2,8 +2,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Webkit;
-using Express.Core.Constants;
-using Express.Droid.ActivityResults;
 using Express.Droid.CustomControls;
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;
@@ -12,7 +10,6 @@ using MvvmCross;
 using System;
 using System.Collections.Generic;
 using MvvmCross.Plugin.Messenger;
-using Express.ViewModels.Messages;
 using FocusableFragment = Express.Droid.Fragments.FocusableFragment<Express.ViewModels.Profile.SetupAccountViewModel>;
 
 

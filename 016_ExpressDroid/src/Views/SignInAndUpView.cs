@@ -12,29 +12,19 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using AndroidX.Browser.CustomTabs;
-using Express.Abstractions.Services;
 using Express.Core;
-using Express.Core.Constants;
-using Express.Droid.Activities;
 using Express.Droid.Fragments;
 using Express.Droid.Presenters;
 using Express.Models.Authentication;
-using Express.Models.UserToken;
-using Express.MobileApi.Dto.Enums.Users;
 using Express.MobileApi.Dto.Interfaces.Settings;
-using Express.MobileApi.Dto.Interfaces.Users;
 using Express.MobileApi.Dto.Parameters.Settings;
-using Express.MobileApi.Dto.Parameters.Users;
 using Express.ViewModels;
-using Express.ViewModels.Messages;
 using IdentityModel;
 using IdentityModel.OidcClient;
-using Instabug;
 using Java.Interop;
 using Microsoft.AppCenter.Analytics;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
-using XamarinGoogleMapsUtilsLib;
 using FocusableFragment = Express.Droid.Fragments.FocusableFragment<Express.ViewModels.SignInAndUpViewModel>;
 using static IdentityModel.OidcClient.OidcClientOptions;
 using IdentityModel.OidcClient.Browser;
@@ -89,9 +79,9 @@ namespace Express.Droid.Views
         private async Task<SocialLoginResponse> SocialLoginAsync(SocialProvider provider, ISettingsResponse congiguration)
         {
             _browser = new ChromeCustomTabsWebView(Activity, Mvx.IoCProvider.Resolve<IMvxMessenger>());
-            var authority = congiguration.Settings.FirstOrDefault(c => c.Key == SettingType.SocialLoginAuthority)?.Value;
-            var clientId = congiguration.Settings.FirstOrDefault(c => c.Key == SettingType.SocialLoginClientId)?.Value;
-            var clientSecret = congiguration.Settings.FirstOrDefault(c => c.Key == SettingType.SocialLoginClientSecret)?.Value;
+            var authority = congiguration.Settings.FirstOrDefault(c => c.Key == SettingType.SocialAuthority)?.Value;
+            var clientId = congiguration.Settings.FirstOrDefault(c => c.Key == SettingType.SocialClientId)?.Value;
+            var clientSecret = congiguration.Settings.FirstOrDefault(c => c.Key == SettingType.SocialClientSecret)?.Value;
             var options = new OidcClientOptions
             {
                 Authority = authority,
@@ -111,7 +101,7 @@ namespace Express.Droid.Views
             {
                 // The provider name is sent in lower case as identity_provider, so the authority
                 // goes directly to that provider's login.
-                loginResult = await oidcClient.LoginAsync(DisplayMode.Hidden, extraParameters: new { identity_provider = provider.ToString().ToLower() });
+                loginResult = await oidcClient.LoginAsync(new LoginRequest { BrowserDisplayMode = DisplayMode.Hidden, FrontChannelExtraParameters = new { identity_provider = provider.ToString().ToLower() } });
             }
             catch (Exception e)
             {

@@ -11,7 +11,6 @@ using Google.Android.Material.Tabs;
 using AndroidX.ViewPager.Widget;
 using TabLayout = Google.Android.Material.Tabs.TabLayout;
 using Android.Graphics.Drawables;
-using AndroidX.Core.Graphics;
 using Android.Graphics;
 using Express.ViewModels;
 using Express.Core;

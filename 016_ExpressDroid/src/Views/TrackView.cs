@@ -71,10 +71,10 @@ namespace Express.Droid.Views
         {
             var loader = MvvmCross.Mvx.IoCProvider.Resolve<MvvmCross.ViewModels.IMvxViewModelLoader>();
             ViewModel.SearchTableViewModel =
-                Extensions.MvxExtensions.LoadViewModel<ViewModels.Search.JobSearchTableViewModel>(loader);
+                Express.Extensions.MvxExtensions.LoadViewModel<ViewModels.Search.JobSearchTableViewModel>(loader);
             // Swipe to remove is only turned on when the view is showing saved jobs at load time.
             ViewModel.SearchTableViewModel.SwipeToRemoveEnabled = ViewModel.CurrentViewState ==
-                                                                  ViewModels.WatchlistViewState.Saved;
+                                                                  ViewModels.WatchlistViewState.SavedJobs;
             _listingsFragment = (JobSearchTableView)Activator.CreateInstance(typeof(JobSearchTableView));
             if (_listingsFragment != null)
             {

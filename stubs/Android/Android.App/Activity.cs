@@ -12,6 +12,7 @@ namespace Android.App
 {
     public class Activity : ContextThemeWrapper
     {
+        public void StartActivity(Intent intent, Bundle options) => StartActivity(intent);
         FrameLayout content;
         MenuImpl optionsMenu;
         string title;
@@ -93,6 +94,7 @@ namespace Android.App
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
         protected virtual void OnNewIntent(Intent intent) { }
+        public virtual Android.Views.View OnCreateView(string name, Context context, Android.Util.IAttributeSet attrs) => null;
         protected virtual void OnSaveInstanceState(Bundle outState) { }
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }

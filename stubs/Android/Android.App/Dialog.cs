@@ -11,6 +11,7 @@ namespace Android.App
 {
     public class Dialog : Java.Lang.Object, IDialogInterface
     {
+        public bool RequestWindowFeature(int featureId) => true;
         FrameLayout content;
         bool created;
         IDialogInterfaceOnDismissListener dismissListener;

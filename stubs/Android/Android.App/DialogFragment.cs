@@ -37,10 +37,14 @@ namespace Android.App
         }
         public void ShowNow(FragmentManager manager, string tag) { dismissed = false; manager.BeginTransaction().Add(this, tag).CommitNow(); }
 
+        internal override void BeforeCreateViewInternal()
+        {
+            if (ShowsDialog) Dialog = OnCreateDialog(null);
+        }
+
         internal override void AfterViewCreatedInternal()
         {
-            if (!ShowsDialog) return;
-            Dialog = OnCreateDialog(null);
+            if (!ShowsDialog || Dialog == null) return;
             if (View != null) Dialog.SetContentView(View);
             Dialog.SetCancelable(Cancelable);
             Dialog.SetOnDismissListener(this);

@@ -73,6 +73,7 @@ namespace Android.App
 
         internal FragmentManager ChildManagerIfAny => childManager;
         internal ViewGroup ContainerInternal;
+        internal virtual void BeforeCreateViewInternal() { }
         internal virtual void AfterViewCreatedInternal() { }
         internal virtual void BeforeViewDestroyedInternal() { }
         public override string ToString() => GetType().Name + (Tag != null ? " (" + Tag + ")" : "");

@@ -126,6 +126,7 @@ namespace Android.App
                         break;
                     case 1:
                         var inflater = LayoutInflater.From(activity);
+                        f.BeforeCreateViewInternal();
                         f.View = f.OnCreateView(inflater, f.ContainerInternal, null);
                         if (f.View != null)
                         {

@@ -3,6 +3,10 @@ namespace Android.Content.PM
 {
     public class PackageManager : Java.Lang.Object
     {
+        /// <summary>Stand-in only: the apps installed besides this one (none unless a test adds them).</summary>
+        public static readonly System.Collections.Generic.List<PackageInfo> InstalledPackages = new System.Collections.Generic.List<PackageInfo>();
+        public System.Collections.Generic.IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new System.Collections.Generic.List<PackageInfo>(InstalledPackages);
+        public Intent GetLaunchIntentForPackage(string packageName) => InstalledPackages.Exists(p => p.PackageName == packageName) ? new Intent(Intent.ActionMain).SetComponent(new ComponentName(packageName, packageName)) : null;
         public const string FeatureBluetooth = "android.hardware.bluetooth";
         public const string FeatureBluetoothLe = "android.hardware.bluetooth_le";
         public const string FeatureCamera = "android.hardware.camera";
@@ -10,7 +14,10 @@ namespace Android.Content.PM
 
         public bool HasSystemFeature(string name) => false;
 
-        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => new PackageInfo { PackageName = packageName };
+        /// <summary>The activities of other apps that take the intent: none on this host.</summary>
+        public System.Collections.Generic.IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => new System.Collections.Generic.List<ResolveInfo>();
+
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => new PackageInfo { PackageName = packageName, ApplicationInfo = new ApplicationInfo { PackageName = packageName, SourceDir = Android.Runtime.ActivityThread.AppAssembly?.Location } };
     }
 
     public class PackageInfo : Java.Lang.Object
@@ -18,8 +25,9 @@ namespace Android.Content.PM
         public string PackageName { get; set; }
         public string VersionName { get; set; } = "1.0";
         public int VersionCode { get; set; } = 1;
+        public ApplicationInfo ApplicationInfo { get; set; }
     }
 
     [System.Flags]
-    public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64 }
+    public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64, MatchDefaultOnly = 65536 }
 }

@@ -3,6 +3,7 @@ namespace Android.Content.Res
 {
     public class Configuration : Java.Lang.Object
     {
+        public float FontScale { get; set; } = 1f;
         public Orientation Orientation { get; set; } = Orientation.Portrait;
         public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
         public int ScreenWidthDp { get; set; } = 360;

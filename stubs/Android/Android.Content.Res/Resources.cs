@@ -78,7 +78,10 @@ namespace Android.Content.Res
             public NotFoundException(string message) : base(message) { }
         }
 
-        public class Theme : Java.Lang.Object { }
+        public class Theme : Java.Lang.Object
+        {
+            public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(set, attrs);
+        }
 
         public class DisplayMetricsHolder : Android.Util.DisplayMetrics { }
     }

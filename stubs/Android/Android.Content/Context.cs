@@ -9,6 +9,13 @@ namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
+        public Android.Graphics.Color GetColor(int id) => Resources.GetColor(id);
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new Android.Content.Res.TypedArray(set, attrs);
+        public void GrantUriPermission(string toPackage, Android.Net.Uri uri, ActivityFlags modeFlags) { }
+
+        public virtual Android.Content.PM.Permission CheckCallingOrSelfPermission(string permission) => CheckSelfPermission(permission);
+        public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
         public const string ActivityService = "activity";
         public const string AlarmService = "alarm";
         public const string AudioService = "audio";
@@ -75,7 +82,8 @@ namespace Android.Content
         public virtual ComponentName StartService(Intent service) => Android.App.Service.Start(this, service);
         public virtual bool StopService(Intent service) => Android.App.Service.Stop(service);
         public virtual void SendBroadcast(Intent intent) => BroadcastReceiver.Broadcast(this, intent);
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { BroadcastReceiver.Register(receiver, filter); return null; }
+        /// <summary>Registers the receiver; answers the sticky broadcast the filter matches (battery: an intent without level, as this host has no battery).</summary>
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { if (receiver != null) BroadcastReceiver.Register(receiver, filter); return filter != null && filter.Actions.Contains(Intent.ActionBatteryChanged) ? new Intent(Intent.ActionBatteryChanged) : null; }
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) => BroadcastReceiver.Unregister(receiver);
 
         public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;

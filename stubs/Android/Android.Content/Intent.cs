@@ -8,8 +8,23 @@ namespace Android.Content
 {
     public class Intent : Java.Lang.Object, IParcelable
     {
+        public string DataString => Data?.ToString();
+        public string Package { get; private set; }
+        public Intent SetPackage(string packageName) { Package = packageName; return this; }
+        public Intent SetClassName(string packageName, string className) { Package = packageName; ClassName = className; return this; }
+        public string ClassName { get; private set; }
+
+        public Intent PutExtra(string name, Android.OS.IParcelable[] value) { ParcelableArrays[name] = value; return this; }
+        public readonly System.Collections.Generic.Dictionary<string, Android.OS.IParcelable[]> ParcelableArrays = new System.Collections.Generic.Dictionary<string, Android.OS.IParcelable[]>();
+        public string Scheme => Data?.Scheme;
+        public ComponentName ExplicitComponent { get; private set; }
+        public Intent SetComponent(ComponentName component) { ExplicitComponent = component; return this; }
         public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
         public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionPick = "android.intent.action.PICK";
+        public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
+        public const string ExtraInitialIntents = "android.intent.extra.INITIAL_INTENTS";
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionSendto = "android.intent.action.SENDTO";
@@ -21,6 +36,7 @@ namespace Android.Content
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string CategoryHome = "android.intent.category.HOME";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
@@ -45,6 +61,9 @@ namespace Android.Content
         }
 
         public Type ComponentType { get; set; }
+        /// <summary>Who takes the intent: the app's activity it names, else the host (which takes every action as "another app").</summary>
+        public ComponentName ResolveActivity(Android.Content.PM.PackageManager pm) =>
+            ComponentType != null ? new ComponentName((string)null, ComponentType.FullName) : Action != null ? new ComponentName("host", Action) : null;
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
         public string Type { get; set; }

@@ -17,6 +17,7 @@ namespace Android.Content
             Factories[Context.InputMethodService] = c => new Android.Views.InputMethods.InputMethodManager();
             Factories[Context.ConnectivityService] = c => new Android.Net.ConnectivityManager();
             Factories[Context.ActivityService] = c => new Android.App.ActivityManager();
+            Factories[Context.NotificationService] = c => new Android.App.NotificationManager();
         }
 
         public static object Get(Context context, string name)

@@ -14,6 +14,13 @@ namespace Android.Graphics
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
         public static Bitmap CreateBitmap(Bitmap source) => new Bitmap(source.Width, source.Height);
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap(dstWidth, dstHeight);
+        /// <summary>The (x, y, width, height) part of source transformed by m: scaled, and turned a quarter swaps the sides.</summary>
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            int w = (int)System.Math.Round(width * (m?.ScaleX ?? 1)), h = (int)System.Math.Round(height * (m?.ScaleY ?? 1));
+            bool quarter = m != null && System.Math.Abs(m.Rotation % 180) == 90;
+            return new Bitmap(quarter ? h : w, quarter ? w : h);
+        }
         public void Recycle() => IsRecycled = true;
         Config config = Config.Argb8888;
         public Config GetConfig() => config;

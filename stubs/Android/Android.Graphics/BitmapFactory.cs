@@ -14,6 +14,38 @@ namespace Android.Graphics
             return Size(b, out int w, out int h) ? Bitmap.CreateBitmap(w, h, Bitmap.Config.Argb8888) : null;
         }
 
+        /// <summary>Decoding options: only the size (InJustDecodeBounds, filling OutWidth/OutHeight), or 1/InSampleSize of it.</summary>
+        public class Options : Java.Lang.Object
+        {
+            public bool InJustDecodeBounds { get; set; }
+            public int InSampleSize { get; set; } = 1;
+            public bool InPurgeable { get; set; }
+            public int OutWidth { get; set; }
+            public int OutHeight { get; set; }
+        }
+
+        static Bitmap Apply(Bitmap full, Options opts)
+        {
+            if (full == null || opts == null) return full;
+            opts.OutWidth = full.Width;
+            opts.OutHeight = full.Height;
+            if (opts.InJustDecodeBounds) return null;
+            var s = opts.InSampleSize > 1 ? opts.InSampleSize : 1;
+            return s == 1 ? full : Bitmap.CreateBitmap(System.Math.Max(1, full.Width / s), System.Math.Max(1, full.Height / s), Bitmap.Config.Argb8888);
+        }
+
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts) => Apply(DecodeByteArray(data, offset, length), opts);
+        public static Bitmap DecodeFile(string pathName, Options opts) => Apply(DecodeFile(pathName), opts);
+        public static Bitmap DecodeStream(Stream stream, Rect outPadding, Options opts) => Apply(DecodeStream(stream), opts);
+
+        /// <summary>The drawable resource's image file (Resources/drawable*/name.png ...); null for XML drawables, as on Android.</summary>
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id)
+        {
+            var name = Android.Runtime.ResourceTable.GetName("Drawable", id) ?? Android.Runtime.ResourceTable.GetName("Mipmap", id);
+            var file = name == null ? null : Android.Runtime.ResourceTable.FindFile("drawable", name) ?? Android.Runtime.ResourceTable.FindFile("mipmap", name);
+            return file == null ? null : DecodeFile(file);
+        }
+
         public static Bitmap DecodeFile(string pathName) =>
             File.Exists(pathName) ? DecodeByteArray(File.ReadAllBytes(pathName), 0, (int)new FileInfo(pathName).Length) : null;
 

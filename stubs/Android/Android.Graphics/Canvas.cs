@@ -19,11 +19,21 @@ namespace Android.Graphics
         public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
         public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
         public void DrawRect(RectF rect, Paint paint) { }
+        public void DrawRect(Rect r, Paint paint) { }
         public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
         public float ScaleFactorX { get; private set; } = 1f;
         public float ScaleFactorY { get; private set; } = 1f;
         public void Scale(float sx, float sy) { ScaleFactorX *= sx; ScaleFactorY *= sy; }
         public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
+        int saveCount = 1;
+        public int Save() => saveCount++;
+        public void Restore() { if (saveCount > 1) saveCount--; }
+        public void RestoreToCount(int count) { saveCount = count; }
+        public void Translate(float dx, float dy) { }
+        public void Rotate(float degrees, float px, float py) { }
+        public bool ClipPath(Path path) => true;
+        public void DrawPaint(Paint paint) { }
+        public DrawFilter DrawFilter { get; set; }
     }
 }

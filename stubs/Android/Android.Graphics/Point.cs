@@ -7,5 +7,6 @@ namespace Android.Graphics
         public Point(int x, int y) { X = x; Y = y; }
         public int X { get; set; }
         public int Y { get; set; }
+        public void Set(int x, int y) { X = x; Y = y; }
     }
 }

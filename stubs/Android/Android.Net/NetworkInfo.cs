@@ -3,6 +3,8 @@ namespace Android.Net
 {
     public class NetworkInfo : Java.Lang.Object
     {
+        public ConnectivityType Type { get; set; } = ConnectivityType.Mobile;
+
         public NetworkInfo(bool connected) { IsConnected = connected; }
         public bool IsConnected { get; }
         public bool IsConnectedOrConnecting => IsConnected;

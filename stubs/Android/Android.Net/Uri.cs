@@ -3,6 +3,18 @@ namespace Android.Net
 {
     public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
+        public static string Encode(string s) => s == null ? null : System.Uri.EscapeDataString(s);
+        public Builder BuildUpon() => new Builder(text);
+        public class Builder : Java.Lang.Object
+        {
+            string text;
+            public Builder(string text) { this.text = text; }
+            public Builder AppendPath(string segment) { text = text.TrimEnd('/') + "/" + System.Uri.EscapeDataString(segment); return this; }
+            public Uri Build() => new Uri(text);
+        }
+
+        public string Query => System.Uri.TryCreate(text, System.UriKind.Absolute, out var q) && q.Query.Length > 1 ? System.Uri.UnescapeDataString(q.Query.Substring(1)) : null;
+        public string EncodedPath => System.Uri.TryCreate(text, System.UriKind.Absolute, out var e) ? e.AbsolutePath : text;
         readonly string text;
         Uri(string text) { this.text = text; }
         public static Uri Parse(string uriString) => new Uri(uriString);

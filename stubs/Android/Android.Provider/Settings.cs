@@ -10,5 +10,12 @@ namespace Android.Provider
         public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
         public const string ActionWifiSettings = "android.settings.WIFI_SETTINGS";
         public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
+
+        /// <summary>The secure system settings: this host has none set (GetString answers null).</summary>
+        public static class Secure
+        {
+            public const string AndroidId = "android_id";
+            public static string GetString(Android.Content.ContentResolver resolver, string name) => null;
+        }
     }
 }

@@ -3,6 +3,8 @@ namespace Android.Runtime
 {
     public static class Extensions
     {
+        public static TResult JavaCast<TResult>(this object instance) where TResult : class, IJavaObject => instance as TResult;
+
         public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
         {
             return instance as TResult;

@@ -68,8 +68,9 @@ namespace Android.Runtime
                     foreach (var kv in map) if (kv.Value == name) return kv.Key;
                     var field = name.Replace('.', '_');
                     foreach (var kv in map) if (kv.Value == field) return kv.Key;
+                    foreach (var kv in map) if (string.Equals(kv.Value, field, StringComparison.OrdinalIgnoreCase)) return kv.Key;
                 }
-            if (!create) return 0;
+            if (!create) { lock (generatedIds) return generatedIds.TryGetValue(kind + "/" + name, out var known) ? known : 0; }
             lock (generatedIds)
             {
                 if (!generatedIds.TryGetValue(kind + "/" + name, out var id)) generatedIds[kind + "/" + name] = id = nextGenerated++;

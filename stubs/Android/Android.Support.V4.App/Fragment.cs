@@ -27,7 +27,7 @@ namespace Android.Support.V4.App
         public bool IsResumed { get; internal set; }
         public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
         public bool RetainInstance { get; set; }
-        public bool HasOptionsMenu { get; private set; }
+        public bool HasOptionsMenu { get; set; }
         public bool UserVisibleHint { get; set; } = true;
         public FragmentManager FragmentManager { get; internal set; }
         public FragmentManager ChildFragmentManager => childManager ??= new FragmentManager(Activity, this);
@@ -65,7 +65,8 @@ namespace Android.Support.V4.App
         public virtual void OnDetach() { }
         public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnSaveInstanceState(Bundle outState) { }
-        public virtual void OnActivityResult(int requestCode, [GeneratedEnum] Android.App.Result resultCode, Intent data) { }
+        public virtual void OnActivityResult(int requestCode, [GeneratedEnum] Android.App.Result resultCode, Intent data) { OnActivityResult(requestCode, (int)resultCode, data); }
+        public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults) { }
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
@@ -74,6 +75,7 @@ namespace Android.Support.V4.App
 
         internal FragmentManager ChildManagerIfAny => childManager;
         internal ViewGroup ContainerInternal;
+        internal virtual void BeforeCreateViewInternal() { }
         internal virtual void AfterViewCreatedInternal() { }
         internal virtual void BeforeViewDestroyedInternal() { }
         public override string ToString() => GetType().Name + (Tag != null ? " (" + Tag + ")" : "");

@@ -127,6 +127,7 @@ namespace Android.Support.V4.App
                         break;
                     case 1:
                         var inflater = LayoutInflater.From(activity);
+                        f.BeforeCreateViewInternal();
                         f.View = f.OnCreateView(inflater, f.ContainerInternal, null);
                         if (f.View != null)
                         {

@@ -9,6 +9,8 @@ namespace Android.Support.V4.View
 {
     public class ViewPager : ViewGroup
     {
+        protected ViewPager(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
         private PagerAdapter adapter;
         private int currentItem;
         private Java.Lang.Object currentPage;
@@ -17,19 +19,41 @@ namespace Android.Support.V4.View
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
+        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
+        public class PageScrollStateChangedEventArgs : EventArgs
+        {
+            public PageScrollStateChangedEventArgs(int state) { State = state; }
+            public int State { get; }
+        }
+        public const int ScrollStateIdle = 0;
+        public const int ScrollStateDragging = 1;
+        public const int ScrollStateSettling = 2;
+        readonly System.Collections.Generic.List<IOnPageChangeListener> pageChangeListeners = new System.Collections.Generic.List<IOnPageChangeListener>();
+        public void AddOnPageChangeListener(IOnPageChangeListener listener) => pageChangeListeners.Add(listener);
+        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => pageChangeListeners.Remove(listener);
+        public int OffscreenPageLimit { get; set; } = 1;
+        public void SetCurrentItem(int item, bool smoothScroll) => CurrentItem = item;
+        public interface IOnPageChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnPageScrollStateChanged(int state);
+            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
+            void OnPageSelected(int position);
+        }
 
         public PagerAdapter Adapter
         {
             get => adapter;
             set
             {
+                if (adapter != null) adapter.DataSetChanged -= OnDataSetChanged;
                 adapter = value;
+                if (adapter != null) adapter.DataSetChanged += OnDataSetChanged;
                 currentItem = 0;
                 ShowPage();
             }
         }
 
-        public int CurrentItem
+        public virtual int CurrentItem
         {
             get => currentItem;
             set
@@ -40,8 +64,17 @@ namespace Android.Support.V4.View
                 currentItem = value;
                 ShowPage();
                 if (changed)
+                {
                     PageSelected?.Invoke(this, new PageSelectedEventArgs(value));
+                    foreach (var l in pageChangeListeners.ToArray()) l.OnPageSelected(value);
+                }
             }
+        }
+
+        private void OnDataSetChanged(object sender, EventArgs e)
+        {
+            if (currentItem >= adapter.Count) currentItem = Math.Max(0, adapter.Count - 1);
+            ShowPage();
         }
 
         private void ShowPage()

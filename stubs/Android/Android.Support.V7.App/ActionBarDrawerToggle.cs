@@ -5,6 +5,8 @@ using Android.Views;
 
 namespace Android.Support.V7.App
 {
+    // Android.Support.V7.View (a namespace) would hide Android.Views.View here
+    using View = Android.Views.View;
     public class ActionBarDrawerToggle : Java.Lang.Object, DrawerLayout.IDrawerListener
     {
         readonly DrawerLayout drawer;

@@ -7,6 +7,8 @@ using Android.Widget;
 
 namespace Android.Support.V7.App
 {
+    // Android.Support.V7.View (a namespace) would hide Android.Views.View here
+    using View = Android.Views.View;
     public class AlertDialog : Android.App.AlertDialog
     {
         public AlertDialog(Context context, Android.App.AlertSpec spec) : base(context, spec) { }

@@ -9,6 +9,8 @@ using Android.Views;
 
 namespace Android.Support.V7.Widget
 {
+    // Android.Support.V7.View (a namespace) would hide Android.Views.View here
+    using View = Android.Views.View;
     public class RecyclerView : ViewGroup
     {
         Adapter adapter;
@@ -28,11 +30,28 @@ namespace Android.Support.V7.Widget
         {
             if (adapter != null) adapter.Owners.Remove(this);
             adapter = value;
-            if (adapter != null) adapter.Owners.Add(this);
+            if (adapter != null) { adapter.Owners.Add(this); adapter.OnAttachedToRecyclerView(this); }
             Rebind();
         }
 
         public void SetLayoutManager(LayoutManager layout) => Layout = layout;
+        public LayoutManager GetLayoutManager() => Layout;
+        readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
+        public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
+        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
+        public const int ScrollStateIdle = 0;
+        public const int ScrollStateDragging = 1;
+        public const int ScrollStateSettling = 2;
+        /// <summary>Stand-in: all rows are laid out; a scroll (host command) reports a scroll to the end, then idle.</summary>
+        public void ScrollToEndInternal()
+        {
+            foreach (var l in scrollListeners.ToArray()) { l.OnScrolled(this, 0, 1); l.OnScrollStateChanged(this, ScrollStateIdle); }
+        }
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
+        }
         public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
 
         /// <summary>The holder of the row now at this position (null when there is none).</summary>
@@ -62,6 +81,7 @@ namespace Android.Support.V7.Widget
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
             public virtual int GetItemViewType(int position) => 0;
+            public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
             public virtual long GetItemId(int position) => -1;
 
             public void NotifyDataSetChanged() { foreach (var r in Owners.ToArray()) r.Rebind(); }
@@ -75,6 +95,7 @@ namespace Android.Support.V7.Widget
 
         public abstract class ViewHolder : Java.Lang.Object
         {
+            [System.Obsolete] public int Position => LayoutPosition;
             protected ViewHolder(View itemView) { ItemView = itemView; }
 
             public View ItemView { get; }

@@ -7,8 +7,12 @@ using Android.Views;
 
 namespace Android.Support.V7.Widget
 {
+    // Android.Support.V7.View (a namespace) would hide Android.Views.View here
+    using View = Android.Views.View;
     public class Toolbar : ViewGroup, IMenuHost
     {
+        View.IOnClickListener navigationListener;
+        public void SetNavigationOnClickListener(View.IOnClickListener listener) => navigationListener = listener;
         MenuImpl menu;
         public Toolbar(Context context) : base(context) { }
         public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { Title = ResourceTable.Resolve(attrs?.GetAttributeValue(null, "title")); }
@@ -28,7 +32,7 @@ namespace Android.Support.V7.Widget
         public void SetNavigationIcon(int resId) { }
         public void SetTitle(int resId) => Title = Context.GetString(resId);
         public void SetTitleTextColor(Android.Graphics.Color color) { }
-        public void PerformNavigationClick() => NavigationClick?.Invoke(this, new NavigationClickEventArgs(this));
+        public void PerformNavigationClick() { NavigationClick?.Invoke(this, new NavigationClickEventArgs(this)); navigationListener?.OnClick(this); }
 
         public bool SelectHostMenuItem(IMenuItem item)
         {

@@ -22,5 +22,11 @@ namespace Android.Text
                 throw new Java.Lang.IndexOutOfBoundsException("setSpan (" + start + " ... " + end + ") ends beyond length " + text.Length);
             Spans.Add(Tuple.Create(what, start, end, flags));
         }
+
+        public Java.Lang.Object[] GetSpans(int queryStart, int queryEnd, Java.Lang.Class kind)
+            => Spans.FindAll(s => s.Item2 <= queryEnd && s.Item3 >= queryStart && (kind == null || kind.Type.IsInstanceOfType(s.Item1))).ConvertAll(s => s.Item1).ToArray();
+        public int GetSpanStart(Java.Lang.Object what) => Spans.Find(s => s.Item1 == what)?.Item2 ?? -1;
+        public int GetSpanEnd(Java.Lang.Object what) => Spans.Find(s => s.Item1 == what)?.Item3 ?? -1;
+        public void RemoveSpan(Java.Lang.Object what) => Spans.RemoveAll(s => s.Item1 == what);
     }
 }

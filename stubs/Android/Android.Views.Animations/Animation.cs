@@ -3,8 +3,13 @@ namespace Android.Views.Animations
 {
     public class Animation : Java.Lang.Object
     {
+        public event System.EventHandler<AnimationEndEventArgs> AnimationEnd;
+        public void RaiseAnimationEnd() => AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
+        public class AnimationEndEventArgs : System.EventArgs { public AnimationEndEventArgs(Animation animation) { Animation = animation; } public Animation Animation { get; } }
+
         public long Duration { get; set; }
         public bool FillAfter { get; set; }
+        public int ResourceId { get; set; }
         public int RepeatCount { get; set; }
     }
 }

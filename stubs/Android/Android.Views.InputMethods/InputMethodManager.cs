@@ -3,6 +3,8 @@ namespace Android.Views.InputMethods
 {
     public class InputMethodManager : Java.Lang.Object
     {
+        public void ToggleSoftInputFromWindow(Android.OS.IBinder windowToken, ShowSoftInputFlags showFlags, HideSoftInputFlags hideFlags) { }
+
         public bool IsActive => false;
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
         public bool ShowSoftInput(View view, ShowFlags flags) => true;

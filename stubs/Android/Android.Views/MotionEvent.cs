@@ -3,6 +3,9 @@ namespace Android.Views
 {
     public class MotionEvent : Java.Lang.Object
     {
+        public float GetX(int pointerIndex) => X;
+        public float GetY(int pointerIndex) => Y;
+
         public MotionEvent(MotionEventActions action, float x, float y) { Action = action; ActionMasked = action; RawX = X = x; RawY = Y = y; }
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, x, y);
         public MotionEventActions Action { get; }
@@ -16,5 +19,5 @@ namespace Android.Views
         public int PointerCount => 1;
     }
 
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255, MaskAction = 255 }
 }

@@ -9,6 +9,25 @@ namespace Android.Views
 {
     public class View : Java.Lang.Object
     {
+        public virtual int Right => Left + Width;
+        public virtual int Bottom => Top + Height;
+        public bool ClipToOutline { get; set; }
+        public Android.Views.Animations.Animation Animation { get; private set; }
+        public bool GetGlobalVisibleRect(Android.Graphics.Rect r) { int[] loc = new int[2]; GetLocationInWindow(loc); r.Set(loc[0], loc[1], loc[0] + Width, loc[1] + Height); return IsShown; }
+        public void GetLocationInWindow(int[] outLocation) { int x = 0, y = 0; for (View v = this; v != null; v = v.Parent as View) { x += v.Left - v.ScrollX; y += v.Top - v.ScrollY; } outLocation[0] = x; outLocation[1] = y; }
+        public void GetLocationOnScreen(int[] outLocation) => GetLocationInWindow(outLocation);
+        public void GetDrawingRect(Android.Graphics.Rect outRect) => outRect.Set(ScrollX, ScrollY, ScrollX + Width, ScrollY + Height);
+        public virtual void BringToFront() { if (Parent is ViewGroup g) { g.RemoveView(this); g.AddView(this); } }
+        public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
+        public void SetForegroundGravity(GravityFlags gravity) { }
+
+        public virtual bool Pressed { get; set; }
+        public float X { get; set; }
+        public float Y { get; set; }
+        public float GetX() => X;
+        public float GetY() => Y;
+        public void SetX(float x) => X = x;
+        public void SetY(float y) => Y = y;
         readonly Dictionary<int, Java.Lang.Object> keyedTags = new Dictionary<int, Java.Lang.Object>();
         bool enabled = true;
 
@@ -23,6 +42,11 @@ namespace Android.Views
         public IAttributeSet Attributes { get; internal set; }
         public virtual int Id { get; set; } = -1;
         public virtual ViewStates Visibility { get; set; }
+        public virtual StatusBarVisibility SystemUiVisibility { get; set; }
+        public bool WillNotDraw { get; private set; }
+        public void SetWillNotDraw(bool willNotDraw) => WillNotDraw = willNotDraw;
+        /// <summary>The view's own area (0, 0, width, height); false when it is not shown.</summary>
+        public bool GetLocalVisibleRect(Android.Graphics.Rect r) { r.Set(0, 0, Width, Height); return IsShown; }
         public virtual bool Enabled { get => enabled; set => enabled = value; }
         public virtual bool Clickable { get; set; } = true;
         public virtual bool LongClickable { get; set; } = true;
@@ -42,6 +66,7 @@ namespace Android.Views
         public virtual float TranslationX { get; set; }
         public virtual float TranslationY { get; set; }
         public virtual float Elevation { get; set; }
+        public virtual float TranslationZ { get; set; }
         public virtual string ContentDescription { get; set; }
         public virtual Android.Graphics.Drawables.Drawable Background { get; set; }
         public virtual int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 0;
@@ -54,7 +79,9 @@ namespace Android.Views
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
-        public virtual ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
+        readonly ViewTreeObserver ownTreeObserver = new ViewTreeObserver();
+        /// <summary>As on Android, the views of one window share their root's observer.</summary>
+        public virtual ViewTreeObserver ViewTreeObserver => Parent is View p ? p.ViewTreeObserver : ownTreeObserver;
         public virtual Android.Content.Res.Resources Resources => Context?.Resources;
         public virtual View RootView { get { View v = this; while (v.Parent is View p) v = p; return v; } }
         public virtual bool IsShown { get { View v = this; while (v != null) { if (v.Visibility != ViewStates.Visible) return false; v = v.Parent as View; } return true; } }
@@ -69,9 +96,40 @@ namespace Android.Views
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
         public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
+        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
+        public event EventHandler<DragEventArgs> Drag;
+        /// <summary>Starts a drag: every view of this window listening for drags gets DragAction.Started (no pointer moves here).</summary>
+        public bool StartDrag(Android.Content.ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags)
+        {
+            var started = new DragEvent(DragAction.Started, 0, 0, data);
+            DispatchDragInternal(RootView, started);
+            return true;
+        }
+        static void DispatchDragInternal(View v, DragEvent e)
+        {
+            v.Drag?.Invoke(v, new DragEventArgs(true, e));
+            if (v is ViewGroup g) foreach (var c in System.Linq.Enumerable.ToList(g.Children)) DispatchDragInternal(c, e);
+        }
+        public class DragEventArgs : EventArgs
+        {
+            public DragEventArgs(bool handled, DragEvent e) { Handled = handled; Event = e; }
+            public bool Handled { get; set; }
+            public DragEvent Event { get; }
+        }
+        public class DragShadowBuilder : Java.Lang.Object
+        {
+            public DragShadowBuilder(View view) { View = view; }
+            public View View { get; }
+            public virtual void OnProvideShadowMetrics(Android.Graphics.Point outShadowSize, Android.Graphics.Point outShadowTouchPoint) { }
+            public virtual void OnDrawShadow(Android.Graphics.Canvas canvas) { }
+        }
         public int ScrollX { get; set; }
         public int ScrollY { get; set; }
         public virtual void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
+        /// <summary>Every view is fully laid out here, so nothing can scroll further.</summary>
+        public virtual bool CanScrollVertically(int direction) => false;
         public virtual TextAlignment TextAlignment { get; set; }
         static int nextGeneratedId = 0x00100000;
         public static int GenerateViewId() => System.Threading.Interlocked.Increment(ref nextGeneratedId);
@@ -116,9 +174,11 @@ namespace Android.Views
 
         public virtual bool DispatchKeyEvent(KeyEvent e)
         {
-            if (KeyPress != null) { var a = new KeyEventArgs(true, e.KeyCode, e); KeyPress(this, a); return a.Handled; }
-            return false;
+            if (KeyPress != null) { var a = new KeyEventArgs(true, e.KeyCode, e); KeyPress(this, a); if (a.Handled) return true; }
+            return e.Action == KeyEventActions.Down && OnKeyDown(e.KeyCode, e);
         }
+        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
+        protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect) { }
 
         public virtual bool RequestFocus()
         {
@@ -132,6 +192,7 @@ namespace Android.Views
         {
             if (IsFocused == f) return;
             IsFocused = f;
+            OnFocusChanged(f, FocusSearchDirection.Forward, null);
             focusListener?.OnFocusChange(this, f);
             FocusChange?.Invoke(this, new FocusChangeEventArgs(true, f));
         }
@@ -153,6 +214,27 @@ namespace Android.Views
         public void SetMinimumWidth(int w) { }
 
         protected virtual void OnFinishInflate() { }
+        protected virtual void OnScrollChanged(int l, int t, int oldl, int oldt) { }
+
+        // saved instance state: each view with an id keeps its state in the container under its id
+        protected virtual Android.OS.IParcelable OnSaveInstanceState() => BaseSavedState.EmptyState;
+        protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
+        protected virtual void DispatchSaveInstanceState(Android.Util.SparseArray container) => DispatchFreezeSelfOnly(container);
+        protected virtual void DispatchRestoreInstanceState(Android.Util.SparseArray container) => DispatchThawSelfOnly(container);
+        protected void DispatchFreezeSelfOnly(Android.Util.SparseArray container) { if (Id != -1) container.Put(Id, OnSaveInstanceState() as Java.Lang.Object); }
+        protected void DispatchThawSelfOnly(Android.Util.SparseArray container) { if (Id != -1 && container.Get(Id) is Android.OS.IParcelable p) OnRestoreInstanceState(p); }
+        public void SaveHierarchyState(Android.Util.SparseArray container) => DispatchSaveInstanceState(container);
+        public void RestoreHierarchyState(Android.Util.SparseArray container) => DispatchRestoreInstanceState(container);
+
+        public class BaseSavedState : Java.Lang.Object, Android.OS.IParcelable
+        {
+            internal static readonly BaseSavedState EmptyState = new BaseSavedState((Android.OS.IParcelable)null);
+            public BaseSavedState(Android.OS.IParcelable superState) { SuperState = superState; }
+            public BaseSavedState(Android.OS.Parcel source) { SuperState = source.ReadParcelable(null) as Android.OS.IParcelable; }
+            public Android.OS.IParcelable SuperState { get; }
+            public virtual void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) => dest.WriteParcelable(SuperState, flags);
+            public virtual int DescribeContents() => 0;
+        }
         internal void FinishInflateInternal() => OnFinishInflate();
         public virtual void Invalidate() { }
         public virtual void PostInvalidate() { }

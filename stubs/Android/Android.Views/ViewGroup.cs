@@ -10,7 +10,11 @@ namespace Android.Views
 {
     public abstract class ViewGroup : View, IViewParent, IViewManager
     {
+        public Android.Animation.LayoutTransition LayoutTransition { get; set; }
+        public void OffsetDescendantRectToMyCoords(View descendant, Android.Graphics.Rect rect) { for (View v = descendant; v != null && v != this; v = v.Parent as View) rect.Offset(v.Left - v.ScrollX, v.Top - v.ScrollY); }
+
         public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { }
+        public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
         readonly List<View> children = new List<View>();
 
         protected ViewGroup(Context context) : base(context) { }

@@ -10,11 +10,13 @@ namespace Android.Views
         public ViewPropertyAnimator(View view) { this.view = view; }
         public ViewPropertyAnimator Alpha(float v) { view.Alpha = v; return this; }
         public ViewPropertyAnimator TranslationX(float v) { view.TranslationX = v; return this; }
+        public ViewPropertyAnimator XBy(float v) { view.X += v; return this; }
         public ViewPropertyAnimator TranslationY(float v) { view.TranslationY = v; return this; }
         public ViewPropertyAnimator Rotation(float v) { view.Rotation = v; return this; }
         public ViewPropertyAnimator ScaleX(float v) { view.ScaleX = v; return this; }
         public ViewPropertyAnimator ScaleY(float v) { view.ScaleY = v; return this; }
         public ViewPropertyAnimator SetDuration(long d) => this;
+        public ViewPropertyAnimator SetInterpolator(Java.Lang.Object interpolator) => this;
         public ViewPropertyAnimator SetStartDelay(long d) => this;
         public ViewPropertyAnimator WithEndAction(Action a) { end = a; return this; }
         public void Start() { end?.Invoke(); end = null; }

@@ -6,6 +6,15 @@ namespace Android.Views
     public class ViewTreeObserver : Java.Lang.Object
     {
         public event EventHandler GlobalLayout;
+        public event EventHandler<GlobalFocusChangeEventArgs> GlobalFocusChange;
+        /// <summary>Raised by the views of this tree when the focus moves from one view to another.</summary>
+        public void RaiseGlobalFocusChange(Android.Views.View oldFocus, Android.Views.View newFocus) => GlobalFocusChange?.Invoke(this, new GlobalFocusChangeEventArgs(oldFocus, newFocus));
+        public class GlobalFocusChangeEventArgs : EventArgs
+        {
+            public GlobalFocusChangeEventArgs(Android.Views.View oldFocus, Android.Views.View newFocus) { OldFocus = oldFocus; NewFocus = newFocus; }
+            public Android.Views.View OldFocus { get; }
+            public Android.Views.View NewFocus { get; }
+        }
         public bool IsAlive => true;
         public void RaiseGlobalLayout() { GlobalLayout?.Invoke(this, EventArgs.Empty); foreach (var l in globalLayoutListeners.ToArray()) l.OnGlobalLayout(); }
         readonly System.Collections.Generic.List<IOnGlobalLayoutListener> globalLayoutListeners = new System.Collections.Generic.List<IOnGlobalLayoutListener>();

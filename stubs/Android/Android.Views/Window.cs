@@ -5,6 +5,9 @@ namespace Android.Views
 {
     public class Window : Java.Lang.Object
     {
+        public void SetWindowAnimations(int resId) => Attributes.WindowAnimations = resId;
+        public void SetDimAmount(float amount) => Attributes.DimAmount = amount;
+
         public Window(Context context) { Context = context; }
         public Context Context { get; }
         public WindowManagerFlags Flags { get; private set; }
@@ -26,10 +29,18 @@ namespace Android.Views
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
+        public WindowManagerLayoutParams(int w, int h, WindowManagerTypes type, WindowManagerFlags flags, Android.Graphics.Format format) : base(w, h) { Type = type; Flags = flags; Format = format; }
+        public WindowManagerTypes Type { get; set; }
+        public Android.Graphics.Format Format { get; set; }
+        public int WindowAnimations { get; set; }
+
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
         public float ScreenBrightness { get; set; } = -1;
         public WindowManagerFlags Flags { get; set; }
         public GravityFlags Gravity { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+        public float DimAmount { get; set; }
     }
 
     [System.Flags]
@@ -38,7 +49,7 @@ namespace Android.Views
         AllowLockWhileScreenOn = 1, DimBehind = 2, NotFocusable = 8, NotTouchable = 16, KeepScreenOn = 128,
         LayoutInScreen = 256, Fullscreen = 1024, ForceNotFullscreen = 2048, Secure = 8192, ShowWhenLocked = 524288,
         TurnScreenOn = 2097152, DismissKeyguard = 4194304, TranslucentStatus = 67108864, TranslucentNavigation = 134217728,
-        DrawsSystemBarBackgrounds = -2147483648
+        LocalFocusMode = 268435456, HardwareAccelerated = 16777216, DrawsSystemBarBackgrounds = -2147483648
     }
 
     [System.Flags]
@@ -58,6 +69,7 @@ namespace Android.Views
     public class Display : Java.Lang.Object
     {
         public void GetMetrics(Android.Util.DisplayMetrics outMetrics) { outMetrics.WidthPixels = 360; outMetrics.HeightPixels = 640; }
+        public void GetRealMetrics(Android.Util.DisplayMetrics outMetrics) => GetMetrics(outMetrics);
         public void GetSize(Android.Graphics.Point outSize) { outSize.X = Width; outSize.Y = Height; }
         public int Width => 360;
         public int Height => 640;

@@ -28,6 +28,8 @@ namespace Android.Webkit
         public IReadOnlyList<string> JavaScriptCalls { get { lock (scripts) return scripts.ToArray(); } }
 
         public void SetWebChromeClient(WebChromeClient client) => chromeClient = client;
+        WebViewClient viewClient;
+        public void SetWebViewClient(WebViewClient client) => viewClient = client;
 
         /// <summary>The page text given to LoadData.</summary>
         public string Data { get; private set; }
@@ -42,6 +44,15 @@ namespace Android.Webkit
             }
             lock (loaded) loaded.Add(url);
             Url = url;
+            viewClient?.OnPageStarted(this, url, null);
+            viewClient?.OnPageFinished(this, url);
+        }
+
+        /// <summary>Stand-in only: what a link or redirect inside the page does (the client may take it over).</summary>
+        public void Navigate(string url)
+        {
+            if (viewClient != null && viewClient.ShouldOverrideUrlLoading(this, new WebResourceRequest(Android.Net.Uri.Parse(url)))) return;
+            LoadUrl(url);
         }
 
         /// <summary>What the page's alert(message) does: the chrome client gets it; unhandled, it is confirmed at once.</summary>

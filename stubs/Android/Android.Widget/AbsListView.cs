@@ -9,6 +9,8 @@ namespace Android.Widget
 {
     public abstract class AbsListView : AdapterView<IListAdapter>
     {
+        public Android.Graphics.Drawables.Drawable Selector { get; set; }
+
         readonly HashSet<int> checkedItems = new HashSet<int>();
         protected AbsListView(Context context) : base(context) { }
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -28,6 +30,20 @@ namespace Android.Widget
         public bool FastScrollEnabled { get; set; }
         public bool TextFilterEnabled { get; set; }
         public void SmoothScrollToPosition(int position) { }
+        IOnScrollListener scrollListener;
+        public void SetOnScrollListener(IOnScrollListener listener) => scrollListener = listener;
+        /// <summary>Stand-in: all rows are on screen; a scroll (host command) reports them visible, then idle.</summary>
+        public void ScrollToEndInternal()
+        {
+            var count = Adapter?.Count ?? 0;
+            scrollListener?.OnScroll(this, 0, count, count);
+            scrollListener?.OnScrollStateChanged(this, ScrollState.Idle);
+        }
+        public interface IOnScrollListener : IJavaObject
+        {
+            void OnScroll(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount);
+            void OnScrollStateChanged(AbsListView view, [GeneratedEnum] ScrollState scrollState);
+        }
 
         public override bool PerformItemClick(Android.Views.View view, int position, long id)
         {

@@ -13,5 +13,9 @@ namespace Android.Widget
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public AutoCompleteTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected AutoCompleteTextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        /// <summary>The suggestions; Threshold is how many typed characters show them.</summary>
+        public IListAdapter Adapter { get; set; }
+        public int Threshold { get; set; } = 2;
     }
 }

@@ -9,6 +9,8 @@ namespace Android.Widget
 {
     public class ImageView : View
     {
+        public Android.Graphics.Matrix ImageMatrix { get; set; } = new Android.Graphics.Matrix();
+
         public bool AdjustViewBounds { get; set; }
         public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
         public ImageView(Context context) : base(context) { }
@@ -23,7 +25,7 @@ namespace Android.Widget
         public ScaleType CurrentScaleType { get; set; }
 
         public void SetImageResource(int resId) { ImageResourceName = ResourceTable.GetName("Drawable", resId, Context?.GetType().Assembly) ?? ResourceTable.GetName("Mipmap", resId, Context?.GetType().Assembly); Drawable = null; ImageBitmap = null; }
-        public void SetImageBitmap(Android.Graphics.Bitmap bm) { ImageBitmap = bm; ImageResourceName = null; }
+        public virtual void SetImageBitmap(Android.Graphics.Bitmap bm) { ImageBitmap = bm; ImageResourceName = null; }
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResourceName = d?.ResourceName; }
         public void SetImageURI(Android.Net.Uri uri) { ImageResourceName = uri?.ToString(); }
         public void SetScaleType(ScaleType type) => CurrentScaleType = type;

@@ -15,6 +15,9 @@ namespace Android.Widget
         protected RadioGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+        IOnCheckedChangeListener checkedChangeListener;
+        public void SetOnCheckedChangeListener(IOnCheckedChangeListener listener) => checkedChangeListener = listener;
+        public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(RadioGroup group, int checkedId); }
         public int CheckedRadioButtonId { get; private set; } = -1;
 
         public void Check(int id) => (FindViewById(id) as RadioButton)?.SetChecked(true);
@@ -26,6 +29,7 @@ namespace Android.Widget
             foreach (var r in Children.OfType<RadioButton>().Where(r => r != b)) r.Checked = false;
             CheckedRadioButtonId = b.Id;
             CheckedChange?.Invoke(this, new CheckedChangeEventArgs(b.Id));
+            checkedChangeListener?.OnCheckedChanged(this, b.Id);
         }
 
         public class CheckedChangeEventArgs : EventArgs

@@ -14,6 +14,14 @@ namespace Android.Widget
         protected SeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
+        IOnSeekBarChangeListener seekBarChangeListener;
+        public void SetOnSeekBarChangeListener(IOnSeekBarChangeListener l) => seekBarChangeListener = l;
+        public interface IOnSeekBarChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnProgressChanged(SeekBar seekBar, int progress, bool fromUser);
+            void OnStartTrackingTouch(SeekBar seekBar);
+            void OnStopTrackingTouch(SeekBar seekBar);
+        }
         public override int Progress
         {
             get => progress;

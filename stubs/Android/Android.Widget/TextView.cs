@@ -10,6 +10,15 @@ namespace Android.Widget
 {
     public class TextView : View
     {
+        public Android.Graphics.PaintFlags PaintFlags { get => Paint.Flags; set => Paint.Flags = value; }
+        public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
+        public int MaxEms { get; private set; }
+        public void SetMaxEms(int maxEms) => MaxEms = maxEms;
+        public void SetCompoundDrawablesRelativeWithIntrinsicBounds(int start, int top, int end, int bottom) { }
+        public Android.Text.Method.IKeyListener KeyListener { get; set; }
+        public void SetRawInputType(Android.Text.InputTypes type) => InputType = type;
+        public bool ShowSoftInputOnFocus { get; set; } = true;
+
         string text = "";
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -43,6 +52,7 @@ namespace Android.Widget
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
             }
         }
+        public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint();
         public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
         public virtual string Hint { get; set; }
         public Java.Lang.ICharSequence HintFormatted { get => Hint == null ? null : new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
@@ -50,6 +60,8 @@ namespace Android.Widget
         public virtual InputTypes InputType { get; set; }
         /// <summary>The android:inputType value of the layout (stand-in record).</summary>
         public string InputTypeName { get; set; }
+        /// <summary>The style resource last applied with SetTextAppearance.</summary>
+        public int TextAppearance { get; set; }
         public virtual GravityFlags Gravity { get; set; }
         public virtual float TextSize { get; set; } = 14;
         public Android.Graphics.Typeface Typeface { get; set; }
@@ -74,9 +86,21 @@ namespace Android.Widget
         public void SetHint(int resid) => Hint = Context.GetString(resid);
         public void SetError(string error, Android.Graphics.Drawables.Drawable icon) => Error = error;
         public void SetSingleLine(bool single) => SingleLine = single;
+        public void SetSingleLine() => SingleLine = true;
+        public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
+        public bool SelectAllOnFocus { get; private set; }
+        public void SetSelectAllOnFocus(bool selectAllOnFocus) => SelectAllOnFocus = selectAllOnFocus;
+        public int HighlightColor { get; private set; }
+        public void SetHighlightColor(int color) => HighlightColor = color;
+        public bool IsCursorVisible { get; private set; } = true;
+        public void SetCursorVisible(bool visible) => IsCursorVisible = visible;
+        public void SelectAll() => SetSelection(0, (Text ?? "").Length);
         public void SetLines(int lines) { }
         public void SetMaxLines(int lines) => MaxLines = lines;
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
+        public Android.Graphics.Drawables.Drawable[] CompoundDrawables { get; private set; } = new Android.Graphics.Drawables.Drawable[4];
+        public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) => CompoundDrawables = new[] { left, top, right, bottom };
+        public void SetCompoundDrawables(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) => CompoundDrawables = new[] { left, top, right, bottom };
         public void SetSelection(int index) { SelectionStart = SelectionEnd = index; }
         public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
 

@@ -20,6 +20,9 @@ namespace Android
             public const int Text1 = 16908308;
             public const int Text2 = 16908309;
             public const int Title = 16908310;
+            public const int TabHost = 16908306;
+            public const int Tabs = 16908307;
+            public const int Tabcontent = 16908305;
         }
 
         public sealed class Layout

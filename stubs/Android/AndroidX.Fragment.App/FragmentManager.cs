@@ -126,6 +126,7 @@ namespace AndroidX.Fragment.App
                         break;
                     case 1:
                         var inflater = LayoutInflater.From(activity);
+                        f.BeforeCreateViewInternal();
                         f.View = f.OnCreateView(inflater, f.ContainerInternal, null);
                         if (f.View != null)
                         {
@@ -183,6 +184,14 @@ namespace AndroidX.Fragment.App
         public bool OptionsItemSelected(IMenuItem item) => added.Where(f => f.HasOptionsMenu && !f.IsHidden).ToList().Any(f => f.OnOptionsItemSelected(item));
         public void ActivityResult(int requestCode, Android.App.Result resultCode, Android.Content.Intent data) { }
 
+        public IBackStackEntry GetBackStackEntryAt(int index) => new BackStackEntry(backStack[index], index);
+        public interface IBackStackEntry { string Name { get; } int Id { get; } }
+        sealed class BackStackEntry : Java.Lang.Object, IBackStackEntry
+        {
+            public BackStackEntry(FragmentTransaction t, int id) { Name = t.BackName; Id = id; }
+            public string Name { get; }
+            public int Id { get; }
+        }
         public void PopBackStack() => ActivityThread.Post(() => PopBackStackImmediate());
         public void PopBackStack(string name, int flags) => ActivityThread.Post(() => PopBackStackImmediate());
         public bool PopBackStackImmediate()

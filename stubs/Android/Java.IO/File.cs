@@ -6,6 +6,8 @@ namespace Java.IO
 {
     public class File : Java.Lang.Object, ISerializable
     {
+        public bool Readable { get; private set; } = true;
+        public bool SetReadable(bool readable, bool ownerOnly) { Readable = readable; return Exists(); }
         public static readonly string Separator = "/";
         public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); Path = path; }
         public File(string parent, string child) : this(System.IO.Path.Combine(parent, child)) { }

@@ -81,6 +81,10 @@ namespace Java.Lang
         }
 
         public virtual object ToObject() => this is IBoxed b ? b.Value : this;
+
+        /// <summary>A .NET array as a Java array object (JavaArray); ToArray gives it back.</summary>
+        public static Object FromArray<T>(T[] value) => value == null ? null : new Android.Runtime.JavaArray<T>(value);
+        public T[] ToArray<T>() => (this as Android.Runtime.JavaArray<T>)?.Items ?? throw new InvalidCastException(GetType().Name + " is no array of " + typeof(T).Name);
     }
 
     /// <summary>A Java object that carries a .NET value (String, Integer, …).</summary>

@@ -5,6 +5,10 @@ namespace Java.Lang
 {
     public class Thread : Object, IRunnable
     {
+        static readonly System.Threading.ThreadLocal<Thread> current = new System.Threading.ThreadLocal<Thread>(() => new Thread { Id = System.Environment.CurrentManagedThreadId });
+        /// <summary>The thread running the caller; Id is the managed thread id (the UI thread's is 1 only when it is the first thread).</summary>
+        public static Thread CurrentThread() => current.Value;
+        public long Id { get; private set; }
         readonly Action action;
         System.Threading.Thread thread;
         public Thread() { }

@@ -20,6 +20,10 @@ namespace MvvmCross.Navigation
             ViewModelLoader = viewModelLoader;
         }
 
+        public MvxNavigationService(IMvxNavigationCache navigationCache, IMvxViewModelLoader viewModelLoader) : this(viewModelLoader)
+        {
+        }
+
         protected IMvxViewModelLoader ViewModelLoader { get; }
 
         public IMvxViewDispatcher ViewDispatcher

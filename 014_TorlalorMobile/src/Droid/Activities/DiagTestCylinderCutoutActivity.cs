@@ -181,7 +181,7 @@ namespace Torlalor.Mobile.Droid.Activities
         /// </summary>
         private void ToggleButtonCylinder_Click(object sender, System.EventArgs e)
         {
-            ((ToggleCylinderButton)sender).Busy = true;
+            ((ToggleCylinderButton)sender).Selected = true;
             SetViewAndChildrenEnabled(_parentView, false);
             if (sender == _toggleBtnCy1) { _viewModel.ToggleCylinderCommand.Execute(0); return; }
             if (sender == _toggleBtnCy2) { _viewModel.ToggleCylinderCommand.Execute(1); return; }
@@ -204,28 +204,28 @@ namespace Torlalor.Mobile.Droid.Activities
                 case 0:
                     // The button shows On when the cylinder is cut out, so On is the inverse of
                     // e.Enabled.
-                    _toggleBtnCy1.On = !e.Enabled;
-                    _toggleBtnCy1.Busy = false;
+                    _toggleBtnCy1.Checked = !e.Enabled;
+                    _toggleBtnCy1.Selected = false;
                     break;
                 case 1:
-                    _toggleBtnCy2.On = !e.Enabled;
-                    _toggleBtnCy2.Busy = false;
+                    _toggleBtnCy2.Checked = !e.Enabled;
+                    _toggleBtnCy2.Selected = false;
                     break;
                 case 2:
-                    _toggleBtnCy3.On = !e.Enabled;
-                    _toggleBtnCy3.Busy = false;
+                    _toggleBtnCy3.Checked = !e.Enabled;
+                    _toggleBtnCy3.Selected = false;
                     break;
                 case 3:
-                    _toggleBtnCy4.On = !e.Enabled;
-                    _toggleBtnCy4.Busy = false;
+                    _toggleBtnCy4.Checked = !e.Enabled;
+                    _toggleBtnCy4.Selected = false;
                     break;
                 case 4:
-                    _toggleBtnCy5.On = !e.Enabled;
-                    _toggleBtnCy5.Busy = false;
+                    _toggleBtnCy5.Checked = !e.Enabled;
+                    _toggleBtnCy5.Selected = false;
                     break;
                 case 5:
-                    _toggleBtnCy6.On = !e.Enabled;
-                    _toggleBtnCy6.Busy = false;
+                    _toggleBtnCy6.Checked = !e.Enabled;
+                    _toggleBtnCy6.Selected = false;
                     break;
                 // -1 addresses all cylinders at once. When they are all enabled every button is
                 // switched off; otherwise the On states are kept and only the busy marks are
@@ -233,20 +233,20 @@ namespace Torlalor.Mobile.Droid.Activities
                 case -1:
                     if (e.Enabled)
                     {
-                        _toggleBtnCy1.On = false;
-                        _toggleBtnCy2.On = false;
-                        _toggleBtnCy3.On = false;
-                        _toggleBtnCy4.On = false;
-                        _toggleBtnCy5.On = false;
-                        _toggleBtnCy6.On = false;
+                        _toggleBtnCy1.Checked = false;
+                        _toggleBtnCy2.Checked = false;
+                        _toggleBtnCy3.Checked = false;
+                        _toggleBtnCy4.Checked = false;
+                        _toggleBtnCy5.Checked = false;
+                        _toggleBtnCy6.Checked = false;
                     }
 
-                    _toggleBtnCy1.Busy = false;
-                    _toggleBtnCy2.Busy = false;
-                    _toggleBtnCy3.Busy = false;
-                    _toggleBtnCy4.Busy = false;
-                    _toggleBtnCy5.Busy = false;
-                    _toggleBtnCy6.Busy = false;
+                    _toggleBtnCy1.Selected = false;
+                    _toggleBtnCy2.Selected = false;
+                    _toggleBtnCy3.Selected = false;
+                    _toggleBtnCy4.Selected = false;
+                    _toggleBtnCy5.Selected = false;
+                    _toggleBtnCy6.Selected = false;
                     break;
             }
 

@@ -257,10 +257,10 @@ namespace Torlalor.Mobile.Droid.Activities
         {
             // The stop button shows only while a test is in progress, and the start button shows
             // at all other times, so exactly one of them is visible.
-            StopButton.Visibility = ViewModel.TestStatus == VariableArgumentTestStatus.TestInProgress
+            StopButton.Visibility = ViewModel.TestStatus == VariableArgumentTestStatus.Active
                 ? ViewStates.Visible
                 : ViewStates.Gone;
-            StartButton.Visibility = ViewModel.TestStatus != VariableArgumentTestStatus.TestInProgress
+            StartButton.Visibility = ViewModel.TestStatus != VariableArgumentTestStatus.Active
                 ? ViewStates.Visible
                 : ViewStates.Gone;
             ArgumentLabel.SetText(ViewModel.ArgumentLabel, TextView.BufferType.Spannable);

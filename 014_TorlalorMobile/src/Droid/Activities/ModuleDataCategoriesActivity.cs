@@ -5,6 +5,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Model;
+using GalaSoft.MvvmLight.Helpers;
 using Torlalor.Mobile.ViewModel;
 
 namespace Torlalor.Mobile.Droid.Activities

@@ -8,6 +8,7 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using Torlalor.Mobile.Model;
+using GalaSoft.MvvmLight.Helpers;
 using Torlalor.Mobile.ViewModel;
 
 namespace Torlalor.Mobile.Droid.Activities

@@ -152,11 +152,11 @@ namespace Torlalor.Mobile.Droid.Activities
                     triggerTypeSymbol = "=";
                     break;
 
-                case TriggerType.LessThan:
+                case TriggerType.Maximum:
                     triggerTypeSymbol = "<";
                     break;
 
-                case TriggerType.GreaterThan:
+                case TriggerType.Minimum:
                     triggerTypeSymbol = ">";
                     break;
 

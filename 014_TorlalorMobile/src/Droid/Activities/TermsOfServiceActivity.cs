@@ -1,4 +1,5 @@
 using System.IO;
+using Path = System.IO.Path;
 using Android.App;
 using Android.Content.PM;
 using Android.Graphics;

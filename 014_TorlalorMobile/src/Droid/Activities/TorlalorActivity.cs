@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Views;
+using Torlalor.Mobile.Model;
 using Torlalor.Mobile.ViewModel;
 
 namespace Torlalor.Mobile.Droid.Activities
@@ -79,7 +80,36 @@ namespace Torlalor.Mobile.Droid.Activities
         {
             get { return FindViewById<ImageView>(Resource.Id.menu_button); }
         }
+        // The title bar's views under the names the screens use.
+        protected TextView TitleLabel => ToolbarTitle;
+        protected TextView TitleTextView => ToolbarTitle;
+        protected TextView TxtTitle => ToolbarTitle;
+        protected TextView _topbarTitle => ToolbarTitle;
+        protected TextView TxtModuleName => ToolbarTitle;
+        protected TextView MyModuleButtonText => ToolbarTitle;
+        protected TextView Vin => VinText;
+        protected TextView VinTextView => VinText;
+        protected TextView TxtVin => VinText;
+        protected TextView _topbarVin => VinText;
+        protected TextView ToolbarVin_TextView => VinText;
+        protected TextView SubtitleLabel => VinText;
+        protected TextView Tag => VinText;
+        protected ImageView Icon => TitleBarImageView;
+        protected ImageView _topbarImage => TitleBarImageView;
+        protected ImageView ImgCategory => TitleBarImageView;
+        protected ImageView bb_home_icon => TitleBarImageView;
+        protected ImageView UpgradeImage => TitleBarImageView;
+        protected ImageView BackgroundImage => FindViewById<ImageView>(Resource.Id.toolbar_background);
+        protected View ActionButton => FindViewById<View>(Resource.Id.toolbar_action_button);
+        protected ImageView ActionButtonImage => FindViewById<ImageView>(Resource.Id.toolbar_action_image);
         #endregion
+
+        /// <summary>
+        /// The log, and this screen's name for its lines.
+        /// </summary>
+        protected ILogService LogService => ServiceLocator.Current.GetInstance<ILogService>();
+
+        protected string NAME => GetType().Name;
 
         public virtual bool AllowBackNavigation()
         {

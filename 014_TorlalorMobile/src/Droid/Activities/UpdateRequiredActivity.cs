@@ -72,7 +72,7 @@ namespace Torlalor.Mobile.Droid.Activities
                 return ApplicationExpiryState.Expired;
 
             if (timpSpan.Days <= 15)
-                return ApplicationExpiryState.Grace;
+                return ApplicationExpiryState.AboutToExpire;
 
             return ApplicationExpiryState.Valid;
         }

@@ -6,6 +6,7 @@ using Torlalor.Mobile.Model;
 using GalaSoft.MvvmLight.Views;
 using System;
 using System.IO;
+using Environment = System.Environment;
 using System.Threading.Tasks;
 
 namespace Torlalor.Mobile.Droid.Model

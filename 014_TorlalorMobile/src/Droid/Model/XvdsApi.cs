@@ -220,7 +220,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetCategoryDPIDsByIndex(int Context, short VehicleIndex, short CategoryIndex, uint[] Vdsids, ref short DPCount)
         {
-            return XvdsApiMono.WI_GetCategoryDPIDsByIndex(Context, VehicleIndex, CategoryIndex, Vdsids, out DPCount);
+            return XvdsApiMono.WI_GetCategoryDPIDsByIndex(Context, VehicleIndex, CategoryIndex, Vdsids, ref DPCount);
         }
 
         /// <summary>
@@ -612,7 +612,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetRP1210Implementations(StringBuilder RP1210Implementations, ref short Length)
         {
-            return XvdsApiMono.WI_GetRP1210Implementations(RP1210Implementations, out Length);
+            return XvdsApiMono.WI_GetRP1210Implementations(RP1210Implementations, ref Length);
         }
 
         public short WI_GetScaledAttributeByID(int ModHandle, int GroupID, long BinNumber, DescriptionType FormatType, int AttributeID, StringBuilder Value)
@@ -679,7 +679,7 @@ namespace Torlalor.Mobile.Droid.Model
         /// </summary>
         public short WI_GetVdsIdsFromUdiList(int lModHandle, int[] adwUdisIn, uint dwUdisInCount, uint[] adwVdsIdsOut, ref uint dwVdsIdsOutCount)
         {
-            return XvdsApiMono.WI_GetVdsIdsFromUdiList(lModHandle, adwUdisIn, dwUdisInCount, adwVdsIdsOut, out dwVdsIdsOutCount);
+            return XvdsApiMono.WI_GetVdsIdsFromUdiList(lModHandle, adwUdisIn, dwUdisInCount, adwVdsIdsOut, ref dwVdsIdsOutCount);
         }
 
         public short WI_GetVehicleBinInfo(int ModHandle, short VehicleIndex, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength, out string ASCIIName, short MaxASCIINameLength)

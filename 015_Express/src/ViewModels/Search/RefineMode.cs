@@ -7,5 +7,6 @@ namespace Express.ViewModels.Search
     {
         RadiusSort = 0,
         Sort = 1,
+        Selecting = 2,
     }
 }

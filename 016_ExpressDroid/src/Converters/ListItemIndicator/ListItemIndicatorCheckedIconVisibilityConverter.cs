@@ -14,9 +14,9 @@ namespace Express.Droid.Converters.ListItemIndicator
             {
                 case Express.ViewModels.ListItemIndicator.Checked:
                     return ViewStates.Visible;
-                case Express.ViewModels.ListItemIndicator.New:
+                case Express.ViewModels.ListItemIndicator.None:
                     return ViewStates.Gone;
-                case Express.ViewModels.ListItemIndicator.Applied:
+                case Express.ViewModels.ListItemIndicator.DetailsNoIdent:
                     return ViewStates.Gone;
                 // Other indicators, such as Details, keep the icon's space with Invisible, whereas
                 // New and Applied collapse it with Gone.

@@ -16,7 +16,6 @@ using Express.Droid.Helpers;
 using Environment = System.Environment;
 using MvvmCross;
 using MvvmCross.Platforms.Android;
-using Express.Droid.Services.Extensions;
 
 namespace Express.Droid.Services.Support
 {

@@ -1,7 +1,6 @@
 using Android.Content;
 using AndroidX.Browser.CustomTabs;
 using Express.Droid.Messages;
-using Express.Droid.Messengers;
 using IdentityModel.OidcClient.Browser;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
@@ -29,7 +28,7 @@ namespace Express.Droid.Views.CustomControls
             _messenger = messenger;
         }
 
-        public Task<BrowserResult> InvokeAsync(BrowserOptions options)
+        public Task<BrowserResult> InvokeAsync(BrowserOptions options, System.Threading.CancellationToken cancellationToken = default)
         {
             // One sign-in at a time; a new call replaces the pending result source.
             _browserResultTcs = new TaskCompletionSource<BrowserResult>();

@@ -15,7 +15,6 @@ using MvvmCross.Commands;
 using Android.Text.Method;
 using Android.Views;
 using Express.Droid.Converters;
-using Express.Enums;
 
 namespace Express.Droid.Views.CustomControls
 {

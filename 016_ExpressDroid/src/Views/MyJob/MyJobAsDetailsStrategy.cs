@@ -67,11 +67,11 @@ namespace Express.Droid.Views.MyJob
             switch (index)
             {
                 case 0:
-                    return ViewModel.DetailsCommand.CanExecute();
+                    return ViewModel.DetailsCommand.CanExecute(null);
                 case 1:
-                    return ViewModel.ScheduleCommand.CanExecute();
+                    return ViewModel.ScheduleCommand.CanExecute(null);
                 case 2:
-                    return ViewModel.LocationCommand.CanExecute();
+                    return ViewModel.LocationCommand.CanExecute(null);
             }
 
             return false;

@@ -3,7 +3,6 @@ using Express.Droid.Extensions;
 using Express.Droid.Fragments;
 using Express.Droid.Helpers;
 using Express.Droid.Presenters;
-using Express.Droid.Rows;
 using Express.ViewModels;
 using Express.ViewModels.PayStatements;
 

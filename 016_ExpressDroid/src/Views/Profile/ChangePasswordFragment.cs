@@ -3,6 +3,7 @@ using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
+using Android.Views.InputMethods;
 using Android.Widget;
 using AndroidX.Core.Widget;
 using Express.Droid.Fragments;
@@ -46,7 +47,7 @@ namespace Express.Droid.Views.Profile
         /// </summary>
         private void AddDoneButtonAction(int id)
         {
-            var currentPass = _view.FindViewById<CustomControls.FormFieldView>(id).EditText;
+            var currentPass = _view.FindViewById<Droid.CustomControls.FormFieldView>(id).EditText;
             currentPass.WeakSubscribe(nameof(currentPass.EditorAction), HideKeyboardOnDoneEditorAction(currentPass));
         }
 

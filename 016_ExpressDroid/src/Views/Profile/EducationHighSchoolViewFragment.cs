@@ -73,10 +73,10 @@ namespace Express.Droid.Views.Profile
         {
             switch (state)
             {
-                case HighSchoolGraducateTypes.Graduated:
+                case HighSchoolGraducateTypes.Yes:
                     DeselectAllButtonsExcept(BtnYes);
                     break;
-                case HighSchoolGraducateTypes.Dropped:
+                case HighSchoolGraducateTypes.No:
                     DeselectAllButtonsExcept(BtnNo);
                     break;
                 case HighSchoolGraducateTypes.GED:

@@ -5,12 +5,11 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
-using Telrorix.Droid.Converters;
-using Telrorix.Droid.Helpers;
-using Telrorix.Entities;
-using Telrorix.Messengers;
-using Telrorix.ViewModels;
-using Telrorix.ViewModels.Search;
+using Express.Droid.Converters;
+using Express.Droid.Helpers;
+using Express.Messages;
+using Express.ViewModels;
+using Express.ViewModels.Search;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android;
@@ -21,12 +20,9 @@ using Serilog;
 using Splat;
 using IMvxBindingContext = MvvmCross.Binding.BindingContext.IMvxBindingContext;
 using MvvmCross.WeakSubscription;
-using Telrorix.Core.Localization;
 using Android.Util;
-using Telrorix.Constants;
-using Telrorix.Core.Helpers;
 
-namespace Telrorix.Droid.Views
+namespace Express.Droid.Views
 {
     #region BindableJobDetailsView
 
@@ -200,14 +196,14 @@ namespace Telrorix.Droid.Views
             _saveButton.Text = Details.SaveTitle;
             _removeButton.Text = Details.RemoveTitle;
             _shortDescription.Text = Details.JobShortDescriptionTitle;
-            _telrorixEmployeeText.Text = Details.TelrorixEmployeeText;
+            _telrorixEmployeeText.Text = Details.ExpressEmployeeText;
             _hopeImageView.SetImageDrawable(ConvertImageNameToDrawable(Details.HopeIcon));
-            _telrorixOfficeTitle.Text = Details.TelrorixOfficeTitle;
-            _telrorixOfficeAddress.Text = Details.TelrorixOfficeCityAndAddress;
-            _telrorixOfficePhoneNumber.Text = Details.TelrorixOfficePhoneNumber;
+            _telrorixOfficeTitle.Text = Details.ExpressOfficeTitle;
+            _telrorixOfficeAddress.Text = Details.ExpressOfficeCityAndAddress;
+            _telrorixOfficePhoneNumber.Text = Details.ExpressOfficePhoneNumber;
             _telrorixOfficeEmail.Text = Details.EmailTitle;
             _telrorixOfficeCall.Text = Details.CallTitle;
-            _telrorixOfficeHours.Text = Details.TelrorixOfficeHours;
+            _telrorixOfficeHours.Text = Details.ExpressOfficeHours;
             // Hours are removed from layout entirely, not just hidden, when the office has none,
             // so no blank row is left.
             _telrorixOfficeHours.Visibility = Details.HasOpeningHours ? ViewStates.Visible : ViewStates.Gone;

@@ -3,7 +3,6 @@ namespace Express.Droid.Views.CustomControls.ContextualHelp
     using Android.Content;
     using Android.Util;
     using Android.Widget;
-    using Express.Droid.Controls.ContextualHelp;
     using Express.Droid.CustomControls;
     using MvvmCross.Plugin.Messenger;
 

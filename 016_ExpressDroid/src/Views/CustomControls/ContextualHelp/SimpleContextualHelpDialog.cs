@@ -4,7 +4,6 @@ namespace Express.Droid.Views.CustomControls.ContextualHelp
     using Android.Graphics;
     using Android.Util;
     using Android.Widget;
-    using Express.Droid.Controls.ContextualHelp;
     using Express.Droid.CustomControls;
     using MvvmCross.Plugin.Messenger;
     using System;

@@ -18,7 +18,7 @@ namespace Express.Droid.Views.Profile.About
         /// Reads ViewModel while the layout is chosen, so the view model must be set before
         /// OnCreateView runs.
         /// </summary>
-        protected override int FragmentId => ViewModel.EulaViewType == Express.ViewModels.Profile.About.EulaViewType.Default
+        protected override int FragmentId => ViewModel.EulaViewType == Express.ViewModels.Profile.About.EulaViewType.EulaViewHelp
             ? Resource.Layout.fragment_bindable_webview
             : Resource.Layout.fragment_eula;
 
@@ -29,7 +29,7 @@ namespace Express.Droid.Views.Profile.About
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
-            var eulaWebView = view.FindViewById<Views.CustomControls.BindableWebView>(Resource.Id.eulaWebView);
+            var eulaWebView = view.FindViewById<Views.BindableWebView>(Resource.Id.eulaWebView);
             // Links back into the app run the view model's Navigate command instead of loading in
             // the web view.
             var clientWithNavigation = new ExpressWebViewClient(ViewModel.Navigate);
@@ -46,6 +46,25 @@ namespace Express.Droid.Views.Profile.About
     {
         readonly MvvmCross.Commands.MvxCommand _navigate;
         public ExpressWebViewClient(MvvmCross.Commands.MvxCommand command) => _navigate = command;
+
+        readonly Android.Widget.ProgressBar _progressBar;
+
+        /// <summary>
+        /// Shows the progress bar (if any) while a page loads.
+        /// </summary>
+        public ExpressWebViewClient(Android.Widget.ProgressBar progressBar) => _progressBar = progressBar;
+
+        public override void OnPageStarted(Android.Webkit.WebView view, string url, Android.Graphics.Bitmap favicon)
+        {
+            base.OnPageStarted(view, url, favicon);
+            if (_progressBar != null) _progressBar.Visibility = Android.Views.ViewStates.Visible;
+        }
+
+        public override void OnPageFinished(Android.Webkit.WebView view, string url)
+        {
+            base.OnPageFinished(view, url);
+            if (_progressBar != null) _progressBar.Visibility = Android.Views.ViewStates.Gone;
+        }
 
         /// <summary>
         /// Older overload for platforms without the request-based callback; it sends every non-app

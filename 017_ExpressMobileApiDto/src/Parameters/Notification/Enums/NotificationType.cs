@@ -44,6 +44,9 @@ namespace Express.MobileApi.Dto.Parameters.Notification.Enums
     JobOfferNewCount = 36,
     TimesheetDecision = 37,
     WorkDayReject = 38,
-    WorkDayDelete = 39
+    WorkDayDelete = 39,
+    MessageReceived = 40,
+    SubscriptionChargeFailure = 41,
+    ApplicationWithdrawn = 42
   }
 }

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.OS;
+using Android.Support.V7.Widget;
+using Android.Views;
+using Android.Widget;
+using galratro.application;
+using galratro.domain;
+
+namespace galratro.droid
+{
+	/// <summary>
+	/// The diary journal of the home diary tab: the journal of the member and of the followed
+	/// family (by the member's purpose), newest first; a tap opens the diary.
+	/// </summary>
+	public class DiaryJournalFragment : Android.Support.V4.App.Fragment
+	{
+		private AppCore core;
+		private DiaryJournalViewModel model;
+		private IList<DiaryListItem> source;
+		private DiaryItemListRecyclerViewAdapter adapter;
+		private View view;
+		private TextView txtDiaryListEmpty;
+
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			core = ApplicationCore.instance;
+			source = new List<DiaryListItem>();
+			adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.diary_view_entire, source, "all");
+			adapter.itemClick += OnItemClick;
+			model = new DiaryJournalViewModel(core);
+			model.Ready += onReady;
+		}
+
+		void OnItemClick(object sender, int position)
+		{
+			var diary = source[position].Diary;
+			if (diary == null)
+				return;
+			var intent = new Intent(Activity, typeof(DiaryDetailViewActivity));
+			intent.PutExtra("diaryId", diary.diary_id);
+			intent.PutExtra("hid", diary.hid);
+			StartActivity(intent);
+		}
+
+		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+		{
+			view = inflater.Inflate(Resource.Layout.diarytabentire_fragment, container, false);
+			txtDiaryListEmpty = view.FindViewById<TextView>(Resource.Id.txtDiaryListEmpty);
+			txtDiaryListEmpty.Text = core.lang("NO_DIARY_DATA_SO_FAR");
+			var lvDiary = view.FindViewById<RecyclerView>(Resource.Id.lvDiary);
+			lvDiary.SetLayoutManager(new LinearLayoutManager(Activity));
+			lvDiary.SetAdapter(adapter);
+			return view;
+		}
+
+		public override void OnResume()
+		{
+			base.OnResume();
+			model.getHomeDiaries();
+		}
+
+		public override void OnDestroy()
+		{
+			base.OnDestroy();
+			model.Ready -= onReady;
+			model.Dispose();
+		}
+
+		void onReady(object sender, EventArgs e)
+		{
+			Activity?.RunOnUiThread(() =>
+			{
+				if (view == null)
+					return;
+				source.Clear();
+				foreach (var diary in model.Diaries)
+					source.Add(new DiaryListItem { SectionTitle = string.Empty, Diary = diary });
+				adapter.NotifyDataSetChanged();
+				txtDiaryListEmpty.Visibility = source.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
+			});
+		}
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for android.graphics.PixelFormat values (Xamarin's Format).
+namespace Android.Graphics
+{
+    public enum Format { Unknown = 0, Translucent = -3, Transparent = -2, Opaque = -1, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4, Jpeg = 256 }
+}

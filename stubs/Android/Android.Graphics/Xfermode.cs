@@ -1,0 +1,5 @@
+// Stand-in for android.graphics.Xfermode.
+namespace Android.Graphics
+{
+    public class Xfermode : Java.Lang.Object { }
+}

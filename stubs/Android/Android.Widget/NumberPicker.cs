@@ -1,0 +1,45 @@
+// Stand-in for android.widget.NumberPicker: a value between MinValue and MaxValue (shown with DisplayedValues if set).
+using System;
+using Android.Content;
+using Android.Util;
+
+namespace Android.Widget
+{
+    public class NumberPicker : LinearLayout
+    {
+        public NumberPicker(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        public NumberPicker(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
+        protected NumberPicker(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public NumberPicker(Context context) : base(context) { }
+        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        int value;
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; }
+        public bool WrapSelectorWheel { get; set; } = true;
+        public string[] GetDisplayedValues() => displayed;
+        string[] displayed;
+        public void SetDisplayedValues(string[] values) { displayed = values; }
+        public event EventHandler<ValueChangeEventArgs> ValueChanged;
+
+        public int Value
+        {
+            get => value;
+            set
+            {
+                var old = this.value;
+                this.value = Math.Max(MinValue, Math.Min(MaxValue, value));
+                if (old != this.value) ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, this.value));
+            }
+        }
+
+        public class ValueChangeEventArgs : EventArgs
+        {
+            public ValueChangeEventArgs(NumberPicker picker, int oldVal, int newVal) { Picker = picker; OldVal = oldVal; NewVal = newVal; }
+            public NumberPicker Picker { get; }
+            public int OldVal { get; }
+            public int NewVal { get; }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for androidx.viewpager.widget.PagerAdapter (same as the support-library one): makes the pages of a ViewPager.
+namespace AndroidX.ViewPager.Widget
+{
+    public abstract class PagerAdapter : Android.Support.V4.View.PagerAdapter
+    {
+        protected PagerAdapter() { }
+        protected PagerAdapter(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) { }
+        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
+        public virtual Java.Lang.Object InstantiateItem(Android.Views.ViewGroup container, int position) => base.InstantiateItem(container, position);
+        public virtual void DestroyItem(Android.Views.ViewGroup container, int position, Java.Lang.Object @object) => base.DestroyItem(container, position, @object);
+        public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
+        public const int PositionUnchanged = -1;
+        public const int PositionNone = -2;
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for androidx.viewpager.widget.ViewPager (same as the support-library one): shows the adapter's current page.
+using System;
+using Android.Content;
+using Android.Util;
+
+namespace AndroidX.ViewPager.Widget
+{
+    public class ViewPager : Android.Support.V4.View.ViewPager
+    {
+        public ViewPager(Context context) : base(context) { }
+        public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int OffscreenPageLimit { get; set; } = 1;
+    }
+}

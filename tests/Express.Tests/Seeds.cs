@@ -1,0 +1,89 @@
+using System;
+using ExpressServer;
+using Newtonsoft.Json.Linq;
+
+namespace Express.Tests
+{
+    /// <summary>
+    /// Data the tests put into the stand-in server before the app starts.
+    /// </summary>
+    public static class Seeds
+    {
+        public const string User = "jane";
+        public const string Password = "Secret123!";
+
+        public static void Lookups(ExpressStore store)
+        {
+            store.Lookups["api/lookup/countries"] = new JObject
+            {
+                ["Countries"] = new JArray(new JObject { ["Id"] = 1, ["Name"] = "United States" }, new JObject { ["Id"] = 70, ["Name"] = "Canada" })
+            };
+            store.Lookups["api/lookup/states"] = new JObject
+            {
+                ["States"] = new JArray(new JObject { ["Id"] = 36, ["Name"] = "Oklahoma", ["Abbreviation"] = "OK" })
+            };
+        }
+
+        public static ExpressStore.Account Account(ExpressStore store)
+        {
+            Lookups(store);
+            var account = new ExpressStore.Account
+            {
+                Username = User,
+                Password = Password,
+                PersonalInformation = new JObject
+                {
+                    ["Id"] = 7,
+                    ["FirstName"] = "Jane",
+                    ["LastName"] = "Doe",
+                    ["Email"] = "jane@mail.example",
+                    ["CellPhone"] = "4055550100",
+                    ["CountryCode"] = 1,
+                    ["CityName"] = "Springfield"
+                }
+            };
+            store.Accounts[User] = account;
+            return account;
+        }
+
+        public static JObject Office(int siteCtlNum, string name, double latitude, double longitude) => new JObject
+        {
+            ["SiteCtlNum"] = siteCtlNum,
+            ["OfficeName"] = name,
+            ["AddressLine1"] = $"{siteCtlNum} Main Street",
+            ["CityName"] = "Springfield",
+            ["StateAbbr"] = "OK",
+            ["PostalCode"] = "73100",
+            ["OfficePhone"] = "4055550199",
+            ["EmailAddress"] = $"office{siteCtlNum}@staffing.example",
+            ["Coordinates"] = new JObject { ["Latitude"] = latitude, ["Longitude"] = longitude }
+        };
+
+        public static JObject Job(int id, string title, JObject office, double latitude, double longitude) => new JObject
+        {
+            ["Id"] = id,
+            ["Title"] = title,
+            ["City"] = "Springfield",
+            ["ShortDescription"] = $"{title} for a local client",
+            ["Pay"] = "$18.00/hr",
+            ["JobOrderNumber"] = $"JO-{id}",
+            ["Coordinates"] = new JObject { ["Latitude"] = latitude, ["Longitude"] = longitude },
+            ["Office"] = office,
+            ["PostedAt"] = DateTime.Today.AddDays(-2),
+            ["ExpireDate"] = DateTime.Today.AddDays(30),
+            ["TrackedJobStatus"] = 0
+        };
+
+        /// <summary>Two offices and three jobs around Springfield, one of them far away.</summary>
+        public static void JobsAndOffices(ExpressStore store)
+        {
+            var north = Office(101, "Springfield North", 35.50, -97.50);
+            var south = Office(102, "Springfield South", 35.40, -97.50);
+            store.Offices.Add(north);
+            store.Offices.Add(south);
+            store.Jobs.Add(Job(1, "Forklift Operator", north, 35.51, -97.50));
+            store.Jobs.Add(Job(2, "Warehouse Associate", south, 35.41, -97.51));
+            store.Jobs.Add(Job(3, "Forklift Operator", south, 40.00, -90.00));
+        }
+    }
+}

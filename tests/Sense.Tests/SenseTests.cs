@@ -1,0 +1,221 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Sense.Example;
+using Xunit;
+
+namespace Sense.Tests
+{
+    public class SenseTests
+    {
+        [Fact]
+        public async Task Start_ShowsTheExampleForm_AndSwitchesForms()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                Assert.IsType<FormCustomer>(run.App.activeForm);
+                Assert.Same(run.Form, run.Driver.Current.ContentRoot.Children.Single());
+                Assert.Equal(ClassAppBase.Orientation.Quer, run.App.orientation);
+
+                FormCustomer first = run.Form;
+                FormCustomer second = new FormCustomer(run.App);
+                await run.App.SwitchToForm(second);
+                Assert.Same(second, run.App.activeForm);
+                Assert.Same(first, run.App.oldForm);
+            }
+        }
+
+        [Fact]
+        public void MessageBoxes_ReturnThePressedButton()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                Task<DialogResult> yesNo = run.App.ShowMessageYesNo("Save?");
+                Assert.False(yesNo.IsCompleted);
+                run.Press("NEIN");
+                Assert.Equal(DialogResult.No, yesNo.Result);
+                Assert.Null(run.Driver.Dialog);
+
+                Task ok = run.App.ShowMessageOk("Saved");
+                run.Press("OK");
+                Assert.True(ok.IsCompleted);
+
+                Task<DialogResult> three = run.App.ShowMessage3Buttons("Keep?", "Yes", "No", "Cancel", 1);
+                run.Press("Cancel");
+                Assert.Equal(DialogResult.Cancel, three.Result);
+
+                Task<DialogResult> four = run.App.ShowMessage4Buttons("Replace?", "Yes", "No", "All", "Cancel", 1);
+                run.Press("All");
+                Assert.Equal(DialogResult.Ignore, four.Result);
+            }
+        }
+
+        [Fact]
+        public void Database_IsOpenedOnTheDeviceStorage_AndTakesAColumn()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                Assert.True(run.App.DbOk);
+                Assert.True(File.Exists(Path.Combine(run.Storage, "sdcard", "Ixrira", "SenseExample.db3")));
+                Assert.True(ClassDbAppBase.AddColumn("Customer", "City", "NVARCHAR(20)"));
+                Assert.False(ClassDbAppBase.AddColumn("Customer", "City", "NVARCHAR(20)"));
+            }
+        }
+
+        [Fact]
+        public void Dataset_InsertsMovesReadsSavesAndDeletesRows()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                ClassDbDataset ds = new ClassDbDataset();
+                ds.TableName = "Parts";
+                ds.Fields = new ClassDbField[] { new ClassDbField("Part", ValidationType.Text, 10, 1), new ClassDbField("Qty", ValidationType.Numeric, 4, 0, 0) };
+                ds.Reset(null);
+                Assert.True(ds.Eof);
+
+                foreach (string part in new[] { "Valve", "Bolt" })
+                {
+                    ds.Index = ds.RecordCount;
+                    ds.Field("Part").strVal = part;
+                    ds.Field("Qty").lVal = part.Length;
+                    ds.SaveDs();
+                }
+                ds.Reset(null);
+                Assert.Equal(2, ds.RecordCount);
+                ds.Read();
+                Assert.Equal("Bolt", ds.Field("Part").strVal);   // sorted by Part (flag 1)
+                ds.MoveNext();
+                ds.Read();
+                Assert.Equal(5, ds.Field("Qty").lVal);
+
+                ds.Field("Qty").lVal = 9;
+                ds.SaveDs();
+                ds.Reset("Part = 'Valve'");
+                ds.Read();
+                Assert.Equal(9, ds.Field("Qty").lVal);
+
+                ds.DeleteDs();
+                ds.Reset(null);
+                Assert.Equal(1, ds.RecordCount);
+            }
+        }
+
+        [Fact]
+        public void Keyboard_TypesIntoTheFields_NumericFieldRefusesLetters()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                run.Form.tbName.Focus();
+                run.Driver.Pump();
+                run.Key("A");
+                run.Key("n");
+                run.Key("n");
+                Assert.Equal("Ann", run.Form.tbName.Text.Trim());
+
+                run.Form.tbNumber.Focus();
+                run.Driver.Pump();
+                run.Form.keyboard.Shift = false;
+                run.Key("4");
+                run.Key("a");
+                run.Key("2");
+                Assert.Equal("42", run.Form.tbNumber.Text.Trim());
+            }
+        }
+
+        [Fact]
+        public async Task DateField_TakesTheTypedDate()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                ClassDbField born = new ClassDbField("Born", ValidationType.DateTime, 0);
+                TextBoxDb tbBorn = new TextBoxDb(run.App, run.Form) { Name = "tbBorn", Bounds = new Rectangle(230, 160, 200, 40) };
+                tbBorn.SetProperties(born, 1, run.Form.keyboard, null, null, 2);
+                run.Form.AddView(tbBorn);
+                run.Form.ShowPage();
+                tbBorn.Focus();
+                run.Driver.Pump();
+                foreach (char c in "24.12.2024")
+                    await tbBorn.OnKeyPress(c);
+                run.Form.tbName.Focus();
+                run.Driver.Pump();
+
+                Assert.Equal(new DateTime(2024, 12, 24), born.dtVal);
+            }
+        }
+
+        [Fact]
+        public void Keyboard_PagesThroughAListOfValues()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                string[] names = Enumerable.Range(1, 5).Select(i => "Name" + i).ToArray();
+                ClassKey[] keys =
+                {
+                    new ClassKey(0, 0, 100, 50, "", "", 0) { Index = 0 },
+                    new ClassKey(100, 0, 100, 50, "", "", 0) { Index = 1 },
+                    new ClassKey(200, 0, 60, 50, "<", "page_up", null, 0),
+                    new ClassKey(260, 0, 60, 50, ">", "page_down", null, 0)
+                };
+                ClassKeyboard list = new ClassKeyboard(run.App, 0, 400, 400, 50, keys, names, names, "tbName", 2, 3, null);
+                run.Form.SetKeyboard(list);
+                Func<string[]> shown = () => ExampleRun.All(list).OfType<ClassKeyButton>().Take(2).Select(b => b.Text).ToArray();
+                Assert.Equal(new[] { "Name1", "Name2" }, shown());
+
+                ExampleRun.All(list).OfType<ClassKeyButton>().First(b => b.Text == ">").PerformClick();
+                Assert.Equal(new[] { "Name3", "Name4" }, shown());
+                ExampleRun.All(list).OfType<ClassKeyButton>().First(b => b.Text == "<").PerformClick();
+                Assert.Equal(new[] { "Name1", "Name2" }, shown());
+            }
+        }
+
+        [Fact]
+        public async Task BoundFields_SaveToTheDataset_AndFillFromIt()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                run.Form.tbName.Focus();
+                run.Driver.Pump();
+                foreach (char c in "Eva") await run.Form.tbName.OnKeyPress(c);
+                run.Form.tbNumber.Focus();
+                run.Driver.Pump();
+                foreach (char c in "17") await run.Form.tbNumber.OnKeyPress(c);
+                run.Form.tbName.Focus();
+                run.Driver.Pump();
+                run.Form.btEnter_Click(null, null);
+                run.Driver.Pump();
+
+                Assert.Equal("", run.Form.tbName.Text.Trim());
+                run.Form.Dataset.Reset(null);
+                Assert.Equal(1, run.Form.Dataset.RecordCount);
+                await run.Form.Read();
+                Assert.Equal("Eva", run.Form.tbName.Text.Trim());
+                Assert.Equal("17", run.Form.tbNumber.Text.Trim());
+            }
+        }
+
+        [Fact]
+        public void Grid_FillsRows_AndSelectsOne()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                MyGrid grid = new MyGrid(run.App) { Bounds = new Rectangle(20, 200, 600, 150) };
+                grid.Columns.Add(new MyGrid.Column { HeaderText = "Name", Width = 300 });
+                grid.Columns.Add(new MyGrid.Column { HeaderText = "Number", Width = 200 });
+                grid.Rows.Add(new MyGrid.Row(new[] { "Ann", "1" }));
+                grid.Rows.Add(new MyGrid.Row(new[] { "Bob", "2" }));
+                run.Form.AddView(grid);
+                grid.Refresh();
+                int selected = -1;
+                grid.SelectionChanged += (s, e) => selected = grid.ActiveRowIndex;
+
+                Assert.Equal(2, grid.listview.Count);
+                grid.listview.ClickRow(1);
+
+                Assert.Equal(1, selected);
+                Assert.Contains("Bob", run.Driver.Show());
+            }
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using GalaSoft.MvvmLight.Ioc;
+using Rp1210Drivers;
+using Torlalor.Mobile.Droid.Activities;
+using Torlalor.Mobile.Model;
+using Xunit;
+
+namespace Torlalor.Tests
+{
+    /// <summary>Connecting to the vehicle from the home screen, through the RP1210 driver stand-ins.</summary>
+    public class ConnectTests
+    {
+        private const string Adapter = "00:11:22:33:44:55";
+
+        [Fact]
+        public void WithoutAChosenAdapterTheAppAsksToSelectOne()
+        {
+            var d = TorlalorHost.Start();
+            d.Open<ScanVehicleActivity>();
+
+            d.Tap("datalink");
+            Assert.Contains("A datalink adapter is required.", d.Show());
+
+            d.Select("dialog", 0);
+
+            Assert.IsType<SelectAdapterActivity>(d.Current);
+        }
+
+        [Fact]
+        public void AChosenAdapterThatIsNotThereGivesTheDriversConnectionError()
+        {
+            var d = TorlalorHost.Start();
+            ChooseAdapter();
+            d.Open<ScanVehicleActivity>();
+
+            d.Tap("datalink");
+
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
+            Assert.Contains("Vehicle Connection Error", d.Show());
+            Assert.Contains("No adapter found (142)", d.Show());
+        }
+
+        [Fact]
+        public void AnAdapterOnASilentBusFindsNoModules()
+        {
+            var d = TorlalorHost.Start();
+            ChooseAdapter();
+            Rp1210DriverFeed.AddAdapter("cmlnr32", "BL_0042", 0, Adapter);
+            d.Open<ScanVehicleActivity>();
+
+            d.Tap("datalink");
+
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000));
+            Assert.Contains("No Devices Detected", d.Show());
+        }
+
+        private static void ChooseAdapter()
+        {
+            var prefs = SimpleIoc.Default.GetInstance<IUserPreferences>();
+            prefs.Rp1210Implementation = "nblr32";
+            prefs.Rp1210DiscoveryString = Adapter;
+            prefs.Rp1210DeviceDescription = "BL_0042";
+            prefs.Save();
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Android.Content;
+using AndroidHost;
+using GalaSoft.MvvmLight.Ioc;
+using Rp1210Drivers;
+using Torlalor.Mobile.Droid.Activities;
+
+namespace Torlalor.Tests
+{
+    /// <summary>
+    /// Starts the app in the Android host with fresh storage, a HOME folder holding the RP1210
+    /// INI files of the driver stand-ins, no fed adapters, and fresh services and view models.
+    /// </summary>
+    internal static class TorlalorHost
+    {
+        public static readonly string[] Drivers = { "nblr32", "nuln2r32", "cil7r32", "cimr32", "cim16r32", "nedl3r32", "cmlnr32" };
+
+        public static AppDriver Start()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "torlalor-tests", Guid.NewGuid().ToString("N"));
+            var home = Path.Combine(root, "home");
+            // The app's Personal folder: $HOME/Documents on this platform.
+            var personal = Path.Combine(home, "Documents");
+            Directory.CreateDirectory(personal);
+            foreach (var ini in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Rp1210Drivers"), "*.ini"))
+            {
+                File.Copy(ini, Path.Combine(personal, Path.GetFileName(ini)));
+            }
+
+            Environment.SetEnvironmentVariable("HOME", home);
+            foreach (var driver in Drivers)
+            {
+                Rp1210DriverFeed.Reset(driver);
+            }
+
+            DropInstances();
+            return AppDriver.Start(typeof(SplashActivity).Assembly, Path.Combine(root, "storage"));
+        }
+
+        /// <summary>Opens a screen directly, as the screens behind the update gate are reached.</summary>
+        public static void Open<TActivity>(this AppDriver driver, Action<Intent> extras = null)
+        {
+            var intent = new Intent(driver.Current, typeof(TActivity));
+            extras?.Invoke(intent);
+            driver.Current.StartActivity(intent);
+            driver.Pump();
+        }
+
+        /// <summary>
+        /// Drops every instance SimpleIoc created, so the next test builds its services and view
+        /// models again (the registrations the app made stay).
+        /// </summary>
+        private static void DropInstances()
+        {
+            var field = typeof(SimpleIoc).GetField("_instancesRegistry", BindingFlags.NonPublic | BindingFlags.Instance);
+            var registry = (IDictionary)field.GetValue(SimpleIoc.Default);
+            lock (registry)
+            {
+                foreach (IDictionary instances in registry.Values.Cast<IDictionary>().ToList())
+                {
+                    instances.Clear();
+                }
+            }
+        }
+    }
+}
