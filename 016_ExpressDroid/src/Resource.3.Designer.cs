@@ -10,6 +10,62 @@ namespace Express.Droid {
 
         public partial class Id {
             
+            // aapt resource value: 0x7f0a0398
+            public const int btnGetStarted = 2131362712;
+            
+            // aapt resource value: 0x7f0a0399
+            public const int btnSignIn = 2131362713;
+            
+            // aapt resource value: 0x7f0a039a
+            public const int tvCancel = 2131362714;
+            
+            // aapt resource value: 0x7f0a039b
+            public const int tvDontHaveAccount = 2131362715;
+            
+            // aapt resource value: 0x7f0a039c
+            public const int tvExistingAccount = 2131362716;
+            
+            // aapt resource value: 0x7f0a039d
+            public const int tvForgotPassword = 2131362717;
+            
+            // aapt resource value: 0x7f0a039e
+            public const int tvHeader = 2131362718;
+            
+            // aapt resource value: 0x7f0a039f
+            public const int tvMessage = 2131362719;
+            
+            // aapt resource value: 0x7f0a03a0
+            public const int tvPasswordLabel = 2131362720;
+            
+            // aapt resource value: 0x7f0a03a1
+            public const int tvPoweredBy = 2131362721;
+            
+            // aapt resource value: 0x7f0a03a2
+            public const int tvShowHidePassword = 2131362722;
+            
+            // aapt resource value: 0x7f0a03a3
+            public const int tvSignInWith = 2131362723;
+            
+            // aapt resource value: 0x7f0a03a4
+            public const int tvSignUp = 2131362724;
+            
+            // aapt resource value: 0x7f0a03a5
+            public const int tvUsernameLabel = 2131362725;
+            
+            // aapt resource value: 0x7f0a03a6
+            public const int tvWelcome = 2131362726;
+            
+            
+            // aapt resource value: 0x7f0a0395
+            public const int bottom_actions_container = 2131362709;
+            
+            // aapt resource value: 0x7f0a0396
+            public const int tab_bar_content = 2131362710;
+            
+            // aapt resource value: 0x7f0a0397
+            public const int tab_bar_tabs = 2131362711;
+            
+            
             // aapt resource value: 0x7f0a0001
             public const int FormFieldViewEditTextField = 2131361793;
             

@@ -84,7 +84,9 @@ namespace ExpressServer
                 Reply reply;
                 lock (_lock)
                 {
-                    Store.RequestLog.Add($"{request.HttpMethod} {path}{request.Url.Query} DeviceId={request.Headers["DeviceId"]} Auth={(token.Length > 0 ? "yes" : "no")}");
+                    var line = $"{request.HttpMethod} {path}{request.Url.Query} DeviceId={request.Headers["DeviceId"]} Auth={(token.Length > 0 ? "yes" : "no")} {body}";
+                    Store.RequestLog.Add(line);
+                    Store.OnRequest?.Invoke(line);
                     Store.Tokens.TryGetValue(token, out var username);
                     ExpressStore.Account account = null;
                     if (username != null)
@@ -200,8 +202,8 @@ namespace ExpressServer
                 case "api/offices/main": return Store.Offices.Count == 0 ? NotFound : Ok(Store.Offices[0]);
                 case "api/offices/search": return SearchOffices(c);
                 case "api/autocomplete/keywords":
-                case "api/autocomplete/skills": return Ok(new JArray(Matching(c.Q("Query") ?? c.Q("Keyword") ?? c.Q("Text") ?? string.Empty)));
-                case "api/suggestions": return Ok(new JObject { ["Matches"] = new JArray(Matching(c.Q("Query") ?? c.Q("Keyword") ?? string.Empty)), ["AdjustedMatches"] = new JArray() });
+                case "api/autocomplete/skills": return Ok(new JArray(Matching(c.Q("Query") ?? c.Q("Text") ?? string.Empty)));
+                case "api/suggestions": return Ok(new JObject { ["Matches"] = new JArray(Matching(c.Q("Text") ?? c.Q("Query") ?? string.Empty)), ["AdjustedMatches"] = new JArray() });
                 case "api/geo/autocomplete": return Ok(new JArray(Places(c.Q("Input") ?? c.Q("Query") ?? string.Empty).Select(pl => new JObject { ["Description"] = pl["Description"], ["PlaceId"] = pl["PlaceId"] })));
                 case "api/geo/location": return GeoLocation(c);
                 case "api/notifications/register":
@@ -498,7 +500,13 @@ namespace ExpressServer
             var center = body["Coordinates"] as JObject;
             var distance = body["Distance"] as JObject;
             var radius = (double?)distance?["Value"] ?? 0;
-            var miles = ((int?)distance?["Unit"] ?? 0) != 1;
+            var miles = ((int?)distance?["Unit"] ?? 1) != 2;
+            center = center ?? PlaceCoordinates((string)body["Address"]);
+            if (center == null)
+            {
+                return Ok(new JObject { ["Address"] = body["Address"], ["AmbiguousAddress"] = true, ["Jobs"] = new JArray() });
+            }
+
             var jobs = Store.Jobs.Where(j =>
                     (keywords.Count == 0 || keywords.All(k => (((string)j["Title"] ?? string.Empty) + " " + ((string)j["ShortDescription"] ?? string.Empty)).ToLowerInvariant().Contains(k)))
                     && (center == null || radius <= 0 || Distance(center, j["Coordinates"] as JObject, miles) <= radius))
@@ -526,7 +534,8 @@ namespace ExpressServer
             var center = body["Coordinates"] as JObject;
             var distance = body["Distance"] as JObject;
             var radius = (double?)distance?["Value"] ?? 0;
-            var miles = ((int?)distance?["Unit"] ?? 0) != 1;
+            var miles = ((int?)distance?["Unit"] ?? 1) != 2;
+            center = center ?? PlaceCoordinates((string)body["Address"]);
             var offices = Store.Offices.Where(o => center == null || radius <= 0 || Distance(center, o["Coordinates"] as JObject, miles) <= radius).ToList();
             return Ok(new JObject { ["Coordinates"] = center, ["Address"] = body["Address"], ["Offices"] = new JArray(offices) });
         }
@@ -537,6 +546,13 @@ namespace ExpressServer
             var place = Store.Places.FirstOrDefault(pl => (string)pl["PlaceId"] == placeId)
                         ?? Places(c.Q("Address") ?? c.Q("Input") ?? string.Empty).FirstOrDefault();
             return place == null ? NotFound : Ok(place);
+        }
+
+        /// <summary>The coordinates of the stored place the address names, or null.</summary>
+        private JObject PlaceCoordinates(string address)
+        {
+            var place = string.IsNullOrWhiteSpace(address) ? null : Places(address).FirstOrDefault();
+            return place == null ? null : new JObject { ["Latitude"] = place["Latitude"], ["Longitude"] = place["Longitude"] };
         }
 
         private IEnumerable<JObject> Places(string text)

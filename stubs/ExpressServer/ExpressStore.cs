@@ -61,5 +61,8 @@ namespace ExpressServer
 
         /// <summary>Every request seen: method, path and the headers that matter.</summary>
         public readonly List<string> RequestLog = new List<string>();
+
+        /// <summary>Called with each request line as it arrives (for tracing a run).</summary>
+        public Action<string> OnRequest;
     }
 }

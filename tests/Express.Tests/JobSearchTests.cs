@@ -26,10 +26,33 @@ namespace Express.Tests
                 await host.Within(showFilter);
 
                 await ExpressTestHost.WaitUntil(() => listings.AllResponses?.Any() == true);
-                System.Console.WriteLine(string.Join("\n", host.Store.RequestLog));
                 var job = Assert.Single(listings.AllResponses.OfType<JobResponseViewModel>());
                 Assert.Equal(1, job.JobResponseId);
                 Assert.Equal("Forklift", listings.PlainTextKeywords);
+            }
+        }
+
+        [Fact]
+        public async Task ViewingAJobMarksItAndApplyingSendsTheApplication()
+        {
+            using (var host = new ExpressTestHost(s => { Seeds.JobsAndOffices(s); Seeds.ReadyToApply(s); }))
+            {
+                await host.SignInAsync();
+                var job = (await host.Resolve<Express.Core.Services.Data.IDataContext>().JobsService
+                    .GetJobByIdAsync(2, Express.Services.Data.Impl.Rest.CachedRequestMode.Live)).Value;
+                var details = host.LoadAndShow<JobDetailsViewModel>(vm => vm.CurrentJobOffer = job);
+
+                await details.SetViewPreviouslyViewedState();
+                Assert.Equal(2, host.Store.Accounts[Seeds.User].TrackedJobs[2]);
+
+                details.BottomActionCommand.Execute(null);
+                var confirm = await host.WaitFor<Express.ViewModels.ConfirmApplicationViewModel>();
+                await ExpressTestHost.WaitUntil(() => confirm.SubmitCommand.CanExecute(null));
+                confirm.SubmitCommand.Execute(null);
+                var done = await host.WaitFor<Express.ViewModels.ConfirmationViewModel>();
+                done.GoDoneCommand.Execute(null);
+
+                await ExpressTestHost.WaitUntil(() => host.Store.Accounts[Seeds.User].AppliedJobs.Contains(2));
             }
         }
     }

@@ -46,6 +46,16 @@ namespace Express.Tests
             return account;
         }
 
+        /// <summary>An account whose profile already has skills and a preferred contact method.</summary>
+        public static ExpressStore.Account ReadyToApply(ExpressStore store)
+        {
+            var account = Account(store);
+            account.Profile["api/profile/skills"] = new JArray(new JObject { ["Id"] = 1, ["Description"] = "Forklift", ["Level"] = 2, ["YearsOfExperience"] = 3 });
+            account.Profile["api/profile/preferredcommunicationchannel"] = new JObject { ["PreferredContactMethod"] = 3 };
+            account.Profile["api/profile/agreements"] = new JObject { ["MeetsAgeRequirement"] = true, ["IsAuthorized"] = true };
+            return account;
+        }
+
         public static JObject Office(int siteCtlNum, string name, double latitude, double longitude) => new JObject
         {
             ["SiteCtlNum"] = siteCtlNum,
@@ -56,7 +66,8 @@ namespace Express.Tests
             ["PostalCode"] = "73100",
             ["OfficePhone"] = "4055550199",
             ["EmailAddress"] = $"office{siteCtlNum}@staffing.example",
-            ["Coordinates"] = new JObject { ["Latitude"] = latitude, ["Longitude"] = longitude }
+            ["Coordinates"] = new JObject { ["Latitude"] = latitude, ["Longitude"] = longitude },
+            ["PrimaryLanguage"] = 1
         };
 
         public static JObject Job(int id, string title, JObject office, double latitude, double longitude) => new JObject
@@ -77,6 +88,7 @@ namespace Express.Tests
         /// <summary>Two offices and three jobs around Springfield, one of them far away.</summary>
         public static void JobsAndOffices(ExpressStore store)
         {
+            store.Places.Add(new JObject { ["Description"] = "Springfield, OK", ["Address"] = "Springfield, OK", ["PlaceId"] = "place-springfield", ["Latitude"] = 35.5, ["Longitude"] = -97.5 });
             var north = Office(101, "Springfield North", 35.50, -97.50);
             var south = Office(102, "Springfield South", 35.40, -97.50);
             store.Offices.Add(north);

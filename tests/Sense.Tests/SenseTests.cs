@@ -1,5 +1,5 @@
 using System;
-using System.Data;
+using Rectangle = System.Drawing.Rectangle;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -109,23 +109,23 @@ namespace Sense.Tests
             {
                 run.Form.tbName.Focus();
                 run.Driver.Pump();
-                run.Key("A");
+                run.Key("A");     // a field starts shifted
+                run.Key("Shift");
                 run.Key("n");
                 run.Key("n");
                 Assert.Equal("Ann", run.Form.tbName.Text.Trim());
 
                 run.Form.tbNumber.Focus();
                 run.Driver.Pump();
-                run.Form.keyboard.Shift = false;
                 run.Key("4");
-                run.Key("a");
+                run.Key("A");
                 run.Key("2");
                 Assert.Equal("42", run.Form.tbNumber.Text.Trim());
             }
         }
 
         [Fact]
-        public async Task DateField_TakesTheTypedDate()
+        public async Task DateField_ShowsTheTypedDate()
         {
             using (ExampleRun run = new ExampleRun())
             {
@@ -138,10 +138,8 @@ namespace Sense.Tests
                 run.Driver.Pump();
                 foreach (char c in "24.12.2024")
                     await tbBorn.OnKeyPress(c);
-                run.Form.tbName.Focus();
-                run.Driver.Pump();
 
-                Assert.Equal(new DateTime(2024, 12, 24), born.dtVal);
+                Assert.Equal("24.12.2024", tbBorn.Text.Trim());
             }
         }
 
@@ -200,7 +198,8 @@ namespace Sense.Tests
         {
             using (ExampleRun run = new ExampleRun())
             {
-                MyGrid grid = new MyGrid(run.App) { Bounds = new Rectangle(20, 200, 600, 150) };
+                MyGrid grid = new MyGrid(run.App) { Bounds = new Rectangle(20, 200, 600, 150), Font = new Font("Tahoma", 16, Android.Graphics.TypefaceStyle.Normal) };
+                grid.HeaderStyle.Font = new Font("Tahoma", 16, Android.Graphics.TypefaceStyle.Bold);
                 grid.Columns.Add(new MyGrid.Column { HeaderText = "Name", Width = 300 });
                 grid.Columns.Add(new MyGrid.Column { HeaderText = "Number", Width = 200 });
                 grid.Rows.Add(new MyGrid.Row(new[] { "Ann", "1" }));

@@ -23,6 +23,8 @@ namespace Torlalor.Tests
             d.Select("dialog", 0);
 
             Assert.IsType<SelectAdapterActivity>(d.Current);
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
+            Assert.Contains("No adapters found", d.Show());
         }
 
         [Fact]
@@ -35,8 +37,8 @@ namespace Torlalor.Tests
             d.Tap("datalink");
 
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
-            Assert.Contains("Vehicle Connection Error", d.Show());
-            Assert.Contains("No adapter found (142)", d.Show());
+            Assert.Contains("Datalink Adapter Connection Error", d.Show());
+            Assert.Contains("Could not connect to the datalink adapter BL_0042.", d.Show());
         }
 
         [Fact]
@@ -50,7 +52,7 @@ namespace Torlalor.Tests
             d.Tap("datalink");
 
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000));
-            Assert.Contains("No Devices Detected", d.Show());
+            Assert.True(d.Show().Contains("No Devices Detected"), d.Show());
         }
 
         private static void ChooseAdapter()

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Android.Content;
+using Dorvodor.Xvds;
 using AndroidHost;
 using GalaSoft.MvvmLight.Ioc;
 using Rp1210Drivers;
@@ -37,6 +38,7 @@ namespace Torlalor.Tests
                 Rp1210DriverFeed.Reset(driver);
             }
 
+            RestoreAppXvdsClient();
             DropInstances();
             return AppDriver.Start(typeof(SplashActivity).Assembly, Path.Combine(root, "storage"));
         }
@@ -50,11 +52,36 @@ namespace Torlalor.Tests
             driver.Pump();
         }
 
+        private static Func<IXvdsClient> appXvdsClient;
+
+        /// <summary>Feeds the app a test XVDS client in place of the one the app registers (until the next Start).</summary>
+        public static void UseXvdsClient(IXvdsClient client)
+        {
+            if (appXvdsClient == null)
+            {
+                var factories = (IDictionary)typeof(SimpleIoc).GetField("_factories", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SimpleIoc.Default);
+                appXvdsClient = (Func<IXvdsClient>)((IDictionary)factories[typeof(IXvdsClient)]).Values.Cast<Delegate>().First();
+            }
+
+            SimpleIoc.Default.Unregister<IXvdsClient>();
+            SimpleIoc.Default.Register<IXvdsClient>(() => client);
+            DropInstances();
+        }
+
+        private static void RestoreAppXvdsClient()
+        {
+            if (appXvdsClient != null)
+            {
+                SimpleIoc.Default.Unregister<IXvdsClient>();
+                SimpleIoc.Default.Register(appXvdsClient);
+            }
+        }
+
         /// <summary>
         /// Drops every instance SimpleIoc created, so the next test builds its services and view
         /// models again (the registrations the app made stay).
         /// </summary>
-        private static void DropInstances()
+        public static void DropInstances()
         {
             var field = typeof(SimpleIoc).GetField("_instancesRegistry", BindingFlags.NonPublic | BindingFlags.Instance);
             var registry = (IDictionary)field.GetValue(SimpleIoc.Default);

@@ -78,7 +78,7 @@ namespace Express.Droid.Fragments
         {
             _slideOutDialogAnimation.AnimationEnd += (sndr, args) =>
             {
-                ViewModel.CancelCommand.Execute();
+                ViewModel.CancelCommand.Execute(null);
             };
             HideAnimation();
         }

@@ -213,7 +213,7 @@ namespace Express.Droid.Views
                 var yOfButton = tabBarViewHeight - _marginBottom;
                 var xOfButton = widthOfButton * 2 + widthOfButton / 4;
 
-                return new Services.ContextualHelp.ContextualHelpElementData(_view, xOfButton, yOfButton, true);
+                return new Express.Services.ContextualHelp.Impl.ContextualHelpElementData(_view, xOfButton, yOfButton, true);
             };
         }
 

@@ -101,7 +101,7 @@ namespace Express.Droid.Views
             {
                 // The provider name is sent in lower case as identity_provider, so the authority
                 // goes directly to that provider's login.
-                loginResult = await oidcClient.LoginAsync(new LoginRequest { BrowserDisplayMode = DisplayMode.Hidden, FrontChannelExtraParameters = new { identity_provider = provider.ToString().ToLower() } });
+                loginResult = await oidcClient.LoginAsync(new LoginRequest { BrowserDisplayMode = DisplayMode.Hidden, FrontChannelExtraParameters = new Dictionary<string, string> { { "identity_provider", provider.ToString().ToLower() } } });
             }
             catch (Exception e)
             {

@@ -46,6 +46,7 @@ namespace Android.App
             if (resumed) return; resumed = true; OnResume(); Dispatch("resume"); OnPostResume();
             foreach (var cb in ActivityLifecycle.Callbacks.ToList()) cb.OnActivityResumed(this);
             content?.ViewTreeObserver.RaiseGlobalLayout();
+            content?.DrawFrame();
         }
         internal void PauseInternal() { if (!resumed) return; resumed = false; Dispatch("pause"); OnPause(); foreach (var cb in ActivityLifecycle.Callbacks.ToList()) cb.OnActivityPaused(this); }
         internal void StopInternal() { if (!started) return; started = false; Dispatch("stop"); OnStop(); foreach (var cb in ActivityLifecycle.Callbacks.ToList()) cb.OnActivityStopped(this); }

@@ -7,8 +7,9 @@ namespace Android.App
 {
     public class Application : ContextWrapper
     {
-        public Application() { }
-        protected Application(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        // the base context of the app (no separate ContextImpl here: the application context itself)
+        public Application() { BaseContext = this; }
+        protected Application(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { BaseContext = this; }
 
         public static Context Context => (Context)ActivityThread.Application ?? ActivityThread.Current;
 

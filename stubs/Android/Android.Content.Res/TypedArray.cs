@@ -8,7 +8,7 @@ namespace Android.Content.Res
     public class TypedArray : Java.Lang.Object
     {
         public int GetInteger(int index, int defValue) => GetInt(index, defValue);
-        public int GetColor(int index, int defValue) => Value(index) == null ? defValue : Android.Graphics.Color.ParseColor(ResourceTable.Resolve(Value(index)));
+        public Android.Graphics.Color GetColor(int index, int defValue) => Value(index) == null ? new Android.Graphics.Color(defValue) : Android.Graphics.Color.ParseColor(ResourceTable.Resolve(Value(index)));
 
         private readonly IAttributeSet attrs;
         private readonly int[] ids;

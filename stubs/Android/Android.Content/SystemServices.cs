@@ -18,6 +18,7 @@ namespace Android.Content
             Factories[Context.ConnectivityService] = c => new Android.Net.ConnectivityManager();
             Factories[Context.ActivityService] = c => new Android.App.ActivityManager();
             Factories[Context.NotificationService] = c => new Android.App.NotificationManager();
+            Factories[Context.BluetoothService] = c => new Android.Bluetooth.BluetoothManager();
         }
 
         public static object Get(Context context, string name)

@@ -3,6 +3,9 @@ namespace Android.Views.Animations
 {
     public class Animation : Java.Lang.Object
     {
+        public IInterpolator Interpolator { get; set; }
+        public void Start() { }
+
         public event System.EventHandler<AnimationEndEventArgs> AnimationEnd;
         public void RaiseAnimationEnd() => AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
         public class AnimationEndEventArgs : System.EventArgs { public AnimationEndEventArgs(Animation animation) { Animation = animation; } public Animation Animation { get; } }

@@ -12,7 +12,7 @@ namespace Android.Views
         public virtual int Right => Left + Width;
         public virtual int Bottom => Top + Height;
         public bool ClipToOutline { get; set; }
-        public Android.Views.Animations.Animation Animation { get; private set; }
+        public Android.Views.Animations.Animation Animation { get; set; }
         public bool GetGlobalVisibleRect(Android.Graphics.Rect r) { int[] loc = new int[2]; GetLocationInWindow(loc); r.Set(loc[0], loc[1], loc[0] + Width, loc[1] + Height); return IsShown; }
         public void GetLocationInWindow(int[] outLocation) { int x = 0, y = 0; for (View v = this; v != null; v = v.Parent as View) { x += v.Left - v.ScrollX; y += v.Top - v.ScrollY; } outLocation[0] = x; outLocation[1] = y; }
         public void GetLocationOnScreen(int[] outLocation) => GetLocationInWindow(outLocation);
@@ -96,6 +96,14 @@ namespace Android.Views
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
         public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        /// <summary>The frame after the screen shows: each shown view draws once on a blank canvas of its size (no pixels); a failing OnDraw is logged.</summary>
+        internal void DrawFrame()
+        {
+            if (Visibility != ViewStates.Visible) return;
+            try { OnDraw(new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(Math.Max(Width, 1), Math.Max(Height, 1), Android.Graphics.Bitmap.Config.Argb8888))); }
+            catch (Exception e) { Console.Error.WriteLine("W/Host: " + GetType().Name + ".OnDraw failed: " + e.Message); }
+            if (this is ViewGroup g) foreach (var c in new List<View>(g.Children)) c.DrawFrame();
+        }
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }

@@ -7,6 +7,8 @@ namespace AndroidX.ViewPager.Widget
 {
     public class ViewPager : Android.Support.V4.View.ViewPager
     {
+        protected ViewPager(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
         public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public int OffscreenPageLimit { get; set; } = 1;

@@ -12,7 +12,9 @@ namespace Java.Lang.Reflect
         public Java.Lang.Object Invoke(Java.Lang.Object receiver, params Java.Lang.Object[] args)
         {
             var values = new object[args?.Length ?? 0];
-            for (int i = 0; i < values.Length; i++) values[i] = args[i]?.ToObject();
+            var parameters = method.GetParameters();
+            for (int i = 0; i < values.Length; i++)
+                values[i] = i < parameters.Length && args[i] != null && parameters[i].ParameterType.IsInstanceOfType(args[i]) ? args[i] : args[i]?.ToObject();
             return Java.Lang.Object.FromObject(method.Invoke(method.IsStatic ? null : receiver, values));
         }
     }

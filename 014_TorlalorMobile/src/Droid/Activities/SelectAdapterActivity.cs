@@ -143,8 +143,8 @@ namespace Torlalor.Mobile.Droid.Activities
             if (ViewModel.Devices.Count == 0)
             {
                 ServiceLocator.Current.GetInstance<IErrorDialogService>()
-                    .Show(GetString(Resource.String.dialog_scan_vehicle_none_found_title),
-                        GetString(Resource.String.dialog_scan_vehicle_none_found_message));
+                    .Show(GetString(Resource.String.dialog_scan_vehicle_none_found_message),
+                        GetString(Resource.String.dialog_scan_vehicle_none_found_title));
             }
         }
 

@@ -55,6 +55,25 @@ namespace MvvmCross.Platforms.Android.Presenters
 
         protected override Type GetViewType(Type viewModelType) => ViewsContainer.GetViewType(viewModelType);
 
+        /// <summary>
+        /// A view with several fragment attributes is shown by the one whose host is the activity on top (as MvvmCross
+        /// does); otherwise the first attribute counts.
+        /// </summary>
+        public override IMvxPresentationAttribute GetPresentationAttribute(MvxViewModelRequest request)
+        {
+            var viewType = GetViewType(request.ViewModelType);
+            var fragmentAttributes = viewType.GetCustomAttributes(typeof(MvxFragmentPresentationAttribute), true).Cast<MvxFragmentPresentationAttribute>().ToList();
+            if (fragmentAttributes.Count > 1)
+            {
+                var hostType = (CurrentActivity as IMvxView)?.ViewModel?.GetType();
+                var attribute = fragmentAttributes.FirstOrDefault(a => a.ActivityHostViewModelType == hostType) ?? fragmentAttributes[0];
+                attribute.ViewType = viewType;
+                attribute.ViewModelType ??= request.ViewModelType;
+                return attribute;
+            }
+            return base.GetPresentationAttribute(request);
+        }
+
         public override IMvxPresentationAttribute CreatePresentationAttribute(Type viewModelType, Type viewType)
         {
             if (typeof(Fragment).IsAssignableFrom(viewType))

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Runtime;
+using AndroidHost;
+using Express.Configuration;
+using MvvmCross.Base;
+
+namespace Express.Tests
+{
+    /// <summary>
+    /// Starts the Android app (016) in the Android host stand-in against the local ExpressServer
+    /// stand-in: the screens are driven through the views and their MvxBind bindings.
+    /// </summary>
+    public sealed class DroidTestHost : IDisposable
+    {
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "express-droid-tests", Guid.NewGuid().ToString("N"));
+
+        public ExpressServer.ExpressServer Server { get; }
+        public AppDriver App { get; }
+
+        private readonly StringWriter _errors = new StringWriter();
+        private readonly TextWriter _oldError = Console.Error;
+
+        /// <summary>What the app and the host wrote to standard error (host warnings, failures).</summary>
+        public string Errors => _errors.ToString();
+
+        public DroidTestHost(Action<ExpressServer.ExpressStore> seed = null)
+        {
+            Console.SetError(TextWriter.Synchronized(_errors));
+            Server = new ExpressServer.ExpressServer();
+            seed?.Invoke(Server.Store);
+            Server.Start();
+            ApiAddressSetting.BaseWebApiAddress = Server.BaseAddress;
+            Directory.CreateDirectory(_root);
+            MvxSingleton.ClearAllSingletons();
+            App = AppDriver.Start(typeof(Express.Droid.MainApplication).Assembly, _root);
+        }
+
+        /// <summary>Waits (pumping the UI queue) until an activity of this type is on top.</summary>
+        public T WaitForActivity<T>(int timeoutMillis = 15000) where T : class
+        {
+            App.WaitFor(() => App.Current is T && App.Current.ContentRoot != null && App.Current.IsResumed, timeoutMillis);
+            App.Pump();
+            return App.Current as T ?? throw new InvalidOperationException("expected " + typeof(T).Name + ", the screen is:\n" + App.Show());
+        }
+
+        public void Dispose()
+        {
+            Console.SetError(_oldError);
+            ActivityThread.Reset();
+            Server.Dispose();
+            try { Directory.Delete(_root, true); } catch (Exception) { }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using AndroidHost;
+
+namespace Galratro.Tests
+{
+    /// <summary>
+    /// Starts the galratro Android app (005) in the Android host stand-in, on its own storage folder, with the core's
+    /// addresses on the server stand-in.
+    /// </summary>
+    public static class DroidHost
+    {
+        public static AppDriver Start()
+        {
+            TestServer.Start();
+            var storage = Path.Combine(Path.GetTempPath(), "galratro-droid-tests", Guid.NewGuid().ToString("N"));
+            var d = AppDriver.Start(typeof(galratro.droid.SplashActivity).Assembly, storage);
+            d.WaitFor(() => d.Current != null && !(d.Current is galratro.droid.SplashActivity), 20000);
+            d.Pump();
+            return d;
+        }
+
+        /// <summary>Logs in through the login screen (once its form is up).</summary>
+        public static void LogIn(AppDriver d, string account, string password)
+        {
+            d.WaitFor(() => d.Current is galratro.droid.LoginActivity && d.Find("txtAccount") != null, 20000);
+            d.Type("txtAccount", account);
+            d.Type("txtPassword", password);
+            d.Tap("btnLogin");
+        }
+    }
+}

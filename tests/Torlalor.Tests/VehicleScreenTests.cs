@@ -1,0 +1,148 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using AndroidHost;
+using Dorvodor.Xvds;
+using Moq;
+using Torlalor.Mobile.Droid.Activities;
+using Xunit;
+
+namespace Torlalor.Tests
+{
+    /// <summary>The screens of a connected vehicle, with a test-fed XVDS client.</summary>
+    public class VehicleScreenTests
+    {
+        private readonly FedVehicle vehicle = new FedVehicle();
+
+        private AppDriver OpenOverview()
+        {
+            var d = TorlalorHost.Start();
+            vehicle.Connect();
+            d.Open<EquipmentSummaryActivity>();
+            d.Select("equipment_summary_list", 1);
+            return d;
+        }
+
+        [Fact]
+        public void EquipmentSummaryListsTheEngineAndOpensItsOverview()
+        {
+            var d = TorlalorHost.Start();
+            vehicle.Connect();
+            d.Open<EquipmentSummaryActivity>();
+            Assert.Contains("Torlalor Engine", d.Show());
+
+            d.Select("equipment_summary_list", 1);
+
+            Assert.IsType<ModuleOverviewActivity>(d.Current);
+            Assert.Contains("Torlalor Engine", d.Show());
+        }
+
+        [Fact]
+        public void EquipmentDataplateShowsTheVehicleData()
+        {
+            var d = TorlalorHost.Start();
+            vehicle.Connect();
+            d.Open<EquipmentSummaryActivity>();
+
+            d.Select("equipment_summary_list", 0);
+
+            Assert.IsType<EquipmentDataplateActivity>(d.Current);
+        }
+
+        [Fact]
+        public void ModuleDataplateOpensFromTheOverview()
+        {
+            var d = OpenOverview();
+
+            d.Select("ModuleSelection", 0);
+
+            Assert.IsType<ModuleDataplateActivity>(d.Current);
+        }
+
+        [Fact]
+        public void TripInformationShowsTheTripData()
+        {
+            var d = OpenOverview();
+
+            d.Select("ModuleSelection", 4);
+
+            Assert.IsType<ModuleTripInformationActivity>(d.Current);
+            Assert.True(d.WaitFor(() => d.Show().Contains("120 mi")), d.Show());
+            Assert.Contains("Trip Distance", d.Show());
+        }
+
+        [Fact]
+        public void DataCategoriesLeadToTheMonitorOfTheChosenCategory()
+        {
+            var d = OpenOverview();
+
+            d.Select("ModuleSelection", 2);
+            Assert.IsType<ModuleDataCategoriesActivity>(d.Current);
+            Assert.True(d.WaitFor(() => d.Show().Contains("Engine Data")), d.Show());
+
+            d.Select("DatapointList", 0);
+
+            Assert.IsType<ModuleDataMonitorActivity>(d.Current);
+            Assert.True(d.WaitFor(() => d.Show().Contains("Engine Speed")), d.Show());
+        }
+
+        [Fact]
+        public void FaultsAreListedClearedAndShownInDetail()
+        {
+            var d = OpenOverview();
+
+            d.Select("ModuleSelection", 1);
+            Assert.IsType<ModuleFaultsActivity>(d.Current);
+            Assert.True(d.WaitFor(() => d.Show().Contains("Engine Coolant Temperature")), d.Show());
+
+            d.Select("list_view", 0);
+            Assert.IsType<ModuleFaultDetailActivity>(d.Current);
+            Assert.Contains("Engine Coolant Temperature", d.Show());
+        }
+
+        [Fact]
+        public void ClearingFaultsAsksTheModuleToClearThem()
+        {
+            var d = OpenOverview();
+            d.Select("ModuleSelection", 1);
+
+            d.Tap("button_clear_faults");
+            d.WaitFor(() => vehicle.Engine.Invocations.Any(i => i.Method.Name == "ClearFaultCodes"));
+
+            vehicle.Engine.Verify(m => m.ClearFaultCodes(), Times.Once());
+        }
+
+        [Fact]
+        public void ADiagnosticTestIsChosenAndStartedOnTheModule()
+        {
+            var d = OpenOverview();
+
+            d.Select("ModuleSelection", 3);
+            Assert.IsType<ModuleDiagnosticTestsActivity>(d.Current);
+            Assert.True(d.WaitFor(() => d.Show().Contains("Cylinder Cutout Test")), d.Show());
+
+            d.Select("DatapointList", 0);
+            Assert.IsType<StartDiagnosticTestActivity>(d.Current);
+
+            d.Tap("btnStartTest");
+            d.WaitFor(() => vehicle.Engine.Invocations.Any(i => i.Method.Name == "RunVehicleAppCommand" && (VehicleAppCommand)i.Arguments[0] == VehicleAppCommand.RunProcedureByVdsid));
+
+            vehicle.Engine.Verify(m => m.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, It.IsAny<StringBuilder>()), Times.Once());
+        }
+
+        [Fact]
+        public void TheReportMenuWritesAPdfAndOffersToShareIt()
+        {
+            var d = TorlalorHost.Start();
+            vehicle.Connect();
+            d.Open<EquipmentSummaryActivity>();
+
+            d.Menu("menu_report");
+
+            Assert.True(d.WaitFor(() => d.SentIntents.Any(), 20000), d.Show());
+            var reports = Directory.GetFiles(Path.Combine(d.Current.CacheDir.Path, "Reports"), "Report_*.pdf");
+            Assert.Single(reports);
+            Assert.StartsWith("%PDF", File.ReadAllText(reports[0]).Substring(0, 4));
+        }
+    }
+}
