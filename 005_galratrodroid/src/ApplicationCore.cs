@@ -22,11 +22,17 @@ namespace galratro.droid
 		const string PREF_CMP_DATE_TIME = "CMP_DATE_TIME";
 		const string PREF_CMP_SERIALS_NUMBER = "CMP_SERIALS_NUMBER";
 		static ApplicationCore _instance;
-		/// <summary>The one core of the app (its server addresses come from GALRATRO_BASE_ADDRESS etc., see RemoteServiceRepository).</summary>
+		static Context _instanceContext;
+		/// <summary>
+		/// The one core of the app process (its server addresses come from GALRATRO_BASE_ADDRESS etc., see
+		/// RemoteServiceRepository); a new application (a restarted process) gets a new core.
+		/// </summary>
 		public static ApplicationCore instance {
 			get {
-				if (_instance == null)
+				if (_instance == null || _instanceContext != Application.Context) {
+					_instanceContext = Application.Context;
 					_instance = new ApplicationCore ();
+				}
 				return _instance;
 			}
 		}

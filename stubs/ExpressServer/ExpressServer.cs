@@ -95,7 +95,7 @@ namespace ExpressServer
                     }
 
                     var call = new Call(request.HttpMethod.ToUpperInvariant(), path, query,
-                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"] };
+                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"], HasToken = token.Length > 0 };
                     reply = Route(call);
                 }
 
@@ -150,6 +150,7 @@ namespace ExpressServer
             public JToken Body { get; }
             public ExpressStore.Account Account { get; }
             public string DeviceId { get; set; }
+            public bool HasToken { get; set; }
 
             public string Q(string name) => Query.TryGetValue(name, out var v) ? v : null;
             public string B(string name) => (Body as JObject)?.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))?.Value?.ToString();
@@ -233,6 +234,10 @@ namespace ExpressServer
             var a = c.Account;
             if (a == null)
             {
+                // The app keeps a device's watchlist and notifications cached before anyone signs in
+                // (its cache updater asks for them without a token): an anonymous device has none.
+                if (c.Method == "GET" && !c.HasToken && (p == "api/trackedjobs" || p == "api/notifications"))
+                    return Ok(new JArray());
                 return Unauthorized;
             }
 
@@ -272,6 +277,30 @@ namespace ExpressServer
                 case "api/myjobs": return Ok(new JArray(a.MyJobs.Where(j => c.Q("Type") == null || string.Equals((string)j["Type"], c.Q("Type"), StringComparison.OrdinalIgnoreCase) || j["Type"]?.ToString() == TypeNumber(c.Q("Type")))));
                 case "api/interviews": return Ok(new JArray(a.Interviews));
                 case "api/timecard": return c.Method == "GET" ? GetTimeCard(a, c) : SaveTimeCard(a, c);
+                case "api/timesheet/week/summary":
+                    {
+                        var key = c.Q("Key");
+                        if (key == null || !a.TimeCards.TryGetValue(key, out var card)) return NotFound;
+                        return Ok(new JObject { ["Days"] = new JArray(), ["AttestationId"] = 1, ["Message"] = $"I confirm the hours of {key} are correct." });
+                    }
+                case "api/timesheet/week/submit":
+                    {
+                        var key = c.B("Key");
+                        if (key == null || !a.TimeCards.TryGetValue(key, out var card)) return NotFound;
+                        if (card["SubmittedAt"] != null && card["SubmittedAt"].Type != JTokenType.Null)
+                        {
+                            return Error(406, "AlreadySubmitted", "This week was already submitted.");
+                        }
+
+                        card["SubmittedAt"] = DateTime.Now;
+                        foreach (var day in (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Where(d => d["Events"] is JArray e && e.Count > 0))
+                        {
+                            day["Status"] = 2;
+                            day["SubmitDate"] = DateTime.Now;
+                        }
+
+                        return Ok(new JObject());
+                    }
                 case "api/timesheets/unsubmitted": return Ok(new JValue(a.TimeCards.Values.Any(t => t["SubmittedAt"] == null || t["SubmittedAt"].Type == JTokenType.Null)));
                 case "api/statements/years": return Ok(new JObject { ["Years"] = new JArray(a.PayChecks.Keys.OrderByDescending(y => y)), ["MaxW2Year"] = a.W2Years.Count == 0 ? 0 : a.W2Years.Max() });
                 case "api/statements/yearchecks": return Ok(new JArray(a.PayChecks.TryGetValue(int.Parse(c.Q("Year") ?? "0"), out var checks) ? checks : new List<JObject>()));

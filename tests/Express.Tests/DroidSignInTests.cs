@@ -20,12 +20,14 @@ namespace Express.Tests
                 host.App.Type("et_Password", "wrong-password");
                 host.App.Tap("btnSignInSubmit");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("dialog_error_message TextView \"")), host.App.Show());
+                var afterError = host.App.Show();
                 host.App.Tap("dialog_confirm_btn");
+                var afterConfirm = host.App.Show();
 
                 host.App.Type("et_Password", Seeds.Password);
                 host.App.Tap("btnSignInSubmit");
                 host.App.WaitFor(() => host.App.Current is TabBarView, 15000);
-                System.IO.File.WriteAllText("/tmp/ed_screen2.txt", host.App.Show() + "\n----\n" + host.Errors);
+                System.IO.File.WriteAllText("/tmp/ed_screen2.txt", afterError + "\n====\n" + afterConfirm + "\n====\n" + host.App.Show() + "\n----\n" + string.Join("\n", host.Server.Store.RequestLog) + "\n----\n" + host.Errors);
                 Assert.IsType<TabBarView>(host.App.Current);
             }
         }

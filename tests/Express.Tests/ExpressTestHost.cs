@@ -55,6 +55,7 @@ namespace Express.Tests
             ApiAddressSetting.BaseWebApiAddress = Server.BaseAddress;
             Platform = new TestPlatformProviderService(_root);
 
+            Xamarin.Essentials.EssentialsHost.Reset();
             MvxSingleton.ClearAllSingletons();
             var setup = new TestSetup(this);
             setup.InitializePrimary();

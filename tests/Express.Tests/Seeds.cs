@@ -97,5 +97,70 @@ namespace Express.Tests
             store.Jobs.Add(Job(2, "Warehouse Associate", south, 35.41, -97.51));
             store.Jobs.Add(Job(3, "Forklift Operator", south, 40.00, -90.00));
         }
+    
+        /// <summary>An active assignment (key A1) with this week's shifts, and an interview.</summary>
+        public static ExpressStore.Account WithJob(ExpressStore store)
+        {
+            var account = Account(store);
+            var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+            account.MyJobs.Add(new JObject
+            {
+                ["Key"] = "A1",
+                ["Type"] = 1,
+                ["JobTitle"] = "Forklift Operator",
+                ["ClientName"] = "Acme Storage",
+                ["ShiftName"] = "Day",
+                ["PayRate"] = "$18.00",
+                ["LocationAddressLine1"] = "5 Dock Road",
+                ["LocationCity"] = "Springfield",
+                ["LocationState"] = "OK",
+                ["AssignmentStart"] = monday.AddDays(-7),
+                ["AssignmentEnd"] = monday.AddDays(60),
+                ["ShiftStart"] = monday.AddHours(8),
+                ["ShiftEnd"] = monday.AddHours(16),
+                ["IsTimeLoggingEnabled"] = true,
+                ["OfficePhone"] = "4055550199",
+                ["Coordinates"] = new JObject { ["Latitude"] = 35.5, ["Longitude"] = -97.5 },
+                ["WeekSchedule"] = new JArray(),
+                ["AssignmentDetails"] = new JArray(),
+                ["UnsubmittedTimesheets"] = new JArray()
+            });
+            account.Interviews.Add(new JObject
+            {
+                ["InterviewKey"] = "I1",
+                ["Key"] = "I1",
+                ["CompanyName"] = "Acme Storage",
+                ["InterviewDate"] = DateTime.Today.AddDays(2).AddHours(10)
+            });
+            return account;
+        }
+    
+        public static DateTime BeginningOfWeek => DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+
+        /// <summary>The assignment A1 with this week's time card: Monday worked 8:00-16:30 with a break.</summary>
+        public static ExpressStore.Account WithTimeCard(ExpressStore store)
+        {
+            var account = WithJob(store);
+            var monday = BeginningOfWeek;
+            account.TimeCards["A1"] = new JObject
+            {
+                ["Key"] = "A1",
+                ["CarryOverHours"] = 0,
+                ["EarliestPossible"] = monday,
+                ["LastPossible"] = monday.AddDays(7),
+                ["Days"] = new JArray(new JObject
+                {
+                    ["Status"] = 1,
+                    ["ShiftStart"] = monday.AddHours(8),
+                    ["ShiftEnd"] = monday.AddHours(16).AddMinutes(30),
+                    ["Hours"] = 8,
+                    ["Minutes"] = 0,
+                    ["Events"] = new JArray(
+                        new JObject { ["EventType"] = 3, ["StartTime"] = monday.AddHours(8), ["EndTime"] = monday.AddHours(16).AddMinutes(30) },
+                        new JObject { ["EventType"] = 2, ["StartTime"] = monday.AddHours(12), ["EndTime"] = monday.AddHours(12).AddMinutes(30) })
+                })
+            };
+            return account;
+        }
     }
 }

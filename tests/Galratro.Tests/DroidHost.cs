@@ -10,6 +10,7 @@ namespace Galratro.Tests
     /// </summary>
     public static class DroidHost
     {
+        /// <summary>Starts the app on a fresh device (its own storage: no member signed in).</summary>
         public static AppDriver Start()
         {
             TestServer.Start();

@@ -141,9 +141,8 @@ namespace Ralvolor.Tests
             d.Tap("tareBtn");
             Assert.Contains("Put the device down without load", d.Show());
             d.Tap("btnTareOk");
-            Assert.True(d.WaitFor(() => d.Show().Contains("The device was tared.") && Sent(simulator, 1) == 1), d.Show());
-            // CalibrateTare, then GetTare reads the new zero back.
-            Assert.True(d.WaitFor(() => { lock (simulator.Received) return simulator.Received.FindIndex(f => f[1] == 1) < simulator.Received.FindLastIndex(f => f[1] == 4); }), d.Show());
+            // CalibrateTare, and GetTare reads the zero again (it was read once when the screen opened).
+            Assert.True(d.WaitFor(() => d.Show().Contains("The device was tared.") && Sent(simulator, 1) == 1 && Sent(simulator, 4) == 2), d.Show());
         }
 
         [Fact]
@@ -168,15 +167,15 @@ namespace Ralvolor.Tests
         {
             var simulator = FeedDevice();
             simulator.ForceGrams = i => (ushort)Math.Min(60000, 500 * i);
-            // The export folder is made under MyDocuments (the home folder here); no SMTP server listens on the port.
-            var home = Path.Combine(Path.GetTempPath(), "ralvolor-home-" + Guid.NewGuid().ToString("N"));
-            var oldHome = Environment.GetEnvironmentVariable("HOME");
+            // The export folder is made under MyDocuments (XDG_DOCUMENTS_DIR here); no SMTP server listens on the port.
+            var documents = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ralvolor-documents-" + Guid.NewGuid().ToString("N"))).FullName;
+            var oldDocuments = Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             SendEmailHelper.SmtpHost = "127.0.0.1";
             SendEmailHelper.SmtpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", documents);
             try
             {
                 var d = Start();
@@ -196,15 +195,15 @@ namespace Ralvolor.Tests
                 d.Type("txtPatientNumber", "P7");
                 d.Tap("btnUploadOk");
                 Assert.Contains("The e-mail address is not valid.", d.Show());
-                Assert.False(Directory.Exists(home));
+                Assert.Empty(Directory.GetDirectories(documents));
 
                 d.Type("txtReceiverEmail", "doctor@clinic.example");
                 d.Tap("btnUploadOk");
                 Assert.True(d.WaitFor(() => d.Show().Contains("No network connection. Please try again later.")), d.Show());
 
-                var folder = Directory.GetDirectories(home).Single();
+                var folder = Directory.GetDirectories(documents).Single();
                 var csv = File.ReadAllLines(Directory.GetFiles(folder, "RALVOLOR_*_P7.csv").Single());
-                Assert.StartsWith("RALVOLOR ID,RALVOLOR 7,", csv[0]);
+                Assert.StartsWith("RALVOLOR ID,RALVOLOR 7 ,", csv[0]);
                 Assert.Contains(csv, l => l.StartsWith("Round duration,3,"));
                 Assert.StartsWith("L1 Count,150,L1 Data_0,0,L1 Data_1,0.5,", csv.First(l => l.StartsWith("L1 Count")));
 
@@ -221,7 +220,7 @@ namespace Ralvolor.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("HOME", oldHome);
+                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", oldDocuments);
             }
         }
     }

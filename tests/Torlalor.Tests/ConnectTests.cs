@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Dorvodor.Xvds;
 using GalaSoft.MvvmLight.Ioc;
 using Rp1210Drivers;
 using Torlalor.Mobile.Droid.Activities;
@@ -53,6 +56,25 @@ namespace Torlalor.Tests
 
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000));
             Assert.True(d.Show().Contains("No Devices Detected"), d.Show());
+        }
+
+        [Fact]
+        public void TheEngineStandInRefusesTheModuleRegistrationAndTheAppReportsIt()
+        {
+            var d = TorlalorHost.Start();
+            ChooseAdapter();
+            d.Open<ScanVehicleActivity>();
+            var connection = SimpleIoc.Default.GetInstance<IConnectionService>();
+
+            // The modules an AutoId scan found: the Torlalor engine.
+            var engine = new AutoIdItem { ModuleId = 1350, IsVisible = true, ApplicationName = "Torlalor Engine" };
+            Task.Run(() => connection.ConnectAsync(new List<AutoIdItem> { engine })).Wait();
+            d.Pump();
+
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity), d.Show());
+            Assert.Contains("Module Registration Error", d.Show());
+            Assert.Contains("(11)", d.Show());
+            Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
         }
 
         private static void ChooseAdapter()

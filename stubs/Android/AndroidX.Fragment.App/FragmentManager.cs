@@ -65,12 +65,12 @@ namespace AndroidX.Fragment.App
                         break;
                     case FragmentTransaction.Kind.Replace:
                         op.Removed = added.Where(f => f.Id == op.Container && f != op.Fragment).ToList();
-                        foreach (var f in op.Removed) RemoveFragment(f);
+                        foreach (var f in op.Removed) RemoveFragment(f, t.AddToBack);
                         AddFragment(op.Fragment, op.Container, op.Tag);
                         break;
                     case FragmentTransaction.Kind.Remove:
                     case FragmentTransaction.Kind.Detach:
-                        RemoveFragment(op.Fragment);
+                        RemoveFragment(op.Fragment, t.AddToBack);
                         break;
                     case FragmentTransaction.Kind.Attach:
                         AddFragment(op.Fragment, op.Fragment.Id, op.Fragment.Tag);
@@ -101,11 +101,13 @@ namespace AndroidX.Fragment.App
             MoveTo(f, hostState);
         }
 
-        void RemoveFragment(Fragment f)
+        // a fragment removed by a transaction that goes to the back stack keeps existing (only its view is destroyed),
+        // as on Android; it comes back when the transaction is popped
+        void RemoveFragment(Fragment f, bool toBackStack = false)
         {
             if (!added.Contains(f)) return;
             f.IsRemoving = true;
-            MoveTo(f, 0);
+            MoveTo(f, toBackStack ? System.Math.Min(f.StateInternal, 1) : 0);
             added.Remove(f);
             f.IsAdded = false;
         }
