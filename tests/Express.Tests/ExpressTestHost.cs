@@ -69,11 +69,17 @@ namespace Express.Tests
         public async Task SignInAsync(string user = Seeds.User, string password = Seeds.Password)
         {
             var facade = Resolve<Express.Services.Facade.IAuthenticationFacade>();
-            var dataContext = Resolve<Express.Core.Services.Data.IDataContext>();
-            dataContext.SetValidDataContextUsageEvidence(new Evidence());
-            facade.DataContext = dataContext;
+            facade.DataContext = DataContext();
             var response = await facade.SignIn(user, password);
             Assert.True(response.Succeed, response.Error?.Message);
+        }
+
+        /// <summary>A data context as a view model gets one (the test stands in as its user).</summary>
+        public Express.Core.Services.Data.IDataContext DataContext()
+        {
+            var dataContext = Resolve<Express.Core.Services.Data.IDataContext>();
+            dataContext.SetValidDataContextUsageEvidence(new Evidence());
+            return dataContext;
         }
 
         /// <summary>Runs the app's start (AppStart) and waits until the first screen is shown.</summary>

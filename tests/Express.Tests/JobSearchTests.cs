@@ -38,7 +38,7 @@ namespace Express.Tests
             using (var host = new ExpressTestHost(s => { Seeds.JobsAndOffices(s); Seeds.ReadyToApply(s); }))
             {
                 await host.SignInAsync();
-                var job = (await host.Resolve<Express.Core.Services.Data.IDataContext>().JobsService
+                var job = (await host.DataContext().JobsService
                     .GetJobByIdAsync(2, Express.Services.Data.Impl.Rest.CachedRequestMode.Live)).Value;
                 var details = host.LoadAndShow<JobDetailsViewModel>(vm => vm.CurrentJobOffer = job);
 

@@ -12,6 +12,9 @@ namespace Express.Tests
         public const string User = "jane";
         public const string Password = "Secret123!";
 
+        /// <summary>Assignment keys have the form "id-ticks" (the app re-encodes the ticks per week).</summary>
+        public const string JobKey = "A1-0";
+
         public static void Lookups(ExpressStore store)
         {
             store.Lookups["api/lookup/countries"] = new JObject
@@ -98,14 +101,14 @@ namespace Express.Tests
             store.Jobs.Add(Job(3, "Forklift Operator", south, 40.00, -90.00));
         }
     
-        /// <summary>An active assignment (key A1) with this week's shifts, and an interview.</summary>
+        /// <summary>An active assignment (key A1-0) with this week's shifts, and an interview.</summary>
         public static ExpressStore.Account WithJob(ExpressStore store)
         {
             var account = Account(store);
             var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
             account.MyJobs.Add(new JObject
             {
-                ["Key"] = "A1",
+                ["Key"] = JobKey,
                 ["Type"] = 1,
                 ["JobTitle"] = "Forklift Operator",
                 ["ClientName"] = "Acme Storage",
@@ -137,14 +140,14 @@ namespace Express.Tests
     
         public static DateTime BeginningOfWeek => DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
 
-        /// <summary>The assignment A1 with this week's time card: Monday worked 8:00-16:30 with a break.</summary>
+        /// <summary>The assignment A1-0 with this week's time card: Monday worked 8:00-16:30 with a break.</summary>
         public static ExpressStore.Account WithTimeCard(ExpressStore store)
         {
             var account = WithJob(store);
             var monday = BeginningOfWeek;
-            account.TimeCards["A1"] = new JObject
+            account.TimeCards[JobKey] = new JObject
             {
-                ["Key"] = "A1",
+                ["Key"] = JobKey,
                 ["CarryOverHours"] = 0,
                 ["EarliestPossible"] = monday,
                 ["LastPossible"] = monday.AddDays(7),

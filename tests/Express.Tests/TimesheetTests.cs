@@ -20,25 +20,25 @@ namespace Express.Tests
             using (var host = new ExpressTestHost(s => Seeds.WithTimeCard(s)))
             {
                 await host.SignInAsync();
-                var data = host.Resolve<IDataContext>();
-                var summary = await data.TimesheetService.GetTimesheetWeekSummary("A1", Seeds.BeginningOfWeek, CachedRequestMode.Live);
-                var card = await data.TimeCardService.GetTimeCard(new TimeCardParams { Key = "A1", BeginningOfWeek = Seeds.BeginningOfWeek }, CachedRequestMode.Live);
+                var data = host.DataContext();
+                var summary = await data.TimesheetService.GetTimesheetWeekSummary(Seeds.JobKey, Seeds.BeginningOfWeek, CachedRequestMode.Live);
+                var card = await data.TimeCardService.GetTimeCard(new TimeCardParams { Key = Seeds.JobKey, BeginningOfWeek = Seeds.BeginningOfWeek }, CachedRequestMode.Live);
                 Assert.True(card.Succeed, card.Error?.Message + string.Join("\n", host.Store.RequestLog) + host.LogTail());
 
                 _ = host.Resolve<IMvxNavigationService>().Navigate<SubmitHoursViewModel, object>(new SubmitHoursParameters
                 {
-                    WeekSummary = summary.Value, TimeCard = card.Value, KeyForTimecard = "A1", Key = "A1",
+                    WeekSummary = summary.Value, TimeCard = card.Value, KeyForTimecard = Seeds.JobKey, Key = Seeds.JobKey,
                     BeginningOfWeek = Seeds.BeginningOfWeek, JobTitle = "Forklift Operator", IsActiveAssignment = true
                 });
                 var submit = await host.WaitFor<SubmitHoursViewModel>();
                 submit.SubmitCommand.Execute(null);
 
                 var confirm = await host.WaitFor<ConfirmTimesheetViewModel>();
-                Assert.Contains("I confirm the hours of A1 are correct.", confirm.Message);
+                Assert.Contains($"I confirm the hours of {Seeds.JobKey} are correct.", confirm.Message);
                 Assert.StartsWith("<html>", confirm.Message);
                 confirm.OKCommand.Execute(null);
 
-                var stored = host.Store.Accounts[Seeds.User].TimeCards["A1"];
+                var stored = host.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey];
                 await ExpressTestHost.WaitUntil(() => stored["SubmittedAt"] != null);
                 Assert.Equal(2, (int)stored["Days"][0]["Status"]);
             }
@@ -50,8 +50,8 @@ namespace Express.Tests
             using (var host = new ExpressTestHost(s => Seeds.WithTimeCard(s)))
             {
                 await host.SignInAsync();
-                var data = host.Resolve<IDataContext>();
-                var week = new TimeCardParams { Key = "A1", BeginningOfWeek = Seeds.BeginningOfWeek };
+                var data = host.DataContext();
+                var week = new TimeCardParams { Key = Seeds.JobKey, BeginningOfWeek = Seeds.BeginningOfWeek };
                 var card = (await data.TimeCardService.GetTimeCard(week, CachedRequestMode.Live)).Value;
                 var json = JObject.FromObject(card);
                 json["Days"][0]["Hours"] = 7;
@@ -60,12 +60,12 @@ namespace Express.Tests
                 EssentialsHost.NetworkOverride = NetworkAccess.None;
                 var offline = await data.TimeCardService.UpdateTimeCard(new UpdatedTimeCardParams { TimeCard = edited }, week);
                 Assert.Equal(ResponseType.Cached, offline.Type);
-                Assert.Equal(8, (int)host.Store.Accounts[Seeds.User].TimeCards["A1"]["Days"][0]["Hours"]);
+                Assert.Equal(8, (int)host.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Hours"]);
 
                 EssentialsHost.NetworkOverride = NetworkAccess.Internet;
                 await host.Resolve<ISynchronizationService>().SynchronizeDataIfNeededAsync();
 
-                await ExpressTestHost.WaitUntil(() => (int)host.Store.Accounts[Seeds.User].TimeCards["A1"]["Days"][0]["Hours"] == 7);
+                await ExpressTestHost.WaitUntil(() => (int)host.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Hours"] == 7);
             }
         }
     }

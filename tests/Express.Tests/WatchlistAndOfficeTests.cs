@@ -21,7 +21,7 @@ namespace Express.Tests
             using (var host = new ExpressTestHost(s => { Seeds.JobsAndOffices(s); Seeds.Account(s); }))
             {
                 await host.SignInAsync();
-                var job = (await host.Resolve<IDataContext>().JobsService.GetJobByIdAsync(1, CachedRequestMode.Live)).Value;
+                var job = (await host.DataContext().JobsService.GetJobByIdAsync(1, CachedRequestMode.Live)).Value;
                 var details = host.LoadAndShow<JobDetailsViewModel>(vm => vm.CurrentJobOffer = job);
 
                 await host.Within(((MvvmCross.Commands.IMvxAsyncCommand)details.SaveCommand).ExecuteAsync());
@@ -43,7 +43,7 @@ namespace Express.Tests
 
         private static async Task<OfficeDetailsViewModel> OpenOffice(ExpressTestHost host, int siteCtlNum)
         {
-            var office = (await host.Resolve<IDataContext>().OfficesService.GetOffice(siteCtlNum, CachedRequestMode.Live)).Value;
+            var office = (await host.DataContext().OfficesService.GetOffice(siteCtlNum, CachedRequestMode.Live)).Value;
             _ = host.Resolve<IMvxNavigationService>().Navigate<OfficeDetailsViewModel, object>(new OfficeDetailsParameters(office, null));
             return await host.WaitFor<OfficeDetailsViewModel>();
         }

@@ -25,6 +25,8 @@ namespace Galratro.Tests
             var d = DroidHost.Start();
             DroidHost.LogIn(d, core.CurrentUser.Account, "secret123");
             Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000));
+            // the home tab's page of the member, once the home model is ready
+            Assert.True(d.WaitFor(() => d.Find("viewpager") != null && d.Find("viewpager").Visibility == Android.Views.ViewStates.Visible, 20000), d.Show());
         }
     }
 }

@@ -59,6 +59,22 @@ namespace Torlalor.Tests
         }
 
         [Fact]
+        public void AnEngineAnsweringOnTheBusIsIdentifiedAndAnEngineOtherThanTorlalorsIsRefused()
+        {
+            var d = TorlalorHost.Start();
+            ChooseAdapter();
+            Rp1210DriverFeed.AddAdapter("cmlnr32", "BL_0042", 0, Adapter);
+            // RP1210 J1939 read format: timestamp (4), PGN 0xEE00 address claimed (3), priority, source 0, destination, data (8).
+            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", new byte[] { 0, 0, 0, 1, 0x00, 0xEE, 0x00, 6, 0x00, 0xFF, 1, 2, 3, 4, 5, 6, 7, 8 });
+            d.Open<ScanVehicleActivity>();
+
+            d.Tap("datalink");
+
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000));
+            Assert.True(d.Show().Contains("Engine Not Supported"), d.Show());
+        }
+
+        [Fact]
         public void TheEngineStandInRefusesTheModuleRegistrationAndTheAppReportsIt()
         {
             var d = TorlalorHost.Start();
