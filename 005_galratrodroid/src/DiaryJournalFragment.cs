@@ -28,7 +28,7 @@ namespace galratro.droid
 			base.OnCreate(savedInstanceState);
 			core = ApplicationCore.instance;
 			source = new List<DiaryListItem>();
-			adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.diary_view_entire, source, "all");
+			adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.Item_Diary_List_Layout_Entire, source, "all");
 			adapter.itemClick += OnItemClick;
 			model = new DiaryJournalViewModel(core);
 			model.Ready += onReady;

@@ -92,7 +92,7 @@ public class DiaryTabEntireFragment : Android.Support.V4.App.Fragment
 
         core = ApplicationCore.instance;
         source = new List<DiaryListItem>();
-        adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.diary_view_entire, source, "all");
+        adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.Item_Diary_List_Layout_Entire, source, "all");
         adapter.itemClick += OnItemClick;
 
         model = new DiaryTabViewModel(ApplicationCore.instance, Owner, "all");

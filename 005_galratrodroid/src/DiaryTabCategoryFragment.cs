@@ -35,7 +35,7 @@ namespace galratro.droid
 			base.OnCreate(savedInstanceState);
 			core = ApplicationCore.instance;
 			source = new List<DiaryListItem>();
-			adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.diary_view_entire, source, HealthDiaryType);
+			adapter = new DiaryItemListRecyclerViewAdapter(Activity, Resource.Layout.Item_Diary_List2, source, HealthDiaryType);
 			adapter.itemClick += OnItemClick;
 
 			model = new DiaryTabViewModel(core, Owner, HealthDiaryType);

@@ -281,7 +281,16 @@ namespace ExpressServer
                     {
                         var key = c.Q("Key");
                         if (key == null || !a.TimeCards.TryGetValue(key, out var card)) return NotFound;
-                        return Ok(new JObject { ["Days"] = new JArray(), ["AttestationId"] = 1, ["Message"] = $"I confirm the hours of {key} are correct." });
+                        // One summary line per day of the card: worked hours and unpaid (TimeCardEventType 2) breaks.
+                        var days = (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new JObject
+                        {
+                            ["ShiftStart"] = d["ShiftStart"],
+                            ["ShiftEnd"] = d["ShiftEnd"],
+                            ["HoursWorked"] = ((int?)d["Hours"] ?? 0) + ((int?)d["Minutes"] ?? 0) / 60m,
+                            ["Breaks"] = (d["Events"] as JArray ?? new JArray()).Where(e => (int?)e["EventType"] == 2 && e["EndTime"]?.Type == JTokenType.Date)
+                                .Sum(e => (decimal)((DateTime)e["EndTime"] - (DateTime)e["StartTime"]).TotalHours)
+                        });
+                        return Ok(new JObject { ["Days"] = new JArray(days), ["AttestationId"] = 1, ["Message"] = $"I confirm the hours of {key} are correct." });
                     }
                 case "api/timesheet/week/submit":
                     {
@@ -322,7 +331,7 @@ namespace ExpressServer
                 var notification = a.Notifications.FirstOrDefault(n => (int)n["MessageId"] == messageId);
                 if (notification == null) return NotFound;
                 if (c.Method == "DELETE") { a.Notifications.Remove(notification); return Ok(new JObject()); }
-                if (c.Method == "POST") notification["Status"] = 3;
+                if (c.Method == "POST") notification["Status"] = 2;
                 return Ok(notification);
             }
 

@@ -25,7 +25,7 @@ namespace Express.Tests
                 var afterConfirm = host.App.Show();
 
                 host.App.Type("et_Password", Seeds.Password);
-                host.App.Tap("btnSignInSubmit");
+                host.TapWhenReady("btnSignInSubmit");
                 host.App.WaitFor(() => host.App.Current is TabBarView, 15000);
                 System.IO.File.WriteAllText("/tmp/ed_screen2.txt", afterError + "\n====\n" + afterConfirm + "\n====\n" + host.App.Show() + "\n----\n" + string.Join("\n", host.Server.Store.RequestLog) + "\n----\n" + host.Errors);
                 Assert.IsType<TabBarView>(host.App.Current);

@@ -45,6 +45,13 @@ namespace Express.Tests
             return App.Current as T ?? throw new InvalidOperationException("expected " + typeof(T).Name + ", the screen is:\n" + App.Show());
         }
 
+        /// <summary>Waits until the view is on the screen and enabled (its command can run), then taps it.</summary>
+        public void TapWhenReady(string id, int timeoutMillis = 15000)
+        {
+            App.WaitFor(() => { var v = App.Find(id); return v != null && v.Enabled && v.IsShown; }, timeoutMillis);
+            App.Tap(id);
+        }
+
         public void Dispose()
         {
             Console.SetError(_oldError);

@@ -41,7 +41,7 @@ namespace Galratro.Tests
                 }
             }
             var helper = new OmronAdapterHelper(new User());
-            helper.initialize(new Device { id = DeviceIdentifier.OMRON_HEM7322T, connect_code = "s=ABC&u=2" });
+            helper.initialize(new Device { DeviceIdentifierId = DeviceIdentifier.OMRON_HEM7322T.ToString(), connect_code = "s=ABC&u=2" });
             IEnumerable<MeasureValue> values = null;
             helper.queryValues(taken.AddDays(-1), taken.AddDays(1), new AppResultHandler<IEnumerable<MeasureValue>> { Success = r => values = r, Fail = e => throw e });
             helper.release();

@@ -25,7 +25,10 @@ namespace Ralvolor.Tests
             return AppDriver.Start(typeof(Zenvafen.Ralvolor.Droid.SplashScreen).Assembly, root);
         }
 
-        /// <summary>A stand-in RALVOLOR in range of the stand-in adapter, answering through the simulator.</summary>
+        private static int _fedDevices;
+
+        /// <summary>A stand-in RALVOLOR in range of the stand-in adapter, answering through the simulator
+        /// (a new address each time, so apps of earlier tests, still running, do not reconnect to it).</summary>
         private static RalvolorDeviceSimulator FeedDevice()
         {
             var simulator = new RalvolorDeviceSimulator();
@@ -37,7 +40,7 @@ namespace Ralvolor.Tests
             service.AddCharacteristic(reply);
             var name = System.Text.Encoding.UTF8.GetBytes("RALVOLOR 7");
             var scanRecord = new byte[] { (byte)(name.Length + 1), 0x09 }.Concat(name).ToArray();
-            var device = new BluetoothDevice("AA:BB:CC:00:00:07", "RALVOLOR 7", scanRecord, new[] { service });
+            var device = new BluetoothDevice("AA:BB:CC:00:00:" + (++_fedDevices).ToString("X2"), "RALVOLOR 7", scanRecord, new[] { service });
             device.RemoteWrite = (gatt, written) =>
             {
                 foreach (var answer in simulator.Answer(written.GetValue()))
