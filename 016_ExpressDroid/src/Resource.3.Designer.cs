@@ -10,6 +10,10 @@ namespace Express.Droid {
 
         public partial class Id {
             
+            // aapt resource value: 0x7f0a03a7
+            public const int btnSignInSubmit = 2131362727;
+            
+            
             // aapt resource value: 0x7f0a0398
             public const int btnGetStarted = 2131362712;
             

@@ -1,5 +1,4 @@
 using Express.Droid.Views;
-using Android.Widget;
 using Xunit;
 
 namespace Express.Tests
@@ -20,15 +19,14 @@ namespace Express.Tests
                 host.App.Type("et_Password", "wrong-password");
                 host.App.Tap("btnSignInSubmit");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("dialog_error_message TextView \"")), host.App.Show());
-                var afterError = host.App.Show();
                 host.App.Tap("dialog_confirm_btn");
-                var afterConfirm = host.App.Show();
 
                 host.App.Type("et_Password", Seeds.Password);
                 host.TapWhenReady("btnSignInSubmit");
-                host.App.WaitFor(() => host.App.Current is TabBarView, 15000);
-                System.IO.File.WriteAllText("/tmp/ed_screen2.txt", afterError + "\n====\n" + afterConfirm + "\n====\n" + host.App.Show() + "\n----\n" + string.Join("\n", host.Server.Store.RequestLog) + "\n----\n" + host.Errors);
-                Assert.IsType<TabBarView>(host.App.Current);
+
+                // signed in, the tour goes on as after "Get started"
+                Assert.True(host.App.WaitFor(() => host.App.Find("tourViewPager") != null, 15000), host.App.Show());
+                Assert.Contains(host.Server.Store.Tokens.Values, user => user == Seeds.User);
             }
         }
     }

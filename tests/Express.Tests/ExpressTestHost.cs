@@ -42,6 +42,7 @@ namespace Express.Tests
         public TestPlatformProviderService Platform { get; }
         public TestSecureStoreService SecureStore { get; } = new TestSecureStoreService();
         public TestKeyValueStoreService KeyValueStore { get; } = new TestKeyValueStoreService();
+        public TestTextShareService Shares { get; } = new TestTextShareService();
         /// <summary>Every log event of the app, as text.</summary>
         public TestLogSink Log { get; } = new TestLogSink();
 
@@ -201,7 +202,7 @@ namespace Express.Tests
                 ioc.RegisterSingleton(NothingService.Create<INativeAppService>());
                 ioc.RegisterSingleton(NothingService.Create<INotificationService>());
                 ioc.RegisterSingleton(NothingService.Create<ISynchronizationBarService>());
-                ioc.RegisterSingleton(NothingService.Create<ITextShareService>());
+                ioc.RegisterSingleton<ITextShareService>(_host.Shares);
                 ioc.RegisterSingleton(NothingService.Create<IUserAgentService>());
             }
         }

@@ -25,7 +25,8 @@ namespace Express.Tests
                 Assert.Equal("Your pay statement is ready", message.Title);
                 Assert.Equal("notification_pay_statement", Express.Helpers.NotificationTypeHelper.Icon(message.Type));
 
-                Assert.True((await messages.MarkNotificationAsRead(5)).Succeed);
+                var read = await messages.MarkNotificationAsRead(5);
+                Assert.True(read.Succeed, read.Type + " " + read.Error?.Message + string.Join("\n", host.Store.RequestLog));
                 Assert.Equal(2, (int)host.Store.Accounts[Seeds.User].Notifications[0]["Status"]);
                 Assert.True((await messages.DeleteNotification(5)).Succeed);
                 Assert.Empty(host.Store.Accounts[Seeds.User].Notifications);
@@ -38,6 +39,10 @@ namespace Express.Tests
             using (var host = new ExpressTestHost(s => { Seeds.JobsAndOffices(s); Seeds.WithJob(s); }))
             {
                 await host.SignInAsync();
+                // A device that knows where it is.
+                ((TestLocationService)host.Resolve<Express.Interfaces.ILocationService>()).Enabled = true;
+                Xamarin.Essentials.EssentialsHost.Location = new Xamarin.Essentials.Location(35.5, -97.5);
+                await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
                 var factory = host.Resolve<IDeepLinkFactory>();
 
                 var jobLink = Assert.IsType<JobDeepLink>(factory.CreateDeepLink(new Uri("https://jobs.staffingapp.example/job/2")));

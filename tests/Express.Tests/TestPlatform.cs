@@ -156,6 +156,16 @@ namespace Express.Tests
     }
 
     /// <summary>
+    /// The Android share sheet: remembers what the app asked to share.
+    /// </summary>
+    public class TestTextShareService : ITextShareService
+    {
+        public readonly List<(string Title, string Text, string PopupTitle)> Shared = new List<(string, string, string)>();
+
+        public void Share(string shareTitle, string shareText, string popupTitle) => Shared.Add((shareTitle, shareText, popupTitle));
+    }
+
+    /// <summary>
     /// Any platform service the tests give no behaviour: every call does nothing and returns the
     /// empty value of its type (false, null, a finished task).
     /// </summary>

@@ -21,6 +21,16 @@ namespace Galratro.Tests
             return d;
         }
 
+        /// <summary>Logs in through the login screen and waits for the home tabs (declining the once-a-day location prompt).</summary>
+        public static void LogInHome(AppDriver d, string account, string password)
+        {
+            LogIn(d, account, password);
+            if (!d.WaitFor(() => d.Current is galratro.droid.HomeTabActivity, 20000))
+                throw new InvalidOperationException("not at home: " + d.Show());
+            if (d.WaitFor(() => d.Dialog != null, 3000))
+                d.Tap("negative");
+        }
+
         /// <summary>Logs in through the login screen (once its form is up).</summary>
         public static void LogIn(AppDriver d, string account, string password)
         {

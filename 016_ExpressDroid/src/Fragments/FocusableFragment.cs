@@ -21,8 +21,8 @@ namespace Express.Droid.Fragments
 {
     /// <summary>
     /// Form screen base that tracks keyboard visibility from height changes and drives a focus
-    /// controller for moving between fields. Subclasses must set ThisView and FocusController
-    /// before OnStart.
+    /// controller for moving between fields. ThisView is the inflated screen and FocusController
+    /// its focusControllerView; both are set when the view is created, before OnStart.
     /// </summary>
     public abstract class FocusableFragment<TViewModel> : BaseFragment<TViewModel> where TViewModel : BaseViewModel
     {
@@ -39,6 +39,13 @@ namespace Express.Droid.Fragments
         private EventHandler<ViewTreeObserver.GlobalFocusChangeEventArgs> _focusChangeListener;
 
         public abstract List<View> GetFocusableViews(View view);
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            ThisView = base.OnCreateView(inflater, container, savedInstanceState);
+            FocusController = ThisView.FindViewById<FocusControllerView>(Resource.Id.focusControllerView);
+            return ThisView;
+        }
 
         public override void OnStart()
         {

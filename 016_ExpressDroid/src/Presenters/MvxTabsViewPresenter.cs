@@ -163,7 +163,6 @@ namespace Express.Droid.Presenters
             // A modal that is still showing and is not the one just closed gets OnShow; otherwise
             // the tab's current fragment is shown again.
             var modalFragment = GetModalFragment();
-            System.Console.Error.WriteLine("DBG popped modal=" + modalFragment + " closed=" + _currentClosedViewModel + " act=" + _currentActivity);
             if (modalFragment?.ViewModel != _currentClosedViewModel)
             {
                 modalFragment?.OnShow();

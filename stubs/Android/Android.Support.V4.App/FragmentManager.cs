@@ -38,7 +38,8 @@ namespace Android.Support.V4.App
         internal void Enqueue(FragmentTransaction t)
         {
             pending.Add(t);
-            ActivityThread.Post(() => ExecutePendingTransactions());
+            // a host that is gone by then (destroyed activity, removed parent fragment) drops its transactions, as on Android
+            ActivityThread.Post(() => { if (!activity.IsDestroyed && (parent == null || parent.StateInternal != 0)) ExecutePendingTransactions(); });
         }
 
         public bool ExecutePendingTransactions()

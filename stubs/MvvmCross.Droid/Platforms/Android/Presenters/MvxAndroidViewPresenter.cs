@@ -188,7 +188,6 @@ namespace MvvmCross.Platforms.Android.Presenters
             var fragmentName = attribute.ViewType?.FullName;
             var fragment = fragmentManager.Fragments.LastOrDefault(f => (f as IMvxView)?.ViewModel == viewModel)
                 ?? fragmentManager.FindFragmentByTag(fragmentName);
-            Console.Error.WriteLine("DBG CloseFragment " + viewModel?.GetType().Name + " fragment=" + fragment + " backstack=" + fragmentManager.BackStackEntryCount + "\n" + System.Environment.StackTrace);
             if (fragment == null)
                 return Task.FromResult(false);
             var backStackIndex = -1;

@@ -36,12 +36,12 @@ namespace Express.Core.Services.Persistence.Models.Notifications
         [PrimaryKey, AutoIncrement]
         public int Id { get; set; }
 
-        public int MessageId { get; private set; }
-        public string Title { get; private set; }
-        public string Body { get; private set; }
-        public int UnreadMessages { get; private set; }
-        public DateTime? CreatedAt { get; private set; }
-        public NotificationType Type { get; private set; }
+        public int MessageId { get; set; }
+        public string Title { get; set; }
+        public string Body { get; set; }
+        public int UnreadMessages { get; set; }
+        public DateTime? CreatedAt { get; set; }
+        public NotificationType Type { get; set; }
         /// <summary>
         /// Status stays writable so a read or unread change can be made locally and flagged with
         /// NeedSync.

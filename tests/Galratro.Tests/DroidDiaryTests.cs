@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using galratro.application;
+using galratro.domain;
+using galratro.droid;
+using Xunit;
+
+namespace Galratro.Tests
+{
+    public class DroidDiaryTests
+    {
+        [Fact]
+        public void ANewDiaryWithADietNoteIsStoredAndAnEmptyOneIsRefused()
+        {
+            var account = Run.SignedIn();
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, account.CurrentUser.Account, "secret123");
+
+            d.Current.StartActivity(typeof(DiaryNewEditActivity));
+            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtDietComment") != null));
+            d.Tap("btnSave");
+            Assert.True(d.WaitFor(() => d.Dialog != null), d.Show());
+            Assert.IsType<DiaryNewEditActivity>(d.Current);
+            d.Tap("positive");
+
+            d.Type("edtDietComment", "brown rice and fish");
+            d.Tap("btnSave");
+            Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
+
+            var journal = (List<HealthDiary>)Run.Call(h => ApplicationCore.instance.getHealthJournal(h));
+            Assert.Contains(journal, x => x.diet != null && x.diet.comment == "brown rice and fish");
+        }
+    }
+}
