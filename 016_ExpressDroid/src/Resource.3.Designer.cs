@@ -10,6 +10,55 @@ namespace Express.Droid {
 
         public partial class Id {
             
+            // aapt resource value: 0x7f0a03a8
+            public const int cell_job_city = 2131362728;
+            
+            // aapt resource value: 0x7f0a03a9
+            public const int cell_job_pay = 2131362729;
+            
+            // aapt resource value: 0x7f0a03aa
+            public const int cell_job_status = 2131362730;
+            
+            // aapt resource value: 0x7f0a03ab
+            public const int cell_job_title = 2131362731;
+            
+            // aapt resource value: 0x7f0a03ac
+            public const int cell_office_address1 = 2131362732;
+            
+            // aapt resource value: 0x7f0a03ad
+            public const int cell_office_address2 = 2131362733;
+            
+            // aapt resource value: 0x7f0a03ae
+            public const int cell_office_name = 2131362734;
+            
+            // aapt resource value: 0x7f0a03af
+            public const int cell_office_status = 2131362735;
+            
+            // aapt resource value: 0x7f0a03b0
+            public const int location_name_text = 2131362736;
+            
+            // aapt resource value: 0x7f0a03b1
+            public const int number_of_responses_text = 2131362737;
+            
+            // aapt resource value: 0x7f0a03b2
+            public const int refine_button = 2131362738;
+            
+            // aapt resource value: 0x7f0a03b3
+            public const int refine_mode_text = 2131362739;
+            
+            // aapt resource value: 0x7f0a03b4
+            public const int results_found_text = 2131362740;
+            
+            // aapt resource value: 0x7f0a03b5
+            public const int search_mode_jobs_button = 2131362741;
+            
+            // aapt resource value: 0x7f0a03b6
+            public const int search_mode_offices_button = 2131362742;
+            
+            // aapt resource value: 0x7f0a03b7
+            public const int tvSwipe = 2131362743;
+            
+            
             // aapt resource value: 0x7f0a03a7
             public const int btnSignInSubmit = 2131362727;
             

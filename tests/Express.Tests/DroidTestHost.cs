@@ -55,7 +55,7 @@ namespace Express.Tests
         public void Dispose()
         {
             Console.SetError(_oldError);
-            ActivityThread.Reset();
+
             Server.Dispose();
             try { Directory.Delete(_root, true); } catch (Exception) { }
         }

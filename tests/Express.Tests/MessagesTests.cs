@@ -26,7 +26,7 @@ namespace Express.Tests
                 Assert.Equal("notification_pay_statement", Express.Helpers.NotificationTypeHelper.Icon(message.Type));
 
                 var read = await messages.MarkNotificationAsRead(5);
-                Assert.True(read.Succeed, read.Type + " " + read.Error?.Message + string.Join("\n", host.Store.RequestLog));
+                Assert.True(read.Succeed, read.Error?.Message);
                 Assert.Equal(2, (int)host.Store.Accounts[Seeds.User].Notifications[0]["Status"]);
                 Assert.True((await messages.DeleteNotification(5)).Succeed);
                 Assert.Empty(host.Store.Accounts[Seeds.User].Notifications);

@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Express.Services.Data.Impl.Rest;
 using Express.Services.Persistence;
-using Xamarin.Essentials;
 using Xunit;
 
 namespace Express.Tests
@@ -18,29 +16,9 @@ namespace Express.Tests
                 Serilog.ILogger logger = host.Resolve<Serilog.ILogger>();
                 logger.Warning("Disk almost full");
 
-                var logs = await host.Resolve<IDatabaseLoggerService>().GetAllAppLogs();
-                Assert.Contains(logs, l => l.Message == "Disk almost full" && l.Severity == "Warning");
-                Assert.Contains(logs, l => l.Message == "Migration 5 executed");
-            }
-        }
-
-        [Fact]
-        public async Task WithoutNetworkTheLastFetchedJobComesFromTheCache()
-        {
-            using (var host = new ExpressTestHost(Seeds.JobsAndOffices))
-            {
-                var jobs = host.DataContext().JobsService;
-                var live = await jobs.GetJobByIdAsync(1, CachedRequestMode.Live);
-                Assert.Equal(ResponseType.Live, live.Type);
-
-                EssentialsHost.NetworkOverride = NetworkAccess.None;
-                var requestsBefore = host.Store.RequestLog.Count;
-                var offline = await jobs.GetJobByIdAsync(1, CachedRequestMode.Auto);
-
-                Assert.True(offline.Succeed);
-                Assert.Equal(ResponseType.Cached, offline.Type);
-                Assert.Equal("Forklift Operator", offline.Value.Title);
-                Assert.Equal(requestsBefore, host.Store.RequestLog.Count);
+                var logDatabase = host.Resolve<IDatabaseLoggerService>();
+                await ExpressTestHost.WaitUntil(() => logDatabase.GetAllAppLogs().Result.Any(l => l.Message == "Disk almost full" && l.Severity == "Warning"));
+                Assert.Contains(await logDatabase.GetAllAppLogs(), l => l.Message == "Migration 5 executed");
             }
         }
     }

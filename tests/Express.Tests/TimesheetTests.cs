@@ -23,7 +23,7 @@ namespace Express.Tests
                 var data = host.DataContext();
                 var summary = await data.TimesheetService.GetTimesheetWeekSummary(Seeds.JobKey, Seeds.BeginningOfWeek, CachedRequestMode.Live);
                 var card = await data.TimeCardService.GetTimeCard(new TimeCardParams { Key = Seeds.JobKey, BeginningOfWeek = Seeds.BeginningOfWeek }, CachedRequestMode.Live);
-                Assert.True(card.Succeed, card.Error?.Message + string.Join("\n", host.Store.RequestLog) + host.LogTail());
+                Assert.True(card.Succeed, card.Error?.Message);
 
                 _ = host.Resolve<IMvxNavigationService>().Navigate<SubmitHoursViewModel, object>(new SubmitHoursParameters
                 {

@@ -29,6 +29,8 @@ namespace Galratro.Tests
                 throw new InvalidOperationException("not at home: " + d.Show());
             if (d.WaitFor(() => d.Dialog != null, 3000))
                 d.Tap("negative");
+            // the home page is ready once its model has loaded the member's page
+            d.WaitFor(() => d.Find("viewpager")?.Visibility == Android.Views.ViewStates.Visible, 20000);
         }
 
         /// <summary>Logs in through the login screen (once its form is up).</summary>

@@ -23,10 +23,9 @@ namespace Galratro.Tests
         {
             var core = Run.SignedIn();
             var d = DroidHost.Start();
-            DroidHost.LogIn(d, core.CurrentUser.Account, "secret123");
-            Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000));
-            // the home tab's page of the member, once the home model is ready
-            Assert.True(d.WaitFor(() => d.Find("viewpager") != null && d.Find("viewpager").Visibility == Android.Views.ViewStates.Visible, 20000), d.Show());
+            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            Assert.IsType<HomeTabActivity>(d.Current);
+            Assert.Equal(Android.Views.ViewStates.Visible, d.Find("viewpager").Visibility);
         }
     }
 }

@@ -25,9 +25,19 @@ namespace Android.Widget
         {
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source)
+            {
+                if (source is ViewGroup.MarginLayoutParams m) SetMargins(m.LeftMargin, m.TopMargin, m.RightMargin, m.BottomMargin);
+            }
             public float Weight { get; set; }
             public GravityFlags Gravity { get; set; }
+        }
+
+        /// <summary>Children get this layout's own LayoutParams (as Android's generateLayoutParams does).</summary>
+        public override void AddView(View child, int index, ViewGroup.LayoutParams @params)
+        {
+            if (@params != null && !(@params is LayoutParams)) @params = new LayoutParams(@params);
+            base.AddView(child, index, @params);
         }
     }
 

@@ -167,6 +167,8 @@ namespace AndroidX.Fragment.App
         internal void ParentMoved(int state)
         {
             hostState = state;
+            // transactions a parent committed while creating its view run before it starts (as on Android)
+            if (state >= 2 && pending.Count > 0) ExecutePendingTransactions();
             foreach (var f in added.ToList()) MoveTo(f, state);
         }
 
