@@ -10,6 +10,13 @@ namespace Express.Droid {
 
         public partial class Id {
             
+            // aapt resource value: 0x7f0a03b8
+            public const int job_search_title = 2131362744;
+            
+            // aapt resource value: 0x7f0a03b9
+            public const int suggestion_group_title = 2131362745;
+            
+            
             // aapt resource value: 0x7f0a03a8
             public const int cell_job_city = 2131362728;
             
@@ -1022,6 +1029,10 @@ namespace Express.Droid {
         }
         
         public class Layout {
+            
+            // aapt resource value: 0x7f0d01ce
+            public const int suggestion_group_item = 2131558862;
+            
             
             // aapt resource value: 0x7f0d0157
             public const int ExtraSplashScreenView = 2131558743;
@@ -2793,6 +2804,25 @@ namespace Express.Droid {
             }
             
             private Styleable() {
+            }
+        }
+        
+        public partial class String {
+            
+            // aapt resource value: 0x7f130001
+            public const int app_name = 2131951617;
+            
+            // aapt resource value: 0x7f130002
+            public const int cancel = 2131951618;
+            
+            // aapt resource value: 0x7f130003
+            public const int done = 2131951619;
+            
+            static String() {
+                Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private String() {
             }
         }
         

@@ -11,13 +11,18 @@ namespace Galratro.Tests
     public static class DroidHost
     {
         /// <summary>Starts the app on a fresh device (its own storage: no member signed in).</summary>
+        static AppDriver last;
+
         public static AppDriver Start()
         {
             TestServer.Start();
+            // the previous test's app finishes what it still has in flight, on its own core, before this app replaces it
+            last?.Wait(2000);
             var storage = Path.Combine(Path.GetTempPath(), "galratro-droid-tests", Guid.NewGuid().ToString("N"));
             var d = AppDriver.Start(typeof(galratro.droid.SplashActivity).Assembly, storage);
             d.WaitFor(() => d.Current != null && !(d.Current is galratro.droid.SplashActivity), 20000);
             d.Pump();
+            last = d;
             return d;
         }
 

@@ -254,7 +254,8 @@ namespace Android.Views
         public bool PostDelayed(Action action, long delayMillis) { ActivityThread.Post(action, delayMillis); return true; }
         public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) { ActivityThread.Post(action.Run, delayMillis); return true; }
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
-        public void StartAnimation(Android.Views.Animations.Animation animation) { }
+        /// <summary>Nothing is drawn: the animation ends after its duration (AnimationEnd through the UI queue).</summary>
+        public void StartAnimation(Android.Views.Animations.Animation animation) { Animation = animation; if (animation != null) ActivityThread.Post(animation.RaiseAnimationEnd, animation.Duration); }
         public void ClearAnimation() { }
 
         /// <summary>Drawing cache: a blank bitmap of the view's size (at least 1x1: nothing is laid out here).</summary>
