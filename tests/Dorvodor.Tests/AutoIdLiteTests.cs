@@ -77,7 +77,7 @@ namespace Dorvodor.Tests
             folder.Write("testlink.ini", Rp1210Folder.VendorIni);
             var vendor = new Rp1210Api.Rp1210(truck, folder).Vendors[0];
 
-            var autoId = new AutoIdLite { Vendor = vendor, Device = vendor.SupportedDevices[0], DiscoveryString = "192.168.4.1" };
+            var autoId = new AutoIdLite { Vendor = vendor, Device = vendor.SupportedDevices[0], DiscoveryString = "127.0.0.1" };
             autoId.Connect();
             return autoId;
         }
@@ -92,7 +92,7 @@ namespace Dorvodor.Tests
 
                 var items = autoId.Scan(AutoIdScanMode.J1587AndJ1939);
 
-                Assert.Equal(new[] { "J1939:DiscoveryString=192.168.4.1", "J1708:Baud=Auto,DiscoveryString=192.168.4.1" }, truck.ConnectedProtocols.OrderByDescending(p => p));
+                Assert.Equal(new[] { "J1939:DiscoveryString=127.0.0.1", "J1708:Baud=Auto,DiscoveryString=127.0.0.1" }, truck.ConnectedProtocols.OrderByDescending(p => p));
                 Assert.Equal(EngineVin, autoId.Vin);
                 Assert.True(autoId.VinIsValid);
 

@@ -59,7 +59,7 @@ namespace Dorvodor.Tests
 
             var client = new XvdsClient(api, null, "RP1210", "EN");
             module = client.CreateModule(new AutoIdItem { EcuId = 0, ModuleId = 1350, Protocol = Protocol.J1939, IsCritical = true });
-            Assert.True(module.Register(1, "192.168.4.1"));
+            Assert.True(module.Register(1, "127.0.0.1"));
             module.UpdateModuleInformation();
             return client;
         }
