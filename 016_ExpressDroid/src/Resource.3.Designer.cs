@@ -10,6 +10,37 @@ namespace Express.Droid {
 
         public partial class Id {
             
+            // aapt resource value: 0x7f0a03ba
+            public const int message_date = 2131362746;
+            
+            // aapt resource value: 0x7f0a03bb
+            public const int message_text = 2131362747;
+            
+            // aapt resource value: 0x7f0a03bc
+            public const int messages_no_data = 2131362748;
+            
+            // aapt resource value: 0x7f0a03bd
+            public const int messages_title = 2131362749;
+            
+            // aapt resource value: 0x7f0a03be
+            public const int profile_display_name = 2131362750;
+            
+            // aapt resource value: 0x7f0a03bf
+            public const int profile_logged_out_header = 2131362751;
+            
+            // aapt resource value: 0x7f0a03c0
+            public const int profile_settings = 2131362752;
+            
+            // aapt resource value: 0x7f0a03c1
+            public const int profile_sign_up_login = 2131362753;
+            
+            // aapt resource value: 0x7f0a03c2
+            public const int profile_title = 2131362754;
+            
+            // aapt resource value: 0x7f0a03c3
+            public const int profile_user_name = 2131362755;
+            
+            
             // aapt resource value: 0x7f0a03b8
             public const int job_search_title = 2131362744;
             
@@ -1029,6 +1060,10 @@ namespace Express.Droid {
         }
         
         public class Layout {
+            
+            // aapt resource value: 0x7f0d01cf
+            public const int message_item = 2131558863;
+            
             
             // aapt resource value: 0x7f0d01ce
             public const int suggestion_group_item = 2131558862;

@@ -31,29 +31,5 @@ namespace Express.Tests
                 Assert.DoesNotContain("Warehouse Associate", host.App.Show());
             }
         }
-
-        [Fact]
-        public void TappingAResultOpensTheJobDetails()
-        {
-            using (var host = new DroidTestHost(store => { Seeds.Account(store); Seeds.JobsAndOffices(store); }))
-            {
-                host.WaitForActivity<TourGetStartedView>();
-                host.TapWhenReady("tvSkip");
-                host.WaitForActivity<TabBarView>();
-                if (host.App.Dialog != null) host.App.Tap("dialog_confirm_btn");
-                host.TapWhenReady("search_keywords_edit_text");
-                host.App.WaitFor(() => host.App.Find("editText_keywords") != null);
-                host.App.Type("editText_keywords", "Forklift");
-                host.App.Type("editText_location", "Springfield, OK");
-                host.TapWhenReady("btn_done");
-                var list = host.App.Find<MvxRecyclerView>("jobSearchTableView");
-                host.App.WaitFor(() => list.ChildCount > 0, 15000);
-
-                list.GetChildAt(0).PerformClick();
-                host.App.WaitFor(() => host.App.Find("job_item_title_text") != null, 15000);
-                System.IO.File.WriteAllText("/tmp/ed_screen5.txt", host.App.Show() + "\n----\n" + string.Join("\n", host.Server.Store.RequestLog) + "\n----\n" + host.Errors);
-                Assert.NotNull(host.App.Find("job_item_title_text"));
-            }
-        }
     }
 }

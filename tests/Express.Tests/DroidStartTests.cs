@@ -13,9 +13,9 @@ namespace Express.Tests
             {
                 host.WaitForActivity<TourGetStartedView>();
                 var screen = host.App.Show();
-                System.IO.File.WriteAllText("/tmp/ed_screen.txt", screen + "\n----\n" + host.Errors);
-                Assert.Contains("btnGetStarted Button", screen);
-                Assert.Contains("btnSignIn Button", screen);
+                // the texts come from the view model through the layout's MvxBind attributes
+                Assert.Contains("btnGetStarted Button \"Get started\"", screen);
+                Assert.Contains("btnSignIn Button \"Sign in\"", screen);
             }
         }
     }

@@ -16,11 +16,32 @@ namespace Express.Tests
                 host.TapWhenReady("tvSkip");
                 var tabBar = host.WaitForActivity<TabBarView>();
                 host.App.Pump();
-                System.IO.File.WriteAllText("/tmp/ed_screen3.txt", host.App.Show() + "\n----\n" + host.Errors);
 
                 var tabs = host.App.Find<TabLayout>("tab_bar_tabs");
                 Assert.Equal(5, tabs.TabCount);
                 Assert.Equal(0, tabs.SelectedTabPosition);
+            }
+        }
+
+        [Fact]
+        public void TheTabsShowTheirScreensAndTheProfileAsksToSignIn()
+        {
+            using (var host = new DroidTestHost(store => { Seeds.Account(store); Seeds.JobsAndOffices(store); }))
+            {
+                host.WaitForActivity<TourGetStartedView>();
+                host.TapWhenReady("tvSkip");
+                host.WaitForActivity<TabBarView>();
+                if (host.App.Dialog != null) host.App.Tap("dialog_confirm_btn");
+                var tabs = host.App.Find<TabLayout>("tab_bar_tabs");
+
+                tabs.GetTabAt(3).Select();
+                host.App.Pump();
+                Assert.True(host.App.WaitFor(() => host.App.Find("messages_title")?.IsShown == true), host.App.Show());
+                Assert.Null(host.App.Find("search_keywords_edit_text") is Android.Views.View v && v.IsShown ? v : null);
+
+                tabs.GetTabAt(4).Select();
+                host.App.Pump();
+                Assert.True(host.App.WaitFor(() => host.App.Find("profile_sign_up_login")?.IsShown == true), host.App.Show());
             }
         }
     }

@@ -4,6 +4,8 @@ using System.Linq;
 using Android.Runtime;
 using AndroidHost;
 using Express.Configuration;
+using Express.Services.Data.CacheUpdateHelper;
+using MvvmCross;
 using MvvmCross.Base;
 
 namespace Express.Tests
@@ -48,12 +50,33 @@ namespace Express.Tests
         /// <summary>Waits until the view is on the screen and enabled (its command can run), then taps it.</summary>
         public void TapWhenReady(string id, int timeoutMillis = 15000)
         {
-            App.WaitFor(() => { var v = App.Find(id); return v != null && v.Enabled && v.IsShown; }, timeoutMillis);
+            App.WaitFor(() =>
+            {
+                DismissNotice();
+                var v = App.Find(id);
+                return v != null && v.Enabled && v.IsShown && (App.Dialog == null || App.Dialog.ContentRoot?.FindViewById(v.Id) == v);
+            }, timeoutMillis);
             App.Tap(id);
+        }
+
+        /// <summary>
+        /// Dismisses a notice the app shows on its own while no one is signed in (the server stand-in refuses the
+        /// cached watchlist to an anonymous device, which the app reports as "You have been logged out").
+        /// </summary>
+        public void DismissNotice()
+        {
+            if (App.Dialog != null && App.Find("dialog_confirm_btn") is Android.Views.View ok && ok.IsShown && ok.Enabled
+                && App.Show().Contains("logged out"))
+                App.Tap("dialog_confirm_btn");
         }
 
         public void Dispose()
         {
+            // the app's cache updater loops in the background; it stops with the app
+            if (Mvx.IoCProvider != null && Mvx.IoCProvider.TryResolve<ICacheUpdateHelperService>(out var cacheUpdater))
+                cacheUpdater.Stop();
+            // lets the app's in-flight background handlers finish against this app's container
+            App.Wait(1500);
             Console.SetError(_oldError);
 
             Server.Dispose();
