@@ -8,6 +8,8 @@ using Express.Services.Data.CacheUpdateHelper;
 using MvvmCross;
 using MvvmCross.Base;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Express.Tests
 {
     /// <summary>
