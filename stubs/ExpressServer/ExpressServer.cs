@@ -95,7 +95,7 @@ namespace ExpressServer
                     }
 
                     var call = new Call(request.HttpMethod.ToUpperInvariant(), path, query,
-                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"], HasToken = token.Length > 0 };
+                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"] };
                     reply = Route(call);
                 }
 
@@ -150,7 +150,6 @@ namespace ExpressServer
             public JToken Body { get; }
             public ExpressStore.Account Account { get; }
             public string DeviceId { get; set; }
-            public bool HasToken { get; set; }
 
             public string Q(string name) => Query.TryGetValue(name, out var v) ? v : null;
             public string B(string name) => (Body as JObject)?.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))?.Value?.ToString();
@@ -234,10 +233,6 @@ namespace ExpressServer
             var a = c.Account;
             if (a == null)
             {
-                // The app keeps a device's watchlist and notifications cached before anyone signs in
-                // (its cache updater asks for them without a token): an anonymous device has none.
-                if (c.Method == "GET" && !c.HasToken && (p == "api/trackedjobs" || p == "api/notifications"))
-                    return Ok(new JArray());
                 return Unauthorized;
             }
 

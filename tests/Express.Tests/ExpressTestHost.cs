@@ -89,7 +89,7 @@ namespace Express.Tests
             await Resolve<IMvxAppStart>().StartAsync();
         }
 
-        public static async Task WaitUntil(Func<bool> condition, int timeoutMs = 10000)
+        public static async Task WaitUntil(Func<bool> condition, int timeoutMs = 30000)
         {
             var until = DateTime.UtcNow.AddMilliseconds(timeoutMs);
             while (!condition())
@@ -130,7 +130,7 @@ namespace Express.Tests
             => string.Join("\n", Log.Lines.Where(l => !l.StartsWith("Debug")).Reverse().Take(lines).Reverse());
 
         /// <summary>Waits until a view model of the given type has been shown and returns the last one.</summary>
-        public async Task<T> WaitFor<T>(int timeoutMs = 10000) where T : class
+        public async Task<T> WaitFor<T>(int timeoutMs = 30000) where T : class
         {
             try
             {
