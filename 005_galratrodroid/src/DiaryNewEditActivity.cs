@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -74,7 +75,8 @@ namespace galratro.droid
 			showLoading();
 			model.save(new AppResultHandler
 			{
-				Success = result => RunOnUiThread(() => { hideLoading(); SetResult(Result.Ok); Finish(); }),
+				// the detail screen reloads the diary on 2 and closes on 4
+				Success = result => RunOnUiThread(() => { hideLoading(); SetResult(Result.Ok, new Intent().PutExtra("DiaryNewEditResult", 2)); Finish(); }),
 				Fail = ex => RunOnUiThread(() => { hideLoading(); showErrorMessage(core.lang(ex.Message)); })
 			});
 		}
@@ -84,7 +86,7 @@ namespace galratro.droid
 			showLoading();
 			model.delete(new AppResultHandler
 			{
-				Success = result => RunOnUiThread(() => { hideLoading(); SetResult(Result.Ok); Finish(); }),
+				Success = result => RunOnUiThread(() => { hideLoading(); SetResult(Result.Ok, new Intent().PutExtra("DiaryNewEditResult", 4)); Finish(); }),
 				Fail = ex => RunOnUiThread(() => { hideLoading(); showErrorMessage(core.lang(ex.Message)); })
 			});
 		}

@@ -101,7 +101,13 @@ namespace galratro.droid
 					return;
 				source.Clear();
 				foreach (var diary in model.DiaryList ?? new List<HealthDiary>())
-					source.Add(new DiaryListItem { SectionTitle = string.Empty, Diary = diary });
+				{
+					// the adapter reads the row before each entry: a month header leads its entries
+					var title = string.Format(core.lang("HEALTH_DIARY_DATE_FORMAT"), diary.local_date_time.Year, diary.local_date_time.Month);
+					if (source.Count == 0 || source[source.Count - 1].SectionTitle != title)
+						source.Add(new DiaryListItem { SectionTitle = title });
+					source.Add(new DiaryListItem { SectionTitle = title, Diary = diary });
+				}
 				adapter.NotifyDataSetChanged();
 				txtDiaryListEmpty.Visibility = source.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
 			});

@@ -34,7 +34,8 @@ namespace AndroidHost
             return Start(asm, storageRoot);
         }
 
-        public static AppDriver Start(Assembly app, string storageRoot = null)
+        /// <summary>Starts the app; with data, as a VIEW link to it opens it (the activity whose intent filter names the link's host).</summary>
+        public static AppDriver Start(Assembly app, string storageRoot = null, Android.Net.Uri data = null)
         {
             ActivityThread.Reset();
             SystemServices.Clear();
@@ -51,7 +52,9 @@ namespace AndroidHost
             if (appType != null) application.OnCreate();
             var main = types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
                 ?? throw new InvalidOperationException("No [Activity(MainLauncher = true)] in " + app.GetName().Name);
-            ActivityThread.Launch(new Intent(Intent.ActionMain) { ComponentType = main }.AddCategory(Intent.CategoryLauncher), null);
+            var link = data == null ? null : types.FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(Intent.ActionView) && f.DataHost == data.Host));
+            ActivityThread.Launch(link != null ? new Intent(Intent.ActionView, data) { ComponentType = link }
+                : new Intent(Intent.ActionMain) { ComponentType = main }.AddCategory(Intent.CategoryLauncher), null);
             d.Pump();
             return d;
         }

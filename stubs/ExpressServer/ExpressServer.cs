@@ -25,10 +25,10 @@ namespace ExpressServer
         /// <summary>Address to give the app, e.g. http://127.0.0.1:50123 (no trailing slash).</summary>
         public string BaseAddress { get; }
 
-        public ExpressServer(ExpressStore store = null)
+        public ExpressServer(ExpressStore store = null, int port = 0)
         {
             Store = store ?? new ExpressStore();
-            var port = FreePort();
+            port = port == 0 ? FreePort() : port;
             BaseAddress = $"http://127.0.0.1:{port}";
             _listener.Prefixes.Add(BaseAddress + "/");
         }
@@ -95,7 +95,7 @@ namespace ExpressServer
                     }
 
                     var call = new Call(request.HttpMethod.ToUpperInvariant(), path, query,
-                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"] };
+                        string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"], HasToken = token.Length > 0 };
                     reply = Route(call);
                 }
 
@@ -150,6 +150,7 @@ namespace ExpressServer
             public JToken Body { get; }
             public ExpressStore.Account Account { get; }
             public string DeviceId { get; set; }
+            public bool HasToken { get; set; }
 
             public string Q(string name) => Query.TryGetValue(name, out var v) ? v : null;
             public string B(string name) => (Body as JObject)?.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))?.Value?.ToString();
@@ -233,6 +234,8 @@ namespace ExpressServer
             var a = c.Account;
             if (a == null)
             {
+                // The app polls a device's watchlist and notifications before anyone signs in (no token): an anonymous device has none.
+                if (c.Method == "GET" && !c.HasToken && (p == "api/trackedjobs" || p == "api/notifications")) return Ok(new JArray());
                 return Unauthorized;
             }
 

@@ -547,7 +547,11 @@ namespace GalratroServer
                     ["account"] = account,
                     ["nickname"] = p["nickname"],
                     ["avatardata"] = p["avatar"],
-                    ["active"] = "0"
+                    ["active"] = "0",
+                    // the fields a profile has before the wizard fills them
+                    ["phone"] = account, ["avatarurl"] = "", ["gender"] = "", ["birthday"] = "",
+                    ["height"] = null, ["weight"] = null, ["purpose"] = "", ["targetdisease"] = "",
+                    ["a1c"] = "", ["sys"] = "", ["dia"] = ""
                 }
             };
             return new JObject { ["t"] = token };
@@ -573,6 +577,7 @@ namespace GalratroServer
                 var entry = new JObject();
                 foreach (var field in ((JObject)other["profile"]).Properties().Where(f => f.Name != "avatardata"))
                     entry[field.Name] = field.Value.Type == JTokenType.Null ? "" : field.Value.ToString();
+                entry["name"] = (string)other["profile"]["nickname"];
                 entry["relation"] = (string)relation["relation"];
                 entry["sort"] = (string)relation["sort"];
                 result.Add(entry);
@@ -641,10 +646,10 @@ namespace GalratroServer
         {
             var diaries = list(Data, "diaries");
             var old = diaries.FirstOrDefault(d => (string)d["diary_id"] == (string)item["diary_id"]);
+            item["like_emotions"] = old?["like_emotions"] ?? new JArray();
+            item["message"] = old?["message"] ?? new JArray();
             if (old != null)
             {
-                item["like_emotions"] = old["like_emotions"];
-                item["message"] = old["message"];
                 old.Remove();
             }
             else if (string.IsNullOrEmpty((string)item["diary_id"]))
@@ -668,8 +673,8 @@ namespace GalratroServer
             var hid = hidOf(self);
             foreach (var entry in likes.ToList())
             {
-                var users = ((string)entry["like_users"]).Split(',').Where(u => u.Length > 0 && u != hid).ToList();
-                entry["like_users"] = string.Join(",", users);
+                var users = ((string)entry["like_users"]).Split(';').Where(u => u.Length > 0 && u != hid).ToList();
+                entry["like_users"] = string.Join(";", users);
                 entry["total"] = users.Count;
             }
             if ((string)p["delete"] != "1")
@@ -681,8 +686,8 @@ namespace GalratroServer
                     entry = new JObject { ["diary_id"] = found["diary_id"], ["like_type"] = type, ["like_users"] = "", ["total"] = 0 };
                     likes.Add(entry);
                 }
-                var users = ((string)entry["like_users"]).Split(',').Where(u => u.Length > 0).Concat(new[] { hid }).ToList();
-                entry["like_users"] = string.Join(",", users);
+                var users = ((string)entry["like_users"]).Split(';').Where(u => u.Length > 0).Concat(new[] { hid }).ToList();
+                entry["like_users"] = string.Join(";", users);
                 entry["total"] = users.Count;
             }
             return null;

@@ -8,7 +8,7 @@ namespace Express.Tests
     /// <summary>Job search on the first tab: the keyword filter and the result list.</summary>
     public class DroidJobSearchTests
     {
-        [Fact(Skip = "Open (issue 7): before sign-in the app polls the watchlist and notifications without a token; the server stand-in answers 401, so the screen shows logged-out dialogs")]
+        [Fact]
         public void SearchingForAKeywordListsTheMatchingJobs()
         {
             using (var host = new DroidTestHost(store => { Seeds.Account(store); Seeds.JobsAndOffices(store); }))

@@ -6,7 +6,7 @@ namespace Express.Tests
     /// <summary>Sign-in through the bound sign-in screen.</summary>
     public class DroidSignInTests
     {
-        [Fact(Skip = "Open (issue 7): before sign-in the app polls the watchlist and notifications without a token; the server stand-in answers 401, so the screen shows logged-out dialogs")]
+        [Fact]
         public void WrongPasswordShowsTheErrorAndTheRightOneSignsIn()
         {
             using (var host = new DroidTestHost(store => Seeds.Account(store)))

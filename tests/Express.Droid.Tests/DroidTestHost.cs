@@ -29,8 +29,10 @@ namespace Express.Tests
         /// <summary>What the app and the host wrote to standard error (host warnings, failures).</summary>
         public string Errors => _errors.ToString();
 
-        public DroidTestHost(Action<ExpressServer.ExpressStore> seed = null)
+        public DroidTestHost(Action<ExpressServer.ExpressStore> seed = null, Android.Net.Uri link = null)
         {
+            // the test thread is the app's UI thread: the app's continuations must not queue on xunit's context
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             Console.SetError(TextWriter.Synchronized(_errors));
             Server = new ExpressServer.ExpressServer();
             seed?.Invoke(Server.Store);
@@ -38,7 +40,8 @@ namespace Express.Tests
             ApiAddressSetting.BaseWebApiAddress = Server.BaseAddress;
             Directory.CreateDirectory(_root);
             MvxSingleton.ClearAllSingletons();
-            App = AppDriver.Start(typeof(Express.Droid.MainApplication).Assembly, _root);
+            Xamarin.Essentials.EssentialsHost.Reset();
+            App = AppDriver.Start(typeof(Express.Droid.MainApplication).Assembly, _root, link);
         }
 
         /// <summary>Waits (pumping the UI queue) until an activity of this type is on top.</summary>

@@ -45,7 +45,7 @@ namespace Express.Tests
                 await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
                 var factory = host.Resolve<IDeepLinkFactory>();
 
-                var jobLink = Assert.IsType<JobDeepLink>(factory.CreateDeepLink(new Uri("https://jobs.staffingapp.example/job/2")));
+                var jobLink = Assert.IsType<JobDeepLink>(factory.CreateDeepLink(new Uri("https://jobs.staffing.example/job/2")));
                 Assert.True(await jobLink.FetchData());
                 Assert.IsType<MyJobDeepLink>(factory.CreateDeepLink(new Uri($"express://myjob/location/job/{Seeds.JobKey}")));
                 Assert.Null(factory.CreateDeepLink(new Uri("https://elsewhere.example/job/2")));

@@ -47,7 +47,7 @@ namespace Galratro.Tests
             var core = TestAppCore.Create();
             Call(h => core.registry(account, password, "Tester", null, h));
             Call(h => core.validateAccount(TestServer.Store.ActiveKeyOf(account), h));
-            Call(h => core.setProfile(new System.Collections.Generic.Dictionary<string, object> { { "purpose", "0" }, { "targetdisease", "1" }, { "gender", "1" } }, h));
+            Call(h => core.setProfile(new System.Collections.Generic.Dictionary<string, object> { { "purpose", "0" }, { "targetdisease", "1" }, { "gender", "1" }, { "height", "172" } }, h));
             return core;
         }
     }

@@ -25,9 +25,10 @@ namespace Galratro.Tests
                 _server.Store.Put("initial", @"{
                     ""family_appellationAry"": { ""1"": ""父親"", ""2"": ""母親"" },
                     ""devices"": [
-                        { ""id"": ""FORA_D40G"", ""protocol"": ""BLE"", ""connect_code"": ""BLE_DEVICE"", ""name"": ""FORA"", ""desc"": ""D40G"", ""model"": ""D40G"" },
-                        { ""id"": ""GARMIN"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""Garmin"", ""desc"": ""Connect"" },
-                        { ""id"": ""FORA_NB_IOT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""NB-IoT"" }
+                        { ""id"": ""FORA_D40G"", ""protocol"": ""BLE"", ""connect_code"": ""BLE_DEVICE"", ""name"": ""FORA"", ""desc"": ""D40G"", ""model"": ""D40G"", ""type"": ""1"" },
+                        { ""id"": ""GARMIN"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""Garmin"", ""desc"": ""Connect"", ""type"": ""0"" },
+                        { ""id"": ""FORA_NB_IOT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""NB-IoT"" },
+                        { ""id"": ""eBPM200PT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""eBPM200PT"", ""type"": ""1"" }
                     ],
                     ""bp_stdandard"": [], ""bg_stdandard"": [],
                     ""privacy_policy"": ""https://portal.example/privacy"", ""terms_of_service"": ""https://portal.example/terms"",

@@ -501,6 +501,7 @@ namespace galratro.application
         case DeviceIdentifier.OSTAR:
         case DeviceIdentifier.FORA_D40G:
         case DeviceIdentifier.FORA_NB_IOT:
+        case DeviceIdentifier.eBPM200PT:
           result = new CloudMeasureDeviceRegistryHelper();
           result.setup(this, availableDevice, null);
           break;
@@ -555,6 +556,7 @@ namespace galratro.application
         case DeviceIdentifier.FORA_D40G:
         case DeviceIdentifier.GARMIN:
         case DeviceIdentifier.FORA_NB_IOT:
+        case DeviceIdentifier.eBPM200PT:
           Task.Factory.StartNew(() =>
           {
             try

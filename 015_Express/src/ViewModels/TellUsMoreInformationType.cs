@@ -7,7 +7,8 @@ namespace Express.ViewModels
     {
         CreatePersonalInformation,
         CreateForApplyForJob,
-        Preferences,
-        Profile
+        // the names the sign-up's country screen uses for the two create modes
+        Preferences = CreatePersonalInformation,
+        Profile = CreateForApplyForJob
     };
 }

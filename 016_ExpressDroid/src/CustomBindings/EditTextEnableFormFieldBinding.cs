@@ -25,7 +25,7 @@ namespace Express.Droid.CustomBindings
         {
             // The edit text is looked up once here, so the field's layout must already contain it
             // when the binding is made.
-            EditTextControl = target.EditTextField.FindViewById<EditText>(Resource.Id.editText);
+            EditTextControl = target.EditText;
         }
         #endregion Constructors
 

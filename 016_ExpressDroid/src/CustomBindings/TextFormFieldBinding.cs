@@ -32,7 +32,7 @@ namespace Express.Droid.CustomBindings
         #region Constructors
         public TextFormFieldBinding(FormFieldView formFieldView) : base(formFieldView)
         {
-            EditTextControl = formFieldView.EditTextField.FindViewById<EditText>(Resource.Id.editText);
+            EditTextControl = formFieldView.EditText;
         }
         #endregion Constructors
 

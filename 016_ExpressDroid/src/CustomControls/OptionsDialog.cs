@@ -47,7 +47,7 @@ namespace Express.Droid.CustomControls
         {
             // The content view is set up in OnCreate, which runs during the first Show, so the
             // FindViewById calls below depend on coming after it.
-            Show();
+            base.Show();
 
             var root = FindViewById<RelativeLayout>(Resource.Id.root_layout);
             if (root != null && this.TapOutsideHandler != null)

@@ -9,6 +9,7 @@ using Express.Models;
 using Express.Services;
 using Express.Services.DeepLink;
 using Xamarin.Essentials;
+using MvvmCross.Plugin.Messenger;
 using IDeepLinkingNavigationService = Express.Interfaces.IDeepLinkingNavigationService;
 
 namespace Express.Droid.Services
@@ -31,9 +32,11 @@ namespace Express.Droid.Services
 
         private Express.Services.DeepLink.DeepLinkBase _deepLinkToHandle;
         private Droid.Views.TabBarView _tabView;
+        private readonly MvxSubscriptionToken _tabBarReadyToken;
 
-        public DroidDeepLinkingNavigationService(IMvxAndroidViewPresenter presenter, ILogger logger)
+        public DroidDeepLinkingNavigationService(IMvxAndroidViewPresenter presenter, ILogger logger, IMvxMessenger messenger)
         {
+            _tabBarReadyToken = messenger.Subscribe<TabBarReadyMessage>(TabBarReadyMessageHandler);
             _presenter = presenter as MvxTabsViewPresenter;
             _logger = logger;
         }

@@ -208,7 +208,7 @@ namespace Android.App
         public virtual void StartActivityForResult(Intent intent, int requestCode)
         {
             if (intent.ComponentType != null && typeof(Activity).IsAssignableFrom(intent.ComponentType))
-                ActivityThread.Launch(intent, this, requestCode);
+                ActivityThread.RunOnUi(() => ActivityThread.Launch(intent, this, requestCode));
             else StartActivity(intent);
         }
         public void StartActivityForResult(Type activityType, int requestCode) => StartActivityForResult(new Intent(this, activityType), requestCode);

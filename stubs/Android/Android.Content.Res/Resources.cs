@@ -63,8 +63,10 @@ namespace Android.Content.Res
 
         public Stream OpenRawResource(int id)
         {
-            var name = Name("Raw", id);
-            var f = ResourceTable.FindFile("raw", name, assembly) ?? throw new NotFoundException("raw resource '" + name + "' not found");
+            // as on Android, a drawable's id opens its image file too
+            var drawable = ResourceTable.GetName("Drawable", id, assembly);
+            var name = drawable ?? Name("Raw", id);
+            var f = ResourceTable.FindFile(drawable != null ? "drawable" : "raw", name, assembly) ?? throw new NotFoundException("raw resource '" + name + "' not found");
             return File.OpenRead(f);
         }
 

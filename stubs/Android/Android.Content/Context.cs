@@ -70,7 +70,7 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent)
         {
             if (intent.ComponentType != null && typeof(Android.App.Activity).IsAssignableFrom(intent.ComponentType))
-                ActivityThread.Launch(intent, this as Android.App.Activity);
+                ActivityThread.RunOnUi(() => ActivityThread.Launch(intent, this as Android.App.Activity));
             else
             {
                 ActivityThread.SentIntents.Add(intent);

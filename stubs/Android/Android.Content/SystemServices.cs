@@ -19,6 +19,7 @@ namespace Android.Content
             Factories[Context.ActivityService] = c => new Android.App.ActivityManager();
             Factories[Context.NotificationService] = c => new Android.App.NotificationManager();
             Factories[Context.BluetoothService] = c => new Android.Bluetooth.BluetoothManager();
+            Factories[Context.LocationService] = c => new Android.Locations.LocationManager();
         }
 
         public static object Get(Context context, string name)

@@ -29,7 +29,7 @@ namespace Android.Runtime
         public static Action<string> Print = s => { lock (Output) Output.Add(s); };
 
         public static Activity Current => Activities.LastOrDefault(a => !a.IsDestroyedInternal);
-        public static Dialog CurrentDialog => Dialogs.LastOrDefault(d => d.IsShowing);
+        public static Dialog CurrentDialog { get { lock (Dialogs) return Dialogs.LastOrDefault(d => d.IsShowing); } }
 
         public static bool IsUiThread => UiThread == null || Thread.CurrentThread == UiThread;
 
@@ -167,7 +167,8 @@ namespace Android.Runtime
         {
             if (act.IsDestroyedInternal) return;
             act.FinishingInternal = true;
-            foreach (var d in Dialogs.Where(d => d.OwnerActivity == act).ToList()) d.Dismiss();
+            List<Dialog> owned; lock (Dialogs) owned = Dialogs.Where(d => d.OwnerActivity == act).ToList();
+            foreach (var d in owned) d.Dismiss();
             act.PauseInternal();
             act.StopInternal();
             act.DestroyInternal();

@@ -142,6 +142,7 @@ namespace Android.Views
                 if (int.TryParse(A("progress"), out var p)) pb.Progress = p;
             }
             if (view is Android.Widget.ImageView iv && A("src") != null) iv.ImageResourceName = A("src");
+            if (A("background")?.StartsWith("@drawable/") == true) view.Background = DrawableOf(A("background").Substring(10), asm);
             var entries = A("entries");
             if (entries != null && view is Android.Widget.AdapterView av)
             {
@@ -149,6 +150,15 @@ namespace Android.Views
                 var items = Context.Resources.GetStringArray(arrayId);
                 av.SetEntries(new Android.Widget.ArrayAdapter<string>(Context, Android.Resource.Layout.SimpleListItem1, items));
             }
+        }
+
+        /// <summary>A drawable resource as a background: a &lt;shape&gt; file gives a GradientDrawable (its colour set by code), others a plain drawable.</summary>
+        static Android.Graphics.Drawables.Drawable DrawableOf(string name, Assembly asm)
+        {
+            var file = ResourceTable.FindFile("drawable", name, asm);
+            return file != null && file.EndsWith(".xml") && ResourceTable.LoadXml(file).Root.Name.LocalName == "shape"
+                ? new Android.Graphics.Drawables.GradientDrawable { ResourceName = name }
+                : new Android.Graphics.Drawables.Drawable { ResourceName = name };
         }
 
         static int Size(string v) =>

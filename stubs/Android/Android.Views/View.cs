@@ -191,6 +191,7 @@ namespace Android.Views
         public virtual bool RequestFocus()
         {
             if (!Focusable) return false;
+            if (IsFocused) return true;
             if (RootView is ViewGroup g) g.ClearChildFocus();
             SetFocused(true);
             return true;

@@ -28,9 +28,8 @@ namespace Android.Widget
             get => value;
             set
             {
-                var old = this.value;
+                // as on Android, setting the value from code does not notify the listener (a user's pick does)
                 this.value = Math.Max(MinValue, Math.Min(MaxValue, value));
-                if (old != this.value) ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, this.value));
             }
         }
 

@@ -1,68 +1,31 @@
 // Stand-in for androidx.fragment.app DialogFragment: Show adds it to the manager and shows its Dialog (OnCreateDialog, or a
-// plain dialog holding OnCreateView's view); Dismiss closes the dialog and removes the fragment.
+// plain dialog holding OnCreateView's view); Dismiss closes the dialog and removes the fragment (FragmentBase.DialogPart).
 using System;
-using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.App;
 using Android.Runtime;
-using Android.Views;
 
 namespace AndroidX.Fragment.App
 {
     public class DialogFragment : Fragment, IDialogInterfaceOnDismissListener, IDialogInterfaceOnCancelListener
     {
-        public DialogFragment() { }
-        protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public DialogFragment() { DialogPartInternal = new DialogPart(this, () => OnCreateDialog(null)); }
+        protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { DialogPartInternal = new DialogPart(this, () => OnCreateDialog(null)); }
 
-        public Dialog Dialog { get; private set; }
-        public bool Cancelable { get; set; } = true;
-        public bool ShowsDialog { get; set; } = true;
-        bool dismissed;
+        public Dialog Dialog => DialogPartInternal.Dialog;
+        public bool Cancelable { get => DialogPartInternal.Cancelable; set => DialogPartInternal.Cancelable = value; }
+        public bool ShowsDialog { get => DialogPartInternal.ShowsDialog; set => DialogPartInternal.ShowsDialog = value; }
 
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
-        public virtual void OnDismiss(IDialogInterface dialog) { if (!dismissed) Dismiss(); }
+        public virtual void OnDismiss(IDialogInterface dialog) { if (!DialogPartInternal.Dismissed) Dismiss(); }
         public virtual void OnCancel(IDialogInterface dialog) { }
         public void SetStyle(int style, int theme) { }
 
-        public virtual void Show(FragmentManager manager, string tag)
-        {
-            dismissed = false;
-            manager.BeginTransaction().Add(this, tag).Commit();
-        }
-        public virtual int Show(FragmentTransaction transaction, string tag)
-        {
-            dismissed = false;
-            return transaction.Add(this, tag).Commit();
-        }
-        public void ShowNow(FragmentManager manager, string tag) { dismissed = false; manager.BeginTransaction().Add(this, tag).CommitNow(); }
-
-        internal override void BeforeCreateViewInternal()
-        {
-            if (ShowsDialog) Dialog = OnCreateDialog(null);
-        }
-
-        internal override void AfterViewCreatedInternal()
-        {
-            if (!ShowsDialog || Dialog == null) return;
-            if (View != null) Dialog.SetContentView(View);
-            Dialog.SetCancelable(Cancelable);
-            Dialog.SetOnDismissListener(this);
-            Dialog.SetOnCancelListener(this);
-            Dialog.Show();
-        }
-
-        internal override void BeforeViewDestroyedInternal()
-        {
-            if (Dialog != null && Dialog.IsShowing) { dismissed = true; Dialog.Dismiss(); }
-        }
-
-        public virtual void Dismiss()
-        {
-            if (dismissed) return;
-            dismissed = true;
-            if (Dialog != null && Dialog.IsShowing) Dialog.Dismiss();
-            if (IsAdded) FragmentManager.BeginTransaction().Remove(this).CommitNow();
-        }
+        public virtual void Show(FragmentManager manager, string tag) => DialogPartInternal.Show(manager.BeginTransaction(), tag, false);
+        public virtual int Show(FragmentTransaction transaction, string tag) => DialogPartInternal.Show(transaction, tag, false);
+        public void ShowNow(FragmentManager manager, string tag) => DialogPartInternal.Show(manager.BeginTransaction(), tag, true);
+        public virtual void Dismiss() => DialogPartInternal.Dismiss();
         public void DismissAllowingStateLoss() => Dismiss();
 
         public const int StyleNormal = 0;

@@ -5,10 +5,10 @@ namespace AndroidX.ViewPager.Widget
     {
         protected PagerAdapter() { }
         protected PagerAdapter(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) { }
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-        public virtual Java.Lang.Object InstantiateItem(Android.Views.ViewGroup container, int position) => base.InstantiateItem(container, position);
-        public virtual void DestroyItem(Android.Views.ViewGroup container, int position, Java.Lang.Object @object) => base.DestroyItem(container, position, @object);
-        public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
+        public override Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
+        public override Java.Lang.Object InstantiateItem(Android.Views.ViewGroup container, int position) => base.InstantiateItem(container, position);
+        public override void DestroyItem(Android.Views.ViewGroup container, int position, Java.Lang.Object @object) => base.DestroyItem(container, position, @object);
+        public override int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
         public const int PositionUnchanged = -1;
         public const int PositionNone = -2;
     }

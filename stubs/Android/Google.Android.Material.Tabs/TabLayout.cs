@@ -33,7 +33,7 @@ namespace Google.Android.Material.Tabs
         {
             tab.Position = tabs.Count;
             tabs.Add(tab);
-            strip.AddView(tab.View);
+            strip.AddView(tab.TabView);
             if (setSelected) SelectTab(tab);
         }
 
@@ -88,7 +88,12 @@ namespace Google.Android.Material.Tabs
                 this.parent = parent;
                 View = new global::Android.Widget.TextView(parent.Context);
                 View.Click += (s, e) => Select();
+                // as on Android, the strip holds one view per tab: its icon, then its text
+                TabView = new global::Android.Widget.LinearLayout(parent.Context);
+                TabView.AddView(new global::Android.Widget.ImageView(parent.Context));
+                TabView.AddView(View);
             }
+            internal global::Android.Widget.LinearLayout TabView { get; }
             public global::Android.Widget.TextView View { get; }
             public int Position { get; internal set; } = -1;
             public string Text => View.Text;

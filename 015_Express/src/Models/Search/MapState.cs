@@ -9,9 +9,10 @@ namespace Express.Models.Search
         MapFocusedSearchResults,
         ListAllSearchResults,
         ListFocusedSearchResults,
-        Minimized,
-        OfficeMinimized,
-        Conroll,
-        OffictConroll
+        // the names the search table and the Android listings use for the same states
+        Minimized = MapAllSearchResults,
+        OfficeMinimized = MapFocusedSearchResults,
+        Conroll = ListAllSearchResults,
+        OffictConroll = ListFocusedSearchResults
     }
 }

@@ -37,7 +37,7 @@ namespace Express.Services.DeepLink
         /// </summary>
         public DeepLinkBase CreateDeepLink(Uri url)
         {
-            if (url.Host == "jobs.staffingapp.example")
+            if (url.Host == "jobs.staffing.example")
             {
                 try
                 {

@@ -1,0 +1,23 @@
+using Google.Android.Material.Tabs;
+using Xunit;
+
+namespace Express.Tests
+{
+    public class DroidMyJobsTests
+    {
+        [Fact]
+        public void TheAssignmentOfMyJobsOpensItsSchedule()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s)))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
+                host.TapText("Forklift Operator (Day)");
+                Assert.True(host.App.WaitFor(() => host.App.Find("tabs")?.IsShown == true, 15000), host.App.Show());
+                host.App.Find<TabLayout>("tabs").GetTabAt(1).Select();
+                // the day of the time card
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains($"schedule_date TextView \"{Seeds.BeginningOfWeek:dddd, MMMM d, yyyy}\""), 15000), host.App.Show());
+            }
+        }
+    }
+}

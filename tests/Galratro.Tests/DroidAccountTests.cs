@@ -1,0 +1,71 @@
+using galratro.droid;
+using Xunit;
+
+namespace Galratro.Tests
+{
+    public class DroidAccountTests
+    {
+        static void Fill(AndroidHost.AppDriver d, string id, string text)
+        {
+            d.Find<CustomEditText>(id).Text = text;
+            d.Pump();
+        }
+
+        [Fact]
+        public void RegisteringAndTypingTheMailedKeyOpensTheProfileWizard()
+        {
+            var d = DroidHost.Start();
+            d.WaitFor(() => d.Find("btnRegistry") != null);
+            d.Tap("btnRegistry");
+            Assert.True(d.WaitFor(() => d.Current is RegistryActivity), d.Show());
+            var account = Run.NewAccount();
+            Fill(d, "txtAccount", account);
+            Fill(d, "txtPassword", "secret123");
+            Fill(d, "txtConfirmPassword", "secret123");
+            Fill(d, "txtNickname", "Newbie");
+            d.Check("btnPolicy");
+            d.Tap("btnConfirm");
+            Assert.True(d.WaitFor(() => d.Current is ActiveKeyActivity && d.Find("txtActiveKey") != null, 20000), d.Show());
+            d.Type("txtActiveKey", "000000");
+            d.Tap("btnConfirm");
+            Assert.True(d.WaitFor(() => d.Dialog != null, 20000), d.Show());
+            d.Tap("positive");
+            d.Type("txtActiveKey", TestServer.Store.ActiveKeyOf(account));
+            d.Tap("btnConfirm");
+            Assert.True(d.WaitFor(() => d.Current is SetProfileActivity && d.Find("radioButtonMale") != null, 20000), d.Show());
+            Assert.Equal("1", (string)TestServer.Store.Get("accounts['" + account + "'].profile.active"));
+        }
+
+        [Fact]
+        public void TheProfileWizardStoresTheAnswersAndLeadsThroughEquipmentToHome()
+        {
+            var account = Run.NewAccount();
+            var core = TestAppCore.Create();
+            Run.Call(h => core.registry(account, "secret123", "Tester", null, h));
+            Run.Call(h => core.validateAccount(TestServer.Store.ActiveKeyOf(account), h));
+            var d = DroidHost.Start();
+            DroidHost.LogIn(d, account, "secret123");
+            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+
+            d.Check("radioButtonMale");
+            d.Tap("SetProfileNextQues");
+            d.Tap("btnSetBirthDay");
+            d.Tap("btnOk");
+            d.Tap("SetProfileNextQues");
+            d.Type("txtHeight", "170");
+            d.Tap("SetProfileNextQues");
+            d.Type("txtWeight", "65");
+            d.Tap("SetProfileNextQues");
+            d.Check("radioButtonFollowSelf");
+            d.Tap("SetProfileNextQues");
+            d.Check("radioButtonWeight");
+            d.Tap("SetProfileNextQues");
+            Assert.True(d.WaitFor(() => d.Find("btnSkip") != null, 20000), d.Show());
+            d.Tap("btnSkip");
+            Assert.True(d.WaitFor(() => d.Find("btnStart") != null), d.Show());
+            d.Tap("btnStart");
+            Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
+            Assert.Equal("170", (string)TestServer.Store.Get("accounts['" + account + "'].profile.height"));
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Linq;
+using Android.Support.V7.Widget;
+using Android.Widget;
+using galratro.domain;
+using galratro.droid;
+using Xunit;
+
+namespace Galratro.Tests
+{
+    public class DroidDiaryDetailTests
+    {
+        [Fact]
+        public void ADiaryOpenedFromTheDiaryTabIsEditedLikedAndItsLikesListed()
+        {
+            var core = Run.SignedIn();
+            var diary = new HealthDiary { diary_id = Guid.NewGuid().ToString(), hid = core.CurrentUser.Hid, date_time = DateTime.UtcNow.AddMinutes(-5), emotion_id = "2", activity = new DiaryActivity { type = "walk", time = 30, comment = "park" } };
+            Run.Call(h => core.updateDiary(diary, core.CurrentUser, h));
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+
+            ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 2;
+            Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
+            d.Find<RecyclerView>("lvDiary").GetChildAt(1).PerformClick();
+            Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "park", 20000), d.Show());
+
+            d.Tap("toolbarButton");
+            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && (d.Find("edtActivityComment") as EditText)?.Text == "park", 20000), d.Show());
+            d.Type("edtActivityComment", "lake");
+            d.Tap("btnSave");
+            Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "lake", 20000), d.Show());
+
+            d.Tap("imgLike");
+            d.Find<RecyclerView>("rvLike").GetChildAt(1).PerformClick();
+            Assert.True(d.WaitFor(() => (d.Find("txtTotalLike") as TextView)?.Text == "1", 20000), d.Show());
+            d.Tap("txtTotalLike");
+            Assert.True(d.WaitFor(() => d.Current is DiaryLikeListActivity && d.Show().Contains("Tester"), 20000), d.Show());
+        }
+    }
+}

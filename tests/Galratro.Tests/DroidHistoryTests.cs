@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Widget;
+using galratro.droid;
+using Xunit;
+
+namespace Galratro.Tests
+{
+    public class DroidHistoryTests
+    {
+        static void seed(string hid, string kind, DateTime t, string fields)
+        {
+            var id = kind + t.Ticks;
+            TestServer.Store.Add("readings." + hid + "." + kind, "{ \"id\": \"" + id + "\", \"guid\": \"g-" + id + "\", \"date_time\": \"" + t.ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", " + fields + " }");
+        }
+
+        /// <summary>Signs in a member with two blood pressure readings (150/95, 120/80) of this hour, a pulse and a blood sugar, and opens the overview tab.</summary>
+        static AndroidHost.AppDriver OverviewOfMemberWithReadings()
+        {
+            var core = Run.SignedIn();
+            var hid = core.CurrentUser.Hid;
+            var now = DateTime.UtcNow.AddMinutes(-5);
+            seed(hid, "bp", now, "\"sys\": \"150\", \"dia\": \"95\"");
+            seed(hid, "bp", now.AddMinutes(-5), "\"sys\": \"120\", \"dia\": \"80\"");
+            seed(hid, "pulse", now, "\"pulse\": \"72\"");
+            seed(hid, "bg", now, "\"bg\": \"140\", \"timeSlot\": \"AC\"");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 1;
+            d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1, 20000);
+            return d;
+        }
+
+        /// <summary>Opens the overview's blood pressure row (150/95) and the week of its history, whose systolic average is 135.</summary>
+        static void OpenBloodPressureWeek(AndroidHost.AppDriver d)
+        {
+            // the list's header row comes first in the list's positions
+            var lv = d.Find<ListView>("lvValues");
+            lv.PerformItemClick(null, lv.HeaderViewsCount + int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value), 0);
+            Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity, 20000), d.Show());
+            ((TabHost)d.Find("tabHost")).CurrentTab = 1;
+            Assert.True(d.WaitFor(() => (d.Find("lblOverallSYS") as TextView)?.Text == "135" && d.Find("toolbar_menu").Enabled, 20000), d.Show());
+        }
+
+        [Fact]
+        public void TheOverviewListsTheLatestReadingsAndOpensTheirHistoryWhoseWeekAveragesThem()
+        {
+            var d = OverviewOfMemberWithReadings();
+            Assert.Matches("\"mmHg\" \"150\" \"95\"", d.Show());
+            OpenBloodPressureWeek(d);
+            Assert.Equal("88", d.Find<TextView>("lblOverallDIA").Text);
+            Assert.Equal("150", d.Find<TextView>("txtSysMaxValue").Text);
+        }
+
+        [Fact]
+        public void TheReadingsTableOfTheHistoryWeekIsExportedAsAPdf()
+        {
+            var d = OverviewOfMemberWithReadings();
+            OpenBloodPressureWeek(d);
+            d.Tap("toolbar_menu");
+            Assert.True(d.WaitFor(() => d.Current is MeasureValueTableActivityBase && d.Find<ListView>("measure_value_array_list").Count == 2, 20000), d.Show());
+
+            d.Tap("measure_value_export");
+            PopupMenu.Showing.SelectHostMenuItem(PopupMenu.Showing.Menu.FindItem(d.IdOf("openExcel")));
+            Assert.True(d.WaitFor(() => d.SentIntents.Any(), 20000), d.Show());
+            var pdf = Path.Combine(d.Current.GetExternalFilesDir(Android.OS.Environment.DirectoryDocuments).AbsolutePath, "MeasureValuePDF.pdf");
+            Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+        }
+
+        [Fact]
+        public void HealthAnalysisShowsTheMeanSystolicOfTheMonthsReadings()
+        {
+            var core = Run.SignedIn();
+            var hid = core.CurrentUser.Hid;
+            seed(hid, "bp", DateTime.UtcNow.AddDays(-2), "\"sys\": \"150\", \"dia\": \"95\"");
+            seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+
+            d.Current.StartActivity(new Android.Content.Intent(d.Current, typeof(HealthAnalysisActivity)).PutExtra(HealthAnalysisActivity.OWNER_HID, hid));
+            Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;
+            all = v => new[] { v }.Concat(v is Android.Views.ViewGroup g ? g.Children.SelectMany(all) : Enumerable.Empty<Android.Views.View>());
+            Func<HealthAnalysisContentView> systolic = () => d.Current is HealthAnalysisActivity ? all(d.Current.ContentRoot).OfType<BPHealthAnalysisViewPager>().SelectMany(all).OfType<HealthAnalysisContentView>().FirstOrDefault() : null;
+            Assert.True(d.WaitFor(() => systolic()?.Mean == "140", 20000), d.Show());
+        }
+    }
+}
