@@ -157,7 +157,7 @@ namespace Express.Droid.Views
                 return;
             }
 
-            var zipCodeEditText = zipCodeFormField.EditTextField.FindViewById<EditText>(Resource.Id.editText);
+            var zipCodeEditText = zipCodeFormField.EditText;
 
             // A text keyboard when living in Canada, since those postal codes mix letters and
             // digits; a number keyboard otherwise.

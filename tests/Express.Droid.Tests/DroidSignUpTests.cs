@@ -1,0 +1,45 @@
+using Express.Droid.CustomControls;
+using Express.Droid.Views;
+using Xunit;
+
+namespace Express.Tests
+{
+    /// <summary>Sign-up from the sign-in screen: country, "tell us more", account set-up.</summary>
+    public class DroidSignUpTests
+    {
+        [Fact]
+        public void SignUpCreatesTheAccountOnTheServer()
+        {
+            using (var host = new DroidTestHost(Seeds.Lookups))
+            {
+                host.WaitForActivity<TourGetStartedView>();
+                host.TapWhenReady("btnSignIn");
+                host.TapWhenReady("tvSignUp");
+                host.TapWhenReady("id_search_country_edit_text");
+                host.TapText("Canada");
+                host.TapWhenReady("country_next");
+
+                Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+                void Fill(string id, string text) { host.App.Find<FormFieldView>(id).EditText.Text = text; host.App.Pump(); }
+                Fill("inputFirstName", "Sam");
+                Fill("inputLastName", "Roe");
+                Fill("inputEmailAddress", "sam@mail.example");
+                Fill("inputEmailAddressConfirm", "sam@mail.example");
+                Fill("inputPhoneNumber", "4055550111");
+                host.TapWhenReady("bSave");
+
+                // the user name is the e-mail given above
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"sam@mail.example\"")), host.App.Show());
+                host.App.Type("setup_account_password", "Secret123!");
+                ((Android.Widget.EditText)host.App.Find("inputConfirmUsername").FindViewById(host.App.IdOf("et_Input"))).Text = "Secret123!";
+                host.App.Check("setup_account_eula");
+                host.TapWhenReady("bSave");
+
+                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts.ContainsKey("sam@mail.example"), 15000), host.App.Show());
+                var person = host.Server.Store.Accounts["sam@mail.example"].PersonalInformation;
+                Assert.Equal("Sam", (string)person["FirstName"]);
+                Assert.Equal(70, (int)person["CountryCode"]);
+            }
+        }
+    }
+}
