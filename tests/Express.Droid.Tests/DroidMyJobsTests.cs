@@ -17,6 +17,8 @@ namespace Express.Tests
                 host.App.Find<TabLayout>("tabs").GetTabAt(1).Select();
                 // the day of the time card
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains($"schedule_date TextView \"{Seeds.BeginningOfWeek:dddd, MMMM d, yyyy}\""), 15000), host.App.Show());
+                // the week's time card is read back from the cache with its days' events: the loading HUD closes
+                Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
             }
         }
     }

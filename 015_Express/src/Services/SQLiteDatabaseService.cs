@@ -1109,9 +1109,9 @@ namespace Express.Services
 
             var key = TimeCardHelper.EncodeTimecardKeyForSelectedWeek(jobDetailsKey, beginningOfWeek);
 
-            // Children are loaded without recursion, which is still enough to read SQLiteDays for
-            // the week check.
-            var query = await asyncConnection.GetAllWithChildrenAsync<SQLiteTimeCard>(tc => tc.JobDetailsKey == key);
+            // Children are loaded with recursion, so the days carry their events (a day's Events
+            // throws without them).
+            var query = await asyncConnection.GetAllWithChildrenAsync<SQLiteTimeCard>(tc => tc.JobDetailsKey == key, recursive: true);
 
             return query?.FirstOrDefault(tc => tc.SQLiteDays.FirstOrDefault()?.ShiftStart?.Date == beginningOfWeek.Date);
         }
