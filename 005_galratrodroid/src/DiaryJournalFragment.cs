@@ -69,6 +69,18 @@ namespace galratro.droid
 			model.Dispose();
 		}
 
+		/// <summary>Adds the diaries, each month's led by its header row (the list adapter reads the row before each entry).</summary>
+		internal static void AddByMonth(IList<DiaryListItem> source, IEnumerable<HealthDiary> diaries, AppCore core)
+		{
+			foreach (var diary in diaries)
+			{
+				var title = string.Format(core.lang("HEALTH_DIARY_DATE_FORMAT"), diary.local_date_time.Year, diary.local_date_time.Month);
+				if (source.Count == 0 || source[source.Count - 1].SectionTitle != title)
+					source.Add(new DiaryListItem { SectionTitle = title });
+				source.Add(new DiaryListItem { SectionTitle = title, Diary = diary });
+			}
+		}
+
 		void onReady(object sender, EventArgs e)
 		{
 			Activity?.RunOnUiThread(() =>
@@ -76,14 +88,7 @@ namespace galratro.droid
 				if (view == null)
 					return;
 				source.Clear();
-				foreach (var diary in model.Diaries)
-				{
-					// the adapter reads the row before each entry: a month header leads its entries
-					var title = string.Format(core.lang("HEALTH_DIARY_DATE_FORMAT"), diary.local_date_time.Year, diary.local_date_time.Month);
-					if (source.Count == 0 || source[source.Count - 1].SectionTitle != title)
-						source.Add(new DiaryListItem { SectionTitle = title });
-					source.Add(new DiaryListItem { SectionTitle = title, Diary = diary });
-				}
+				AddByMonth(source, model.Diaries, core);
 				adapter.NotifyDataSetChanged();
 				txtDiaryListEmpty.Visibility = source.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
 			});

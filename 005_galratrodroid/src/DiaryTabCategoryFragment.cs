@@ -100,14 +100,7 @@ namespace galratro.droid
 				if (model == null || view == null)
 					return;
 				source.Clear();
-				foreach (var diary in model.DiaryList ?? new List<HealthDiary>())
-				{
-					// the adapter reads the row before each entry: a month header leads its entries
-					var title = string.Format(core.lang("HEALTH_DIARY_DATE_FORMAT"), diary.local_date_time.Year, diary.local_date_time.Month);
-					if (source.Count == 0 || source[source.Count - 1].SectionTitle != title)
-						source.Add(new DiaryListItem { SectionTitle = title });
-					source.Add(new DiaryListItem { SectionTitle = title, Diary = diary });
-				}
+				DiaryJournalFragment.AddByMonth(source, model.DiaryList ?? new List<HealthDiary>(), core);
 				adapter.NotifyDataSetChanged();
 				txtDiaryListEmpty.Visibility = source.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
 			});

@@ -20,7 +20,7 @@ namespace Express.Tests
             Assert.True(host.App.WaitFor(() => host.App.Find("tourViewPager") != null, 15000), host.App.Show());
             host.TapWhenReady("tvSkip");
             var tabBar = host.WaitForActivity<TabBarView>();
-            // the map needs Google Play services, which the host lacks: the app warns once
+            // a warning dialog the app may show over the tab bar is dismissed once
             if (host.App.WaitFor(() => host.App.Dialog != null && host.App.Find("dialog_confirm_btn")?.IsShown == true, 2000)) host.App.Tap("dialog_confirm_btn");
             return tabBar;
         }

@@ -65,8 +65,8 @@ namespace Express.Tests
         }
 
         /// <summary>
-        /// Dismisses a notice the app shows on its own while no one is signed in (the server stand-in refuses the
-        /// cached watchlist to an anonymous device, which the app reports as "You have been logged out").
+        /// Dismisses a "You have been logged out" notice the app shows on its own (a refused token refresh) when it
+        /// stands in front of the view a test waits for.
         /// </summary>
         public void DismissNotice()
         {
