@@ -274,6 +274,8 @@ namespace ExpressServer
                 case "api/trackedoffices/remove": foreach (var id in c.Ints("SiteCtlnums")) a.TrackedOffices[id] = (a.TrackedOffices.TryGetValue(id, out var s) ? s : 0) & ~1; return Ok(new JObject());
                 case "api/myjobs": return Ok(new JArray(a.MyJobs.Where(j => c.Q("Type") == null || string.Equals((string)j["Type"], c.Q("Type"), StringComparison.OrdinalIgnoreCase) || j["Type"]?.ToString() == TypeNumber(c.Q("Type")))));
                 case "api/interviews": return Ok(new JArray(a.Interviews));
+                // every account here was made with a user name and password
+                case "api/profile/updated-credentials-info": return Ok(new JObject { ["CredentialsUpdated"] = a.Password != null });
                 case "api/timecard": return c.Method == "GET" ? GetTimeCard(a, c) : SaveTimeCard(a, c);
                 case "api/timesheet/week/summary":
                     {
@@ -385,10 +387,10 @@ namespace ExpressServer
 
             if (p == "api/profile/skill/remove")
             {
-                var names = (c.Body as JArray)?.Select(s => s.Type == JTokenType.Object ? (string)s["Name"] : s.ToString()).ToList() ?? new List<string> { c.B("Name") };
+                var names = (c.Body as JArray)?.Select(s => s.Type == JTokenType.Object ? (string)s["Description"] : s.ToString()).ToList() ?? new List<string> { c.B("Description") };
                 if (a.Profile.TryGetValue("api/profile/skills", out var skills))
                 {
-                    foreach (var skill in skills.Where(s => names.Contains((string)s["Name"])).ToList()) skill.Remove();
+                    foreach (var skill in skills.Where(s => names.Contains((string)s["Description"])).ToList()) skill.Remove();
                 }
 
                 return Ok(new JObject());

@@ -1,0 +1,36 @@
+using System;
+using System.Linq;
+using Google.Android.Material.Tabs;
+using MvvmCross.Platforms.Android.Binding.Views;
+using Xunit;
+
+namespace Express.Tests
+{
+    /// <summary>My jobs → the job's schedule → edit hours: a clock-out moved in the time picker is saved to the time card.</summary>
+    public class DroidEditHoursTests
+    {
+        [Fact]
+        public void AMovedClockOutIsSavedToTheTimeCard()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s)))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
+                host.TapText("Forklift Operator (Day)");
+                Assert.True(host.App.WaitFor(() => host.App.Find("tabs")?.IsShown == true, 15000), host.App.Show());
+                host.App.Find<TabLayout>("tabs").GetTabAt(1).Select();
+                host.TapWhenReady("schedule_edit_hours");
+                Assert.True(host.App.WaitFor(() => host.App.Find("edit_hours_clock_time")?.IsShown == true, 15000), host.App.Show());
+                host.TapText("04:30 PM");
+                host.App.Find<MvxTimePicker>("edit_hours_picker").Value = new TimeSpan(17, 15, 0);
+                host.TapWhenReady("edit_hours_picker_done");
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"05:15 PM\"")), host.App.Show());
+                host.TapWhenReady("save_btn");
+
+                // the saved card replaces the stored one
+                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"].Any(e => (int)e["EventType"] == 3
+                    && e.Value<DateTime>("EndTime") == Seeds.BeginningOfWeek.AddHours(17).AddMinutes(15)), 15000), host.App.Show());
+            }
+        }
+    }
+}
