@@ -31,5 +31,27 @@ namespace Express.Tests
                 Assert.DoesNotContain("Warehouse Associate", host.App.Show());
             }
         }
+
+        [Fact]
+        public void RefiningToTheSmallestRadiusDropsTheFartherJob()
+        {
+            using (var host = new DroidTestHost(store => { Seeds.Account(store); Seeds.JobsAndOffices(store); }))
+            {
+                host.SignInToTabs();
+                host.TapWhenReady("search_keywords_edit_text");
+                host.App.WaitFor(() => host.App.Find("editText_location") != null);
+                host.App.Type("editText_location", "Springfield, OK");
+                host.TapWhenReady("btn_done");
+                var list = host.App.Find<MvxRecyclerView>("jobSearchTableView");
+                Assert.True(host.App.WaitFor(() => list.ChildCount == 2, 15000), host.App.Show());
+
+                host.TapWhenReady("refine_button");
+                // the warehouse job is 10 km away: beyond the smallest radius (5 mi)
+                Assert.True(host.App.WaitFor(() => host.App.Find("seekbarMaxDistance")?.IsShown == true), host.App.Show());
+                host.App.Find<Android.Widget.SeekBar>("seekbarMaxDistance").SlideTo(0);
+                host.TapWhenReady("filter_apply");
+                Assert.True(host.App.WaitFor(() => list.ChildCount == 1 && !host.App.Show().Contains("Warehouse Associate"), 15000), host.App.Show());
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for android.widget.SeekBar: setting Progress raises ProgressChanged.
+// Stand-in for android.widget.SeekBar: a change of Progress (in code, or a user's SlideTo) is reported to ProgressChanged and the listener.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -25,7 +25,22 @@ namespace Android.Widget
         public override int Progress
         {
             get => progress;
-            set { progress = Math.Max(0, Math.Min(Max, value)); ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, progress, false)); }
+            set => SetProgress(value, false);
+        }
+
+        /// <summary>A user's drag of the thumb to this progress.</summary>
+        public void SlideTo(int value)
+        {
+            seekBarChangeListener?.OnStartTrackingTouch(this);
+            SetProgress(value, true);
+            seekBarChangeListener?.OnStopTrackingTouch(this);
+        }
+
+        void SetProgress(int value, bool fromUser)
+        {
+            progress = Math.Max(0, Math.Min(Max, value));
+            ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, progress, fromUser));
+            seekBarChangeListener?.OnProgressChanged(this, progress, fromUser);
         }
 
         public class ProgressChangedEventArgs : EventArgs
