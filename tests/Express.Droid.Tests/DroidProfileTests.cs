@@ -28,5 +28,21 @@ namespace Express.Tests
                 Assert.True((bool)account.Profile["api/profile/agreements"]["MeetsAgeRequirement"]);
             }
         }
+
+        [Fact]
+        public void TheNextShiftOnTheProfileOpensItsJob()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).MyJobs[0]["ShiftStart"] = System.DateTime.Today.AddDays(1).AddHours(8)))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true), host.App.Show());
+                Assert.Contains("next_shift_client TextView \"Acme Storage\"", host.App.Show());
+                Assert.Contains("profile_completion_status TextView \"Your profile is", host.App.Show());
+                host.TapText("Forklift Operator");
+                // the job's screen opens (its schedule tab is asked for before the feature check enables it: see README)
+                Assert.True(host.App.WaitFor(() => host.App.Find("tabs")?.IsShown == true, 15000), host.App.Show());
+            }
+        }
     }
 }
