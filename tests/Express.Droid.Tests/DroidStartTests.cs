@@ -18,5 +18,19 @@ namespace Express.Tests
                 Assert.Contains("btnSignIn Button \"Sign in\"", screen);
             }
         }
+
+        [Fact]
+        public void AServerInMaintenanceShowsItsNoticeAtTheStart()
+        {
+            using (var host = new DroidTestHost(s => s.Maintenance = new Newtonsoft.Json.Linq.JObject
+            {
+                ["Maintenance"] = new Newtonsoft.Json.Linq.JObject { ["IsOn"] = true, ["Title"] = "Down for maintenance", ["Message"] = "Back at noon" }
+            }))
+            {
+                host.WaitForActivity<MaintenanceScreenView>();
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("maintenance_body TextView \"Back at noon\"")), host.App.Show());
+                Assert.Contains("maintenance_title TextView \"Down for maintenance\"", host.App.Show());
+            }
+        }
     }
 }
