@@ -30,6 +30,24 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void TheSweepstakeTeaserOpensTheSweepstake()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                Seeds.Account(s);
+                s.Sweepstake = new Newtonsoft.Json.Linq.JObject { ["IsOn"] = true, ["Title"] = "Win a bike", ["Teaser"] = "Enter by Friday", ["MessageBody"] = "One winner a week", ["Url"] = "https://example.com/draw", ["HourlyInterval"] = 1000 };
+            }))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                host.TapText("Enter by Friday");
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("sweepstake_view_message TextView \"One winner a week\"")), host.App.Show());
+                host.TapWhenReady("sweepstake_later");
+                Assert.True(host.App.WaitFor(() => host.App.Find("sweepstake_later") == null), host.App.Show());
+            }
+        }
+
+        [Fact]
         public void TheNextShiftOnTheProfileOpensItsJob()
         {
             using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).MyJobs[0]["ShiftStart"] = System.DateTime.Today.AddDays(1).AddHours(8)))
