@@ -20,6 +20,26 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void TheServersWelcomeMessageIsShownBeforeTheTour()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                Seeds.Lookups(s);
+                s.FeatureSettings[18] = true;
+                s.Settings[16] = "Welcome";
+                s.Settings[15] = "<p>Hello</p>";
+                s.Settings[17] = "1";
+            }))
+            {
+                host.WaitForActivity<WelcomeMessageView>();
+                Assert.Contains("welcome_title TextView \"Welcome\"", host.App.Show());
+                Assert.Equal("<p>Hello</p>", host.App.Find<Android.Webkit.WebView>("welcomeMessageWebView").Data);
+                host.TapWhenReady("welcome_close");
+                host.WaitForActivity<TourGetStartedView>();
+            }
+        }
+
+        [Fact]
         public void AServerInMaintenanceShowsItsNoticeAtTheStart()
         {
             using (var host = new DroidTestHost(s => s.Maintenance = new Newtonsoft.Json.Linq.JObject
