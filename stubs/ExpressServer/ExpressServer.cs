@@ -318,6 +318,11 @@ namespace ExpressServer
                 case "api/notifications":
                     if (c.Method == "GET") return Ok(new JArray(a.Notifications));
                     return Ok(new JObject());
+                case "api/notification/feedback":
+                    var rated = a.Notifications.FirstOrDefault(n => (int)n["MessageId"] == (int)c.Body["Id"]);
+                    if (rated == null) return NotFound;
+                    rated["PayloadValue"] = new JObject { ["Liked"] = c.Body["Liked"], ["FeedbackMessage"] = c.Body["FeedbackMessage"] }.ToString(Formatting.None);
+                    return Ok(new JObject());
                 case "api/activity/sharejobs": a.SharedJobs.Add(c.Body as JObject ?? new JObject()); return Ok(new JObject());
                 case "api/activity/activeusers": return Ok(new JValue(Store.Tokens.Values.Distinct().Count()));
                 case "api/profile/sections": return Ok(Sections(a));
@@ -394,6 +399,12 @@ namespace ExpressServer
                 }
 
                 return Ok(new JObject());
+            }
+
+            // the dates available are written whole, as the list under "AvailabilityDates"
+            if (p == "api/profile/datesavailable" && c.Method == "PUT")
+            {
+                return Ok(a.Profile[p] = c.Body?["AvailabilityDates"]?.DeepClone() ?? new JArray());
             }
 
             var isList = Lists.Contains(key);

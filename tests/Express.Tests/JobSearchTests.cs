@@ -1,7 +1,9 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Express.Extensions;
+using Express.Interfaces;
 using Express.Models;
+using Express.MobileApi.Dto.Parameters.Settings;
 using Express.ViewModels.Search;
 using MvvmCross.ViewModels;
 using Xunit;
@@ -10,11 +12,13 @@ namespace Express.Tests
 {
     public class JobSearchTests
     {
-        [Fact(Skip = "Flaky (about 1 run in 3 the search never reports its results; not yet traced, see the closing note); the same job runs through the screens in DroidJobSearchTests")]
+        [Fact]
         public async Task KeywordsAndPlaceFindTheNearbyMatchingJobs()
         {
             using (var host = new ExpressTestHost(Seeds.JobsAndOffices))
             {
+                // The app's earlier screens load the feature flags before the search tab is shown (see README: result race).
+                await host.Resolve<IFeatureSettingsService>().IsFeatureActive(host.DataContext(), FeatureSettingType.JobSearch);
                 // The listings view creates its table when it is created.
                 var listings = host.LoadAndShow<ListingsViewModel>(vm => vm.JobSearchTableViewModel = host.Resolve<IMvxViewModelLoader>().LoadViewModel<JobSearchTableViewModel>());
                 var showFilter = listings.ShowJobSearchFilter();
@@ -25,7 +29,7 @@ namespace Express.Tests
                 filter.ApplyFilterCommand.Execute(null);
                 await host.Within(showFilter);
 
-                await ExpressTestHost.WaitUntil(() => listings.AllResponses?.Any() == true);
+                await ExpressTestHost.WaitUntil(() => listings.AllResponses?.Any() == true && !listings.FetchingSearchResults);
                 var job = Assert.Single(listings.AllResponses.OfType<JobResponseViewModel>());
                 Assert.Equal(1, job.JobResponseId);
                 Assert.Equal("Forklift", listings.PlainTextKeywords);

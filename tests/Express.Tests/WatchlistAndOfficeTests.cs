@@ -29,7 +29,12 @@ namespace Express.Tests
                 Assert.Contains(host.Hud.Shown, d => d.Title == "Saved job: 1");
 
                 var track = host.LoadAndShow<TrackViewModel>(vm => vm.SearchTableViewModel = host.Resolve<IMvxViewModelLoader>().LoadViewModel<JobSearchTableViewModel>());
-                await track.RefreshItemsOffers(WatchlistViewState.SavedJobs, true);
+                // the watchlist's own first (cached) load can land after a refresh: refresh, as a user pulls down, until it is in
+                for (var i = 0; i < 50 && !track.SearchTableViewModel.Responses.Any(); i++)
+                {
+                    await track.RefreshItemsOffers(WatchlistViewState.SavedJobs, true);
+                    await Task.Delay(100);
+                }
                 var saved = Assert.Single(track.SearchTableViewModel.Responses.OfType<JobResponseViewModel>());
                 Assert.Equal(1, saved.JobResponseId);
 

@@ -1,0 +1,79 @@
+using System.Linq;
+using Android.Widget;
+using Express.Droid.CustomControls;
+using Google.Android.Material.Tabs;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Express.Tests
+{
+    /// <summary>Profile → employment history and references: the lists show what is stored, an added item is saved on the server.</summary>
+    public class DroidEmploymentAndReferencesTests
+    {
+        [Fact]
+        public void AnAddedPastJobIsSavedAndListed()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s).Profile["api/profile/workhistories"] = new JArray(
+                new JObject { ["Id"] = 1, ["CompanyName"] = "Acme", ["EndingJobTitle"] = "Clerk", ["Duties"] = "Filing" })))
+            {
+                OpenProfileRow(host, "Employment history");
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"Acme\""), 15000), host.App.Show());
+                host.TapWhenReady("employment_history_add");
+                Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField7")?.IsShown == true, 15000), host.App.Show());
+                foreach (var (id, text) in new[] { ("viewFormField7", "Globex"), ("viewFormField5", "Welder"), ("viewFormField13", "Welding frames") })
+                    host.App.Find<FormFieldView>(id).EditText.Text = text;
+                host.App.Pump();
+                host.TapWhenReady("saveNewPastJobButton");
+
+                var jobs = (JArray)host.Server.Store.Accounts[Seeds.User].Profile["api/profile/workhistories"];
+                Assert.True(host.App.WaitFor(() => jobs.Any(j => (string)j["CompanyName"] == "Globex" && (string)j["Duties"] == "Welding frames"), 15000), host.App.Show());
+                // back on the list, reloaded from the server
+                Assert.True(host.App.WaitFor(() => host.App.Find("employment_history_list")?.IsShown == true && host.App.Show().Contains("\"Globex\""), 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void AnEditedPastJobIsUpdated()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s).Profile["api/profile/workhistories"] = new JArray(
+                new JObject { ["Id"] = 1, ["CompanyName"] = "Acme", ["EndingJobTitle"] = "Clerk", ["Duties"] = "Filing", ["FromDate"] = "Jan 2019", ["ToDate"] = "Feb 2020" })))
+            {
+                OpenProfileRow(host, "Employment history");
+                host.TapText("Acme");
+                Assert.True(host.App.WaitFor(() => (host.App.Find("viewFormField13") as FormFieldView)?.EditText.Text == "Filing", 15000), host.App.Show());
+                host.App.Find<FormFieldView>("viewFormField13").EditText.Text = "Typing";
+                host.App.Pump();
+                host.TapWhenReady("saveNewPastJobButton");
+
+                var jobs = (JArray)host.Server.Store.Accounts[Seeds.User].Profile["api/profile/workhistories"];
+                Assert.True(host.App.WaitFor(() => jobs.Count == 1 && (string)jobs[0]["Duties"] == "Typing" && (string)jobs[0]["ToDate"] == "Feb 2020", 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void AnAddedReferenceIsSaved()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            {
+                OpenProfileRow(host, "References");
+                host.TapWhenReady("references_add");
+                Assert.True(host.App.WaitFor(() => host.App.Find("nameHolder")?.IsShown == true, 15000), host.App.Show());
+                host.App.Find("nameHolder").FindViewById<EditText>(Express.Droid.Resource.Id.editText).Text = "John Smith";
+                host.App.Find("departmentHolder").FindViewById<EditText>(Express.Droid.Resource.Id.editText).Text = "4055550123";
+                host.App.Pump();
+                host.TapWhenReady("save");
+
+                var account = host.Server.Store.Accounts[Seeds.User];
+                Assert.True(host.App.WaitFor(() => account.Profile.TryGetValue("api/profile/references", out var refs) && refs.Any(r => (string)r["Name"] == "John Smith"), 15000), host.App.Show());
+                Assert.True(host.App.WaitFor(() => host.App.Find("references_list")?.IsShown == true && host.App.Show().Contains("\"John Smith\""), 15000), host.App.Show());
+            }
+        }
+
+        static void OpenProfileRow(DroidTestHost host, string row)
+        {
+            host.SignInToTabs();
+            host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+            host.TapText(row);
+        }
+    }
+}
