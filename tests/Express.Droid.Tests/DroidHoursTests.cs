@@ -1,5 +1,3 @@
-using System.Linq;
-using Express.ViewModels.MyJobs;
 using Google.Android.Material.Tabs;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -15,12 +13,10 @@ namespace Express.Tests
             using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).MyJobs[0]["UnsubmittedTimesheets"] = new JArray(
                 new JObject { ["Key"] = Seeds.JobKey, ["PeriodStart"] = Seeds.BeginningOfWeek, ["PeriodEnd"] = Seeds.BeginningOfWeek.AddDays(6) })))
             {
-                var tabBar = host.SignInToTabs();
+                host.SignInToTabs();
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
-                // the row of the my jobs list that asks for the time card (the list is the my jobs screen's)
-                MyJobUnsubmittedTimesheetViewModel row = null;
-                Assert.True(host.App.WaitFor(() => (row = tabBar.ViewModel.MyJobsViewModel.Items?.SelectMany(s => s.Items).OfType<MyJobUnsubmittedTimesheetViewModel>().FirstOrDefault()) != null), host.App.Show());
-                row.SelectionCommand.Execute(null);
+                // the row of the my jobs list that asks for the time card
+                host.TapWhenReady("unsubmitted_timesheet");
 
                 host.TapWhenReady("submit_hours_submit");
                 host.TapWhenReady("confirm_timesheet_acknowledge");

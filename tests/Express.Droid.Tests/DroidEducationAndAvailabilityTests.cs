@@ -1,0 +1,80 @@
+using System.Linq;
+using Express.Droid.CustomControls;
+using Google.Android.Material.Tabs;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Express.Tests
+{
+    /// <summary>Profile → education training and preferred availability: what the user enters is saved on the server.</summary>
+    public class DroidEducationAndAvailabilityTests
+    {
+        [Fact]
+        public void AnAddedTechnicalTrainingIsSaved()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                Seeds.Account(s);
+                s.Lookups["api/lookup/skilltradelicenses"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 3, ["Name"] = "Welding" }) };
+            }))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                host.TapText("Education training");
+                host.TapText("Add technical training maximum");
+                Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField3") is FormFieldView), host.App.Show());
+                host.App.Find<FormFieldView>("viewFormField3").EditText.Text = "City Tech";
+                host.App.Type("edit_text", "05/2020");
+                host.TapWhenReady("viewFormDatePicker6");
+                host.TapText("Welding");
+                host.TapWhenReady("training_list_back");
+                host.TapWhenReady("saveTrainingProgramButton");
+
+                JToken Items() => host.Server.Store.Accounts[Seeds.User].Profile.TryGetValue("api/profile/educationhistoryitem", out var list) ? list : new JArray();
+                Assert.True(host.App.WaitFor(() => Items().Any(i => (string)i["Institution"] == "City Tech" && (string)i["Subject"]["Name"] == "Welding"), 15000), host.App.Show());
+                // the list shows the new record in place of the add button
+                Assert.True(host.App.WaitFor(() => (host.App.Find("education_institution") as Android.Widget.TextView)?.Text == "City Tech", 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void ThePreferredAvailabilityIsSaved()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                host.TapText("Preferred availability");
+                host.TapWhenReady("availability_monday");
+                host.TapWhenReady("availability_part_time");
+                host.TapWhenReady("saveButton");
+
+                var profile = host.Server.Store.Accounts[Seeds.User].Profile;
+                Assert.True(host.App.WaitFor(() => profile.TryGetValue("api/profile/availability", out var a) && (bool)a["Monday"] && (bool)a["EmploymentTypePartTime"] && !(bool)a["Tuesday"], 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void AvailableTodayIsSavedForTheOffice()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s).Profile["api/profile/datesavailable"] = new JArray(new JObject { ["OfficeName"] = "Downtown", ["SiteCtlNum"] = 5, ["Pid"] = 1 })))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                int DatesRead() => host.Server.Store.RequestLog.ToList().Count(l => l.StartsWith("GET api/profile/datesavailable"));
+                var read = DatesRead();
+                host.TapText("Set availability");
+                // the dates are read to open the screen, and read again as it opens (no spinner): the tap comes after that
+                Assert.True(host.App.WaitFor(() => host.App.Find("availability_status_today") != null && DatesRead() >= read + 2), host.App.Show());
+                host.App.Wait(300);
+                host.TapWhenReady("availability_status_today");
+                host.TapWhenReady("availability_status_save");
+
+                var profile = host.Server.Store.Accounts[Seeds.User].Profile;
+                Assert.True(host.App.WaitFor(() => profile["api/profile/datesavailable"].Single() is JToken d && (bool?)d["Today"] == true && (bool?)d["Tomorrow"] == false, 15000), host.App.Show());
+                // back on the profile, the summary tells the user is available
+                Assert.True(host.App.WaitFor(() => (host.App.Find("availability_summary_title") as Android.Widget.TextView)?.Text == "Available", 15000), host.App.Show());
+            }
+        }
+    }
+}
