@@ -41,6 +41,8 @@ namespace Express.Tests
                 Assert.Contains("\"Professional\"", host.App.Show());
                 host.App.Tap("attire_back");
                 Open(host, "FA qs", "faq_question");
+                host.TapText("How do I apply for a job?");
+                Assert.True(host.App.WaitFor(() => host.App.Find("faq_answer")?.IsShown == true), host.App.Show());
                 host.App.Tap("faqs_back");
                 Assert.Contains(Environment.NewLine, Open(host, "Contact us", "contact_hq_address"));
                 host.App.Tap("contact_back");

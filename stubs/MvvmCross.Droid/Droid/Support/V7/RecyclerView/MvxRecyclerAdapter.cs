@@ -47,8 +47,14 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
             }
         }
 
-        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) =>
-            global::Android.Runtime.ActivityThread.RunOnUi(NotifyDataSetChanged);
+        private int _redrawPosted;
+
+        /// <summary>As a RecyclerView lays out on its next frame, changes made together are drawn once, after them.</summary>
+        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (System.Threading.Interlocked.Exchange(ref _redrawPosted, 1) == 0)
+                global::Android.Runtime.ActivityThread.Post(() => { _redrawPosted = 0; NotifyDataSetChanged(); });
+        }
 
         public override int ItemCount => _itemsSource?.Cast<object>().Count() ?? 0;
 
