@@ -52,7 +52,7 @@ namespace MvvmCross.Platforms.Android.Core
             if (!Mvx.IoCProvider.CanResolve<IMvxAndroidViewPresenter>())
                 Mvx.IoCProvider.RegisterSingleton(presenter);
             Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(presenter);
-            return new MvxViewDispatcher(presenter);
+            return new MvxAndroidViewDispatcher(presenter);
         }
 
         protected override void InitializeLastChance()
