@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Google.Android.Material.Tabs;
 using MvvmCross.Platforms.Android.Binding.Views;
 using Xunit;
 
@@ -14,11 +13,7 @@ namespace Express.Tests
         {
             using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s)))
             {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
-                host.TapText("Forklift Operator (Day)");
-                Assert.True(host.App.WaitFor(() => host.App.Find("tabs")?.IsShown == true, 15000), host.App.Show());
-                host.App.Find<TabLayout>("tabs").GetTabAt(1).Select();
+                DroidMyJobsTests.OpenTheAssignmentsSchedule(host);
                 host.TapWhenReady("schedule_edit_hours");
                 Assert.True(host.App.WaitFor(() => host.App.Find("edit_hours_clock_time")?.IsShown == true, 15000), host.App.Show());
                 host.TapText("04:30 PM");

@@ -45,11 +45,7 @@ namespace Express.Tests
             using (var host = new DroidTestHost(s => ((JArray)Seeds.WithTimeCard(s).TimeCards[Seeds.JobKey]["Days"]).Add(
                 new JObject { ["Status"] = 0, ["ShiftStart"] = tuesday.AddHours(8), ["ShiftEnd"] = tuesday.AddHours(16), ["Events"] = new JArray() })))
             {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
-                host.TapText("Forklift Operator (Day)");
-                Assert.True(host.App.WaitFor(() => host.App.Find("tabs")?.IsShown == true, 15000), host.App.Show());
-                host.App.Find<TabLayout>("tabs").GetTabAt(1).Select();
+                DroidMyJobsTests.OpenTheAssignmentsSchedule(host);
                 Assert.True(host.App.WaitFor(() => host.App.Find<CalendarWeekView>("scheduleWeekView").ChildCount == 7, 15000), host.App.Show());
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("timeline_item_title TextView \"Clock out\"")), host.App.Show());
                 // Tuesday, then Monday: one of them is not the page it opened on

@@ -1,5 +1,5 @@
-// Stand-in for the MvvmCross 6.x view dispatchers (MvxAndroidViewDispatcher etc.): passes each request to the
-// registered IMvxViewPresenter. UI-thread calls run inline, as in the hosts here.
+// Stand-in for the MvvmCross 6.x view dispatcher: passes each request to the registered IMvxViewPresenter; main-thread
+// actions run inline. The Android host's dispatcher (MvxAndroidViewDispatcher, stubs/MvvmCross.Droid) posts them to its UI thread.
 using System.Threading.Tasks;
 using MvvmCross.Base;
 using MvvmCross.Presenters;
