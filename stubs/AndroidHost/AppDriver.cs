@@ -40,6 +40,10 @@ namespace AndroidHost
             ActivityThread.Reset();
             SystemServices.Clear();
             if (storageRoot != null) Android.OS.Environment.StorageRoot = storageRoot;
+            // the app's private folder (the Personal folder, $HOME/Documents here) lies under the device storage
+            var home = Path.Combine(Android.OS.Environment.StorageRoot, "home");
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
+            System.Environment.SetEnvironmentVariable("HOME", home);
             ActivityThread.UiThread = System.Threading.Thread.CurrentThread;
             ActivityThread.AppAssembly = app;
             LoadReferences(app, new HashSet<string>());

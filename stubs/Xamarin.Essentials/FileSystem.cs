@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Essentials.FileSystem: app data and cache folders beside the running program, and the app
-// package files (Android assets) looked up in the output, where each app copies its Assets folder.
+// Stand-in for Xamarin.Essentials.FileSystem: app data in the app's private (Personal) folder as on Android, cache beside
+// it, and the app package files (Android assets) looked up in the output, where each app copies its Assets folder.
 using System;
 using System.IO;
 using System.Linq;
@@ -9,9 +9,9 @@ namespace Xamarin.Essentials
 {
     public static class FileSystem
     {
-        public static string AppDataDirectory => EnsureDirectory(Path.Combine(AppContext.BaseDirectory, "AppData"));
+        public static string AppDataDirectory => Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
-        public static string CacheDirectory => EnsureDirectory(Path.Combine(AppContext.BaseDirectory, "Cache"));
+        public static string CacheDirectory => EnsureDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "cache"));
 
         public static Task<Stream> OpenAppPackageFileAsync(string filename)
         {

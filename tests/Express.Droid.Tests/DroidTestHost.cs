@@ -38,9 +38,6 @@ namespace Express.Tests
             seed?.Invoke(Server.Store);
             Server.Start();
             ApiAddressSetting.BaseWebApiAddress = Server.BaseAddress;
-            // the app's database and file cache go under the Personal folder ($HOME/Documents here): one per test
-            Directory.CreateDirectory(Path.Combine(_root, "Documents"));
-            Environment.SetEnvironmentVariable("HOME", _root);
             MvxSingleton.ClearAllSingletons();
             Xamarin.Essentials.EssentialsHost.Reset();
             App = AppDriver.Start(typeof(Express.Droid.MainApplication).Assembly, _root, link);

@@ -23,16 +23,14 @@ namespace Torlalor.Tests
         public static AppDriver Start()
         {
             var root = Path.Combine(Path.GetTempPath(), "torlalor-tests", Guid.NewGuid().ToString("N"));
-            var home = Path.Combine(root, "home");
-            // The app's Personal folder: $HOME/Documents on this platform.
-            var personal = Path.Combine(home, "Documents");
+            // The app's Personal folder: the host's HOME (<storage>/home), Documents on this platform.
+            var personal = Path.Combine(root, "storage", "home", "Documents");
             Directory.CreateDirectory(personal);
             foreach (var ini in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Rp1210Drivers"), "*.ini"))
             {
                 File.Copy(ini, Path.Combine(personal, Path.GetFileName(ini)));
             }
 
-            Environment.SetEnvironmentVariable("HOME", home);
             foreach (var driver in Drivers)
             {
                 Rp1210DriverFeed.Reset(driver);
