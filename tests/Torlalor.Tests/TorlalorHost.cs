@@ -13,8 +13,8 @@ using Torlalor.Mobile.Droid.Activities;
 namespace Torlalor.Tests
 {
     /// <summary>
-    /// Starts the app in the Android host with fresh storage, a HOME folder holding the RP1210
-    /// INI files of the driver stand-ins, no fed adapters, and fresh services and view models.
+    /// Starts the app in the Android host with fresh storage, an empty HOME folder, no fed
+    /// adapters, and fresh services and view models.
     /// </summary>
     internal static class TorlalorHost
     {
@@ -23,15 +23,9 @@ namespace Torlalor.Tests
         public static AppDriver Start()
         {
             var root = Path.Combine(Path.GetTempPath(), "torlalor-tests", Guid.NewGuid().ToString("N"));
+            // The app's Personal folder is $HOME/Documents on this platform; the start copies the RP1210 INI files there.
             var home = Path.Combine(root, "home");
-            // The app's Personal folder: $HOME/Documents on this platform.
-            var personal = Path.Combine(home, "Documents");
-            Directory.CreateDirectory(personal);
-            foreach (var ini in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Rp1210Drivers"), "*.ini"))
-            {
-                File.Copy(ini, Path.Combine(personal, Path.GetFileName(ini)));
-            }
-
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", home);
             foreach (var driver in Drivers)
             {
