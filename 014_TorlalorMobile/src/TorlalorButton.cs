@@ -34,10 +34,6 @@ namespace Torlalor.Mobile
         }
 
         /// <summary>
-        /// Shared by all constructors; attrs is null when created from code, so only the layout
-        /// defaults apply then.
-        /// </summary>
-        /// <summary>
         /// The caption under the button.
         /// </summary>
         public string Text
@@ -46,6 +42,10 @@ namespace Torlalor.Mobile
             set { _buttonText.Text = value; }
         }
 
+        /// <summary>
+        /// Shared by all constructors; attrs is null when created from code, so only the layout
+        /// defaults apply then.
+        /// </summary>
         private void Initialize(Context context, Android.Util.IAttributeSet attrs)
         {
             SetGravity(Android.Views.GravityFlags.Center);

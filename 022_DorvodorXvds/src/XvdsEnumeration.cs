@@ -91,7 +91,11 @@ namespace Dorvodor.Xvds
 
         RequestBroadcast = 12288,
 
-        UsingBroadcastLoop = 20480
+        /// <summary>
+        /// The app's scan (ScanVehicleService): another name of the manufacturer-identification scan,
+        /// which asks the engine for its component id (AutoIdLite makes a CMMNS engine a Torlalor item).
+        /// </summary>
+        UsingBroadcastLoop = ManufacturerIdentification
     }
 
     /// <summary>

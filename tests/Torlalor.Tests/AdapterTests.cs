@@ -6,31 +6,18 @@ using Xunit;
 
 namespace Torlalor.Tests
 {
-    /// <summary>Choosing the adapter model, then scanning for adapters of the driver it selects.</summary>
+    /// <summary>From the home screen's adapter tile: the adapter model, then a scan for adapters of the driver it selects.</summary>
     public class AdapterTests
     {
-        [Fact]
-        public void AScanThatFindsNoAdapterSaysSo()
-        {
-            var d = TorlalorHost.Start();
-            d.Open<SelectAdapterModelActivity>();
-
-            d.Select("listView", 0);
-            Assert.IsType<SelectAdapterActivity>(d.Current);
-
-            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
-            Assert.Contains("No adapters found", d.Show());
-            Assert.Equal("nblr32", SimpleIoc.Default.GetInstance<IUserPreferences>().Rp1210Implementation);
-        }
-
         [Fact]
         public void AFoundAdapterIsListedAndConfirmedAsTheDefault()
         {
             var d = TorlalorHost.Start();
             Rp1210DriverFeed.AddAdapter("nblr32", "BL_0042", 0, "00:11:22:33:44:55");
             Rp1210DriverFeed.AddAdapter("nblr32", "OTHER_7", 0, "00:11:22:33:44:66");
-            d.Open<SelectAdapterModelActivity>();
+            d.Open<ScanVehicleActivity>();
 
+            d.Tap("dataViewer");
             d.Select("listView", 0);
             Assert.True(d.WaitFor(() => d.Show().Contains("BL_0042"), 15000));
             Assert.DoesNotContain("OTHER_7", d.Show());

@@ -1,6 +1,5 @@
-using System.Collections.Generic;
-using System.Threading.Tasks;
-using Dorvodor.Xvds;
+using System.Linq;
+using System.Text;
 using GalaSoft.MvvmLight.Ioc;
 using Rp1210Drivers;
 using Torlalor.Mobile.Droid.Activities;
@@ -15,7 +14,7 @@ namespace Torlalor.Tests
         private const string Adapter = "00:11:22:33:44:55";
 
         [Fact]
-        public void WithoutAChosenAdapterTheAppAsksToSelectOne()
+        public void WithoutAChosenAdapterTheAppAsksForTheAdapterModelAndScansWithItsDriver()
         {
             var d = TorlalorHost.Start();
             d.Open<ScanVehicleActivity>();
@@ -24,8 +23,11 @@ namespace Torlalor.Tests
             Assert.Contains("A datalink adapter is required.", d.Show());
 
             d.Select("dialog", 0);
+            Assert.IsType<SelectAdapterModelActivity>(d.Current);
+            d.Select("listView", 0);
 
             Assert.IsType<SelectAdapterActivity>(d.Current);
+            Assert.Equal("nblr32", SimpleIoc.Default.GetInstance<IUserPreferences>().Rp1210Implementation);
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
             Assert.Contains("No adapters found", d.Show());
         }
@@ -58,39 +60,35 @@ namespace Torlalor.Tests
             Assert.True(d.Show().Contains("No Devices Detected"), d.Show());
         }
 
-        [Fact]
-        public void AnEngineAnsweringOnTheBusIsIdentifiedAndAnEngineOtherThanTorlalorsIsRefused()
+        [Theory]
+        [InlineData("PACCR", "Engine Not Supported")]
+        [InlineData("CMMNS", "Module Registration Error")]
+        public void OnlyATorlalorEngineOnTheBusGoesOnToTheEngineWhoseStandInRefusesTheRegistration(string make, string error)
         {
             var d = TorlalorHost.Start();
             ChooseAdapter();
             Rp1210DriverFeed.AddAdapter("cmlnr32", "BL_0042", 0, Adapter);
-            // RP1210 J1939 read format: timestamp (4), PGN 0xEE00 address claimed (3), priority, source 0, destination, data (8).
-            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", new byte[] { 0, 0, 0, 1, 0x00, 0xEE, 0x00, 6, 0x00, 0xFF, 1, 2, 3, 4, 5, 6, 7, 8 });
+            // RP1210 J1939 read format: timestamp (4), PGN (3, LSB first), priority, source 0 (the engine), destination, data.
+            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xEE00, new byte[8]));
+            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEB, Encoding.ASCII.GetBytes(make + "*X15*79123456*")));
+            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEC, Encoding.ASCII.GetBytes("1M8GDM9AXKP042788*")));
             d.Open<ScanVehicleActivity>();
 
             d.Tap("datalink");
 
-            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000));
-            Assert.True(d.Show().Contains("Engine Not Supported"), d.Show());
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000), d.Show());
+            Assert.Contains(error, d.Show());
+            if (make == "CMMNS")
+            {
+                // The engine stand-in's own answer: XvdsResult.ApplicationNotSupported.
+                Assert.Contains("(11)", d.Show());
+                Assert.Equal(ConnectionType.Disconnected, SimpleIoc.Default.GetInstance<IConnectionService>().ConnectionType);
+            }
         }
 
-        [Fact]
-        public void TheEngineStandInRefusesTheModuleRegistrationAndTheAppReportsIt()
+        private static byte[] J1939Frame(int pgn, byte[] data)
         {
-            var d = TorlalorHost.Start();
-            ChooseAdapter();
-            d.Open<ScanVehicleActivity>();
-            var connection = SimpleIoc.Default.GetInstance<IConnectionService>();
-
-            // The modules an AutoId scan found: the Torlalor engine.
-            var engine = new AutoIdItem { ModuleId = 1350, IsVisible = true, ApplicationName = "Torlalor Engine" };
-            Task.Run(() => connection.ConnectAsync(new List<AutoIdItem> { engine })).Wait();
-            d.Pump();
-
-            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity), d.Show());
-            Assert.Contains("Module Registration Error", d.Show());
-            Assert.Contains("(11)", d.Show());
-            Assert.Equal(ConnectionType.Disconnected, connection.ConnectionType);
+            return new byte[] { 0, 0, 0, 1, (byte)pgn, (byte)(pgn >> 8), 0, 6, 0, 0xF9 }.Concat(data).ToArray();
         }
 
         private static void ChooseAdapter()

@@ -15,9 +15,11 @@ namespace Torlalor.Tests
         {
             var d = TorlalorHost.Start();
             d.Open<IntroActivity>();
+            Assert.Contains("Get Started", d.Show());
 
             d.Tap("intro_start_button");
             Assert.IsType<TermsOfServiceActivity>(d.Current);
+            Assert.Contains("Cancel", d.Show());
 
             d.Tap("btnAccept");
 

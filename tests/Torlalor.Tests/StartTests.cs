@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Android.Content;
 using Torlalor.Mobile.Droid.Activities;
@@ -8,13 +9,21 @@ namespace Torlalor.Tests
     public class StartTests
     {
         [Fact]
-        public void SplashHandsOverToTheUpdateGateWhichOnlyOffersTheUpdate()
+        public void SplashHandsOverToTheUpdateGateWhichFollowsTheYearlyExpiry()
         {
+            // The gate's rule: the app expires on 1 July of this year, "about to expire" in the 15 days before.
+            var daysLeft = (new DateTime(DateTime.Now.Year, 7, 1) - DateTime.Today).Days;
             var d = TorlalorHost.Start();
 
+            if (daysLeft > 15)
+            {
+                Assert.IsType<IntroActivity>(d.Current);
+                return;
+            }
+
             Assert.IsType<UpdateRequiredActivity>(d.Current);
-            Assert.Contains("has expired", d.Show());
-            Assert.DoesNotContain("btnUpdateLater", d.Show());
+            Assert.Contains(daysLeft <= 0 ? "has expired" : "expires on", d.Show());
+            Assert.Equal(daysLeft > 0, d.Show().Contains("Later"));
 
             d.Tap("btnUpdateNow");
 

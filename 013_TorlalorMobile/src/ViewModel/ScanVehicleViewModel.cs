@@ -98,9 +98,9 @@ namespace Torlalor.Mobile.ViewModel
 				return selectAdapterCommand ?? (selectAdapterCommand = new RelayCommand(() =>
 				{
 					// Navigating to the page already shown would push a duplicate of it.
-					if (NavigationService.CurrentPageKey == ViewModelLocator.SelectAdapterPageKey)
+					if (NavigationService.CurrentPageKey == ViewModelLocator.SelectAdapterModelPageKey)
 						return;
-					NavigationService.NavigateTo(ViewModelLocator.SelectAdapterPageKey);
+					NavigationService.NavigateTo(ViewModelLocator.SelectAdapterModelPageKey);
 				}));
 			}
 		}
@@ -355,7 +355,7 @@ namespace Torlalor.Mobile.ViewModel
 						// shows where to buy one.
 						case 0:
 							connectIfDiagnosticAdapterSelected = true;
-							NavigationService.NavigateTo(ViewModelLocator.SelectAdapterPageKey);
+							NavigationService.NavigateTo(ViewModelLocator.SelectAdapterModelPageKey);
 							break;
 						case 1:
 							NavigationService.NavigateTo(ViewModelLocator.DatalinkAdaptersPageKey);
