@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.Ioc;
-using Moq;
 using Torlalor.Mobile.Droid;
 using Torlalor.Mobile.Droid.Activities;
 using Torlalor.Mobile.Model;
@@ -36,21 +35,20 @@ namespace Torlalor.Tests
             var vehicle = new FedVehicle();
             vehicle.Connect();
             var vm = App.ViewModelLocator.DiagTestCylinderCutoutViewModel;
-            var testDatapoint = new Mock<IXvdsDatapoint> { DefaultValue = DefaultValue.Mock };
-            testDatapoint.SetupGet(o => o.Module).Returns(vehicle.Engine.Object);
-            vm.Test = new DiagnosticTest(testDatapoint.Object, DiagnosticTestType.CylinderCutout);
+            var testDatapoint = vehicle.Client.Modules[0].GetCategories(XvdsCategoryType.Diagnostics)[0].GetDatapoints()[0];
+            vm.Test = new DiagnosticTest(testDatapoint, DiagnosticTestType.CylinderCutout);
             var states = new List<CylinderState>();
             vm.ToggleCylinderResponseReceived += (s, e) => states.Add(e);
 
             vm.ParseMessage("201§950§100§0§4");
             vm.ViewWillAppearCommand.Execute(null);  // starts the test: all cylinders enabled
-            vehicle.Engine.Verify(m => m.SendMessageResponse(0, "207"));
+            Assert.Contains("0:207", vehicle.Responses);
             vm.ParseMessage("206");
             Assert.Equal(4, states.Count);
             states.Clear();
 
             vm.ToggleCylinderCommand.Execute(2);
-            vehicle.Engine.Verify(m => m.SendMessageResponse(0, "207§2§1"));
+            Assert.Contains("0:207§2§1", vehicle.Responses);
             vm.ParseMessage("206");
             Assert.False(Assert.Single(states).Enabled);
 

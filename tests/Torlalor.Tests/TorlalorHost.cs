@@ -48,8 +48,8 @@ namespace Torlalor.Tests
 
         private static Func<IXvdsClient> appXvdsClient;
 
-        /// <summary>Feeds the app a test XVDS client in place of the one the app registers (until the next Start).</summary>
-        public static void UseXvdsClient(IXvdsClient client)
+        /// <summary>Registers an XVDS client made by the test in place of the one the app registers (until the next Start).</summary>
+        public static void UseXvdsClient(Func<IXvdsClient> client)
         {
             if (appXvdsClient == null)
             {
@@ -58,7 +58,7 @@ namespace Torlalor.Tests
             }
 
             SimpleIoc.Default.Unregister<IXvdsClient>();
-            SimpleIoc.Default.Register<IXvdsClient>(() => client);
+            SimpleIoc.Default.Register(client);
             DropInstances();
         }
 

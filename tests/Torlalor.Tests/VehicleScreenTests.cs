@@ -1,9 +1,7 @@
 using System.IO;
 using System.Linq;
-using System.Text;
 using AndroidHost;
 using Dorvodor.Xvds;
-using Moq;
 using Torlalor.Mobile.Droid.Activities;
 using Xunit;
 
@@ -107,9 +105,8 @@ namespace Torlalor.Tests
             d.Select("ModuleSelection", 1);
 
             d.Tap("button_clear_faults");
-            d.WaitFor(() => vehicle.Engine.Invocations.Any(i => i.Method.Name == "ClearFaultCodes"));
 
-            vehicle.Engine.Verify(m => m.ClearFaultCodes(), Times.Once());
+            Assert.True(d.WaitFor(() => vehicle.Engine.Calls.Contains("WI_ClearControllerFaultCodes")), d.Show());
         }
 
         [Fact]
@@ -125,9 +122,8 @@ namespace Torlalor.Tests
             Assert.IsType<StartDiagnosticTestActivity>(d.Current);
 
             d.Tap("btnStartTest");
-            d.WaitFor(() => vehicle.Engine.Invocations.Any(i => i.Method.Name == "RunVehicleAppCommand" && (VehicleAppCommand)i.Arguments[0] == VehicleAppCommand.RunProcedureByVdsid));
 
-            vehicle.Engine.Verify(m => m.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, It.IsAny<StringBuilder>()), Times.Once());
+            Assert.True(d.WaitFor(() => vehicle.Commands.Contains(VehicleAppCommand.RunProcedureByVdsid)), d.Show());
         }
 
         [Fact]
