@@ -82,10 +82,13 @@ namespace Dorvodor.Tests
             return autoId;
         }
 
-        [Fact]
-        public void ScansBothLinksAndPicksTheJ1939EngineVin()
+        /// <summary>The engine's VIN comes from the J1939 link, or from the J1587 link when the J1939 engine has none.</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ScansBothLinksAndPicksTheEngineVin(bool j1939Vin)
         {
-            var truck = Truck("PACCR", j1939Vin: true);
+            var truck = Truck("PACCR", j1939Vin);
             using (var folder = new Rp1210Folder())
             {
                 var autoId = Connect(folder, truck);
@@ -99,28 +102,14 @@ namespace Dorvodor.Tests
                 // The J1939 engine (0) stands for the engine, so the J1587 engine (MID 128) is dropped.
                 Assert.Equal(new[] { "J1939:0", "J1939:3", "J1708:136" }, items.Select(i => i.Protocol + ":" + i.EcuId));
                 var engine = items[0];
-                Assert.Equal(EngineVin, engine.Vin);
+                // The J1939 engine item carries only a VIN the J1939 link gave.
+                Assert.Equal(j1939Vin ? EngineVin : "", engine.Vin);
                 Assert.Equal("HDS J1939", engine.ApplicationName);
                 Assert.Equal("Engine #1", engine.EcuLongName);
                 Assert.Equal(0x2100, engine.FamilyIndex);
                 Assert.Equal("Transmission #1", items[1].EcuShortName);
                 Assert.Equal("Brakes, Power Unit", items[2].EcuLongName);
                 Assert.Equal(0x1188, items[2].FamilyIndex);
-            }
-        }
-
-        [Fact]
-        public void TakesTheJ1587VinWhenTheJ1939EngineHasNone()
-        {
-            var truck = Truck("PACCR", j1939Vin: false);
-            using (var folder = new Rp1210Folder())
-            {
-                var autoId = Connect(folder, truck);
-
-                autoId.Scan(AutoIdScanMode.J1587AndJ1939);
-
-                Assert.Equal(EngineVin, autoId.Vin);
-                Assert.True(autoId.VinIsValid);
             }
         }
 

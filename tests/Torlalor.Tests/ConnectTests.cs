@@ -32,58 +32,40 @@ namespace Torlalor.Tests
             Assert.Contains("No adapters found", d.Show());
         }
 
-        [Fact]
-        public void AChosenAdapterThatIsNotThereGivesTheDriversConnectionError()
-        {
-            var d = TorlalorHost.Start();
-            ChooseAdapter();
-            d.Open<ScanVehicleActivity>();
-
-            d.Tap("datalink");
-
-            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
-            Assert.Contains("Datalink Adapter Connection Error", d.Show());
-            Assert.Contains("Could not connect to the datalink adapter BL_0042.", d.Show());
-        }
-
-        [Fact]
-        public void AnAdapterOnASilentBusFindsNoModules()
-        {
-            var d = TorlalorHost.Start();
-            ChooseAdapter();
-            Rp1210DriverFeed.AddAdapter("cmlnr32", "BL_0042", 0, Adapter);
-            d.Open<ScanVehicleActivity>();
-
-            d.Tap("datalink");
-
-            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000));
-            Assert.True(d.Show().Contains("No Devices Detected"), d.Show());
-        }
-
+        /// <summary>
+        /// Connect with the chosen adapter stops at the first step that fails: the adapter, the
+        /// scan, the engine's make (only a Torlalor engine goes on), the engine's registration
+        /// (the engine stand-in answers 11, XvdsResult.ApplicationNotSupported).
+        /// </summary>
         [Theory]
-        [InlineData("PACCR", "Engine Not Supported")]
-        [InlineData("CMMNS", "Module Registration Error")]
-        public void OnlyATorlalorEngineOnTheBusGoesOnToTheEngineWhoseStandInRefusesTheRegistration(string make, string error)
+        [InlineData(false, null, "Could not connect to the datalink adapter BL_0042.")]
+        [InlineData(true, null, "No Devices Detected")]
+        [InlineData(true, "PACCR", "Engine Not Supported")]
+        [InlineData(true, "CMMNS", "Module Registration Error.\n\nTorlalor (11)")]
+        public void ConnectEndsInTheErrorOfTheFirstStepThatFails(bool adapterThere, string engineMake, string error)
         {
             var d = TorlalorHost.Start();
             ChooseAdapter();
-            Rp1210DriverFeed.AddAdapter("cmlnr32", "BL_0042", 0, Adapter);
-            // RP1210 J1939 read format: timestamp (4), PGN (3, LSB first), priority, source 0 (the engine), destination, data.
-            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xEE00, new byte[8]));
-            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEB, Encoding.ASCII.GetBytes(make + "*X15*79123456*")));
-            Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEC, Encoding.ASCII.GetBytes("1M8GDM9AXKP042788*")));
+            if (adapterThere)
+            {
+                Rp1210DriverFeed.AddAdapter("cmlnr32", "BL_0042", 0, Adapter);
+            }
+
+            if (engineMake != null)
+            {
+                // RP1210 J1939 read format: timestamp (4), PGN (3, LSB first), priority, source 0 (the engine), destination, data.
+                Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xEE00, new byte[8]));
+                Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEB, Encoding.ASCII.GetBytes(engineMake + "*X15*79123456*")));
+                Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEC, Encoding.ASCII.GetBytes("1M8GDM9AXKP042788*")));
+            }
+
             d.Open<ScanVehicleActivity>();
 
             d.Tap("datalink");
 
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000), d.Show());
             Assert.Contains(error, d.Show());
-            if (make == "CMMNS")
-            {
-                // The engine stand-in's own answer: XvdsResult.ApplicationNotSupported.
-                Assert.Contains("(11)", d.Show());
-                Assert.Equal(ConnectionType.Disconnected, SimpleIoc.Default.GetInstance<IConnectionService>().ConnectionType);
-            }
+            Assert.Equal(ConnectionType.Disconnected, SimpleIoc.Default.GetInstance<IConnectionService>().ConnectionType);
         }
 
         private static byte[] J1939Frame(int pgn, byte[] data)

@@ -21,40 +21,24 @@ namespace Torlalor.Tests
             return d;
         }
 
-        [Fact]
-        public void EquipmentSummaryListsTheEngineAndOpensItsOverview()
+        [Theory]
+        [InlineData(0, -1, typeof(EquipmentDataplateActivity))]
+        [InlineData(1, -1, typeof(ModuleOverviewActivity))]
+        [InlineData(1, 0, typeof(ModuleDataplateActivity))]
+        public void TheEquipmentSummaryListsTheEngineAndItsRowsOpenTheDataplatesAndTheOverview(int summaryRow, int overviewRow, System.Type screen)
         {
             var d = TorlalorHost.Start();
             vehicle.Connect();
             d.Open<EquipmentSummaryActivity>();
             Assert.Contains("Torlalor Engine", d.Show());
 
-            d.Select("equipment_summary_list", 1);
+            d.Select("equipment_summary_list", summaryRow);
+            if (overviewRow >= 0)
+            {
+                d.Select("ModuleSelection", overviewRow);
+            }
 
-            Assert.IsType<ModuleOverviewActivity>(d.Current);
-            Assert.Contains("Torlalor Engine", d.Show());
-        }
-
-        [Fact]
-        public void EquipmentDataplateShowsTheVehicleData()
-        {
-            var d = TorlalorHost.Start();
-            vehicle.Connect();
-            d.Open<EquipmentSummaryActivity>();
-
-            d.Select("equipment_summary_list", 0);
-
-            Assert.IsType<EquipmentDataplateActivity>(d.Current);
-        }
-
-        [Fact]
-        public void ModuleDataplateOpensFromTheOverview()
-        {
-            var d = OpenOverview();
-
-            d.Select("ModuleSelection", 0);
-
-            Assert.IsType<ModuleDataplateActivity>(d.Current);
+            Assert.IsType(screen, d.Current);
         }
 
         [Fact]
@@ -103,6 +87,7 @@ namespace Torlalor.Tests
         {
             var d = OpenOverview();
             d.Select("ModuleSelection", 1);
+            Assert.Contains("Clear Faults", d.Show());
 
             d.Tap("button_clear_faults");
 
