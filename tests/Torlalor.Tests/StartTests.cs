@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Android.Content;
 using Torlalor.Mobile.Droid.Activities;
@@ -14,6 +15,8 @@ namespace Torlalor.Tests
             // The gate's rule: the app expires on 1 July of this year, "about to expire" in the 15 days before.
             var daysLeft = (new DateTime(DateTime.Now.Year, 7, 1) - DateTime.Today).Days;
             var d = TorlalorHost.Start();
+            // The start put the app's RP1210 INI files into its Personal folder.
+            Assert.True(File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "rp121032.ini")));
 
             if (daysLeft > 15)
             {
