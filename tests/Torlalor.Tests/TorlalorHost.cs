@@ -13,8 +13,8 @@ using Torlalor.Mobile.Droid.Activities;
 namespace Torlalor.Tests
 {
     /// <summary>
-    /// Starts the app in the Android host with fresh storage, a HOME folder holding the RP1210
-    /// INI files of the driver stand-ins, no fed adapters, and fresh services and view models.
+    /// Starts the app in the Android host with fresh storage (the host gives it an empty HOME), no fed
+    /// adapters, and fresh services and view models.
     /// </summary>
     internal static class TorlalorHost
     {
@@ -23,14 +23,6 @@ namespace Torlalor.Tests
         public static AppDriver Start()
         {
             var root = Path.Combine(Path.GetTempPath(), "torlalor-tests", Guid.NewGuid().ToString("N"));
-            // The app's Personal folder: the host's HOME (<storage>/home), Documents on this platform.
-            var personal = Path.Combine(root, "storage", "home", "Documents");
-            Directory.CreateDirectory(personal);
-            foreach (var ini in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Rp1210Drivers"), "*.ini"))
-            {
-                File.Copy(ini, Path.Combine(personal, Path.GetFileName(ini)));
-            }
-
             foreach (var driver in Drivers)
             {
                 Rp1210DriverFeed.Reset(driver);
@@ -52,8 +44,8 @@ namespace Torlalor.Tests
 
         private static Func<IXvdsClient> appXvdsClient;
 
-        /// <summary>Feeds the app a test XVDS client in place of the one the app registers (until the next Start).</summary>
-        public static void UseXvdsClient(IXvdsClient client)
+        /// <summary>Registers an XVDS client made by the test in place of the one the app registers (until the next Start).</summary>
+        public static void UseXvdsClient(Func<IXvdsClient> client)
         {
             if (appXvdsClient == null)
             {
@@ -62,7 +54,7 @@ namespace Torlalor.Tests
             }
 
             SimpleIoc.Default.Unregister<IXvdsClient>();
-            SimpleIoc.Default.Register<IXvdsClient>(() => client);
+            SimpleIoc.Default.Register(client);
             DropInstances();
         }
 

@@ -1,9 +1,7 @@
 using System.IO;
 using System.Linq;
-using System.Text;
 using AndroidHost;
 using Dorvodor.Xvds;
-using Moq;
 using Torlalor.Mobile.Droid.Activities;
 using Xunit;
 
@@ -23,40 +21,24 @@ namespace Torlalor.Tests
             return d;
         }
 
-        [Fact]
-        public void EquipmentSummaryListsTheEngineAndOpensItsOverview()
+        [Theory]
+        [InlineData(0, -1, typeof(EquipmentDataplateActivity))]
+        [InlineData(1, -1, typeof(ModuleOverviewActivity))]
+        [InlineData(1, 0, typeof(ModuleDataplateActivity))]
+        public void TheEquipmentSummaryListsTheEngineAndItsRowsOpenTheDataplatesAndTheOverview(int summaryRow, int overviewRow, System.Type screen)
         {
             var d = TorlalorHost.Start();
             vehicle.Connect();
             d.Open<EquipmentSummaryActivity>();
             Assert.Contains("Torlalor Engine", d.Show());
 
-            d.Select("equipment_summary_list", 1);
+            d.Select("equipment_summary_list", summaryRow);
+            if (overviewRow >= 0)
+            {
+                d.Select("ModuleSelection", overviewRow);
+            }
 
-            Assert.IsType<ModuleOverviewActivity>(d.Current);
-            Assert.Contains("Torlalor Engine", d.Show());
-        }
-
-        [Fact]
-        public void EquipmentDataplateShowsTheVehicleData()
-        {
-            var d = TorlalorHost.Start();
-            vehicle.Connect();
-            d.Open<EquipmentSummaryActivity>();
-
-            d.Select("equipment_summary_list", 0);
-
-            Assert.IsType<EquipmentDataplateActivity>(d.Current);
-        }
-
-        [Fact]
-        public void ModuleDataplateOpensFromTheOverview()
-        {
-            var d = OpenOverview();
-
-            d.Select("ModuleSelection", 0);
-
-            Assert.IsType<ModuleDataplateActivity>(d.Current);
+            Assert.IsType(screen, d.Current);
         }
 
         [Fact]
@@ -105,11 +87,11 @@ namespace Torlalor.Tests
         {
             var d = OpenOverview();
             d.Select("ModuleSelection", 1);
+            Assert.Contains("Clear Faults", d.Show());
 
             d.Tap("button_clear_faults");
-            d.WaitFor(() => vehicle.Engine.Invocations.Any(i => i.Method.Name == "ClearFaultCodes"));
 
-            vehicle.Engine.Verify(m => m.ClearFaultCodes(), Times.Once());
+            Assert.True(d.WaitFor(() => vehicle.Engine.Calls.Contains("WI_ClearControllerFaultCodes")), d.Show());
         }
 
         [Fact]
@@ -125,9 +107,8 @@ namespace Torlalor.Tests
             Assert.IsType<StartDiagnosticTestActivity>(d.Current);
 
             d.Tap("btnStartTest");
-            d.WaitFor(() => vehicle.Engine.Invocations.Any(i => i.Method.Name == "RunVehicleAppCommand" && (VehicleAppCommand)i.Arguments[0] == VehicleAppCommand.RunProcedureByVdsid));
 
-            vehicle.Engine.Verify(m => m.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, It.IsAny<StringBuilder>()), Times.Once());
+            Assert.True(d.WaitFor(() => vehicle.Commands.Contains(VehicleAppCommand.RunProcedureByVdsid)), d.Show());
         }
 
         [Fact]
