@@ -41,6 +41,7 @@ namespace AndroidHost
             SystemServices.Clear();
             if (storageRoot != null) Android.OS.Environment.StorageRoot = storageRoot;
             ActivityThread.UiThread = System.Threading.Thread.CurrentThread;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext());
             ActivityThread.AppAssembly = app;
             LoadReferences(app, new HashSet<string>());
             var d = new AppDriver(app);

@@ -274,23 +274,22 @@ namespace ExpressServer
                 case "api/trackedoffices/remove": foreach (var id in c.Ints("SiteCtlnums")) a.TrackedOffices[id] = (a.TrackedOffices.TryGetValue(id, out var s) ? s : 0) & ~1; return Ok(new JObject());
                 case "api/myjobs": return Ok(new JArray(a.MyJobs.Where(j => c.Q("Type") == null || string.Equals((string)j["Type"], c.Q("Type"), StringComparison.OrdinalIgnoreCase) || j["Type"]?.ToString() == TypeNumber(c.Q("Type")))));
                 case "api/interviews": return Ok(new JArray(a.Interviews));
-                // every account here was made with a user name and password
-                case "api/profile/updated-credentials-info": return Ok(new JObject { ["CredentialsUpdated"] = a.Password != null });
+                case "api/profile/updated-credentials-info": return Ok(new JObject { ["CredentialsUpdated"] = a.CredentialsUpdated });
                 case "api/timecard": return c.Method == "GET" ? GetTimeCard(a, c) : SaveTimeCard(a, c);
                 case "api/timesheet/week/summary":
                     {
                         var key = c.Q("Key");
                         if (key == null || !a.TimeCards.TryGetValue(key, out var card)) return NotFound;
-                        // One summary line per day of the card: worked hours and unpaid (TimeCardEventType 2) breaks.
+                        // One summary line per day of the card, from its events (TimeCardEventType 1 paid, 2 unpaid break, 3 shift):
+                        // worked hours are the shift and paid time less the unpaid breaks.
                         var days = (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new JObject
                         {
                             ["ShiftStart"] = d["ShiftStart"],
                             ["ShiftEnd"] = d["ShiftEnd"],
-                            ["HoursWorked"] = ((int?)d["Hours"] ?? 0) + ((int?)d["Minutes"] ?? 0) / 60m,
-                            ["Breaks"] = (d["Events"] as JArray ?? new JArray()).Where(e => (int?)e["EventType"] == 2 && e["EndTime"]?.Type == JTokenType.Date)
-                                .Sum(e => (decimal)((DateTime)e["EndTime"] - (DateTime)e["StartTime"]).TotalHours)
+                            ["HoursWorked"] = EventHours(d, 3) + EventHours(d, 1) - EventHours(d, 2),
+                            ["Breaks"] = EventHours(d, 2)
                         });
-                        return Ok(new JObject { ["Days"] = new JArray(days), ["AttestationId"] = 1, ["Message"] = $"I confirm the hours of {key} are correct." });
+                        return Ok(new JObject { ["Days"] = new JArray(days), ["AttestationId"] = Store.Attestation?["Id"] ?? 0, ["Message"] = Store.Attestation?["Message"] });
                     }
                 case "api/timesheet/week/submit":
                     {
@@ -302,6 +301,7 @@ namespace ExpressServer
                         }
 
                         card["SubmittedAt"] = DateTime.Now;
+                        card["AttestationId"] = c.Body["AttestationId"];
                         foreach (var day in (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Where(d => d["Events"] is JArray e && e.Count > 0))
                         {
                             day["Status"] = 2;
@@ -421,7 +421,8 @@ namespace ExpressServer
                     return Ok(((JArray)stored).FirstOrDefault(i => i["Id"]?.ToString() == last));
                 }
 
-                return Ok(stored ?? (p.EndsWith("primarylanguage") ? (JToken)new JValue(1) : new JObject()));
+                // an unset primary language is the one of the country chosen at sign-up (French for 70, as the app maps it back)
+                return Ok(stored ?? (p.EndsWith("primarylanguage") ? (JToken)new JValue((int?)a.PersonalInformation["CountryCode"] == 70 ? 2 : 1) : new JObject()));
             }
 
             if (c.Method == "DELETE")
@@ -531,6 +532,7 @@ namespace ExpressServer
             }
 
             c.Account.Password = c.B("NewPassword");
+            c.Account.CredentialsUpdated = true;
             return Ok(NewTokens(c.Account.Username));
         }
 
@@ -620,6 +622,11 @@ namespace ExpressServer
 
             return copy;
         }
+
+        /// <summary>Hours of a day's finished events of one TimeCardEventType.</summary>
+        private static decimal EventHours(JObject day, int type)
+            => (day["Events"] as JArray ?? new JArray()).Where(e => (int?)e["EventType"] == type && e["EndTime"]?.Type == JTokenType.Date)
+                .Sum(e => (decimal)((DateTime)e["EndTime"] - (DateTime)e["StartTime"]).TotalHours);
 
         private IEnumerable<JObject> TrackedJobs(ExpressStore.Account a, string status)
         {

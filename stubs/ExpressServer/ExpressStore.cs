@@ -15,6 +15,8 @@ namespace ExpressServer
         {
             public string Username;
             public string Password;
+            /// <summary>False while the user has not set up own credentials (an inquiring user); an account update sets it.</summary>
+            public bool CredentialsUpdated = true;
             public JObject PersonalInformation = new JObject();
             public readonly Dictionary<int, int> TrackedJobs = new Dictionary<int, int>();
             public readonly Dictionary<int, int> TrackedOffices = new Dictionary<int, int>();
@@ -50,6 +52,8 @@ namespace ExpressServer
         public readonly Dictionary<int, bool> FeatureSettings = new Dictionary<int, bool>();
         public JObject Maintenance = new JObject { ["IsMaintenanceOn"] = false };
         public JObject Sweepstake;
+        /// <summary>The attestation the week summary asks the user to confirm: Id and Message (none when null).</summary>
+        public JObject Attestation;
         /// <summary>Oldest app version still allowed and the newest one; compared with the caller's.</summary>
         public string MinimalVersion = "0.0";
         public string CurrentVersion = "0.0";

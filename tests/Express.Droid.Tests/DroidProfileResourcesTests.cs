@@ -40,7 +40,7 @@ namespace Express.Tests
                 Open(host, "Work attire", "attire_back");
                 Assert.Contains("\"Professional\"", host.App.Show());
                 host.App.Tap("attire_back");
-                Open(host, "FA qs", "faq_question");
+                Open(host, "FAQs", "faq_question");
                 host.TapText("How do I apply for a job?");
                 Assert.True(host.App.WaitFor(() => host.App.Find("faq_answer")?.IsShown == true), host.App.Show());
                 host.App.Tap("faqs_back");

@@ -45,6 +45,7 @@ namespace Express.Tests
                 var job = (await host.DataContext().JobsService
                     .GetJobByIdAsync(2, Express.Services.Data.Impl.Rest.CachedRequestMode.Live)).Value;
                 var details = host.LoadAndShow<JobDetailsViewModel>(vm => vm.CurrentJobOffer = job);
+                Assert.Matches("^Posted [23] days ago$", details.PostedDateTitle);
 
                 await details.SetViewPreviouslyViewedState();
                 Assert.Equal(2, host.Store.Accounts[Seeds.User].TrackedJobs[2]);

@@ -145,6 +145,7 @@ namespace Express.Tests
         {
             var account = WithJob(store);
             var monday = BeginningOfWeek;
+            store.Attestation = new JObject { ["Id"] = 4, ["Message"] = $"I confirm the hours of {JobKey} are correct." };
             account.TimeCards[JobKey] = new JObject
             {
                 ["Key"] = JobKey,

@@ -41,6 +41,7 @@ namespace Express.Tests
                 var stored = host.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey];
                 await ExpressTestHost.WaitUntil(() => stored["SubmittedAt"] != null);
                 Assert.Equal(2, (int)stored["Days"][0]["Status"]);
+                Assert.Equal(4, (int)stored["AttestationId"]);
             }
         }
 

@@ -26,7 +26,7 @@ namespace Express.Tests
 
                 await host.Within(((MvvmCross.Commands.IMvxAsyncCommand)details.SaveCommand).ExecuteAsync());
                 Assert.Equal(1, host.Store.Accounts[Seeds.User].TrackedJobs[1] & 1);
-                Assert.Contains(host.Hud.Shown, d => d.Title == "Saved job: 1");
+                Assert.Contains(host.Hud.Shown, d => d.Title == "1 job saved");
 
                 var track = host.LoadAndShow<TrackViewModel>(vm => vm.SearchTableViewModel = host.Resolve<IMvxViewModelLoader>().LoadViewModel<JobSearchTableViewModel>());
                 // the watchlist's own first (cached) load can land after a refresh: refresh, as a user pulls down, until it is in

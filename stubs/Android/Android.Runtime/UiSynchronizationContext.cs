@@ -1,11 +1,10 @@
-// Stand-in for the UI synchronization context Xamarin.Android gives the main thread, which the AppCompat activities
-// run on: awaits on the UI thread resume there (posted to the host's UI queue).
+// Stand-in for the synchronization context Xamarin.Android gives the main thread: awaits started on the UI thread
+// resume there (posted to the host's UI queue). The host sets it on the thread that runs the UI.
 using System.Threading;
-using Android.Runtime;
 
-namespace GalaSoft.MvvmLight.Views
+namespace Android.Runtime
 {
-    internal class UiSynchronizationContext : SynchronizationContext
+    public class UiSynchronizationContext : SynchronizationContext
     {
         public override void Post(SendOrPostCallback d, object state)
         {
