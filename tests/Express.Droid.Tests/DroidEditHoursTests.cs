@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Express.Tests
 {
-    /// <summary>My jobs → the job's schedule → edit hours: a clock-out moved in the time picker is saved to the time card.</summary>
+    /// <summary>My jobs → the job's schedule → edit hours: a clock-out moved in the time picker is saved to the time card; submit hours shows the new total.</summary>
     public class DroidEditHoursTests
     {
         [Fact]
@@ -25,6 +25,11 @@ namespace Express.Tests
                 // the saved card replaces the stored one
                 Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"].Any(e => (int)e["EventType"] == 3
                     && e.Value<DateTime>("EndTime") == Seeds.BeginningOfWeek.AddHours(17).AddMinutes(15)), 15000), host.App.Show());
+
+                // submit hours shows the week's new total (8:00-17:15 less the 30 minutes' break) and closes its HUD
+                host.TapWhenReady("schedule_submit_timesheet");
+                Assert.True(host.App.WaitFor(() => host.App.Find("submit_hours_total")?.IsShown == true && host.App.Dialog == null, 15000), host.App.Show());
+                Assert.Equal("8.75", host.App.Find<Android.Widget.TextView>("submit_hours_total").Text);
             }
         }
     }

@@ -58,12 +58,13 @@ namespace Galratro.Tests
         [Fact]
         public void ForaBluetoothScanWithNoDeviceInRangeFindsNothing()
         {
-            DroidHost.Start();
+            var app = DroidHost.Start();
             var manager = new ForaBluetoothDeviceManager(new BluetoothConnect.Droid.BluetoothConnectAdapter());
             var finished = new ManualResetEventSlim();
             manager.DiscoveryStatusChanged += (s, discovering) => { if (!discovering) finished.Set(); };
             manager.enable();
-            Assert.True(finished.Wait(TimeSpan.FromSeconds(20)));
+            // the scan's awaits resume on the UI thread (this one): wait while its queue runs
+            Assert.True(app.WaitFor(() => finished.IsSet, 20000));
             Assert.Empty(manager.NearbyDevices());
         }
     }

@@ -1,0 +1,34 @@
+using Express.Droid.CustomControls;
+using Google.Android.Material.Tabs;
+using Xunit;
+
+namespace Express.Tests
+{
+    /// <summary>Profile → personal information of a profile without a state: save waits for a state picked from the list.</summary>
+    public class DroidPersonalInformationStateTests
+    {
+        [Fact]
+        public void AStatePickedFromTheListIsSaved()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                var info = Seeds.Account(s).PersonalInformation;
+                info["AddressLine1"] = "1 Main Street"; info["PostalCode"] = "73100";
+            }))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                host.TapText("Personal information");
+                Assert.True(host.App.WaitFor(() => (host.App.Find("firstNameHolder") as FormFieldView)?.EditText.Text == "Jane"), host.App.Show());
+                Assert.False(host.App.Find("save").Enabled);
+
+                host.TapWhenReady("stateListHolder");
+                host.TapText("Oklahoma");
+                host.TapWhenReady("save");
+
+                var info = host.Server.Store.Accounts[Seeds.User].PersonalInformation;
+                Assert.True(host.App.WaitFor(() => (int?)info["StateCode"] == 36), host.App.Show());
+            }
+        }
+    }
+}

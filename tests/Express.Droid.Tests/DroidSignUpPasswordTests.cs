@@ -1,0 +1,41 @@
+using Express.Droid.CustomControls;
+using Express.Droid.Views;
+using Xunit;
+
+namespace Express.Tests
+{
+    /// <summary>Sign-up's account set-up: a confirmation that differs from the password shows its message.</summary>
+    public class DroidSignUpPasswordTests
+    {
+        [Fact]
+        public void AMismatchedConfirmationShowsItsMessage()
+        {
+            using (var host = new DroidTestHost(Seeds.Lookups))
+            {
+                host.WaitForActivity<TourGetStartedView>();
+                host.TapWhenReady("btnSignIn");
+                host.TapWhenReady("tvSignUp");
+                host.TapWhenReady("id_search_country_edit_text");
+                host.TapText("United States");
+                host.TapWhenReady("country_next");
+                Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+                void Fill(string id, string text) { host.App.Find<FormFieldView>(id).EditText.Text = text; host.App.Pump(); }
+                Fill("inputFirstName", "Sam");
+                Fill("inputLastName", "Roe");
+                Fill("inputEmailAddress", "sam@mail.example");
+                Fill("inputEmailAddressConfirm", "sam@mail.example");
+                Fill("inputPhoneNumber", "4055550111");
+                host.TapWhenReady("bSave");
+
+                Assert.True(host.App.WaitFor(() => host.App.Find("setup_account_password")?.IsShown == true), host.App.Show());
+                host.App.Type("setup_account_password", "Secret123!");
+                ((Android.Widget.EditText)host.App.Find("inputConfirmUsername").FindViewById(host.App.IdOf("et_Input"))).Text = "Secret124!";
+                host.App.Check("setup_account_eula");
+                host.TapWhenReady("bSave");
+
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("setup_account_confirm_password_error TextView \"The passwords do not match\"")), host.App.Show());
+                Assert.False(host.Server.Store.Accounts.ContainsKey("sam@mail.example"));
+            }
+        }
+    }
+}
