@@ -45,6 +45,7 @@ namespace AndroidHost
             Directory.CreateDirectory(Path.Combine(home, "Documents"));
             System.Environment.SetEnvironmentVariable("HOME", home);
             ActivityThread.UiThread = System.Threading.Thread.CurrentThread;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext());
             ActivityThread.AppAssembly = app;
             LoadReferences(app, new HashSet<string>());
             var d = new AppDriver(app);
