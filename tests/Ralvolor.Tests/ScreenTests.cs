@@ -191,7 +191,9 @@ namespace Ralvolor.Tests
                     d.Tap("okBtn");
                     d.Tap("btnStartTest");
                 }
-                Assert.True(d.WaitFor(() => d.Show().Contains("isRightAvg")), d.Show());
+                // Both hands' averages (samples 0..23.5 kg) without the marker, with the average of the maxima.
+                var average = "item_value TextView \"11.8\"\n  item_unit TextView \"kg\"\n  item_max TextView \"23.5\"";
+                Assert.True(d.WaitFor(() => d.Show().Split(average).Length == 3), d.Show());
 
                 d.Tap("uploadBtn");
                 d.Type("txtReceiverEmail", "doctor.clinic.example");
