@@ -11,6 +11,8 @@ using Zenvafen.Ralvolor.Bluetooth.Models;
 using Zenvafen.Ralvolor.Droid.Helpers;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Ralvolor.Tests
 {
     // 004's namespace BluetoothAdapter (loaded through the host) would hide the type otherwise.
@@ -19,9 +21,9 @@ namespace Ralvolor.Tests
     /// <summary>The app's screens through the Android host stand-in (Setup, App and views as the app joins them).</summary>
     public class ScreenTests
     {
-        private static AppDriver Start()
+        private static AppDriver Start(string root = null)
         {
-            var root = Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+            root = root ?? Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
             return AppDriver.Start(typeof(Zenvafen.Ralvolor.Droid.SplashScreen).Assembly, root);
         }
 
@@ -57,10 +59,11 @@ namespace Ralvolor.Tests
         }
 
         [Fact]
-        public void Start_Terms_Agree_Connection_NoBluetoothPopup_About_Instructions()
+        public void Start_Terms_Agree_Connection_NoBluetoothPopup_About_Instructions_NextLaunchAtConnection()
         {
             BluetoothAdapter.DefaultAdapter.Disable();
-            var d = Start();
+            var root = Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+            var d = Start(root);
             Assert.Contains("TermOfUserView", d.Show());
             d.Tap("btnAgree");
             Assert.True(d.WaitFor(() => d.Show().Contains("ConnectionView") && d.Show().Contains("Bluetooth is off")), d.Show());
@@ -68,6 +71,15 @@ namespace Ralvolor.Tests
 
             d.Tap("btnContinue");
             Assert.True(d.WaitFor(() => d.Show().Contains("TestParameterView")), d.Show());
+            // Start checks the parameters first, then Bluetooth.
+            d.Tap("btnStartTest");
+            Assert.Contains("Please choose all test parameters.", d.Show());
+            d.Tap("buttonTpPopupOk");
+            d.Tap("sequenceAlternative");
+            d.Tap("handLeft");
+            d.Tap("btnStartTest");
+            Assert.Contains("Bluetooth is off or not available.", d.Show());
+            d.Back();
             d.Tap("btnAbout");
             Assert.True(d.WaitFor(() => d.Show().Contains("AboutView")), d.Show());
             Assert.Contains("Version 1.0", d.Show());
@@ -75,10 +87,14 @@ namespace Ralvolor.Tests
             d.Tap("btnHowToUse");
             Assert.True(d.WaitFor(() => d.Show().Contains("InstructionView")), d.Show());
             Assert.Contains("Turn on the RALVOLOR device", d.Show());
+
+            // The terms were agreed: the next launch opens the connection screen.
+            var next = Start(root);
+            Assert.True(next.WaitFor(() => next.Show().Contains("ConnectionView")), next.Show());
         }
 
-        /// <summary>Agree, connect to the fed device, choose all tests with one hand first, the start hand and the duration (strip taps from the default 8 s), start.</summary>
-        private static void OpenTest(AppDriver d, string hand, int seconds)
+        /// <summary>Agree, connect to the fed device, choose the sequence, the start hand and the duration (strip taps from the default 8 s), start.</summary>
+        private static void OpenTest(AppDriver d, string hand, int seconds, string sequence = "sequenceAlternative")
         {
             d.Tap("btnAgree");
             Assert.True(d.WaitFor(() => d.Show().Contains("RALVOLOR 7"), 15000), d.Show());
@@ -87,7 +103,7 @@ namespace Ralvolor.Tests
 
             d.Tap("btnContinue");
             Assert.True(d.WaitFor(() => d.Show().Contains("TestParameterView")), d.Show());
-            d.Tap("sequenceAlternative");
+            d.Tap(sequence);
             d.Tap(hand);
             // A tap inside the strip's first frame steps one second back, past its second frame one forward.
             var strip = d.Find("scrollView");
@@ -110,26 +126,29 @@ namespace Ralvolor.Tests
                 return simulator.Received.Count(f => f[1] == command);
         }
 
-        [Fact]
-        public void TestFedDevice_Connect_SetParameters_Measure_StopsAt20Kg_RerunOne()
+        [Theory]
+        [InlineData("sequenceAlternative", "handLeft", "L1", "L2")]
+        [InlineData("sequenceConsecutive", "handRight", "R1", "L1")]
+        public void TestFedDevice_Measure_StopsAt20Kg_NextFollowsTheSequence_RerunOne(string sequence, string hand, string first, string next)
         {
             var simulator = FeedDevice();
             simulator.ForceGrams = i => (ushort)Math.Min(60000, 500 * i);
             var d = Start();
-            OpenTest(d, "handLeft", 5);
+            OpenTest(d, hand, 5, sequence);
 
             d.Tap("btnStartTest");
-            Assert.True(d.WaitFor(() => d.Show().Contains("L1: ready in")), d.Show());
+            Assert.True(d.WaitFor(() => d.Show().Contains(first + ": ready in")), d.Show());
             Assert.True(d.WaitFor(() => d.Show().Contains("maximum force of 20 kg"), 15000), d.Show());
             lock (simulator.Received)
                 Assert.Equal(5, simulator.Received.Single(f => f[1] == 2)[2]);
 
-            // Save what was recorded and go on; then rerun L1 from its tile.
+            // Save what was recorded and go on; then rerun the first from its tile.
             d.Tap("okBtn");
             d.Tap("btnStartTest");
-            Assert.True(d.WaitFor(() => d.Show().Contains("Start test L2")), d.Show());
-            d.Tap("tsItem");
-            Assert.True(d.WaitFor(() => d.Show().Contains("Rerun test L1?")), d.Show());
+            Assert.True(d.WaitFor(() => d.Show().Contains("Start test " + next)), d.Show());
+            d.Find(first[0] == 'L' ? "listLeftTests" : "listRightTests").FindViewById(d.IdOf("tsItem")).PerformClick();
+            d.Pump();
+            Assert.True(d.WaitFor(() => d.Show().Contains("Rerun test " + first + "?")), d.Show());
             d.Tap("btnRerunYes");
             Assert.True(d.WaitFor(() => Sent(simulator, 2) == 2 && d.Show().Contains("maximum force of 20 kg"), 10000), d.Show());
         }
@@ -163,13 +182,19 @@ namespace Ralvolor.Tests
             d.Tap("btnDisconnectYes");
             Assert.True(d.WaitFor(() => !d.Show().Contains("\"Connected\""), 10000), d.Show());
             Assert.DoesNotContain("80", d.Show());
+
+            d.Tap("btnContinue");
+            d.Tap("sequenceAlternative");
+            d.Tap("handLeft");
+            d.Tap("btnStartTest");
+            Assert.True(d.WaitFor(() => d.Show().Contains("No device is connected.")), d.Show());
         }
 
         [Fact]
         public void Export_WritesCsvAndPdf_InvalidAddressAndRefusingSmtpShowTheErrors()
         {
             var simulator = FeedDevice();
-            simulator.ForceGrams = i => (ushort)Math.Min(60000, 500 * i);
+            simulator.ForceGrams = i => (ushort)(40 * i);
             // The export folder is made under MyDocuments (XDG_DOCUMENTS_DIR here); no SMTP server listens on the port.
             var documents = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ralvolor-documents-" + Guid.NewGuid().ToString("N"))).FullName;
             var oldDocuments = Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
@@ -183,17 +208,15 @@ namespace Ralvolor.Tests
             {
                 var d = Start();
                 OpenTest(d, "handLeft", 3);
-                // Six measurements, each stopped at 20 kg and saved.
-                for (var n = 0; n < 6; n++)
+                // Six measurements run to their end (0, 0.04, 0.08 … 5.96 kg).
+                foreach (var name in new[] { "L1", "L2", "L3", "R1", "R2", "R3" })
                 {
-                    d.Tap("btnStartTest");
-                    Assert.True(d.WaitFor(() => d.Show().Contains("maximum force of 20 kg"), 15000), d.Show());
-                    d.Tap("okBtn");
+                    Assert.True(d.WaitFor(() => d.Show().Contains("\"Start test " + name), 15000), d.Show());
                     d.Tap("btnStartTest");
                 }
-                // Both hands' averages (samples 0..23.5 kg) without the marker, with the average of the maxima.
-                var average = "item_value TextView \"11.8\"\n  item_unit TextView \"kg\"\n  item_max TextView \"23.5\"";
-                Assert.True(d.WaitFor(() => d.Show().Split(average).Length == 3), d.Show());
+                // Both hands' averages without the marker, with the average of the maxima.
+                var average = "item_value TextView \"3.0\"\n  item_unit TextView \"kg\"\n  item_max TextView \"6.0\"";
+                Assert.True(d.WaitFor(() => d.Show().Split(average).Length == 3, 15000), d.Show());
 
                 d.Tap("uploadBtn");
                 d.Type("txtReceiverEmail", "doctor.clinic.example");
@@ -210,7 +233,7 @@ namespace Ralvolor.Tests
                 var csv = File.ReadAllLines(Directory.GetFiles(folder, "RALVOLOR_*_P7.csv").Single());
                 Assert.StartsWith("RALVOLOR ID,RALVOLOR 7 ,", csv[0]);
                 Assert.Contains(csv, l => l.StartsWith("Round duration,3,"));
-                Assert.StartsWith("L1 Count,150,L1 Data_0,0,L1 Data_1,0.5,", csv.First(l => l.StartsWith("L1 Count")));
+                Assert.StartsWith("L1 Count,150,L1 Data_0,0,L1 Data_1,0.04,", csv.First(l => l.StartsWith("L1 Count")));
 
                 var pdf = new iTextSharp.text.pdf.PdfReader(Directory.GetFiles(folder, "RALVOLOR_*_P7.pdf").Single());
                 Assert.Equal(2, pdf.NumberOfPages);
