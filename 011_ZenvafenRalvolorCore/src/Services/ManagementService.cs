@@ -157,8 +157,8 @@ namespace Zenvafen.Ralvolor.Core.Services
         /// </summary>
         public void CheckConnectionStatus()
         {
-            SendKeepAliveCommand();
             _batteryLevelEventTimeout.Reset();
+            SendKeepAliveCommand();
             Task.Factory.StartNew(WaitForBatteryCommandReply);
         }
 
@@ -390,10 +390,11 @@ namespace Zenvafen.Ralvolor.Core.Services
             _receivingPacket = new List<bool>(new bool[(int)Math.Ceiling(50 * testLength * 1.0 / 8.0)]);
             _dataModel.TestData.TestLength = testLength;
             _dataModel.TestData.CurrentMeasurement.MeasurementStatus = MeasurementStatus.Running;
-            // The start reply also sets the watchdog event, so the wait armed below tests that the
-            // device answered the start command.
-            DoAction(RalvolorCommand.StartMeasurement, new[] { testLength });
+            // The start reply also sets the watchdog event, so it is cleared before the command goes
+            // out (a quick reply would otherwise be lost) and the wait below tests that the device
+            // answered the start command.
             _batteryLevelEventTimeout.Reset();
+            DoAction(RalvolorCommand.StartMeasurement, new[] { testLength });
             Task.Factory.StartNew(WaitForBatteryCommandReply);
             //Add 1 second to DoStopTest method can we save more data
             _testingTimer = new Timer(TimeSpan.FromSeconds(testLength + 1), StopTestByTimmer, true);
