@@ -70,16 +70,7 @@ namespace Ralvolor.Tests
             Assert.DoesNotContain("itemName", d.Show());
 
             d.Tap("btnContinue");
-            Assert.True(d.WaitFor(() => d.Show().Contains("TestParameterView")), d.Show());
-            // Start checks the parameters first, then Bluetooth.
-            d.Tap("btnStartTest");
-            Assert.Contains("Please choose all test parameters.", d.Show());
-            d.Tap("buttonTpPopupOk");
-            d.Tap("sequenceAlternative");
-            d.Tap("handLeft");
-            d.Tap("btnStartTest");
-            Assert.Contains("Bluetooth is off or not available.", d.Show());
-            d.Back();
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"START TEST\"")), d.Show());
             d.Tap("btnAbout");
             Assert.True(d.WaitFor(() => d.Show().Contains("AboutView")), d.Show());
             Assert.Contains("Version 1.0", d.Show());
@@ -102,7 +93,7 @@ namespace Ralvolor.Tests
             Assert.True(d.WaitFor(() => d.Show().Contains("80"), 15000), d.Show());
 
             d.Tap("btnContinue");
-            Assert.True(d.WaitFor(() => d.Show().Contains("TestParameterView")), d.Show());
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"START TEST\"")), d.Show());
             d.Tap(sequence);
             d.Tap(hand);
             // A tap inside the strip's first frame steps one second back, past its second frame one forward.
@@ -183,7 +174,12 @@ namespace Ralvolor.Tests
             Assert.True(d.WaitFor(() => !d.Show().Contains("\"Connected\""), 10000), d.Show());
             Assert.DoesNotContain("80", d.Show());
 
+            // Start checks the parameters first, then the connection.
             d.Tap("btnContinue");
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"START TEST\"")), d.Show());
+            d.Tap("btnStartTest");
+            Assert.True(d.WaitFor(() => d.Show().Contains("Please choose all test parameters.")), d.Show());
+            d.Tap("buttonTpPopupOk");
             d.Tap("sequenceAlternative");
             d.Tap("handLeft");
             d.Tap("btnStartTest");
