@@ -13,14 +13,14 @@ namespace galratro.droid
     [Register("galratro.droid.BGHealthAnalysisViewPager")]
     public class BGHealthAnalysisViewPager : HealthAnalysisViewPagerBase
     {
-        private const string valueFormat = "0";
-        private const string emptyMeanFormat = "--";
+        protected const string valueFormat = "0";
+        protected const string emptyMeanFormat = "--";
         /// <summary>
         /// Count labels use a spaced dash and the mean uses a plain one, so an empty page shows "-
         /// -" per count and "--" as the mean.
         /// </summary>
-        private const string emptyValueFormat = "- -";
-        private IList<HealthAnalysisContentView> views;
+        protected const string emptyValueFormat = "- -";
+        protected IList<HealthAnalysisContentView> views;
         /// <summary>
         /// The pages are built on first access and then reused.
         /// </summary>
@@ -40,7 +40,7 @@ namespace galratro.droid
         /// This constructor is the one used when the view is inflated from a layout.
         /// </summary>
         public BGHealthAnalysisViewPager(Android.Content.Context context, IAttributeSet attrs) : base(context, attrs) { }
-        private void initViews()
+        protected virtual void initViews()
         {
             this.views = new List<HealthAnalysisContentView>();
             // Builds exactly three pages. Index 0 is before meals, 1 is after meals and 2 is other

@@ -9,28 +9,12 @@ namespace galratro.droid
 {
 	/// <summary>
 	/// Blood pressure pages of the health analysis: systolic and diastolic, each with its counts
-	/// per condition (normal, mild, moderate, severe) and its mean judged by the core.
+	/// per condition (normal, mild, moderate, severe) and its mean judged by the core; the blood
+	/// sugar pager's paging and formats, with pages of its own.
 	/// </summary>
 	[Register("galratro.droid.BPHealthAnalysisViewPager")]
-	public class BPHealthAnalysisViewPager : HealthAnalysisViewPagerBase
+	public class BPHealthAnalysisViewPager : BGHealthAnalysisViewPager
 	{
-		private const string valueFormat = "0";
-		private const string emptyMeanFormat = "--";
-		private const string emptyValueFormat = "- -";
-		private IList<HealthAnalysisContentView> views;
-
-		protected override IList<HealthAnalysisContentView> Views
-		{
-			get
-			{
-				if (this.views == null)
-				{
-					this.initViews();
-				}
-				return this.views;
-			}
-		}
-
 		public BPHealthAnalysisViewPager(Android.Content.Context context) : base(context) { }
 		public BPHealthAnalysisViewPager(Android.Content.Context context, IAttributeSet attrs) : base(context, attrs) { }
 
@@ -38,7 +22,7 @@ namespace galratro.droid
 			BloodPressureCondition.Normal, BloodPressureCondition.Light, BloodPressureCondition.Middle, BloodPressureCondition.Heavy
 		};
 
-		private void initViews()
+		protected override void initViews()
 		{
 			this.views = new List<HealthAnalysisContentView>();
 			// Index 0 is systolic, 1 diastolic; setBPAnalysis relies on this order.

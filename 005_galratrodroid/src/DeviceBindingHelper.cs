@@ -40,6 +40,7 @@ namespace galratro.droid
                         break;
                     }
                 case DeviceIdentifier.eBPM200PT:
+                case DeviceIdentifier.FORA_NB_IOT:
                     {
                         var intent = new Intent(context, typeof(BindNBIOTActivity));
                         intent.PutExtra(BindNBIOTActivity.INT_DEVICE_MODEL, (int)deviceDefine.id);
@@ -69,6 +70,7 @@ namespace galratro.droid
                 case DeviceIdentifier.FMD_075:
                 case DeviceIdentifier.FMD_210:
                 case DeviceIdentifier.FORA_IR20:
+                case DeviceIdentifier.FORA_D40G:
                     {
                         var intent = new Intent(context, typeof(BindForaBleDeviceActivity));
                         intent.PutExtra(BindForaBleDeviceActivity.INT_DEVICE_MODEL, (int)deviceDefine.id);

@@ -45,6 +45,11 @@ namespace GalratroServer
             { "weightdata", "weight" }, { "offfatdata", "off_fat" }, { "bmrdata", "bmr" }, { "muscleratiodata", "muscle_ratio" }
         };
 
+        /// <summary>
+        /// The app's blood sugar slots before and after a meal (BloodSugar.BEFORE_BREAKFAST …); any other is "other".
+        /// </summary>
+        private static readonly string[] AcSlots = { "AC_B", "AC_L", "AC_D", "BEFORE_METAL" }, PcSlots = { "PC_B", "PC_L", "PC_D", "AFTER_METAL" };
+
         public GalratroStore()
         {
             Data = new JObject();
@@ -162,7 +167,7 @@ namespace GalratroServer
                         return null;
                     }
                 case "resendActiveKey":
-                    user(p)["active_key"] = newKey();
+                    sms(user(p), "active_key");
                     return null;
                 case "getProfile":
                     return user(p)["profile"];
@@ -214,7 +219,7 @@ namespace GalratroServer
                         var account = (JObject)accounts()[(string)p["phone_number"] ?? ""];
                         if (account == null)
                             throw new ApiError("404", "No account has this phone number.");
-                        account["password"] = newKey();
+                        sms(account, "password");
                         // The new password is a default one that must be changed at the next login.
                         account["reset_password"] = "0";
                         return null;
@@ -539,7 +544,6 @@ namespace GalratroServer
             {
                 ["password"] = p["password"],
                 ["token"] = token,
-                ["active_key"] = newKey(),
                 ["reset_password"] = "1",
                 ["profile"] = new JObject
                 {
@@ -554,7 +558,18 @@ namespace GalratroServer
                     ["a1c"] = "", ["sys"] = "", ["dia"] = ""
                 }
             };
+            sms((JObject)accounts()[account], "active_key");
             return new JObject { ["t"] = token };
+        }
+
+        /// <summary>
+        /// Gives the account a new key and sends it to the account's phone, as the real server's SMS does: here one
+        /// console line, "SMS to &lt;phone&gt;: &lt;key&gt;".
+        /// </summary>
+        private static void sms(JObject account, string field)
+        {
+            account[field] = newKey();
+            Console.WriteLine("SMS to " + (string)account["profile"]["phone"] + ": " + (string)account[field]);
         }
 
         private JToken login(JObject p)
@@ -702,6 +717,14 @@ namespace GalratroServer
             {
                 result[member.Key] = readings(hid, member.Value).OrderByDescending(r => date((string)r["date_time"])).FirstOrDefault();
             }
+            // The app shows the overview's off fat, BMR and muscle ratio from its BMI reading (HealthOverviewStatusViewModel),
+            // as a body scale measures them together: the BMI reading answered carries the latest of each the store holds.
+            if (result["bmidata"] is JObject bmi)
+            {
+                result["bmidata"] = bmi = (JObject)bmi.DeepClone();
+                foreach (var part in new[] { "offfatdata.offFat", "bmrdata.bmr", "muscleratiodata.muscle_ratio" })
+                    bmi[part.Split('.')[1]] = bmi[part.Split('.')[1]] ?? result.SelectToken(part);
+            }
             return result;
         }
 
@@ -743,9 +766,9 @@ namespace GalratroServer
             };
             return new JObject
             {
-                ["bg_ac"] = bg(bgs.Where(r => (string)r["timeSlot"] == "AC")),
-                ["bg_pc"] = bg(bgs.Where(r => (string)r["timeSlot"] == "PC")),
-                ["bg_other"] = bg(bgs.Where(r => (string)r["timeSlot"] != "AC" && (string)r["timeSlot"] != "PC")),
+                ["bg_ac"] = bg(bgs.Where(r => AcSlots.Contains((string)r["timeSlot"]))),
+                ["bg_pc"] = bg(bgs.Where(r => PcSlots.Contains((string)r["timeSlot"]))),
+                ["bg_other"] = bg(bgs.Where(r => !AcSlots.Contains((string)r["timeSlot"]) && !PcSlots.Contains((string)r["timeSlot"]))),
                 ["bp_sys"] = bp("sys", 140, 160, 180),
                 ["bp_dia"] = bp("dia", 90, 100, 110),
                 ["step_avg"] = steps.Count == 0 ? 0 : Math.Round(steps.Average(r => num(r["step"])), 0)
@@ -772,8 +795,11 @@ namespace GalratroServer
             lock (_lock)
             {
                 var reply = new JObject { ["appid"] = q["appid"], ["transid"] = q["transid"], ["ebid"] = q["ebid"], ["token"] = q["token"] };
-                // A request without a token is refused as not authenticated (status 7).
-                if (string.IsNullOrEmpty(q["token"]) || string.IsNullOrEmpty(q["appid"]))
+                // The token is the SHA-256 (lower-case hex) of app id + the app's secret + transaction id, the secret
+                // being the one the platform issued to the app (cmp_secrets.<appid>); any other token is refused as not
+                // authenticated (status 7).
+                var secret = (string)Data.SelectToken("cmp_secrets['" + q["appid"] + "']");
+                if (secret == null || q["token"] != sha256(q["appid"] + secret + q["transid"]))
                 {
                     reply["status"] = 7;
                     reply["message"] = "Authentication failed.";
@@ -917,6 +943,12 @@ namespace GalratroServer
         {
             if (!(parent[name] is JArray)) parent[name] = new JArray();
             return (JArray)parent[name];
+        }
+
+        private static string sha256(string text)
+        {
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+                return string.Concat(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("x2")));
         }
 
         private static string newKey()

@@ -331,7 +331,7 @@ namespace galratro.application
                         entity.Token = _token;
                         CurrentUser = entity;
                         AppLoginState = checkCurrentUserState();
-                        if (AppLoginState == LoginState.PurposeNotAvailable)
+                        if (AppLoginState == LoginState.PurposeNotAvailable || AppLoginState == LoginState.LoginSuccessful)
                         {
                             localService.initAccountDb(entity.Account);
                         }

@@ -21,8 +21,8 @@ namespace Android.Runtime
         private protected readonly List<TTransaction> BackStack = new List<TTransaction>();
         readonly List<TTransaction> pending = new List<TTransaction>();
         int hostState;
-        // where the families differ: a gone host drops posted transactions (support v4); a fragment removed by a
-        // back-stack transaction keeps existing, and a parent's transactions run once its view is made (androidx)
+        // where the families differ: a gone host drops posted transactions (support v4); a parent's transactions run
+        // once its view is made (androidx; KeepsBackStackRemoved is what every family now does, see RemoveFragment)
         private protected bool DropsPendingOfGoneHost, KeepsBackStackRemoved, RunsPendingWithParentView;
 
         private protected FragmentManagerBase(TActivity activity, TFragment parent)
@@ -112,13 +112,13 @@ namespace Android.Runtime
             MoveTo(f, hostState);
         }
 
-        // (androidx) a fragment removed by a transaction that goes to the back stack keeps existing (only its view is
-        // destroyed), as on Android; it comes back when the transaction is popped
+        // a fragment removed by a transaction that goes to the back stack keeps existing (only its view is destroyed),
+        // as on Android in every family; it comes back when the transaction is popped
         void RemoveFragment(TFragment f, bool toBackStack = false)
         {
             if (!added.Contains(f)) return;
             f.IsRemoving = true;
-            MoveTo(f, toBackStack && KeepsBackStackRemoved ? System.Math.Min(f.StateInternal, 1) : 0);
+            MoveTo(f, toBackStack ? System.Math.Min(f.StateInternal, 1) : 0);
             added.Remove(f);
             f.IsAdded = false;
         }
