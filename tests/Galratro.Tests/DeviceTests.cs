@@ -55,16 +55,10 @@ namespace Galratro.Tests
         }
 
         [Fact]
-        public void NotificationSettingsAndHealthServicesComeFromTheAccount()
+        public void HealthServicesComeFromTheAccount()
         {
             var core = Run.SignedIn();
             TestServer.Store.Add("health_services." + core.CurrentUser.Hid, "{ \"title\": \"Home nursing\", \"serial\": \"HS-1\", \"state\": \"1\" }");
-            var settings = new NotifySettingViewModel(core);
-            Run.Call(h => settings.setNotification(AppCore.CFG_NOTIFY_STEP, false, h));
-            var notification = (Notification)Run.Call(h => settings.getNotification(h));
-            Assert.False(notification.step);
-            Assert.True(notification.warning);
-
             var services = (IList<HealthService>)Run.Call(h => new HealthServiceViewModel(core).getHealthService(h));
             Assert.Equal("HS-1", services.Single().serial);
         }

@@ -39,10 +39,7 @@ namespace Galratro.Tests
         [Fact]
         public void TheProfileWizardStoresTheAnswersAndLeadsThroughEquipmentToHome()
         {
-            var account = Run.NewAccount();
-            var core = TestAppCore.Create();
-            Run.Call(h => core.registry(account, "secret123", "Tester", null, h));
-            Run.Call(h => core.validateAccount(TestServer.Store.ActiveKeyOf(account), h));
+            var account = Run.Member(purpose: null).Account;
             var d = DroidHost.Start();
             DroidHost.LogIn(d, account, "secret123");
             Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());

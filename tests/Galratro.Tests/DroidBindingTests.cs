@@ -11,11 +11,11 @@ namespace Galratro.Tests
         [Fact]
         public void AnNbIotMeterChosenFromTheMeasuringDevicesIsBoundByItsScannedSerial()
         {
-            var core = Run.SignedIn();
+            var m = Run.Member();
             TestServer.Store.Put("sims.IMEI-9", "\"0912000999\"");
             TestServer.Store.Put("cards.0912000999", "{ \"info\": { \"MSISDN\": \"0912000999\", \"LIFECYCLE\": 3 }, \"gprs\": { \"MSISDN\": \"0912000999\", \"FLOW_USAGE\": 1.5, \"OFFER_FLOW\": 30 } }");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
 
             ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 4;
             d.WaitFor(() => d.Find("btnDeviceMeasure") != null, 20000);
@@ -29,7 +29,7 @@ namespace Galratro.Tests
             Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity && d.Find<EditText>("edtSerialNo").Text == "IMEI-9", 20000), d.Show());
             d.Tap("btnBind");
             Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity, 20000), d.Show());
-            Assert.Contains(TestServer.Store.Get("equipment." + core.CurrentUser.Hid), e => (string)e["connect_code"] == "IMEI-9");
+            Assert.Contains(TestServer.Store.Get("equipment." + m.Hid), e => (string)e["connect_code"] == "IMEI-9");
         }
     }
 }

@@ -14,9 +14,9 @@ namespace Galratro.Tests
         public void ADiaryOpenedFromTheDiaryTabIsEditedLikedAndItsLikesListed()
         {
             var core = Run.SignedIn();
+            var d = DroidHost.Current;
             var diary = new HealthDiary { diary_id = Guid.NewGuid().ToString(), hid = core.CurrentUser.Hid, date_time = DateTime.UtcNow.AddMinutes(-5), emotion_id = "2", activity = new DiaryActivity { type = "walk", time = 30, comment = "park" } };
             Run.Call(h => core.updateDiary(diary, core.CurrentUser, h));
-            var d = DroidHost.Start();
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
 
             ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 2;

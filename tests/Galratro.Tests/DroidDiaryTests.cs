@@ -12,9 +12,9 @@ namespace Galratro.Tests
         [Fact]
         public void ANewDiaryWithADietNoteIsStoredAndAnEmptyOneIsRefused()
         {
-            var account = Run.SignedIn();
+            var m = Run.Member();
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, account.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
 
             d.Current.StartActivity(typeof(DiaryNewEditActivity));
             Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtDietComment") != null));

@@ -18,15 +18,15 @@ namespace Galratro.Tests
         /// <summary>Signs in a member with two blood pressure readings (150/95, 120/80) of this hour, a pulse and a blood sugar, and opens the overview tab.</summary>
         static AndroidHost.AppDriver OverviewOfMemberWithReadings()
         {
-            var core = Run.SignedIn();
-            var hid = core.CurrentUser.Hid;
+            var m = Run.Member();
+            var hid = m.Hid;
             var now = DateTime.UtcNow.AddMinutes(-5);
             seed(hid, "bp", now, "\"sys\": \"150\", \"dia\": \"95\"");
             seed(hid, "bp", now.AddMinutes(-5), "\"sys\": \"120\", \"dia\": \"80\"");
             seed(hid, "pulse", now, "\"pulse\": \"72\"");
             seed(hid, "bg", now, "\"bg\": \"140\", \"timeSlot\": \"AC\"");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
             ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 1;
             d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1, 20000);
             return d;
@@ -71,12 +71,12 @@ namespace Galratro.Tests
         [Fact]
         public void HealthAnalysisShowsTheMeanSystolicOfTheMonthsReadings()
         {
-            var core = Run.SignedIn();
-            var hid = core.CurrentUser.Hid;
+            var m = Run.Member();
+            var hid = m.Hid;
             seed(hid, "bp", DateTime.UtcNow.AddDays(-2), "\"sys\": \"150\", \"dia\": \"95\"");
             seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
 
             d.Current.StartActivity(new Android.Content.Intent(d.Current, typeof(HealthAnalysisActivity)).PutExtra(HealthAnalysisActivity.OWNER_HID, hid));
             Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;

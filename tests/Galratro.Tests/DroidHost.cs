@@ -10,19 +10,20 @@ namespace Galratro.Tests
     /// </summary>
     public static class DroidHost
     {
-        /// <summary>Starts the app on a fresh device (its own storage: no member signed in).</summary>
-        static AppDriver last;
+        /// <summary>The app last started.</summary>
+        public static AppDriver Current { get; private set; }
 
-        public static AppDriver Start()
+        /// <summary>Starts the app on a fresh device (its own storage: no member signed in), or again on a device's storage.</summary>
+        public static AppDriver Start(string storage = null)
         {
             TestServer.Start();
             // the previous test's app finishes what it still has in flight, on its own core, before this app replaces it
-            last?.Wait(2000);
-            var storage = Path.Combine(Path.GetTempPath(), "galratro-droid-tests", Guid.NewGuid().ToString("N"));
+            Current?.Wait(2000);
+            storage = storage ?? Path.Combine(Path.GetTempPath(), "galratro-droid-tests", Guid.NewGuid().ToString("N"));
             var d = AppDriver.Start(typeof(galratro.droid.SplashActivity).Assembly, storage);
             d.WaitFor(() => d.Current != null && !(d.Current is galratro.droid.SplashActivity), 20000);
             d.Pump();
-            last = d;
+            Current = d;
             return d;
         }
 

@@ -22,21 +22,21 @@ namespace Galratro.Tests
         [Fact]
         public void TheMoreTabShowsTheProfileTurnsANotificationOffAndLogsOut()
         {
-            var core = Run.SignedIn();
+            var m = Run.Member();
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
             Tab(d, 4);
             Assert.True(d.WaitFor(() => d.Find("btnLogout") != null), d.Show());
 
             d.Select("lvValues", 1);
             Assert.True(d.WaitFor(() => d.Current is MoreFeatureProfileActivity), d.Show());
-            Assert.Equal(core.CurrentUser.Hid, d.Find<TextView>("txtHID").Text);
+            Assert.Equal(m.Hid, d.Find<TextView>("txtHID").Text);
             d.Back();
             Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
             d.Select("lvValues", 3);
             Assert.True(d.WaitFor(() => d.Current is NotifySettingActivity && d.Find("btnSwitch") != null), d.Show());
             d.Check("btnSwitch");
-            Assert.True(d.WaitFor(() => (bool?)TestServer.Store.Get("accounts['" + core.CurrentUser.Account + "'].notification.step") == false), d.Show());
+            Assert.True(d.WaitFor(() => (bool?)TestServer.Store.Get("accounts['" + m.Account + "'].notification.step") == false), d.Show());
             d.Back();
 
             d.Tap("btnLogout");
@@ -47,30 +47,29 @@ namespace Galratro.Tests
         [Fact]
         public void AFamilyMemberIsFollowedByTheirIdFromTheRelationsPage()
         {
-            var other = Run.SignedIn();
-            var core = Run.SignedIn();
-            Run.Call(h => core.setProfile(new System.Collections.Generic.Dictionary<string, object> { { "purpose", "2" } }, h));
+            var other = Run.Member();
+            var m = Run.Member(purpose: "2");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
             Tab(d, 4);
             Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
             d.Select("lvValues", 2);
             Assert.True(d.WaitFor(() => d.Find("btn_add_relation") != null), d.Show());
             d.Tap("btn_add_relation");
             Assert.True(d.WaitFor(() => d.Current is MoreFeaturesAddRelationActivity), d.Show());
-            d.Type("txtHID", other.CurrentUser.Hid);
+            d.Type("txtHID", other.Hid);
             d.Tap("btnOK");
             Assert.True(d.WaitFor(() => d.Current is FollowRelatedActivity && d.Find<ListView>("lv_family").Adapter.Count == 1, 20000), d.Show());
-            Assert.Equal(other.CurrentUser.Hid, (string)TestServer.Store.Get("relations." + core.CurrentUser.Hid + "[0].hid"));
+            Assert.Equal(other.Hid, (string)TestServer.Store.Get("relations." + m.Hid + "[0].hid"));
         }
 
         [Fact]
         public void TheInteractionGroundOpensFromHomeWithTheMessagesFamilySent()
         {
-            var core = Run.SignedIn();
-            TestServer.Store.Add("messages." + core.CurrentUser.Hid, "{ \"id\": \"m1\", \"date_time\": \"2026-12-01T08:00:00Z\", \"fromName\": \"Mum\", \"header\": \"Walk more\", \"body\": \"see you\", \"link\": \"\" }");
+            var m = Run.Member();
+            TestServer.Store.Add("messages." + m.Hid, "{ \"id\": \"m1\", \"date_time\": \"2026-12-01T08:00:00Z\", \"fromName\": \"Mum\", \"header\": \"Walk more\", \"body\": \"see you\", \"link\": \"\" }");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
             Assert.True(d.WaitFor(() => d.Find("btn_MoreMessages") != null), d.Show());
             d.Tap("btn_MoreMessages");
             Assert.True(d.WaitFor(() => d.Current is InteractGroundActivity && d.Show().Contains("Walk more"), 20000), d.Show());
@@ -81,9 +80,9 @@ namespace Galratro.Tests
         {
             TestServer.Store.Put("article_types.DM", "{ \"7\": \"Diet\" }");
             TestServer.Store.Add("articles", "{ \"id\": \"dm7\", \"article_origin\": \"portal\", \"type\": \"DM\", \"sub_type\": \"7\", \"title\": \"Eat greens\", \"content\": \"<p>greens</p>\", \"date_time\": \"2026-12-01T08:00:00Z\" }");
-            var core = Run.SignedIn();
+            var m = Run.Member();
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
             Tab(d, 3);
             Assert.True(d.WaitFor(() => d.Find("btnFavorites") != null), d.Show());
             Row(d, "lvArticles", 0);
@@ -93,7 +92,7 @@ namespace Galratro.Tests
             Row(d, "lvArticles", 0);
             Assert.True(d.WaitFor(() => d.Current is ArticleActivity && d.Find<TextView>("txtTitle").Text == "Eat greens"), d.Show());
             d.Tap("btnLike");
-            Assert.True(d.WaitFor(() => d.Find<TextView>("txtLike").Text == core.lang("Liked")), d.Show());
+            Assert.True(d.WaitFor(() => d.Find<TextView>("txtLike").Text == galratro.droid.ApplicationCore.instance.lang("Liked")), d.Show());
 
             d.Back(); d.Back(); d.Back();
             d.Tap("btnFavorites");

@@ -9,9 +9,9 @@ namespace Galratro.Tests
         [Fact]
         public void AScannedBloodPressureCodeIsSyncedAndTheAppReturnsToTheOverview()
         {
-            var account = Run.SignedIn();
+            var m = Run.Member();
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, account.CurrentUser.Account, "secret123");
+            DroidHost.LogInHome(d, m.Account, "secret123");
 
             ZXingScannerFragment.CodeBeforeCamera = "{\"cmdtype\":\"IBP\",\"date\":\"20240301 080000\",\"systolic\":131,\"diastolic\":85,\"heart\":71}";
             d.Current.StartActivity(typeof(ScannerActivity));

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using galratro.droid;
 using Xunit;
 
@@ -11,21 +13,24 @@ namespace Galratro.Tests
             var d = DroidHost.Start();
             Assert.IsType<LoginActivity>(d.Current);
 
-            var core = Run.SignedIn();
-            DroidHost.LogIn(d, core.CurrentUser.Account, "wrong-password1");
+            var m = Run.Member();
+            DroidHost.LogIn(d, m.Account, "wrong-password1");
             Assert.True(d.WaitFor(() => d.Dialog != null));
             Assert.Contains("wrong", d.Show());
             Assert.IsType<LoginActivity>(d.Current);
         }
 
         [Fact]
-        public void LoggingInWithAProfileOpensTheHomeTabs()
+        public void LoggingInOpensTheHomeTabsAndARestartOpensThemAgainOnTheMembersData()
         {
-            var core = Run.SignedIn();
-            var d = DroidHost.Start();
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            var m = Run.Member();
+            var storage = Path.Combine(Path.GetTempPath(), "galratro-droid-tests", Guid.NewGuid().ToString("N"));
+            DroidHost.LogInHome(DroidHost.Start(storage), m.Account, "secret123");
+
+            var d = DroidHost.Start(storage);
             Assert.IsType<HomeTabActivity>(d.Current);
-            Assert.Equal(Android.Views.ViewStates.Visible, d.Find("viewpager").Visibility);
+            Assert.True(d.WaitFor(() => d.Find("viewpager")?.Visibility == Android.Views.ViewStates.Visible, 20000), d.Show());
+            Assert.Equal(m.Hid, ApplicationCore.instance.CurrentUser.Hid);
         }
     }
 }

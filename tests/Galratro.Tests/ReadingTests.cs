@@ -43,32 +43,10 @@ namespace Galratro.Tests
         }
 
         [Fact]
-        public void TablesAndChartsShowTheRange()
-        {
-            var core = Run.SignedIn();
-            var hid = core.CurrentUser.Hid;
-            seed(hid, "bp", "04", "\"sys\": \"128\", \"dia\": \"82\"");
-            seed(hid, "bp", "05", "\"sys\": \"135\", \"dia\": \"88\"");
-
-            var table = new MeasureValueTableViewModel(core) { Owner = core.CurrentUser };
-            var updated = new ManualResetEventSlim();
-            table.DataUpdated += (s, e) => updated.Set();
-            table.reload(typeof(BloodPressure), Begin, Begin.AddDays(7));
-            Assert.True(updated.Wait(TimeSpan.FromSeconds(20)));
-            Assert.Equal(2, table.values.Count);
-
-            var chart = new BPLineChartViewModel(core) { Begin = Begin, End = Begin.AddDays(7), Duration = Duration.Week };
-            chart.Values = table.values;
-            var canvas = new RecordingCanvas();
-            chart.draw(canvas);
-            Assert.Contains(canvas.Calls, c => c.StartsWith("path 2"));
-        }
-
-        [Fact]
         public void ReadingsEditedAfterAMeasurementAreSynced()
         {
             var core = Run.SignedIn();
-            var reading = new BloodSugar { guid = Guid.NewGuid().ToString(), date_time = DateTime.UtcNow.AddHours(-1), bg = 105, timeSlot = "AC" };
+            var reading = new BloodSugar { guid = Guid.NewGuid().ToString(), date_time = DateTime.UtcNow.AddHours(-1), bg = 105, timeSlot = "AC_B" };
             reading.id = "LOCAL-" + reading.guid;
             Run.Call(h => core.updateValues(new List<object> { reading }, h));
 
@@ -78,36 +56,8 @@ namespace Galratro.Tests
             Assert.Equal("true", local.isSync);
             Assert.Equal((string)stored["id"], local.id);
 
-            Run.Call(h => core.setTimeSlot(local.id, "PC", h));
-            Assert.Equal("PC", (string)TestServer.Store.Get("readings." + core.CurrentUser.Hid + ".bg[0].timeSlot"));
-        }
-
-        [Fact]
-        public void QrCodeReadingsAreImportedAndUploaded()
-        {
-            var core = Run.SignedIn();
-            var result = (IList<MeasureValue>)Run.Call(h => core.setMeasureValueFromJson(
-                "{\"imei\":\"8600\",\"cmdtype\":\"IBP\",\"date\":\"20240105 083000\",\"systolic\":132,\"diastolic\":85,\"heart\":71}", h));
-            Assert.Equal(new[] { "BLOOD_PRESSURE", "PULSE" }, result.Select(v => v.type));
-            Assert.Equal(132, ((BloodPressure)result[0]).sys);
-
-            var zero = (IList<MeasureValue>)Run.Call(h => core.setMeasureValueFromJson("{\"cmdtype\":\"IBP\",\"systolic\":0,\"diastolic\":85,\"heart\":71}", h));
-            Assert.Empty(zero);
-            Assert.True(SpinWait.SpinUntil(() => TestServer.Store.Get("readings." + core.CurrentUser.Hid + ".bp") != null, TimeSpan.FromSeconds(10)));
-        }
-
-        [Fact]
-        public void HealthAnalysisSummarisesTheRange()
-        {
-            var core = Run.SignedIn();
-            var hid = core.CurrentUser.Hid;
-            seed(hid, "bg", "02", "\"bg\": \"95\", \"timeSlot\": \"AC\"");
-            seed(hid, "bg", "03", "\"bg\": \"150\", \"timeSlot\": \"AC\"");
-            var done = new System.Threading.Tasks.TaskCompletionSource<HealthAnalysis>();
-            core.getHealthAnalysis(Begin, Begin.AddDays(7), core.CurrentUser, new AppResultHandler<HealthAnalysis> { Success = r => done.SetResult(r), Fail = e => done.SetException(e) });
-            var analysis = done.Task.Result;
-            Assert.Equal(122.5, analysis.bg_ac.avg);
-            Assert.Equal(50, analysis.bg_ac.high);
+            Run.Call(h => core.setTimeSlot(local.id, "PC_B", h));
+            Assert.Equal("PC_B", (string)TestServer.Store.Get("readings." + core.CurrentUser.Hid + ".bg[0].timeSlot"));
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Threading.Tasks;
 using galratro.application;
+using galratro.droid;
+using Newtonsoft.Json.Linq;
 
 namespace Galratro.Tests
 {
@@ -39,16 +41,29 @@ namespace Galratro.Tests
         }
 
         /// <summary>
-        /// Registers, activates and gives the profile a purpose and target disease, as the first screens do.
+        /// A member on the server (password secret123): registered and activated, and unless purpose is null with the
+        /// purpose and target disease the profile wizard gives.
         /// </summary>
-        public static TestAppCore SignedIn(string account = null, string password = "secret123")
+        public static (string Account, string Hid) Member(string purpose = "0")
         {
-            account = account ?? NewAccount();
-            var core = TestAppCore.Create();
-            Call(h => core.registry(account, password, "Tester", null, h));
-            Call(h => core.validateAccount(TestServer.Store.ActiveKeyOf(account), h));
-            Call(h => core.setProfile(new System.Collections.Generic.Dictionary<string, object> { { "purpose", "0" }, { "targetdisease", "1" }, { "gender", "1" }, { "height", "172" } }, h));
-            return core;
+            var account = NewAccount();
+            var store = TestServer.Store;
+            var t = (string)store.Api("registry", new JObject { ["account"] = account, ["password"] = "secret123", ["nickname"] = "Tester" })["data"]["t"];
+            store.Api("validateAccount", new JObject { ["t"] = t, ["active_key"] = store.ActiveKeyOf(account) });
+            if (purpose != null)
+                store.Api("setProfile", new JObject { ["t"] = t, ["purpose"] = purpose, ["targetdisease"] = "1", ["gender"] = "1", ["height"] = "172" });
+            return (account, store.HidOf(account));
+        }
+
+        /// <summary>
+        /// The app started on a fresh device and its core (005's ApplicationCore) signed in as a new member.
+        /// </summary>
+        public static AppCore SignedIn()
+        {
+            var m = Member();
+            DroidHost.Start();
+            Call(h => ApplicationCore.instance.login(m.Account, "secret123", h));
+            return ApplicationCore.instance;
         }
     }
 }

@@ -22,6 +22,7 @@ namespace Galratro.Tests
                 RemoteServiceRepository.BASE_ADDRESS = _server.BaseAddress;
                 RemoteServiceRepository.CMP_BASE_ADDERSS = _server.BaseAddress;
                 RemoteServiceRepository.WIDGET_API = _server.WidgetAddress;
+                _server.Store.Put("cmp_secrets", @"{ ""YOUR_CMP_APP_ID"": ""YOUR_CMP_APP_SECRET"" }");
                 _server.Store.Put("initial", @"{
                     ""family_appellationAry"": { ""1"": ""父親"", ""2"": ""母親"" },
                     ""devices"": [
