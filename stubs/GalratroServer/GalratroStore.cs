@@ -717,13 +717,14 @@ namespace GalratroServer
             {
                 result[member.Key] = readings(hid, member.Value).OrderByDescending(r => date((string)r["date_time"])).FirstOrDefault();
             }
-            // The app shows the overview's off fat, BMR and muscle ratio from its BMI reading (HealthOverviewStatusViewModel),
-            // as a body scale measures them together: the BMI reading answered carries the latest of each the store holds.
+            // The app shows the overview's off fat, BMR and muscle ratio from its BMI reading (HealthOverviewStatusViewModel;
+            // a body scale measures them together), read by the BMI's own names: the BMI reading answered carries the
+            // latest of each the store holds.
             if (result["bmidata"] is JObject bmi)
             {
                 result["bmidata"] = bmi = (JObject)bmi.DeepClone();
-                foreach (var part in new[] { "offfatdata.offFat", "bmrdata.bmr", "muscleratiodata.muscle_ratio" })
-                    bmi[part.Split('.')[1]] = bmi[part.Split('.')[1]] ?? result.SelectToken(part);
+                foreach (var (from, name) in new[] { ("offfatdata.offFat", "offFat"), ("bmrdata.bmr", "bmr"), ("muscleratiodata.muscle_ratio", "muscleRatio") })
+                    if (bmi[name] == null && result.SelectToken(from) != null) bmi[name] = result.SelectToken(from);
             }
             return result;
         }

@@ -9,7 +9,7 @@ namespace Galratro.Tests
     public class DroidBindingTests
     {
         [Fact]
-        public void AnNbIotMeterChosenFromTheMeasuringDevicesIsBoundByItsScannedSerial()
+        public void TheMeasuringDevicesOpenTheirBindingScreensAndAnNbIotMeterIsBoundByItsScannedSerial()
         {
             var m = Run.Member();
             TestServer.Store.Put("sims.IMEI-9", "\"0912000999\"");
@@ -20,6 +20,10 @@ namespace Galratro.Tests
             ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 4;
             d.WaitFor(() => d.Find("btnDeviceMeasure") != null, 20000);
             d.Tap("btnDeviceMeasure");
+            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 2, 20000), d.Show());
+            d.Select("listDevices", 0);
+            Assert.True(d.WaitFor(() => d.Current is BindForaBleDeviceActivity, 20000), d.Show());
+            d.Back();
             Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 2, 20000), d.Show());
             d.Select("listDevices", 1);
             Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity), d.Show());

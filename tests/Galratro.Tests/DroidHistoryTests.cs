@@ -15,7 +15,7 @@ namespace Galratro.Tests
             TestServer.Store.Add("readings." + hid + "." + kind, "{ \"id\": \"" + id + "\", \"guid\": \"g-" + id + "\", \"date_time\": \"" + t.ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", " + fields + " }");
         }
 
-        /// <summary>Signs in a member with two blood pressure readings (150/95, 120/80) of this hour, a pulse and a blood sugar, and opens the overview tab.</summary>
+        /// <summary>Signs in a member with two blood pressure readings (150/95, 120/80) of this hour, a pulse, a blood sugar, a BMI and a muscle ratio, and opens the overview tab.</summary>
         static AndroidHost.AppDriver OverviewOfMemberWithReadings()
         {
             var m = Run.Member();
@@ -24,7 +24,9 @@ namespace Galratro.Tests
             seed(hid, "bp", now, "\"sys\": \"150\", \"dia\": \"95\"");
             seed(hid, "bp", now.AddMinutes(-5), "\"sys\": \"120\", \"dia\": \"80\"");
             seed(hid, "pulse", now, "\"pulse\": \"72\"");
-            seed(hid, "bg", now, "\"bg\": \"140\", \"timeSlot\": \"AC\"");
+            seed(hid, "bg", now, "\"bg\": \"140\", \"timeSlot\": \"AC_B\"");
+            seed(hid, "bmi", now, "\"bmi\": \"24.2\", \"weight\": \"70\"");
+            seed(hid, "muscle_ratio", now, "\"muscle_ratio\": \"31.5\"");
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, m.Account, "secret123");
             ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 1;
@@ -48,6 +50,7 @@ namespace Galratro.Tests
         {
             var d = OverviewOfMemberWithReadings();
             Assert.Matches("\"mmHg\" \"150\" \"95\"", d.Show());
+            Assert.Contains("\"31.5\"", d.Show());
             OpenBloodPressureWeek(d);
             Assert.Equal("88", d.Find<TextView>("lblOverallDIA").Text);
             Assert.Equal("150", d.Find<TextView>("txtSysMaxValue").Text);
@@ -69,20 +72,23 @@ namespace Galratro.Tests
         }
 
         [Fact]
-        public void HealthAnalysisShowsTheMeanSystolicOfTheMonthsReadings()
+        public void HealthAnalysisShowsTheMeansOfTheMonthsSystolicAndBeforeMealBloodSugar()
         {
             var m = Run.Member();
             var hid = m.Hid;
             seed(hid, "bp", DateTime.UtcNow.AddDays(-2), "\"sys\": \"150\", \"dia\": \"95\"");
             seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
+            seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"95\", \"timeSlot\": \"AC_B\"");
+            seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"150\", \"timeSlot\": \"PC_L\"");
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, m.Account, "secret123");
 
             d.Current.StartActivity(new Android.Content.Intent(d.Current, typeof(HealthAnalysisActivity)).PutExtra(HealthAnalysisActivity.OWNER_HID, hid));
             Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;
             all = v => new[] { v }.Concat(v is Android.Views.ViewGroup g ? g.Children.SelectMany(all) : Enumerable.Empty<Android.Views.View>());
-            Func<HealthAnalysisContentView> systolic = () => d.Current is HealthAnalysisActivity ? all(d.Current.ContentRoot).OfType<BPHealthAnalysisViewPager>().SelectMany(all).OfType<HealthAnalysisContentView>().FirstOrDefault() : null;
-            Assert.True(d.WaitFor(() => systolic()?.Mean == "140", 20000), d.Show());
+            // the first page of each pager: the mean systolic, the mean blood sugar before meals
+            Func<bool, HealthAnalysisContentView> first = bp => d.Current is HealthAnalysisActivity ? all(d.Current.ContentRoot).OfType<BGHealthAnalysisViewPager>().Where(p => p is BPHealthAnalysisViewPager == bp).SelectMany(all).OfType<HealthAnalysisContentView>().FirstOrDefault() : null;
+            Assert.True(d.WaitFor(() => first(true)?.Mean == "140" && first(false)?.Mean == "95", 20000), d.Show());
         }
     }
 }

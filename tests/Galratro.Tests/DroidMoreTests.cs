@@ -64,6 +64,31 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void ThePurposeChangedToFollowBothLeadsThroughItsPagesToTheFamilyMemberFollowedAndIsStored()
+        {
+            var other = Run.Member();
+            var m = Run.Member();
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            Tab(d, 4);
+            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
+            d.Select("lvValues", 1);
+            Assert.True(d.WaitFor(() => d.Current is MoreFeatureProfileActivity), d.Show());
+            d.Tap("btnTargetdisease");
+            Assert.True(d.WaitFor(() => d.Current is MoreFeatureSetPurposeActivity && d.Find("radioButtonFollowBoth") != null), d.Show());
+            d.Check("radioButtonFollowBoth");
+            d.Tap("btnNext");
+            Assert.True(d.WaitFor(() => d.Find("radioButtonWeight") != null), d.Show());
+            d.Check("radioButtonWeight");
+            d.Tap("btnNext");
+            Assert.True(d.WaitFor(() => d.Find("txtFamilyTrackCode") != null), d.Show());
+            d.Type("txtFamilyTrackCode", other.Hid);
+            d.Tap("btnNext");
+            Assert.True(d.WaitFor(() => (string)TestServer.Store.Get("accounts['" + m.Account + "'].profile.purpose") == "2", 20000), d.Show());
+            Assert.Equal(other.Hid, (string)TestServer.Store.Get("relations." + m.Hid + "[0].hid"));
+        }
+
+        [Fact]
         public void TheInteractionGroundOpensFromHomeWithTheMessagesFamilySent()
         {
             var m = Run.Member();
