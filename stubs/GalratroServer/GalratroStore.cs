@@ -540,6 +540,8 @@ namespace GalratroServer
             if (accounts()[account] != null)
                 throw new ApiError("409", "The account exists already.");
             var token = Guid.NewGuid().ToString("N");
+            // a new member's id goes on past the ids of seeded members
+            while (accountByHid("h" + _nextId) != null) _nextId++;
             accounts()[account] = new JObject
             {
                 ["password"] = p["password"],
