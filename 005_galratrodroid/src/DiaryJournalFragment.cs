@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Support.V7.Widget;
@@ -69,10 +70,11 @@ namespace galratro.droid
 			model.Dispose();
 		}
 
-		/// <summary>Adds the diaries, each month's led by its header row (the list adapter reads the row before each entry).</summary>
+		/// <summary>Adds the diaries, each month's led by its header row (the list adapter reads the row before each entry); the
+		/// journal's stand-ins for members with no diary yet (no id) are no rows.</summary>
 		internal static void AddByMonth(IList<DiaryListItem> source, IEnumerable<HealthDiary> diaries, AppCore core)
 		{
-			foreach (var diary in diaries)
+			foreach (var diary in diaries.Where(d => !string.IsNullOrEmpty(d.diary_id)))
 			{
 				var title = string.Format(core.lang("HEALTH_DIARY_DATE_FORMAT"), diary.local_date_time.Year, diary.local_date_time.Month);
 				if (source.Count == 0 || source[source.Count - 1].SectionTitle != title)

@@ -16,6 +16,10 @@ namespace Galratro.Tests
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, m.Account, "secret123");
 
+            // the diary tab of a member with no diary yet lists none
+            ((Android.Widget.TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 2;
+            Assert.True(d.WaitFor(() => d.Find("txtDiaryListEmpty")?.Visibility == Android.Views.ViewStates.Visible, 20000), d.Show());
+            if (d.Dialog != null) d.Tap("negative");
             d.Current.StartActivity(typeof(DiaryNewEditActivity));
             Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtDietComment") != null));
             d.Tap("btnSave");
