@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using galratro.application;
 using galratro.domain;
 using Xunit;
@@ -27,31 +26,25 @@ namespace Galratro.Tests
             Assert.Contains("/oauth/xiaomi", core.getXiaomiConfirmUrl(new AppResultHandler()));
         }
 
-        [Fact]
-        public void NbIotMeterChecksItsCarrierSimCard()
+        /// <summary>The NB-IoT meter's SIM check (its success is walked through the binding screen) refuses a card the
+        /// carrier reports not active and a meter whose SIM is not on file.</summary>
+        [Theory]
+        [InlineData("IMEI-7", "5")]
+        [InlineData("IMEI-7", "1")]
+        [InlineData("IMEI-NONE", "3")]
+        public void NbIotSimCheckRefusesAnInactiveOrUnknownCard(string meter, string lifecycle)
         {
             var core = Run.SignedIn();
             Run.Call(h => core.init(h));
             TestServer.Store.Put("sims.IMEI-7", "\"0912000777\"");
-            TestServer.Store.Put("cards.0912000777", "{ \"info\": { \"MSISDN\": \"0912000777\", \"LIFECYCLE\": 3 }, \"gprs\": { \"MSISDN\": \"0912000777\", \"FLOW_USAGE\": 1.5, \"OFFER_FLOW\": 30 } }");
+            TestServer.Store.Put("cards.0912000777", "{ \"info\": { \"MSISDN\": \"0912000777\", \"LIFECYCLE\": " + lifecycle + " }, \"gprs\": { \"MSISDN\": \"0912000777\", \"FLOW_USAGE\": 1.5, \"OFFER_FLOW\": 30 } }");
             var model = new BindNBIOTViewModel(core, DeviceIdentifier.FORA_NB_IOT);
-            var done = new ManualResetEventSlim();
-            GprsUsageInfo usage = null;
-            bool failed = false;
-            model.CheckCMPSuccessful = (s, info) => { usage = info; done.Set(); };
-            model.CheckCMPFail = (s, message) => { failed = true; done.Set(); };
+            var refused = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            model.CheckCMPSuccessful = (s, info) => refused.TrySetResult(false);
+            model.CheckCMPFail = (s, message) => refused.TrySetResult(true);
 
-            model.CheckCMP("IMEI-7");
-            Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
-            Assert.Equal(30, usage.OfferFlow);
-            Assert.Equal(3, usage.Status);
-            Assert.False(failed);
-
-            TestServer.Store.Put("cards.0912000777.info.LIFECYCLE", "5");
-            done.Reset();
-            model.CheckCMP("IMEI-7");
-            Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
-            Assert.True(failed);
+            model.CheckCMP(meter);
+            Assert.True(refused.Task.Wait(TimeSpan.FromSeconds(20)) && refused.Task.Result);
         }
 
         [Fact]
