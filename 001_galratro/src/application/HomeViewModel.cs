@@ -188,14 +188,10 @@ namespace galratro.application
             {
                 Success = (result) =>
                 {
-                    // OnResume and a refresh fetch at once: each answer refills the list whole, one at a
-                    // time; two refills that interleave showed a message twice.
-                    lock (this.Messages) {
                     this.Messages.Clear();
                     foreach (var message in (IList<HealthMessage>)result)
                     {
                         this.Messages.Add(message);
-                    }
                     }
                     // Loading is cleared here only for Family users; for other purposes IsLoading
                     // stays true after success.
