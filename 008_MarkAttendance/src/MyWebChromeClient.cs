@@ -21,6 +21,9 @@ namespace Mark_Attendance
 {
     internal class MyWebChromeClient : WebChromeClient
     {
+        // The page stores times as dd-MM-yyyy HH:mm:ss: the reports read them day first, whatever the device's culture.
+        private static readonly System.Globalization.DateTimeFormatInfo StoredDates = new System.Globalization.DateTimeFormatInfo { ShortDatePattern = "dd-MM-yyyy" };
+
         public override bool OnJsAlert(WebView view, string url, string message, JsResult result)
         {
             Intent current = new Intent(view.Context, typeof(MainActivity));
@@ -232,7 +235,7 @@ namespace Mark_Attendance
                         {
                             foreach (DisplayDataModel d in olist)
                             {
-                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
                             }
                         }
                         GetHtmlString = GetHtmlString + "</table>";
@@ -265,7 +268,7 @@ namespace Mark_Attendance
                         {
                             foreach (DisplayDataModel d in olist)
                             {
-                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
                             }
                         }
                         GetHtmlString = GetHtmlString + "</table>";

@@ -4,7 +4,7 @@ namespace Mark_Attendance
 {
     public class UserModel
     {
-        [PrimaryKey, AutoIncrement]
+        [PrimaryKey]
         public int srno { get; set; }
         public string EmpCode { get; set; }
         public string EmpName { get; set; }

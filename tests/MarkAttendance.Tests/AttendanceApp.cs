@@ -25,8 +25,8 @@ namespace MarkAttendance.Tests
             // the app keeps its SQLite file in LocalApplicationData: point it into this run's storage
             Directory.CreateDirectory(Path.Combine(Storage, "appdata"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Storage, "appdata"));
-            // the device's locale (dates as dd-MM-yyyy)
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-IN");
+            // a device whose culture reads dates month first (the page stores them day first)
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
             Smtp.Start();
             Server.MailSender.Port = Smtp.Port;
             Server.Users.Add(new ServerUser { srno = 7, EmpCode = "E7", EmpName = "Ann Rao", Designation = "Clerk", Empmailid = "ann@example.com", Password = "secret", UserStatus = "Active", emp_stat = "1", OrginasationID = 3, PhotoFile = "", MobileNo = "9000000000" });
@@ -56,17 +56,18 @@ namespace MarkAttendance.Tests
 
         public static string Today => DateTime.Now.ToString("dd-MM-yyyy", CultureInfo.InvariantCulture);
 
-        public string CheckIn(string remarks)
+        public string CheckIn(string remarks, string day = null)
         {
-            string t = Today + " 09:00:00";
-            return Send("SaveAttendanceData,{\"StaffCode=1&OrginasationID=3&AttendDate=" + Today + "&Intime=" + t + "&StartTime=" + t + "&EndTime=" + t
+            day = day ?? Today;
+            string t = day + " 09:00:00";
+            return Send("SaveAttendanceData,{\"StaffCode=7&OrginasationID=3&AttendDate=" + day + "&Intime=" + t + "&StartTime=" + t + "&EndTime=" + t
                 + "&LocationRemarksIn=" + remarks + "&AddressIn=MG Road&LongIn=77.59&LatIn=12.97&UnqiueId=1-" + Guid.NewGuid().ToString("N") + "\"}", "SaveAttendanceDataTab1");
         }
 
         public string CheckOut(string remarks)
         {
             string t = Today + " 18:00:00";
-            return Send("SaveAttendanceData,{\"StaffCode=1&OrginasationID=3&AttendDate=" + Today + "&OutTime=" + t + "&EndTime=" + t
+            return Send("SaveAttendanceData,{\"StaffCode=7&OrginasationID=3&AttendDate=" + Today + "&OutTime=" + t + "&EndTime=" + t
                 + "&LocationRemarksOut=" + remarks + "&AddressOut=MG Road&LongOut=77.59&LatOut=12.97\"}", "SaveAttendanceDataTab1");
         }
 

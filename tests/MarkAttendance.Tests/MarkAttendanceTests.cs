@@ -17,7 +17,7 @@ namespace MarkAttendance.Tests
             {
                 Assert.Equal("ValidatedSignIn('False');", app.Send("ValidatingSignIn,ann@example.com,wrong", "ValidatedSignIn"));
                 app.SignIn();
-                Assert.Equal("GetAllVariables('E7','Ann Rao','ann@example.com','Clerk','','9000000000','1','3','False');", app.Send("AllVariables", "GetAllVariables"));
+                Assert.Equal("GetAllVariables('E7','Ann Rao','ann@example.com','Clerk','','9000000000','7','3','False');", app.Send("AllVariables", "GetAllVariables"));
             }
         }
 
@@ -85,6 +85,7 @@ namespace MarkAttendance.Tests
                 app.Send("ExportData,Home", "GotoHome");
 
                 Assert.Single(app.Server.Attendance);
+                Assert.Equal("7", app.Server.Attendance[0]["StaffCode"]);
                 Assert.Equal("Office", app.Server.Attendance[0]["LocationRemarksIn"]);
                 Assert.Equal("Home", app.Server.Attendance[0]["LocationRemarksOut"]);
                 Assert.Equal(AttendanceApp.Today.Substring(6) + "-" + AttendanceApp.Today.Substring(3, 2) + "-" + AttendanceApp.Today.Substring(0, 2), app.Server.Attendance[0]["AttendDate"]);
@@ -97,12 +98,11 @@ namespace MarkAttendance.Tests
             using (AttendanceApp app = new AttendanceApp())
             {
                 app.SignIn();
-                app.CheckIn("Office");
-                app.CheckOut("Home");
-                string month = AttendanceApp.Today.Substring(3, 2), year = AttendanceApp.Today.Substring(6);
-                app.Driver.Alert("DownloadAttendance,1," + month + "," + year + ",March,ann@example.com,E7,Ann Rao");
+                // a day after the 12th, which a month-first culture cannot read
+                app.CheckIn("Office", "13-12-2026");
+                app.Driver.Alert("DownloadAttendance,7,12,2026,December,ann@example.com,E7,Ann Rao");
 
-                string pdf = Path.Combine(app.Storage, "sdcard", "Download", "Attendance_E7_March_" + year + ".pdf");
+                string pdf = Path.Combine(app.Storage, "sdcard", "Download", "Attendance_E7_December_2026.pdf");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.Toasts.Any(t => t.Contains(pdf))));
                 Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
             }
@@ -114,13 +114,12 @@ namespace MarkAttendance.Tests
             using (AttendanceApp app = new AttendanceApp())
             {
                 app.SignIn();
-                app.CheckIn("Office");
-                string month = AttendanceApp.Today.Substring(3, 2), year = AttendanceApp.Today.Substring(6);
-                string message = "SendMailAttendance,1," + month + "," + year + ",March,boss@example.com,E7,Ann Rao";
+                app.CheckIn("Office", "13-12-2026");
+                string message = "SendMailAttendance,7,12,2026,December,boss@example.com,E7,Ann Rao";
 
                 Assert.Equal("SendmailStatus('True');", app.Send(message, "SendmailStatus"));
                 Assert.Equal("boss@example.com", Assert.Single(app.Smtp.Mails).To.Single());
-                Assert.Contains("Attendance_E7_March_" + year + ".pdf", app.Smtp.Mails[0].Data);
+                Assert.Contains("Attendance_E7_December_2026.pdf", app.Smtp.Mails[0].Data);
 
                 app.Smtp.Dispose();
                 Assert.Equal("SendmailStatus('False');", app.Send(message, "SendmailStatus"));
