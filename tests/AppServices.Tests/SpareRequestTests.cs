@@ -30,6 +30,12 @@ namespace AppServices.Tests
                 Assert.IsType<ListSpareRequestActivity>(app.Driver.Current);
                 IListAdapter names = app.Driver.Find<AutoCompleteTextView>("txtWareNameSpareRequest").Adapter;
                 Assert.Equal("Bolt M8", names.GetItem(0).ToString());
+
+                // back leads to one main menu, and back from it leaves the app
+                app.Driver.Back();
+                Assert.IsType<MainMenuActivity>(app.Driver.Current);
+                app.Driver.Back();
+                Assert.True(app.Driver.IsClosed);
             }
         }
 

@@ -58,6 +58,8 @@ namespace AppServices.Activities
             spareRequest.PutExtra("NxCodeToApp", NxCode);
             spareRequest.PutExtra("CnCodeToApp", CnCode);
             StartActivity(spareRequest);
+            // the request screen's back starts a new main menu: this one closes
+            Finish();
         }
     }
 }
