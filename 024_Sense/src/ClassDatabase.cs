@@ -12,7 +12,7 @@ using static Android.Icu.Text.CaseMap;
 namespace Sense
 {
     // ClassDbField stands twice: the fuller copy in ClassDbField.cs is the one built, this one stays out.
-#if SENSE_CLASSDATABASE_DBFIELD
+#if false
     public class ClassDbField
     {
         private string name;
@@ -613,10 +613,8 @@ namespace Sense
                 // Loop over the DataTable and insert the rows into the database            
                 foreach (DataRow row in GlobalsDb.mydataset.Tables[TableName].Rows)
                 {
-                    // Parameters are filled by position from each row, so the row columns must
-                    // follow the Fields order.
                     for (int f = 0; f < Fields.Length; f++)
-                        insertCommand.Parameters["@" + Fields[f].Name].Value = row[f];
+                        insertCommand.Parameters["@" + Fields[f].Name].Value = row[Fields[f].Name];
                     insertCommand.ExecuteNonQuery();
                 }
 
@@ -703,26 +701,24 @@ namespace Sense
                 {
                     if (Fields[f].Type == ValidationType.Text)
                     {
-                        // Columns are filled by position, so the Fields order must match the
-                        // column order in the loaded table.
                         if (Fields[f].strVal == null)
-                            dr[f] = DBNull.Value;
+                            dr[Fields[f].Name] = DBNull.Value;
                         else
-                            dr[f] = Fields[f].GetNoSpacesValue();
+                            dr[Fields[f].Name] = Fields[f].GetNoSpacesValue();
                     }
                     if (Fields[f].Type == ValidationType.Numeric)
                     {
                         if (!Fields[f].lVal.HasValue)
-                            dr[f] = DBNull.Value;
+                            dr[Fields[f].Name] = DBNull.Value;
                         else
-                            dr[f] = Fields[f].lVal;
+                            dr[Fields[f].Name] = Fields[f].lVal;
                     }
                     if (Fields[f].Type == ValidationType.DateTime)
                     {
                         if (!Fields[f].dtVal.HasValue)
-                            dr[f] = DBNull.Value;
+                            dr[Fields[f].Name] = DBNull.Value;
                         else
-                           dr[f] = Fields[f].dtVal;
+                           dr[Fields[f].Name] = Fields[f].dtVal;
                     }
                 }
 
@@ -835,24 +831,24 @@ namespace Sense
                     {
                         if (Fields[f].Type == ValidationType.Text)
                         {
-                            if (dr[f] == DBNull.Value)
+                            if (dr[Fields[f].Name] == DBNull.Value)
                                 Fields[f].strVal = null;
                             else
-                                Fields[f].strVal = dr[f].ToString();
+                                Fields[f].strVal = dr[Fields[f].Name].ToString();
                         }
                         if (Fields[f].Type == ValidationType.Numeric)
                         {
-                            if (dr[f] == DBNull.Value)
+                            if (dr[Fields[f].Name] == DBNull.Value)
                                 Fields[f].lVal = null;
                             else
-                                Fields[f].lVal = Int64.Parse(dr[f].ToString());
+                                Fields[f].lVal = Int64.Parse(dr[Fields[f].Name].ToString());
                         }
                         if (Fields[f].Type == ValidationType.DateTime)
                         {
-                            if (dr[f] == DBNull.Value)
+                            if (dr[Fields[f].Name] == DBNull.Value)
                                 Fields[f].dtVal = null;
                             else
-                                Fields[f].dtVal = DateTime.Parse(dr[f].ToString());
+                                Fields[f].dtVal = DateTime.Parse(dr[Fields[f].Name].ToString());
                         }
                     }
                 }
@@ -913,28 +909,28 @@ namespace Sense
                         if (Fields[f].Type == ValidationType.Text)
                         {
                             field = new ClassDbField(Fields[f].Name, Fields[f].Type, Fields[f].Length, Fields[f].Flags);
-                            if (dr[f] == DBNull.Value)
+                            if (dr[Fields[f].Name] == DBNull.Value)
                                 field.strVal = null;
                             else
-                                field.strVal = dr[f].ToString();
+                                field.strVal = dr[Fields[f].Name].ToString();
                             return field;
                         }
                         if (Fields[f].Type == ValidationType.Numeric)
                         {
                             field = new ClassDbField(Fields[f].Name, Fields[f].Type, Fields[f].Before, Fields[f].After, Fields[f].Flags);
-                            if (dr[f] == DBNull.Value)
+                            if (dr[Fields[f].Name] == DBNull.Value)
                                 field.lVal = null;
                             else
-                                field.lVal = Int64.Parse(dr[f].ToString());
+                                field.lVal = Int64.Parse(dr[Fields[f].Name].ToString());
                             return field;
                         }
                         if (Fields[f].Type == ValidationType.DateTime)
                         {
                             field = new ClassDbField(Fields[f].Name, Fields[f].Type, Fields[f].Flags);
-                            if (dr[f] == DBNull.Value)
+                            if (dr[Fields[f].Name] == DBNull.Value)
                                 field.dtVal = null;
                             else
-                                field.dtVal = DateTime.Parse(dr[f].ToString());
+                                field.dtVal = DateTime.Parse(dr[Fields[f].Name].ToString());
                             return field;
                         }
                     }

@@ -53,14 +53,34 @@ namespace Sense.Tests
         }
 
         [Fact]
-        public void Database_IsOpenedOnTheDeviceStorage_AndTakesAColumn()
+        public void Database_IsOpenedOnTheDeviceStorage_AndADatasetUsesAnAddedColumnByName()
         {
             using (ExampleRun run = new ExampleRun())
             {
                 Assert.True(run.App.DbOk);
                 Assert.True(File.Exists(Path.Combine(run.Storage, "sdcard", "Ixrira", "SenseExample.db3")));
-                Assert.True(ClassDbAppBase.AddColumn("Customer", "City", "NVARCHAR(20)"));
-                Assert.False(ClassDbAppBase.AddColumn("Customer", "City", "NVARCHAR(20)"));
+                ClassDbField name = new ClassDbField("Name", ValidationType.Text, 20, 0), qty = new ClassDbField("Qty", ValidationType.Numeric, 4, 0, 0);
+                ClassDbDataset ds = new ClassDbDataset { TableName = "VerifyItem", Fields = new[] { name, qty } };
+                ds.Reset(null);
+                name.strVal = "Valve";
+                qty.lVal = 3;
+                ds.SaveDs();
+                Assert.True(ClassDbAppBase.AddColumn("VerifyItem", "Note", "NVARCHAR(30)"));
+                Assert.False(ClassDbAppBase.AddColumn("VerifyItem", "Note", "NVARCHAR(30)"));
+
+                // the added column lands after identity_id
+                ds = new ClassDbDataset { TableName = "VerifyItem", Fields = new[] { name, qty, new ClassDbField("Note", ValidationType.Text, 30, 0) } };
+                ds.Reset(null);
+                ds.Read();
+                Assert.Null(ds.Field("Note").strVal);
+                ds.Field("Note").strVal = "fresh";
+                ds.SaveDs();
+                ds.Reset(null);
+                Assert.Equal("fresh", ds.Load("Note").strVal);
+                ds.ClearTable(null);
+                ds.Insert();   // writes the loaded rows back
+                ds.Read();
+                Assert.Equal(("Valve", 3L, "fresh"), (name.strVal, qty.lVal, ds.Field("Note").strVal));
             }
         }
 
