@@ -9,77 +9,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using System.Threading;
+using StandInServers;
 
 namespace AppServicesServer
 {
-    public class MessagingServer : IDisposable
+    public class MessagingServer : LocalHttpServer<MessagingServer>
     {
-        private HttpListener listener;
-        private readonly object gate = new object();
         private int lastMxCode;
 
         public List<JsonObject> Messages { get; } = new List<JsonObject>();
         public Dictionary<string, byte[]> Files { get; } = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
-        public int Port { get; private set; }
-        public string BaseAddress => "http://127.0.0.1:" + Port + "/";
 
-        public MessagingServer Start(int port = 0)
-        {
-            Port = port != 0 ? port : FreePort();
-            listener = new HttpListener();
-            listener.Prefixes.Add(BaseAddress);
-            listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-            return this;
-        }
-
-        public static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        private void Serve()
-        {
-            while (listener != null && listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = listener.GetContext(); }
-                catch (Exception) { return; }
-                try
-                {
-                    MemoryStream body = new MemoryStream();
-                    ctx.Request.InputStream.CopyTo(body);
-                    int status;
-                    byte[] answer;
-                    lock (gate)
-                    {
-                        answer = Answer(ctx.Request.HttpMethod, ctx.Request.Url.AbsolutePath, ctx.Request.QueryString, body.ToArray(), out status);
-                    }
-                    ctx.Response.StatusCode = status;
-                    if (answer != null)
-                    {
-                        ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-                    }
-                    ctx.Response.Close();
-                }
-                catch (Exception)
-                {
-                    try { ctx.Response.Abort(); } catch (Exception) { }
-                }
-            }
-        }
-
-        private byte[] Answer(string verb, string path, System.Collections.Specialized.NameValueCollection query, byte[] body, out int status)
+        protected override byte[] Answer(string verb, string path, System.Collections.Specialized.NameValueCollection query, byte[] body, out int status)
         {
             status = 200;
             if (verb == "GET" && path.Equals("/api/Ping", StringComparison.OrdinalIgnoreCase))
@@ -124,16 +68,6 @@ namespace AppServicesServer
             }
             status = 404;
             return null;
-        }
-
-        public void Dispose()
-        {
-            HttpListener l = listener;
-            listener = null;
-            if (l != null)
-            {
-                try { l.Stop(); l.Close(); } catch (Exception) { }
-            }
         }
     }
 }
