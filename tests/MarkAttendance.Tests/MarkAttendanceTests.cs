@@ -15,45 +15,28 @@ namespace MarkAttendance.Tests
         {
             using (AttendanceApp app = new AttendanceApp())
             {
+                Assert.Equal("UserExists('False');", app.Send("CheckUser", "UserExists"));
                 Assert.Equal("ValidatedSignIn('False');", app.Send("ValidatingSignIn,ann@example.com,wrong", "ValidatedSignIn"));
                 app.SignIn();
+                Assert.Equal("UserExists('True');", app.Send("CheckUser", "UserExists"));
                 Assert.Equal("GetAllVariables('E7','Ann Rao','ann@example.com','Clerk','','9000000000','7','3','False');", app.Send("AllVariables", "GetAllVariables"));
             }
         }
 
         [Fact]
-        public void CheckUser_TellsWhetherAUserIsStored()
-        {
-            using (AttendanceApp app = new AttendanceApp())
-            {
-                Assert.Equal("UserExists('False');", app.Send("CheckUser", "UserExists"));
-                app.SignIn();
-                Assert.Equal("UserExists('True');", app.Send("CheckUser", "UserExists"));
-            }
-        }
-
-        [Fact]
-        public void CheckGps_WithAPosition_SendsPositionAndAddress()
-        {
-            using (AttendanceApp app = new AttendanceApp())
-            {
-                ((GeolocatorImplementation)CrossGeolocator.Current).DeviceFix = new Position(12.97, 77.59);
-                Address place = new Address(new Java.Util.Locale("en", "IN")) { Latitude = 12.9701, Longitude = 77.5901 };
-                place.SetAddressLine(0, "MG Road, Bengaluru");
-                lock (Geocoder.KnownPlaces) Geocoder.KnownPlaces.Add(place);
-
-                Assert.Equal("GPSStatus('True','12.97','77.59','MG Road, Bengaluru');", app.Send("checkgps", "GPSStatus"));
-            }
-        }
-
-        [Fact]
-        public void CheckGps_WithoutGps_AsksToTurnOnLocation()
+        public void CheckGps_WithoutGpsAsksToTurnOnLocation_WithAPositionSendsItAndTheAddress()
         {
             using (AttendanceApp app = new AttendanceApp())
             {
                 app.Driver.Alert("checkgps");
                 Assert.Contains("Please Turn On location", app.Driver.Show());
                 Assert.DoesNotContain(app.Page.JavaScriptCalls, c => c.StartsWith("GPSStatus("));
+
+                ((GeolocatorImplementation)CrossGeolocator.Current).DeviceFix = new Position(12.97, 77.59);
+                Address place = new Address(new Java.Util.Locale("en", "IN")) { Latitude = 12.9701, Longitude = 77.5901 };
+                place.SetAddressLine(0, "MG Road, Bengaluru");
+                lock (Geocoder.KnownPlaces) Geocoder.KnownPlaces.Add(place);
+                Assert.Equal("GPSStatus('True','12.97','77.59','MG Road, Bengaluru');", app.Send("checkgps", "GPSStatus"));
             }
         }
 
