@@ -11,8 +11,6 @@ namespace Plugin.Calendars.Abstractions
 
         public bool CanEditCalendar { get; set; }
 
-        public string AccountName { get; set; }
-
         internal Calendar Copy() => (Calendar)MemberwiseClone();
     }
 }

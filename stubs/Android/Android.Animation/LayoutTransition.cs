@@ -4,7 +4,5 @@ namespace Android.Animation
     public class LayoutTransition : Java.Lang.Object
     {
         public const int Changing = 4;
-        public void EnableTransitionType(int transitionType) { }
-        public void DisableTransitionType(int transitionType) { }
     }
 }

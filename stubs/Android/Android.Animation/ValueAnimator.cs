@@ -34,7 +34,6 @@ namespace Android.Animation
         public void SetEvaluator(ITypeEvaluator value) => evaluator = value;
         public void SetInterpolator(ITimeInterpolator value) => Interpolator = value;
         public void AddUpdateListener(IAnimatorUpdateListener listener) => listeners.Add(listener);
-        public void RemoveAllUpdateListeners() => listeners.Clear();
 
         public void SetCurrentFraction(float fraction)
         {

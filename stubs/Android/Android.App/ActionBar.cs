@@ -14,12 +14,8 @@ namespace Android.App
         public void SetTitle(int resId) { }
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
         public void SetHomeButtonEnabled(bool enabled) { }
-        public void SetDisplayShowHomeEnabled(bool showHome) { }
         public void SetDisplayShowTitleEnabled(bool showTitle) { }
-        public void SetDisplayShowCustomEnabled(bool showCustom) { }
         public void SetIcon(int resId) { }
-        public void SetLogo(int resId) { }
-        public void SetHomeAsUpIndicator(int resId) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
         public void SetElevation(float e) { }
     }

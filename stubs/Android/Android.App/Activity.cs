@@ -118,7 +118,6 @@ namespace Android.App
         public virtual bool OnTouchEvent(MotionEvent e) => false;
         public virtual bool DispatchTouchEvent(MotionEvent e) => OnTouchEvent(e);
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults) { }
-        public virtual void OnAttachedToWindow() { }
 
         // ---- options menu ----
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
@@ -127,10 +126,6 @@ namespace Android.App
         public virtual bool OnMenuItemSelected(int featureId, IMenuItem item) => OnOptionsItemSelected(item);
         public virtual void InvalidateOptionsMenu() => optionsMenu = null;
         public virtual MenuInflater MenuInflater => new MenuInflater(this);
-        public void OpenOptionsMenu() { }
-        public virtual void OnCreateContextMenu(IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo) { }
-        public virtual bool OnContextItemSelected(IMenuItem item) => false;
-        public void RegisterForContextMenu(View view) { }
 
         // ---- content ----
         public virtual void SetContentView(int layoutResID)
@@ -149,7 +144,6 @@ namespace Android.App
             OnContentChanged();
         }
         public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; SetContentView(view); }
-        public virtual void AddContentView(View view, ViewGroup.LayoutParams @params) { EnsureContent(); content.AddView(view, @params); }
         public virtual void OnContentChanged() { }
         void EnsureContent()
         {
@@ -177,10 +171,7 @@ namespace Android.App
         public Intent Intent { get; set; }
         public virtual bool IsFinishing => FinishingInternal;
         public bool IsDestroyed => IsDestroyedInternal;
-        public bool IsChangingConfigurations => false;
         public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
-        public ComponentName CallingActivity => CallerInternal == null ? null : new ComponentName(CallerInternal, CallerInternal.GetType());
-        public bool HasWindowFocus => resumed;
         public virtual ActionBar ActionBar => actionBar ??= new ActionBar();
         ActionBar actionBar;
         public FragmentManager FragmentManager => fragmentManager ??= new FragmentManager(this);
@@ -195,14 +186,7 @@ namespace Android.App
         public Java.Lang.ICharSequence TitleFormatted { get => new Java.Lang.String(Title); set => Title = value?.ToString(); }
         public void SetTitle(int titleId) => Title = GetString(titleId);
         public bool RequestWindowFeature(WindowFeatures featureId) => true;
-        public void SetRequestedOrientation(Android.Content.PM.ScreenOrientation o) => RequestedOrientation = o;
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
-        public void Recreate()
-        {
-            PauseInternal(); StopInternal(); OnDestroy();
-            content = null; optionsMenu = null;
-            CreateInternal(null); StartInternal(); ResumeInternal();
-        }
 
         // ---- navigation ----
         public virtual void StartActivityForResult(Intent intent, int requestCode)
@@ -225,7 +209,6 @@ namespace Android.App
         {
             foreach (var a in ActivityThread.Activities.ToList()) a.Finish();
         }
-        public void FinishAndRemoveTask() => FinishAffinity();
         public bool MoveTaskToBack(bool nonRoot) => true;
 
         public void RunOnUiThread(Action action) => ActivityThread.RunOnUi(action);
@@ -236,8 +219,6 @@ namespace Android.App
             ActivityThread.Post(() => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Android.Content.PM.Permission.Granted).ToArray()));
         }
         public bool ShouldShowRequestPermissionRationale(string permission) => false;
-
-        public ISharedPreferences GetPreferences(FileCreationMode mode) => GetSharedPreferences(GetType().Name, mode);
 
         [Obsolete] public void ShowDialog(int id) { }
         public override string ToString() => GetType().FullName;

@@ -8,14 +8,10 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed partial class ActivityAttribute : Attribute
     {
-        public bool AllowEmbedded { get; set; }
-        public bool AlwaysRetainTaskState { get; set; }
         public bool ClearTaskOnLaunch { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
         public bool Enabled { get; set; }
         public bool ExcludeFromRecents { get; set; }
         public bool Exported { get; set; }
-        public bool FinishOnTaskLaunch { get; set; }
         public bool HardwareAccelerated { get; set; }
         public string Icon { get; set; }
         public string Label { get; set; }
@@ -23,14 +19,10 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public string Name { get; set; }
         public bool NoHistory { get; set; }
-        public string ParentActivity { get; set; }
-        public Type ParentActivityType { get; set; }
         public string Permission { get; set; }
         public string Process { get; set; }
-        public bool ResizeableActivity { get; set; }
         public string RoundIcon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public string TaskAffinity { get; set; }
         public string Theme { get; set; }
         public UiOptions UiOptions { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }

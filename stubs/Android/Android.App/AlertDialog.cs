@@ -54,8 +54,6 @@ namespace Android.App
             }
         }
 
-        public Button GetButton(int whichButton) { Build(); return buttons[AlertSpec.Slot(whichButton)]; }
-
         public void SetMessage(string message) => Spec.Message = message;
         public void SetMessage(Java.Lang.ICharSequence message) => Spec.Message = message?.ToString();
         public override void SetTitle(string title) { base.SetTitle(title); Spec.Title = title; }
@@ -139,7 +137,6 @@ namespace Android.App
             public Builder SetIcon(Drawable icon) => this;
             public Builder SetView(View view) { s.View = view; return this; }
             public Builder SetView(int layoutResId) { s.ViewLayout = layoutResId; return this; }
-            public Builder SetCustomTitle(View view) => this;
             public Builder SetCancelable(bool cancelable) { s.Cancelable = cancelable; return this; }
             Builder Btn(int slot, string text, EventHandler<DialogClickEventArgs> h) { s.ButtonText[slot] = text; s.ButtonHandler[slot] = h; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Btn(0, text, handler);

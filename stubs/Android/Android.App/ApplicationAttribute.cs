@@ -6,22 +6,16 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = false, Inherited = false)]
     public sealed partial class ApplicationAttribute : Attribute
     {
-        public bool AllowBackup { get; set; }
         public bool Debuggable { get; set; }
         public string Description { get; set; }
         public bool Enabled { get; set; }
         public bool HardwareAccelerated { get; set; }
         public string Icon { get; set; }
         public string Label { get; set; }
-        public bool LargeHeap { get; set; }
         public string Logo { get; set; }
         public string Name { get; set; }
-        public string NetworkSecurityConfig { get; set; }
-        public bool Persistent { get; set; }
         public string Process { get; set; }
         public string RoundIcon { get; set; }
-        public bool SupportsRtl { get; set; }
         public string Theme { get; set; }
-        public bool UsesCleartextTraffic { get; set; }
     }
 }

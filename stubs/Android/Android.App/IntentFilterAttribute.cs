@@ -10,18 +10,11 @@ namespace Android.App
         public string[] Actions { get; }
         public string[] Categories { get; set; }
         public string DataHost { get; set; }
-        public string DataMimeType { get; set; }
-        public string DataPath { get; set; }
-        public string DataPathPattern { get; set; }
         public string DataPathPrefix { get; set; }
-        public string DataPort { get; set; }
         public string DataScheme { get; set; }
         public string[] DataSchemes { get; set; }
-        public string[] DataHosts { get; set; }
-        public string[] DataMimeTypes { get; set; }
         public string Icon { get; set; }
         public string Label { get; set; }
         public int Priority { get; set; }
-        public bool AutoVerify { get; set; }
     }
 }

@@ -8,7 +8,6 @@ namespace Android.App
         PendingIntent(Intent intent) { Intent = intent; }
         public Intent Intent { get; }
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
         public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
         public void Send() => Android.Runtime.ActivityThread.Current?.StartActivity(Intent);
     }

@@ -12,10 +12,8 @@ namespace Android.App
         public int Progress { get; set; }
         public int Max { get; set; } = 100;
         public bool Indeterminate { get; set; }
-        public void SetIndeterminate(bool indeterminate) => Indeterminate = indeterminate;
         public void SetProgressStyle(ProgressDialogStyle style) { }
         public void IncrementProgressBy(int diff) => Progress += diff;
-        public void SetMax(int max) => Max = max;
 
         public static ProgressDialog Show(Context context, string title, string message) => Show(context, title, message, false, false);
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate) => Show(context, title, message, indeterminate, false);

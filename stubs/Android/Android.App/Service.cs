@@ -21,9 +21,6 @@ namespace Android.App
         public abstract IBinder OnBind(Intent intent);
         public virtual void OnDestroy() { }
         public virtual void OnTaskRemoved(Intent rootIntent) { }
-        public void StopSelf() { lock (running) running.Remove(GetType()); OnDestroy(); }
-        public void StartForeground(int id, Notification notification) { }
-        public void StopForeground(bool removeNotification) { }
 
         internal static ComponentName Start(Context context, Intent intent)
         {

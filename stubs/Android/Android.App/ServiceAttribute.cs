@@ -9,11 +9,9 @@ namespace Android.App
         public bool Enabled { get; set; }
         public bool Exported { get; set; }
         public string Icon { get; set; }
-        public bool IsolatedProcess { get; set; }
         public string Label { get; set; }
         public string Name { get; set; }
         public string Permission { get; set; }
         public string Process { get; set; }
-        public Android.Content.PM.ForegroundService ForegroundServiceType { get; set; }
     }
 }

@@ -9,7 +9,6 @@ namespace Android.App
         public UsesPermissionAttribute() { }
         public UsesPermissionAttribute(string name) { Name = name; }
         public string Name { get; set; }
-        public int MaxSdkVersion { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
@@ -19,6 +18,5 @@ namespace Android.App
         public UsesFeatureAttribute(string name) { Name = name; }
         public string Name { get; set; }
         public bool Required { get; set; }
-        public int GLESVersion { get; set; }
     }
 }

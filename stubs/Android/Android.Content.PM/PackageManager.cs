@@ -7,10 +7,7 @@ namespace Android.Content.PM
         public static readonly System.Collections.Generic.List<PackageInfo> InstalledPackages = new System.Collections.Generic.List<PackageInfo>();
         public System.Collections.Generic.IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new System.Collections.Generic.List<PackageInfo>(InstalledPackages);
         public Intent GetLaunchIntentForPackage(string packageName) => InstalledPackages.Exists(p => p.PackageName == packageName) ? new Intent(Intent.ActionMain).SetComponent(new ComponentName(packageName, packageName)) : null;
-        public const string FeatureBluetooth = "android.hardware.bluetooth";
         public const string FeatureBluetoothLe = "android.hardware.bluetooth_le";
-        public const string FeatureCamera = "android.hardware.camera";
-        public const string FeatureNfc = "android.hardware.nfc";
 
         public bool HasSystemFeature(string name) => false;
 

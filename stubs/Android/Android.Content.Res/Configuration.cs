@@ -6,8 +6,6 @@ namespace Android.Content.Res
         public float FontScale { get; set; } = 1f;
         public Orientation Orientation { get; set; } = Orientation.Portrait;
         public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
-        public int ScreenWidthDp { get; set; } = 360;
-        public int ScreenHeightDp { get; set; } = 640;
     }
 
     public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2, Square = 3 }

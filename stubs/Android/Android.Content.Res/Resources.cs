@@ -50,7 +50,6 @@ namespace Android.Content.Res
 
         public float GetDimension(int id) => ParseDimension(ResourceTable.Resolve(Value(new[] { "dimen" }, "Dimension", id).Value.Trim(), assembly));
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
         static float ParseDimension(string s)
         {
@@ -71,7 +70,6 @@ namespace Android.Content.Res
         }
 
         public string GetResourceEntryName(int id) => ResourceTable.GetName("Id", id, assembly) ?? ResourceTable.GetName("Layout", id, assembly);
-        public string GetResourceName(int id) => GetResourceEntryName(id);
         public int GetIdentifier(string name, string defType, string defPackage) =>
             ResourceTable.GetId(char.ToUpperInvariant(defType[0]) + defType.Substring(1), name, assembly, false);
 

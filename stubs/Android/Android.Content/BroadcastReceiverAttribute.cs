@@ -12,6 +12,5 @@ namespace Android.Content
         public string Name { get; set; }
         public string Permission { get; set; }
         public string Process { get; set; }
-        public bool DirectBootAware { get; set; }
     }
 }

@@ -15,7 +15,6 @@ namespace Android.Content
             return cursor;
         }
         public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Path);
-        public Stream OpenOutputStream(Android.Net.Uri uri) => File.Create(uri.Path);
 
         /// <summary>A new row of the content provider at uri: a new file under the storage's content folder.</summary>
         public Android.Net.Uri Insert(Android.Net.Uri uri, ContentValues values)

@@ -11,6 +11,5 @@ namespace Android.Content
         public void Put(string key, string value) => values[key] = value;
         public void Put(string key, int value) => values[key] = value;
         public void Put(string key, long value) => values[key] = value;
-        public string GetAsString(string key) => values.TryGetValue(key, out var v) ? v?.ToString() : null;
     }
 }

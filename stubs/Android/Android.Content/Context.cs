@@ -17,24 +17,15 @@ namespace Android.Content
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
         public const string ActivityService = "activity";
-        public const string AlarmService = "alarm";
-        public const string AudioService = "audio";
         public const string BluetoothService = "bluetooth";
-        public const string ClipboardService = "clipboard";
         public const string ConnectivityService = "connectivity";
-        public const string DownloadService = "download";
         public const string InputMethodService = "input_method";
-        public const string KeyguardService = "keyguard";
         public const string LayoutInflaterService = "layout_inflater";
         public const string LocationService = "location";
         public const string NfcService = "nfc";
         public const string NotificationService = "notification";
         public const string PowerService = "power";
-        public const string SensorService = "sensor";
         public const string TelephonyService = "phone";
-        public const string UsbService = "usb";
-        public const string VibratorService = "vibrator";
-        public const string WifiService = "wifi";
         public const string WindowService = "window";
 
         protected Context() { }
@@ -49,14 +40,8 @@ namespace Android.Content
         public virtual Java.IO.File FilesDir => Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "files"));
         public virtual Java.IO.File CacheDir => Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "cache"));
         public virtual Java.IO.File GetExternalFilesDir(string type) => Dir(Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Android", "data", PackageName, "files", type ?? ""));
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Path.Combine(Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "databases")).AbsolutePath, name));
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Dir(Path.Combine(Android.OS.Environment.StorageRoot, "data", PackageName, "app_" + name));
 
         static Java.IO.File Dir(string path) { Directory.CreateDirectory(path); return new Java.IO.File(path); }
-
-        public virtual Stream OpenFileOutput(string name, FileCreationMode mode) =>
-            new FileStream(Path.Combine(FilesDir.AbsolutePath, name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
-        public virtual Stream OpenFileInput(string name) => File.OpenRead(Path.Combine(FilesDir.AbsolutePath, name));
 
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
@@ -80,11 +65,9 @@ namespace Android.Content
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
 
         public virtual ComponentName StartService(Intent service) => Android.App.Service.Start(this, service);
-        public virtual bool StopService(Intent service) => Android.App.Service.Stop(service);
         public virtual void SendBroadcast(Intent intent) => BroadcastReceiver.Broadcast(this, intent);
         /// <summary>Registers the receiver; answers the sticky broadcast the filter matches (battery: an intent without level, as this host has no battery).</summary>
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { if (receiver != null) BroadcastReceiver.Register(receiver, filter); return filter != null && filter.Actions.Contains(Intent.ActionBatteryChanged) ? new Intent(Intent.ActionBatteryChanged) : null; }
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => BroadcastReceiver.Unregister(receiver);
 
         public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
     }

@@ -26,22 +26,15 @@ namespace Android.Content
         public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
         public const string ExtraInitialIntents = "android.intent.extra.INITIAL_INTENTS";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionCall = "android.intent.action.CALL";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
-        public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
-        public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string CategoryHome = "android.intent.category.HOME";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
-        public const string ExtraCc = "android.intent.extra.CC";
-        public const string ExtraBcc = "android.intent.extra.BCC";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraStream = "android.intent.extra.STREAM";
@@ -85,7 +78,6 @@ namespace Android.Content
         public Intent PutExtras(Bundle extras) { E.PutAll(extras); return this; }
         public Intent PutExtras(Intent src) { if (src.Extras != null) E.PutAll(src.Extras); return this; }
         public void RemoveExtra(string name) => Extras?.Remove(name);
-        public bool HasExtra(string name) => Extras != null && Extras.ContainsKey(name);
 
         public Intent PutExtra(string name, string value) { E.PutString(name, value); return this; }
         public Intent PutExtra(string name, string[] value) { E.PutStringArray(name, value); return this; }
@@ -102,23 +94,13 @@ namespace Android.Content
         public Intent PutExtra(string name, Java.IO.ISerializable value) { E.Put(name, value); return this; }
         public Intent PutExtra(string name, Java.Lang.ICharSequence value) { E.PutString(name, value?.ToString()); return this; }
         public Intent PutStringArrayListExtra(string name, IList<string> value) { E.PutStringArrayList(name, value); return this; }
-        public Intent PutParcelableArrayListExtra(string name, IList<IParcelable> value) { E.Put(name, value); return this; }
 
         public string GetStringExtra(string name) => Extras?.GetString(name);
         public string[] GetStringArrayExtra(string name) => Extras?.GetStringArray(name);
         public IList<string> GetStringArrayListExtra(string name) => Extras?.GetStringArrayList(name);
         public bool GetBooleanExtra(string name, bool defaultValue) => Extras == null ? defaultValue : Extras.GetBoolean(name, defaultValue);
         public int GetIntExtra(string name, int defaultValue) => Extras == null ? defaultValue : Extras.GetInt(name, defaultValue);
-        public int[] GetIntArrayExtra(string name) => Extras?.Get<int[]>(name);
-        public long GetLongExtra(string name, long defaultValue) => Extras == null ? defaultValue : Extras.GetLong(name, defaultValue);
-        public double GetDoubleExtra(string name, double defaultValue) => Extras == null ? defaultValue : Extras.GetDouble(name, defaultValue);
-        public float GetFloatExtra(string name, float defaultValue) => Extras == null ? defaultValue : Extras.GetFloat(name, defaultValue);
-        public short GetShortExtra(string name, short defaultValue) => Extras == null || !Extras.ContainsKey(name) ? defaultValue : Extras.Get<short>(name);
-        public byte[] GetByteArrayExtra(string name) => Extras?.Get<byte[]>(name);
-        public Bundle GetBundleExtra(string name) => Extras?.GetBundle(name);
         public Java.Lang.Object GetParcelableExtra(string name) => Extras?.GetParcelable(name);
-        public Java.IO.ISerializable GetSerializableExtra(string name) => Extras?.Get<Java.IO.ISerializable>(name);
-        public Java.Lang.ICharSequence GetCharSequenceExtra(string name) => Extras?.GetString(name) is string s ? new Java.Lang.String(s) : null;
 
         public static Intent CreateChooser(Intent target, string title)
         {

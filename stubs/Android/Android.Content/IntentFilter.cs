@@ -12,8 +12,6 @@ namespace Android.Content
         public List<string> DataTypes { get; } = new List<string>();
         public List<string> CategoriesList { get; } = new List<string>();
         public int Priority { get; set; }
-        public void AddAction(string action) => Actions.Add(action);
         public void AddCategory(string category) => CategoriesList.Add(category);
-        public void AddDataType(string type) => DataTypes.Add(type);
     }
 }

@@ -11,7 +11,6 @@ namespace Android.Gms.Common
 
         public ConnectionResult(int errorCode) { ErrorCode = errorCode; }
         public int ErrorCode { get; }
-        public bool HasResolution => ErrorCode == SignInRequired;
 
         /// <summary>No Google sign-in here: the resolution activity comes back cancelled.</summary>
         public void StartResolutionForResult(Activity activity, int requestCode)

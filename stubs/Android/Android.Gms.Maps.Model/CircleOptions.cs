@@ -16,7 +16,6 @@ namespace Android.Gms.Maps.Model
         public CircleOptions InvokeRadius(double radius) { Radius = radius; return this; }
         public CircleOptions InvokeStrokeColor(int color) { StrokeColor = color; return this; }
         public CircleOptions InvokeStrokeWidth(float width) { StrokeWidth = width; return this; }
-        public CircleOptions InvokeFillColor(int color) { FillColor = color; return this; }
         public CircleOptions InvokeZIndex(float zIndex) { ZIndex = zIndex; return this; }
     }
 }

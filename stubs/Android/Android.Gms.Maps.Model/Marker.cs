@@ -15,7 +15,6 @@ namespace Android.Gms.Maps.Model
         public bool Visible { get; set; } = true;
         public void SetIcon(BitmapDescriptor icon) => Icon = icon;
         public void ShowInfoWindow() => IsInfoWindowShown = true;
-        public void HideInfoWindow() => IsInfoWindowShown = false;
         public void Remove() => RemoveFromMap?.Invoke(this);
     }
 }

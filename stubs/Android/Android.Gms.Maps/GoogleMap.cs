@@ -23,7 +23,6 @@ namespace Android.Gms.Maps
         public float MaxZoomLevel { get; private set; } = 21;
         public float MinZoomLevel { get; private set; } = 2;
         public IReadOnlyList<Marker> Markers => markers;
-        public IReadOnlyList<Circle> Circles => circles;
         public IInfoWindowAdapter InfoWindowAdapter { get; private set; }
         public string MapStyle { get; private set; }
 
@@ -67,10 +66,6 @@ namespace Android.Gms.Maps
         public bool ClickMarker(Marker marker) => markerClick?.OnMarkerClick(marker) ?? false;
         /// <summary>Host/test hook: a tap on the map.</summary>
         public void ClickMap(LatLng point) => mapClick?.OnMapClick(point);
-        /// <summary>Host/test hook: a gesture starts moving the camera.</summary>
-        public void StartGesture() => moveStarted?.OnCameraMoveStarted(OnCameraMoveStartedListener.ReasonGesture);
-        /// <summary>Host/test hook: a tap on a marker's info window.</summary>
-        public void ClickInfoWindow(Marker marker) => infoWindowClick?.OnInfoWindowClick(marker);
 
         public interface IOnMarkerClickListener : Android.Runtime.IJavaObject { bool OnMarkerClick(Marker marker); }
         public interface IOnMapClickListener : Android.Runtime.IJavaObject { void OnMapClick(LatLng point); }
@@ -84,8 +79,6 @@ namespace Android.Gms.Maps
         public static class OnCameraMoveStartedListener
         {
             public const int ReasonGesture = 1;
-            public const int ReasonApiAnimation = 2;
-            public const int ReasonDeveloperAnimation = 3;
         }
         public class CameraChangeEventArgs : EventArgs
         {

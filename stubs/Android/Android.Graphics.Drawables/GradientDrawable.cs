@@ -13,7 +13,6 @@ namespace Android.Graphics.Drawables
         public float CornerRadius { get; private set; }
 
         public void SetColor(int argb) => Colors = new[] { argb };
-        public void SetColors(int[] colors) => Colors = colors;
         public void SetStroke(int width, int color) { StrokeWidth = width; StrokeColor = color; }
         public void SetCornerRadius(float radius) => CornerRadius = radius;
 

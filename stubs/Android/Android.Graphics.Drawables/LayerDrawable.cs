@@ -13,9 +13,7 @@ namespace Android.Graphics.Drawables
             for (int i = 0; i < layers.Length; i++) insets[i] = new int[4];
         }
 
-        public int NumberOfLayers => layers.Length;
         public Drawable GetDrawable(int index) => layers[index];
-        public int[] GetLayerInsets(int index) => insets[index];
         public void SetLayerInset(int index, int l, int t, int r, int b) => insets[index] = new[] { l, t, r, b };
     }
 }

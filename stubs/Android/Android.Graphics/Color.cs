@@ -29,9 +29,6 @@ namespace Android.Graphics
         }
         public static Color Argb(int a, int r, int g, int b) => new Color(r, g, b, a);
         public static Color Rgb(int r, int g, int b) => new Color(r, g, b);
-        public static int GetRedComponent(int color) => (color >> 16) & 0xff;
-        public static int GetGreenComponent(int color) => (color >> 8) & 0xff;
-        public static int GetBlueComponent(int color) => color & 0xff;
         public static int GetAlphaComponent(int color) => (color >> 24) & 0xff;
 
         public static implicit operator int(Color c) => c.value;

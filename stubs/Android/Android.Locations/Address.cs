@@ -12,7 +12,6 @@ namespace Android.Locations
         public Java.Util.Locale Locale { get; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public int MaxAddressLineIndex => lines.Count == 0 ? -1 : System.Linq.Enumerable.Max(lines.Keys);
 
         public string GetAddressLine(int index) => lines.TryGetValue(index, out var line) ? line : null;
         public void SetAddressLine(int index, string line) => lines[index] = line;

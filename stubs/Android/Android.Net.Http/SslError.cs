@@ -4,6 +4,5 @@ namespace Android.Net.Http
     public class SslError : Java.Lang.Object
     {
         public string Url { get; set; }
-        public int PrimaryError { get; set; }
     }
 }

@@ -29,7 +29,6 @@ namespace Android.Net
             }
         }
         public string Host => System.Uri.TryCreate(text, System.UriKind.Absolute, out var u) ? u.Host : null;
-        public string LastPathSegment => System.IO.Path.GetFileName(Path);
         public string GetQueryParameter(string key)
         {
             var q = text.Contains("?") ? text.Substring(text.IndexOf('?') + 1) : "";

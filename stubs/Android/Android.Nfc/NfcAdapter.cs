@@ -9,8 +9,6 @@ namespace Android.Nfc
     public sealed class NfcAdapter : Java.Lang.Object
     {
         public const string ActionTagDiscovered = "android.nfc.action.TAG_DISCOVERED";
-        public const string ActionNdefDiscovered = "android.nfc.action.NDEF_DISCOVERED";
-        public const string ActionTechDiscovered = "android.nfc.action.TECH_DISCOVERED";
         public const string ExtraTag = "android.nfc.extra.TAG";
         public const string ExtraId = "android.nfc.extra.ID";
 

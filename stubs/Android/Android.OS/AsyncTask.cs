@@ -14,7 +14,6 @@ namespace Android.OS
         protected AsyncTask() { }
         protected AsyncTask(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public AsyncTaskStatus GetStatus() => Status;
         public AsyncTaskStatus Status { get; private set; } = AsyncTaskStatus.Pending;
         public bool IsCancelled => cancelled;
 
@@ -57,8 +56,6 @@ namespace Android.OS
             });
             return this;
         }
-
-        public AsyncTask ExecuteOnExecutor(Java.Util.Concurrent.IExecutor exec, params Java.Lang.Object[] @params) => Execute(@params);
     }
 
     public abstract class AsyncTask<TParams, TProgress, TResult> : Java.Lang.Object
@@ -68,7 +65,6 @@ namespace Android.OS
         protected AsyncTask(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public AsyncTaskStatus Status { get; private set; } = AsyncTaskStatus.Pending;
-        public AsyncTaskStatus GetStatus() => Status;
         public bool IsCancelled => cancelled;
 
         protected abstract TResult RunInBackground(params TParams[] @params);

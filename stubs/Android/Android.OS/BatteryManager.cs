@@ -5,7 +5,5 @@ namespace Android.OS
     {
         public const string ExtraLevel = "level";
         public const string ExtraScale = "scale";
-        public const string ExtraPlugged = "plugged";
-        public const string ExtraStatus = "status";
     }
 }

@@ -45,18 +45,11 @@ namespace Android.OS
         public string[] GetStringArray(string key) => Get<string[]>(key);
         public void PutStringArrayList(string key, IList<string> value) => map[key] = value;
         public IList<string> GetStringArrayList(string key) => Get<IList<string>>(key);
-        public void PutIntArray(string key, int[] value) => map[key] = value;
         public int[] GetIntArray(string key) => Get<int[]>(key);
-        public void PutByteArray(string key, byte[] value) => map[key] = value;
-        public byte[] GetByteArray(string key) => Get<byte[]>(key);
         public void PutBundle(string key, Bundle value) => map[key] = value;
         public Bundle GetBundle(string key) => Get<Bundle>(key);
         public void PutParcelable(string key, IParcelable value) => map[key] = value;
         public Java.Lang.Object GetParcelable(string key) => Get<Java.Lang.Object>(key);
-        public void PutSerializable(string key, Java.IO.ISerializable value) => map[key] = value;
-        public Java.IO.ISerializable GetSerializable(string key) => Get<Java.IO.ISerializable>(key);
-        public void PutCharSequence(string key, Java.Lang.ICharSequence value) => map[key] = value?.ToString();
-        public Java.Lang.ICharSequence GetCharSequence(string key) => GetString(key) is string s ? new Java.Lang.String(s) : null;
 
         public override string ToString() => "Bundle[{" + string.Join(", ", map.Select(kv => kv.Key + "=" + (kv.Value is System.Array a ? "[" + string.Join(",", a.Cast<object>()) + "]" : kv.Value))) + "}]";
     }

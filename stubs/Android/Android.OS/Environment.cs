@@ -6,13 +6,9 @@ namespace Android.OS
     public static class Environment
     {
         public const string MediaMounted = "mounted";
-        public const string MediaUnmounted = "unmounted";
         public static readonly string DirectoryDownloads = "Download";
         public static readonly string DirectoryDocuments = "Documents";
         public static readonly string DirectoryPictures = "Pictures";
-        public static readonly string DirectoryDcim = "DCIM";
-        public static readonly string DirectoryMusic = "Music";
-        public static readonly string DirectoryMovies = "Movies";
 
         static string root;
         /// <summary>The folder that stands for the device's storage (settable by the host/tests).</summary>
@@ -30,11 +26,6 @@ namespace Android.OS
         }
 
         public static Java.IO.File ExternalStorageDirectory => Dir("sdcard");
-        public static Java.IO.File DataDirectory => Dir("data");
-        public static Java.IO.File RootDirectory => Dir("system");
-        public static Java.IO.File DownloadCacheDirectory => Dir("cache");
-        public static string ExternalStorageState => MediaMounted;
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) => Dir("sdcard", type);
-        public static bool IsExternalStorageRemovable => false;
     }
 }

@@ -30,9 +30,6 @@ namespace Android.OS
         public bool Post(Java.Lang.IRunnable r) { Enqueue(r, r.Run, 0); return true; }
         public bool PostDelayed(Action action, long delayMillis) { Enqueue(action, action, delayMillis); return true; }
         public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Enqueue(r, r.Run, delayMillis); return true; }
-        public void RemoveCallbacks(Action action) { lock (removed) removed.Add(action); }
-        public void RemoveCallbacks(Java.Lang.IRunnable r) { lock (removed) removed.Add(r); }
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { lock (removed) removed.Add(this); }
 
         public Message ObtainMessage() => new Message { Target = this };
         public Message ObtainMessage(int what) => new Message { Target = this, What = what };
@@ -40,8 +37,5 @@ namespace Android.OS
         public Message ObtainMessage(int what, int arg1, int arg2, Java.Lang.Object obj) => new Message { Target = this, What = what, Arg1 = arg1, Arg2 = arg2, Obj = obj };
         public bool SendMessage(Message msg) { msg.Target = this; Enqueue(msg, () => HandleMessage(msg), 0); return true; }
         public bool SendMessageDelayed(Message msg, long delayMillis) { msg.Target = this; Enqueue(msg, () => HandleMessage(msg), delayMillis); return true; }
-        public bool SendEmptyMessage(int what) => SendMessage(ObtainMessage(what));
-        public bool SendEmptyMessageDelayed(int what, long delayMillis) => SendMessageDelayed(ObtainMessage(what), delayMillis);
-        public void RemoveMessages(int what) { }
     }
 }

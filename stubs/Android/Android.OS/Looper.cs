@@ -5,7 +5,6 @@ namespace Android.OS
     {
         static readonly Looper main = new Looper();
         public static Looper MainLooper => main;
-        public static Looper MyLooper() => Android.Runtime.ActivityThread.IsUiThread ? main : null;
         public static void Prepare() { }
         public static void Loop() { }
         public Java.Lang.Thread Thread => null;

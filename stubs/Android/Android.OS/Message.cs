@@ -11,6 +11,5 @@ namespace Android.OS
         public Bundle Data { get; set; } = new Bundle();
         public static Message Obtain() => new Message();
         public static Message Obtain(Handler h, int what) => new Message { Target = h, What = what };
-        public void SendToTarget() => Target.SendMessage(this);
     }
 }

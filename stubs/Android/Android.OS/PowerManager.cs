@@ -4,19 +4,15 @@ namespace Android.OS
     public class PowerManager : Java.Lang.Object
     {
         public WakeLock NewWakeLock(WakeLockFlags levelAndFlags, string tag) => new WakeLock(tag);
-        public bool IsScreenOn => true;
-        public bool IsInteractive => true;
 
         public class WakeLock : Java.Lang.Object
         {
             int count;
             public WakeLock(string tag) { Tag = tag; }
             public string Tag { get; }
-            public bool IsHeld => count > 0;
             public void Acquire() => count++;
             public void Acquire(long timeout) => count++;
             public void Release() { if (count == 0) throw new Java.Lang.Exception("WakeLock under-locked " + Tag); count--; }
-            public void SetReferenceCounted(bool value) { }
         }
     }
 

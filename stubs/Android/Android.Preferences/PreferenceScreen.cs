@@ -8,8 +8,6 @@ namespace Android.Preferences
     {
         public PreferenceScreen(Context context) : base(context) { }
         public List<Preference> Preferences { get; } = new List<Preference>();
-        public int PreferenceCount => Preferences.Count;
-        public Preference GetPreference(int index) => Preferences[index];
         public Preference FindPreference(string key) => Preferences.Find(p => p.Key == key);
     }
 }

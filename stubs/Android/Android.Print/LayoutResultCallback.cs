@@ -7,7 +7,5 @@ namespace Android.Print
         public bool Changed { get; private set; }
         public string Error { get; private set; }
         public virtual void OnLayoutFinished(PrintDocumentInfo info, bool changed) { Info = info; Changed = changed; }
-        public virtual void OnLayoutFailed(string error) => Error = error;
-        public virtual void OnLayoutCancelled() { }
     }
 }

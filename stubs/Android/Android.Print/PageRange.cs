@@ -6,6 +6,5 @@ namespace Android.Print
         public PageRange(int start, int end) { Start = start; End = end; }
         public int Start { get; }
         public int End { get; }
-        public static readonly PageRange AllPages = new PageRange(0, int.MaxValue);
     }
 }

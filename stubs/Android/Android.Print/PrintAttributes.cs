@@ -13,7 +13,6 @@ namespace Android.Print
             public string Id { get; }
             public int WidthMils { get; }
             public int HeightMils { get; }
-            public static readonly MediaSize IsoA4 = new MediaSize("ISO_A4", "A4", 8270, 11690);
         }
     }
 }

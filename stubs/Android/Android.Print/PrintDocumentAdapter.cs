@@ -7,7 +7,5 @@ namespace Android.Print
         public abstract void OnLayout(PrintAttributes oldAttributes, PrintAttributes newAttributes, Android.OS.CancellationSignal cancellationSignal, LayoutResultCallback callback, Android.OS.Bundle extras);
         public abstract void OnWrite(PageRange[] pages, Android.OS.ParcelFileDescriptor destination, Android.OS.CancellationSignal cancellationSignal, WriteResultCallback callback);
         public virtual void OnFinish() { }
-
-        public abstract class LayoutResultCallback_ { }
     }
 }

@@ -7,6 +7,5 @@ namespace Android.Print
         public string Error { get; private set; }
         public virtual void OnWriteFinished(PageRange[] pages) => Pages = pages;
         public virtual void OnWriteFailed(string error) => Error = error;
-        public virtual void OnWriteCancelled() { }
     }
 }

@@ -3,7 +3,6 @@ namespace Android.Provider
 {
     public static class Settings
     {
-        public const string ActionSettings = "android.settings.SETTINGS";
         public const string ActionNfcSettings = "android.settings.NFC_SETTINGS";
         public const string ActionWirelessSettings = "android.settings.WIRELESS_SETTINGS";
         public const string ActionBluetoothSettings = "android.settings.BLUETOOTH_SETTINGS";

@@ -33,7 +33,6 @@ namespace Android.Runtime
         public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
         public bool RetainInstance { get; set; }
         public bool HasOptionsMenu { get; private protected set; }
-        public bool UserVisibleHint { get; set; } = true;
         public TManager FragmentManager { get; internal set; }
         public TManager ChildFragmentManager => childManager ??= NewChildManager();
         public TFragment ParentFragment { get; internal set; }
@@ -43,11 +42,7 @@ namespace Android.Runtime
         public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
         internal int StateInternal;
 
-        public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
-        public void SetTargetFragment(TFragment fragment, int requestCode) { TargetFragment = fragment; TargetRequestCode = requestCode; }
         public TActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
-        public Context RequireContext() => RequireActivity();
-        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " did not return a View from onCreateView().");
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
@@ -75,7 +70,6 @@ namespace Android.Runtime
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnPrepareOptionsMenu(IMenu menu) { }
-        public virtual void SetMenuVisibility(bool menuVisible) { }
 
         internal TManager ChildManagerIfAny => childManager;
         internal ViewGroup ContainerInternal;

@@ -33,10 +33,8 @@ namespace Android.Runtime
         public TTransaction Attach(TFragment fragment) => Do(FragmentOpKind.Attach, 0, fragment, null);
         public TTransaction Detach(TFragment fragment) => Do(FragmentOpKind.Detach, 0, fragment, null);
         public TTransaction AddToBackStack(string name) { AddToBack = true; BackName = name; return (TTransaction)this; }
-        public TTransaction SetTransition(int transit) => (TTransaction)this;
         public TTransaction SetCustomAnimations(int enter, int exit) => (TTransaction)this;
         public TTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => (TTransaction)this;
-        public TTransaction SetReorderingAllowed(bool reorderingAllowed) => (TTransaction)this;
         public bool IsEmpty => Ops.Count == 0;
 
         public int Commit()
@@ -49,9 +47,5 @@ namespace Android.Runtime
         public int CommitAllowingStateLoss() => Commit();
         public void CommitNow() { committed = true; manager.Run((TTransaction)this); }
         public void CommitNowAllowingStateLoss() => CommitNow();
-
-        public const int TransitFragmentOpen = 4097;
-        public const int TransitFragmentClose = 8194;
-        public const int TransitFragmentFade = 4099;
     }
 }

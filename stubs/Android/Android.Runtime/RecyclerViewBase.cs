@@ -41,7 +41,6 @@ namespace Android.Runtime
         public TLayoutManager GetLayoutManager() => Layout;
         readonly List<TScrollListener> scrollListeners = new List<TScrollListener>();
         public void AddOnScrollListener(TScrollListener listener) => scrollListeners.Add(listener);
-        public void RemoveOnScrollListener(TScrollListener listener) => scrollListeners.Remove(listener);
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
         public const int ScrollStateSettling = 2;
@@ -56,7 +55,6 @@ namespace Android.Runtime
             public virtual void OnScrollStateChanged(TRecycler recyclerView, int newState) { }
             public virtual void OnScrolled(TRecycler recyclerView, int dx, int dy) { }
         }
-        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
 
         /// <summary>The holder of the row now at this position (null when there is none).</summary>
         public TViewHolder FindViewHolderForAdapterPosition(int position) => position >= 0 && position < holders.Count ? holders[position] : null;
@@ -90,12 +88,8 @@ namespace Android.Runtime
             public virtual long GetItemId(int position) => -1;
 
             public void NotifyDataSetChanged() { foreach (var r in Owners.ToArray()) r.Rebind(); }
-            public void NotifyItemChanged(int position) => NotifyDataSetChanged();
             public void NotifyItemInserted(int position) => NotifyDataSetChanged();
             public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) => NotifyDataSetChanged();
-            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
-            public void NotifyItemRangeChanged(int positionStart, int itemCount) => NotifyDataSetChanged();
         }
 
         public abstract class ViewHolderBase : Java.Lang.Object

@@ -28,8 +28,6 @@ namespace Android.Support.Design.Widget
 
         public IMenu Menu => menu ??= new MenuImpl(Context);
         public MenuImpl HostMenu => (MenuImpl)Menu;
-        public int HeaderCount => ChildCount;
-        public View GetHeaderView(int index) => GetChildAt(index);
         public View InflateHeaderView(int res)
         {
             var v = LayoutInflater.From(Context).Inflate(res, this, false);
@@ -37,8 +35,6 @@ namespace Android.Support.Design.Widget
             return v;
         }
         public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
-        public void SetCheckedItem(int id) { foreach (var i in HostMenu.AllItems()) i.SetChecked(i.ItemId == id); }
-        public void SetNavigationItemSelectedListener(IOnNavigationItemSelectedListener l) => listener = l;
 
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
 

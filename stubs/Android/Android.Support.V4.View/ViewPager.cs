@@ -30,7 +30,6 @@ namespace Android.Support.V4.View
         public const int ScrollStateSettling = 2;
         readonly System.Collections.Generic.List<IOnPageChangeListener> pageChangeListeners = new System.Collections.Generic.List<IOnPageChangeListener>();
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => pageChangeListeners.Add(listener);
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => pageChangeListeners.Remove(listener);
         public int OffscreenPageLimit { get; set; } = 1;
         public void SetCurrentItem(int item, bool smoothScroll) => CurrentItem = item;
         public interface IOnPageChangeListener : Android.Runtime.IJavaObject

@@ -26,17 +26,12 @@ namespace Android.Support.V4.Widget
         public View Drawer => Children.FirstOrDefault(c => c.Attributes?.GetAttributeValue(null, "layout_gravity") is string g && (g.Contains("start") || g.Contains("left") || g.Contains("end") || g.Contains("right"))) ?? Children.LastOrDefault();
 
         [Obsolete] public void SetDrawerListener(IDrawerListener listener) { listeners.Clear(); if (listener != null) listeners.Add(listener); }
-        public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
-        public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
 
-        public bool IsDrawerOpen(int gravity) => DrawerOpen;
-        public bool IsDrawerOpen(View drawer) => DrawerOpen;
         public void OpenDrawer(int gravity) => Set(true);
         public void OpenDrawer(View drawer) => Set(true);
         public void CloseDrawer(int gravity) => Set(false);
         public void CloseDrawer(View drawer) => Set(false);
         public void CloseDrawers() => Set(false);
-        public void SetDrawerLockMode(int lockMode) { }
 
         void Set(bool open)
         {

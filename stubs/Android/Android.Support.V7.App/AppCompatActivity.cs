@@ -13,8 +13,5 @@ namespace Android.Support.V7.App
         public ActionBar SupportActionBar => supportActionBar ??= new ActionBar(null);
         public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => supportActionBar = new ActionBar(toolbar);
         public override Android.App.ActionBar ActionBar => SupportActionBar;
-        public bool SupportRequestWindowFeature(int featureId) => true;
-        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
-        public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
     }
 }

@@ -29,10 +29,7 @@ namespace Android.Support.V7.Widget
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
         public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
-        public void SetNavigationIcon(int resId) { }
         public void SetTitle(int resId) => Title = Context.GetString(resId);
-        public void SetTitleTextColor(Android.Graphics.Color color) { }
-        public void PerformNavigationClick() { NavigationClick?.Invoke(this, new NavigationClickEventArgs(this)); navigationListener?.OnClick(this); }
 
         public bool SelectHostMenuItem(IMenuItem item)
         {

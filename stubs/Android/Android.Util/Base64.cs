@@ -10,12 +10,5 @@ namespace Android.Util
             while (s.Length % 4 != 0) s += "=";
             return System.Convert.FromBase64String(s);
         }
-        public static string EncodeToString(byte[] input, Base64Flags flags)
-        {
-            var s = System.Convert.ToBase64String(input);
-            if ((flags & Base64Flags.UrlSafe) != 0) s = s.Replace('+', '-').Replace('/', '_');
-            if ((flags & Base64Flags.NoPadding) != 0) s = s.TrimEnd('=');
-            return s;
-        }
     }
 }

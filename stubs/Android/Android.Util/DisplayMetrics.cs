@@ -4,12 +4,9 @@ namespace Android.Util
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density { get; set; } = 1f;
-        public DisplayMetricsDensity DensityDpi { get; set; } = DisplayMetricsDensity.Medium;
         public float ScaledDensity { get; set; } = 1f;
         public int WidthPixels { get; set; } = 360;
         public int HeightPixels { get; set; } = 640;
-        public float Xdpi { get; set; } = 160;
-        public float Ydpi { get; set; } = 160;
     }
 
     public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640 }

@@ -16,10 +16,7 @@ namespace Android.Util
         public static int Error(string tag, string format, params object[] args) => W("E", tag, F(format, args));
         public static int Verbose(string tag, string msg) => W("V", tag, msg);
         public static int Verbose(string tag, string format, params object[] args) => W("V", tag, F(format, args));
-        public static int Wtf(string tag, string msg) => W("F", tag, msg);
-        public static int Wtf(string tag, string format, params object[] args) => W("F", tag, F(format, args));
         public static int Debug(string tag, Java.Lang.Throwable tr, string msg) => W("D", tag, msg + " " + tr);
         public static int Error(string tag, Java.Lang.Throwable tr, string msg) => W("E", tag, msg + " " + tr);
-        public static string GetStackTraceString(Java.Lang.Throwable tr) => tr?.ToString();
     }
 }

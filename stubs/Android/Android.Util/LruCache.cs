@@ -76,7 +76,5 @@ namespace Android.Util
                     size -= SizeOf(last.Value.Key, last.Value.Value);
                 }
         }
-
-        public void EvictAll() { lock (map) { order.Clear(); map.Clear(); size = 0; } }
     }
 }

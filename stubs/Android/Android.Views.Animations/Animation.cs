@@ -11,7 +11,6 @@ namespace Android.Views.Animations
         public class AnimationEndEventArgs : System.EventArgs { public AnimationEndEventArgs(Animation animation) { Animation = animation; } public Animation Animation { get; } }
 
         public long Duration { get; set; }
-        public bool FillAfter { get; set; }
         public int ResourceId { get; set; }
         public int RepeatCount { get; set; }
     }

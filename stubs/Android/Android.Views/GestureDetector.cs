@@ -50,15 +50,5 @@ namespace Android.Views
             void OnShowPress(MotionEvent e);
             bool OnSingleTapUp(MotionEvent e);
         }
-
-        public class SimpleOnGestureListener : Java.Lang.Object, IOnGestureListener
-        {
-            public virtual bool OnDown(MotionEvent e) => false;
-            public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) => false;
-            public virtual void OnLongPress(MotionEvent e) { }
-            public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
-            public virtual void OnShowPress(MotionEvent e) { }
-            public virtual bool OnSingleTapUp(MotionEvent e) => false;
-        }
     }
 }

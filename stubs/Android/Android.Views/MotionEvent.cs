@@ -16,7 +16,6 @@ namespace Android.Views
         public float RawY { get; }
         public float GetX() => X;
         public float GetY() => Y;
-        public int PointerCount => 1;
     }
 
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255, MaskAction = 255 }

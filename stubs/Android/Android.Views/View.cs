@@ -49,11 +49,9 @@ namespace Android.Views
         public bool GetLocalVisibleRect(Android.Graphics.Rect r) { r.Set(0, 0, Width, Height); return IsShown; }
         public virtual bool Enabled { get => enabled; set => enabled = value; }
         public virtual bool Clickable { get; set; } = true;
-        public virtual bool LongClickable { get; set; } = true;
         public virtual bool Focusable { get; set; } = true;
         public virtual bool FocusableInTouchMode { get; set; } = true;
         public virtual bool Selected { get; set; }
-        public virtual bool Activated { get; set; }
         public virtual bool IsFocused { get; private set; }
         public bool HasFocus => IsFocused;
         public virtual Java.Lang.Object Tag { get; set; }
@@ -149,9 +147,7 @@ namespace Android.Views
         IOnFocusChangeListener focusListener;
 
         public void SetOnClickListener(IOnClickListener l) => clickListener = l;
-        public void SetOnLongClickListener(IOnLongClickListener l) => longClickListener = l;
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
-        public void SetOnFocusChangeListener(IOnFocusChangeListener l) => focusListener = l;
 
         /// <summary>Does what a tap does: raises Click (listener and event) when the view is enabled.</summary>
         public virtual bool PerformClick()
@@ -160,15 +156,6 @@ namespace Android.Views
             bool handled = false;
             if (clickListener != null) { clickListener.OnClick(this); handled = true; }
             if (Click != null) { Click(this, EventArgs.Empty); handled = true; }
-            return handled;
-        }
-
-        public virtual bool PerformLongClick()
-        {
-            if (!Enabled) return false;
-            bool handled = false;
-            if (longClickListener != null) handled |= longClickListener.OnLongClick(this);
-            if (LongClick != null) { var e = new LongClickEventArgs(true); LongClick(this, e); handled |= e.Handled; }
             return handled;
         }
 
@@ -209,18 +196,14 @@ namespace Android.Views
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
         public virtual View FindViewById(int id) => FindViewTraversal(id);
         protected internal virtual View FindViewTraversal(int id) => Id == id ? this : null;
-        public View FindViewWithTag(Java.Lang.Object tag) => FindViewWithTagTraversal(tag);
         protected internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag) => Equals(Tag, tag) ? this : null;
 
-        public Java.Lang.Object GetTag(int key) => keyedTags.TryGetValue(key, out var v) ? v : null;
         public void SetTag(int key, Java.Lang.Object tag) => keyedTags[key] = tag;
 
         public virtual void SetBackgroundColor(Android.Graphics.Color color) => Background = new Android.Graphics.Drawables.ColorDrawable(color);
         public virtual void SetBackgroundResource(int resid) => Background = new Android.Graphics.Drawables.Drawable { ResourceName = ResourceTable.GetName("Drawable", resid) };
         public virtual void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) => Background = d;
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
-        public void SetMinimumHeight(int h) { }
-        public void SetMinimumWidth(int w) { }
 
         protected virtual void OnFinishInflate() { }
         protected virtual void OnScrollChanged(int l, int t, int oldl, int oldt) { }
@@ -242,11 +225,9 @@ namespace Android.Views
             public BaseSavedState(Android.OS.Parcel source) { SuperState = source.ReadParcelable(null) as Android.OS.IParcelable; }
             public Android.OS.IParcelable SuperState { get; }
             public virtual void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) => dest.WriteParcelable(SuperState, flags);
-            public virtual int DescribeContents() => 0;
         }
         internal void FinishInflateInternal() => OnFinishInflate();
         public virtual void Invalidate() { }
-        public virtual void PostInvalidate() { }
         public virtual void RequestLayout() { }
         public virtual void Measure(int widthMeasureSpec, int heightMeasureSpec) { }
         public void Layout(int l, int t, int r, int b) { Left = l; Top = t; }
@@ -271,7 +252,6 @@ namespace Android.Views
         public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
         public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
         public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
-        public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
         public class LayoutChangeEventArgs : EventArgs
         {

@@ -24,7 +24,6 @@ namespace Android.Views
 
         public int ChildCount => children.Count;
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
-        public int IndexOfChild(View child) => children.IndexOf(child);
         /// <summary>The child views (stand-in helper for the host's screen dump).</summary>
         public virtual IEnumerable<View> Children => children;
 
@@ -47,9 +46,7 @@ namespace Android.Views
         {
             if (children.Remove(view)) { view.Parent = null; ChildViewRemoved?.Invoke(this, new ChildViewRemovedEventArgs(this, view)); }
         }
-        public virtual void RemoveViewAt(int index) => RemoveView(children[index]);
         public virtual void RemoveAllViews() { foreach (var c in children.ToList()) RemoveView(c); }
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
         public void UpdateViewLayout(View view, LayoutParams @params) => view.LayoutParameters = @params;
 
         protected internal override View FindViewTraversal(int id)
@@ -70,7 +67,6 @@ namespace Android.Views
             foreach (var c in Children) if (c is ViewGroup g) g.ClearChildFocus(); else c.SetFocused(false);
         }
         public View FocusedChild => Children.FirstOrDefault(c => c.IsFocused || (c is ViewGroup g && g.FocusedChild != null));
-        public bool ClipChildren { get; set; }
         public DescendantFocusability DescendantFocusability { get; set; }
 
         public class LayoutParams : Java.Lang.Object

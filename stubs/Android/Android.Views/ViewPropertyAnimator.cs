@@ -17,8 +17,6 @@ namespace Android.Views
         public ViewPropertyAnimator ScaleY(float v) { view.ScaleY = v; return this; }
         public ViewPropertyAnimator SetDuration(long d) => this;
         public ViewPropertyAnimator SetInterpolator(Java.Lang.Object interpolator) => this;
-        public ViewPropertyAnimator SetStartDelay(long d) => this;
-        public ViewPropertyAnimator WithEndAction(Action a) { end = a; return this; }
         public void Start() { end?.Invoke(); end = null; }
     }
 }

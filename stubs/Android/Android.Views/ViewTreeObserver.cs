@@ -7,8 +7,6 @@ namespace Android.Views
     {
         public event EventHandler GlobalLayout;
         public event EventHandler<GlobalFocusChangeEventArgs> GlobalFocusChange;
-        /// <summary>Raised by the views of this tree when the focus moves from one view to another.</summary>
-        public void RaiseGlobalFocusChange(Android.Views.View oldFocus, Android.Views.View newFocus) => GlobalFocusChange?.Invoke(this, new GlobalFocusChangeEventArgs(oldFocus, newFocus));
         public class GlobalFocusChangeEventArgs : EventArgs
         {
             public GlobalFocusChangeEventArgs(Android.Views.View oldFocus, Android.Views.View newFocus) { OldFocus = oldFocus; NewFocus = newFocus; }

@@ -18,7 +18,6 @@ namespace Android.Views
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
         public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
-        public void SetStatusBarColor(Android.Graphics.Color color) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
         public void SetBackgroundDrawableResource(int resId) { }
         public void SetLayout(int width, int height) { }
@@ -35,7 +34,6 @@ namespace Android.Views
         public int WindowAnimations { get; set; }
 
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-        public float ScreenBrightness { get; set; } = -1;
         public WindowManagerFlags Flags { get; set; }
         public GravityFlags Gravity { get; set; }
         public int X { get; set; }

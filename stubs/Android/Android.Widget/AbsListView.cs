@@ -18,17 +18,12 @@ namespace Android.Widget
         protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual ChoiceMode ChoiceMode { get; set; }
-        public int CheckedItemPosition => checkedItems.Count == 1 ? new List<int>(checkedItems)[0] : InvalidPosition;
-        public int CheckedItemCount => checkedItems.Count;
         public bool IsItemChecked(int position) => checkedItems.Contains(position);
         public void SetItemChecked(int position, bool value)
         {
             if (ChoiceMode == ChoiceMode.Single && value) checkedItems.Clear();
             if (value) checkedItems.Add(position); else checkedItems.Remove(position);
         }
-        public void ClearChoices() => checkedItems.Clear();
-        public bool FastScrollEnabled { get; set; }
-        public bool TextFilterEnabled { get; set; }
         public void SmoothScrollToPosition(int position) { }
         IOnScrollListener scrollListener;
         public void SetOnScrollListener(IOnScrollListener listener) => scrollListener = listener;

@@ -31,7 +31,6 @@ namespace Android.Widget
         IOnItemClickListener itemClickListener;
         IOnItemSelectedListener itemSelectedListener;
         public IOnItemClickListener OnItemClickListener { get => itemClickListener; set => itemClickListener = value; }
-        public IOnItemSelectedListener OnItemSelectedListener { get => itemSelectedListener; set => itemSelectedListener = value; }
 
         /// <summary>The adapter, whatever its declared type (stand-in helper for the host).</summary>
         public IAdapter RawAdapter
@@ -55,9 +54,7 @@ namespace Android.Widget
         public int FirstVisiblePosition => 0;
         public int LastVisiblePosition => Count - 1;
         public virtual int SelectedItemPosition => selected;
-        public long SelectedItemId => selected >= 0 ? rawAdapter.GetItemId(selected) : long.MinValue;
         public Java.Lang.Object SelectedItem => selected >= 0 && selected < Count ? rawAdapter.GetItem(selected) : null;
-        public View SelectedView => selected >= 0 ? RowAt(selected) : null;
         public Java.Lang.Object GetItemAtPosition(int position) => rawAdapter?.GetItem(position);
         public long GetItemIdAtPosition(int position) => rawAdapter?.GetItemId(position) ?? long.MinValue;
         public int GetPositionForView(View view)
@@ -110,19 +107,8 @@ namespace Android.Widget
             return true;
         }
 
-        public bool PerformItemLongClick(int position)
-        {
-            var v = RowAt(position);
-            var e = new ItemLongClickEventArgs(true, this, v, position, rawAdapter.GetItemId(position));
-            ItemLongClick?.Invoke(this, e);
-            return e.Handled;
-        }
-
         /// <summary>What a tap on row <paramref name="position"/> does.</summary>
         public virtual void ClickRow(int position) => PerformItemClick(RowAt(position), position, rawAdapter.GetItemId(position));
-
-        public void SetOnItemClickListener(IOnItemClickListener l) => itemClickListener = l;
-        public void SetOnItemSelectedListener(IOnItemSelectedListener l) => itemSelectedListener = l;
 
         protected virtual void OnDataChanged() { rows.Clear(); if (selected >= Count) selected = Count > 0 ? Count - 1 : InvalidPosition; }
 

@@ -22,7 +22,6 @@ namespace Android.Widget
         public new T GetItem(int position) => (T)items[position];
         public int GetPosition(T item) => IndexOfValue(item);
         public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> collection) { foreach (var i in collection) items.Add(i); NotifyDataSetChanged(); }
         public void Insert(T item, int index) { items.Insert(index, item); NotifyDataSetChanged(); }
         public void Remove(T item) { items.Remove(item); NotifyDataSetChanged(); }
     }

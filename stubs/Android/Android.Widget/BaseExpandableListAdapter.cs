@@ -17,6 +17,5 @@ namespace Android.Widget
         public abstract bool IsChildSelectable(int groupPosition, int childPosition);
         public virtual void NotifyDataSetChanged() { }
         public virtual void OnGroupExpanded(int groupPosition) { }
-        public virtual void OnGroupCollapsed(int groupPosition) { }
     }
 }

@@ -17,13 +17,9 @@ namespace Android.Widget
 
         public event EventHandler<GroupExpandEventArgs> GroupExpand;
         public event EventHandler<GroupCollapseEventArgs> GroupCollapse;
-        public event EventHandler<ChildClickEventArgs> ChildClick;
-        public event EventHandler<GroupClickEventArgs> GroupClick;
 
         public void SetAdapter(IExpandableListAdapter adapter) { expandableAdapter = adapter; }
         public IExpandableListAdapter ExpandableListAdapter => expandableAdapter;
-        public void SetGroupIndicator(Android.Graphics.Drawables.Drawable groupIndicator) { }
-        public bool IsGroupExpanded(int groupPosition) => expanded.Contains(groupPosition);
 
         public bool ExpandGroup(int groupPosition)
         {
@@ -54,7 +50,6 @@ namespace Android.Widget
         public class GroupClickEventArgs : EventArgs
         {
             public ExpandableListView Parent { get; set; }
-            public Android.Views.View ClickedView { get; set; }
             public int GroupPosition { get; set; }
             public long Id { get; set; }
             public bool Handled { get; set; }
@@ -63,9 +58,7 @@ namespace Android.Widget
         public class ChildClickEventArgs : EventArgs
         {
             public ExpandableListView Parent { get; set; }
-            public Android.Views.View ClickedView { get; set; }
             public int GroupPosition { get; set; }
-            public int ChildPosition { get; set; }
             public long Id { get; set; }
             public bool Handled { get; set; }
         }

@@ -13,7 +13,5 @@ namespace Android.Widget
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public GridView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public int NumColumns { get; set; } = 1;
     }
 }

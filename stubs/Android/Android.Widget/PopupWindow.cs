@@ -16,8 +16,6 @@ namespace Android.Widget
         public int Height { get; set; }
         public bool Focusable { get; set; }
         public bool OutsideTouchable { get; set; }
-        public bool Touchable { get; set; } = true;
-        public int AnimationStyle { get; set; }
         public bool IsShowing { get; private set; }
         public View Anchor { get; private set; }
         public event EventHandler DismissEvent;
@@ -25,7 +23,6 @@ namespace Android.Widget
         public void SetBackgroundDrawable(Drawable background) { }
         public void ShowAsDropDown(View anchor) { Anchor = anchor; Show(); }
         public void ShowAsDropDown(View anchor, int xoff, int yoff) { Anchor = anchor; Show(); }
-        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) { Anchor = parent; Show(); }
         /// <summary>Stand-in only: the popup now showing (the host finds its views there).</summary>
         public static PopupWindow Showing { get; private set; }
         void Show() { IsShowing = true; Showing = this; }

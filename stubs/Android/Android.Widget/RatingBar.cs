@@ -12,8 +12,6 @@ namespace Android.Widget
 
         float rating;
         public int NumStars { get; set; } = 5;
-        public float StepSize { get; set; } = 0.5f;
-        public bool IsIndicator { get; set; }
         public event EventHandler<RatingBarChangeEventArgs> RatingBarChange;
 
         public float Rating

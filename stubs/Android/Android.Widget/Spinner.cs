@@ -15,7 +15,6 @@ namespace Android.Widget
         public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected Spinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public string Prompt { get; set; }
         public void SetSelection(int position, bool animate) => SetSelection(position);
 
         protected override void OnAdapterSet()

@@ -39,7 +39,6 @@ namespace Android.Widget
             set => SetCurrentTab(value);
         }
         public string CurrentTabTag => current >= 0 && current < Tabs.Count ? Tabs[current].Tag : null;
-        public View CurrentTabView => current >= 0 && current < Tabs.Count ? Tabs[current].IndicatorView : null;
 
         public TabSpec NewTabSpec(string tag) => new TabSpec(tag);
 

@@ -55,7 +55,6 @@ namespace Android.Widget
         public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint();
         public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
         public virtual string Hint { get; set; }
-        public Java.Lang.ICharSequence HintFormatted { get => Hint == null ? null : new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
         public virtual string Error { get; set; }
         public virtual InputTypes InputType { get; set; }
         /// <summary>The android:inputType value of the layout (stand-in record).</summary>
@@ -67,7 +66,6 @@ namespace Android.Widget
         public Android.Graphics.Typeface Typeface { get; set; }
         public int CurrentTextColor { get; private set; } = Android.Graphics.Color.Black;
         public int Length() => Text.Length;
-        public int LineCount => Text.Split('\n').Length;
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
         public int MaxLines { get; set; }
@@ -83,7 +81,6 @@ namespace Android.Widget
         public void SetTextColor(Android.Content.Res.ColorStateList colors) => CurrentTextColor = colors.DefaultColor;
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public void SetTypeface(Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) => Typeface = tf;
-        public void SetHint(int resid) => Hint = Context.GetString(resid);
         public void SetError(string error, Android.Graphics.Drawables.Drawable icon) => Error = error;
         public void SetSingleLine(bool single) => SingleLine = single;
         public void SetSingleLine() => SingleLine = true;
@@ -95,7 +92,6 @@ namespace Android.Widget
         public bool IsCursorVisible { get; private set; } = true;
         public void SetCursorVisible(bool visible) => IsCursorVisible = visible;
         public void SelectAll() => SetSelection(0, (Text ?? "").Length);
-        public void SetLines(int lines) { }
         public void SetMaxLines(int lines) => MaxLines = lines;
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public Android.Graphics.Drawables.Drawable[] CompoundDrawables { get; private set; } = new Android.Graphics.Drawables.Drawable[4];
@@ -109,11 +105,9 @@ namespace Android.Widget
         public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
 
         IInputFilter[] filters;
-        public IInputFilter[] GetFilters() => filters ?? new IInputFilter[0];
         public void SetFilters(IInputFilter[] f) => filters = f;
 
         IOnEditorActionListener editorListener;
-        public void SetOnEditorActionListener(IOnEditorActionListener l) => editorListener = l;
 
         /// <summary>What the keyboard's action key does (Done/Go/Send …).</summary>
         public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction action)

@@ -22,22 +22,15 @@ namespace Android
             public const int Title = 16908310;
             public const int TabHost = 16908306;
             public const int Tabs = 16908307;
-            public const int Tabcontent = 16908305;
         }
 
         public sealed class Layout
         {
             public const int SimpleListItem1 = 17367043;
-            public const int SimpleListItem2 = 17367044;
             public const int SimpleListItemChecked = 17367045;
             public const int SimpleSpinnerItem = 17367048;
             public const int SimpleSpinnerDropDownItem = 17367049;
-            public const int SimpleDropDownItem1Line = 17367050;
-            public const int SimpleListItemSingleChoice = 17367055;
             public const int SimpleListItemMultipleChoice = 17367056;
-            public const int SelectDialogItem = 17367057;
-            public const int SelectDialogSingleChoice = 17367058;
-            public const int SimpleListItemActivated1 = 17367062;
         }
 
         public sealed class String
@@ -62,46 +55,21 @@ namespace Android
 
         public sealed class Drawable
         {
-            public const int IcDialogAlert = 17301543;
-            public const int IcDialogInfo = 17301659;
-            public const int IcDelete = 17301564;
-            public const int IcMenuAdd = 17301555;
-            public const int IcMenuDelete = 17301564;
-            public const int IcMenuEdit = 17301566;
-            public const int IcMenuSearch = 17301583;
-            public const int IcMenuSave = 17301582;
-            public const int IcMenuSend = 17301584;
-            public const int IcMenuCamera = 17301559;
-            public const int IcMenuGallery = 17301567;
-            public const int IcMenuManage = 17301570;
-            public const int IcMenuShare = 17301586;
         }
 
         public sealed class Style
         {
-            public const int ThemeDeviceDefault = 16974120;
-            public const int ThemeDeviceDefaultLight = 16974123;
-            public const int ThemeHoloLightDialog = 16973939;
-            public const int ThemeMaterialLightDialog = 16974393;
         }
 
         public sealed class Attribute
         {
-            public const int StateChecked = 16842912;
-            public const int StateEnabled = 16842910;
-            public const int StateFocused = 16842908;
             public const int StatePressed = 16842919;
-            public const int StateSelected = 16842913;
-            public const int ActionBarSize = 16843499;
-            public const int SelectableItemBackground = 16843534;
         }
 
         public sealed class Animation
         {
             public const int FadeIn = 17432576;
             public const int FadeOut = 17432577;
-            public const int SlideInLeft = 17432578;
-            public const int SlideOutRight = 17432579;
         }
     }
 }

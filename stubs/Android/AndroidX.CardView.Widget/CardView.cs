@@ -9,6 +9,5 @@ namespace AndroidX.CardView.Widget
         public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public float Radius { get; set; }
-        public float CardElevation { get; set; }
     }
 }

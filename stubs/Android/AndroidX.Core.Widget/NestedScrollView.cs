@@ -12,6 +12,5 @@ namespace AndroidX.Core.Widget
 
         public NestedScrollView(Context context) : base(context) { }
         public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 }

@@ -8,7 +8,6 @@ namespace AndroidX.RecyclerView.Widget
         public const int Right = 8;
         public const int Up = 1;
         public const int Down = 2;
-        public const int ActionStateSwipe = 1;
 
         readonly Callback callback;
         RecyclerView recyclerView;

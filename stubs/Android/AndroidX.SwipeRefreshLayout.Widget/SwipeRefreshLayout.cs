@@ -13,6 +13,5 @@ namespace AndroidX.SwipeRefreshLayout.Widget
         public event EventHandler Refresh;
         /// <summary>Host/test hook: the user pulls to refresh.</summary>
         public void PerformRefresh() { if (!Enabled) return; Refreshing = true; Refresh?.Invoke(this, EventArgs.Empty); }
-        public void SetColorSchemeResources(params int[] colorResIds) { }
     }
 }

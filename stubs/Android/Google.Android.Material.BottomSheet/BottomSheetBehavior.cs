@@ -6,7 +6,6 @@ namespace Google.Android.Material.BottomSheet
 {
     public class BottomSheetBehavior : Java.Lang.Object
     {
-        public const int StateDragging = 1;
         public const int StateSettling = 2;
         public const int StateExpanded = 3;
         public const int StateCollapsed = 4;

@@ -39,7 +39,6 @@ namespace Google.Android.Material.Tabs
 
         public void RemoveAllTabs() { tabs.Clear(); strip.RemoveAllViews(); selected = null; }
         public void AddOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Add(listener);
-        public void RemoveOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Remove(listener);
 
         public void SelectTab(Tab tab)
         {

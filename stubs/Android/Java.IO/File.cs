@@ -15,11 +15,8 @@ namespace Java.IO
 
         public string AbsolutePath { get; }
         public string Path { get; }
-        public string CanonicalPath => AbsolutePath;
-        public File AbsoluteFile => this;
         public string Name => System.IO.Path.GetFileName(AbsolutePath.TrimEnd('/'));
         public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
-        public File ParentFile => Parent == null ? null : new File(Parent);
         public bool IsDirectory => Directory.Exists(AbsolutePath);
         public bool IsFile => System.IO.File.Exists(AbsolutePath);
         public bool CanRead() => Exists();
@@ -27,9 +24,7 @@ namespace Java.IO
         public bool IsHidden => Name.StartsWith(".");
 
         public bool Exists() => IsFile || IsDirectory;
-        public bool Mkdir() { if (Exists()) return false; Directory.CreateDirectory(AbsolutePath); return true; }
         public bool Mkdirs() { if (Exists()) return false; Directory.CreateDirectory(AbsolutePath); return true; }
-        public bool CreateNewFile() { if (Exists()) return false; System.IO.File.WriteAllBytes(AbsolutePath, new byte[0]); return true; }
         public bool Delete()
         {
             if (IsFile) { System.IO.File.Delete(AbsolutePath); return true; }
@@ -37,9 +32,6 @@ namespace Java.IO
             return false;
         }
         public long Length() => IsFile ? new FileInfo(AbsolutePath).Length : 0;
-        public long LastModified() => Exists() ? new System.DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(AbsolutePath)).ToUnixTimeMilliseconds() : 0;
-        public bool RenameTo(File dest) { if (IsFile) System.IO.File.Move(AbsolutePath, dest.AbsolutePath); else Directory.Move(AbsolutePath, dest.AbsolutePath); return true; }
-        public File[] ListFiles() => IsDirectory ? Directory.GetFileSystemEntries(AbsolutePath).OrderBy(x => x).Select(x => new File(x)).ToArray() : null;
         public string[] List() => IsDirectory ? Directory.GetFileSystemEntries(AbsolutePath).OrderBy(x => x).Select(System.IO.Path.GetFileName).ToArray() : null;
         public override string ToString() => Path;
         public override bool Equals(object obj) => obj is File f && f.AbsolutePath == AbsolutePath;

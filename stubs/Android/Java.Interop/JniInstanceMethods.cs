@@ -45,7 +45,6 @@ namespace Java.Interop
         public unsafe int InvokeVirtualInt32Method(string encodedMember, Android.Runtime.IJavaObject self, JniArgumentValue* parameters) => Read<int>(encodedMember, self);
         public unsafe long InvokeVirtualInt64Method(string encodedMember, Android.Runtime.IJavaObject self, JniArgumentValue* parameters) => Read<long>(encodedMember, self);
         public unsafe float InvokeVirtualSingleMethod(string encodedMember, Android.Runtime.IJavaObject self, JniArgumentValue* parameters) => Read<float>(encodedMember, self);
-        public unsafe bool InvokeVirtualBooleanMethod(string encodedMember, Android.Runtime.IJavaObject self, JniArgumentValue* parameters) => Read<bool>(encodedMember, self);
 
         public unsafe JniObjectReference InvokeVirtualObjectMethod(string encodedMember, Android.Runtime.IJavaObject self, JniArgumentValue* parameters)
         {

@@ -8,8 +8,6 @@ namespace Java.Lang
         public Class(Type type) { Type = type; }
         public Type Type { get; }
         public string Name => Type.FullName;
-        public string SimpleName => Type.Name;
-        public string CanonicalName => Type.FullName;
         public static Class FromType(Type type) => new Class(type);
         /// <summary>The class of that Java name: a loaded .NET type of the same full name (case-insensitive); there are no Java classes.</summary>
         public static Class ForName(string className)

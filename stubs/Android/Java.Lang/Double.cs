@@ -9,7 +9,6 @@ namespace Java.Lang
         public override string ToString() => value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Double o && Equals(o.value, value);
         public override int GetHashCode() => value.GetHashCode();
-        public double DoubleValue() => value;
         public static Double ValueOf(double d) => new Double(d);
     }
 }

@@ -11,7 +11,6 @@ namespace Java.Lang
         public override int GetHashCode() => value.GetHashCode();
         public int IntValue() => value;
         public static Integer ValueOf(int i) => new Integer(i);
-        public static int ParseInt(string s) => int.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
         public static string ToHexString(int i) => i.ToString("x");
     }
 }

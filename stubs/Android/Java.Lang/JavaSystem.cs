@@ -3,8 +3,6 @@ namespace Java.Lang
 {
     public static class JavaSystem
     {
-        public static long CurrentTimeMillis() => System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
         public static void Exit(int status)
         {
             foreach (var a in Android.Runtime.ActivityThread.Activities.ToArray()) a.Finish();

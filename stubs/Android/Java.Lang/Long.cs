@@ -9,7 +9,6 @@ namespace Java.Lang
         public override string ToString() => value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Long o && Equals(o.value, value);
         public override int GetHashCode() => value.GetHashCode();
-        public long LongValue() => value;
         public static Long ValueOf(long l) => new Long(l);
     }
 }

@@ -11,7 +11,6 @@ namespace Java.Lang
         public override int GetHashCode() => value.GetHashCode();
         public int Length() => value.Length;
         public char CharAt(int index) => value[index];
-        public ICharSequence SubSequenceFormatted(int start, int end) => new String(value.Substring(start, end - start));
         public static implicit operator string(String s) => s?.value;
     }
 }

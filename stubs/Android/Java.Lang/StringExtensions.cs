@@ -3,6 +3,5 @@ namespace Java.Lang
 {
     public static class StringExtensions
     {
-        public static ICharSequence ToJavaString(this string s) => s == null ? null : new String(s);
     }
 }

@@ -6,7 +6,6 @@ namespace Java.Lang
         public Throwable() { }
         public Throwable(string message) : base(message) { }
         public Throwable(string message, System.Exception inner) : base(message, inner) { }
-        public string LocalizedMessage => Message;
         public static Throwable FromException(System.Exception e) => new Throwable(e.Message, e);
     }
 }

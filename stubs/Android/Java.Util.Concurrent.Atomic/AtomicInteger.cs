@@ -10,6 +10,5 @@ namespace Java.Util.Concurrent.Atomic
         public int Get() => Volatile.Read(ref value);
         public void Set(int newValue) => Volatile.Write(ref value, newValue);
         public bool CompareAndSet(int expect, int update) => Interlocked.CompareExchange(ref value, update, expect) == expect;
-        public int IncrementAndGet() => Interlocked.Increment(ref value);
     }
 }

@@ -9,7 +9,6 @@ namespace Xamarin.Facebook
 
         protected ProfileTracker() { StartTracking(); }
 
-        public bool IsTracking { get { lock (tracking) return tracking.Contains(this); } }
         public void StartTracking() { lock (tracking) if (!tracking.Contains(this)) tracking.Add(this); }
         public void StopTracking() { lock (tracking) tracking.Remove(this); }
 

@@ -15,10 +15,7 @@ namespace Com.Google.Maps.Android.Clustering.Algo
 
         public int MaxDistanceBetweenClusteredItems { get; set; } = 100;
 
-        public virtual void AddItem(IClusterItem item) { lock (items) items.Add(item); }
-        public virtual void AddItems(ICollection newItems) { lock (items) items.AddRange(newItems.Cast<IClusterItem>()); }
         public virtual void RemoveItem(IClusterItem item) { lock (items) items.Remove(item); }
-        public virtual void ClearItems() { lock (items) items.Clear(); }
         public virtual ICollection Items { get { lock (items) return items.ToList(); } }
 
         public virtual ICollection GetClusters(double zoom)

@@ -6,6 +6,5 @@ namespace Com.Instabug.Library.Invocation
         InstabugInvocationEvent(string name) { Name = name; }
         public string Name { get; }
         public static readonly InstabugInvocationEvent None = new InstabugInvocationEvent("NONE");
-        public static readonly InstabugInvocationEvent Shake = new InstabugInvocationEvent("SHAKE");
     }
 }

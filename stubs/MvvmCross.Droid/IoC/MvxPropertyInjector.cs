@@ -7,14 +7,5 @@ namespace MvvmCross.IoC
 {
     public class MvxPropertyInjector
     {
-        public virtual void Inject(object target)
-        {
-            foreach (var property in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                         .Where(p => p.CanWrite && p.PropertyType.IsInterface))
-            {
-                if (Mvx.IoCProvider.TryResolve(property.PropertyType, out var value))
-                    property.SetValue(target, value);
-            }
-        }
     }
 }

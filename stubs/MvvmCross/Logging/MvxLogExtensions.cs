@@ -11,9 +11,6 @@ namespace MvvmCross.Logging
         public static void Error(this IMvxLog logger, string message, params object[] args)
             => logger.Log(MvxLogLevel.Error, () => message, null, args);
 
-        public static void ErrorException(this IMvxLog logger, string message, Exception exception, params object[] formatParams)
-            => logger.Log(MvxLogLevel.Error, () => message, exception, formatParams);
-
         public static void Warn(this IMvxLog logger, string message)
             => logger.Log(MvxLogLevel.Warn, () => message);
     }

@@ -72,12 +72,6 @@ namespace MvvmCross.Binding.BindingContext
             return this;
         }
 
-        public MvxFluentBindingDescription<TTarget, TSource> WithFallback(object fallback)
-        {
-            _description.FallbackValue = fallback;
-            return this;
-        }
-
         public MvxFluentBindingDescription<TTarget, TSource> CommandParameter(object parameter)
         {
             _description.CommandParameter = parameter;
