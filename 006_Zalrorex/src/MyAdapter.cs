@@ -13,11 +13,17 @@ namespace Zalrorex
     {
         private Activity context;
         private List<DataMaxi> items;
+        private int channels;
 
-        public MyAdapter(Activity context, List<DataMaxi> items)
+        public MyAdapter(Activity context, List<DataMaxi> items) : this(context, items, 2)
+        {
+        }
+
+        protected MyAdapter(Activity context, List<DataMaxi> items, int channels)
         {
             this.context = context;
             this.items = items;
+            this.channels = channels;
         }
 
         public override DataMaxi this[int position]
@@ -37,13 +43,24 @@ namespace Zalrorex
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? context.LayoutInflater.Inflate(Resource.Layout.data_row4, null);
+            View view = convertView ?? context.LayoutInflater.Inflate(channels == 1 ? Resource.Layout.data_row3 : Resource.Layout.data_row4, null);
             DataMaxi item = items[position];
             view.FindViewById<TextView>(Resource.Id.tvIndex).Text = item.index;
             view.FindViewById<TextView>(Resource.Id.tvTime).Text = item.time;
             view.FindViewById<TextView>(Resource.Id.tvNtcTemp).Text = item.ntcTemp;
-            view.FindViewById<TextView>(Resource.Id.tvRtdTemp).Text = item.rtdTemp;
+            if (channels == 2)
+                view.FindViewById<TextView>(Resource.Id.tvRtdTemp).Text = item.rtdTemp;
             return view;
+        }
+    }
+
+    /// <summary>
+    /// Data table rows for one-channel loggers: position, time and channel 0.
+    /// </summary>
+    public class MyAdapter2 : MyAdapter
+    {
+        public MyAdapter2(Activity context, List<DataMaxi> items) : base(context, items, 1)
+        {
         }
     }
 }

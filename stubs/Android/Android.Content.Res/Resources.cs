@@ -69,7 +69,6 @@ namespace Android.Content.Res
             return File.OpenRead(f);
         }
 
-        public string GetResourceEntryName(int id) => ResourceTable.GetName("Id", id, assembly) ?? ResourceTable.GetName("Layout", id, assembly);
         public int GetIdentifier(string name, string defType, string defPackage) =>
             ResourceTable.GetId(char.ToUpperInvariant(defType[0]) + defType.Substring(1), name, assembly, false);
 

@@ -76,10 +76,6 @@ namespace Android.Gms.Maps
             Android.Views.View GetInfoContents(Marker marker);
             Android.Views.View GetInfoWindow(Marker marker);
         }
-        public static class OnCameraMoveStartedListener
-        {
-            public const int ReasonGesture = 1;
-        }
         public class CameraChangeEventArgs : EventArgs
         {
             public CameraChangeEventArgs(CameraPosition position) { Position = position; }

@@ -47,7 +47,6 @@ namespace Android.OS
         public IList<string> GetStringArrayList(string key) => Get<IList<string>>(key);
         public int[] GetIntArray(string key) => Get<int[]>(key);
         public void PutBundle(string key, Bundle value) => map[key] = value;
-        public Bundle GetBundle(string key) => Get<Bundle>(key);
         public void PutParcelable(string key, IParcelable value) => map[key] = value;
         public Java.Lang.Object GetParcelable(string key) => Get<Java.Lang.Object>(key);
 

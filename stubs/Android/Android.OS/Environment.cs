@@ -5,7 +5,6 @@ namespace Android.OS
 {
     public static class Environment
     {
-        public const string MediaMounted = "mounted";
         public static readonly string DirectoryDownloads = "Download";
         public static readonly string DirectoryDocuments = "Documents";
         public static readonly string DirectoryPictures = "Pictures";

@@ -31,11 +31,6 @@ namespace Android.OS
         public bool PostDelayed(Action action, long delayMillis) { Enqueue(action, action, delayMillis); return true; }
         public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Enqueue(r, r.Run, delayMillis); return true; }
 
-        public Message ObtainMessage() => new Message { Target = this };
-        public Message ObtainMessage(int what) => new Message { Target = this, What = what };
-        public Message ObtainMessage(int what, Java.Lang.Object obj) => new Message { Target = this, What = what, Obj = obj };
-        public Message ObtainMessage(int what, int arg1, int arg2, Java.Lang.Object obj) => new Message { Target = this, What = what, Arg1 = arg1, Arg2 = arg2, Obj = obj };
         public bool SendMessage(Message msg) { msg.Target = this; Enqueue(msg, () => HandleMessage(msg), 0); return true; }
-        public bool SendMessageDelayed(Message msg, long delayMillis) { msg.Target = this; Enqueue(msg, () => HandleMessage(msg), delayMillis); return true; }
     }
 }

@@ -36,13 +36,10 @@ namespace Android.Runtime
         public TManager FragmentManager { get; internal set; }
         public TManager ChildFragmentManager => childManager ??= NewChildManager();
         public TFragment ParentFragment { get; internal set; }
-        public TFragment TargetFragment { get; private set; }
-        public int TargetRequestCode { get; private set; }
         public Android.Content.Res.Resources Resources => Activity.Resources;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
         internal int StateInternal;
 
-        public TActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
@@ -70,6 +67,18 @@ namespace Android.Runtime
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnPrepareOptionsMenu(IMenu menu) { }
+
+        // ---- DialogFragment (each family's DialogFragment sets DialogPartInternal and names the two listeners) ----
+        public Dialog Dialog => DialogPartInternal.Dialog;
+        public bool Cancelable { get => DialogPartInternal.Cancelable; set => DialogPartInternal.Cancelable = value; }
+        public bool ShowsDialog { get => DialogPartInternal.ShowsDialog; set => DialogPartInternal.ShowsDialog = value; }
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
+        public virtual void OnDismiss(IDialogInterface dialog) { if (!DialogPartInternal.Dismissed) Dismiss(); }
+        public virtual void OnCancel(IDialogInterface dialog) { }
+        public void SetStyle(int style, int theme) { }
+        public virtual void Show(TManager manager, string tag) => DialogPartInternal.Show(manager.BeginTransaction(), tag, false);
+        public virtual int Show(TTransaction transaction, string tag) => DialogPartInternal.Show(transaction, tag, false);
+        public virtual void Dismiss() => DialogPartInternal.Dismiss();
 
         internal TManager ChildManagerIfAny => childManager;
         internal ViewGroup ContainerInternal;

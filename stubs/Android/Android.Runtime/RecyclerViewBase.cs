@@ -25,7 +25,6 @@ namespace Android.Runtime
         private protected RecyclerViewBase(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public TLayoutManager Layout { get; private set; }
-        public bool HasFixedSize { get; private set; }
 
         public TAdapter GetAdapter() => adapter;
 

@@ -12,7 +12,6 @@ namespace Android.Support.Design.Widget
     public class NavigationView : FrameLayout, IMenuHost
     {
         MenuImpl menu;
-        IOnNavigationItemSelectedListener listener;
 
         public NavigationView(Context context) : base(context) { }
         public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs)
@@ -41,7 +40,6 @@ namespace Android.Support.Design.Widget
         public bool SelectHostMenuItem(IMenuItem item)
         {
             bool handled = false;
-            if (listener != null) handled = listener.OnNavigationItemSelected(item);
             if (NavigationItemSelected != null)
             {
                 var e = new NavigationItemSelectedEventArgs(true, item);
@@ -49,11 +47,6 @@ namespace Android.Support.Design.Widget
                 handled |= e.Handled;
             }
             return handled;
-        }
-
-        public interface IOnNavigationItemSelectedListener : IJavaObject
-        {
-            bool OnNavigationItemSelected(IMenuItem menuItem);
         }
 
         public class NavigationItemSelectedEventArgs : EventArgs

@@ -142,9 +142,7 @@ namespace Android.Views
         public static View Inflate(Context context, int resource, ViewGroup root) => LayoutInflater.From(context).Inflate(resource, root);
 
         IOnClickListener clickListener;
-        IOnLongClickListener longClickListener;
         IOnTouchListener touchListener;
-        IOnFocusChangeListener focusListener;
 
         public void SetOnClickListener(IOnClickListener l) => clickListener = l;
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
@@ -189,7 +187,6 @@ namespace Android.Views
             if (IsFocused == f) return;
             IsFocused = f;
             OnFocusChanged(f, FocusSearchDirection.Forward, null);
-            focusListener?.OnFocusChange(this, f);
             FocusChange?.Invoke(this, new FocusChangeEventArgs(true, f));
         }
 
@@ -249,9 +246,7 @@ namespace Android.Views
         public virtual void DestroyDrawingCache() { }
 
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
-        public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
         public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
-        public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 
         public class LayoutChangeEventArgs : EventArgs
         {

@@ -1,12 +1,10 @@
 // Stand-in for android.view.ViewPropertyAnimator: values are applied at once (no animation).
-using System;
 
 namespace Android.Views
 {
     public class ViewPropertyAnimator : Java.Lang.Object
     {
         readonly View view;
-        Action end;
         public ViewPropertyAnimator(View view) { this.view = view; }
         public ViewPropertyAnimator Alpha(float v) { view.Alpha = v; return this; }
         public ViewPropertyAnimator TranslationX(float v) { view.TranslationX = v; return this; }
@@ -17,6 +15,6 @@ namespace Android.Views
         public ViewPropertyAnimator ScaleY(float v) { view.ScaleY = v; return this; }
         public ViewPropertyAnimator SetDuration(long d) => this;
         public ViewPropertyAnimator SetInterpolator(Java.Lang.Object interpolator) => this;
-        public void Start() { end?.Invoke(); end = null; }
+        public void Start() { }
     }
 }

@@ -29,7 +29,6 @@ namespace Android.Widget
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         IOnItemClickListener itemClickListener;
-        IOnItemSelectedListener itemSelectedListener;
         public IOnItemClickListener OnItemClickListener { get => itemClickListener; set => itemClickListener = value; }
 
         /// <summary>The adapter, whatever its declared type (stand-in helper for the host).</summary>
@@ -87,12 +86,10 @@ namespace Android.Widget
             if (selected >= 0 && selected < Count)
             {
                 var v = RowAt(selected);
-                itemSelectedListener?.OnItemSelected(this, v, selected, rawAdapter.GetItemId(selected));
                 ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, v, selected, rawAdapter.GetItemId(selected)));
             }
             else
             {
-                itemSelectedListener?.OnNothingSelected(this);
                 NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
             }
         }
@@ -121,11 +118,6 @@ namespace Android.Widget
         }
 
         public interface IOnItemClickListener : IJavaObject { void OnItemClick(AdapterView parent, View view, int position, long id); }
-        public interface IOnItemSelectedListener : IJavaObject
-        {
-            void OnItemSelected(AdapterView parent, View view, int position, long id);
-            void OnNothingSelected(AdapterView parent);
-        }
 
         public class ItemClickEventArgs : EventArgs
         {

@@ -46,21 +46,5 @@ namespace Android.Widget
             public GroupCollapseEventArgs(int groupPosition) { GroupPosition = groupPosition; }
             public int GroupPosition { get; }
         }
-
-        public class GroupClickEventArgs : EventArgs
-        {
-            public ExpandableListView Parent { get; set; }
-            public int GroupPosition { get; set; }
-            public long Id { get; set; }
-            public bool Handled { get; set; }
-        }
-
-        public class ChildClickEventArgs : EventArgs
-        {
-            public ExpandableListView Parent { get; set; }
-            public int GroupPosition { get; set; }
-            public long Id { get; set; }
-            public bool Handled { get; set; }
-        }
     }
 }

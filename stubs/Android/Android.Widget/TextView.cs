@@ -107,18 +107,10 @@ namespace Android.Widget
         IInputFilter[] filters;
         public void SetFilters(IInputFilter[] f) => filters = f;
 
-        IOnEditorActionListener editorListener;
-
         /// <summary>What the keyboard's action key does (Done/Go/Send …).</summary>
         public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction action)
         {
-            if (editorListener != null && editorListener.OnEditorAction(this, action, null)) return;
             if (EditorAction != null) { var e = new EditorActionEventArgs(false, action, null); EditorAction(this, e); }
-        }
-
-        public interface IOnEditorActionListener : IJavaObject
-        {
-            bool OnEditorAction(TextView v, Android.Views.InputMethods.ImeAction actionId, KeyEvent e);
         }
 
         public class EditorActionEventArgs : EventArgs

@@ -1,5 +1,6 @@
 // Stand-in for MvvmCross.Platforms.Android.Views.MvxActivity (MvvmCross 6.x): an activity with a view model; its content
-// layout is inflated through the binding context, so the layout's MvxBind attributes bind to the view model.
+// layout is inflated through the binding context, so the layout's MvxBind attributes bind to the view model. A
+// FragmentActivity here, so that MvxFragmentActivity shares this body.
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
@@ -9,7 +10,7 @@ using MvvmCross.ViewModels;
 
 namespace MvvmCross.Platforms.Android.Views
 {
-    public abstract class MvxActivity : global::Android.App.Activity, IMvxAndroidView
+    public abstract class MvxActivity : AndroidX.Fragment.App.FragmentActivity, IMvxAndroidView
     {
         private IMvxBindingContext _bindingContext;
 

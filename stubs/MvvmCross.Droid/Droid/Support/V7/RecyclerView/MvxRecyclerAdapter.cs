@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Android.Views;
 using MvvmCross.Droid.Support.V7.RecyclerView.ItemTemplates;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding.Views;
 
 namespace MvvmCross.Droid.Support.V7.RecyclerView
 {
@@ -38,11 +39,7 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
             {
                 if (ReferenceEquals(_itemsSource, value))
                     return;
-                if (_itemsSource is INotifyCollectionChanged oldCollection)
-                    oldCollection.CollectionChanged -= OnCollectionChanged;
-                _itemsSource = value;
-                if (_itemsSource is INotifyCollectionChanged newCollection)
-                    newCollection.CollectionChanged += OnCollectionChanged;
+                MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged);
                 NotifyDataSetChanged();
             }
         }

@@ -29,11 +29,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             {
                 if (ReferenceEquals(_itemsSource, value))
                     return;
-                if (_itemsSource is INotifyCollectionChanged oldCollection)
-                    oldCollection.CollectionChanged -= OnCollectionChanged;
-                _itemsSource = value;
-                if (_itemsSource is INotifyCollectionChanged newCollection)
-                    newCollection.CollectionChanged += OnCollectionChanged;
+                MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged);
                 NotifyDataSetChanged();
             }
         }
