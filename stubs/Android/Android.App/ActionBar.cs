@@ -17,6 +17,5 @@ namespace Android.App
         public void SetDisplayShowTitleEnabled(bool showTitle) { }
         public void SetIcon(int resId) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void SetElevation(float e) { }
     }
 }

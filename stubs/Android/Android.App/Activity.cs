@@ -102,7 +102,6 @@ namespace Android.App
         protected virtual void OnUserLeaveHint() { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-        public virtual void OnLowMemory() { }
         public virtual void OnBackPressed()
         {
             if (FragmentHosts.ToList().Any(h => h.PopBackStackImmediate())) return;

@@ -21,7 +21,6 @@ namespace Android.App
         public bool NoHistory { get; set; }
         public string Permission { get; set; }
         public string Process { get; set; }
-        public string RoundIcon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public string Theme { get; set; }
         public UiOptions UiOptions { get; set; }

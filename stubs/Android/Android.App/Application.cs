@@ -15,7 +15,6 @@ namespace Android.App
 
         public virtual void OnCreate() { }
         public virtual void OnTerminate() { }
-        public virtual void OnLowMemory() { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
 
         /// <summary>Xamarin's name for the callbacks interface (nested in Application).</summary>

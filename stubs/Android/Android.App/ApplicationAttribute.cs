@@ -15,7 +15,6 @@ namespace Android.App
         public string Logo { get; set; }
         public string Name { get; set; }
         public string Process { get; set; }
-        public string RoundIcon { get; set; }
         public string Theme { get; set; }
     }
 }

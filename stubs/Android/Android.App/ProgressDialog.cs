@@ -13,7 +13,6 @@ namespace Android.App
         public int Max { get; set; } = 100;
         public bool Indeterminate { get; set; }
         public void SetProgressStyle(ProgressDialogStyle style) { }
-        public void IncrementProgressBy(int diff) => Progress += diff;
 
         public static ProgressDialog Show(Context context, string title, string message) => Show(context, title, message, false, false);
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate) => Show(context, title, message, indeterminate, false);

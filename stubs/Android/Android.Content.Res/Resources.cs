@@ -39,8 +39,6 @@ namespace Android.Content.Res
 
         public string[] GetStringArray(int id) =>
             Value(new[] { "string-array", "array" }, "Array", id).Elements("item").Select(e => ResourceTable.Resolve(ResourceTable.Unescape(e.Value), assembly)).ToArray();
-        public int[] GetIntArray(int id) =>
-            Value(new[] { "integer-array", "array" }, "Array", id).Elements("item").Select(e => int.Parse(ResourceTable.Resolve(e.Value.Trim(), assembly), CultureInfo.InvariantCulture)).ToArray();
 
         public int GetInteger(int id) => int.Parse(ResourceTable.Resolve(Value(new[] { "integer" }, "Integer", id).Value.Trim(), assembly), CultureInfo.InvariantCulture);
         public bool GetBoolean(int id) => bool.Parse(ResourceTable.Resolve(Value(new[] { "bool" }, "Boolean", id).Value.Trim(), assembly));

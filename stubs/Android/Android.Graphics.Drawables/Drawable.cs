@@ -10,7 +10,6 @@ namespace Android.Graphics.Drawables
         public int Alpha { get; set; } = 255;
         public virtual int IntrinsicWidth => 0;
         public virtual int IntrinsicHeight => 0;
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
         public void SetBounds(int left, int top, int right, int bottom) { }
         public virtual int MinimumWidth => IntrinsicWidth;
         public virtual int MinimumHeight => IntrinsicHeight;

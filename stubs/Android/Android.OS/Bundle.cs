@@ -45,7 +45,6 @@ namespace Android.OS
         public string[] GetStringArray(string key) => Get<string[]>(key);
         public void PutStringArrayList(string key, IList<string> value) => map[key] = value;
         public IList<string> GetStringArrayList(string key) => Get<IList<string>>(key);
-        public int[] GetIntArray(string key) => Get<int[]>(key);
         public void PutBundle(string key, Bundle value) => map[key] = value;
         public void PutParcelable(string key, IParcelable value) => map[key] = value;
         public Java.Lang.Object GetParcelable(string key) => Get<Java.Lang.Object>(key);

@@ -7,7 +7,5 @@ namespace Android.OS
         public Java.Lang.Object Obj { get; set; }
         public Handler Target { get; set; }
         public Bundle Data { get; set; } = new Bundle();
-        public static Message Obtain() => new Message();
-        public static Message Obtain(Handler h, int what) => new Message { Target = h, What = what };
     }
 }

@@ -7,7 +7,6 @@ namespace Android.OS
     {
         readonly List<object> values = new List<object>();
         int read;
-        public static Parcel Obtain() => new Parcel();
         public void WriteSparseArray(Android.Util.SparseArray value) => values.Add(value);
         public Android.Util.SparseArray ReadSparseArray(Java.Lang.ClassLoader loader) => read < values.Count ? values[read++] as Android.Util.SparseArray : null;
         public void WriteParcelable(IParcelable value, ParcelableWriteFlags flags) => values.Add(value);

@@ -42,7 +42,6 @@ namespace Android.Runtime
         public void AddOnScrollListener(TScrollListener listener) => scrollListeners.Add(listener);
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
         /// <summary>Stand-in: all rows are laid out; a scroll (host command) reports a scroll to the end, then idle.</summary>
         public void ScrollToEndInternal()
         {

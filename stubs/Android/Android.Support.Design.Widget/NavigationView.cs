@@ -33,7 +33,6 @@ namespace Android.Support.Design.Widget
             AddView(v);
             return v;
         }
-        public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
 
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
 

@@ -27,7 +27,6 @@ namespace Android.Support.V4.View
         }
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
         readonly System.Collections.Generic.List<IOnPageChangeListener> pageChangeListeners = new System.Collections.Generic.List<IOnPageChangeListener>();
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => pageChangeListeners.Add(listener);
         public int OffscreenPageLimit { get; set; } = 1;

@@ -28,7 +28,6 @@ namespace Android.Support.V7.Widget
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
-        public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
         public void SetTitle(int resId) => Title = Context.GetString(resId);
 
         public bool SelectHostMenuItem(IMenuItem item)

@@ -7,7 +7,6 @@ namespace Android.Views
         public float GetY(int pointerIndex) => Y;
 
         public MotionEvent(MotionEventActions action, float x, float y) { Action = action; ActionMasked = action; RawX = X = x; RawY = Y = y; }
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, x, y);
         public MotionEventActions Action { get; }
         public MotionEventActions ActionMasked { get; }
         public float X { get; }

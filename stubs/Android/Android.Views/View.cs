@@ -61,9 +61,6 @@ namespace Android.Views
         public virtual float Rotation { get; set; }
         public virtual float ScaleX { get; set; } = 1f;
         public virtual float ScaleY { get; set; } = 1f;
-        public virtual float TranslationX { get; set; }
-        public virtual float TranslationY { get; set; }
-        public virtual float Elevation { get; set; }
         public virtual float TranslationZ { get; set; }
         public virtual string ContentDescription { get; set; }
         public virtual Android.Graphics.Drawables.Drawable Background { get; set; }

@@ -7,9 +7,7 @@ namespace Android.Views
         readonly View view;
         public ViewPropertyAnimator(View view) { this.view = view; }
         public ViewPropertyAnimator Alpha(float v) { view.Alpha = v; return this; }
-        public ViewPropertyAnimator TranslationX(float v) { view.TranslationX = v; return this; }
         public ViewPropertyAnimator XBy(float v) { view.X += v; return this; }
-        public ViewPropertyAnimator TranslationY(float v) { view.TranslationY = v; return this; }
         public ViewPropertyAnimator Rotation(float v) { view.Rotation = v; return this; }
         public ViewPropertyAnimator ScaleX(float v) { view.ScaleX = v; return this; }
         public ViewPropertyAnimator ScaleY(float v) { view.ScaleY = v; return this; }

@@ -29,7 +29,6 @@ namespace Android.Widget
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResourceName = d?.ResourceName; }
         public void SetImageURI(Android.Net.Uri uri) { ImageResourceName = uri?.ToString(); }
         public void SetScaleType(ScaleType type) => CurrentScaleType = type;
-        public void SetColorFilter(Android.Graphics.Color color) { }
 
         public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitEnd, FitStart, FitXy, Matrix }
     }

@@ -17,6 +17,5 @@ namespace Android.Widget
         public virtual int Progress { get; set; }
         public virtual int Max { get; set; } = 100;
         public bool Indeterminate { get; set; }
-        public void IncrementProgressBy(int diff) => Progress += diff;
     }
 }

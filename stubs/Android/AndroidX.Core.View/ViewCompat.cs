@@ -4,6 +4,5 @@ namespace AndroidX.Core.View
     public static class ViewCompat
     {
         public static void SetTranslationZ(Android.Views.View view, float translationZ) => view.TranslationZ = translationZ;
-        public static void SetElevation(Android.Views.View view, float elevation) => view.Elevation = elevation;
     }
 }

@@ -37,10 +37,8 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
             get => _itemsSource;
             set
             {
-                if (ReferenceEquals(_itemsSource, value))
-                    return;
-                MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged);
-                NotifyDataSetChanged();
+                if (MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged))
+                    NotifyDataSetChanged();
             }
         }
 

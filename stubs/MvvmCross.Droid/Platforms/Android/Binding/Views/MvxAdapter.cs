@@ -27,10 +27,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => _itemsSource;
             set
             {
-                if (ReferenceEquals(_itemsSource, value))
-                    return;
-                MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged);
-                NotifyDataSetChanged();
+                if (MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged))
+                    NotifyDataSetChanged();
             }
         }
 
