@@ -39,8 +39,6 @@ namespace Android.Content.Res
 
         public string[] GetStringArray(int id) =>
             Value(new[] { "string-array", "array" }, "Array", id).Elements("item").Select(e => ResourceTable.Resolve(ResourceTable.Unescape(e.Value), assembly)).ToArray();
-        public int[] GetIntArray(int id) =>
-            Value(new[] { "integer-array", "array" }, "Array", id).Elements("item").Select(e => int.Parse(ResourceTable.Resolve(e.Value.Trim(), assembly), CultureInfo.InvariantCulture)).ToArray();
 
         public int GetInteger(int id) => int.Parse(ResourceTable.Resolve(Value(new[] { "integer" }, "Integer", id).Value.Trim(), assembly), CultureInfo.InvariantCulture);
         public bool GetBoolean(int id) => bool.Parse(ResourceTable.Resolve(Value(new[] { "bool" }, "Boolean", id).Value.Trim(), assembly));
@@ -50,7 +48,6 @@ namespace Android.Content.Res
 
         public float GetDimension(int id) => ParseDimension(ResourceTable.Resolve(Value(new[] { "dimen" }, "Dimension", id).Value.Trim(), assembly));
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
         static float ParseDimension(string s)
         {
@@ -70,8 +67,6 @@ namespace Android.Content.Res
             return File.OpenRead(f);
         }
 
-        public string GetResourceEntryName(int id) => ResourceTable.GetName("Id", id, assembly) ?? ResourceTable.GetName("Layout", id, assembly);
-        public string GetResourceName(int id) => GetResourceEntryName(id);
         public int GetIdentifier(string name, string defType, string defPackage) =>
             ResourceTable.GetId(char.ToUpperInvariant(defType[0]) + defType.Substring(1), name, assembly, false);
 

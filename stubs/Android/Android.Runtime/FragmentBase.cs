@@ -33,21 +33,13 @@ namespace Android.Runtime
         public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
         public bool RetainInstance { get; set; }
         public bool HasOptionsMenu { get; private protected set; }
-        public bool UserVisibleHint { get; set; } = true;
         public TManager FragmentManager { get; internal set; }
         public TManager ChildFragmentManager => childManager ??= NewChildManager();
         public TFragment ParentFragment { get; internal set; }
-        public TFragment TargetFragment { get; private set; }
-        public int TargetRequestCode { get; private set; }
         public Android.Content.Res.Resources Resources => Activity.Resources;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
         internal int StateInternal;
 
-        public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
-        public void SetTargetFragment(TFragment fragment, int requestCode) { TargetFragment = fragment; TargetRequestCode = requestCode; }
-        public TActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
-        public Context RequireContext() => RequireActivity();
-        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " did not return a View from onCreateView().");
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
@@ -75,7 +67,18 @@ namespace Android.Runtime
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnPrepareOptionsMenu(IMenu menu) { }
-        public virtual void SetMenuVisibility(bool menuVisible) { }
+
+        // ---- DialogFragment (each family's DialogFragment sets DialogPartInternal and names the two listeners) ----
+        public Dialog Dialog => DialogPartInternal.Dialog;
+        public bool Cancelable { get => DialogPartInternal.Cancelable; set => DialogPartInternal.Cancelable = value; }
+        public bool ShowsDialog { get => DialogPartInternal.ShowsDialog; set => DialogPartInternal.ShowsDialog = value; }
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
+        public virtual void OnDismiss(IDialogInterface dialog) { if (!DialogPartInternal.Dismissed) Dismiss(); }
+        public virtual void OnCancel(IDialogInterface dialog) { }
+        public void SetStyle(int style, int theme) { }
+        public virtual void Show(TManager manager, string tag) => DialogPartInternal.Show(manager.BeginTransaction(), tag, false);
+        public virtual int Show(TTransaction transaction, string tag) => DialogPartInternal.Show(transaction, tag, false);
+        public virtual void Dismiss() => DialogPartInternal.Dismiss();
 
         internal TManager ChildManagerIfAny => childManager;
         internal ViewGroup ContainerInternal;

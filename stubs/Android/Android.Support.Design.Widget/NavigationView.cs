@@ -12,7 +12,6 @@ namespace Android.Support.Design.Widget
     public class NavigationView : FrameLayout, IMenuHost
     {
         MenuImpl menu;
-        IOnNavigationItemSelectedListener listener;
 
         public NavigationView(Context context) : base(context) { }
         public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs)
@@ -28,24 +27,18 @@ namespace Android.Support.Design.Widget
 
         public IMenu Menu => menu ??= new MenuImpl(Context);
         public MenuImpl HostMenu => (MenuImpl)Menu;
-        public int HeaderCount => ChildCount;
-        public View GetHeaderView(int index) => GetChildAt(index);
         public View InflateHeaderView(int res)
         {
             var v = LayoutInflater.From(Context).Inflate(res, this, false);
             AddView(v);
             return v;
         }
-        public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
-        public void SetCheckedItem(int id) { foreach (var i in HostMenu.AllItems()) i.SetChecked(i.ItemId == id); }
-        public void SetNavigationItemSelectedListener(IOnNavigationItemSelectedListener l) => listener = l;
 
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
 
         public bool SelectHostMenuItem(IMenuItem item)
         {
             bool handled = false;
-            if (listener != null) handled = listener.OnNavigationItemSelected(item);
             if (NavigationItemSelected != null)
             {
                 var e = new NavigationItemSelectedEventArgs(true, item);
@@ -53,11 +46,6 @@ namespace Android.Support.Design.Widget
                 handled |= e.Handled;
             }
             return handled;
-        }
-
-        public interface IOnNavigationItemSelectedListener : IJavaObject
-        {
-            bool OnNavigationItemSelected(IMenuItem menuItem);
         }
 
         public class NavigationItemSelectedEventArgs : EventArgs

@@ -7,7 +7,6 @@ namespace Android.Views
         public float GetY(int pointerIndex) => Y;
 
         public MotionEvent(MotionEventActions action, float x, float y) { Action = action; ActionMasked = action; RawX = X = x; RawY = Y = y; }
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, x, y);
         public MotionEventActions Action { get; }
         public MotionEventActions ActionMasked { get; }
         public float X { get; }
@@ -16,7 +15,6 @@ namespace Android.Views
         public float RawY { get; }
         public float GetX() => X;
         public float GetY() => Y;
-        public int PointerCount => 1;
     }
 
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255, MaskAction = 255 }

@@ -27,14 +27,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => _itemsSource;
             set
             {
-                if (ReferenceEquals(_itemsSource, value))
-                    return;
-                if (_itemsSource is INotifyCollectionChanged oldCollection)
-                    oldCollection.CollectionChanged -= OnCollectionChanged;
-                _itemsSource = value;
-                if (_itemsSource is INotifyCollectionChanged newCollection)
-                    newCollection.CollectionChanged += OnCollectionChanged;
-                NotifyDataSetChanged();
+                if (MvxItemsSource.Set(ref _itemsSource, value, OnCollectionChanged))
+                    NotifyDataSetChanged();
             }
         }
 
