@@ -101,6 +101,11 @@ namespace GalratroServer
             }
         }
 
+        public string HidOf(string account)
+        {
+            return (string)Get("accounts['" + account + "'].profile.hid");
+        }
+
         public string ActiveKeyOf(string account)
         {
             return (string)Get("accounts['" + account + "'].active_key");
