@@ -127,7 +127,7 @@ namespace Express.Services
                 // removes the jobs attached to it. Reinserting them afterwards keeps those local
                 // status bits alive across a new search.
                 var existingJobs = connection
-                    .GetAllWithChildren<SQLiteJobResponse>(j => (j.SQLiteJobStatus & (int)TrackedJobStatus.Saved) == (int)TrackedJobStatus.Saved ||
+                    .GetAllWithChildren<SQLiteJobResponse>(j => (j.SQLiteJobStatus & (int)TrackedJobStatus.Tracked) == (int)TrackedJobStatus.Tracked ||
                                                                 (j.SQLiteJobStatus & (int)TrackedJobStatus.Saved) == (int)TrackedJobStatus.Saved, recursive: true);
 
                 var existingResponse = connection.GetAllWithChildren<SQLiteFindJobsResponse>(recursive: true);
@@ -1312,7 +1312,7 @@ namespace Express.Services
 
                 if (persisted != null)
                 {
-                    // Replying sets the status to Replied and stores the chosen payload value on
+                    // Replying sets the status to Submitted and stores the chosen payload value on
                     // the notification.
                     persisted.Status = NotificationStatus.Submitted;
                     persisted.PayloadValue = payloadValue;

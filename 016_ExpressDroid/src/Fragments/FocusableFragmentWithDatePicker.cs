@@ -96,11 +96,11 @@ namespace Express.Droid.Fragments
 
             if (savePickerDate)
             {
-                ViewModel?.MonthYearPickerViewModel?.DoneCommand?.Execute(null);
+                ViewModel?.MonthYearPickerViewModel?.DoneCommand?.Execute();
                 return;
             }
 
-            ViewModel?.MonthYearPickerViewModel?.CancelCommand?.Execute(null);
+            ViewModel?.MonthYearPickerViewModel?.CancelCommand?.Execute();
         }
 
         /// <summary>

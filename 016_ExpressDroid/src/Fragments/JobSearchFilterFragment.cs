@@ -78,7 +78,7 @@ namespace Express.Droid.Fragments
         {
             _slideOutDialogAnimation.AnimationEnd += (sndr, args) =>
             {
-                ViewModel.CancelCommand.Execute(null);
+                ViewModel.CancelCommand.Execute();
             };
             HideAnimation();
         }
@@ -150,14 +150,14 @@ namespace Express.Droid.Fragments
                 // animation.
                 if (args.ActionId is ImeAction.Done)
                 {
-                    ViewModel.ApplyFilterCommand.Execute(null);
+                    ViewModel.ApplyFilterCommand.Execute();
                 }
             };
             _editTextLocation.EditorAction += (sender, args) =>
             {
                 if (args.ActionId is ImeAction.Done)
                 {
-                    ViewModel.ApplyFilterCommand.Execute(null);
+                    ViewModel.ApplyFilterCommand.Execute();
                 }
             };
 

@@ -23,7 +23,7 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Com.Google.Maps.Android.UI;
 using Express.Configuration;
-using static Express.Configuration.AnalyticsConstants;
+using Express.Configuration.AnalyticsConstants;
 using Express.Droid.Callbacks;
 using Express.Droid.Clustering;
 using Express.Droid.Converters;

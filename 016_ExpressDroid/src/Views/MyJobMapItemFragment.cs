@@ -207,7 +207,7 @@ namespace Express.Droid.Views
         {
             // The whole info window is one click target, so a tap anywhere on it, not only on the
             // button, runs the directions command.
-            ViewModel?.DirectionsCommand.Execute(null);
+            ViewModel?.DirectionsCommand.Execute();
         }
 
         public void OnMapClick(LatLng point)

@@ -110,11 +110,11 @@ namespace Express.Droid.Views
             switch (tab.Tag.ToString())
             {
                 case "ActiveTab":
-                    ViewModel.ShowActiveJobsCommand.Execute(null);
+                    ViewModel.ShowActiveJobsCommand.Execute();
                     break;
 
                 case "PastTab":
-                    ViewModel.ShowPastJobsCommand.Execute(null);
+                    ViewModel.ShowPastJobsCommand.Execute();
                     break;
             }
 

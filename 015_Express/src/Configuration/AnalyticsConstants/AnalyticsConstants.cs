@@ -1,7 +1,5 @@
-namespace Express.Configuration
+namespace Express.Configuration.AnalyticsConstants
 {
-    public static class AnalyticsConstants
-    {
     /// <summary>
     /// Categories and actions are sent as enum names, so renaming a member changes reported
     /// analytics events.
@@ -78,5 +76,4 @@ namespace Express.Configuration
         UserSignedUpDuringOfficeApply,
         SkillsAddedDuringOfficeApply
     }
-}
 }

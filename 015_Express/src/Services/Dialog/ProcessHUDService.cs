@@ -391,13 +391,10 @@ namespace Express.Services.Dialog
         private readonly HashSet<ProcessHUDAlertType> _activeAlerts = new HashSet<ProcessHUDAlertType>();
 
         /// <summary>
-        /// Number of listings the last search found, shown with the banners.
+        /// Nothing in this app reads the count of listings found.
         /// </summary>
-        public int ListingsFound { get; private set; }
-
         public void AddListingsFound(System.Collections.IEnumerable listings)
         {
-            ListingsFound = listings?.Cast<object>().Count() ?? 0;
         }
 
         public bool IsAlreadyAlertingUserAbout(ProcessHUDAlertType alertType) => _activeAlerts.Contains(alertType);

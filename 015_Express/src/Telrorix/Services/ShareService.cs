@@ -18,7 +18,7 @@ using Express.MobileApi.Dto.Parameters.Settings;
 using Express.Services.Data.Impl.Rest;
 using MvvmCross.Plugin.Messenger;
 using Serilog;
-using static Express.Configuration.AnalyticsConstants;
+using Express.Configuration.AnalyticsConstants;
 
 namespace Express.Services
 {

@@ -30,7 +30,7 @@ using Express.ViewModels.Profile.About;
 using Express.Models.Authentication;
 using Express.Models.Profile;
 using Express.Presentation;
-using static Express.Configuration.AnalyticsConstants;
+using Express.Configuration.AnalyticsConstants;
 
 namespace Express.ViewModels.Profile
 {

@@ -67,11 +67,11 @@ namespace Express.Droid.Views.MyJob
             switch (index)
             {
                 case 0:
-                    return ViewModel.DetailsCommand.CanExecute(null);
+                    return ViewModel.DetailsCommand.CanExecute();
                 case 1:
-                    return ViewModel.ScheduleCommand.CanExecute(null);
+                    return ViewModel.ScheduleCommand.CanExecute();
                 case 2:
-                    return ViewModel.LocationCommand.CanExecute(null);
+                    return ViewModel.LocationCommand.CanExecute();
             }
 
             return false;

@@ -54,7 +54,7 @@ namespace Express.Droid.Views.MyJob
         /// </summary>
         public override bool CanSelectTab(int index)
         {
-            return index == 0 && ViewModel.DetailsCommand.CanExecute(null);
+            return index == 0 && ViewModel.DetailsCommand.CanExecute();
         }
 
         /// <summary>

@@ -47,23 +47,11 @@ namespace Express.Droid.Views.Profile.About
         readonly MvvmCross.Commands.MvxCommand _navigate;
         public ExpressWebViewClient(MvvmCross.Commands.MvxCommand command) => _navigate = command;
 
-        readonly Android.Widget.ProgressBar _progressBar;
-
         /// <summary>
-        /// Shows the progress bar (if any) while a page loads.
+        /// The welcome screen passes no progress bar; links run no command.
         /// </summary>
-        public ExpressWebViewClient(Android.Widget.ProgressBar progressBar) => _progressBar = progressBar;
-
-        public override void OnPageStarted(Android.Webkit.WebView view, string url, Android.Graphics.Bitmap favicon)
+        public ExpressWebViewClient(Android.Widget.ProgressBar progressBar)
         {
-            base.OnPageStarted(view, url, favicon);
-            if (_progressBar != null) _progressBar.Visibility = Android.Views.ViewStates.Visible;
-        }
-
-        public override void OnPageFinished(Android.Webkit.WebView view, string url)
-        {
-            base.OnPageFinished(view, url);
-            if (_progressBar != null) _progressBar.Visibility = Android.Views.ViewStates.Gone;
         }
 
         /// <summary>

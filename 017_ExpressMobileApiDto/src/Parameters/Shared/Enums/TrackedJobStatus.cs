@@ -10,6 +10,7 @@ namespace Express.MobileApi.Dto.Parameters.Shared.Enums
     {
         None = 0,
         Saved = 1,
+        Tracked = Saved,
         Viewed = 2,
         Applied = 4,
         InterviewBooked = 8,

@@ -42,7 +42,7 @@ namespace Express.Services.Synchronization.Impl.Providers
         {
             // HasFlag checks only the Tracked bit, so a status that combines Tracked with other
             // flags still counts as saved.
-            var jobIdsToSave = pendingChanges.Where(job => job.TrackedJobStatus.HasFlag(TrackedJobStatus.Saved)).ToList().Select(job => job.Id).ToList();
+            var jobIdsToSave = pendingChanges.Where(job => job.TrackedJobStatus.HasFlag(TrackedJobStatus.Tracked)).ToList().Select(job => job.Id).ToList();
             if (jobIdsToSave.Any()) {
                 return new SaveTrackedJobsParams() { JobIds = jobIdsToSave };
             }
@@ -51,7 +51,7 @@ namespace Express.Services.Synchronization.Impl.Providers
 
         private static IEndpointDefinition GetRemovedRequest(IList<SQLiteJobResponse> pendingChanges)
         {
-            var jobIdsToRemove = pendingChanges.Where(job => !job.TrackedJobStatus.HasFlag(TrackedJobStatus.Saved)).ToList().Select(job => job.Id).ToList();
+            var jobIdsToRemove = pendingChanges.Where(job => !job.TrackedJobStatus.HasFlag(TrackedJobStatus.Tracked)).ToList().Select(job => job.Id).ToList();
             if (jobIdsToRemove.Any())
             {
                 return new RemoveTrackedJobsParams() { JobIds = jobIdsToRemove };
