@@ -16,6 +16,8 @@ namespace Express.Tests
                 host.App.WaitFor(() => host.App.Find("et_Username") != null);
 
                 host.App.Type("et_Username", Seeds.User);
+                // sign-in stays disabled while a field is empty
+                Assert.False(host.App.Find("btnSignInSubmit").Enabled);
                 host.App.Type("et_Password", "wrong-password");
                 host.App.Tap("btnSignInSubmit");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("dialog_error_message TextView \"")), host.App.Show());

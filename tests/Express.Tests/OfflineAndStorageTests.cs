@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Threading.Tasks;
+using Express.Interfaces;
 using Express.Services.Persistence;
 using Xunit;
 
@@ -8,17 +8,17 @@ namespace Express.Tests
     public class OfflineAndStorageTests
     {
         [Fact]
-        public async Task MigrationsRunOnceInOrderAndLogsGoToTheLogDatabase()
+        public void MigrationsRunOnceInOrderAndLogsGoToTheLogDatabase()
         {
-            using (var host = new ExpressTestHost())
+            using (var host = new DroidTestHost())
             {
-                Assert.Equal("5", host.KeyValueStore.Values["MigrationIdKey"]);
-                Serilog.ILogger logger = host.Resolve<Serilog.ILogger>();
-                logger.Warning("Disk almost full");
+                host.WaitForActivity<Express.Droid.Views.TourGetStartedView>();
+                Assert.True(host.App.WaitFor(() => host.Resolve<IKeyValueStoreService>().TryGetValueForKey("MigrationIdKey", out var id) && id == "5"), host.App.Show());
+                host.Resolve<Serilog.ILogger>().Warning("Disk almost full");
 
                 var logDatabase = host.Resolve<IDatabaseLoggerService>();
-                await ExpressTestHost.WaitUntil(() => logDatabase.GetAllAppLogs().Result.Any(l => l.Message == "Disk almost full" && l.Severity == "Warning"));
-                Assert.Contains(await logDatabase.GetAllAppLogs(), l => l.Message == "Migration 5 executed");
+                Assert.True(host.App.WaitFor(() => host.Run(logDatabase.GetAllAppLogs()).Any(l => l.Message == "Disk almost full" && l.Severity == "Warning")));
+                Assert.Contains(host.Run(logDatabase.GetAllAppLogs()), l => l.Message == "Migration 5 executed");
             }
         }
     }
