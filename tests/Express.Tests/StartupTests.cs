@@ -1,9 +1,27 @@
+using Express.Droid.Views;
+using Express.Interfaces;
+using Express.ViewModels;
+using MvvmCross.Navigation;
 using Xunit;
 
 namespace Express.Tests
 {
     public class StartupTests
     {
+        [Fact]
+        public void AfterTheTourTheSplashOpensTheTabBar()
+        {
+            using (var host = new DroidTestHost())
+            {
+                host.WaitForActivity<TourGetStartedView>();
+                host.Resolve<IKeyValueStoreService>().SetValueForKey("TourComplete", "Launched");
+
+                _ = host.Resolve<IMvxNavigationService>().Navigate<ExtraSplashScreenViewModel>();
+
+                host.WaitForActivity<TabBarView>();
+            }
+        }
+
         [Fact]
         public void ATooOldAppIsAskedToUpdate()
         {
