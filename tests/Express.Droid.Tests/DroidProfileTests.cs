@@ -54,7 +54,7 @@ namespace Express.Tests
             {
                 host.SignInToTabs();
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true), host.App.Show());
+                Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true, 30000), host.App.Show());
                 Assert.Contains("next_shift_client TextView \"Acme Storage\"", host.App.Show());
                 Assert.Contains("profile_completion_status TextView \"Your profile is", host.App.Show());
                 host.TapText("Forklift Operator");

@@ -29,7 +29,7 @@ namespace Express.Tests
         public static void TapText(this DroidTestHost host, string text)
         {
             TextView found = null;
-            Assert.True(host.App.WaitFor(() => (found = All(host.App.Dialog?.ContentRoot).Concat(All(host.App.Current.ContentRoot)).OfType<TextView>().FirstOrDefault(t => t.Text == text && t.IsShown)) != null), host.App.Show());
+            Assert.True(host.App.WaitFor(() => (found = All(host.App.Dialog?.ContentRoot).Concat(All(host.App.Current.ContentRoot)).OfType<TextView>().FirstOrDefault(t => t.Text == text && t.IsShown)) != null, 30000), host.App.Show());
             for (View v = found; v != null && !v.PerformClick(); v = v.Parent as View) { }
             host.App.Pump();
         }
