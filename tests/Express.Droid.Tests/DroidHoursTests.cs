@@ -25,6 +25,7 @@ namespace Express.Tests
                 var card = host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey];
                 Assert.True(host.App.WaitFor(() => card["SubmittedAt"] != null), host.App.Show());
                 Assert.Equal(2, (int)card["Days"][0]["Status"]);
+                Assert.Equal(4, (int)card["AttestationId"]);
             }
         }
     }

@@ -36,6 +36,7 @@ namespace Express.Tests
             {
                 OpenFirstForkliftJob(host);
                 Assert.Contains("job_item_title_text TextView \"Forklift Operator\"", host.App.Show());
+                Assert.Matches("posting_date_text TextView \"Posted [23] days ago\"", host.App.Show());
                 var account = host.Server.Store.Accounts[Seeds.User];
                 Assert.True(host.App.WaitFor(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 2) != 0));
                 host.TapWhenReady("one_click_apply_button");
