@@ -148,15 +148,18 @@ namespace AndroidHost
 
         public string NameOf(int id) => id == -1 || id == 0 ? null : ResourceTable.GetName("Id", id, App);
 
-        /// <summary>The view with this id name on the shown dialog or the current screen (null when there is none).</summary>
+        /// <summary>The view with this id name on the shown dialog, popup or the current screen (null when there is none);
+        /// a name that is no id finds a shown view by its shown text, else by its type name; "name#n" is the n-th (from 0) of them.</summary>
         public View Find(string idName)
         {
+            int n = 0, hash = idName.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(idName.Substring(hash + 1), out n)) idName = idName.Substring(0, hash);
             int id = IdOf(idName);
-            if (id == 0) return null;
-            var d = Dialog;
-            var v = d?.ContentRoot?.FindViewById(id);
-            if (v != null) return v;
-            return Current?.FindViewById(id);
+            var roots = new[] { Dialog?.ContentRoot, PopupWindow.Showing?.ContentView, Current?.ContentRoot };
+            if (id != 0 && n == 0) return roots.Select(r => r?.FindViewById(id)).FirstOrDefault(v => v != null);
+            Func<View, bool> match = id != 0 ? v => v.Id == id : v => v.IsShown && (v as TextView)?.Text == idName;
+            return roots.SelectMany(AllViews).Where(match).Skip(n).FirstOrDefault()
+                ?? (id != 0 ? null : roots.SelectMany(AllViews).Where(v => v.IsShown && v.GetType().Name == idName).Skip(n).FirstOrDefault());
         }
 
         public T Find<T>(string idName) where T : View => (T)(Find(idName) ?? throw new InvalidOperationException("no view '" + idName + "' on the screen"));
@@ -171,18 +174,25 @@ namespace AndroidHost
 
         // ---- commands ----
 
-        /// <summary>A tap: a view by id name, or on the shown dialog a button ("positive", "negative", "neutral" or its text).</summary>
+        /// <summary>A tap: a view (see Find), or on the shown dialog a button ("positive", "negative", "neutral" or its text).
+        /// The view's click, else its touch handling; with neither, the view holding it takes the tap (a list's row).</summary>
         public void Tap(string idName)
         {
             if (Dialog is AlertDialog ad && TapDialogButton(ad, idName)) { Pump(); return; }
-            var v = Usable(idName);
-            if (v.Parent is AdapterView av && !(v is AdapterView))
+            for (var v = Usable(idName); ; v = v.Parent as View)
             {
-                int pos = av.GetPositionForView(v);
-                if (pos >= 0) { av.ClickRow(pos); Pump(); return; }
+                if (v == null) { Console.Error.WriteLine("W/Host: '" + idName + "' has no click handler"); break; }
+                if (v.Parent is AdapterView av && !(v is AdapterView) && av.GetPositionForView(v) is int pos && pos >= 0) { av.ClickRow(pos); break; }
+                if (TapView(v)) break;
             }
-            if (!v.PerformClick() && !(v is CompoundButton)) Console.Error.WriteLine("W/Host: '" + idName + "' has no click handler");
             Pump();
+        }
+
+        static bool TapView(View v)
+        {
+            if (v.PerformClick() || v is CompoundButton) return true;
+            bool down = v.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 0, 0, 0));
+            return v.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, 0, 0, 0)) | down;
         }
 
         bool TapDialogButton(AlertDialog d, string name)
@@ -198,11 +208,19 @@ namespace AndroidHost
             return false;
         }
 
-        /// <summary>Types text into a text field (replacing what it held).</summary>
+        /// <summary>Types text into a text field (replacing what it held), or the first text field a view holds; a time
+        /// picker takes "HH:mm".</summary>
         public void Type(string idName, string text)
         {
             var v = Usable(idName);
-            if (!(v is TextView tv)) throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a text field");
+            if (v is TimePicker tp)
+            {
+                var t = TimeSpan.Parse(text);
+                tp.Hour = t.Hours; tp.Minute = t.Minutes;
+                Pump();
+                return;
+            }
+            if (!(v is TextView tv) && !((tv = AllViews(v).OfType<EditText>().FirstOrDefault()) != null)) throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a text field");
             tv.RequestFocus();
             tv.Text = text;
             Pump();
@@ -218,7 +236,8 @@ namespace AndroidHost
             Pump();
         }
 
-        /// <summary>Picks row <paramref name="position"/> of a list/spinner ("dialog" = the shown dialog's list).</summary>
+        /// <summary>Picks row <paramref name="position"/> of a list/spinner ("dialog" = the shown dialog's list), a tab, a
+        /// pager's page (a swipe), a slider's value, or taps the n-th row of another container (a recycler view's row).</summary>
         public void Select(string idName, int position)
         {
             if (idName == "dialog")
@@ -229,9 +248,18 @@ namespace AndroidHost
                 return;
             }
             var v = Usable(idName);
-            if (!(v is AdapterView av)) throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a list");
-            if (position < 0 || position >= av.Count) throw new InvalidOperationException("'" + idName + "' has " + av.Count + " rows; no row " + position);
-            av.ClickRow(position);
+            void Has(int count) { if (position < 0 || position >= count) throw new InvalidOperationException("'" + idName + "' has " + count + " rows; no row " + position); }
+            switch (v)
+            {
+                case AdapterView av: Has(av.Count); av.ClickRow(position); break;
+                case TabHost th: Has(th.TabWidget.ChildCount); th.CurrentTab = position; break;
+                case Google.Android.Material.Tabs.TabLayout tl: Has(tl.TabCount); tl.GetTabAt(position).Select(); break;
+                case Android.Support.Design.Widget.TabLayout st: Has(st.TabCount); st.GetTabAt(position).Select(); break;
+                case Android.Support.V4.View.ViewPager vp: Has(vp.Adapter?.Count ?? 0); vp.CurrentItem = position; break;
+                case SeekBar sb: Has(sb.Max + 1); sb.SlideTo(position); break;
+                case ViewGroup g: Has(g.ChildCount); TapView(g.GetChildAt(position)); break;
+                default: throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a list");
+            }
             Pump();
         }
 
@@ -240,6 +268,8 @@ namespace AndroidHost
         {
             var act = Current ?? throw new InvalidOperationException("no activity");
             int id = IdOf(idName);
+            var popup = PopupMenu.Showing?.HostMenu.AllItems().FirstOrDefault(i => (i.ItemId == id && id != 0) || string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
+            if (popup != null) { PopupMenu.Showing.SelectHostMenuItem(popup); Pump(); return; }
             var item = act.OptionsMenu.AllItems().FirstOrDefault(i => i.ItemId == id && id != 0)
                 ?? act.OptionsMenu.AllItems().FirstOrDefault(i => string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
             if (item != null)
@@ -300,6 +330,9 @@ namespace AndroidHost
             if (act.ContentRoot != null) foreach (var c in act.ContentRoot.Children.ToList()) Dump(sb, c, 0);
             var menu = act.OptionsMenu.AllItems().Where(i => i.IsVisible).ToList();
             if (menu.Count > 0) sb.Append("menu: ").Append(string.Join(", ", menu.Select(i => (NameOf(i.ItemId) ?? "-") + " \"" + i.Title + "\""))).Append('\n');
+            var popup = PopupMenu.Showing?.HostMenu.AllItems().Where(i => i.IsVisible).ToList();
+            if (popup?.Count > 0) sb.Append("popup menu: ").Append(string.Join(", ", popup.Select(i => (NameOf(i.ItemId) ?? "-") + " \"" + i.Title + "\""))).Append('\n');
+            if (PopupWindow.Showing?.ContentView != null) { sb.Append("-- popup --\n"); Dump(sb, PopupWindow.Showing.ContentView, 1); }
             var d = Dialog;
             if (d != null)
             {
@@ -314,7 +347,7 @@ namespace AndroidHost
             if (v == null || v.Visibility == ViewStates.Gone) return;
             var name = NameOf(v.Id);
             var text = Describe(v);
-            bool show = name != null || text != null || v is AdapterView;
+            bool show = name != null || text != null || v is AdapterView || IsRecycler(v);
             if (show)
             {
                 sb.Append(new string(' ', depth * 2)).Append(name ?? "-").Append(' ').Append(v.GetType().Name);
@@ -337,7 +370,19 @@ namespace AndroidHost
                 }
                 return;
             }
+            if (IsRecycler(v))
+            {
+                var rows = ((ViewGroup)v).Children.ToList();
+                for (int i = 0; i < rows.Count; i++) sb.Append(new string(' ', depth * 2)).Append('[').Append(i).Append("] ").Append(string.Join(" ", AllViews(rows[i]).Select(Describe).Where(t => t != null))).Append('\n');
+                return;
+            }
             if (v is ViewGroup g) foreach (var c in g.Children.ToList()) Dump(sb, c, depth);
+        }
+
+        static bool IsRecycler(View v)
+        {
+            for (var t = v.GetType(); t != null; t = t.BaseType) if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(RecyclerViewBase<,,,,>)) return true;
+            return false;
         }
 
         static string Describe(View v)
@@ -367,7 +412,7 @@ namespace AndroidHost
                 switch (parts[0].ToLowerInvariant())
                 {
                     case "show": return Show();
-                    case "tap": Need(parts, 2); Tap(parts[1]); break;
+                    case "tap": Need(parts, 2); Tap(string.Join(" ", parts.Skip(1))); break;
                     case "type": Need(parts, 2); Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
                     case "check": Need(parts, 2); Check(parts[1]); break;
                     case "select": Need(parts, 3); Select(parts[1], int.Parse(parts[2])); break;
@@ -375,7 +420,7 @@ namespace AndroidHost
                     case "alert": Alert(line.Trim().Substring(5).Trim()); break;
                     case "back": Back(); break;
                     case "wait": Wait(parts.Length > 1 ? int.Parse(parts[1]) : 1000); break;
-                    default: return "unknown command '" + parts[0] + "' (show, tap <id>, type <id> <text>, check <id>, select <id> <position>, menu <id>, alert <text>, back, wait <ms>, quit)\n";
+                    default: return "unknown command '" + parts[0] + "' (show, tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position>, menu <id>, alert <text>, back, wait <ms>, quit)\n";
                 }
             }
             catch (InvalidOperationException e) { return e.Message + "\n"; }

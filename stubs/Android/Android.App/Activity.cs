@@ -209,7 +209,7 @@ namespace Android.App
         {
             if (intent.ComponentType != null && typeof(Activity).IsAssignableFrom(intent.ComponentType))
                 ActivityThread.RunOnUi(() => ActivityThread.Launch(intent, this, requestCode));
-            else StartActivity(intent);
+            else { StartActivity(intent); DeviceApps.AnswerForResult(this, intent, requestCode); }
         }
         public void StartActivityForResult(Type activityType, int requestCode) => StartActivityForResult(new Intent(this, activityType), requestCode);
         public void SetResult(Result resultCode) { ResultCodeInternal = resultCode; }

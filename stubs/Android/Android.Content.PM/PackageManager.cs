@@ -1,4 +1,5 @@
-// Stand-in for android.content.pm.PackageManager: the app's own package; features of devices are absent.
+// Stand-in for android.content.pm.PackageManager: the app's own package; features of devices are absent; the device's
+// other apps (Android.Runtime.DeviceApps) answer intents.
 namespace Android.Content.PM
 {
     public class PackageManager : Java.Lang.Object
@@ -14,8 +15,8 @@ namespace Android.Content.PM
 
         public bool HasSystemFeature(string name) => false;
 
-        /// <summary>The activities of other apps that take the intent: none on this host.</summary>
-        public System.Collections.Generic.IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => new System.Collections.Generic.List<ResolveInfo>();
+        /// <summary>The activities of other apps that take the intent: the device's share target and camera.</summary>
+        public System.Collections.Generic.IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => Android.Runtime.DeviceApps.Answering(intent);
 
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => new PackageInfo { PackageName = packageName, ApplicationInfo = new ApplicationInfo { PackageName = packageName, SourceDir = Android.Runtime.ActivityThread.AppAssembly?.Location } };
     }

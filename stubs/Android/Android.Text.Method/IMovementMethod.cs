@@ -1,10 +1,18 @@
-// Stand-in for android.text.method.MovementMethod (+ ScrollingMovementMethod, PasswordTransformationMethod).
+// Stand-in for android.text.method.MovementMethod (+ ScrollingMovementMethod, PasswordTransformationMethod): a text
+// view hands it the touches on its text.
 namespace Android.Text.Method
 {
-    public interface IMovementMethod : Android.Runtime.IJavaObject { }
-    public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { }
+    public interface IMovementMethod : Android.Runtime.IJavaObject
+    {
+        bool OnTouchEvent(Android.Widget.TextView widget, ISpannable text, Android.Views.MotionEvent e);
+    }
+    public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod
+    {
+        public bool OnTouchEvent(Android.Widget.TextView widget, ISpannable text, Android.Views.MotionEvent e) => false;
+    }
     public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
     {
         public static IMovementMethod Instance => new LinkMovementMethod();
+        public bool OnTouchEvent(Android.Widget.TextView widget, ISpannable text, Android.Views.MotionEvent e) => false;
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Android.Text
 {
-    public class SpannableString : Java.Lang.Object, ISpanned
+    public class SpannableString : Java.Lang.Object, ISpannable
     {
         private readonly string text;
         public readonly List<Tuple<Java.Lang.Object, int, int, SpanTypes>> Spans = new List<Tuple<Java.Lang.Object, int, int, SpanTypes>>();

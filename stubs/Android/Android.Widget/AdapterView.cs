@@ -118,8 +118,13 @@ namespace Android.Widget
             return e.Handled;
         }
 
-        /// <summary>What a tap on row <paramref name="position"/> does.</summary>
-        public virtual void ClickRow(int position) => PerformItemClick(RowAt(position), position, rawAdapter.GetItemId(position));
+        /// <summary>What a tap on row <paramref name="position"/> does: the row's own click, else the list's item click
+        /// (whose position counts a list view's header rows first, as on Android).</summary>
+        public virtual void ClickRow(int position)
+        {
+            var row = RowAt(position);
+            if (row == null || !row.PerformClick()) PerformItemClick(row, position + ((this as ListView)?.HeaderViewsCount ?? 0), rawAdapter.GetItemId(position));
+        }
 
         public void SetOnItemClickListener(IOnItemClickListener l) => itemClickListener = l;
         public void SetOnItemSelectedListener(IOnItemSelectedListener l) => itemSelectedListener = l;

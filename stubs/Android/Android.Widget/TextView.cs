@@ -1,4 +1,4 @@
-// Stand-in for android.widget.TextView: holds its text, hint, colour; raises text-change events.
+// Stand-in for android.widget.TextView: holds its text, hint, colour; raises text-change events; touches go to its movement method.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -73,6 +73,14 @@ namespace Android.Widget
         public int MaxLines { get; set; }
         public bool SingleLine { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+        /// <summary>A touch goes to the movement method; a tap on a text field takes the focus (as its release does on Android).</summary>
+        public override bool OnTouchEvent(MotionEvent e)
+        {
+            if (MovementMethod != null && MovementMethod.OnTouchEvent(this, new SpannableString(Text), e)) return true;
+            if (!(this is EditText) || !Enabled) return base.OnTouchEvent(e);
+            if (e.Action == MotionEventActions.Up) RequestFocus();
+            return true;
+        }
 
         public void SetText(string t, BufferType type) => Text = t;
         public void SetText(int resid) => Text = Context.GetString(resid);
