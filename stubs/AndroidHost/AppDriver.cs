@@ -138,6 +138,8 @@ namespace AndroidHost
         {
             if (name.StartsWith("android:")) name = name.Substring(8);
             int id = ResourceTable.GetId("Id", name, App, false);
+            var exact = typeof(Android.Resource.Id).GetField(name);
+            if (exact != null && NameOf(id) != name) id = (int)exact.GetValue(null);
             if (id == 0)
             {
                 var f = typeof(Android.Resource.Id).GetFields().FirstOrDefault(x => x.Name.Equals(name.Replace("_", ""), StringComparison.OrdinalIgnoreCase));
@@ -359,6 +361,10 @@ namespace AndroidHost
             }
             if (v is AdapterView av)
             {
+                // a list view's header views come before its rows, its footer views after them
+                var all = av is ListView ? av.Children.ToList() : new List<View>();
+                int headers = (av as ListView)?.HeaderViewsCount ?? 0, rows = Enumerable.Range(0, av.Count).Count(i => av.RowAt(i) != null);
+                foreach (var h in all.Take(headers)) Dump(sb, h, depth);
                 for (int i = 0; i < av.Count; i++)
                 {
                     var row = av.RowAt(i);
@@ -368,6 +374,7 @@ namespace AndroidHost
                     if (av is Spinner && av.SelectedItemPosition == i) sb.Append(" [selected]");
                     sb.Append('\n');
                 }
+                foreach (var f in all.Skip(headers + rows)) Dump(sb, f, depth);
                 return;
             }
             if (IsRecycler(v))

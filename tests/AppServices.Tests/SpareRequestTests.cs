@@ -54,6 +54,24 @@ namespace AppServices.Tests
         }
 
         [Fact]
+        public void FileRequest_WithThePhotoTheCompanyRequires_UploadsTheCamerasPicture()
+        {
+            using (ServicesApp app = new ServicesApp())
+            {
+                AppSnCompanies company = app.Db.GetCompanyByNxCode("NX1");
+                company.PickPicOptional = false;
+                app.Db.UpdateComapny(company);
+                app.Start();
+                app.Driver.Tap("imgMenuSpareRequest");
+                app.Driver.Tap("btnTakePictureSpareRequest");
+                FillRequest(app, "125");
+
+                Assert.True(app.Driver.WaitFor(() => app.Server.Files.Count == 1, 20000), app.Driver.Show());
+                Assert.StartsWith("P125-7-", (string)Assert.Single(app.Server.Messages)["MessageBody"]);
+            }
+        }
+
+        [Fact]
         public void FileRequest_WithAnEmptyField_IsRefusedWithTheScreensMessage()
         {
             using (ServicesApp app = new ServicesApp())

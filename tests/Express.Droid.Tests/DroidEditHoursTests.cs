@@ -17,7 +17,7 @@ namespace Express.Tests
                 host.TapWhenReady("schedule_edit_hours");
                 Assert.True(host.App.WaitFor(() => host.App.Find("edit_hours_clock_time")?.IsShown == true, 15000), host.App.Show());
                 host.TapText("04:30 PM");
-                host.App.Find<MvxTimePicker>("edit_hours_picker").Value = new TimeSpan(17, 15, 0);
+                host.App.Type("edit_hours_picker", "17:15");
                 host.TapWhenReady("edit_hours_picker_done");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"05:15 PM\"")), host.App.Show());
                 host.TapWhenReady("save_btn");

@@ -48,7 +48,7 @@ namespace Express.Tests
                 host.TapWhenReady("refine_button");
                 // the warehouse job is 10 km away: beyond the smallest radius (5 mi)
                 Assert.True(host.App.WaitFor(() => host.App.Find("seekbarMaxDistance")?.IsShown == true), host.App.Show());
-                host.App.Find<Android.Widget.SeekBar>("seekbarMaxDistance").SlideTo(0);
+                host.App.Select("seekbarMaxDistance", 0);
                 host.TapWhenReady("filter_apply");
                 Assert.True(host.App.WaitFor(() => list.ChildCount == 1 && !host.App.Show().Contains("Warehouse Associate"), 15000), host.App.Show());
             }

@@ -20,7 +20,7 @@ namespace Express.Tests
                 host.TapWhenReady("country_next");
 
                 Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
-                void Fill(string id, string text) { host.App.Find<FormFieldView>(id).EditText.Text = text; host.App.Pump(); }
+                void Fill(string id, string text) => host.App.Type(id, text);
                 Fill("inputFirstName", "Sam");
                 Fill("inputLastName", "Roe");
                 Fill("inputEmailAddress", "sam@mail.example");
@@ -31,7 +31,7 @@ namespace Express.Tests
                 // the user name is the e-mail given above
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"sam@mail.example\"")), host.App.Show());
                 host.App.Type("setup_account_password", "Secret123!");
-                ((Android.Widget.EditText)host.App.Find("inputConfirmUsername").FindViewById(host.App.IdOf("et_Input"))).Text = "Secret123!";
+                host.App.Type("inputConfirmUsername", "Secret123!");
                 host.App.Check("setup_account_eula");
                 host.TapWhenReady("bSave");
 

@@ -17,7 +17,7 @@ namespace Galratro.Tests
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
 
-            ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 4;
+            d.Select("TabHost", 4);
             d.WaitFor(() => d.Find("btnDeviceMeasure") != null, 20000);
             d.Tap("btnDeviceMeasure");
             Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 2, 20000), d.Show());

@@ -19,9 +19,9 @@ namespace Galratro.Tests
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
 
-            ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 2;
+            d.Select("TabHost", 2);
             Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
-            d.Find<RecyclerView>("lvDiary").GetChildAt(1).PerformClick();
+            d.Select("lvDiary", 1);
             Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "park", 20000), d.Show());
 
             d.Tap("toolbarButton");
@@ -31,7 +31,7 @@ namespace Galratro.Tests
             Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "lake", 20000), d.Show());
 
             d.Tap("imgLike");
-            d.Find<RecyclerView>("rvLike").GetChildAt(1).PerformClick();
+            d.Select("rvLike", 1);
             Assert.True(d.WaitFor(() => (d.Find("txtTotalLike") as TextView)?.Text == "1", 20000), d.Show());
             d.Tap("txtTotalLike");
             Assert.True(d.WaitFor(() => d.Current is DiaryLikeListActivity && d.Show().Contains("Tester"), 20000), d.Show());

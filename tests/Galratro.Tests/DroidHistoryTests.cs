@@ -27,7 +27,7 @@ namespace Galratro.Tests
             seed(hid, "bg", now, "\"bg\": \"140\", \"timeSlot\": \"AC\"");
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
-            ((TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 1;
+            d.Select("TabHost", 1);
             d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1, 20000);
             return d;
         }
@@ -35,11 +35,9 @@ namespace Galratro.Tests
         /// <summary>Opens the overview's blood pressure row (150/95) and the week of its history, whose systolic average is 135.</summary>
         static void OpenBloodPressureWeek(AndroidHost.AppDriver d)
         {
-            // the list's header row comes first in the list's positions
-            var lv = d.Find<ListView>("lvValues");
-            lv.PerformItemClick(null, lv.HeaderViewsCount + int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value), 0);
-            Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity, 20000), d.Show());
-            ((TabHost)d.Find("tabHost")).CurrentTab = 1;
+            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value));
+            Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity && d.Find("tabHost").Enabled, 20000), d.Show());
+            d.Select("tabHost", 1);
             Assert.True(d.WaitFor(() => (d.Find("lblOverallSYS") as TextView)?.Text == "135" && d.Find("toolbar_menu").Enabled, 20000), d.Show());
         }
 
@@ -62,7 +60,7 @@ namespace Galratro.Tests
             Assert.True(d.WaitFor(() => d.Current is MeasureValueTableActivityBase && d.Find<ListView>("measure_value_array_list").Count == 2, 20000), d.Show());
 
             d.Tap("measure_value_export");
-            PopupMenu.Showing.SelectHostMenuItem(PopupMenu.Showing.Menu.FindItem(d.IdOf("openExcel")));
+            d.Menu("openExcel");
             Assert.True(d.WaitFor(() => d.SentIntents.Any(), 20000), d.Show());
             var pdf = Path.Combine(d.Current.GetExternalFilesDir(Android.OS.Environment.DirectoryDocuments).AbsolutePath, "MeasureValuePDF.pdf");
             Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);

@@ -9,14 +9,12 @@ namespace Galratro.Tests
         /// <summary>Taps a home tab's indicator (0 home … 3 articles, 4 more).</summary>
         static void Tab(AndroidHost.AppDriver d, int index)
         {
-            d.Current.FindViewById<TabHost>(Android.Resource.Id.TabHost).TabWidget.GetChildAt(index).PerformClick();
-            d.Pump();
+            d.Select("TabHost", index);
         }
 
         static void Row(AndroidHost.AppDriver d, string list, int position)
         {
-            d.Find<Android.Support.V7.Widget.RecyclerView>(list).FindViewHolderForAdapterPosition(position).ItemView.PerformClick();
-            d.Pump();
+            d.Select(list, position);
         }
 
         [Fact]

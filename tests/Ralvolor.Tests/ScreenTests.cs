@@ -29,7 +29,7 @@ namespace Ralvolor.Tests
 
         /// <summary>A stand-in RALVOLOR in range of the stand-in adapter, answering through the simulator
         /// (a new address each time, so apps of earlier tests, still running, do not reconnect to it).</summary>
-        private static RalvolorDeviceSimulator FeedDevice()
+        private static RalvolorDeviceSimulator FeedDevice(bool alone = true)
         {
             var simulator = new RalvolorDeviceSimulator();
             var service = new BluetoothGattService(UUID.FromString(ServiceUuids.RalvolorCommandServiceUuid));
@@ -49,7 +49,7 @@ namespace Ralvolor.Tests
             var adapter = BluetoothAdapter.DefaultAdapter;
             lock (adapter.StandInDevices)
             {
-                adapter.StandInDevices.Clear();
+                if (alone) adapter.StandInDevices.Clear();
                 adapter.StandInDevices.Add(device);
             }
             adapter.Enable();
@@ -163,6 +163,20 @@ namespace Ralvolor.Tests
             d.Tap("btnDisconnectYes");
             Assert.True(d.WaitFor(() => !d.Show().Contains("\"Connected\""), 10000), d.Show());
             Assert.DoesNotContain("80", d.Show());
+        }
+
+        [Fact]
+        public void TheSecondMeterIsConnectedFromItsRow()
+        {
+            FeedDevice();
+            FeedDevice(alone: false);
+            var d = Start();
+            d.Tap("btnAgree");
+            Assert.True(d.WaitFor(() => d.Find<Android.Widget.ListView>("listDevices").Count == 2, 15000), d.Show());
+
+            d.Select("listDevices", 1);
+            Assert.True(d.WaitFor(() => System.Text.RegularExpressions.Regex.IsMatch(d.Show(), @"\[1\][^\n]*""Connected"""), 15000), d.Show());
+            Assert.DoesNotMatch(@"\[0\][^\n]*""Connected""", d.Show());
         }
 
         [Fact]

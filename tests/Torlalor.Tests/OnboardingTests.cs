@@ -37,6 +37,17 @@ namespace Torlalor.Tests
         }
 
         [Fact]
+        public void TheFeaturesSupportLinkAnswersItsTouchWithTheSupportSite()
+        {
+            var d = TorlalorHost.Start();
+            d.Open<FeaturesActivity>();
+
+            d.Tap("features_support");
+
+            Assert.Equal("http://toolsupport.example", d.SentIntents.Single(i => i.Action == Intent.ActionView).DataString);
+        }
+
+        [Fact]
         public void ContactUsDialsCustomerCare()
         {
             var d = TorlalorHost.Start();

@@ -58,8 +58,10 @@ namespace Android.Widget
         public long SelectedItemId => selected >= 0 ? rawAdapter.GetItemId(selected) : long.MinValue;
         public Java.Lang.Object SelectedItem => selected >= 0 && selected < Count ? rawAdapter.GetItem(selected) : null;
         public View SelectedView => selected >= 0 ? RowAt(selected) : null;
-        public Java.Lang.Object GetItemAtPosition(int position) => rawAdapter?.GetItem(position);
-        public long GetItemIdAtPosition(int position) => rawAdapter?.GetItemId(position) ?? long.MinValue;
+        // positions of a list view count its header views first (Android wraps its adapter so)
+        int Headers => (this as ListView)?.HeaderViewsCount ?? 0;
+        public Java.Lang.Object GetItemAtPosition(int position) => position < Headers ? null : rawAdapter?.GetItem(position - Headers);
+        public long GetItemIdAtPosition(int position) => position < Headers ? -1 : rawAdapter?.GetItemId(position - Headers) ?? long.MinValue;
         public int GetPositionForView(View view)
         {
             foreach (var kv in rows) { View v = view; while (v != null) { if (v == kv.Value) return kv.Key; v = v.Parent as View; } }
@@ -123,7 +125,7 @@ namespace Android.Widget
         public virtual void ClickRow(int position)
         {
             var row = RowAt(position);
-            if (row == null || !row.PerformClick()) PerformItemClick(row, position + ((this as ListView)?.HeaderViewsCount ?? 0), rawAdapter.GetItemId(position));
+            if (row == null || !row.PerformClick()) PerformItemClick(row, position + Headers, rawAdapter.GetItemId(position));
         }
 
         public void SetOnItemClickListener(IOnItemClickListener l) => itemClickListener = l;
