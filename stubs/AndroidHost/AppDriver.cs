@@ -39,6 +39,8 @@ namespace AndroidHost
         {
             ActivityThread.Reset();
             SystemServices.Clear();
+            PopupMenu.Showing?.Dismiss();
+            PopupWindow.Showing?.Dismiss();
             if (storageRoot != null) Android.OS.Environment.StorageRoot = storageRoot;
             ActivityThread.UiThread = System.Threading.Thread.CurrentThread;
             ActivityThread.AppAssembly = app;
