@@ -66,8 +66,11 @@ namespace AppServices.Tests
                 app.Driver.Tap("btnTakePictureSpareRequest");
                 FillRequest(app, "125");
 
-                Assert.True(app.Driver.WaitFor(() => app.Server.Files.Count == 1, 20000), app.Driver.Show());
-                Assert.StartsWith("P125-7-", (string)Assert.Single(app.Server.Messages)["MessageBody"]);
+                // the toast comes once the picture is uploaded and its address stored
+                Assert.True(app.Driver.WaitFor(() => app.Driver.Toasts.Any(t => t.Contains("125")), 20000), app.Driver.Show());
+                string picture = "/UploadedFiles/NX1/" + (string)Assert.Single(app.Server.Messages)["MxCode"] + ".jpg";
+                Assert.True(app.Server.Files.ContainsKey(picture));
+                Assert.Equal(picture, app.Db.GetMessagesByMxCode((string)app.Server.Messages[0]["MxCode"]).PictureMsgUrl);
             }
         }
 
