@@ -120,12 +120,14 @@ namespace Android.Widget
             return e.Handled;
         }
 
-        /// <summary>What a tap on row <paramref name="position"/> does: the row's own click, else the list's item click
-        /// (whose position counts a list view's header rows first, as on Android).</summary>
+        /// <summary>What a tap on row <paramref name="position"/> does: the row's own click (or that of the one view a row
+        /// wraps), else the list's item click (whose position counts a list view's header rows first, as on Android).</summary>
         public virtual void ClickRow(int position)
         {
             var row = RowAt(position);
-            if (row == null || !row.PerformClick()) PerformItemClick(row, position + Headers, rawAdapter.GetItemId(position));
+            for (var v = row; v != null; v = (v as ViewGroup)?.ChildCount == 1 ? ((ViewGroup)v).GetChildAt(0) : null)
+                if (v.PerformClick()) return;
+            PerformItemClick(row, position + Headers, rawAdapter.GetItemId(position));
         }
 
         public void SetOnItemClickListener(IOnItemClickListener l) => itemClickListener = l;
