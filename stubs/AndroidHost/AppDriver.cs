@@ -382,7 +382,7 @@ namespace AndroidHost
             if (IsRecycler(v))
             {
                 var rows = ((ViewGroup)v).Children.ToList();
-                for (int i = 0; i < rows.Count; i++) sb.Append(new string(' ', depth * 2)).Append('[').Append(i).Append("] ").Append(string.Join(" ", AllViews(rows[i]).Select(Describe).Where(t => t != null))).Append('\n');
+                for (int i = 0; i < rows.Count; i++) { sb.Append(new string(' ', depth * 2)).Append('[').Append(i).Append("]\n"); Dump(sb, rows[i], depth + 1); }
                 return;
             }
             if (v is ViewGroup g) foreach (var c in g.Children.ToList()) Dump(sb, c, depth);
