@@ -60,6 +60,27 @@ namespace AppServices.Tests
         }
 
         [Fact]
+        public void FileRequest_WithThePhotoTheCompanyRequires_UploadsTheCamerasPicture()
+        {
+            using (ServicesApp app = new ServicesApp())
+            {
+                AppSnCompanies company = app.Db.GetCompanyByNxCode("NX1");
+                company.PickPicOptional = false;
+                app.Db.UpdateComapny(company);
+                app.Start();
+                app.Driver.Tap("imgMenuSpareRequest");
+                app.Driver.Tap("btnTakePictureSpareRequest");
+                FillRequest(app, "125");
+
+                // the toast comes once the picture is uploaded and its address stored
+                Assert.True(app.Driver.WaitFor(() => app.Driver.Toasts.Any(t => t.Contains("125")), 20000), app.Driver.Show());
+                string picture = "/UploadedFiles/NX1/" + (string)Assert.Single(app.Server.Messages)["MxCode"] + ".jpg";
+                Assert.True(app.Server.Files.ContainsKey(picture));
+                Assert.Equal(picture, app.Db.GetMessagesByMxCode((string)app.Server.Messages[0]["MxCode"]).PictureMsgUrl);
+            }
+        }
+
+        [Fact]
         public void FileRequest_WithAnEmptyField_IsRefusedWithTheScreensMessage()
         {
             using (ServicesApp app = new ServicesApp())

@@ -54,8 +54,10 @@ namespace Android.Widget
         public int LastVisiblePosition => Count - 1;
         public virtual int SelectedItemPosition => selected;
         public Java.Lang.Object SelectedItem => selected >= 0 && selected < Count ? rawAdapter.GetItem(selected) : null;
-        public Java.Lang.Object GetItemAtPosition(int position) => rawAdapter?.GetItem(position);
-        public long GetItemIdAtPosition(int position) => rawAdapter?.GetItemId(position) ?? long.MinValue;
+        // positions of a list view count its header views first (Android wraps its adapter so)
+        int Headers => (this as ListView)?.HeaderViewsCount ?? 0;
+        public Java.Lang.Object GetItemAtPosition(int position) => position < Headers ? null : rawAdapter?.GetItem(position - Headers);
+        public long GetItemIdAtPosition(int position) => position < Headers ? -1 : rawAdapter?.GetItemId(position - Headers) ?? long.MinValue;
         public int GetPositionForView(View view)
         {
             foreach (var kv in rows) { View v = view; while (v != null) { if (v == kv.Value) return kv.Key; v = v.Parent as View; } }
@@ -104,8 +106,15 @@ namespace Android.Widget
             return true;
         }
 
-        /// <summary>What a tap on row <paramref name="position"/> does.</summary>
-        public virtual void ClickRow(int position) => PerformItemClick(RowAt(position), position, rawAdapter.GetItemId(position));
+        /// <summary>What a tap on row <paramref name="position"/> does: the row's own click (or that of the one view a row
+        /// wraps), else the list's item click (whose position counts a list view's header rows first, as on Android).</summary>
+        public virtual void ClickRow(int position)
+        {
+            var row = RowAt(position);
+            for (var v = row; v != null; v = (v as ViewGroup)?.ChildCount == 1 ? ((ViewGroup)v).GetChildAt(0) : null)
+                if (v.PerformClick()) return;
+            PerformItemClick(row, position + Headers, rawAdapter.GetItemId(position));
+        }
 
         protected virtual void OnDataChanged() { rows.Clear(); if (selected >= Count) selected = Count > 0 ? Count - 1 : InvalidPosition; }
 
