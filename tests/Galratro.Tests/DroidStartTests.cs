@@ -30,7 +30,8 @@ namespace Galratro.Tests
             var d = DroidHost.Start(storage);
             Assert.IsType<HomeTabActivity>(d.Current);
             Assert.True(d.WaitFor(() => d.Find("viewpager")?.Visibility == Android.Views.ViewStates.Visible, 20000), d.Show());
-            Assert.Equal(m.Hid, ApplicationCore.instance.CurrentUser.Hid);
+            // home restores the member from the stored session
+            Assert.True(d.WaitFor(() => ApplicationCore.instance.CurrentUser?.Hid == m.Hid, 20000), d.Show());
         }
     }
 }

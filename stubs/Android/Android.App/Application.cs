@@ -21,8 +21,6 @@ namespace Android.App
         public interface IActivityLifecycleCallbacks : Android.App.IActivityLifecycleCallbacks { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => ActivityLifecycle.Callbacks.Add(callback);
         public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => ActivityLifecycle.Callbacks.Remove(callback);
-
-        public static void SynchronizationContextPost(Action a) => ActivityThread.RunOnUi(a);
     }
 
     public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }

@@ -70,16 +70,6 @@ namespace Android.Runtime
             }
         }
 
-        public static TimeSpan? NextDue()
-        {
-            lock (gate)
-            {
-                if (queue.Count == 0) return null;
-                var d = queue.Min(q => q.due) - DateTime.UtcNow;
-                return d < TimeSpan.Zero ? TimeSpan.Zero : d;
-            }
-        }
-
         /// <summary>Pumps the UI queue until no background work is running and nothing is due (or the timeout passes).</summary>
         public static void Pump(int timeoutMillis = 10000)
         {

@@ -22,8 +22,8 @@ namespace Android.Runtime
         readonly List<TTransaction> pending = new List<TTransaction>();
         int hostState;
         // where the families differ: a gone host drops posted transactions (support v4); a parent's transactions run
-        // once its view is made (androidx; KeepsBackStackRemoved is what every family now does, see RemoveFragment)
-        private protected bool DropsPendingOfGoneHost, KeepsBackStackRemoved, RunsPendingWithParentView;
+        // once its view is made (androidx)
+        private protected bool DropsPendingOfGoneHost, RunsPendingWithParentView;
 
         private protected FragmentManagerBase(TActivity activity, TFragment parent)
         {

@@ -42,11 +42,6 @@ namespace Android.Runtime
         public void AddOnScrollListener(TScrollListener listener) => scrollListeners.Add(listener);
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
-        /// <summary>Stand-in: all rows are laid out; a scroll (host command) reports a scroll to the end, then idle.</summary>
-        public void ScrollToEndInternal()
-        {
-            foreach (var l in scrollListeners.ToArray()) { l.OnScrolled((TRecycler)this, 0, 1); l.OnScrollStateChanged((TRecycler)this, ScrollStateIdle); }
-        }
         public abstract class OnScrollListenerBase : Java.Lang.Object
         {
             private protected OnScrollListenerBase() { }

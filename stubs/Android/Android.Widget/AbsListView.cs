@@ -27,13 +27,6 @@ namespace Android.Widget
         public void SmoothScrollToPosition(int position) { }
         IOnScrollListener scrollListener;
         public void SetOnScrollListener(IOnScrollListener listener) => scrollListener = listener;
-        /// <summary>Stand-in: all rows are on screen; a scroll (host command) reports them visible, then idle.</summary>
-        public void ScrollToEndInternal()
-        {
-            var count = Adapter?.Count ?? 0;
-            scrollListener?.OnScroll(this, 0, count, count);
-            scrollListener?.OnScrollStateChanged(this, ScrollState.Idle);
-        }
         public interface IOnScrollListener : IJavaObject
         {
             void OnScroll(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount);

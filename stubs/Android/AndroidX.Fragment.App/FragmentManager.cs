@@ -7,7 +7,7 @@ namespace AndroidX.Fragment.App
     public class FragmentManager : FragmentManagerBase<FragmentActivity, Fragment, FragmentManager, FragmentTransaction>
     {
         public FragmentManager(FragmentActivity activity) : this(activity, null) { }
-        public FragmentManager(FragmentActivity activity, Fragment parent) : base(activity, parent) { KeepsBackStackRemoved = RunsPendingWithParentView = true; }
+        public FragmentManager(FragmentActivity activity, Fragment parent) : base(activity, parent) { RunsPendingWithParentView = true; }
         private protected override FragmentTransaction NewTransaction() => new FragmentTransaction(this);
 
         public IBackStackEntry GetBackStackEntryAt(int index) => new BackStackEntry(BackStack[index], index);
