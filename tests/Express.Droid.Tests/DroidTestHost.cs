@@ -31,8 +31,6 @@ namespace Express.Tests
 
         public DroidTestHost(Action<ExpressServer.ExpressStore> seed = null, Android.Net.Uri link = null)
         {
-            // the test thread is the app's UI thread: the app's continuations must not queue on xunit's context
-            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             Console.SetError(TextWriter.Synchronized(_errors));
             Server = new ExpressServer.ExpressServer();
             seed?.Invoke(Server.Store);

@@ -205,61 +205,53 @@ namespace Ralvolor.Tests
         {
             var simulator = FeedDevice();
             simulator.ForceGrams = i => (ushort)(40 * i);
-            // The export folder is made under MyDocuments (XDG_DOCUMENTS_DIR here); no SMTP server listens on the port.
-            var documents = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ralvolor-documents-" + Guid.NewGuid().ToString("N"))).FullName;
-            var oldDocuments = Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
+            // No SMTP server listens on the port.
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             SendEmailHelper.SmtpHost = "127.0.0.1";
             SendEmailHelper.SmtpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", documents);
-            try
+            var d = Start();
+            // The export folder is made under MyDocuments: the app's Personal folder, which the host gives it.
+            var documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            OpenTest(d, "handLeft", 3);
+            // Six measurements run to their end (0, 0.04, 0.08 … 5.96 kg).
+            foreach (var name in new[] { "L1", "L2", "L3", "R1", "R2", "R3" })
             {
-                var d = Start();
-                OpenTest(d, "handLeft", 3);
-                // Six measurements run to their end (0, 0.04, 0.08 … 5.96 kg).
-                foreach (var name in new[] { "L1", "L2", "L3", "R1", "R2", "R3" })
-                {
-                    Assert.True(d.WaitFor(() => d.Show().Contains("\"Start test " + name), 15000), d.Show());
-                    d.Tap("btnStartTest");
-                }
-                // Both hands' averages without the marker, with the average of the maxima.
-                var average = "item_value TextView \"3.0\"\n  item_unit TextView \"kg\"\n  item_max TextView \"6.0\"";
-                Assert.True(d.WaitFor(() => d.Show().Split(average).Length == 3, 15000), d.Show());
-
-                d.Tap("uploadBtn");
-                d.Type("txtReceiverEmail", "doctor.clinic.example");
-                d.Type("txtPatientNumber", "P7");
-                d.Tap("btnUploadOk");
-                Assert.Contains("The e-mail address is not valid.", d.Show());
-                Assert.Empty(Directory.GetDirectories(documents));
-
-                d.Type("txtReceiverEmail", "doctor@clinic.example");
-                d.Tap("btnUploadOk");
-                Assert.True(d.WaitFor(() => d.Show().Contains("No network connection. Please try again later.")), d.Show());
-
-                var folder = Directory.GetDirectories(documents).Single();
-                var csv = File.ReadAllLines(Directory.GetFiles(folder, "RALVOLOR_*_P7.csv").Single());
-                Assert.StartsWith("RALVOLOR ID,RALVOLOR 7 ,", csv[0]);
-                Assert.Contains(csv, l => l.StartsWith("Round duration,3,"));
-                Assert.StartsWith("L1 Count,150,L1 Data_0,0,L1 Data_1,0.04,", csv.First(l => l.StartsWith("L1 Count")));
-
-                var pdf = new iTextSharp.text.pdf.PdfReader(Directory.GetFiles(folder, "RALVOLOR_*_P7.pdf").Single());
-                Assert.Equal(2, pdf.NumberOfPages);
-                var page1 = System.Text.Encoding.ASCII.GetString(pdf.GetPageContent(1));
-                Assert.Contains("Test result", page1);
-                Assert.Contains("P7", page1);
-                // Each page holds the 600 x 300 graph snapshot as a PNG-made image.
-                var images = Enumerable.Range(1, pdf.XrefSize - 1).Select(pdf.GetPdfObject).OfType<iTextSharp.text.pdf.PdfDictionary>()
-                    .Where(o => iTextSharp.text.pdf.PdfName.Image.Equals(o.Get(iTextSharp.text.pdf.PdfName.Subtype))).ToList();
-                Assert.Equal(2, images.Count);
-                Assert.All(images, i => Assert.Equal("600x300", i.Get(iTextSharp.text.pdf.PdfName.Width) + "x" + i.Get(iTextSharp.text.pdf.PdfName.Height)));
+                Assert.True(d.WaitFor(() => d.Show().Contains("\"Start test " + name), 15000), d.Show());
+                d.Tap("btnStartTest");
             }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", oldDocuments);
-            }
+            // Both hands' averages without the marker, with the average of the maxima.
+            var average = "item_value TextView \"3.0\"\n  item_unit TextView \"kg\"\n  item_max TextView \"6.0\"";
+            Assert.True(d.WaitFor(() => d.Show().Split(average).Length == 3, 15000), d.Show());
+
+            d.Tap("uploadBtn");
+            d.Type("txtReceiverEmail", "doctor.clinic.example");
+            d.Type("txtPatientNumber", "P7");
+            d.Tap("btnUploadOk");
+            Assert.Contains("The e-mail address is not valid.", d.Show());
+            Assert.Empty(Directory.GetDirectories(documents));
+
+            d.Type("txtReceiverEmail", "doctor@clinic.example");
+            d.Tap("btnUploadOk");
+            Assert.True(d.WaitFor(() => d.Show().Contains("No network connection. Please try again later.")), d.Show());
+
+            var folder = Directory.GetDirectories(documents).Single();
+            var csv = File.ReadAllLines(Directory.GetFiles(folder, "RALVOLOR_*_P7.csv").Single());
+            Assert.StartsWith("RALVOLOR ID,RALVOLOR 7 ,", csv[0]);
+            Assert.Contains(csv, l => l.StartsWith("Round duration,3,"));
+            Assert.StartsWith("L1 Count,150,L1 Data_0,0,L1 Data_1,0.04,", csv.First(l => l.StartsWith("L1 Count")));
+
+            var pdf = new iTextSharp.text.pdf.PdfReader(Directory.GetFiles(folder, "RALVOLOR_*_P7.pdf").Single());
+            Assert.Equal(2, pdf.NumberOfPages);
+            var page1 = System.Text.Encoding.ASCII.GetString(pdf.GetPageContent(1));
+            Assert.Contains("Test result", page1);
+            Assert.Contains("P7", page1);
+            // Each page holds the 600 x 300 graph snapshot as a PNG-made image.
+            var images = Enumerable.Range(1, pdf.XrefSize - 1).Select(pdf.GetPdfObject).OfType<iTextSharp.text.pdf.PdfDictionary>()
+                .Where(o => iTextSharp.text.pdf.PdfName.Image.Equals(o.Get(iTextSharp.text.pdf.PdfName.Subtype))).ToList();
+            Assert.Equal(2, images.Count);
+            Assert.All(images, i => Assert.Equal("600x300", i.Get(iTextSharp.text.pdf.PdfName.Width) + "x" + i.Get(iTextSharp.text.pdf.PdfName.Height)));
         }
     }
 }
