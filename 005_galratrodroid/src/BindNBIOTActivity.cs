@@ -36,6 +36,7 @@ namespace galratro.droid
 			FindViewById<TextView>(Resource.Id.title).Text = Intent.GetStringExtra(STR_DEVICE_TITLE);
 			edtSerialNo = FindViewById<EditText>(Resource.Id.edtSerialNo);
 
+			FindViewById<Button>(Resource.Id.btnScan).Text = core.lang("SCAN_DEVICE_BY_QRCODE");
 			FindViewById<Button>(Resource.Id.btnScan).Click += (sender, e) =>
 			{
 				var intent = new Intent(this, typeof(ScannerActivity));
@@ -43,12 +44,12 @@ namespace galratro.droid
 				StartActivityForResult(intent, SCAN_REQUEST_CODE);
 			};
 			var btnBind = FindViewById<Button>(Resource.Id.btnBind);
-			btnBind.Text = core.lang("BIND");
+			btnBind.Text = core.lang("BINDING");
 			btnBind.Click += (sender, e) =>
 			{
 				if (string.IsNullOrEmpty(edtSerialNo.Text))
 				{
-					showErrorMessage(core.lang("PLEASE_INPUT_SERIAL_NO"));
+					showErrorMessage(core.lang("TYPE_DEVICE_SERIAL_NO_PLEASE"));
 					return;
 				}
 				showLoading();
@@ -78,7 +79,7 @@ namespace galratro.droid
 			RunOnUiThread(() =>
 			{
 				hideLoading();
-				showErrorMessage(string.IsNullOrEmpty(message) ? core.lang("INVALID_DEVICE_SIM") : message);
+				showErrorMessage(string.IsNullOrEmpty(message) ? core.lang("FAIL_TO_BIND_DEVICE") : message);
 			});
 		}
 	}

@@ -43,8 +43,8 @@ namespace galratro.droid
 			var btnSave = FindViewById<Button>(Resource.Id.btnSave);
 
 			diaryId = Intent.GetStringExtra("diaryId");
-			FindViewById<TextView>(Resource.Id.title).Text = core.lang(string.IsNullOrEmpty(diaryId) ? "NEW_DIARY" : "EDIT_DIARY");
-			btnSave.Text = core.lang("SAVE");
+			FindViewById<TextView>(Resource.Id.title).Text = core.lang(string.IsNullOrEmpty(diaryId) ? "ADD_DIARY" : "EDIT_DIARY");
+			btnSave.Text = core.lang("FINISH");
 			btnDelete.Text = core.lang("DELETE");
 			btnDelete.Visibility = string.IsNullOrEmpty(diaryId) ? ViewStates.Gone : ViewStates.Visible;
 			btnSave.Click += onSave;

@@ -277,10 +277,10 @@ namespace AndroidHost
         {
             var act = Current ?? throw new InvalidOperationException("no activity");
             int id = IdOf(idName);
-            var popup = PopupMenu.Showing?.HostMenu.AllItems().FirstOrDefault(i => (i.ItemId == id && id != 0) || string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
+            Func<MenuItemImpl, bool> named = i => (i.ItemId == id && id != 0) || string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase);
+            var popup = PopupMenu.Showing?.HostMenu.AllItems().FirstOrDefault(named);
             if (popup != null) { PopupMenu.Showing.SelectHostMenuItem(popup); Pump(); return; }
-            var item = act.OptionsMenu.AllItems().FirstOrDefault(i => i.ItemId == id && id != 0)
-                ?? act.OptionsMenu.AllItems().FirstOrDefault(i => string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
+            var item = act.OptionsMenu.AllItems().FirstOrDefault(named);
             if (item != null)
             {
                 if (!item.IsVisible || !item.IsEnabled) throw new InvalidOperationException("menu item '" + idName + "' is " + (item.IsVisible ? "disabled" : "hidden"));
@@ -290,7 +290,7 @@ namespace AndroidHost
             }
             foreach (var host in AllViews(act.ContentRoot).OfType<IMenuHost>())
             {
-                var mi = host.HostMenu?.AllItems().FirstOrDefault(i => (i.ItemId == id && id != 0) || string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase));
+                var mi = host.HostMenu?.AllItems().FirstOrDefault(named);
                 if (mi != null) { host.SelectHostMenuItem(mi); Pump(); return; }
             }
             throw new InvalidOperationException("no menu item '" + idName + "'");

@@ -595,7 +595,8 @@ namespace GalratroServer
                 foreach (var field in ((JObject)other["profile"]).Properties().Where(f => f.Name != "avatardata"))
                     entry[field.Name] = field.Value.Type == JTokenType.Null ? "" : field.Value.ToString();
                 entry["name"] = (string)other["profile"]["nickname"];
-                entry["relation"] = (string)relation["relation"];
+                // the app sends the title's key of initial.family_appellationAry and shows what comes back: the title
+                entry["relation"] = (string)Data["initial"]?["family_appellationAry"]?[(string)relation["relation"]] ?? (string)relation["relation"];
                 entry["sort"] = (string)relation["sort"];
                 result.Add(entry);
             }

@@ -12,15 +12,14 @@ namespace Galratro.Tests
         [Fact]
         public void ANewDiaryWithADietNoteIsStoredAndAnEmptyOneIsRefused()
         {
-            var m = Run.Member();
+            var m = Run.Member(purpose: "3");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, m.Account, "secret123");
+            DroidHost.LogInTabs(d, m.Account, "secret123");
 
-            // the diary tab of a member with no diary yet lists none
-            ((Android.Widget.TabHost)d.Current.FindViewById(Android.Resource.Id.TabHost)).CurrentTab = 2;
-            Assert.True(d.WaitFor(() => d.Find("txtDiaryListEmpty")?.Visibility == Android.Views.ViewStates.Visible, 20000), d.Show());
-            if (d.Dialog != null) d.Tap("negative");
-            d.Current.StartActivity(typeof(DiaryNewEditActivity));
+            // the diary tab of a member (purpose weight) with no diary yet lists none, and its add starts the first
+            d.Select("Tabs", 2);
+            Assert.True(d.WaitFor(() => d.Find("txtDiaryListEmpty")?.Visibility == Android.Views.ViewStates.Visible && d.Find("toolbar_button") != null, 20000), d.Show());
+            d.Tap("toolbar_button");
             Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtDietComment") != null));
             d.Tap("btnSave");
             Assert.True(d.WaitFor(() => d.Dialog != null), d.Show());

@@ -72,16 +72,19 @@ namespace Galratro.Tests
         [Fact]
         public void HealthAnalysisShowsTheMeansOfTheMonthsSystolicAndBeforeMealBloodSugar()
         {
-            var m = Run.Member();
+            var m = Run.Member(purpose: "3");
             var hid = m.Hid;
             seed(hid, "bp", DateTime.UtcNow.AddDays(-2), "\"sys\": \"150\", \"dia\": \"95\"");
             seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
             seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"95\", \"timeSlot\": \"AC_B\"");
             seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"150\", \"timeSlot\": \"PC_L\"");
             var d = DroidHost.Start();
-            DroidHost.LogInHome(d, m.Account, "secret123");
+            DroidHost.LogInTabs(d, m.Account, "secret123");
 
-            d.Current.StartActivity(new Android.Content.Intent(d.Current, typeof(HealthAnalysisActivity)).PutExtra(HealthAnalysisActivity.OWNER_HID, hid));
+            // the analysis button of the diary tab (purpose weight)
+            d.Select("Tabs", 2);
+            Assert.True(d.WaitFor(() => d.Find("fdt_imgHealthAnalysis") != null, 20000), d.Show());
+            d.Tap("fdt_imgHealthAnalysis");
             Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;
             all = v => new[] { v }.Concat(v is Android.Views.ViewGroup g ? g.Children.SelectMany(all) : Enumerable.Empty<Android.Views.View>());
             // the first page of each pager: the mean systolic, the mean blood sugar before meals

@@ -27,16 +27,22 @@ namespace Galratro.Tests
             return d;
         }
 
-        /// <summary>Logs in through the login screen and waits for the home tabs (declining the once-a-day location prompt).</summary>
+        /// <summary>Logs in and waits for the home page of the member's purpose.</summary>
         public static void LogInHome(AppDriver d, string account, string password)
+        {
+            LogInTabs(d, account, password);
+            // the home page is ready once its model has loaded the member's page
+            d.WaitFor(() => d.Find("viewpager")?.Visibility == Android.Views.ViewStates.Visible, 20000);
+        }
+
+        /// <summary>Logs in through the login screen and waits for the home tabs (declining the once-a-day location prompt).</summary>
+        public static void LogInTabs(AppDriver d, string account, string password)
         {
             LogIn(d, account, password);
             if (!d.WaitFor(() => d.Current is galratro.droid.HomeTabActivity, 20000))
                 throw new InvalidOperationException("not at home: " + d.Show());
             if (d.WaitFor(() => d.Dialog != null, 3000))
                 d.Tap("negative");
-            // the home page is ready once its model has loaded the member's page
-            d.WaitFor(() => d.Find("viewpager")?.Visibility == Android.Views.ViewStates.Visible, 20000);
         }
 
         /// <summary>Logs in through the login screen (once its form is up).</summary>

@@ -320,13 +320,16 @@ namespace galratro.domain
                 {
                     return UserPurpose.Unknown;
                 }
-                // Stored codes are "0" for self, "1" for family and "2" for both. Any other text
-                // reads as Unknown.
+                // Stored codes are the enum's numbers (as SetProfileViewModel writes them), "0" for
+                // self to "5" for sports. Any other text reads as Unknown.
                 switch (Profile["purpose"].ToString())
                 {
                     case "0": return UserPurpose.Self;
                     case "1": return UserPurpose.Family;
                     case "2": return UserPurpose.Hybird;
+                    case "3": return UserPurpose.WEIGHT;
+                    case "4": return UserPurpose.WeHealth;
+                    case "5": return UserPurpose.sports;
                     default: return UserPurpose.Unknown;
                 }
 			}

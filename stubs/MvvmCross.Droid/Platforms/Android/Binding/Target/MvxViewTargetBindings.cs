@@ -124,10 +124,13 @@ namespace MvvmCross.Platforms.Android.Binding.Target
 
         private void OnCanExecuteChanged(object sender, EventArgs e) => global::Android.Runtime.ActivityThread.RunOnUi(RefreshEnabled);
 
+        // Posted from CanExecuteChanged, so it can run after the binding is disposed: it reads the view and command once.
         private void RefreshEnabled()
         {
-            if (!_longClick && View != null)
-                View.Enabled = _command == null || _command.CanExecute(null);
+            var view = View;
+            var command = _command;
+            if (!_longClick && view != null)
+                view.Enabled = command == null || command.CanExecute(null);
         }
 
         private void OnClick(object sender, EventArgs e)
