@@ -93,7 +93,6 @@ namespace Zenvafen.Ralvolor.Bluetooth.Droid
             if (!IsScanning)
             {
                 System.Console.WriteLine("Starting a scan for devices.");
-                IsScanning = true;
                 // Handlers are detached before the list is cleared, otherwise devices from the
                 // previous scan would still raise Connected and Disconnected into this adapter.
                 RemoveEventHandlers();
@@ -102,6 +101,9 @@ namespace Zenvafen.Ralvolor.Bluetooth.Droid
                 // that StartLeScan was given.
                 _scanCallback = new ScanCallback();
                 _scanCallback.DeviceDiscovered += OnDeviceDiscovered;
+                // Set once the callback exists: a stop from another thread (the scan at start and the
+                // screen's scan run at once) stops this callback, not a missing one.
+                IsScanning = true;
                 _bluetoothAdapter.StartLeScan(_scanCallback);
             }
 

@@ -176,7 +176,8 @@ namespace Ralvolor.Tests
 
             // Start checks the parameters first, then the connection.
             d.Tap("btnContinue");
-            Assert.True(d.WaitFor(() => d.Show().Contains("\"START TEST\"")), d.Show());
+            // resumed: a popup shows only on a visible screen
+            Assert.True(d.WaitFor(() => d.Current is Zenvafen.Ralvolor.Droid.Views.TestParameterView v && v.IsVisible && d.Show().Contains("\"START TEST\"")), d.Show());
             d.Tap("btnStartTest");
             Assert.True(d.WaitFor(() => d.Show().Contains("Please choose all test parameters.")), d.Show());
             d.Tap("buttonTpPopupOk");
