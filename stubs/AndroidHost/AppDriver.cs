@@ -337,10 +337,13 @@ namespace AndroidHost
             if (!string.IsNullOrEmpty(act.Title)) sb.Append(" \"").Append(act.Title).Append('"');
             sb.Append(" ==\n");
             if (act.ContentRoot != null) foreach (var c in act.ContentRoot.Children.ToList()) Dump(sb, c, 0);
-            var menu = act.OptionsMenu.AllItems().Where(i => i.IsVisible).ToList();
-            if (menu.Count > 0) sb.Append("menu: ").Append(string.Join(", ", menu.Select(i => (NameOf(i.ItemId) ?? "-") + " \"" + i.Title + "\""))).Append('\n');
-            var popup = PopupMenu.Showing?.HostMenu.AllItems().Where(i => i.IsVisible).ToList();
-            if (popup?.Count > 0) sb.Append("popup menu: ").Append(string.Join(", ", popup.Select(i => (NameOf(i.ItemId) ?? "-") + " \"" + i.Title + "\""))).Append('\n');
+            void Items(string label, IEnumerable<MenuItemImpl> items)
+            {
+                var shown = items?.Where(i => i.IsVisible).ToList();
+                if (shown?.Count > 0) sb.Append(label).Append(string.Join(", ", shown.Select(i => (NameOf(i.ItemId) ?? "-") + " \"" + i.Title + "\""))).Append('\n');
+            }
+            Items("menu: ", act.OptionsMenu.AllItems());
+            Items("popup menu: ", PopupMenu.Showing?.HostMenu.AllItems());
             if (PopupWindow.Showing?.ContentView != null) { sb.Append("-- popup --\n"); Dump(sb, PopupWindow.Showing.ContentView, 1); }
             var d = Dialog;
             if (d != null)
