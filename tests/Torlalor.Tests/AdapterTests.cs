@@ -17,7 +17,7 @@ namespace Torlalor.Tests
             Rp1210DriverFeed.AddAdapter("nblr32", "OTHER_7", 0, "00:11:22:33:44:66");
             d.Open<ScanVehicleActivity>();
 
-            d.Tap("dataViewer");
+            d.Tap("Select Adapter");
             d.Select("listView", 0);
             Assert.True(d.WaitFor(() => d.Show().Contains("BL_0042"), 15000));
             Assert.DoesNotContain("OTHER_7", d.Show());

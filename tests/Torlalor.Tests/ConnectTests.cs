@@ -14,12 +14,12 @@ namespace Torlalor.Tests
         private const string Adapter = "00:11:22:33:44:55";
 
         [Fact]
-        public void WithoutAChosenAdapterTheAppAsksForTheAdapterModelAndScansWithItsDriver()
+        public void WithoutAChosenAdapterTheAppAsksForTheAdapterModelAndScansOnceWithItsDriver()
         {
             var d = TorlalorHost.Start();
             d.Open<ScanVehicleActivity>();
 
-            d.Tap("datalink");
+            d.Tap("Connect to vehicle");
             Assert.Contains("A datalink adapter is required.", d.Show());
 
             d.Select("dialog", 0);
@@ -30,6 +30,11 @@ namespace Torlalor.Tests
             Assert.Equal("nblr32", SimpleIoc.Default.GetInstance<IUserPreferences>().Rp1210Implementation);
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 15000));
             Assert.Contains("No adapters found", d.Show());
+
+            // Back from the error returns to the adapter list without a new scan.
+            d.Back();
+            Assert.IsType<SelectAdapterActivity>(d.Current);
+            Assert.DoesNotContain("Searching for datalink adapters", d.Show());
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace Torlalor.Tests
             var d = TorlalorHost.Start();
             d.Open<FeaturesActivity>();
 
-            d.Tap("features_support");
+            d.Tap("Tool support website");
 
             Assert.Equal("http://toolsupport.example", d.SentIntents.Single(i => i.Action == Intent.ActionView).DataString);
         }
@@ -55,7 +55,7 @@ namespace Torlalor.Tests
             var d = TorlalorHost.Start();
             d.Open<ContactUsActivity>();
 
-            d.Tap("TorlalorCareButton");
+            d.Tap("PhoneNumberText");
 
             var intent = d.SentIntents.Last();
             Assert.Equal(Intent.ActionView, intent.Action);

@@ -38,7 +38,7 @@ namespace Torlalor.Mobile.Droid
 					// instead of on first resolve.
 					bool createXvdsClientImmediately = (int)Build.VERSION.SdkInt < 24;
 #region ActivityNames
-                    navigationService.Configure("ErrorMessage", typeof(ErrorMessageActivity));
+                    navigationService.Configure(ViewModelLocator.ErrorMessageDialogPageKey, typeof(ErrorMessageActivity));
                     navigationService.Configure("ModuleDataMonitorPageKey", typeof(ModuleDataMonitorActivity));
                     navigationService.Configure("ModuleDataMonitorDetailPageKey", typeof(ModuleDataMonitorDetailActivity));
                     navigationService.Configure("ModuleDataCategoriesPageKey", typeof(ModuleDataCategoriesActivity));

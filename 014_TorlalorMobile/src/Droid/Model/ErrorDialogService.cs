@@ -81,7 +81,7 @@ namespace Torlalor.Mobile.Droid.Model
             // The task is already complete when returned: awaiting it waits only for navigation to
             // start, not for the user to dismiss the screen.
             TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
-            _nav.NavigateTo(@"ErrorMessage");
+            _nav.NavigateTo(Torlalor.Mobile.ViewModel.ViewModelLocator.ErrorMessageDialogPageKey);
             taskCompletionSource.TrySetResult(true);
             return taskCompletionSource.Task;
         }
