@@ -71,7 +71,7 @@ namespace galratro.droid
 		}
 
 		/// <summary>Adds the diaries, each month's led by its header row (the list adapter reads the row before each entry); the
-		/// journal's stand-ins for members with no diary yet (no id) are no rows.</summary>
+		/// journal's empty entries for members with no diary yet (no id) are no rows.</summary>
 		internal static void AddByMonth(IList<DiaryListItem> source, IEnumerable<HealthDiary> diaries, AppCore core)
 		{
 			foreach (var diary in diaries.Where(d => !string.IsNullOrEmpty(d.diary_id)))

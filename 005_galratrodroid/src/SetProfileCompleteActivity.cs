@@ -7,8 +7,8 @@ using galratro.application;
 namespace galratro.droid
 {
 	/// <summary>
-	/// Last step of the profile wizard: says the profile is set (or that devices were skipped, with
-	/// "ignore") and starts the home tabs.
+	/// Last step of the profile wizard: says all is set (or only the profile, when devices were
+	/// skipped, with "ignore") and starts the home tabs.
 	/// </summary>
 	[Activity(Label = "SetProfileCompleteActivity")]
 	public class SetProfileCompleteActivity : ActivityBase
@@ -19,11 +19,11 @@ namespace galratro.droid
 			SetContentView(Resource.Layout.activity_set_profile_complete);
 
 			var ignore = Intent.GetBooleanExtra("ignore", false);
-			FindViewById<TextView>(Resource.Id.title).Text = ApplicationCore.instance.lang("setProfileComplete");
-			FindViewById<TextView>(Resource.Id.txtTips).Text = ApplicationCore.instance.lang(ignore ? "SET_EQUIPMENT_LATER" : "SET_PROFILE_COMPLETE_INFO");
+			FindViewById<TextView>(Resource.Id.title).Text = ApplicationCore.instance.lang("FINISH");
+			FindViewById<TextView>(Resource.Id.txtTips).Text = ApplicationCore.instance.lang(ignore ? "COMPLETE_PROFILE_FINISH" : "COMPLETE_ALL_FINISH");
 
 			var btnStart = FindViewById<Button>(Resource.Id.btnStart);
-			btnStart.Text = ApplicationCore.instance.lang("START_USING");
+			btnStart.Text = ApplicationCore.instance.lang("START_TO_USE");
 			btnStart.Click += (sender, e) =>
 			{
 				var intent = new Intent(this, typeof(HomeTabActivity));

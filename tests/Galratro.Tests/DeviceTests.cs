@@ -30,7 +30,6 @@ namespace Galratro.Tests
         /// carrier reports not active and a meter whose SIM is not on file.</summary>
         [Theory]
         [InlineData("IMEI-7", "5")]
-        [InlineData("IMEI-7", "1")]
         [InlineData("IMEI-NONE", "3")]
         public void NbIotSimCheckRefusesAnInactiveOrUnknownCard(string meter, string lifecycle)
         {

@@ -61,6 +61,8 @@ namespace Galratro.Tests
             OpenBloodPressureWeek(d);
             d.Tap("toolbar_menu");
             Assert.True(d.WaitFor(() => d.Current is MeasureValueTableActivityBase && d.Find<ListView>("measure_value_array_list").Count == 2, 20000), d.Show());
+            // each row's values under the header's columns: time, systolic, diastolic
+            Assert.Matches(@"\[0\] ""[\d/ :]+"" ""150"" ""95""", d.Show());
 
             d.Tap("measure_value_export");
             d.Menu("openExcel");

@@ -29,6 +29,11 @@ namespace Galratro.Tests
             d.Select("lvValues", 1);
             Assert.True(d.WaitFor(() => d.Current is MoreFeatureProfileActivity), d.Show());
             Assert.Equal(m.Hid, d.Find<TextView>("txtHID").Text);
+            // the gender picker's second value, female, is saved
+            d.Tap("txtGender");
+            d.Find<NumberPicker>("pickerLeft").Value = 1;
+            d.Tap("btnOK");
+            Assert.True(d.WaitFor(() => (string)TestServer.Store.Get("accounts['" + m.Account + "'].profile.gender") == "0", 20000), d.Show());
             d.Back();
             Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
             d.Select("lvValues", 3);

@@ -1,5 +1,5 @@
-// Stand-in for android.support.design.widget.TabLayout: a row of tabs; selecting one raises TabSelected (and moves a
-// pager set up with it).
+// Stand-in for android.support.design.widget.TabLayout: a row of tabs (a tab's custom view among its children); selecting
+// one raises TabSelected (and moves a pager set up with it).
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -33,7 +33,7 @@ namespace Android.Support.Design.Widget
             if (selected == null) Select(tab);
         }
 
-        public void RemoveAllTabs() { tabs.Clear(); selected = null; }
+        public void RemoveAllTabs() { tabs.Clear(); RemoveAllViews(); selected = null; }
 
         internal void Select(Tab tab)
         {
@@ -65,7 +65,7 @@ namespace Android.Support.Design.Widget
             public int Position => parent.tabs.IndexOf(this);
             public bool IsSelected => parent.selected == this;
             public Tab SetText(string text) { Text = text; return this; }
-            public Tab SetCustomView(View view) { CustomView = view; return this; }
+            public Tab SetCustomView(View view) { if (CustomView != null) parent.RemoveView(CustomView); CustomView = view; parent.AddView(view); return this; }
             public Tab SetIcon(int resId) { return this; }
             public void Select() => parent.Select(this);
         }
