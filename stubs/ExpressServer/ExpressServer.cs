@@ -539,8 +539,8 @@ namespace ExpressServer
         private Reply AppVersion(Call c)
         {
             var version = Version.TryParse(c.Q("CurrentAppVersion") ?? string.Empty, out var v) ? v : new Version(0, 0);
-            // AppVersion numbers: 0 up to date, 1 update recommended, 2 update required.
-            var state = version < Version.Parse(Store.MinimalVersion) ? 2 : version < Version.Parse(Store.CurrentVersion) ? 1 : 0;
+            // AppVersion numbers (017): 1 up to date, 2 update recommended, 3 update required.
+            var state = version < Version.Parse(Store.MinimalVersion) ? 3 : version < Version.Parse(Store.CurrentVersion) ? 2 : 1;
             return Ok(new JObject { ["AppVersion"] = state, ["AppStoreUrl"] = Store.AppStoreUrl });
         }
 

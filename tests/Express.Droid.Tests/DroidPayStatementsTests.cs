@@ -23,13 +23,6 @@ namespace Express.Tests
                 host.TapText("All previous pay statements");
                 host.TapText("2025");
                 host.TapText("100015");
-                // the app's data context makes its services without a lock (README): a race can end the first try in an error
-                if (!host.App.WaitFor(() => host.App.Find("open")?.IsShown == true) && host.App.Find("dialog_confirm_btn")?.IsShown == true)
-                {
-                    host.App.Tap("dialog_confirm_btn");
-                    host.TapText("100015");
-                }
-
                 Assert.True(host.App.WaitFor(() => host.App.Find("open")?.IsShown == true), host.App.Show());
                 host.App.Tap("open");
                 var chooser = host.App.SentIntents.Last();

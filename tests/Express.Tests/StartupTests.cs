@@ -27,7 +27,9 @@ namespace Express.Tests
         {
             using (var host = new DroidTestHost(s => { s.MinimalVersion = "2.0"; s.CurrentVersion = "2.1"; }))
             {
-                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("New version available"), 15000), host.App.Show());
+                // the required update's dialog (its own message, no Cancel), not the recommended one's
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Please download and install the latest version of the app"), 15000), host.App.Show());
+                Assert.DoesNotContain("\"Cancel\"", host.App.Show());
                 Assert.Contains(host.Server.Store.RequestLog, r => r.StartsWith("GET api/appversion?parameters.CurrentAppVersion="));
             }
         }

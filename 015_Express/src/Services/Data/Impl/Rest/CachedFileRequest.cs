@@ -115,6 +115,7 @@ namespace Express.Services.Data.Impl.Rest
                             // request is sent.
                             PopulateHeaders();
                             var response = await GetLiveDataCore(restClient, cacheFileStream);
+                            await cacheFileStream.FlushAsync();
 
                             Logger.Information("Live data retrieved.");
                             var result = new Response<StorageFileInfo>
