@@ -302,6 +302,8 @@ namespace ExpressServer
 
                         card["SubmittedAt"] = DateTime.Now;
                         card["AttestationId"] = c.Body["AttestationId"];
+                        // the week is no longer the assignment's unsubmitted time sheet
+                        foreach (var sheet in a.MyJobs.SelectMany(j => j["UnsubmittedTimesheets"] as JArray ?? new JArray()).Where(t => (string)t["Key"] == key).ToList()) sheet.Remove();
                         foreach (var day in (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Where(d => d["Events"] is JArray e && e.Count > 0))
                         {
                             day["Status"] = 2;
@@ -310,7 +312,7 @@ namespace ExpressServer
 
                         return Ok(new JObject());
                     }
-                case "api/timesheets/unsubmitted": return Ok(new JValue(a.TimeCards.Values.Any(t => t["SubmittedAt"] == null || t["SubmittedAt"].Type == JTokenType.Null)));
+                case "api/timesheets/unsubmitted": return Ok(new JValue(a.MyJobs.Any(j => j["UnsubmittedTimesheets"] is JArray sheets && sheets.Count > 0)));
                 case "api/statements/years": return Ok(new JObject { ["Years"] = new JArray(a.PayChecks.Keys.OrderByDescending(y => y)), ["MaxW2Year"] = a.W2Years.Count == 0 ? 0 : a.W2Years.Max() });
                 case "api/statements/yearchecks": return Ok(new JArray(a.PayChecks.TryGetValue(int.Parse(c.Q("Year") ?? "0"), out var checks) ? checks : new List<JObject>()));
                 case "api/statements/pdf": return StatementPdf(a, c);

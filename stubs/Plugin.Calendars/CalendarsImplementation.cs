@@ -1,5 +1,6 @@
 // Stand-in for the Plugin.Calendars device implementation: calendars and events kept in memory (the device starts
-// with no calendars); stored objects are copies, as rows of the device calendar would be.
+// with its own editable calendar, as a phone's account has one); stored objects are copies, as rows of the device
+// calendar would be.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +14,11 @@ namespace Plugin.Calendars
         private readonly object _locker = new object();
         private readonly List<Calendar> _calendars = new List<Calendar>();
         private readonly Dictionary<string, List<CalendarEvent>> _events = new Dictionary<string, List<CalendarEvent>>();
+
+        public CalendarsImplementation()
+        {
+            AddOrUpdateCalendarAsync(new Calendar { Name = "Calendar" });
+        }
 
         public Task<IList<Calendar>> GetCalendarsAsync()
         {

@@ -49,7 +49,7 @@ namespace Express.Tests
                 Open(host, "Privacy policy", "eulaWebView");
                 Assert.True(host.App.WaitFor(() => host.App.Find<BindableWebView>("eulaWebView").Data != null), host.App.Show());
                 host.App.Back();
-                Assert.StartsWith("Version text: ", Open(host, "Version information", "version_text"));
+                Assert.StartsWith("Version: ", Open(host, "Version information", "version_text"));
                 host.App.Tap("version_back");
                 host.TapText(Open(host, "Open source software licences", "licence_title"));
                 Assert.True(host.App.WaitFor(() => host.App.Find<BindableWebView>("webView")?.Url?.StartsWith("http") == true), host.App.Show());
@@ -68,6 +68,8 @@ namespace Express.Tests
                 host.App.Find<FormFieldView>("field_password_confirm").EditText.Text = "Newer456!";
                 host.TapWhenReady("change_password_button");
                 Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].Password == "Newer456!"), host.App.Show());
+                // the confirmation shows over the form until it closes itself (after 3 s)
+                Assert.True(host.App.WaitFor(() => host.App.Find("confirmation_label")?.IsShown == true), host.App.Show());
             }
         }
 

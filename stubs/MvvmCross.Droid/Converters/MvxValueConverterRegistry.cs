@@ -1,5 +1,6 @@
 // Stand-in for MvvmCross.Converters.MvxValueConverterRegistry (MvvmCross 6.x): the name -> converter table the bindings use.
-// AddOrOverwrite(type-scan) registers each converter class under its name without the "ValueConverter"/"Converter" suffix.
+// AddOrOverwrite(type-scan) registers each converter class under its name without the "Mvx" head and the
+// "ValueConverter"/"Converter" suffix (MvxLanguageConverter is "Language").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,7 +43,7 @@ namespace MvvmCross.Converters
 
         private static string NameFor(Type type)
         {
-            var name = type.Name;
+            var name = type.Name.StartsWith("Mvx", StringComparison.Ordinal) ? type.Name.Substring(3) : type.Name;
             foreach (var suffix in new[] { "ValueConverter", "Converter" })
                 if (name.EndsWith(suffix, StringComparison.Ordinal) && name.Length > suffix.Length)
                     return name.Substring(0, name.Length - suffix.Length);
