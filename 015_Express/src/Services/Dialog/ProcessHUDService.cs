@@ -391,7 +391,7 @@ namespace Express.Services.Dialog
         private readonly HashSet<ProcessHUDAlertType> _activeAlerts = new HashSet<ProcessHUDAlertType>();
 
         /// <summary>
-        /// Nothing in this app reads the count of listings found.
+        /// Does nothing with the listings it is given (no count is kept).
         /// </summary>
         public void AddListingsFound(System.Collections.IEnumerable listings)
         {
