@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using Google.Android.Material.Tabs;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Express.Tests
@@ -25,6 +28,36 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains($"schedule_date TextView \"{Seeds.BeginningOfWeek:dddd, MMMM d, yyyy}\""), 15000), host.App.Show());
                 // the week's time card is read back from the cache with its days' events: the loading HUD closes
                 Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void TodaysShiftIsClockedInBrokenAndClockedOut()
+        {
+            var today = DateTime.Today;
+            using (var host = new DroidTestHost(s =>
+            {
+                var account = Seeds.WithJob(s);
+                account.TimeCards[Seeds.JobKey] = new JObject
+                {
+                    ["Key"] = Seeds.JobKey, ["CarryOverHours"] = 0, ["EarliestPossible"] = Seeds.BeginningOfWeek,
+                    ["Days"] = new JArray(new JObject { ["Status"] = 1, ["ShiftStart"] = today.AddHours(8), ["ShiftEnd"] = today.AddHours(16), ["Events"] = new JArray() })
+                };
+            }))
+            {
+                OpenTheAssignmentsSchedule(host);
+                host.TapText("Clock in");
+                // the device has no position: the user clocks in without one
+                host.TapText("No clock in anyways");
+                host.TapText("Start break");
+                host.TapText("End break");
+                host.TapText("Clock out");
+                host.TapText("Confirm");
+
+                // the time card the app sent last: the day's work and its break both ended
+                Func<int, bool> ended = type => ((JArray)host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"])
+                    .Count(e => (int)e["EventType"] == type && e["EndTime"]?.Type == JTokenType.Date) == 1;
+                Assert.True(host.App.WaitFor(() => ended(1) && ended(2)), host.App.Show());
             }
         }
     }
