@@ -302,6 +302,8 @@ namespace ExpressServer
 
                         card["SubmittedAt"] = DateTime.Now;
                         card["AttestationId"] = c.Body["AttestationId"];
+                        // the week is no longer the assignment's unsubmitted time sheet
+                        foreach (var sheet in a.MyJobs.SelectMany(j => j["UnsubmittedTimesheets"] as JArray ?? new JArray()).Where(t => (string)t["Key"] == key).ToList()) sheet.Remove();
                         foreach (var day in (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Where(d => d["Events"] is JArray e && e.Count > 0))
                         {
                             day["Status"] = 2;
@@ -310,7 +312,7 @@ namespace ExpressServer
 
                         return Ok(new JObject());
                     }
-                case "api/timesheets/unsubmitted": return Ok(new JValue(a.TimeCards.Values.Any(t => t["SubmittedAt"] == null || t["SubmittedAt"].Type == JTokenType.Null)));
+                case "api/timesheets/unsubmitted": return Ok(new JValue(a.MyJobs.Any(j => j["UnsubmittedTimesheets"] is JArray sheets && sheets.Count > 0)));
                 case "api/statements/years": return Ok(new JObject { ["Years"] = new JArray(a.PayChecks.Keys.OrderByDescending(y => y)), ["MaxW2Year"] = a.W2Years.Count == 0 ? 0 : a.W2Years.Max() });
                 case "api/statements/yearchecks": return Ok(new JArray(a.PayChecks.TryGetValue(int.Parse(c.Q("Year") ?? "0"), out var checks) ? checks : new List<JObject>()));
                 case "api/statements/pdf": return StatementPdf(a, c);
@@ -539,8 +541,8 @@ namespace ExpressServer
         private Reply AppVersion(Call c)
         {
             var version = Version.TryParse(c.Q("CurrentAppVersion") ?? string.Empty, out var v) ? v : new Version(0, 0);
-            // AppVersion numbers: 0 up to date, 1 update recommended, 2 update required.
-            var state = version < Version.Parse(Store.MinimalVersion) ? 2 : version < Version.Parse(Store.CurrentVersion) ? 1 : 0;
+            // AppVersion numbers (017): 1 up to date, 2 update recommended, 3 update required.
+            var state = version < Version.Parse(Store.MinimalVersion) ? 3 : version < Version.Parse(Store.CurrentVersion) ? 2 : 1;
             return Ok(new JObject { ["AppVersion"] = state, ["AppStoreUrl"] = Store.AppStoreUrl });
         }
 
