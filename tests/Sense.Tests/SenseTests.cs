@@ -199,10 +199,8 @@ namespace Sense.Tests
                 run.Form.tbNumber.Focus();
                 run.Driver.Pump();
                 foreach (char c in "17") await run.Form.tbNumber.OnKeyPress(c);
-                run.Form.tbName.Focus();
-                run.Driver.Pump();
-                run.Form.btEnter_Click(null, null);
-                run.Driver.Pump();
+                // Enter pressed while the number field has the focus (its focus moves to the key, and the keyboard is re-added)
+                run.Key("Enter");
 
                 Assert.Equal("", run.Form.tbName.Text.Trim());
                 run.Form.Dataset.Reset(null);

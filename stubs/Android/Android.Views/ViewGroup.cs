@@ -64,7 +64,7 @@ namespace Android.Views
         internal void ClearChildFocus()
         {
             SetFocused(false);
-            foreach (var c in Children) if (c is ViewGroup g) g.ClearChildFocus(); else c.SetFocused(false);
+            foreach (var c in Children.ToList()) if (c is ViewGroup g) g.ClearChildFocus(); else c.SetFocused(false);
         }
         public View FocusedChild => Children.FirstOrDefault(c => c.IsFocused || (c is ViewGroup g && g.FocusedChild != null));
         public DescendantFocusability DescendantFocusability { get; set; }
