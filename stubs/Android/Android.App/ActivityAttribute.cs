@@ -1,4 +1,4 @@
-// Stand-in for Xamarin's [Activity] attribute; the host reads MainLauncher, Label and Theme.
+// Stand-in for Xamarin's [Activity] attribute; the host reads MainLauncher, Label, Theme and NoHistory.
 using System;
 using Android.Content.PM;
 using Android.Views;

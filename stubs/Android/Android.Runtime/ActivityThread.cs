@@ -134,6 +134,8 @@ namespace Android.Runtime
                 act.StartInternal();
                 act.ResumeInternal();
             }
+            // an activity marked NoHistory is finished once the user leaves it for another, as on Android
+            if (prev != null && !prev.IsDestroyedInternal && !act.IsFinishing && prev.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) Destroy(prev);
             if (prev != null && !prev.IsDestroyedInternal) prev.StopInternal();
             return act;
         }
