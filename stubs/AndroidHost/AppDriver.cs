@@ -28,10 +28,10 @@ namespace AndroidHost
         public IReadOnlyList<string> Output => ActivityThread.Output;
 
         /// <summary>Starts the app of a part folder (e.g. "006_Zalrorex") or an assembly name; storage goes under storageRoot.</summary>
-        public static AppDriver Start(string partOrAssembly, string storageRoot = null)
+        public static AppDriver Start(string partOrAssembly, string storageRoot = null, Android.Net.Uri data = null)
         {
             var asm = LoadApp(partOrAssembly);
-            return Start(asm, storageRoot);
+            return Start(asm, storageRoot, data);
         }
 
         /// <summary>Starts the app; with data, as a VIEW link to it opens it (the activity whose intent filter names the link's host).</summary>
@@ -159,23 +159,40 @@ namespace AndroidHost
 
         /// <summary>The view with this id name on the shown dialog, popup or the current screen (null when there is none);
         /// a name that is no id finds a shown view by its shown text, else by its type name; "name#n" is the n-th (from 0) of them.</summary>
-        public View Find(string idName)
+        public View Find(string idName) => Find(idName, new[] { Dialog?.ContentRoot, PopupWindow.Showing?.ContentView, Current?.ContentRoot }.SelectMany(AllViews));
+
+        // what a user's command reaches: the shown dialog, else the shown popup, else the current screen less what its front views cover
+        View Reachable(string idName) => Find(idName, Seen(Dialog != null ? Dialog.ContentRoot : PopupWindow.Showing != null ? PopupWindow.Showing.ContentView : Current?.ContentRoot));
+
+        View Find(string idName, IEnumerable<View> views)
         {
             int n = 0, hash = idName.LastIndexOf('#');
             if (hash > 0 && int.TryParse(idName.Substring(hash + 1), out n)) idName = idName.Substring(0, hash);
             int id = IdOf(idName);
-            var roots = new[] { Dialog?.ContentRoot, PopupWindow.Showing?.ContentView, Current?.ContentRoot };
-            if (id != 0 && n == 0) return roots.Select(r => r?.FindViewById(id)).FirstOrDefault(v => v != null);
+            var all = views.ToList();
             Func<View, bool> match = id != 0 ? v => v.Id == id : v => v.IsShown && (v as TextView)?.Text == idName;
-            return roots.SelectMany(AllViews).Where(match).Skip(n).FirstOrDefault()
-                ?? (id != 0 ? null : roots.SelectMany(AllViews).Where(v => v.IsShown && v.GetType().Name == idName).Skip(n).FirstOrDefault());
+            return all.Where(match).Skip(n).FirstOrDefault()
+                ?? (id != 0 ? null : all.Where(v => v.IsShown && v.GetType().Name == idName).Skip(n).FirstOrDefault());
         }
+
+        // the views the user sees: in a (plain) FrameLayout, a later child that fills it and shows something covers the ones before it
+        static IEnumerable<View> Seen(View v)
+        {
+            if (v == null) yield break;
+            yield return v;
+            if (!(v is ViewGroup g)) yield break;
+            var children = g.Children.ToList();
+            int front = g.GetType() == typeof(FrameLayout) ? children.FindLastIndex(c => c.LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent && c.LayoutParameters.Height == ViewGroup.LayoutParams.MatchParent && Shows(c)) : -1;
+            foreach (var c in children.Skip(Math.Max(front, 0))) foreach (var x in Seen(c)) yield return x;
+        }
+
+        static bool Shows(View v) => v.Visibility == ViewStates.Visible && (!(v is ViewGroup g) || g is AdapterView || g.Children.Any(Shows));
 
         public T Find<T>(string idName) where T : View => (T)(Find(idName) ?? throw new InvalidOperationException("no view '" + idName + "' on the screen"));
 
         View Usable(string idName, bool mustBeEnabled = true)
         {
-            var v = Find(idName) ?? throw new InvalidOperationException("no view '" + idName + "' on the screen");
+            var v = Reachable(idName) ?? throw new InvalidOperationException(Find(idName) != null ? "'" + idName + "' is covered" : "no view '" + idName + "' on the screen");
             if (!v.IsShown) throw new InvalidOperationException("'" + idName + "' is hidden");
             if (mustBeEnabled && !v.Enabled) throw new InvalidOperationException("'" + idName + "' is disabled");
             return v;
@@ -246,7 +263,7 @@ namespace AndroidHost
         }
 
         /// <summary>Picks row <paramref name="position"/> of a list/spinner ("dialog" = the shown dialog's list), a tab, a
-        /// pager's page (a swipe), a slider's value, or taps the n-th row of another container (a recycler view's row).</summary>
+        /// pager's page (a swipe), a slider's or number picker's value, or taps the n-th row of another container (a recycler view's row).</summary>
         public void Select(string idName, int position)
         {
             if (idName == "dialog")
@@ -266,16 +283,23 @@ namespace AndroidHost
                 case Android.Support.Design.Widget.TabLayout st: Has(st.TabCount); st.GetTabAt(position).Select(); break;
                 case Android.Support.V4.View.ViewPager vp: Has(vp.Adapter?.Count ?? 0); vp.CurrentItem = position; break;
                 case SeekBar sb: Has(sb.Max + 1); sb.SlideTo(position); break;
+                case NumberPicker np:
+                    if (position < np.MinValue || position > np.MaxValue) throw new InvalidOperationException("'" + idName + "' takes " + np.MinValue + ".." + np.MaxValue + "; not " + position);
+                    np.SpinTo(position);
+                    break;
                 case ViewGroup g: Has(g.ChildCount); TapView(g.GetChildAt(position)); break;
                 default: throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a list");
             }
             Pump();
         }
 
-        /// <summary>Picks a menu item by id name: the options menu first, then menus that views on the screen carry (navigation drawer, toolbar).</summary>
+        /// <summary>Picks a menu item by id name ("home" = the toolbar's Up arrow): the shown popup menu, the options menu, then menus
+        /// that views on the screen carry (navigation drawer, toolbar).</summary>
         public void Menu(string idName)
         {
             var act = Current ?? throw new InvalidOperationException("no activity");
+            // the toolbar's Up arrow: its item id is Android.Resource.Id.Home
+            if (idName == "home" || idName == "android:home") { act.SelectMenuItem(new MenuItemImpl(new MenuImpl(act), 0, Android.Resource.Id.Home, 0, null)); Pump(); return; }
             int id = IdOf(idName);
             Func<MenuItemImpl, bool> named = i => (i.ItemId == id && id != 0) || string.Equals(i.Title, idName, StringComparison.OrdinalIgnoreCase);
             var popup = PopupMenu.Showing?.HostMenu.AllItems().FirstOrDefault(named);
@@ -411,6 +435,7 @@ namespace AndroidHost
                 case EditText et: return "\"" + et.Text + "\"" + (string.IsNullOrEmpty(et.Hint) ? "" : " (hint: " + et.Hint + ")") + (et.Error != null ? " (error: " + et.Error + ")" : "");
                 case TextView tv: return string.IsNullOrEmpty(tv.Text) ? null : "\"" + tv.Text + "\"";
                 case ProgressBar pb: return pb.Progress + "/" + pb.Max;
+                case NumberPicker np: return np.Value + (np.GetDisplayedValues()?.ElementAtOrDefault(np.Value - np.MinValue) is string shown ? " \"" + shown + "\"" : "") + " (" + np.MinValue + ".." + np.MaxValue + ")";
                 case ImageView iv: return iv.ImageResourceName != null ? "(" + iv.ImageResourceName + ")" : null;
                 case Android.Webkit.WebView web: return "(" + web.Url + ")" + (web.JavaScriptCalls.Count > 0 ? " last call: " + web.JavaScriptCalls[web.JavaScriptCalls.Count - 1] : "");
                 default: return (v as IHostDescribable)?.HostDescription;
@@ -437,13 +462,18 @@ namespace AndroidHost
                     case "alert": Alert(line.Trim().Substring(5).Trim()); break;
                     case "back": Back(); break;
                     case "wait": Wait(parts.Length > 1 ? int.Parse(parts[1]) : 1000); break;
-                    default: return "unknown command '" + parts[0] + "' (show, tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position>, menu <id>, alert <text>, back, wait <ms>, quit)\n";
+                    default: return "unknown command '" + parts[0] + "' (show, tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position|value>, menu <id|home>, alert <text>, back, wait <ms>, quit)\n";
                 }
             }
-            catch (InvalidOperationException e) { return e.Message + "\n"; }
-            catch (FormatException e) { return e.Message + "\n"; }
+            catch (InvalidOperationException e) when (ByHost(e)) { return e.Message + "\n"; }
+            catch (FormatException e) when (ByHost(e)) { return e.Message + "\n"; }
             return null;
         }
+
+        // the host's own refusals (a bad command, no such view) come from its code; an exception out of the app's code is the
+        // app's failure and goes on to the caller
+        static bool ByHost(Exception e) => new System.Diagnostics.StackTrace(e).GetFrames().Select(f => f.GetMethod()?.DeclaringType?.Assembly)
+            .FirstOrDefault(a => a != null && !a.GetName().Name.StartsWith("System")) == typeof(AppDriver).Assembly;
 
         static void Need(string[] parts, int n)
         {

@@ -1,4 +1,5 @@
-// The start command of the Android host stand-in: dotnet run --project stubs/AndroidHost -- <part folder>
+// The start command of the Android host stand-in: dotnet run --project stubs/AndroidHost -- <part folder> [link]
+// (with a link, the app starts as a device opens that link: a VIEW intent with it as data)
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -12,12 +13,12 @@ namespace AndroidHost
         {
             if (args.Length < 1)
             {
-                Console.Error.WriteLine("usage: dotnet run --project stubs/AndroidHost -- <part folder, e.g. 006_Zalrorex>");
+                Console.Error.WriteLine("usage: dotnet run --project stubs/AndroidHost -- <part folder, e.g. 006_Zalrorex> [link, e.g. https://host/path]");
                 return 2;
             }
             ActivityThread.Print = s => Console.WriteLine(s);
             AppDriver d;
-            try { d = AppDriver.Start(args[0]); }
+            try { d = AppDriver.Start(args[0], null, args.Length > 1 ? Android.Net.Uri.Parse(args[1]) : null); }
             catch (Exception e) { Console.Error.WriteLine("could not start " + args[0] + ": " + e); return 1; }
             Console.WriteLine("storage: " + Android.OS.Environment.StorageRoot);
             string last = d.Show();

@@ -40,6 +40,20 @@ namespace AppServices.Tests
         }
 
         [Fact]
+        public void UpOnTheSpareRequestScreen_OpensTheMainMenu()
+        {
+            using (ServicesApp app = new ServicesApp())
+            {
+                app.Start();
+                app.Driver.Tap("imgMenuSpareRequest");
+                app.Driver.Menu("home");
+
+                Assert.IsType<MainMenuActivity>(app.Driver.Current);
+                Assert.Contains("Pars Service", app.Driver.Show());
+            }
+        }
+
+        [Fact]
         public void FileRequest_IsSentToTheServerAndStored()
         {
             using (ServicesApp app = new ServicesApp())

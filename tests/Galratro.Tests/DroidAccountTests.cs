@@ -47,6 +47,7 @@ namespace Galratro.Tests
             d.Check("radioButtonMale");
             d.Tap("SetProfileNextQues");
             d.Tap("btnSetBirthDay");
+            d.Select("pcYear", 80);
             d.Tap("btnOk");
             d.Tap("SetProfileNextQues");
             d.Type("txtHeight", "170");
@@ -63,6 +64,8 @@ namespace Galratro.Tests
             d.Tap("btnStart");
             Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
             Assert.Equal("170", (string)TestServer.Store.Get("accounts['" + account + "'].profile.height"));
+            // the year wheel counts the years of the Republic era: 80 is 1991
+            Assert.StartsWith("1991-", (string)TestServer.Store.Get("accounts['" + account + "'].profile.birthday"));
         }
     }
 }

@@ -20,6 +20,8 @@ namespace Galratro.Tests
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
 
             d.Select("TabHost", 2);
+            // the first visit of the diary tab in a run asks for the location: declined
+            if (d.Dialog != null) d.Tap("negative");
             Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
             d.Select("lvDiary", 1);
             Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "park", 20000), d.Show());

@@ -18,6 +18,8 @@ namespace Galratro.Tests
 
             // the diary tab of a member (purpose weight) with no diary yet lists none, and its add starts the first
             d.Select("Tabs", 2);
+            // the first visit of the diary tab in a run asks for the location: declined
+            if (d.Dialog != null) d.Tap("negative");
             Assert.True(d.WaitFor(() => d.Find("txtDiaryListEmpty")?.Visibility == Android.Views.ViewStates.Visible && d.Find("toolbar_button") != null, 20000), d.Show());
             d.Tap("toolbar_button");
             Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtDietComment") != null));

@@ -39,6 +39,8 @@ namespace Galratro.Tests
         {
             d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value));
             Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity && d.Find("tabHost").Enabled, 20000), d.Show());
+            // the screen's tutorial stands in front of it until its OK
+            if (d.Dialog != null) d.Tap("tutorialBtnOk");
             d.Select("tabHost", 1);
             Assert.True(d.WaitFor(() => (d.Find("lblOverallSYS") as TextView)?.Text == "135" && d.Find("toolbar_menu").Enabled, 20000), d.Show());
         }
@@ -83,6 +85,8 @@ namespace Galratro.Tests
 
             // the analysis button of the diary tab (purpose weight)
             d.Select("Tabs", 2);
+            // the first visit of the diary tab in a run asks for the location: declined
+            if (d.Dialog != null) d.Tap("negative");
             Assert.True(d.WaitFor(() => d.Find("fdt_imgHealthAnalysis") != null, 20000), d.Show());
             d.Tap("fdt_imgHealthAnalysis");
             Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;

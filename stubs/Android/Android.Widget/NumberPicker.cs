@@ -1,4 +1,5 @@
-// Stand-in for android.widget.NumberPicker: a value between MinValue and MaxValue (shown with DisplayedValues if set).
+// Stand-in for android.widget.NumberPicker: a value between MinValue and MaxValue (shown with DisplayedValues if set); a user's
+// SpinTo reports a change to ValueChanged.
 using System;
 using Android.Content;
 using Android.Util;
@@ -31,6 +32,14 @@ namespace Android.Widget
                 // as on Android, setting the value from code does not notify the listener (a user's pick does)
                 this.value = Math.Max(MinValue, Math.Min(MaxValue, value));
             }
+        }
+
+        /// <summary>A user's spin of the wheel to this value.</summary>
+        public void SpinTo(int newValue)
+        {
+            int old = value;
+            Value = newValue;
+            if (value != old) ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, value));
         }
 
         public class ValueChangeEventArgs : EventArgs
