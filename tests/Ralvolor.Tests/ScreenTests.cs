@@ -68,6 +68,9 @@ namespace Ralvolor.Tests
             d.Tap("btnAgree");
             Assert.True(d.WaitFor(() => d.Show().Contains("ConnectionView") && d.Show().Contains("Bluetooth is off")), d.Show());
             Assert.DoesNotContain("itemName", d.Show());
+            // the popup covers the screen: CONTINUE is out of reach until its SETTINGS closes it
+            Assert.Throws<InvalidOperationException>(() => d.Tap("btnContinue"));
+            d.Tap("button_popup_go");
 
             d.Tap("btnContinue");
             Assert.True(d.WaitFor(() => d.Show().Contains("\"START TEST\"")), d.Show());
