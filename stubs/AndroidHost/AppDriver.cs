@@ -45,6 +45,7 @@ namespace AndroidHost
             // the app's private folder (the Personal folder, $HOME/Documents here) lies under the device storage
             var home = Path.Combine(Android.OS.Environment.StorageRoot, "home");
             Directory.CreateDirectory(Path.Combine(home, "Documents"));
+            Directory.CreateDirectory(Path.Combine(home, ".local", "share")); // LocalApplicationData
             System.Environment.SetEnvironmentVariable("HOME", home);
             ActivityThread.UiThread = System.Threading.Thread.CurrentThread;
             System.Threading.SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext());
@@ -175,16 +176,22 @@ namespace AndroidHost
                 ?? (id != 0 ? null : all.Where(v => v.IsShown && v.GetType().Name == idName).Skip(n).FirstOrDefault());
         }
 
-        // the views the user sees: in a (plain) FrameLayout, a later child that fills it and shows something covers the ones before it
+        // the views the user sees: in a (plain) FrameLayout, a child that fills it and shows something covers the ones before it;
+        // of those children, the one holding the screen (fragment) put up last is in front, else the last one
         static IEnumerable<View> Seen(View v)
         {
             if (v == null) yield break;
             yield return v;
             if (!(v is ViewGroup g)) yield break;
             var children = g.Children.ToList();
-            int front = g.GetType() == typeof(FrameLayout) ? children.FindLastIndex(c => c.LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent && c.LayoutParameters.Height == ViewGroup.LayoutParams.MatchParent && Shows(c)) : -1;
+            int front = g.GetType() != typeof(FrameLayout) ? -1 : Enumerable.Range(0, children.Count)
+                .Where(i => children[i].LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent && children[i].LayoutParameters.Height == ViewGroup.LayoutParams.MatchParent && Shows(children[i]))
+                .OrderBy(i => PutUp(children[i])).ThenBy(i => i).DefaultIfEmpty(-1).Last();
             foreach (var c in children.Skip(Math.Max(front, 0))) foreach (var x in Seen(c)) yield return x;
         }
+
+        static long PutUp(View v) => Math.Max(ActivityThread.ShownOrder.TryGetValue(v, out var n) ? (long)n : 0,
+            v is ViewGroup g ? g.Children.Where(c => c.Visibility == ViewStates.Visible).Select(PutUp).DefaultIfEmpty(0).Max() : 0);
 
         static bool Shows(View v) => v.Visibility == ViewStates.Visible && (!(v is ViewGroup g) || g is AdapterView || g.Children.Any(Shows));
 

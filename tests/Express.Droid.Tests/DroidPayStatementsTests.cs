@@ -23,6 +23,8 @@ namespace Express.Tests
                 host.TapText("All previous pay statements");
                 host.TapText("2025");
                 host.TapText("100015");
+                Assert.True(host.App.WaitFor(() => host.App.Find("No")?.IsShown == true), host.App.Show());
+                host.App.Tap("No"); // documents download on Wi-Fi only: not this device's settings
                 Assert.True(host.App.WaitFor(() => host.App.Find("open")?.IsShown == true), host.App.Show());
                 host.App.Tap("open");
                 var chooser = host.App.SentIntents.Last();

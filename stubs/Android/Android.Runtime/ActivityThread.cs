@@ -27,6 +27,10 @@ namespace Android.Runtime
         public static readonly List<string> Output = new List<string>();
         /// <summary>Called for every line the host should print (toasts, dialogs, intents to other apps).</summary>
         public static Action<string> Print = s => { lock (Output) Output.Add(s); };
+        /// <summary>When each fragment's view was put up (a growing number): the screen the app put up last is the one in front.</summary>
+        public static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Android.Views.View, object> ShownOrder = new System.Runtime.CompilerServices.ConditionalWeakTable<Android.Views.View, object>();
+        static long shown;
+        internal static void PutUp(Android.Views.View view) => ShownOrder.AddOrUpdate(view, ++shown);
 
         public static Activity Current => Activities.LastOrDefault(a => !a.IsDestroyedInternal);
         public static Dialog CurrentDialog { get { lock (Dialogs) return Dialogs.LastOrDefault(d => d.IsShowing); } }

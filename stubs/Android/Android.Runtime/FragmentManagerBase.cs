@@ -145,6 +145,7 @@ namespace Android.Runtime
                         if (f.View != null)
                         {
                             if (f.ContainerInternal != null && f.View.Parent == null) f.ContainerInternal.AddView(f.View);
+                            ActivityThread.PutUp(f.View);
                             if (f.IsHidden) f.View.Visibility = ViewStates.Gone;
                             f.OnViewCreated(f.View, null);
                         }
