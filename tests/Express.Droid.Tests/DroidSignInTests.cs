@@ -1,3 +1,4 @@
+using System.Linq;
 using Express.Droid.Views;
 using Xunit;
 
@@ -22,6 +23,9 @@ namespace Express.Tests
                 host.App.Tap("btnSignInSubmit");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("dialog_error_message TextView \"")), host.App.Show());
                 host.App.Tap("dialog_confirm_btn");
+                // the failed sign-in ends once its dialog is closed; until then the command takes no new tap
+                var signIn = ((Express.ViewModels.SignInAndUpViewModel)((AndroidX.Fragment.App.FragmentActivity)host.App.Current).SupportFragmentManager.Fragments.OfType<SignInAndUpView>().Single().DataContext).SignInCommand;
+                Assert.True(host.App.WaitFor(() => signIn.CanExecute(null)));
 
                 host.App.Type("et_Password", Seeds.Password);
                 host.TapWhenReady("btnSignInSubmit");

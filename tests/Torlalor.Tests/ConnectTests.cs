@@ -66,7 +66,8 @@ namespace Torlalor.Tests
 
             d.Open<ScanVehicleActivity>();
 
-            d.Tap("datalink");
+            // a connect left pending by an earlier adapter choice starts as the screen appears (its progress covers the tiles)
+            if (d.Dialog == null) d.Tap("datalink");
 
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000), d.Show());
             Assert.Contains(error, d.Show());
