@@ -20,7 +20,7 @@ namespace Express.Tests
                 host.TapText("EULA");
                 BindableWebView web = null;
                 Assert.True(host.App.WaitFor(() => (web = host.App.Find<BindableWebView>("eulaWebView"))?.Data != null), host.App.Show());
-                Assert.Equal(HtmlResources.Eula, Encoding.UTF8.GetString(Convert.FromBase64String(web.Data)));
+                Assert.Equal(HtmlResources.Eula, web.Data);
             }
         }
     }
