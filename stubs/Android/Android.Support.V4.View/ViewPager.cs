@@ -14,7 +14,6 @@ namespace Android.Support.V4.View
         private PagerAdapter adapter;
         private int currentItem;
         private Java.Lang.Object currentPage;
-        private int shownItem;
 
         public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -45,8 +44,6 @@ namespace Android.Support.V4.View
             set
             {
                 if (adapter != null) adapter.DataSetChanged -= OnDataSetChanged;
-                if (currentPage != null) adapter.DestroyItem(this, shownItem, currentPage);
-                currentPage = null;
                 adapter = value;
                 if (adapter != null) adapter.DataSetChanged += OnDataSetChanged;
                 currentItem = 0;
@@ -81,10 +78,10 @@ namespace Android.Support.V4.View
         private void ShowPage()
         {
             if (currentPage != null)
-                adapter?.DestroyItem(this, shownItem, currentPage);
+                adapter?.DestroyItem(this, currentItem, currentPage);
             currentPage = null;
             if (adapter != null && adapter.Count > 0)
-                currentPage = adapter.InstantiateItem(this, shownItem = currentItem);
+                currentPage = adapter.InstantiateItem(this, currentItem);
         }
 
         public class PageSelectedEventArgs : EventArgs

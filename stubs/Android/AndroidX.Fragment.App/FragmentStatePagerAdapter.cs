@@ -9,12 +9,5 @@ namespace AndroidX.Fragment.App
     {
         protected FragmentStatePagerAdapter(FragmentManager fm) : base(fm) { }
         protected FragmentStatePagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public override void DestroyItem(Android.Views.ViewGroup container, int position, Java.Lang.Object @object)
-        {
-            if (!(@object is Fragment f)) return;
-            made.Remove(position);
-            fragmentManager?.BeginTransaction().Remove(f).CommitNowAllowingStateLoss();
-        }
     }
 }
