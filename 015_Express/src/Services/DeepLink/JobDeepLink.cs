@@ -57,7 +57,7 @@ namespace Express.Services.DeepLink
                 _parameters = new JobDetailsPagerViewModel.JobDetailsPagerParameters()
                 {
                     Jobs = jobs,
-                    Coordinates = location.ToCoordinates()
+                    Coordinates = location?.ToCoordinates()
                 };
                 return true;
             }
