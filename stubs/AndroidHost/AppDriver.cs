@@ -444,10 +444,14 @@ namespace AndroidHost
                 case ProgressBar pb: return pb.Progress + "/" + pb.Max;
                 case NumberPicker np: return np.Value + (np.GetDisplayedValues()?.ElementAtOrDefault(np.Value - np.MinValue) is string shown ? " \"" + shown + "\"" : "") + " (" + np.MinValue + ".." + np.MaxValue + ")";
                 case ImageView iv: return iv.ImageResourceName != null ? "(" + iv.ImageResourceName + ")" : null;
-                case Android.Webkit.WebView web: return (web.Data != null ? "\"" + System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(web.Data, "(?s)<(style|script)\\b.*?</\\1>|<[^>]*>", " "), "\\s+", " ").Trim() + "\"" : "(" + web.Url + ")") + (web.JavaScriptCalls.Count > 0 ? " last call: " + web.JavaScriptCalls[web.JavaScriptCalls.Count - 1] : "");
+                case Android.Webkit.WebView web: return (web.Data != null ? "\"" + PageText(web.Data) + "\"" : "(" + web.Url + ")") + (web.JavaScriptCalls.Count > 0 ? " last call: " + web.JavaScriptCalls[web.JavaScriptCalls.Count - 1] : "");
                 default: return (v as IHostDescribable)?.HostDescription;
             }
         }
+
+        // the text a page shows: its markup, styles and scripts left out, white space as one space
+        static string PageText(string html) => System.Text.RegularExpressions.Regex.Replace(
+            System.Text.RegularExpressions.Regex.Replace(html, "(?s)<(style|script)\\b.*?</\\1>|<[^>]*>", " "), "\\s+", " ").Trim();
 
         // ---- the console ----
 

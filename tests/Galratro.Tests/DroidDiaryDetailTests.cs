@@ -19,9 +19,7 @@ namespace Galratro.Tests
             Run.Call(h => core.updateDiary(diary, core.CurrentUser, h));
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
 
-            d.Select("TabHost", 2);
-            // the first visit of the diary tab in a run asks for the location: declined
-            if (d.Dialog != null) d.Tap("negative");
+            DroidHost.OpenDiaryTab(d, "TabHost");
             Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
             d.Select("lvDiary", 1);
             Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "park", 20000), d.Show());

@@ -17,9 +17,7 @@ namespace Galratro.Tests
             DroidHost.LogInTabs(d, m.Account, "secret123");
 
             // the diary tab of a member (purpose weight) with no diary yet lists none, and its add starts the first
-            d.Select("Tabs", 2);
-            // the first visit of the diary tab in a run asks for the location: declined
-            if (d.Dialog != null) d.Tap("negative");
+            DroidHost.OpenDiaryTab(d, "Tabs");
             Assert.True(d.WaitFor(() => d.Find("txtDiaryListEmpty")?.Visibility == Android.Views.ViewStates.Visible && d.Find("toolbar_button") != null, 20000), d.Show());
             d.Tap("toolbar_button");
             Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtDietComment") != null));

@@ -86,9 +86,7 @@ namespace Galratro.Tests
             DroidHost.LogInTabs(d, m.Account, "secret123");
 
             // the analysis button of the diary tab (purpose weight)
-            d.Select("Tabs", 2);
-            // the first visit of the diary tab in a run asks for the location: declined
-            if (d.Dialog != null) d.Tap("negative");
+            DroidHost.OpenDiaryTab(d, "Tabs");
             Assert.True(d.WaitFor(() => d.Find("fdt_imgHealthAnalysis") != null, 20000), d.Show());
             d.Tap("fdt_imgHealthAnalysis");
             Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;

@@ -45,6 +45,13 @@ namespace Galratro.Tests
                 d.Tap("negative");
         }
 
+        /// <summary>Opens the diary tab (the third); its first visit in a run asks for the location, which is declined.</summary>
+        public static void OpenDiaryTab(AppDriver d, string tabs)
+        {
+            d.Select(tabs, 2);
+            if (d.Dialog != null) d.Tap("negative");
+        }
+
         /// <summary>Logs in through the login screen (once its form is up).</summary>
         public static void LogIn(AppDriver d, string account, string password)
         {

@@ -31,7 +31,7 @@ namespace Galratro.Tests
             Assert.Equal(m.Hid, d.Find<TextView>("txtHID").Text);
             // the gender picker's second value, female, is saved
             d.Tap("txtGender");
-            d.Find<NumberPicker>("pickerLeft").Value = 1;
+            d.Select("pickerLeft", 1);
             d.Tap("btnOK");
             Assert.True(d.WaitFor(() => (string)TestServer.Store.Get("accounts['" + m.Account + "'].profile.gender") == "0", 20000), d.Show());
             d.Back();
