@@ -177,7 +177,8 @@ namespace galratro.droid
             {
                 lstLblOverView = new List<TextView>() {
                     labOverView01, labOverView02, labOverView03, labOverView04,
-                    labOverView05, labOverView06, labOverView07, labOverView08
+                    labOverView05, labOverView06, labOverView07, labOverView08,
+                    labOverView09, labOverView10, labOverView11, labOverView12
                 };
 
                 lstLblOverView.ForEach(v =>
@@ -223,9 +224,8 @@ namespace galratro.droid
             foreach(string val in lstNullValues)
             {
                 // Each type is placed in the label at its own index in the list, so the list order
-                // sets the footer order. Only the first eight labels are in lstLblOverView, so a
-                // ninth type would index past the end of that list. A repeated type would give
-                // IndexOf its first position and write over that label again.
+                // sets the footer order. A repeated type would give IndexOf its first position and
+                // write over that label again.
                 TextView lblOverView = footerViewHolder.lstLblOverView[lstNullValues.IndexOf(val)];
                 setLabel(lblOverView, core.lang(val), getNotMeasureIcon(val));
                 // The click handler reads this tag to choose which pairing screen to open, so it

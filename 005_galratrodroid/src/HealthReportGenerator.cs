@@ -45,14 +45,17 @@ namespace galratro.droid
 				string name;
 				if (owner == null || owner.Profile == null || !owner.Profile.TryGetValue ("nickname", out name))
 					name = string.Empty;
-				document.Add (new Paragraph (string.Format ("{0} {1:yyyy/MM/dd} - {2:yyyy/MM/dd}", name, begin, end)));
+				// the core's words are Chinese, which the default font cannot write
+				var font = new Font (BaseFont.CreateFont ("MSung-Light", "UniCNS-UCS2-H", BaseFont.NOT_EMBEDDED), 12);
+				document.Add (new Paragraph (string.Format ("{0} {1:yyyy/MM/dd} - {2:yyyy/MM/dd}", name, begin, end), font));
 				var table = new PdfPTable (3) { WidthPercentage = 100 };
-				table.AddCell ("Time");
-				table.AddCell ("Type");
-				table.AddCell ("Value");
+				// the core has a word for the time only; the kind and the value speak for themselves
+				table.AddCell (new Phrase (core.lang ("Time"), font));
+				table.AddCell (string.Empty);
+				table.AddCell (string.Empty);
 				foreach (var value in rows) {
 					table.AddCell (AppCore.format (value.local_date_time, "yyyy/MM/dd HH:mm"));
-					table.AddCell (value.type);
+					table.AddCell (new Phrase (core.lang (value.type), font));
 					table.AddCell (string.Join ("/", value.values.Select (v => AppCore.format (v, "0.#"))) + " " + value.unit);
 				}
 				document.Add (table);

@@ -71,6 +71,31 @@ namespace Galratro.Tests
             Assert.True(d.WaitFor(() => d.SentIntents.Any(), 20000), d.Show());
             var pdf = Path.Combine(d.Current.GetExternalFilesDir(Android.OS.Environment.DirectoryDocuments).AbsolutePath, "MeasureValuePDF.pdf");
             Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+            // the core's words for the time and each row's kind (the page writes them in UCS-2)
+            var page = System.Text.Encoding.Latin1.GetString(new iTextSharp.text.pdf.PdfReader(pdf).GetPageContent(1));
+            Assert.All(new[] { "時間", "血壓" }, w => Assert.Contains(System.Text.Encoding.Latin1.GetString(System.Text.Encoding.BigEndianUnicode.GetBytes(w)), page));
+        }
+
+        [Fact]
+        public void AFamilyMembersHomeShowsTheFollowedMembersPage()
+        {
+            var followed = Run.Member();
+            var family = Run.Member(purpose: "1");
+            TestServer.Store.Add("relations." + family.Hid, "{ \"hid\": \"" + followed.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, family.Account, "secret123");
+            // the page of a followed member with blood pressure at heart, before that member's overview arrives
+            Assert.True(d.WaitFor(() => d.Find("dashboard_module_sub_value1_main") != null, 20000), d.Show());
+        }
+
+        [Fact]
+        public void ANewMembersOverviewListsTheTenTypesNeverMeasured()
+        {
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, Run.Member().Account, "secret123");
+            d.Select("TabHost", 1);
+            // the tenth is on the footer's third line
+            Assert.True(d.WaitFor(() => (d.Find("labOverView10") as TextView)?.Text == "體溫", 20000), d.Show());
         }
 
         [Fact]

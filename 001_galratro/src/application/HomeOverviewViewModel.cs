@@ -17,11 +17,9 @@ namespace galratro.application {
 
 		public UserTargetdisease TargetDisease {
 			get {
-				// Without an overview, only the signed-in user's own stored disease is used; other
-				// users fall back to Unknown.
+				// Without an overview, the owner's own stored disease is used (a followed member's
+				// comes with the relation list).
 				if (Owner.Overview == null) {
-					if (!IsSelf) 
-						return UserTargetdisease.Unknown;
 						return Owner.targetdisease;
 				}
 				return Owner.Overview.TargetDisease;
