@@ -54,6 +54,8 @@ namespace Galratro.Tests
             OpenBloodPressureWeek(d);
             Assert.Equal("88", d.Find<TextView>("lblOverallDIA").Text);
             Assert.Equal("150", d.Find<TextView>("txtSysMaxValue").Text);
+            // a week with readings hides its empty message with the panel holding it
+            Assert.DoesNotContain("開始量測囉", d.Show());
         }
 
         [Fact]
