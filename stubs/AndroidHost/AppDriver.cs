@@ -440,7 +440,7 @@ namespace AndroidHost
                 case CompoundButton cb: return "\"" + cb.Text + "\"" + (cb.Checked ? " [x]" : " [ ]");
                 case CheckedTextView ct: return "\"" + ct.Text + "\"" + (ct.Checked ? " [x]" : "");
                 case EditText et: return "\"" + et.Text + "\"" + (string.IsNullOrEmpty(et.Hint) ? "" : " (hint: " + et.Hint + ")") + (et.Error != null ? " (error: " + et.Error + ")" : "");
-                case TextView tv: return string.IsNullOrEmpty(tv.Text) ? null : "\"" + tv.Text + "\"";
+                case TextView tv: return string.IsNullOrEmpty(tv.Text) ? (string.IsNullOrEmpty(tv.Hint) ? null : "(hint: " + tv.Hint + ")") : "\"" + tv.Text + "\"";
                 case ProgressBar pb: return pb.Progress + "/" + pb.Max;
                 case NumberPicker np: return np.Value + (np.GetDisplayedValues()?.ElementAtOrDefault(np.Value - np.MinValue) is string shown ? " \"" + shown + "\"" : "") + " (" + np.MinValue + ".." + np.MaxValue + ")";
                 case ImageView iv: return iv.ImageResourceName != null ? "(" + iv.ImageResourceName + ")" : null;

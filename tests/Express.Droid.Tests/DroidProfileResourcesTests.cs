@@ -74,6 +74,23 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AMismatchedNewPasswordShowsItsMessage()
+        {
+            using (var host = SignedInOnProfile())
+            {
+                host.TapText("Settings");
+                Open(host, "Change password", "field_current_password");
+                host.App.Type("field_current_password", Seeds.Password);
+                host.App.Type("field_new_password", "Newer456!");
+                host.App.Type("field_password_confirm", "Newer457!");
+                host.TapWhenReady("change_password_button");
+                var footer = host.App.Find<FormFieldView>("field_password_confirm").ErrorFooterField;
+                Assert.True(host.App.WaitFor(() => footer.IsShown && footer.Text == "The new passwords do not match"), host.App.Show());
+                Assert.Equal(Seeds.Password, host.Server.Store.Accounts[Seeds.User].Password);
+            }
+        }
+
+        [Fact]
         public void AChosenDistanceUnitIsApplied()
         {
             using (var host = SignedInOnProfile())

@@ -1,35 +1,42 @@
 using Express.Droid.CustomControls;
 using Express.Droid.Views;
+using Express.Resources;
 using Xunit;
 
 namespace Express.Tests
 {
-    /// <summary>Sign-up from the sign-in screen: country, "tell us more", account set-up.</summary>
+    /// <summary>Sign-up from the sign-in screen: country, "tell us more", account set-up and its EULA link.</summary>
     public class DroidSignUpTests
     {
+        /// <summary>From the start through country and "tell us more" to the account set-up, for sam@mail.example.</summary>
+        static void ToAccountSetUp(DroidTestHost host)
+        {
+            host.WaitForActivity<TourGetStartedView>();
+            host.TapWhenReady("btnSignIn");
+            host.TapWhenReady("tvSignUp");
+            host.TapWhenReady("id_search_country_edit_text");
+            host.TapText("Canada");
+            host.TapWhenReady("country_next");
+
+            Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+            void Fill(string id, string text) => host.App.Type(id, text);
+            Fill("inputFirstName", "Sam");
+            Fill("inputLastName", "Roe");
+            Fill("inputEmailAddress", "sam@mail.example");
+            Fill("inputEmailAddressConfirm", "sam@mail.example");
+            Fill("inputPhoneNumber", "4055550111");
+            host.TapWhenReady("bSave");
+
+            // the user name is the e-mail given above
+            Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"sam@mail.example\"")), host.App.Show());
+        }
+
         [Fact]
         public void SignUpCreatesTheAccountOnTheServer()
         {
             using (var host = new DroidTestHost(Seeds.Lookups))
             {
-                host.WaitForActivity<TourGetStartedView>();
-                host.TapWhenReady("btnSignIn");
-                host.TapWhenReady("tvSignUp");
-                host.TapWhenReady("id_search_country_edit_text");
-                host.TapText("Canada");
-                host.TapWhenReady("country_next");
-
-                Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
-                void Fill(string id, string text) => host.App.Type(id, text);
-                Fill("inputFirstName", "Sam");
-                Fill("inputLastName", "Roe");
-                Fill("inputEmailAddress", "sam@mail.example");
-                Fill("inputEmailAddressConfirm", "sam@mail.example");
-                Fill("inputPhoneNumber", "4055550111");
-                host.TapWhenReady("bSave");
-
-                // the user name is the e-mail given above
-                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"sam@mail.example\"")), host.App.Show());
+                ToAccountSetUp(host);
                 host.App.Type("setup_account_password", "Secret123!");
                 host.App.Type("inputConfirmUsername", "Secret123!");
                 host.App.Check("setup_account_eula");
@@ -39,6 +46,20 @@ namespace Express.Tests
                 var person = host.Server.Store.Accounts["sam@mail.example"].PersonalInformation;
                 Assert.Equal("Sam", (string)person["FirstName"]);
                 Assert.Equal(70, (int)person["CountryCode"]);
+            }
+        }
+
+        [Fact]
+        public void TheEulaLinkOpensTheEula()
+        {
+            using (var host = new DroidTestHost(Seeds.Lookups))
+            {
+                ToAccountSetUp(host);
+                host.TapWhenReady("setup_account_show_eula");
+                BindableWebView web = null;
+                Assert.True(host.App.WaitFor(() => (web = host.App.Find<BindableWebView>("eulaWebView"))?.Data != null), host.App.Show());
+                Assert.Equal(HtmlResources.Eula, web.Data);
+                Assert.True(host.App.Find("eula_agree").IsShown, host.App.Show());
             }
         }
     }
