@@ -272,7 +272,7 @@ namespace ExpressServer
                 case "api/trackedoffices": return Ok(new JArray(TrackedOffices(a, c.Q("Status"))));
                 case "api/trackedoffices/save": foreach (var id in c.Ints("SiteCtlnums")) a.TrackedOffices[id] = (a.TrackedOffices.TryGetValue(id, out var s) ? s : 0) | 1; return Ok(new JObject());
                 case "api/trackedoffices/remove": foreach (var id in c.Ints("SiteCtlnums")) a.TrackedOffices[id] = (a.TrackedOffices.TryGetValue(id, out var s) ? s : 0) & ~1; return Ok(new JObject());
-                case "api/myjobs": return Ok(new JArray(a.MyJobs.Where(j => c.Q("Type") == null || string.Equals((string)j["Type"], c.Q("Type"), StringComparison.OrdinalIgnoreCase) || j["Type"]?.ToString() == TypeNumber(c.Q("Type")))));
+                case "api/myjobs": return Ok(new JArray(a.MyJobs.Where(j => c.Q("MyJobtype") == null || string.Equals((string)j["Type"], c.Q("MyJobtype"), StringComparison.OrdinalIgnoreCase) || j["Type"]?.ToString() == TypeNumber(c.Q("MyJobtype")))));
                 case "api/interviews": return Ok(new JArray(a.Interviews));
                 case "api/profile/updated-credentials-info": return Ok(new JObject { ["CredentialsUpdated"] = a.CredentialsUpdated });
                 case "api/timecard": return c.Method == "GET" ? GetTimeCard(a, c) : SaveTimeCard(a, c);
@@ -280,13 +280,13 @@ namespace ExpressServer
                     {
                         var key = c.Q("Key");
                         if (key == null || !a.TimeCards.TryGetValue(key, out var card)) return NotFound;
-                        // One summary line per day of the card, from its events (TimeCardEventType 1 paid, 2 unpaid break, 3 shift):
-                        // worked hours are the shift and paid time less the unpaid breaks.
+                        // One summary line per day of the card, from its events (TimeCardEventType 1 paid, 2 unpaid break):
+                        // worked hours are the paid time less the unpaid breaks.
                         var days = (card["Days"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new JObject
                         {
                             ["ShiftStart"] = d["ShiftStart"],
                             ["ShiftEnd"] = d["ShiftEnd"],
-                            ["HoursWorked"] = EventHours(d, 3) + EventHours(d, 1) - EventHours(d, 2),
+                            ["HoursWorked"] = EventHours(d, 1) - EventHours(d, 2),
                             ["Breaks"] = EventHours(d, 2)
                         });
                         return Ok(new JObject { ["Days"] = new JArray(days), ["AttestationId"] = Store.Attestation?["Id"] ?? 0, ["Message"] = Store.Attestation?["Message"] });
@@ -698,9 +698,11 @@ namespace ExpressServer
         private static JObject Sections(ExpressStore.Account a)
         {
             bool Has(string key) => a.Profile.TryGetValue(key, out var value) && (value is JArray list ? list.Count > 0 : value.HasValues);
+            bool Filled(params string[] keys) => keys.Any(k => !string.IsNullOrEmpty((string)a.PersonalInformation[k]));
             var sections = new JObject
             {
-                ["Profile"] = a.PersonalInformation.HasValues,
+                // personal information is complete with name, email or phone and the full address
+                ["Profile"] = new[] { "FirstName", "LastName", "AddressLine1", "CityName", "StateName", "PostalCode" }.All(k => Filled(k)) && Filled("Email", "CellPhone"),
                 ["Availibility"] = Has("api/profile/availability"),
                 ["EducationTraining"] = Has("api/profile/educationhistoryitem") || Has("api/profile/educationhistory"),
                 ["EmploymentHistory"] = Has("api/profile/workhistories"),

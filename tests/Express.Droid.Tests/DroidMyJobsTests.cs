@@ -28,6 +28,18 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains($"schedule_date TextView \"{Seeds.BeginningOfWeek:dddd, MMMM d, yyyy}\""), 15000), host.App.Show());
                 // the week's time card is read back from the cache with its days' events: the loading HUD closes
                 Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
+                // the day's hours: 8:00 to 16:30 less the half-hour break
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("schedule_hours TextView \"08\"")), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void ASubmittedTimeCardIsOnlyOfferedToView()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).TimeCards[Seeds.JobKey]["Days"][0]["Status"] = 2))
+            {
+                OpenTheAssignmentsSchedule(host);
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("schedule_submit_timesheet Button \"View timecard\""), 15000), host.App.Show());
             }
         }
 
@@ -58,6 +70,8 @@ namespace Express.Tests
                 Func<int, bool> ended = type => ((JArray)host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"])
                     .Count(e => (int)e["EventType"] == type && e["EndTime"]?.Type == JTokenType.Date) == 1;
                 Assert.True(host.App.WaitFor(() => ended(1) && ended(2)), host.App.Show());
+                // the day page reads back what clock in wrote
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("timeline_item_title TextView \"Clock out\"")), host.App.Show());
             }
         }
     }

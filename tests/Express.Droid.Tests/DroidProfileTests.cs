@@ -1,4 +1,5 @@
 using Google.Android.Material.Tabs;
+using MvvmCross.Droid.Support.V7.RecyclerView;
 using Xunit;
 
 namespace Express.Tests
@@ -54,11 +55,20 @@ namespace Express.Tests
         [Fact]
         public void TheNextShiftOnTheProfileOpensItsJob()
         {
-            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).MyJobs[0]["ShiftStart"] = System.DateTime.Today.AddDays(1).AddHours(8)))
+            // the profile reads the next shift from the past assignments (MyJobtype Past)
+            using (var host = new DroidTestHost(s => { var job = Seeds.WithTimeCard(s).MyJobs[0]; job["ShiftStart"] = System.DateTime.Today.AddDays(1).AddHours(8); job["Type"] = 2; }))
             {
                 host.SignInToTabs();
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
                 Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true, 30000), host.App.Show());
+                // back from a resource page the profile reloads its sections from the device's cache: the next shift stays
+                host.TapText("Time entry instructions");
+                Assert.True(host.App.WaitFor(() => host.App.Find("instruction_title")?.IsShown == true, 15000), host.App.Show());
+                var sections = host.App.Find<MvxRecyclerView>("profile_items");
+                var shown = sections.ItemsSource;
+                host.App.Back();
+                Assert.True(host.App.WaitFor(() => sections.ItemsSource != shown, 15000), host.App.Show());
+                Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true), host.App.Show());
                 Assert.Contains("next_shift_client TextView \"Acme Storage\"", host.App.Show());
                 Assert.Contains("profile_completion_status TextView \"Your profile is", host.App.Show());
                 host.TapText("Forklift Operator");

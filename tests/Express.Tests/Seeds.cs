@@ -160,7 +160,7 @@ namespace Express.Tests
                     ["Hours"] = 8,
                     ["Minutes"] = 0,
                     ["Events"] = new JArray(
-                        new JObject { ["EventType"] = 3, ["StartTime"] = monday.AddHours(8), ["EndTime"] = monday.AddHours(16).AddMinutes(30) },
+                        new JObject { ["EventType"] = 1, ["StartTime"] = monday.AddHours(8), ["EndTime"] = monday.AddHours(16).AddMinutes(30) },
                         new JObject { ["EventType"] = 2, ["StartTime"] = monday.AddHours(12), ["EndTime"] = monday.AddHours(12).AddMinutes(30) })
                 })
             };

@@ -88,13 +88,13 @@ namespace Express.Helpers
         };
 
         /// <summary>
-        /// A card counts as submitted when any day is Saved or Approved; other statuses alone do
+        /// A card counts as submitted when any day is Submitted or Approved; other statuses alone do
         /// not count.
         /// </summary>
         public static bool IsTimeCardSubmitted(this ITimeCard timeCard)
         {
             var hasSavedDays = timeCard.Days
-                      .Any(d => d.Status == TimeCardDayStatus.Saved);
+                      .Any(d => d.Status == TimeCardDayStatus.Submitted);
 
             var hasApprovedDays = timeCard.Days
                       .Any(d => d.Status == TimeCardDayStatus.Approved);

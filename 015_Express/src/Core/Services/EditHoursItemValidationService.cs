@@ -50,7 +50,7 @@ namespace Express.Core.Services
             // EarliestPossible applies.
             var currentTimeCardDay = timecard.Days.ElementAtOrDefault(currentPageIndex-1);
             if (currentTimeCardDay != null)
-                previousShiftEndTime = TimeHelpers.GetLatestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Shift)?.EndTime, previousShiftEndTime);
+                previousShiftEndTime = TimeHelpers.GetLatestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Paid)?.EndTime, previousShiftEndTime);
 
             return new ValidationResult
             {
@@ -84,7 +84,7 @@ namespace Express.Core.Services
             // LastPossible wins.
             var currentTimeCardDay = timecard.Days.ElementAtOrDefault(currentPageIndex + 1);
             if (currentTimeCardDay != null)
-                nextShiftStartTime = TimeHelpers.GetEarliestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Shift)?.StartTime, nextShiftStartTime);
+                nextShiftStartTime = TimeHelpers.GetEarliestDateTime(currentTimeCardDay.Events?.FirstOrDefault(i => i.EventType == MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Paid)?.StartTime, nextShiftStartTime);
 
             return new ValidationResult
             {

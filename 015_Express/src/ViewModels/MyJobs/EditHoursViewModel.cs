@@ -434,7 +434,7 @@ namespace Express.ViewModels.MyJobs
 
                     var shiftEvent = new TimeCardEvent
                                      {
-                                         EventType = TimeCardEventType.Shift,
+                                         EventType = TimeCardEventType.Paid,
                                          TimeCaptureId = clockInTime.TimeCaptureId,
                                          StartTime = clockInTime.DateTimeItem.Value,
                                          EndTime = clockOutTime.DateTimeItem,

@@ -24,12 +24,12 @@ namespace Express.ViewModels.MyJobs
             DateTime inoutDate = shift.ShiftStart.Value,
                     shiftEnd = shift.ShiftEnd ?? shift.ShiftStart.Value.Date.AddHours(23).AddMinutes(59);
 
-            // When the day has no Shift event, a placeholder is built so the clock rows still have
+            // When the day has no Paid event, a placeholder is built so the clock rows still have
             // a source. The placeholder flag makes both rows start empty.
-            var shiftEvent = shift.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Shift)
+            var shiftEvent = shift.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Paid)
                 ?? new Models.TimeCard.TimeCardEventWithPlaceholder
                 {
-                    EventType = TimeCardEventType.Shift,
+                    EventType = TimeCardEventType.Paid,
                     StartTime = inoutDate,
                     EndTime = shiftEnd,
                     Coordinates = viewModel.CurrentLocationCoordinates,

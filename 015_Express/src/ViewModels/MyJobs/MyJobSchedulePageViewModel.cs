@@ -236,7 +236,7 @@ namespace Express.ViewModels.MyJobs
 
         private List<ITimelineItem> GetTimelineEventViewModels()
         {
-            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Shift);
+            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Paid);
             // With no clock-in, submitted or approved days show an empty timeline. Other days get
             // one blank entry as a placeholder for the clock-in.
             if (clockInEvent == null)
@@ -334,7 +334,7 @@ namespace Express.ViewModels.MyJobs
         {
             // Callers check HasClockIn first, because this dereferences the first ClockIn event
             // without a null check.
-            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Shift);
+            var clockInEvent = Day.Events.FirstOrDefault(e => e.EventType == TimeCardEventType.Paid);
 
             var breakEvents = Day.Events.Where(e => e.EventType == TimeCardEventType.Unpaid).OrderBy(e => e.StartTime);
 
@@ -428,7 +428,7 @@ namespace Express.ViewModels.MyJobs
         /// </summary>
         private static bool IsEventAfterDateTime(TimelineEventViewModel timelineEvent, DateTime dateTime)
         {
-            if (timelineEvent.Model.EventType == TimeCardEventType.Shift)
+            if (timelineEvent.Model.EventType == TimeCardEventType.Paid)
             {
                 if (timelineEvent.IsClockOut)
                 {

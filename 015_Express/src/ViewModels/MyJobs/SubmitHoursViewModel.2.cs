@@ -317,7 +317,7 @@ namespace Express.ViewModels.MyJobs
                 return string.Empty;
             }
 
-            var shiftEvent = dayEvents.FirstOrDefault(x => x.EventType == Express.MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Shift);
+            var shiftEvent = dayEvents.FirstOrDefault(x => x.EventType == Express.MobileApi.Dto.Parameters.TimeCard.Enums.TimeCardEventType.Paid);
             if(shiftEvent == null)
             {
                 return string.Empty;

@@ -14,7 +14,6 @@ namespace Express.MobileApi.Dto.Parameters.TimeCard.Enums
         Approved = 6,
         Complete = 7,
         Pending = 8,
-        Saved = 9,
         NotAssigned = 10
     }
 }

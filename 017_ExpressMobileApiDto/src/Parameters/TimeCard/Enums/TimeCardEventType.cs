@@ -6,7 +6,6 @@ namespace Express.MobileApi.Dto.Parameters.TimeCard.Enums
     public enum TimeCardEventType
     {
         Paid = 1,
-        Unpaid = 2,
-        Shift = 3
+        Unpaid = 2
     }
 }
