@@ -21,6 +21,10 @@ namespace Galratro.Tests
 
             DroidHost.OpenDiaryTab(d, "TabHost");
             Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
+            // the list row's like opens its emotion list; picking one likes the diary
+            d.Tap("imgLike");
+            d.Select("rvLike", 2);
+            Assert.True(d.WaitFor(() => (d.Find("txtTotalLike") as TextView)?.Text == "1", 20000), d.Show());
             d.Select("lvDiary", 1);
             Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "park", 20000), d.Show());
 
@@ -34,7 +38,7 @@ namespace Galratro.Tests
             d.Select("rvLike", 1);
             Assert.True(d.WaitFor(() => (d.Find("txtTotalLike") as TextView)?.Text == "1", 20000), d.Show());
             d.Tap("txtTotalLike");
-            Assert.True(d.WaitFor(() => d.Current is DiaryLikeListActivity && d.Show().Contains("Tester"), 20000), d.Show());
+            Assert.True(d.WaitFor(() => d.Current is DiaryLikeListActivity && d.Show().Contains("Tester") && d.Show().Contains("(like_small_happy)"), 20000), d.Show());
         }
     }
 }
