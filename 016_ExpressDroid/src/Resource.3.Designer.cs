@@ -2853,12 +2853,6 @@ namespace Express.Droid {
             // aapt resource value: 0x7f130003
             public const int done = 2131951619;
             
-            // aapt resource value: 0x7f130004
-            public const int english = 2131951620;
-            
-            // aapt resource value: 0x7f130005
-            public const int spanish = 2131951621;
-            
             static String() {
                 Android.Runtime.ResourceIdManager.UpdateIdValues();
             }

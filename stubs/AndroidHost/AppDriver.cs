@@ -186,12 +186,12 @@ namespace AndroidHost
             var children = g.Children.ToList();
             int front = g.GetType() != typeof(FrameLayout) ? -1 : Enumerable.Range(0, children.Count)
                 .Where(i => children[i].LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent && children[i].LayoutParameters.Height == ViewGroup.LayoutParams.MatchParent && Shows(children[i]))
-                .OrderBy(i => PutUp(children[i])).ThenBy(i => i).DefaultIfEmpty(-1).Last();
+                .OrderBy(i => WhenPutUp(children[i])).ThenBy(i => i).DefaultIfEmpty(-1).Last();
             foreach (var c in children.Skip(Math.Max(front, 0))) foreach (var x in Seen(c)) yield return x;
         }
 
-        static long PutUp(View v) => Math.Max(ActivityThread.ShownOrder.TryGetValue(v, out var n) ? (long)n : 0,
-            v is ViewGroup g ? g.Children.Where(c => c.Visibility == ViewStates.Visible).Select(PutUp).DefaultIfEmpty(0).Max() : 0);
+        static long WhenPutUp(View v) => Math.Max(ActivityThread.ShownOrder.TryGetValue(v, out var n) ? (long)n : 0,
+            v is ViewGroup g ? g.Children.Where(c => c.Visibility == ViewStates.Visible).Select(WhenPutUp).DefaultIfEmpty(0).Max() : 0);
 
         static bool Shows(View v) => v.Visibility == ViewStates.Visible && (!(v is ViewGroup g) || g is AdapterView || g.Children.Any(Shows));
 

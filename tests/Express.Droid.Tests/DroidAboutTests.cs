@@ -1,5 +1,3 @@
-using System;
-using System.Text;
 using Express.Droid.Views;
 using Express.Resources;
 using Google.Android.Material.Tabs;

@@ -39,8 +39,9 @@ namespace Galratro.Tests
         {
             d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value));
             Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity && d.Find("tabHost").Enabled, 20000), d.Show());
-            // the screen's tutorial stands in front of it until its OK
-            if (d.Dialog != null) d.Tap("tutorialBtnOk");
+            // the screen's tutorial (its first page t20) stands in front of it until its OK
+            Assert.Contains("tutorialViewFragmentImage ImageView (t20)", d.Show());
+            d.Tap("tutorialBtnOk");
             d.Select("tabHost", 1);
             Assert.True(d.WaitFor(() => (d.Find("lblOverallSYS") as TextView)?.Text == "135" && d.Find("toolbar_menu").Enabled, 20000), d.Show());
         }

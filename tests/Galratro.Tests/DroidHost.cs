@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using AndroidHost;
+using Xunit;
 
 namespace Galratro.Tests
 {
@@ -49,7 +50,8 @@ namespace Galratro.Tests
         public static void OpenDiaryTab(AppDriver d, string tabs)
         {
             d.Select(tabs, 2);
-            if (d.Dialog != null) d.Tap("negative");
+            Assert.Contains("-- dialog: 應用程式將開始使用您的位置", d.Show());
+            d.Tap("negative");
         }
 
         /// <summary>Logs in through the login screen (once its form is up).</summary>

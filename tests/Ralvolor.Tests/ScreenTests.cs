@@ -69,7 +69,7 @@ namespace Ralvolor.Tests
             Assert.True(d.WaitFor(() => d.Show().Contains("ConnectionView") && d.Show().Contains("Bluetooth is off")), d.Show());
             Assert.DoesNotContain("itemName", d.Show());
             // the popup covers the screen: CONTINUE is out of reach until its SETTINGS closes it
-            Assert.Throws<InvalidOperationException>(() => d.Tap("btnContinue"));
+            Assert.Equal("'btnContinue' is covered\n", d.Execute("tap btnContinue"));
             d.Tap("button_popup_go");
 
             d.Tap("btnContinue");

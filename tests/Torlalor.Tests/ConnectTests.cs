@@ -50,6 +50,11 @@ namespace Torlalor.Tests
         public void ConnectEndsInTheErrorOfTheFirstStepThatFails(bool adapterThere, string engineMake, string error)
         {
             var d = TorlalorHost.Start();
+            d.Open<ScanVehicleActivity>();
+
+            // with no adapter chosen the app asks for one and connects as the screen appears again once one is chosen
+            d.Tap("datalink");
+            d.Select("dialog", 0);
             ChooseAdapter();
             if (adapterThere)
             {
@@ -64,10 +69,7 @@ namespace Torlalor.Tests
                 Rp1210DriverFeed.AddMessage("cmlnr32", "J1939", J1939Frame(0xFEEC, Encoding.ASCII.GetBytes("1M8GDM9AXKP042788*")));
             }
 
-            d.Open<ScanVehicleActivity>();
-
-            // a connect left pending by an earlier adapter choice starts as the screen appears (its progress covers the tiles)
-            if (d.Dialog == null) d.Tap("datalink");
+            d.Back();
 
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000), d.Show());
             Assert.Contains(error, d.Show());

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Torlalor.Mobile.Model;
+using Torlalor.Mobile.ViewModel;
 using GalaSoft.MvvmLight.Views;
 
 namespace Torlalor.Mobile.Droid.Model
@@ -81,7 +82,7 @@ namespace Torlalor.Mobile.Droid.Model
             // The task is already complete when returned: awaiting it waits only for navigation to
             // start, not for the user to dismiss the screen.
             TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
-            _nav.NavigateTo(Torlalor.Mobile.ViewModel.ViewModelLocator.ErrorMessageDialogPageKey);
+            _nav.NavigateTo(ViewModelLocator.ErrorMessageDialogPageKey);
             taskCompletionSource.TrySetResult(true);
             return taskCompletionSource.Task;
         }
