@@ -43,7 +43,10 @@ namespace Galratro.Tests
             if (!d.WaitFor(() => d.Current is galratro.droid.HomeTabActivity, 20000))
                 throw new InvalidOperationException("not at home: " + d.Show());
             if (d.WaitFor(() => d.Dialog != null, 3000))
+            {
+                Assert.Contains("-- dialog: 應用程式將開始使用您的位置", d.Show());
                 d.Tap("negative");
+            }
         }
 
         /// <summary>Opens the diary tab (the third); its first visit in a run asks for the location, which is declined.</summary>
