@@ -74,18 +74,20 @@ namespace Express.Tests
         }
 
         [Fact]
-        public void AMismatchedNewPasswordShowsItsMessage()
+        public void AShortOrMismatchedNewPasswordShowsItsMessages()
         {
             using (var host = SignedInOnProfile())
             {
                 host.TapText("Settings");
                 Open(host, "Change password", "field_current_password");
                 host.App.Type("field_current_password", Seeds.Password);
-                host.App.Type("field_new_password", "Newer456!");
-                host.App.Type("field_password_confirm", "Newer457!");
+                host.App.Type("field_new_password", "New45");
+                host.App.Type("field_password_confirm", "New46");
                 host.TapWhenReady("change_password_button");
                 var footer = host.App.Find<FormFieldView>("field_password_confirm").ErrorFooterField;
                 Assert.True(host.App.WaitFor(() => footer.IsShown && footer.Text == "The new passwords do not match"), host.App.Show());
+                var newFooter = host.App.Find<FormFieldView>("field_new_password").ErrorFooterField;
+                Assert.True(newFooter.IsShown && newFooter.Text == "The new password must be at least 6 characters long.", host.App.Show());
                 Assert.Equal(Seeds.Password, host.Server.Store.Accounts[Seeds.User].Password);
             }
         }

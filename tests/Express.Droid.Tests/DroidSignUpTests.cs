@@ -59,7 +59,10 @@ namespace Express.Tests
                 BindableWebView web = null;
                 Assert.True(host.App.WaitFor(() => (web = host.App.Find<BindableWebView>("eulaWebView"))?.Data != null), host.App.Show());
                 Assert.Equal(HtmlResources.Eula, web.Data);
-                Assert.True(host.App.Find("eula_agree").IsShown, host.App.Show());
+                host.TapWhenReady("eula_agree");
+                // the set-up page is back in front, its box ticked by the answer
+                Assert.True(host.App.WaitFor(() => (host.App.Find("setup_account_eula") as Android.Widget.CheckBox)?.Checked == true), host.App.Show());
+                host.App.Type("setup_account_password", "Secret123!");
             }
         }
     }

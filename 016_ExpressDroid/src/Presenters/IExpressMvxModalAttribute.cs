@@ -8,7 +8,8 @@ namespace Express.Droid.Presenters
         bool ForceReplacement { get; set; }
 
         /// <summary>
-        /// False pushes the screen on the selected tab's stack instead of the modal container.
+        /// As the screens' attributes give it; the presenter does not read it (a screen with a container id is shown
+        /// in the modal container).
         /// </summary>
         bool IsModal { get; }
 

@@ -78,7 +78,7 @@ namespace Express.Droid.Presenters
                 var isChild = false;
                 // A positive container id marks an overlay; a style override in the request wins
                 // over this.
-                bool isModal = presentationAttribute.FragmentContentId > 0 && (presentationAttribute as IExpressMvxModalAttribute)?.IsModal != false; 
+                bool isModal = presentationAttribute.FragmentContentId > 0; 
                 var overridingPresentationStyle = GetOverridingPresentationStyle(request);
                 if (!overridingPresentationStyle.IsNullOrEmpty())
                 {
