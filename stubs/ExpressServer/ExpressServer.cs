@@ -345,7 +345,9 @@ namespace ExpressServer
             if (p.StartsWith("api/myjobs/"))
             {
                 var job = a.MyJobs.FirstOrDefault(j => string.Equals((string)j["Key"], c.Segments.Last(), StringComparison.OrdinalIgnoreCase));
-                return job == null ? NotFound : Ok(job);
+                // ThisShiftDuration: whole minutes of today's worked span less its breaks, as the week summary counts them
+                var today = job != null && a.TimeCards.TryGetValue((string)job["Key"], out var card) ? (card["Days"] as JArray)?.OfType<JObject>().FirstOrDefault(d => ((DateTime?)d["ShiftStart"])?.Date == DateTime.Today) : null;
+                return job == null ? NotFound : Ok(new JObject(job) { ["ThisShiftDuration"] = today == null ? 0 : (int)Math.Round((EventHours(today, 1) - EventHours(today, 2)) * 60, 6) });
             }
 
             if (p.StartsWith("api/interviews/"))
@@ -632,7 +634,8 @@ namespace ExpressServer
 
         private IEnumerable<JObject> TrackedJobs(ExpressStore.Account a, string status)
         {
-            var wanted = StatusFlags(status, new[] { "None", "Saved", "Viewed", "Applied", "InterviewBooked" });
+            // the app's TrackedJobStatus names Saved also Tracked (Tracked = Saved), and sends that name for it
+            var wanted = StatusFlags(status?.Replace("Tracked", "Saved"), new[] { "None", "Saved", "Viewed", "Applied", "InterviewBooked" });
             return a.TrackedJobs.Where(t => t.Value != 0 && (wanted == 0 || (t.Value & wanted) != 0))
                 .Select(t => Store.Jobs.FirstOrDefault(j => (int)j["Id"] == t.Key))
                 .Where(j => j != null)

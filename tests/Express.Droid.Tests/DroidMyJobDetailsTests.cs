@@ -88,7 +88,8 @@ namespace Express.Tests
         [Fact]
         public void AnEmptyWatchlistSaysSoForSavedAndAppliedJobs()
         {
-            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            // a job only viewed is on neither list
+            using (var host = new DroidTestHost(s => { Seeds.JobsAndOffices(s); Seeds.Account(s).TrackedJobs[1] = 2; }))
             {
                 host.SignInToTabs();
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
