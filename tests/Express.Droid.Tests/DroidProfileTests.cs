@@ -56,11 +56,15 @@ namespace Express.Tests
         public void TheNextShiftOnTheProfileOpensItsJob()
         {
             // the profile reads the next shift from the past assignments (MyJobtype Past)
-            using (var host = new DroidTestHost(s => { var job = Seeds.WithTimeCard(s).MyJobs[0]; job["ShiftStart"] = System.DateTime.Today.AddDays(1).AddHours(8); job["Type"] = 2; }))
+            using (var host = new DroidTestHost(s => { var a = Seeds.WithTimeCard(s); var job = a.MyJobs[0]; job["ShiftStart"] = System.DateTime.Today.AddDays(1).AddHours(8);
+                var active = (Newtonsoft.Json.Linq.JObject)job.DeepClone(); active["Key"] = "A2-0"; a.MyJobs.Add(active); job["Type"] = 2; }))
             {
                 host.SignInToTabs();
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
                 Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true, 30000), host.App.Show());
+                // a live read of the active assignments replaces only their cached rows, not the past ones
+                var activeRead = MvvmCross.Mvx.IoCProvider.Resolve<Express.Services.Data.IMyJobsService>().GetMyJobs(Express.MobileApi.Dto.Parameters.MyJobs.Enums.MyJobType.Active, Express.Services.Data.Impl.Rest.CachedRequestMode.Live);
+                Assert.True(host.App.WaitFor(() => activeRead.IsCompleted, 15000), host.App.Show());
                 // back from a resource page the profile reloads its sections from the device's cache: the next shift stays
                 host.TapText("Time entry instructions");
                 Assert.True(host.App.WaitFor(() => host.App.Find("instruction_title")?.IsShown == true, 15000), host.App.Show());

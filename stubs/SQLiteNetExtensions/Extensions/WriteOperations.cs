@@ -76,7 +76,9 @@ namespace SQLiteNetExtensions.Extensions
                 return;
 
             RefreshForeignKeys(element);
-            if (replace)
+            // as the library does, only a row whose auto-increment key is set is replaced; one still at 0 is inserted
+            var mapping = conn.GetMapping(element.GetType());
+            if (replace && (!mapping.HasAutoIncPK || Convert.ToInt64(mapping.PK.GetValue(element)) != 0))
                 conn.InsertOrReplace(element);
             else
                 conn.Insert(element);
