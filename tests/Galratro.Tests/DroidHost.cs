@@ -43,16 +43,19 @@ namespace Galratro.Tests
             if (!d.WaitFor(() => d.Current is galratro.droid.HomeTabActivity, 20000))
                 throw new InvalidOperationException("not at home: " + d.Show());
             if (d.WaitFor(() => d.Dialog != null, 3000))
-            {
-                Assert.Contains("-- dialog: 應用程式將開始使用您的位置", d.Show());
-                d.Tap("negative");
-            }
+                DeclineLocation(d);
         }
 
         /// <summary>Opens the diary tab (the third); its first visit in a run asks for the location, which is declined.</summary>
         public static void OpenDiaryTab(AppDriver d, string tabs)
         {
             d.Select(tabs, 2);
+            DeclineLocation(d);
+        }
+
+        /// <summary>Declines the location prompt, which must be the dialog shown.</summary>
+        static void DeclineLocation(AppDriver d)
+        {
             Assert.Contains("-- dialog: 應用程式將開始使用您的位置", d.Show());
             d.Tap("negative");
         }
