@@ -36,7 +36,8 @@ namespace Galratro.Tests
 
             d.Tap("imgLike");
             d.Select("rvLike", 1);
-            Assert.True(d.WaitFor(() => (d.Find("txtTotalLike") as TextView)?.Text == "1", 20000), d.Show());
+            // the count stays 1 when a like is changed, so wait for the icon the reloaded diary gives
+            Assert.True(d.WaitFor(() => (d.Find("imgLike") as ImageView)?.ImageResourceName == "like_small_happy", 20000), d.Show());
             d.Tap("txtTotalLike");
             Assert.True(d.WaitFor(() => d.Current is DiaryLikeListActivity && d.Show().Contains("Tester") && d.Show().Contains("(like_small_happy)"), 20000), d.Show());
         }
