@@ -38,7 +38,8 @@ namespace Galratro.Tests
         static void OpenBloodPressureWeek(AndroidHost.AppDriver d)
         {
             d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value));
-            Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity && d.Find("tabHost").Enabled, 20000), d.Show());
+            // the day's load starts off the UI thread after the screen is up: its rows, then its end re-enabling the tabs
+            Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity && d.Find("bloodPressureSysText") != null && d.Find("tabHost").Enabled, 20000), d.Show());
             // the screen's tutorial (its first page t20) stands in front of it until its OK
             Assert.Contains("tutorialViewFragmentImage ImageView (t20)", d.Show());
             d.Tap("tutorialBtnOk");

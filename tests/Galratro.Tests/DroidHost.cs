@@ -42,7 +42,8 @@ namespace Galratro.Tests
             LogIn(d, account, password);
             if (!d.WaitFor(() => d.Current is galratro.droid.HomeTabActivity, 20000))
                 throw new InvalidOperationException("not at home: " + d.Show());
-            if (d.WaitFor(() => d.Dialog != null, 3000))
+            // home asks in its start, so the prompt is up once home is
+            if (d.Dialog != null)
                 DeclineLocation(d);
         }
 

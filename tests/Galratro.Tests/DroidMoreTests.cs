@@ -33,7 +33,9 @@ namespace Galratro.Tests
             d.Tap("txtGender");
             d.Select("pickerLeft", 1);
             d.Tap("btnOK");
-            Assert.True(d.WaitFor(() => (string)TestServer.Store.Get("accounts['" + m.Account + "'].profile.gender") == "0", 20000), d.Show());
+            // the picker's dialog closes on the server's answer; a Back before it would close the dialog, not the screen
+            Assert.True(d.WaitFor(() => d.Dialog == null, 20000), d.Show());
+            Assert.Equal("0", (string)TestServer.Store.Get("accounts['" + m.Account + "'].profile.gender"));
             d.Back();
             Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
             d.Select("lvValues", 3);
