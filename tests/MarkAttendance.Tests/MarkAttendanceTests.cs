@@ -114,7 +114,7 @@ namespace MarkAttendance.Tests
         {
             // the app ends its process, so it runs in a host process of its own
             string host = Path.Combine(Path.GetDirectoryName(typeof(AndroidHost.AppDriver).Assembly.Location), "AndroidHost.dll");
-            string storage = Path.Combine(Path.GetTempPath(), "markattendance-tests", "logout");
+            string storage = Path.Combine(Path.GetTempPath(), "markattendance-tests", "logout-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(storage);
             ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(host) };
             start.ArgumentList.Add(host);

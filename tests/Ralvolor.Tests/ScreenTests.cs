@@ -108,8 +108,10 @@ namespace Ralvolor.Tests
                 strip.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, x, 10));
                 d.Pump();
             }
+            // the instructions open in place of the first test of the process (the app keeps that in a static)
+            var instructions = Zenvafen.Ralvolor.Core.Localization.Localizer.IsInstructionNerverShown();
             d.Tap("btnStartTest");
-            if (d.WaitFor(() => d.Show().Contains("InstructionView"), 3000))
+            if (instructions)
                 d.Tap("btnClose");
             Assert.True(d.WaitFor(() => d.Show().Contains("TestView")), d.Show());
         }
@@ -174,7 +176,8 @@ namespace Ralvolor.Tests
             d.Tap("ralvolorItem");
             Assert.Contains("Do you want to disconnect this device?", d.Show());
             d.Tap("btnDisconnectYes");
-            Assert.True(d.WaitFor(() => !d.Show().Contains("\"Connected\""), 10000), d.Show());
+            // the row leaves "Connected" at once; the device's drop comes later and ends in the rescan that clears the press's mark
+            Assert.True(d.WaitFor(() => !Zenvafen.Ralvolor.Core.ViewModels.ConnectionViewModel.IsDisconnectByPress && !d.Show().Contains("\"Connected\""), 10000), d.Show());
             Assert.DoesNotContain("80", d.Show());
 
             // Start checks the parameters first, then the connection.
@@ -238,7 +241,8 @@ namespace Ralvolor.Tests
 
             d.Type("txtReceiverEmail", "doctor@clinic.example");
             d.Tap("btnUploadOk");
-            Assert.True(d.WaitFor(() => d.Show().Contains("No network connection. Please try again later.")), d.Show());
+            // the upload's worker goes on to store the address after the message: wait for that too
+            Assert.True(d.WaitFor(() => d.Show().Contains("No network connection. Please try again later.") && Zenvafen.Ralvolor.Core.Localization.Localizer.LastReceiverEmail() == "doctor@clinic.example"), d.Show());
 
             var folder = Directory.GetDirectories(documents).Single();
             var csv = File.ReadAllLines(Directory.GetFiles(folder, "RALVOLOR_*_P7.csv").Single());

@@ -91,7 +91,8 @@ namespace Torlalor.Tests
 
             d.Tap("button_clear_faults");
 
-            Assert.True(d.WaitFor(() => vehicle.Engine.Calls.Contains("WI_ClearControllerFaultCodes")), d.Show());
+            // the engine is called from the app's worker threads: read its lists under their locks
+            Assert.True(d.WaitFor(() => { lock (vehicle.Engine.Calls) return vehicle.Engine.Calls.Contains("WI_ClearControllerFaultCodes"); }), d.Show());
         }
 
         [Fact]
@@ -108,7 +109,7 @@ namespace Torlalor.Tests
 
             d.Tap("btnStartTest");
 
-            Assert.True(d.WaitFor(() => vehicle.Commands.Contains(VehicleAppCommand.RunProcedureByVdsid)), d.Show());
+            Assert.True(d.WaitFor(() => { lock (vehicle.Commands) return vehicle.Commands.Contains(VehicleAppCommand.RunProcedureByVdsid); }), d.Show());
         }
 
         [Fact]
