@@ -71,10 +71,9 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
 
         protected void CheckBluetoothStatus()
         {
-            // The check runs after a 100 ms offset rather than at once; the popup flag is raised from
-            // inside the delayed action, only when Bluetooth is off: lowering it would also hide a
-            // popup the user opened in the meantime.
-            ExecutionHelper.ExecuteWithOffset(() => { if (ConnectionService.BluetoothStatus != BluetoothAdapterStatus.Enabled) IsPopupNoBluetoothShown = true; }, 100);              
+            // The check runs after a 100 ms offset rather than at once; the popup flag is set from
+            // inside the delayed action.
+            ExecutionHelper.ExecuteWithOffset(() => { IsPopupNoBluetoothShown = ConnectionService.BluetoothStatus != BluetoothAdapterStatus.Enabled; }, 100);              
         }
 
         private void DisplayConnectedFirm()
