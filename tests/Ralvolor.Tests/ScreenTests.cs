@@ -114,7 +114,14 @@ namespace Ralvolor.Tests
             if (instructions)
                 d.Tap("btnClose");
             Assert.True(d.WaitFor(() => d.Show().Contains("TestView")), d.Show());
+            AfterBluetoothCheck(d);
         }
+
+        /// <summary>
+        /// A screen checks Bluetooth 100 ms after it opens, and with Bluetooth on that check closes whatever popup shows
+        /// (ConnectionPopupViewModel.CheckBluetoothStatus): a user acts after it, and so does the test.
+        /// </summary>
+        private static void AfterBluetoothCheck(AppDriver d) => d.Wait(300);
 
         private static int Sent(RalvolorDeviceSimulator simulator, byte command)
         {
@@ -184,6 +191,7 @@ namespace Ralvolor.Tests
             d.Tap("btnContinue");
             // resumed: a popup shows only on a visible screen
             Assert.True(d.WaitFor(() => d.Current is Zenvafen.Ralvolor.Droid.Views.TestParameterView v && v.IsVisible && d.Show().Contains("\"START TEST\"")), d.Show());
+            AfterBluetoothCheck(d);
             d.Tap("btnStartTest");
             Assert.True(d.WaitFor(() => d.Show().Contains("Please choose all test parameters.")), d.Show());
             d.Tap("buttonTpPopupOk");
