@@ -64,9 +64,9 @@ namespace Express.Tests
                 int DatesRead() => host.Server.Store.RequestLog.ToList().Count(l => l.StartsWith("GET api/profile/datesavailable"));
                 var read = DatesRead();
                 host.TapText("Set availability");
-                // the dates are read to open the screen, and read again as it opens (no spinner): the tap comes after that
+                // the dates are read to open the screen, and read again as it opens (no spinner): the tap comes after that read's answer
                 Assert.True(host.App.WaitFor(() => host.App.Find("availability_status_today") != null && DatesRead() >= read + 2), host.App.Show());
-                host.App.Wait(300);
+                host.WaitForLoaded<Express.ViewModels.Profile.AvailabilityStatusViewModel>();
                 host.TapWhenReady("availability_status_today");
                 host.TapWhenReady("availability_status_save");
 

@@ -23,7 +23,9 @@ namespace Express.Tests
                 host.TapWhenReady("confirm_timesheet_ok");
 
                 var card = host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey];
-                Assert.True(host.App.WaitFor(() => card["SubmittedAt"] != null), host.App.Show());
+                // submit hours closes on the server's answer: the server stamps the card before it marks the days
+                Assert.True(host.App.WaitFor(() => host.App.Find("submit_hours_submit") == null), host.App.Show());
+                Assert.NotNull(card["SubmittedAt"]);
                 Assert.Equal(2, (int)card["Days"][0]["Status"]);
                 Assert.Equal(4, (int)card["AttestationId"]);
             }

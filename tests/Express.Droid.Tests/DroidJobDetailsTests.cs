@@ -42,13 +42,9 @@ namespace Express.Tests
                 host.TapWhenReady("one_click_apply_button");
                 // the form lists the job once it has loaded the application
                 Assert.True(host.App.WaitFor(() => host.App.Find("jobs_applying_for_text")?.IsShown == true, 15000), host.App.Show());
-                // the button is enabled by the agreement state; its command also needs the loaded applications, so a tap
-                // that comes first does nothing: tap again, as a user would
-                Assert.True(host.App.WaitFor(() =>
-                {
-                    if (host.App.Find("confirmButton") is Android.Views.View b && b.IsShown && b.Enabled && host.App.Dialog == null) host.App.Tap("confirmButton");
-                    return host.App.WaitFor(() => host.App.Find("done_button")?.IsShown == true, 2000);
-                }, 20000), host.App.Show());
+                // the button is enabled by the agreement state; its command needs the loaded applications, shown above
+                host.TapWhenReady("confirmButton");
+                Assert.True(host.App.WaitFor(() => host.App.Find("done_button")?.IsShown == true, 20000), host.App.Show());
                 host.TapWhenReady("done_button");
                 Assert.True(host.App.WaitFor(() => account.AppliedJobs.Contains(1)), host.App.Show());
             }

@@ -16,7 +16,6 @@ namespace Express.Tests
                 host.WaitForActivity<TourGetStartedView>();
                 host.TapWhenReady("tvSkip");
                 host.WaitForActivity<TabBarView>();
-                if (host.App.Dialog != null) host.App.Tap("dialog_confirm_btn");
 
                 host.TapWhenReady("search_keywords_edit_text");
                 Assert.True(host.App.WaitFor(() => host.App.Find("editText_keywords") != null), host.App.Show());

@@ -26,10 +26,11 @@ namespace Express.Tests
                 OpenTheAssignmentsSchedule(host);
                 // the day of the time card
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains($"schedule_date TextView \"{Seeds.BeginningOfWeek:dddd, MMMM d, yyyy}\""), 15000), host.App.Show());
-                // the week's time card is read back from the cache with its days' events: the loading HUD closes
-                Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
                 // the day's hours: 8:00 to 16:30 less the half-hour break
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("schedule_hours TextView \"08\"")), host.App.Show());
+                // the week's time card is read back from the cache with its days' events: the loading HUD closes
+                // (asked after the hours, which that read sets: before it the HUD may not be up yet)
+                Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
             }
         }
 

@@ -21,13 +21,10 @@ namespace Express.Tests
                 Assert.Contains("office_name TextView \"Springfield North\"", host.App.Show());
 
                 host.TapWhenReady("office_apply_button");
-                Assert.True(host.App.WaitFor(() => host.App.Find("confirmButton")?.IsShown == true, 15000), host.App.Show());
-                // the command also needs the loaded applications: tap until the limit shows, as a user would
-                Assert.True(host.App.WaitFor(() =>
-                {
-                    if (host.App.Find("confirmButton") is Android.Views.View b && b.IsShown && b.Enabled && host.App.Dialog == null) host.App.Tap("confirmButton");
-                    return host.App.WaitFor(() => host.App.Show().Contains("Limit reached"), 2000);
-                }, 20000), host.App.Show());
+                // the command needs the loaded applications: the form lists them once loaded
+                Assert.True(host.App.WaitFor(() => host.App.Find("jobs_applying_for_text")?.IsShown == true, 15000), host.App.Show());
+                host.TapWhenReady("confirmButton");
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Limit reached"), 20000), host.App.Show());
                 Assert.False(host.Server.Store.Accounts[Seeds.User].TrackedOffices.ContainsKey(101));
             }
         }

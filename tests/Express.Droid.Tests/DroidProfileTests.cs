@@ -18,13 +18,10 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => host.App.Find("agreement_save")?.IsShown == true), host.App.Show());
                 Assert.False(host.App.Find("agreement_save").Enabled);
 
-                // the screen's load (cached, then live) sets the boxes from the server: tick what it left unticked
-                Assert.True(host.App.WaitFor(() =>
-                {
-                    foreach (var id in new[] { "agreement_accept", "agreement_age", "agreement_eligible" })
-                        if (!host.App.Find<Android.Widget.CheckBox>(id).Checked) host.App.Check(id);
-                    return host.App.WaitFor(() => host.App.Find("agreement_save").Enabled, 1000);
-                }, 15000), host.App.Show());
+                // the screen's load sets the boxes from the server: once it is in, tick what it left unticked
+                host.WaitForLoaded<Express.ViewModels.Profile.ApplicationAgreementViewModel>();
+                foreach (var id in new[] { "agreement_accept", "agreement_age", "agreement_eligible" })
+                    if (!host.App.Find<Android.Widget.CheckBox>(id).Checked) host.App.Check(id);
                 host.TapWhenReady("agreement_save");
 
                 var account = host.Server.Store.Accounts[Seeds.User];

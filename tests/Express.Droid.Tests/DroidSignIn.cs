@@ -1,7 +1,10 @@
 using System.Linq;
+using System.Reflection;
 using Android.Views;
 using Android.Widget;
 using Express.Droid.Views;
+using Express.Presentation;
+using Express.ViewModels;
 using Xunit;
 
 namespace Express.Tests
@@ -19,10 +22,14 @@ namespace Express.Tests
             host.TapWhenReady("btnSignInSubmit");
             Assert.True(host.App.WaitFor(() => host.App.Find("tourViewPager") != null, 15000), host.App.Show());
             host.TapWhenReady("tvSkip");
-            var tabBar = host.WaitForActivity<TabBarView>();
-            // a warning dialog the app may show over the tab bar is dismissed once
-            if (host.App.WaitFor(() => host.App.Dialog != null && host.App.Find("dialog_confirm_btn")?.IsShown == true, 2000)) host.App.Tap("dialog_confirm_btn");
-            return tabBar;
+            return host.WaitForActivity<TabBarView>();
+        }
+
+        /// <summary>Waits until the screen presented last has a view model of this type whose activation (its load) has run.</summary>
+        public static void WaitForLoaded<T>(this DroidTestHost host) where T : BaseViewModel
+        {
+            var running = typeof(BaseViewModel).GetProperty("IsOnActivatedRunning", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.True(host.App.WaitFor(() => PresentationSource.CurrentPresentedViewModel is T vm && !(bool)running.GetValue(vm), 15000), host.App.Show());
         }
 
         /// <summary>Waits for a shown text on the screen, then taps it (or the row holding it).</summary>

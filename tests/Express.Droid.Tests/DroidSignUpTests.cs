@@ -27,8 +27,8 @@ namespace Express.Tests
             Fill("inputPhoneNumber", "4055550111");
             host.TapWhenReady("bSave");
 
-            // the user name is the e-mail given above
-            Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"sam@mail.example\"")), host.App.Show());
+            // the set-up page's user name is the e-mail given above (the e-mail field shows it before the page opens)
+            Assert.True(host.App.WaitFor(() => (host.App.Find("et_Input") as Android.Widget.EditText)?.Text == "sam@mail.example"), host.App.Show());
         }
 
         [Fact]

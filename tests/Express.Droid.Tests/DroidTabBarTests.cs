@@ -31,7 +31,6 @@ namespace Express.Tests
                 host.WaitForActivity<TourGetStartedView>();
                 host.TapWhenReady("tvSkip");
                 host.WaitForActivity<TabBarView>();
-                if (host.App.Dialog != null) host.App.Tap("dialog_confirm_btn");
                 var tabs = host.App.Find<TabLayout>("tab_bar_tabs");
 
                 tabs.GetTabAt(3).Select();

@@ -37,6 +37,10 @@ namespace Express.Tests
             Server.Start();
             ApiAddressSetting.BaseWebApiAddress = Server.BaseAddress;
             MvxSingleton.ClearAllSingletons();
+            // the presented view model and the activity lifecycle callbacks are statics of the process: a new start has
+            // none (else the previous tests' apps hear this app's activities and call its server)
+            Express.Presentation.PresentationSource.CurrentPresentedViewModel = null;
+            Android.App.ActivityLifecycle.Callbacks.Clear();
             Xamarin.Essentials.EssentialsHost.Reset();
             App = AppDriver.Start(typeof(Express.Droid.MainApplication).Assembly, _root, link);
         }

@@ -38,8 +38,7 @@ namespace Express.Services.Data.CacheUpdateHelper
 
         public void Start()
         {
-            // Once Stop has been called, Start does nothing until the restart path in Process
-            // clears the flag.
+            // Once Stop has been called, Start does nothing.
             if (_stopped)
             {
                 _logger.Warning("Cant start CacheUpdateHelperService as it is already force stopped");
@@ -120,10 +119,9 @@ namespace Express.Services.Data.CacheUpdateHelper
                 {
                     Cancel();
                     await Task.Delay(1000);
-                    // Clears the stop flag before restarting, so a Stop made during the one-second
-                    // delay is overridden.
-                    _stopped = false;
-                    Start();
+                    // A Stop made before or during the one-second delay holds (the Stop's own cancel
+                    // ends a round in flight with TaskCanceledException): the loop is not restarted.
+                    if (!_stopped) Start();
                 }
             }
         }
