@@ -38,7 +38,8 @@ namespace Express.Services.Data.CacheUpdateHelper
 
         public void Start()
         {
-            // Once Stop has been called, Start does nothing.
+            // Once Stop has been called, Start does nothing until the restart path in Process
+            // clears the flag.
             if (_stopped)
             {
                 _logger.Warning("Cant start CacheUpdateHelperService as it is already force stopped");
@@ -119,9 +120,10 @@ namespace Express.Services.Data.CacheUpdateHelper
                 {
                     Cancel();
                     await Task.Delay(1000);
-                    // A Stop made before or during the one-second delay holds (the Stop's own cancel
-                    // ends a round in flight with TaskCanceledException): the loop is not restarted.
-                    if (!_stopped) Start();
+                    // Clears the stop flag before restarting, so a Stop made during the one-second
+                    // delay is overridden.
+                    _stopped = false;
+                    Start();
                 }
             }
         }
