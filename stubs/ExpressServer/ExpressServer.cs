@@ -286,7 +286,7 @@ namespace ExpressServer
                         {
                             ["ShiftStart"] = d["ShiftStart"],
                             ["ShiftEnd"] = d["ShiftEnd"],
-                            ["HoursWorked"] = EventHours(d, 1) - EventHours(d, 2),
+                            ["HoursWorked"] = WorkedHours(d),
                             ["Breaks"] = EventHours(d, 2)
                         });
                         return Ok(new JObject { ["Days"] = new JArray(days), ["AttestationId"] = Store.Attestation?["Id"] ?? 0, ["Message"] = Store.Attestation?["Message"] });
@@ -347,7 +347,7 @@ namespace ExpressServer
                 var job = a.MyJobs.FirstOrDefault(j => string.Equals((string)j["Key"], c.Segments.Last(), StringComparison.OrdinalIgnoreCase));
                 // ThisShiftDuration: whole minutes of today's worked span less its breaks, as the week summary counts them
                 var today = job != null && a.TimeCards.TryGetValue((string)job["Key"], out var card) ? (card["Days"] as JArray)?.OfType<JObject>().FirstOrDefault(d => ((DateTime?)d["ShiftStart"])?.Date == DateTime.Today) : null;
-                return job == null ? NotFound : Ok(new JObject(job) { ["ThisShiftDuration"] = today == null ? 0 : (int)Math.Round((EventHours(today, 1) - EventHours(today, 2)) * 60, 6) });
+                return job == null ? NotFound : Ok(new JObject(job) { ["ThisShiftDuration"] = today == null ? 0 : (int)Math.Round(WorkedHours(today) * 60, 6) });
             }
 
             if (p.StartsWith("api/interviews/"))
@@ -626,6 +626,9 @@ namespace ExpressServer
 
             return copy;
         }
+
+        /// <summary>A day's worked hours: its paid time less its unpaid breaks.</summary>
+        private static decimal WorkedHours(JObject day) => EventHours(day, 1) - EventHours(day, 2);
 
         /// <summary>Hours of a day's finished events of one TimeCardEventType.</summary>
         private static decimal EventHours(JObject day, int type)

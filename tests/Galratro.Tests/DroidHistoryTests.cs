@@ -74,9 +74,10 @@ namespace Galratro.Tests
             d.Menu("openExcel");
             Assert.True(d.WaitFor(() => d.SentIntents.Any(), 20000), d.Show());
             var pdf = Path.Combine(d.Current.GetExternalFilesDir(Android.OS.Environment.DirectoryDocuments).AbsolutePath, "MeasureValuePDF.pdf");
-            Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+            var reader = new iTextSharp.text.pdf.PdfReader(pdf);
+            Assert.Equal(1, reader.NumberOfPages);
             // the core's words for the time and each row's kind (the page writes them in UCS-2)
-            var page = System.Text.Encoding.Latin1.GetString(new iTextSharp.text.pdf.PdfReader(pdf).GetPageContent(1));
+            var page = System.Text.Encoding.Latin1.GetString(reader.GetPageContent(1));
             Assert.All(new[] { "時間", "血壓" }, w => Assert.Contains(System.Text.Encoding.Latin1.GetString(System.Text.Encoding.BigEndianUnicode.GetBytes(w)), page));
         }
 
