@@ -157,6 +157,20 @@ namespace Ralvolor.Tests
         }
 
         [Fact]
+        public void TestFedDevice_LowBattery_IconOfItsLevelInRed()
+        {
+            var simulator = FeedDevice();
+            simulator.Battery = 15;
+            var d = Start();
+            d.Tap("btnAgree");
+            Assert.True(d.WaitFor(() => d.Show().Contains("RALVOLOR 7"), 15000), d.Show());
+            d.Tap("ralvolorItem");
+            Assert.True(d.WaitFor(() => d.Show().Contains("txtBattery TextView \"15%\""), 15000), d.Show());
+            Assert.Contains("deviceBattery ImageView (bt10)", d.Show());
+            Assert.Equal((int)Zenvafen.Ralvolor.Droid.Helpers.ColorHelper.LowBatteryColor, d.Find<Android.Widget.TextView>("txtBattery").CurrentTextColor);
+        }
+
+        [Fact]
         public void TestFedDevice_Tare_CalibratesAndReadsBack()
         {
             var simulator = FeedDevice();

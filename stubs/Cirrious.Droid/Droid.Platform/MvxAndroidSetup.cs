@@ -5,12 +5,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Android.Content;
+using Android.Widget;
 using Cirrious.CrossCore;
 using Cirrious.CrossCore.Core;
 using Cirrious.CrossCore.IoC;
 using Cirrious.CrossCore.Plugins;
 using Cirrious.MvvmCross.Binding.Binders;
 using Cirrious.MvvmCross.Binding.Bindings.Target.Construction;
+using Cirrious.MvvmCross.Binding.Droid.Target;
 using Cirrious.MvvmCross.Droid.Views;
 using Cirrious.MvvmCross.ViewModels;
 using Cirrious.MvvmCross.Views;
@@ -52,6 +54,10 @@ namespace Cirrious.MvvmCross.Droid.Platform
             MvxSimpleIoCContainer.Reset();
             Mvx.RegisterSingleton<IMvxMainThreadDispatcher>(new MvxAndroidMainThreadDispatcher());
             Mvx.RegisterSingleton<IMvxPluginManager>(new MvxPluginManager(".Droid"));
+            // the binding layer's own targets first; plugins loaded below add theirs
+            var registry = new MvxTargetBindingFactoryRegistry();
+            registry.RegisterCustomBindingFactory<ImageView>("DrawableName", view => new MvxImageViewDrawableNameTargetBinding(view));
+            Mvx.RegisterSingleton<IMvxTargetBindingFactoryRegistry>(registry);
             InitializeFirstChance();
 
             foreach (var bootstrap in GetType().Assembly.GetTypes()
@@ -62,9 +68,7 @@ namespace Cirrious.MvvmCross.Droid.Platform
             foreach (var assembly in AndroidViewAssemblies.Concat(new[] { GetType().Assembly }).Distinct())
                 converters.AddOrOverwriteFrom(assembly);
             Mvx.RegisterSingleton(converters);
-            var registry = new MvxTargetBindingFactoryRegistry();
             FillTargetFactories(registry);
-            Mvx.RegisterSingleton<IMvxTargetBindingFactoryRegistry>(registry);
 
             Mvx.RegisterSingleton<IMvxViewModelLoader>(new MvxViewModelLoader());
             Mvx.RegisterSingleton<IMvxViewDispatcher>(new MvxAndroidViewPresenter(ApplicationContext, GetType().Assembly));

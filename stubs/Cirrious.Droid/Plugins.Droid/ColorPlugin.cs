@@ -1,6 +1,10 @@
-// Stand-in for MvvmCross v3 Cirrious.MvvmCross.Plugins.Color.Droid.Plugin. The v3 plugin registers native colour conversion
-// for its converters; none of the code here calls them, so loading registers nothing.
+// Stand-in for MvvmCross v3 Cirrious.MvvmCross.Plugins.Color.Droid.Plugin: loading registers the plugin's "TextColor" target
+// binding, which the layouts bind to a converter's native colour.
+using Android.Widget;
+using Cirrious.CrossCore;
 using Cirrious.CrossCore.Plugins;
+using Cirrious.MvvmCross.Binding.Bindings.Target.Construction;
+using Cirrious.MvvmCross.Plugins.Color.Droid.BindingTargets;
 
 namespace Cirrious.MvvmCross.Plugins.Color.Droid
 {
@@ -8,6 +12,7 @@ namespace Cirrious.MvvmCross.Plugins.Color.Droid
     {
         public void Load()
         {
+            Mvx.Resolve<IMvxTargetBindingFactoryRegistry>().RegisterCustomBindingFactory<TextView>("TextColor", view => new MvxTextViewTextColorBinding(view));
         }
     }
 }
