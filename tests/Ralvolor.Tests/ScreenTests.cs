@@ -145,15 +145,54 @@ namespace Ralvolor.Tests
             lock (simulator.Received)
                 Assert.Equal(5, simulator.Received.Single(f => f[1] == 2)[2]);
 
-            // Save what was recorded and go on; then rerun the first from its tile.
+            // The popup's SAVE AND SKIP saves what was recorded and goes on; then rerun the first from its tile.
+            Assert.Contains("okBtn Button \"SAVE AND SKIP\"", d.Show());
             d.Tap("okBtn");
-            d.Tap("btnStartTest");
             Assert.True(d.WaitFor(() => d.Show().Contains("Start test " + next)), d.Show());
             d.Find(first[0] == 'L' ? "listLeftTests" : "listRightTests").FindViewById(d.IdOf("tsItem")).PerformClick();
             d.Pump();
             Assert.True(d.WaitFor(() => d.Show().Contains("Rerun test " + first + "?")), d.Show());
             d.Tap("btnRerunYes");
             Assert.True(d.WaitFor(() => Sent(simulator, 2) == 2 && d.Show().Contains("maximum force of 20 kg"), 10000), d.Show());
+        }
+
+        [Fact]
+        public void TestFedDevice_ResetAfterTheLimit_ClearsTheTrialAndMeasuresAgain()
+        {
+            var simulator = FeedDevice();
+            simulator.ForceGrams = i => (ushort)Math.Min(60000, 500 * i);
+            var d = Start();
+            OpenTest(d, "handLeft", 3);
+            d.Tap("btnStartTest");
+            Assert.True(d.WaitFor(() => d.Show().Contains("maximum force of 20 kg"), 15000), d.Show());
+
+            Assert.Contains("popupCloseBtn Button \"RESET\"", d.Show());
+            d.Tap("popupCloseBtn");
+            Assert.Contains("btnStartTest Button \"Start test L1\"", d.Show());
+            Assert.Empty(d.Find<Zenvafen.Ralvolor.Droid.Controls.TestLineGraph>("testLineGraph").ValueLists[0]);
+            d.Tap("btnStartTest");
+            Assert.True(d.WaitFor(() => Sent(simulator, 2) == 2 && d.Show().Contains("maximum force of 20 kg"), 15000), d.Show());
+        }
+
+        [Fact]
+        public void TestFedDevice_ResetAfterAStop_MeasuresAgain()
+        {
+            var simulator = FeedDevice();
+            simulator.ForceGrams = i => (ushort)(40 * i);
+            var d = Start();
+            OpenTest(d, "handLeft", 5);
+            d.Tap("btnStartTest");
+            // stopped while it runs (6 s), once its data came in (the unit shows beside a current value)
+            Assert.True(d.WaitFor(() => d.Find("unit").Visibility == ViewStates.Visible, 15000), d.Show());
+            d.Tap("btnStartTest");
+            Assert.True(d.Show().Contains("L1 test stopped"), d.Show());
+            Assert.Contains("btnStartTest Button \"Save and skip\"", d.Show());
+
+            d.Tap("btnReset");
+            Assert.Contains("btnStartTest Button \"Start test L1\"", d.Show());
+            Assert.DoesNotContain("btnReset", d.Show());
+            d.Tap("btnStartTest");
+            Assert.True(d.WaitFor(() => Sent(simulator, 2) == 2 && d.Find("unit").Visibility == ViewStates.Visible, 15000), d.Show());
         }
 
         [Fact]
