@@ -294,8 +294,10 @@ namespace Ralvolor.Tests
             Assert.True(d.WaitFor(() => d.Show().Split(average).Length == 3, 15000), d.Show());
 
             d.Tap("uploadBtn");
+            Assert.Contains("receiveEmailTitle TextView \"Receiver e-mail\"", d.Show());
             d.Type("txtReceiverEmail", "doctor.clinic.example");
             d.Type("txtPatientNumber", "P7");
+            Assert.Matches(@"resultFileName TextView ""RALVOLOR \d\d_\d\d_\d\d \d\d_\d\d  P7""", d.Show());
             d.Tap("btnUploadOk");
             Assert.Contains("The e-mail address is not valid.", d.Show());
             Assert.Empty(Directory.GetDirectories(documents));
