@@ -109,19 +109,29 @@ namespace Ralvolor.Tests
                 d.Pump();
             }
             // the instructions open in place of the first test of the process (the app keeps that in a static)
-            var instructions = Zenvafen.Ralvolor.Core.Localization.Localizer.IsInstructionNerverShown();
-            d.Tap("btnStartTest");
-            if (instructions)
-                d.Tap("btnClose");
-            Assert.True(d.WaitFor(() => d.Show().Contains("TestView")), d.Show());
-            AfterBluetoothCheck(d);
+            if (Zenvafen.Ralvolor.Core.Localization.Localizer.IsInstructionNerverShown())
+            {
+                d.Tap("btnStartTest");
+                TapThenAfterBluetoothCheck<Zenvafen.Ralvolor.Droid.Views.TestView>(d, "btnClose");
+            }
+            else
+                TapThenAfterBluetoothCheck<Zenvafen.Ralvolor.Droid.Views.TestView>(d, "btnStartTest");
         }
 
         /// <summary>
         /// A screen checks Bluetooth 100 ms after it opens, and with Bluetooth on that check closes whatever popup shows
-        /// (ConnectionPopupViewModel.CheckBluetoothStatus): a user acts after it, and so does the test.
+        /// (ConnectionPopupViewModel.CheckBluetoothStatus): a user acts after it, and so does the test. The check sets the
+        /// popup flag on the UI queue, which runs only while the test pumps it: the tap that opens the screen is made
+        /// without pumping, and the flag's change is heard from the screen it opened.
         /// </summary>
-        private static void AfterBluetoothCheck(AppDriver d) => d.Wait(300);
+        private static void TapThenAfterBluetoothCheck<TView>(AppDriver d, string id) where TView : Cirrious.MvvmCross.Droid.Views.MvxActivity
+        {
+            d.Find(id).PerformClick();
+            var checkedBluetooth = false;
+            var screen = Assert.IsType<TView>(d.Current);
+            ((System.ComponentModel.INotifyPropertyChanged)screen.ViewModel).PropertyChanged += (s, e) => checkedBluetooth |= e.PropertyName == "IsPopupNoBluetoothShown";
+            Assert.True(d.WaitFor(() => checkedBluetooth), d.Show());
+        }
 
         private static int Sent(RalvolorDeviceSimulator simulator, byte command)
         {
@@ -241,10 +251,9 @@ namespace Ralvolor.Tests
             Assert.DoesNotContain("80", d.Show());
 
             // Start checks the parameters first, then the connection.
-            d.Tap("btnContinue");
+            TapThenAfterBluetoothCheck<Zenvafen.Ralvolor.Droid.Views.TestParameterView>(d, "btnContinue");
             // resumed: a popup shows only on a visible screen
             Assert.True(d.WaitFor(() => d.Current is Zenvafen.Ralvolor.Droid.Views.TestParameterView v && v.IsVisible && d.Show().Contains("\"START TEST\"")), d.Show());
-            AfterBluetoothCheck(d);
             d.Tap("btnStartTest");
             Assert.True(d.WaitFor(() => d.Show().Contains("Please choose all test parameters.")), d.Show());
             d.Tap("buttonTpPopupOk");
