@@ -61,24 +61,26 @@ namespace Galratro.Tests
         }
 
         [Fact]
-        public void TheReadingsTableOfTheHistoryWeekIsExportedAsAPdf()
+        public void TheReadingsOfTheHistoryWeekAreExportedAsTheCoresHealthReport()
         {
             var d = OverviewOfMemberWithReadings();
             OpenBloodPressureWeek(d);
             d.Tap("toolbar_menu");
             Assert.True(d.WaitFor(() => d.Current is MeasureValueTableActivityBase && d.Find<ListView>("measure_value_array_list").Count == 2, 20000), d.Show());
-            // each row's values under the header's columns: time, systolic, diastolic
-            Assert.Matches(@"\[0\] ""[\d/ :]+"" ""150"" ""95""", d.Show());
 
             d.Tap("measure_value_export");
             d.Menu("openExcel");
             Assert.True(d.WaitFor(() => d.SentIntents.Any(), 20000), d.Show());
             var pdf = Path.Combine(d.Current.GetExternalFilesDir(Android.OS.Environment.DirectoryDocuments).AbsolutePath, "MeasureValuePDF.pdf");
             var reader = new iTextSharp.text.pdf.PdfReader(pdf);
-            Assert.Equal(1, reader.NumberOfPages);
-            // the core's words for the time and each row's kind (the page writes them in UCS-2)
+            // the page writes its words in UCS-2, each text drawn as one string
             var page = System.Text.Encoding.Latin1.GetString(reader.GetPageContent(1));
-            Assert.All(new[] { "時間", "血壓" }, w => Assert.Contains(System.Text.Encoding.Latin1.GetString(System.Text.Encoding.BigEndianUnicode.GetBytes(w)), page));
+            reader.Close();
+            string ucs2(string text) => System.Text.Encoding.Latin1.GetString(System.Text.Encoding.BigEndianUnicode.GetBytes(text));
+            // the title, a word of the table's header, the 150/95 reading with its pulse in their columns
+            Assert.All(new[] { "我的量測記錄本", "收縮壓", "150", "95", "72" }, w => Assert.Contains("(" + ucs2(w) + ")", page));
+            // the footer's page of pages
+            Assert.Contains(ucs2("頁數1/1") + ")", page);
         }
 
         [Fact]
