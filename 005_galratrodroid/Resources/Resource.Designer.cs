@@ -1422,6 +1422,8 @@ namespace galratro.droid
 			public const int txtDateStart = 2131100751;
 			public const int txtDateEnd = 2131100752;
 			public const int btnBind = 2131100753;
+			public const int btnBindTutorial = 2131100900;
+			public const int btnMeasureTutorial = 2131100901;
 			public const int btnScan = 2131100754;
 			public const int btnStart = 2131100755;
 			public const int edtActivityComment = 2131100756;

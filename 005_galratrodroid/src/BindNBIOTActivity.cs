@@ -2,6 +2,8 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Support.V4.View;
+using Android.Views;
 using Android.Widget;
 using galratro.application;
 using galratro.domain;
@@ -10,7 +12,9 @@ namespace galratro.droid
 {
 	/// <summary>
 	/// Binds a FORA NB-IoT meter by its serial number (typed, or read from its QR code): the SIM
-	/// card behind it is checked with the carrier first, then the device is saved.
+	/// card behind it is checked with the carrier first, then the card's number, status and data are shown and the
+	/// meter joins the list of bound ones (each removed by its delete button) under the model's intro; the list
+	/// reaches the server on OK, as in BindAPIActivity. Two buttons open the binding and the measuring tutorials.
 	/// </summary>
 	[Activity(Label = "BindNBIOTActivity")]
 	public class BindNBIOTActivity : ActivityBase
@@ -22,6 +26,11 @@ namespace galratro.droid
 		BindNBIOTViewModel model;
 		EditText edtSerialNo;
 		AppCore core;
+		DeviceListAdapter listAdapter;
+		Device deviceDescribe;
+		ViewPager viewPager;
+		DeviceDescribePagerAdapter pagerAdapter;
+		PageIndicator pageIndicator;
 
 		protected override void OnCreate(Bundle savedInstanceState)
 		{
@@ -31,6 +40,19 @@ namespace galratro.droid
 			registViewModel(model);
 			model.CheckCMPSuccessful += onCheckCMPSuccessful;
 			model.CheckCMPFail += onCheckCMPFail;
+
+			listAdapter = new DeviceListAdapter(this, model.DeviceList, Resource.Layout.listitem_bind_device, new DeviceListAdapter.ItemViewBinding(OnItemViewBinding));
+			deviceDescribe = new Device();
+			pagerAdapter = new DeviceDescribePagerAdapter(this, deviceDescribe);
+			model.DeviceListUpdated += (sender, e) => RunOnUiThread(() => listAdapter.NotifyDataSetChanged());
+			model.DeviceDescribeUpdated += (sender, e) => RunOnUiThread(() =>
+			{
+				deviceDescribe.url = model.URL;
+				deviceDescribe.intro_images = model.IntroImages;
+				pagerAdapter.NotifyDataSetChanged();
+				pageIndicator.Init(viewPager.Adapter.Count, 0);
+				pageIndicator.Invalidate();
+			});
 
 			SetContentView(Resource.Layout.activity_bind_nbiot);
 			FindViewById<TextView>(Resource.Id.title).Text = Intent.GetStringExtra(STR_DEVICE_TITLE);
@@ -55,6 +77,45 @@ namespace galratro.droid
 				showLoading();
 				model.CheckCMP(edtSerialNo.Text);
 			};
+
+			var listview = FindViewById<ListView>(Resource.Id.listBindDevice);
+			listview.Adapter = listAdapter;
+			var headerView = LayoutInflater.Inflate(Resource.Layout.listitem_bind_device_descriable, listview, false);
+			viewPager = headerView.FindViewById<ViewPager>(Resource.Id.viewpager);
+			pageIndicator = headerView.FindViewById<PageIndicator>(Resource.Id.pageIndicator);
+			viewPager.Adapter = pagerAdapter;
+			viewPager.PageSelected += pageIndicator.PageSelectedHandler;
+			listview.AddHeaderView(headerView);
+			var footerView = LayoutInflater.Inflate(Resource.Layout.listitem_bind_device_footer, listview, false);
+			footerView.FindViewById<Button>(Resource.Id.btn_add_other_device).Visibility = ViewStates.Gone;
+			var finishBindingButton = footerView.FindViewById<Button>(Resource.Id.btn_finish_binding);
+			finishBindingButton.Text = core.lang("OK");
+			finishBindingButton.Click += onFinishButtonClick;
+			listview.AddFooterView(footerView);
+
+			initTutorial(Resource.Id.btnBindTutorial, "ADD_DEVICE_DESCRIPTION", AppCore.FENVELIA_NB_IOT_BINDDING_VIDEO_URL);
+			initTutorial(Resource.Id.btnMeasureTutorial, "TUTORIAL_FOR_MEASURE_AND_UPDATE", AppCore.FENVELIA_NB_IOT_TOTURIAL_MEASURE_UPDATE_VIDEO_URL);
+
+			model.getDeviceIntro();
+		}
+
+		void initTutorial(int buttonId, string titleKey, string url)
+		{
+			var button = FindViewById<Button>(buttonId);
+			button.Text = core.lang(titleKey);
+			button.Click += (sender, e) =>
+			{
+				var intent = new Intent(this, typeof(WebViewActivity));
+				intent.PutExtra("title", core.lang(titleKey));
+				intent.PutExtra("url", url);
+				StartActivity(intent);
+			};
+		}
+
+		void OnItemViewBinding(int position, View itemView, Device itemValue)
+		{
+			itemView.FindViewById<TextView>(Resource.Id.txt_sn_userclient).Text = itemValue.connect_code;
+			itemView.FindViewById<ImageButton>(Resource.Id.btnDelete).Click += (sender, e) => model.removeDevice(itemValue);
 		}
 
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
@@ -66,11 +127,22 @@ namespace galratro.droid
 
 		void onCheckCMPSuccessful(object sender, GprsUsageInfo info)
 		{
-			model.addDevice(edtSerialNo.Text);
+			RunOnUiThread(() =>
+			{
+				hideLoading();
+				model.addDevice(edtSerialNo.Text);
+				showMessage(core.lang("CMP_NO_INFO"), string.Format(core.lang("REST_FLOW_COUNT_FORMAT"), info.MSISDN,
+					core.lang(MSISDNData.getStatusBystatus(info.Status)), info.OfferFlow, info.FlowUsage, info.OfferFlow - info.FlowUsage));
+			});
+		}
+
+		void onFinishButtonClick(object sender, EventArgs e)
+		{
+			showLoading();
 			model.save(new AppResultHandler
 			{
 				Success = result => RunOnUiThread(() => { hideLoading(); SetResult(Result.Ok); Finish(); }),
-				Fail = ex => RunOnUiThread(() => { hideLoading(); showErrorMessage(core.lang(ex.Message)); })
+				Fail = ex => RunOnUiThread(() => { hideLoading(); showErrorMessage(core.lang(ex.Message), Finish); })
 			});
 		}
 

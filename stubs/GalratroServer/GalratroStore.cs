@@ -522,7 +522,8 @@ namespace GalratroServer
                         var msisdn = (string)Data.SelectToken("sims['" + (string)p["device_id"] + "']");
                         if (msisdn == null)
                             throw new ApiError("404", "No SIM card is known for this device.");
-                        return new JObject { ["device_id"] = p["device_id"], ["MSISDN"] = msisdn, ["status"] = 1 };
+                        // the number's status is its card's lifecycle at the carrier (0 open … 3 in use … 6 other)
+                        return new JObject { ["device_id"] = p["device_id"], ["MSISDN"] = msisdn, ["status"] = Data.SelectToken("cards['" + msisdn + "'].info.LIFECYCLE") ?? 6 };
                     }
                 case "getWidget":
                     return Data.SelectToken("widgets['" + (string)p["org_id"] + "']");

@@ -27,23 +27,24 @@ namespace Galratro.Tests
         }
 
         /// <summary>The NB-IoT meter's SIM check (its success is walked through the binding screen) refuses a card the
-        /// carrier reports not active and a meter whose SIM is not on file.</summary>
+        /// carrier reports not in use, naming its status, and a meter whose SIM is not on file.</summary>
         [Theory]
-        [InlineData("IMEI-7", "5")]
-        [InlineData("IMEI-NONE", "3")]
-        public void NbIotSimCheckRefusesAnInactiveOrUnknownCard(string meter, string lifecycle)
+        [InlineData("IMEI-7", "5", "CMP_STAUS_PAUSE_SUSPEND")]
+        [InlineData("IMEI-NONE", "3", null)]
+        public void NbIotSimCheckRefusesAnInactiveOrUnknownCard(string meter, string lifecycle, string status)
         {
             var core = Run.SignedIn();
             Run.Call(h => core.init(h));
             TestServer.Store.Put("sims.IMEI-7", "\"0912000777\"");
             TestServer.Store.Put("cards.0912000777", "{ \"info\": { \"MSISDN\": \"0912000777\", \"LIFECYCLE\": " + lifecycle + " }, \"gprs\": { \"MSISDN\": \"0912000777\", \"FLOW_USAGE\": 1.5, \"OFFER_FLOW\": 30 } }");
             var model = new BindNBIOTViewModel(core, DeviceIdentifier.FORA_NB_IOT);
-            var refused = new System.Threading.Tasks.TaskCompletionSource<bool>();
-            model.CheckCMPSuccessful = (s, info) => refused.TrySetResult(false);
-            model.CheckCMPFail = (s, message) => refused.TrySetResult(true);
+            var refused = new System.Threading.Tasks.TaskCompletionSource<string>();
+            model.CheckCMPSuccessful = (s, info) => refused.TrySetResult(null);
+            model.CheckCMPFail = (s, message) => refused.TrySetResult(message);
 
             model.CheckCMP(meter);
-            Assert.True(refused.Task.Wait(TimeSpan.FromSeconds(20)) && refused.Task.Result);
+            Assert.True(refused.Task.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(status == null ? core.lang("HPC") : string.Format(core.lang("NBIOT_DEVICE_CAN_NOT_USE"), core.lang(status)), refused.Task.Result);
         }
 
         [Fact]

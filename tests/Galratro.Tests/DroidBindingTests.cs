@@ -20,20 +20,35 @@ namespace Galratro.Tests
             d.Select("TabHost", 4);
             d.WaitFor(() => d.Find("btnDeviceMeasure") != null, 20000);
             d.Tap("btnDeviceMeasure");
-            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 2, 20000), d.Show());
+            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 3, 20000), d.Show());
             d.Select("listDevices", 0);
             Assert.True(d.WaitFor(() => d.Current is BindForaBleDeviceActivity, 20000), d.Show());
             d.Back();
-            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 2, 20000), d.Show());
+            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 3, 20000), d.Show());
             d.Select("listDevices", 1);
-            Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity), d.Show());
+            Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity && d.Find<TextView>("title").Text == "FORA NB-IoT"), d.Show());
 
             ZXingScannerFragment.CodeBeforeCamera = "IMEI-9";
             d.Tap("btnScan");
             Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity && d.Find<EditText>("edtSerialNo").Text == "IMEI-9", 20000), d.Show());
+            d.Tap("btnBindTutorial");
+            Assert.True(d.WaitFor(() => d.Current is WebViewActivity && d.Show().Contains(galratro.application.AppCore.FENVELIA_NB_IOT_BINDDING_VIDEO_URL)), d.Show());
+            d.Back();
             d.Tap("btnBind");
+            // the card's number, status and data, then the meter listed; the server has it on OK
+            Assert.True(d.WaitFor(() => d.Dialog != null && d.Show().Contains("0912000999\n門號狀態：使用期\n門號總流量：30MB\n已使用流量：1.5MB\n剩餘流量：28.5MB"), 20000), d.Show());
+            d.Tap("positive");
+            Assert.Contains("\"IMEI-9\"", d.Show());
+            d.Tap("btn_finish_binding");
             Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity, 20000), d.Show());
             Assert.Contains(TestServer.Store.Get("equipment." + m.Hid), e => (string)e["connect_code"] == "IMEI-9");
+
+            d.Select("listDevices", 1);
+            Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity && d.Show().Contains("\"IMEI-9\"")), d.Show());
+            d.Tap("btnDelete");
+            d.Tap("btn_finish_binding");
+            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity, 20000), d.Show());
+            Assert.Empty((System.Collections.Generic.IEnumerable<Newtonsoft.Json.Linq.JToken>)TestServer.Store.Get("equipment." + m.Hid));
         }
     }
 }

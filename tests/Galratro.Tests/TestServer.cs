@@ -28,7 +28,7 @@ namespace Galratro.Tests
                     ""devices"": [
                         { ""id"": ""FORA_D40G"", ""protocol"": ""BLE"", ""connect_code"": ""BLE_DEVICE"", ""name"": ""FORA"", ""desc"": ""D40G"", ""model"": ""D40G"", ""type"": ""1"" },
                         { ""id"": ""GARMIN"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""Garmin"", ""desc"": ""Connect"", ""type"": ""0"" },
-                        { ""id"": ""FORA_NB_IOT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""NB-IoT"" },
+                        { ""id"": ""FORA_NB_IOT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""NB-IoT"", ""type"": ""1"" },
                         { ""id"": ""eBPM200PT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""eBPM200PT"", ""type"": ""1"" }
                     ],
                     ""bp_stdandard"": [], ""bg_stdandard"": [],

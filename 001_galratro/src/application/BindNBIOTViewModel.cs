@@ -28,10 +28,10 @@ namespace galratro.application
                         {
                             CardInfoAndStatus status = obj as CardInfoAndStatus;
                             // Only lifecycle 3 goes on to read usage; any other value stops here
-                            // and raises CheckCMPFail with a null message.
+                            // and raises CheckCMPFail naming the card's status.
                             if (status.LifeCycle != 3)
                             {
-                                CheckCMPFail(this, null);
+                                CheckCMPFail(this, string.Format(ApplicationCore.lang("NBIOT_DEVICE_CAN_NOT_USE"), ApplicationCore.lang(MSISDNData.getStatusBystatus(status.LifeCycle))));
                                 IsLoading = false;
                                 return;
                             }
