@@ -9,8 +9,8 @@ namespace galratro.droid
 {
 	/// <summary>
 	/// Opens the app's in-app links (LinkHelper) as Android screens: web pages in WebViewActivity,
-	/// articles, diaries, the home tabs and the other screens named by a "show" link, a measured
-	/// value's history, a popup message, and the Omron transfer.
+	/// articles, diaries, the home tabs and the other screens named by a "show" link (MEASURE: the
+	/// measuring devices), a measured value's history, a popup message, and the Omron transfer.
 	/// </summary>
 	public class AndroidLinkHelper : LinkHelper
 	{
@@ -78,6 +78,9 @@ namespace galratro.droid
 				break;
 			case UI_INTERACT_GROUND:
 				start (typeof(InteractGroundActivity), null, handler);
+				break;
+			case UI_MEASURE:
+				start (typeof(MeasureDevicesActivity), null, handler);
 				break;
 			case UI_DEVICE:
 				start (typeof(SetEquipmentActivity), null, handler);

@@ -50,5 +50,17 @@ namespace Galratro.Tests
             Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity, 20000), d.Show());
             Assert.Empty((System.Collections.Generic.IEnumerable<Newtonsoft.Json.Linq.JToken>)TestServer.Store.Get("equipment." + m.Hid));
         }
+
+        [Fact]
+        public void AMessageLinkingToTheMeasuringScreenOpensTheMeasuringDevices()
+        {
+            var m = Run.Member();
+            TestServer.Store.Add("messages." + m.Hid, "{ \"id\": \"m1\", \"date_time\": \"2026-12-01T08:00:00Z\", \"fromName\": \"Mum\", \"header\": \"Measure\", \"body\": \"time to measure\", \"link\": \"galratro://show?ui=MEASURE\" }");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            Assert.True(d.WaitFor(() => d.Show().Contains("time to measure"), 20000), d.Show());
+            d.Select("lv_interactGround", 0);
+            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity, 20000), d.Show());
+        }
     }
 }
