@@ -1,63 +1,46 @@
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
+using galratro.application;
 
 namespace galratro.droid
 {
 	/// <summary>
-	/// One page of a health analysis pager: a title, one bar per condition (label, count label,
-	/// count, colour; grey when all counts are zero), and the mean with its icon, colour and
-	/// description.
+	/// One page of a health analysis pager: holds the core's HealthAnalysisContentViewModel, hands
+	/// the pager's properties on to it and draws it (the pie of counts, title, icon, mean,
+	/// description and labels), as ChartViewBase does for its charts.
 	/// </summary>
 	[Register("galratro.droid.HealthAnalysisContentView")]
 	public class HealthAnalysisContentView : View
 	{
-		public string Title { get; set; }
-		public IList<string> TitleLabels { get; set; } = new List<string> ();
-		public IList<string> ValueLabels { get; set; } = new List<string> ();
-		public IList<float> Values { get; set; } = new List<float> ();
-		public IList<string> Colors { get; set; } = new List<string> ();
-		public string EmptyColor { get; set; }
-		public string Mean { get; set; }
-		public string ColorOfMean { get; set; }
-		public string DescriptionOfTitle { get; set; }
-		public Bitmap Icon { get; set; }
+		protected HealthAnalysisContentViewModel model;
 
-		public HealthAnalysisContentView (Context context) : base (context) { }
-		public HealthAnalysisContentView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public string Title { get { return model.Title; } set { model.Title = value; } }
+		public List<string> TitleLabels { get { return model.TitleLabels; } set { model.TitleLabels = value; } }
+		public List<string> ValueLabels { get { return model.ValueLabels; } set { model.ValueLabels = value; } }
+		public List<float> Values { get { return model.Values; } set { model.Values = value; } }
+		public List<string> Colors { get { return model.Colors; } set { model.Colors = value; } }
+		public string EmptyColor { get { return model.EmptyColor; } set { model.EmptyColor = value; } }
+		public string Mean { get { return model.Mean; } set { model.Mean = value; } }
+		public string ColorOfMean { get { return model.ColorOfMean; } set { model.ColorOfMean = value; } }
+		public string DescriptionOfTitle { get { return model.DescriptionOfTitle; } set { model.DescriptionOfTitle = value; } }
+		public Bitmap Icon { get { return model.Icon as Bitmap; } set { model.Icon = value; } }
 
-		/// <summary>Share of each bar in the total count (all zero when there is no count).</summary>
-		public IList<float> Shares {
-			get {
-				var total = Values.Sum ();
-				return Values.Select (v => total > 0 ? v / total : 0f).ToList ();
-			}
+		public HealthAnalysisContentView (Context context) : base (context) { Initialize (); }
+		public HealthAnalysisContentView (Context context, IAttributeSet attrs) : base (context, attrs) { Initialize (); }
+
+		void Initialize ()
+		{
+			model = new HealthAnalysisContentViewModel (ApplicationCore.instance);
 		}
 
 		protected override void OnDraw (Canvas canvas)
 		{
 			base.OnDraw (canvas);
-			var paint = new Paint { AntiAlias = true };
-			var shares = Shares;
-			float left = 0;
-			float width = Width;
-			for (int i = 0; i < shares.Count; i++) {
-				var color = shares.All (s => s == 0) ? EmptyColor : (i < Colors.Count ? Colors [i] : EmptyColor);
-				if (!string.IsNullOrEmpty (color))
-					paint.Color = Color.ParseColor (color);
-				var w = shares.All (s => s == 0) ? width / shares.Count : width * shares [i];
-				canvas.DrawRect (left, 0, left + w, Height / 4f, paint);
-				left += w;
-			}
-			if (!string.IsNullOrEmpty (ColorOfMean))
-				paint.Color = Color.ParseColor (ColorOfMean);
-			canvas.DrawText (Mean ?? string.Empty, 0, Height / 2f, paint);
-			if (Icon != null)
-				canvas.DrawBitmap (Icon, width - Icon.Width, Height / 2f, paint);
+			model.draw (new AndroidCanvasHelper (canvas));
 		}
 	}
 }
