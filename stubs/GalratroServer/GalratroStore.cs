@@ -395,7 +395,7 @@ namespace GalratroServer
                     }
                 case "getWeatherInfo":
                     user(p);
-                    return Data["weather"];
+                    return weather(double.Parse((string)p["lat"], CultureInfo.InvariantCulture), double.Parse((string)p["lng"], CultureInfo.InvariantCulture));
 
                 case "getArticleType":
                     user(p);
@@ -650,6 +650,17 @@ namespace GalratroServer
                 ["medicine"] = new JObject { ["compliance"] = p["medicine_compliance"], ["comment"] = p["medicine_comment"] }
             };
             return storeDiary(item);
+        }
+
+        /// <summary>
+        /// The report of the stored weather station (<c>weather</c>: lat, lng and its report) nearest the position, within
+        /// 100 km; none there: null.
+        /// </summary>
+        private JToken weather(double lat, double lng)
+        {
+            Func<JToken, double> km = w => 111.2 * Math.Sqrt(Math.Pow((double)w["lat"] - lat, 2) + Math.Pow(((double)w["lng"] - lng) * Math.Cos(lat * Math.PI / 180), 2));
+            var station = list(Data, "weather").Where(w => km(w) <= 100).OrderBy(km).FirstOrDefault();
+            return station == null ? null : new JObject { ["weather_code"] = station["weather_code"], ["min_temp"] = station["min_temp"], ["max_temp"] = station["max_temp"], ["weather_info"] = station["weather_info"] };
         }
 
         private static JArray photos(JObject p, string prefix)
