@@ -1432,6 +1432,9 @@ namespace galratro.droid
 			public const int listDevices = 2131100761;
 			public const int listRelatedUsers = 2131100762;
 			public const int txtPoint = 2131100763;
+			public const int btnCheckPhoto = 2131100764;
+			public const int btnDietPhoto = 2131100765;
+			public const int edtMedicineComment = 2131100766;
 			private Id() { }
 		}
 
