@@ -10,9 +10,10 @@ namespace galratro.droid
 	/// </summary>
 	public class AndroidFileHelper : IFileHelper
 	{
+		/// <summary>The core's DocumentFolder/cache, which its save moves a diary's new photos from.</summary>
 		public string CachePath {
 			get {
-				var path = Path.Combine (Application.Context.CacheDir.AbsolutePath, "images");
+				var path = Path.Combine (Application.Context.FilesDir.AbsolutePath, "Documents", "cache");
 				Directory.CreateDirectory (path);
 				return path;
 			}
