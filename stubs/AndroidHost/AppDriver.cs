@@ -255,7 +255,7 @@ namespace AndroidHost
             }
             if (!(v is TextView tv) && !((tv = AllViews(v).OfType<EditText>().FirstOrDefault()) != null)) throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a text field");
             tv.RequestFocus();
-            tv.Text = text;
+            tv.TypeText(text);
             Pump();
         }
 
@@ -301,10 +301,12 @@ namespace AndroidHost
         }
 
         /// <summary>Picks a menu item by id name ("home" = the toolbar's Up arrow): the shown popup menu, the options menu, then menus
-        /// that views on the screen carry (navigation drawer, toolbar).</summary>
+        /// that views on the screen carry (navigation drawer, toolbar); refused while a dialog is shown.</summary>
         public void Menu(string idName)
         {
             var act = Current ?? throw new InvalidOperationException("no activity");
+            // a shown dialog covers the screen's menus and toolbar, as it covers its views
+            if (Dialog != null) throw new InvalidOperationException("menu '" + idName + "' is covered by the dialog");
             // the toolbar's Up arrow: its item id is Android.Resource.Id.Home
             if (idName == "home" || idName == "android:home") { act.SelectMenuItem(new MenuItemImpl(new MenuImpl(act), 0, Android.Resource.Id.Home, 0, null)); Pump(); return; }
             int id = IdOf(idName);

@@ -55,7 +55,11 @@ namespace Android.Widget
         public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint();
         public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
         public virtual string Hint { get; set; }
-        public virtual string Error { get; set; }
+        string error;
+        bool errorChanged;
+        public virtual string Error { get => error; set { error = value; errorChanged = true; } }
+        /// <summary>Text changed by key input (the host's typing): as on a device, an error that the change itself did not set again is cleared.</summary>
+        public void TypeText(string t) { errorChanged = false; Text = t; if (!errorChanged) Error = null; }
         public virtual InputTypes InputType { get; set; }
         /// <summary>The android:inputType value of the layout (stand-in record).</summary>
         public string InputTypeName { get; set; }

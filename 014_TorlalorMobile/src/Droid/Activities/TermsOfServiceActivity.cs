@@ -64,7 +64,7 @@ namespace Torlalor.Mobile.Droid.Activities
             BtnAccept.Text = ((TorlalorViewModel)ViewModel).Title;
             // Path.Combine joins the asset folder and the file name into the full asset URL of the
             // terms page.
-            var url = Path.Combine($@"file:/// android_asset/", "TermsOfService.html");
+            var url = Path.Combine($@"file:///android_asset/", "TermsOfService.html");
             WebView.LoadUrl(url);
             // A transparent background lets the screen behind show through the page instead of the
             // default white.
