@@ -20,6 +20,7 @@ namespace Torlalor.Tests
             d.Tap("intro_start_button");
             Assert.IsType<TermsOfServiceActivity>(d.Current);
             Assert.Contains("Cancel", d.Show());
+            Assert.Equal("file:///android_asset/TermsOfService.html", d.Find<Android.Webkit.WebView>("webView").Url);
 
             d.Tap("btnAccept");
 

@@ -1,5 +1,5 @@
 // Stand-in for android.preference.Preference: key, title, summary and an optional intent started on click;
-// shown as a TextView row "title: summary" inside its PreferenceFragment.
+// shown as a TextView row "title: summary" inside its PreferenceFragment; a user's change asks PreferenceChange first.
 using Android.Content;
 
 namespace Android.Preferences
@@ -23,6 +23,26 @@ namespace Android.Preferences
         internal void UpdateRow()
         {
             if (Row != null) Row.Text = RowText;
+        }
+
+        /// <summary>The listener asked before a user's change is kept (OnPreferenceChangeListener); Handled false refuses it.</summary>
+        public event System.EventHandler<PreferenceChangeEventArgs> PreferenceChange;
+
+        internal bool CallChangeListener(Java.Lang.Object newValue)
+        {
+            var handler = PreferenceChange;
+            if (handler == null) return true;
+            var e = new PreferenceChangeEventArgs(true, this, newValue);
+            handler(this, e);
+            return e.Handled;
+        }
+
+        public class PreferenceChangeEventArgs : System.EventArgs
+        {
+            public PreferenceChangeEventArgs(bool handled, Preference preference, Java.Lang.Object newValue) { Handled = handled; Preference = preference; NewValue = newValue; }
+            public bool Handled { get; set; }
+            public Preference Preference { get; }
+            public Java.Lang.Object NewValue { get; }
         }
 
         /// <summary>What a click on the row does by default: nothing (the fragment starts Intent if set).</summary>

@@ -17,6 +17,10 @@ namespace Android.Preferences
 
         internal override string RowText => base.RowText + (Checked ? " [x]" : " [ ]");
 
-        internal override void OnClick() => Checked = !Checked;
+        internal override void OnClick()
+        {
+            bool newValue = !Checked;
+            if (CallChangeListener(newValue)) Checked = newValue;
+        }
     }
 }
