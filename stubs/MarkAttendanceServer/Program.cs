@@ -1,5 +1,5 @@
 // Stand-in start for the MarkAttendance server: runs the web page and the SMTP sink on 127.0.0.1 until stdin closes.
-// Arguments: [--port N] [--smtp-port N] [--user mail,password,name[,designation]]...
+// Arguments: [--port N] [--smtp-port N] [--user mail,password,name[,designation[,mobile[,photo]]]]...
 using System;
 
 namespace MarkAttendanceServer
@@ -17,7 +17,7 @@ namespace MarkAttendanceServer
                 else if (args[i] == "--user")
                 {
                     string[] f = args[i + 1].Split(',');
-                    backend.Users.Add(new ServerUser { srno = backend.Users.Count + 1, EmpCode = "E" + (backend.Users.Count + 1), Empmailid = f[0], Password = f[1], EmpName = f.Length > 2 ? f[2] : f[0], Designation = f.Length > 3 ? f[3] : "", UserStatus = "Active", emp_stat = "1", OrginasationID = 1, PhotoFile = "", MobileNo = "" });
+                    backend.Users.Add(new ServerUser { srno = backend.Users.Count + 1, EmpCode = "E" + (backend.Users.Count + 1), Empmailid = f[0], Password = f[1], EmpName = f.Length > 2 ? f[2] : f[0], Designation = f.Length > 3 ? f[3] : "", UserStatus = "Active", emp_stat = "1", OrginasationID = 1, PhotoFile = f.Length > 5 ? f[5] : "", MobileNo = f.Length > 4 ? f[4] : "" });
                 }
             }
             using (SmtpSink smtp = new SmtpSink().Start(smtpPort))

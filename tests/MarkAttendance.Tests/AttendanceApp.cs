@@ -29,7 +29,7 @@ namespace MarkAttendance.Tests
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
             Smtp.Start();
             Server.MailSender.Port = Smtp.Port;
-            Server.Users.Add(new ServerUser { srno = 7, EmpCode = "E7", EmpName = "Ann Rao", Designation = "Clerk", Empmailid = "ann@example.com", Password = "secret", UserStatus = "Active", emp_stat = "1", OrginasationID = 3, PhotoFile = "", MobileNo = "9000000000" });
+            Server.Users.Add(new ServerUser { srno = 7, EmpCode = "E7", EmpName = "Ann Rao", Designation = "Clerk", Empmailid = "ann@example.com", Password = "secret", UserStatus = "Active", emp_stat = "1", OrginasationID = 3, PhotoFile = "E7.jpg", MobileNo = "9000000000" });
             Server.Start();
             Mark_Attendance.WebClient.BaseAddress = Server.BaseAddress;
             Plugin.Geolocator.GeolocatorImplementation gps = (Plugin.Geolocator.GeolocatorImplementation)Plugin.Geolocator.CrossGeolocator.Current;

@@ -19,7 +19,7 @@ namespace MarkAttendance.Tests
                 Assert.Equal("ValidatedSignIn('False');", app.Send("ValidatingSignIn,ann@example.com,wrong", "ValidatedSignIn"));
                 app.SignIn();
                 Assert.Equal("UserExists('True');", app.Send("CheckUser", "UserExists"));
-                Assert.Equal("GetAllVariables('E7','Ann Rao','ann@example.com','Clerk','','9000000000','7','3','False');", app.Send("AllVariables", "GetAllVariables"));
+                Assert.Equal("GetAllVariables('E7','Ann Rao','ann@example.com','Clerk','E7.jpg','9000000000','7','3','False');", app.Send("AllVariables", "GetAllVariables"));
             }
         }
 
