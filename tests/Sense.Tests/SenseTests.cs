@@ -234,5 +234,26 @@ namespace Sense.Tests
                 Assert.Contains("Bob", run.Driver.Show());
             }
         }
+
+        [Fact]
+        public void Grid_DrawsAColumnsHeaderPicture()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                Android.Graphics.Bitmap picture = Android.Graphics.Bitmap.CreateBitmap(20, 10, Android.Graphics.Bitmap.Config.Argb8888);
+                MyGrid grid = new MyGrid(run.App) { Bounds = new Rectangle(20, 200, 600, 150), Font = new Font("Tahoma", 16, Android.Graphics.TypefaceStyle.Normal), ColumnHeaderHeight = 30 };
+                grid.HeaderStyle.Font = new Font("Tahoma", 16, Android.Graphics.TypefaceStyle.Bold);
+                grid.Columns.Add(new MyGrid.Column { HeaderText = "", Width = 100, HeaderBitmap = picture });
+                run.Form.AddView(grid);
+                grid.Refresh();
+                MyGridLabel header = ExampleRun.All(grid).OfType<MyGridLabel>().Single();
+                Android.Graphics.Canvas canvas = new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(header.Width, header.Height, Android.Graphics.Bitmap.Config.Argb8888));
+
+                header.Draw(canvas);
+
+                // centred in the 100 x 30 cell
+                Assert.Equal((picture, 40f, 10f), canvas.DrawnBitmaps.Single());
+            }
+        }
     }
 }

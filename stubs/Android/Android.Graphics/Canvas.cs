@@ -13,7 +13,9 @@ namespace Android.Graphics
         public void DrawColor(Color color) { }
         public void DrawColor(Color color, PorterDuff.Mode mode) { }
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
-        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
+        /// <summary>The bitmaps drawn at a place, in order (a record of the calls; no pixels).</summary>
+        public readonly System.Collections.Generic.List<(Bitmap Bitmap, float Left, float Top)> DrawnBitmaps = new System.Collections.Generic.List<(Bitmap, float, float)>();
+        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) => DrawnBitmaps.Add((bitmap, left, top));
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         public void DrawText(string text, float x, float y, Paint paint) { }
         public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }

@@ -91,11 +91,13 @@ namespace Android.Views
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
         public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        /// <summary>Draws the view on the canvas: its OnDraw (the canvas records what is drawn; no pixels).</summary>
+        public virtual void Draw(Android.Graphics.Canvas canvas) => OnDraw(canvas);
         /// <summary>The frame after the screen shows: each shown view draws once on a blank canvas of its size (no pixels); a failing OnDraw is logged.</summary>
         internal void DrawFrame()
         {
             if (Visibility != ViewStates.Visible) return;
-            try { OnDraw(new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(Math.Max(Width, 1), Math.Max(Height, 1), Android.Graphics.Bitmap.Config.Argb8888))); }
+            try { Draw(new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(Math.Max(Width, 1), Math.Max(Height, 1), Android.Graphics.Bitmap.Config.Argb8888))); }
             catch (Exception e) { Console.Error.WriteLine("W/Host: " + GetType().Name + ".OnDraw failed: " + e.Message); }
             if (this is ViewGroup g) foreach (var c in new List<View>(g.Children)) c.DrawFrame();
         }
