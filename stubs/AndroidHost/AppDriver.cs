@@ -162,6 +162,10 @@ namespace AndroidHost
         /// a name that is no id finds a shown view by its shown text, else by its type name; "name#n" is the n-th (from 0) of them.</summary>
         public View Find(string idName) => Find(idName, new[] { Dialog?.ContentRoot, PopupWindow.Showing?.ContentView, Current?.ContentRoot }.SelectMany(AllViews));
 
+        /// <summary>A view and the shown views in it as show prints them, with each text's colour and each picture's size.</summary>
+        string Looks(View v) => string.Concat(AllViews(v).Where(x => x.IsShown).Select(x => (NameOf(x.Id) ?? "-") + " " + x.GetType().Name + (Describe(x) is string text ? " " + text : "")
+            + (x is TextView tv ? " color #" + (tv.CurrentTextColor & 0xFFFFFF).ToString("x6") : "") + (x is ImageView iv && iv.ImageBitmap != null ? " picture " + iv.ImageBitmap.Width + "x" + iv.ImageBitmap.Height : "") + "\n"));
+
         // what a user's command reaches: the shown dialog, else the shown popup, else the current screen less what its front views cover
         View Reachable(string idName) => Find(idName, Seen(Dialog != null ? Dialog.ContentRoot : PopupWindow.Showing != null ? PopupWindow.Showing.ContentView : Current?.ContentRoot));
 
@@ -464,7 +468,7 @@ namespace AndroidHost
             {
                 switch (parts[0].ToLowerInvariant())
                 {
-                    case "show": return Show();
+                    case "show": return parts.Length > 1 ? Looks(Find<View>(parts[1])) : Show();
                     case "tap": Need(parts, 2); Tap(string.Join(" ", parts.Skip(1))); break;
                     case "type": Need(parts, 2); Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
                     case "check": Need(parts, 2); Check(parts[1]); break;

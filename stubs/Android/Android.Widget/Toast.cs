@@ -1,4 +1,5 @@
 // Stand-in for android.widget.Toast: shown toasts are recorded and printed by the host.
+using System.Linq;
 using Android.Content;
 using Android.Runtime;
 using Android.Views;
@@ -19,11 +20,13 @@ namespace Android.Widget
         public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { }
         public void Show()
         {
-            var t = text ?? (View as TextView)?.Text;
+            var t = text ?? Texts(View);
             lock (ActivityThread.Toasts) ActivityThread.Toasts.Add(t);
             ActivityThread.Print("[toast] " + t);
         }
         public void Cancel() { }
+        // the texts of a custom toast view
+        static string Texts(View v) => v is TextView tv ? tv.Text : v is ViewGroup g ? string.Join(" ", g.Children.Select(Texts).Where(s => !string.IsNullOrEmpty(s))) : null;
     }
 
     public enum ToastLength { Short = 0, Long = 1 }
