@@ -70,6 +70,16 @@ namespace GalratroServer
                 body = reader.ReadToEnd();
             }
             var path = context.Request.Url.AbsolutePath;
+            // a picture the data holds (an article's img), as its bytes
+            var picture = path.StartsWith("/pictures/") ? Store.Picture(path.Substring("/pictures/".Length)) : null;
+            if (picture != null)
+            {
+                context.Response.ContentType = "image/png";
+                context.Response.ContentLength64 = picture.Length;
+                context.Response.OutputStream.Write(picture, 0, picture.Length);
+                context.Response.Close();
+                return;
+            }
             JToken reply;
             try
             {

@@ -441,6 +441,9 @@ namespace GalratroServer
                 case "shareArticle":
                     {
                         var self = user(p);
+                        // an article is one of its origin's: a share names both
+                        if (string.IsNullOrEmpty((string)p["article_origin"]))
+                            throw new ApiError("400", "No article origin.");
                         var found = article((string)p["id"], (string)p["article_origin"]);
                         foreach (var hid in ((string)p["hid"] ?? "").Split(',').Where(h => h.Length > 0))
                         {
@@ -914,9 +917,19 @@ namespace GalratroServer
             return (string)article["article_origin"] + "/" + (string)article["id"];
         }
 
+        /// <summary>The picture <c>pictures.&lt;name&gt;</c> of the data (base64), or null.</summary>
+        public byte[] Picture(string name)
+        {
+            var data = (string)Data["pictures"]?[name];
+            return data == null ? null : Convert.FromBase64String(data);
+        }
+
         private JObject withFavorite(JObject self, JToken article)
         {
             var copy = (JObject)article.DeepClone();
+            // a picture of the data's own ("/pictures/<name>") is served here
+            if (((string)copy["img"])?.StartsWith("/") == true)
+                copy["img"] = BaseAddress + copy["img"];
             copy["favorite"] = list(node(new[] { "favorites" }), hidOf(self)).Any(f => (string)f == articleKey(article));
             return copy;
         }
