@@ -1,5 +1,6 @@
 using System.Linq;
 using Android.Content;
+using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
@@ -45,6 +46,21 @@ namespace galratro.droid
 			txtType.Text = core.lang (value.type);
 			txtValue.Text = string.Join ("/", value.values.Select (v => AppCore.format (v, "0.#"))) + " " + value.unit;
 			txtTime.Text = AppCore.format (value.local_date_time, "yyyy/MM/dd HH:mm");
+			// the reading in its condition's colour, as the core judges it for the diary's owner
+			var color = value.IsUnmeasured ? null : colorOf (owner, value);
+			if (color != null)
+				txtValue.SetTextColor (Color.ParseColor (color));
+		}
+
+		// a diary refers to a blood pressure, blood sugar or pulse reading (HealthDiary.reference)
+		string colorOf (User owner, MeasureValue value)
+		{
+			switch (value) {
+			case BloodPressure v: return core.color (v);
+			case BloodSugar v: return core.color (v, owner);
+			case Pulse v: return core.color (v);
+			default: return null;
+			}
 		}
 	}
 }
