@@ -1432,6 +1432,8 @@ namespace galratro.droid
 			public const int listDevices = 2131100761;
 			public const int listRelatedUsers = 2131100762;
 			public const int txtPoint = 2131100763;
+			public const int llDiaryJournal = 2131100764;
+			public const int txtArticleUrl = 2131100765;
 			private Id() { }
 		}
 

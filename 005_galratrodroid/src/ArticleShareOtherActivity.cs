@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Widget;
 using galratro.application;
@@ -9,7 +10,8 @@ using galratro.domain;
 namespace galratro.droid
 {
 	/// <summary>
-	/// Shares an article with followed family members: pick members, add a message, send.
+	/// Picks the family members to share an article with, and a message; the article (its picture and link) shows
+	/// above. The choice goes back to ArticleActivity, which shares it.
 	/// </summary>
 	[Activity(Label = "ArticleShareOtherActivity")]
 	public class ArticleShareOtherActivity : ActivityBase
@@ -26,9 +28,11 @@ namespace galratro.droid
 			registViewModel(model);
 			SetContentView(Resource.Layout.activity_article_share_other);
 
-			var articleId = Intent.GetStringExtra(ArticleActivity.ARTICLE_ID);
-			var articleOrigin = Intent.GetStringExtra(ArticleActivity.ARTICLE_ORIGIN) ?? string.Empty;
 			FindViewById<TextView>(Resource.Id.title).Text = Intent.GetStringExtra("ArticleTitle");
+			FindViewById<TextView>(Resource.Id.txtArticleUrl).Text = Intent.GetStringExtra("ArticleUrl");
+			var imgArticle = FindViewById<ImageView>(Resource.Id.imgV_article_pic);
+			ImageLoader.loadResources(this, imgArticle, Resource.Drawable.noData);
+			new ImageDownloader(imgArticle).Execute(Intent.GetStringExtra("ArticleImg"));
 
 			users = (model.RelatedUser ?? new List<User>()).ToList();
 			listRelatedUsers = FindViewById<ListView>(Resource.Id.listRelatedUsers);
@@ -41,13 +45,12 @@ namespace galratro.droid
 			btnShare.Text = core.lang("SHARE");
 			btnShare.Click += (sender, e) =>
 			{
-				var chosen = users.Where((u, i) => listRelatedUsers.IsItemChecked(i)).ToList();
-				showLoading();
-				model.shareOther(articleId, articleOrigin, chosen, edtMessage.Text, new AppResultHandler
-				{
-					Success = result => RunOnUiThread(() => { hideLoading(); Finish(); }),
-					Fail = ex => RunOnUiThread(() => { hideLoading(); showErrorMessage(core.lang(ex.Message)); })
-				});
+				// as ArticleActivity.OnActivityResult reads it: the chosen members' hids and the message
+				var data = new Intent();
+				data.PutExtra("checkUsers", users.Where((u, i) => listRelatedUsers.IsItemChecked(i)).Select(u => u.Hid).ToArray());
+				data.PutExtra("ShareComment", edtMessage.Text);
+				SetResult(Result.Ok, data);
+				Finish();
 			};
 		}
 	}
