@@ -311,6 +311,8 @@ namespace galratro.droid
 			public const int weight_dashboard_wei_2H = 2131034370;
 			public const int weight_dashboard_wei_2L = 2131034371;
 			public const int weight_dashboard_wei_3 = 2131034372;
+			public const int new_tutor_diary_a = 2131034373;
+			public const int new_tutor_diary_b = 2131034374;
 			private Drawable() { }
 		}
 

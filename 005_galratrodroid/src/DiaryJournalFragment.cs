@@ -13,7 +13,8 @@ namespace galratro.droid
 {
 	/// <summary>
 	/// The diary journal of the home diary tab: the journal of the member and of the followed
-	/// family (by the member's purpose), newest first; a tap opens the diary.
+	/// family (by the member's purpose), newest first; a tap opens the diary. A member with no
+	/// diary yet has its card (DiaryAllContent's empty-diary notice). The diary tutorial shows once.
 	/// </summary>
 	public class DiaryJournalFragment : Android.Support.V4.App.Fragment
 	{
@@ -23,6 +24,7 @@ namespace galratro.droid
 		private DiaryItemListRecyclerViewAdapter adapter;
 		private View view;
 		private TextView txtDiaryListEmpty;
+		private LinearLayout llDiaryJournal;
 
 		public override void OnCreate(Bundle savedInstanceState)
 		{
@@ -51,6 +53,7 @@ namespace galratro.droid
 			view = inflater.Inflate(Resource.Layout.diarytabentire_fragment, container, false);
 			txtDiaryListEmpty = view.FindViewById<TextView>(Resource.Id.txtDiaryListEmpty);
 			txtDiaryListEmpty.Text = core.lang("NO_DIARY_DATA_SO_FAR");
+			llDiaryJournal = view.FindViewById<LinearLayout>(Resource.Id.llDiaryJournal);
 			var lvDiary = view.FindViewById<RecyclerView>(Resource.Id.lvDiary);
 			lvDiary.SetLayoutManager(new LinearLayoutManager(Activity));
 			lvDiary.SetAdapter(adapter);
@@ -71,7 +74,7 @@ namespace galratro.droid
 		}
 
 		/// <summary>Adds the diaries, each month's led by its header row (the list adapter reads the row before each entry); the
-		/// journal's empty entries for members with no diary yet (no id) are no rows.</summary>
+		/// journal's empty entries for members with no diary yet (no id) are no rows but cards.</summary>
 		internal static void AddByMonth(IList<DiaryListItem> source, IEnumerable<HealthDiary> diaries, AppCore core)
 		{
 			foreach (var diary in diaries.Where(d => !string.IsNullOrEmpty(d.diary_id)))
@@ -92,8 +95,28 @@ namespace galratro.droid
 				source.Clear();
 				AddByMonth(source, model.Diaries, core);
 				adapter.NotifyDataSetChanged();
-				txtDiaryListEmpty.Visibility = source.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
+				llDiaryJournal.RemoveAllViews();
+				foreach (var diary in model.Diaries.Where(d => string.IsNullOrEmpty(d.diary_id)))
+				{
+					var card = new DiaryAllContent(Activity);
+					card.InitialView(Activity, diary, core.userWithHID(diary.hid));
+					llDiaryJournal.AddView(card);
+				}
+				txtDiaryListEmpty.Visibility = source.Count == 0 && llDiaryJournal.ChildCount == 0 ? ViewStates.Visible : ViewStates.Gone;
+				showTutorial();
 			});
+		}
+
+		/// <summary>The diary tutorial, once: marked shown here and in the member's settings, as home's is.</summary>
+		void showTutorial()
+		{
+			if (model.IsShowTutorial(AppCore.TUTORIAL_DIARY))
+				return;
+			core.isShowTutorials[AppCore.TUTORIAL_DIARY] = true;
+			model.setTutorialValue(AppCore.TUTORIAL_DIARY, true);
+			var dialog = new TutorialDialog();
+			dialog.lstImage = new List<int> { Resource.Drawable.new_tutor_diary_a, Resource.Drawable.new_tutor_diary_b };
+			dialog.Show(ChildFragmentManager, "");
 		}
 	}
 }
