@@ -20,6 +20,8 @@ namespace Galratro.Tests
             DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
 
             DroidHost.OpenDiaryTab(d, "TabHost");
+            Assert.True(d.WaitFor(() => d.Find("tutorialBtnOk") != null, 20000), d.Show());
+            d.Tap("tutorialBtnOk");
             Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
             // the list row's like opens its emotion list; picking one likes the diary
             d.Tap("imgLike");

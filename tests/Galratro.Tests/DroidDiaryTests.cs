@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
 using System.Linq;
 using galratro.application;
 using galratro.domain;
@@ -32,6 +36,42 @@ namespace Galratro.Tests
 
             var journal = (List<HealthDiary>)Run.Call(h => ApplicationCore.instance.getHealthJournal(h));
             Assert.Contains(journal, x => x.diet != null && x.diet.comment == "brown rice and fish");
+        }
+
+        [Fact]
+        public void TheJournalShowsACardForAMemberWithNoDiaryAndTheDiaryTutorialOnce()
+        {
+            var m = Run.Member();
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            DroidHost.OpenDiaryTab(d, "TabHost");
+
+            // the tutorial stands in front of the journal until its OK, and is stored as shown
+            Assert.True(d.WaitFor(() => d.Find("tutorialBtnOk") != null, 20000), d.Show());
+            Assert.Contains("tutorialViewFragmentImage ImageView (new_tutor_diary_a)", d.Show());
+            d.Tap("tutorialBtnOk");
+            Assert.True(ApplicationCore.instance.boolConfig(AppCore.TUTORIAL_DIARY));
+            Assert.Equal(ApplicationCore.instance.lang("WHEN_DIARY_BOOK_EMPTY"), d.Find<TextView>("noDiaryMsg").Text);
+        }
+
+        [Fact]
+        public void AReadingInAJournalRowHasItsConditionsColour()
+        {
+            var core = Run.SignedIn();
+            var bp = new BloodPressure { sys = 150, dia = 95, date_time = DateTime.UtcNow.AddMinutes(-10) };
+            var diary = new HealthDiary { diary_id = Guid.NewGuid().ToString(), hid = core.CurrentUser.Hid, date_time = DateTime.UtcNow.AddMinutes(-5), emotion_id = "2",
+                reference_kind = MeasureValue.BLOOD_PRESSURE, reference_value = bp, activity = new DiaryActivity { type = "walk", time = 30 } };
+            Run.Call(h => core.updateDiary(diary, core.CurrentUser, h));
+            var d = DroidHost.Current;
+            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
+            DroidHost.OpenDiaryTab(d, "TabHost");
+            Assert.True(d.WaitFor(() => d.Find("tutorialBtnOk") != null, 20000), d.Show());
+            d.Tap("tutorialBtnOk");
+
+            Assert.True(d.WaitFor(() => d.Find("layoutMeasureValue") != null, 20000), d.Show());
+            var value = (TextView)d.Find<ViewGroup>("layoutMeasureValue").GetChildAt(1);
+            Assert.Equal("150/95 mmHg", value.Text);
+            Assert.Equal((int)Color.ParseColor(ApplicationCore.instance.color(bp)), value.CurrentTextColor);
         }
     }
 }

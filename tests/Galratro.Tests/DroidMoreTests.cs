@@ -1,3 +1,4 @@
+using System.Linq;
 using Android.Widget;
 using galratro.droid;
 using Xunit;
@@ -109,7 +110,8 @@ namespace Galratro.Tests
         public void AnArticleFoundThroughItsCategoryIsFavouritedAndListedAmongTheFavourites()
         {
             TestServer.Store.Put("article_types.DM", "{ \"7\": \"Diet\" }");
-            TestServer.Store.Add("articles", "{ \"id\": \"dm7\", \"article_origin\": \"portal\", \"type\": \"DM\", \"sub_type\": \"7\", \"title\": \"Eat greens\", \"content\": \"<p>greens</p>\", \"date_time\": \"2026-12-01T08:00:00Z\" }");
+            TestServer.Store.Put("pictures", "{ \"greens.png\": \"" + Picture + "\" }");
+            TestServer.Store.Add("articles", "{ \"id\": \"dm7\", \"article_origin\": \"portal\", \"type\": \"DM\", \"sub_type\": \"7\", \"title\": \"Eat greens\", \"content\": \"<p>greens</p>\", \"img\": \"/pictures/greens.png\", \"date_time\": \"2026-12-01T08:00:00Z\" }");
             var m = Run.Member();
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, m.Account, "secret123");
@@ -127,6 +129,37 @@ namespace Galratro.Tests
             d.Back(); d.Back(); d.Back();
             d.Tap("btnFavorites");
             Assert.True(d.WaitFor(() => d.Current is ArticleFavoritesActivity && d.Show().Contains("Eat greens")), d.Show());
+            // the row's picture is the article's (8x6), not the placeholder
+            Assert.True(d.WaitFor(() => d.Find<ImageView>("imgV_article_pic").ImageBitmap?.Width == 8, 20000), d.Show());
+        }
+
+        /// <summary>An 8x6 PNG.</summary>
+        const string Picture = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAEUlEQVR4nGNIW2WMFTEMpAQAyVU8kf7cBLAAAAAASUVORK5CYII=";
+
+        [Fact]
+        public void AnArticleSharedToAFollowedMemberReachesThemWithTheArticlesOrigin()
+        {
+            TestServer.Store.Add("articles", "{ \"id\": \"sl1\", \"article_origin\": \"clinic\", \"type\": \"SL\", \"title\": \"Sleep well\", \"content\": \"<p>sleep</p>\", \"url\": \"https://portal.example/sl1\", \"date_time\": \"2026-12-01T08:00:00Z\" }");
+            var other = Run.Member();
+            var m = Run.Member(purpose: "1");
+            TestServer.Store.Add("relations." + m.Hid, "{ \"hid\": \"" + other.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            var intent = new Android.Content.Intent(d.Current, typeof(ArticleActivity));
+            intent.PutExtra(ArticleActivity.ARTICLE_ID, "sl1");
+            intent.PutExtra(ArticleActivity.ARTICLE_ORIGIN, "clinic");
+            d.Current.StartActivity(intent);
+            Assert.True(d.WaitFor(() => d.Current is ArticleActivity && d.Find<TextView>("txtTitle").Text == "Sleep well", 20000), d.Show());
+
+            d.Tap("btnShare");
+            d.Menu("action_share_other_service");
+            Assert.True(d.WaitFor(() => d.Current is ArticleShareOtherActivity && d.Find<TextView>("txtArticleUrl").Text == "https://portal.example/sl1"), d.Show());
+            Row(d, "listRelatedUsers", 0);
+            d.Type("edtShareMessage", "read this");
+            d.Tap("btnShare");
+            // the server finds the article by its id and origin
+            Assert.True(d.WaitFor(() => d.Toasts.Contains(galratro.droid.ApplicationCore.instance.lang("SHARE_SUCCESS")), 20000), d.Show());
+            Assert.Equal("read this", (string)TestServer.Store.Get("messages." + other.Hid + "[0].body"));
         }
     }
 }
