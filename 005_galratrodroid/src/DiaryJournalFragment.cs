@@ -107,7 +107,7 @@ namespace galratro.droid
 			});
 		}
 
-		/// <summary>The diary tutorial, once: marked shown here and in the member's settings, as home's is.</summary>
+		/// <summary>The diary tutorial, once: marked shown in the core and in the account's stored settings, as home's is.</summary>
 		void showTutorial()
 		{
 			if (model.IsShowTutorial(AppCore.TUTORIAL_DIARY))
