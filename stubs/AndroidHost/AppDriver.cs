@@ -358,6 +358,14 @@ namespace AndroidHost
             if (v is ViewGroup g) foreach (var c in g.Children.ToList()) foreach (var x in AllViews(c)) yield return x;
         }
 
+        /// <summary>A password field (input type variation password) shows a dot a character, as a device does.</summary>
+        static string ShownText(EditText et) =>
+            (et.InputType & (Android.Text.InputTypes)0xff0) == Android.Text.InputTypes.TextVariationPassword ? new string('\u2022', et.Text?.Length ?? 0) : et.Text;
+
+        /// <summary>A field the app marks invalid with an error background (a red border on a device) shows its name.</summary>
+        static string ErrorBorder(EditText et) =>
+            et.Background?.ResourceName is string name && name.Contains("error") ? " [" + name + "]" : "";
+
         /// <summary>The screen as text: the activity, its views (id, type, text, state), menu, shown dialog.</summary>
         public string Show()
         {
@@ -439,7 +447,7 @@ namespace AndroidHost
             {
                 case CompoundButton cb: return "\"" + cb.Text + "\"" + (cb.Checked ? " [x]" : " [ ]");
                 case CheckedTextView ct: return "\"" + ct.Text + "\"" + (ct.Checked ? " [x]" : "");
-                case EditText et: return "\"" + et.Text + "\"" + (string.IsNullOrEmpty(et.Hint) ? "" : " (hint: " + et.Hint + ")") + (et.Error != null ? " (error: " + et.Error + ")" : "");
+                case EditText et: return "\"" + ShownText(et) + "\"" + (string.IsNullOrEmpty(et.Hint) ? "" : " (hint: " + et.Hint + ")") + (et.Error != null ? " (error: " + et.Error + ")" : "") + ErrorBorder(et);
                 case TextView tv: return string.IsNullOrEmpty(tv.Text) ? (string.IsNullOrEmpty(tv.Hint) ? null : "(hint: " + tv.Hint + ")") : "\"" + tv.Text + "\"";
                 case ProgressBar pb: return pb.Progress + "/" + pb.Max;
                 case NumberPicker np: return np.Value + (np.GetDisplayedValues()?.ElementAtOrDefault(np.Value - np.MinValue) is string shown ? " \"" + shown + "\"" : "") + " (" + np.MinValue + ".." + np.MaxValue + ")";

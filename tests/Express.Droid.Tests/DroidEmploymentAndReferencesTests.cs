@@ -51,6 +51,46 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AFieldLeftEmptyShowsItsError()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            {
+                OpenProfileRow(host, "Employment history");
+                host.TapWhenReady("employment_history_add");
+                Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField7")?.IsShown == true, 15000), host.App.Show());
+                host.App.Type("viewFormField7", "");
+                Assert.DoesNotContain("backgound_form_field_error", host.App.Show());
+                // leaving the field (the next one takes the focus) validates it: its border turns to the error one
+                host.App.Type("viewFormField3", "Springfield");
+                Assert.Contains("form_edit_field_edit_text EditText \"\" [backgound_form_field_error]", host.App.Show());
+                Assert.DoesNotContain("\"Springfield\" [backgound_form_field_error]", host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void APastJobsDatesArePickedByMonthAndYearAndTheJobDeleted()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s).Profile["api/profile/workhistories"] = new JArray(
+                new JObject { ["Id"] = 1, ["CompanyName"] = "Acme", ["EndingJobTitle"] = "Clerk", ["Duties"] = "Filing", ["FromDate"] = "01/2019", ["ToDate"] = "02/2020" })))
+            {
+                OpenProfileRow(host, "Employment history");
+                host.TapText("Acme");
+                Assert.True(host.App.WaitFor(() => (host.App.Find("viewFormField6") as FormFieldView)?.EditText.Text == "01/2019", 15000), host.App.Show());
+                host.TapWhenReady("startingJobDateIcon");
+                Assert.True(host.App.WaitFor(() => host.App.Find("month_year_picker")?.IsShown == true), host.App.Show());
+                host.App.Select("year_picker", 2018 - 1900);
+                host.App.Select("month_picker", 4);
+                host.TapWhenReady("month_year_picker_done");
+                Assert.Equal("05/2018", host.App.Find<FormFieldView>("viewFormField6").EditText.Text);
+                Assert.False(host.App.Find("month_year_picker").IsShown, host.App.Show());
+
+                host.TapWhenReady("delete_past_job");
+                var jobs = host.Server.Store.Accounts[Seeds.User].Profile;
+                Assert.True(host.App.WaitFor(() => !((JArray)jobs["api/profile/workhistories"]).Any(), 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
         public void AnAddedReferenceIsSaved()
         {
             using (var host = new DroidTestHost(s => Seeds.Account(s)))
