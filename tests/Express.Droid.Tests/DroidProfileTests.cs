@@ -59,9 +59,6 @@ namespace Express.Tests
                 host.SignInToTabs();
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
                 Assert.True(host.App.WaitFor(() => host.App.Find("next_shift_job")?.IsShown == true, 30000), host.App.Show());
-                // a live read of the active assignments replaces only their cached rows, not the past ones
-                var activeRead = MvvmCross.Mvx.IoCProvider.Resolve<Express.Services.Data.IMyJobsService>().GetMyJobs(Express.MobileApi.Dto.Parameters.MyJobs.Enums.MyJobType.Active, Express.Services.Data.Impl.Rest.CachedRequestMode.Live);
-                Assert.True(host.App.WaitFor(() => activeRead.IsCompleted, 15000), host.App.Show());
                 // back from a resource page the profile reloads its sections from the device's cache: the next shift stays
                 host.TapText("Time entry instructions");
                 Assert.True(host.App.WaitFor(() => host.App.Find("instruction_title")?.IsShown == true, 15000), host.App.Show());

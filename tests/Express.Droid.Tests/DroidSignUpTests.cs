@@ -62,7 +62,11 @@ namespace Express.Tests
                 host.TapWhenReady("eula_agree");
                 // the set-up page is back in front, its box ticked by the answer
                 Assert.True(host.App.WaitFor(() => (host.App.Find("setup_account_eula") as Android.Widget.CheckBox)?.Checked == true), host.App.Show());
+                // its fields take the passwords: with the answer's tick, Create account can run
+                Assert.False(host.App.Find("bSave").Enabled, host.App.Show());
                 host.App.Type("setup_account_password", "Secret123!");
+                host.App.Type("inputConfirmUsername", "Secret123!");
+                Assert.True(host.App.Find("bSave").Enabled, host.App.Show());
             }
         }
     }

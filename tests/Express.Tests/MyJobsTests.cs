@@ -1,5 +1,7 @@
 using System;
 using Express.DtoModels;
+using Express.MobileApi.Dto.Parameters.MyJobs.Enums;
+using Express.Services.Data.Impl.Rest;
 using Express.ViewModels.MyJobs;
 using Plugin.Calendars;
 using Plugin.Calendars.Abstractions;
@@ -9,6 +11,19 @@ namespace Express.Tests
 {
     public class MyJobsTests
     {
+        [Fact]
+        public void ALiveReadOfTheActiveAssignmentsKeepsTheCachedPastOnes()
+        {
+            using (var host = new DroidTestHost(s => { var a = Seeds.WithTimeCard(s); var past = (Newtonsoft.Json.Linq.JObject)a.MyJobs[0].DeepClone(); past["Key"] = "P1-0"; past["Type"] = 2; a.MyJobs.Add(past); }))
+            {
+                var jobs = host.SignIn().MyJobsService;
+                Assert.Single(host.Run(jobs.GetMyJobs(MyJobType.Past, CachedRequestMode.Live)).Value);
+                Assert.Single(host.Run(jobs.GetMyJobs(MyJobType.Active, CachedRequestMode.Live)).Value);
+                // the active rows replaced in the device's cache, the past one is still there
+                Assert.Equal("P1-0", Assert.Single(host.Run(jobs.GetMyJobs(MyJobType.Past, CachedRequestMode.Cached)).Value).Key);
+            }
+        }
+
         [Fact]
         public void AShiftIsAddedToTheChosenDeviceCalendar()
         {
