@@ -98,14 +98,29 @@ namespace Express.Tests
                 OpenProfileRow(host, "References");
                 host.TapWhenReady("references_add");
                 Assert.True(host.App.WaitFor(() => host.App.Find("nameHolder")?.IsShown == true, 15000), host.App.Show());
-                host.App.Find("nameHolder").FindViewById<EditText>(Express.Droid.Resource.Id.editText).Text = "John Smith";
-                host.App.Find("departmentHolder").FindViewById<EditText>(Express.Droid.Resource.Id.editText).Text = "4055550123";
+                host.App.Find<FormFieldView>("nameHolder").EditText.Text = "John Smith";
+                host.App.Find<FormFieldView>("departmentHolder").EditText.Text = "4055550123";
                 host.App.Pump();
                 host.TapWhenReady("save");
 
                 var account = host.Server.Store.Accounts[Seeds.User];
                 Assert.True(host.App.WaitFor(() => account.Profile.TryGetValue("api/profile/references", out var refs) && refs.Any(r => (string)r["Name"] == "John Smith"), 15000), host.App.Show());
                 Assert.True(host.App.WaitFor(() => host.App.Find("references_list")?.IsShown == true && host.App.Show().Contains("\"John Smith\""), 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void AReferenceIsDeleted()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s).Profile["api/profile/references"] = new JArray(
+                new JObject { ["Id"] = 1, ["Name"] = "John Smith", ["ReferenceType"] = new JObject { ["Id"] = 1, ["Name"] = "Professional" }, ["BusinessPhone"] = "4055550123" })))
+            {
+                OpenProfileRow(host, "References");
+                host.TapText("John Smith");
+                host.TapWhenReady("delete_reference");
+                var profile = host.Server.Store.Accounts[Seeds.User].Profile;
+                Assert.True(host.App.WaitFor(() => !((JArray)profile["api/profile/references"]).Any(), 15000), host.App.Show());
+                Assert.True(host.App.WaitFor(() => host.App.Find("references_empty")?.IsShown == true, 15000), host.App.Show());
             }
         }
 

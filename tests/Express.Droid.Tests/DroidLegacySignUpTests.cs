@@ -35,7 +35,10 @@ namespace Express.Tests
                 Type("syncIdHolder", "sam.roe");
                 Type("applicantIdHolder", "Secret123!");
                 Type("recruiterIdHolder", "Secret123!");
-                host.App.Check("setup_account_eula");
+                // the EULA link's "I agree" ticks the box
+                host.TapWhenReady("setup_account_show_eula");
+                host.TapWhenReady("eula_agree");
+                Assert.True(host.App.WaitFor(() => (host.App.Find("setup_account_eula") as Android.Widget.CheckBox)?.Checked == true), host.App.Show());
                 host.TapWhenReady("btnOk");
 
                 Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts.ContainsKey("sam.roe"), 15000), host.App.Show());

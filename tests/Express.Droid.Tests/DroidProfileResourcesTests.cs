@@ -44,7 +44,7 @@ namespace Express.Tests
                 host.TapText("How do I apply for a job?");
                 Assert.True(host.App.WaitFor(() => host.App.Find("faq_answer")?.IsShown == true), host.App.Show());
                 host.App.Tap("faqs_back");
-                Assert.Contains(Environment.NewLine, Open(host, "Contact us", "contact_hq_address"));
+                Assert.Equal("100 Main Street" + Environment.NewLine + "Springfield, OK 73100", Open(host, "Contact us", "contact_hq_address"));
                 host.App.Tap("contact_back");
                 Open(host, "Privacy policy", "eulaWebView");
                 Assert.True(host.App.WaitFor(() => host.App.Find<BindableWebView>("eulaWebView").Data != null), host.App.Show());

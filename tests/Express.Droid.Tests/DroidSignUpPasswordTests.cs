@@ -29,6 +29,10 @@ namespace Express.Tests
 
                 Assert.True(host.App.WaitFor(() => host.App.Find("setup_account_password")?.IsShown == true), host.App.Show());
                 host.App.Type("setup_account_password", "Secret123!");
+                // the password shows as dots until Show is tapped
+                Assert.Contains("setup_account_password EditText \"\u2022\u2022\u2022\u2022\u2022\u2022\u2022\u2022\u2022\u2022\"", host.App.Show());
+                host.App.Tap("setup_account_show_hide_password");
+                Assert.Contains("setup_account_password EditText \"Secret123!\"", host.App.Show());
                 ((Android.Widget.EditText)host.App.Find("inputConfirmUsername").FindViewById(host.App.IdOf("et_Input"))).Text = "Secret124!";
                 host.App.Check("setup_account_eula");
                 host.TapWhenReady("bSave");
