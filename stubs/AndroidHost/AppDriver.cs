@@ -337,6 +337,23 @@ namespace AndroidHost
             Pump();
         }
 
+        /// <summary>Pulls a swipe-refresh view down (its Refresh is raised).</summary>
+        public void Pull(string idName)
+        {
+            if (!(Usable(idName) is AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout srl)) throw new InvalidOperationException("'" + idName + "' is not a swipe-refresh view");
+            srl.PerformRefresh();
+            Pump();
+        }
+
+        /// <summary>A tap on a link of a shown WebView page: the first shown page whose HTML holds href="url" goes there.</summary>
+        public void Link(string url)
+        {
+            var page = AllViews(Current?.ContentRoot).OfType<Android.Webkit.WebView>().FirstOrDefault(w => w.IsShown && w.Data?.Contains("href=\"" + url + "\"") == true)
+                ?? throw new InvalidOperationException("no shown WebView page links to '" + url + "'");
+            page.Navigate(url);
+            Pump();
+        }
+
         /// <summary>Set by a WebView stand-in (or a test) to say what alert(text) does on the current page.</summary>
         public static Action<AppDriver, string> AlertHandler;
 
@@ -471,9 +488,11 @@ namespace AndroidHost
                     case "select": Need(parts, 3); Select(parts[1], int.Parse(parts[2])); break;
                     case "menu": Need(parts, 2); Menu(string.Join(" ", parts.Skip(1))); break;
                     case "alert": Alert(line.Trim().Substring(5).Trim()); break;
+                    case "link": Need(parts, 2); Link(parts[1]); break;
+                    case "pull": Need(parts, 2); Pull(parts[1]); break;
                     case "back": Back(); break;
                     case "wait": Wait(parts.Length > 1 ? int.Parse(parts[1]) : 1000); break;
-                    default: return "unknown command '" + parts[0] + "' (show, tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position|value>, menu <id|home>, alert <text>, back, wait <ms>, quit)\n";
+                    default: return "unknown command '" + parts[0] + "' (show, tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position|value>, menu <id|home>, alert <text>, link <url>, pull <id>, back, wait <ms>, quit)\n";
                 }
             }
             catch (InvalidOperationException e) when (ByHost(e)) { return e.Message + "\n"; }

@@ -680,7 +680,39 @@ namespace ExpressServer
         private Reply GetTimeCard(ExpressStore.Account a, Call c)
         {
             var key = c.Q("Key") ?? c.Q("AssignmentKey") ?? a.TimeCards.Keys.FirstOrDefault();
-            return key != null && a.TimeCards.TryGetValue(key, out var card) ? Ok(card) : NotFound;
+            if (key == null || !a.TimeCards.TryGetValue(key, out var card))
+                return NotFound;
+            // another week than the stored card's: the card saved for it, else that week's shifts of the assignment's schedule
+            // (an assignment with no shift in that week has only its stored card)
+            if (!DateTime.TryParse(c.Q("BeginningOfWeek"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var week)
+                || WeekOf(card) == week.Date)
+                return Ok(card);
+            var other = a.TimeCards.TryGetValue(key + "@" + week.ToString("yyyy-MM-dd"), out var saved) ? saved : ScheduledWeek(a, key, week.Date);
+            return Ok(other["Days"].Any() ? other : card);
+        }
+
+        /// <summary>The Monday of the week a time card is for (its first shift's, else its earliest possible day's).</summary>
+        private static DateTime WeekOf(JObject card)
+        {
+            var day = ((DateTime?)card["Days"]?.FirstOrDefault()?["ShiftStart"] ?? (DateTime?)card["EarliestPossible"] ?? DateTime.Today).Date;
+            return day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
+        }
+
+        /// <summary>A week's time card with nothing logged: the assignment's WeekSchedule shifts on that week's days, within the assignment.</summary>
+        private static JObject ScheduledWeek(ExpressStore.Account a, string key, DateTime monday)
+        {
+            var job = a.MyJobs.FirstOrDefault(j => (string)j["Key"] == key);
+            var days = new JArray();
+            foreach (var shift in (job?["WeekSchedule"] as JArray ?? new JArray()).OrderBy(d => ((int)d["Day"] + 6) % 7))
+            {
+                var start = (DateTime)shift["ShiftStart"];
+                var date = monday.AddDays(((int)start.DayOfWeek + 6) % 7);
+                if (date < ((DateTime?)job["AssignmentStart"])?.Date || date > ((DateTime?)job["AssignmentEnd"])?.Date)
+                    continue;
+                days.Add(new JObject { ["Status"] = 1, ["ShiftStart"] = date + start.TimeOfDay, ["ShiftEnd"] = date + start.TimeOfDay + ((DateTime)shift["ShiftEnd"] - start),
+                    ["Hours"] = 0, ["Minutes"] = 0, ["Events"] = new JArray() });
+            }
+            return new JObject { ["Key"] = key, ["CarryOverHours"] = 0, ["EarliestPossible"] = monday, ["LastPossible"] = null, ["Days"] = days };
         }
 
         private Reply SaveTimeCard(ExpressStore.Account a, Call c)
@@ -694,7 +726,8 @@ namespace ExpressServer
                 card["SubmittedAt"] = DateTime.Now;
             }
 
-            a.TimeCards[key] = card;
+            // a week other than the stored card's is kept beside it
+            a.TimeCards[a.TimeCards.TryGetValue(key, out var stored) && WeekOf(stored) != WeekOf(card) ? key + "@" + WeekOf(card).ToString("yyyy-MM-dd") : key] = card;
             return Ok(card);
         }
 
