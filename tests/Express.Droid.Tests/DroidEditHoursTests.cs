@@ -16,7 +16,9 @@ namespace Express.Tests
                 DroidMyJobsTests.OpenTheAssignmentsSchedule(host);
                 host.TapWhenReady("schedule_edit_hours");
                 Assert.True(host.App.WaitFor(() => host.App.Find("edit_hours_clock_time")?.IsShown == true, 15000), host.App.Show());
-                host.TapText("04:30 PM");
+                // the clock time is a labelled field whose touch opens the picker
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("EditText \"04:30 PM\"")), host.App.Show());
+                host.App.Tap("04:30 PM");
                 host.App.Type("edit_hours_picker", "17:15");
                 host.TapWhenReady("edit_hours_picker_done");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"05:15 PM\"")), host.App.Show());

@@ -30,7 +30,8 @@ namespace Android.Support.V4.View
         readonly System.Collections.Generic.List<IOnPageChangeListener> pageChangeListeners = new System.Collections.Generic.List<IOnPageChangeListener>();
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => pageChangeListeners.Add(listener);
         public int OffscreenPageLimit { get; set; } = 1;
-        public void SetCurrentItem(int item, bool smoothScroll) => CurrentItem = item;
+        // a Java method of its own: a subclass's CurrentItem override does not see it
+        public void SetCurrentItem(int item, bool smoothScroll) => SetItem(item);
         public interface IOnPageChangeListener : Android.Runtime.IJavaObject
         {
             void OnPageScrollStateChanged(int state);
@@ -54,18 +55,20 @@ namespace Android.Support.V4.View
         public virtual int CurrentItem
         {
             get => currentItem;
-            set
+            set => SetItem(value);
+        }
+
+        private void SetItem(int value)
+        {
+            if (adapter == null || value < 0 || value >= adapter.Count)
+                return;
+            var changed = value != currentItem;
+            currentItem = value;
+            ShowPage();
+            if (changed)
             {
-                if (adapter == null || value < 0 || value >= adapter.Count)
-                    return;
-                var changed = value != currentItem;
-                currentItem = value;
-                ShowPage();
-                if (changed)
-                {
-                    PageSelected?.Invoke(this, new PageSelectedEventArgs(value));
-                    foreach (var l in pageChangeListeners.ToArray()) l.OnPageSelected(value);
-                }
+                PageSelected?.Invoke(this, new PageSelectedEventArgs(value));
+                foreach (var l in pageChangeListeners.ToArray()) l.OnPageSelected(value);
             }
         }
 
