@@ -506,7 +506,7 @@ namespace AndroidHost
                     case "pull": Need(parts, 2); Pull(parts[1]); break;
                     case "back": Back(); break;
                     case "wait": Wait(parts.Length > 1 ? int.Parse(parts[1]) : 1000); break;
-                    default: return "unknown command '" + parts[0] + "' (show, tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position|value>, menu <id|home>, alert <text>, link <url>, pull <id>, back, wait <ms>, quit)\n";
+                    default: return "unknown command '" + parts[0] + "' (show [<id>], tap <id|text>[#n], type <id>[#n] <text|HH:mm>, check <id>, select <id> <position|value>, menu <id|home>, alert <text>, link <url>, pull <id>, back, wait <ms>, quit)\n";
                 }
             }
             catch (InvalidOperationException e) when (ByHost(e)) { return e.Message + "\n"; }
