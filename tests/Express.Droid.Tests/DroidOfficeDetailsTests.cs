@@ -4,19 +4,25 @@ namespace Express.Tests
 {
     public class DroidOfficeDetailsTests
     {
+        /// <summary>Searches, switches to the office search and opens the first office (a tap selects it, the next opens it).</summary>
+        internal static void OpenSpringfieldNorth(DroidTestHost host)
+        {
+            var list = DroidJobDetailsTests.SearchForklift(host);
+            // the job search has finished (refine is enabled again) before the mode changes
+            host.App.WaitFor(() => host.App.Find("refine_button").Enabled);
+            host.TapWhenReady("search_mode_image_view");
+            host.TapWhenReady("search_mode_offices_button");
+            Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Springfield North"), 15000), host.App.Show());
+            list.GetChildAt(0).PerformClick();
+            list.GetChildAt(0).PerformClick();
+        }
+
         [Fact]
         public void AnOfficeOfTheOfficeSearchOpensItsDetailsAndApplyingPastTheDailyLimitIsRefused()
         {
             using (var host = new DroidTestHost(s => { Seeds.ReadyToApply(s); Seeds.JobsAndOffices(s); s.MaxDailyOfficeApplications = 0; }))
             {
-                var list = DroidJobDetailsTests.SearchForklift(host);
-                // the job search has finished (refine is enabled again) before the mode changes
-                host.App.WaitFor(() => host.App.Find("refine_button").Enabled);
-                host.TapWhenReady("search_mode_image_view");
-                host.TapWhenReady("search_mode_offices_button");
-                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Springfield North"), 15000), host.App.Show());
-                list.GetChildAt(0).PerformClick();
-                list.GetChildAt(0).PerformClick();
+                OpenSpringfieldNorth(host);
                 Assert.True(host.App.WaitFor(() => host.App.Find("office_name")?.IsShown == true), host.App.Show());
                 Assert.Contains("office_name TextView \"Springfield North\"", host.App.Show());
 

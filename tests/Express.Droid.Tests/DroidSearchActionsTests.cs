@@ -97,13 +97,7 @@ namespace Express.Tests
         {
             using (var host = new DroidTestHost(s => { Seeds.Account(s); Seeds.JobsAndOffices(s); }))
             {
-                var list = DroidJobDetailsTests.SearchForklift(host);
-                host.App.WaitFor(() => host.App.Find("refine_button").Enabled);
-                host.TapWhenReady("search_mode_image_view");
-                host.TapWhenReady("search_mode_offices_button");
-                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Springfield North"), 15000), host.App.Show());
-                list.GetChildAt(0).PerformClick();
-                list.GetChildAt(0).PerformClick();
+                DroidOfficeDetailsTests.OpenSpringfieldNorth(host);
                 host.TapWhenReady("office_visit_site");
                 Assert.True(host.App.WaitFor(() => host.App.SentIntents.Any(i => i.Action == Intent.ActionView && i.Data?.Scheme?.StartsWith("http") == true)), host.App.Show());
                 host.TapWhenReady("office_email");
