@@ -174,6 +174,8 @@ namespace Express.Droid
                 "CurrentValueBind", mvxNumberPiacker => new CustomNumberPickerCurrentItemBinding(mvxNumberPiacker));
             registry.RegisterCustomBindingFactory<CustomNumberPickerView>(
                 "Items", mvxNumberPiacker => new CustomNumberPickerItemsBinding(mvxNumberPiacker));
+            registry.RegisterCustomBindingFactory<CustomNumberPickerView>(
+                "SelectionCommand", numberPicker => new CustomNumberPickerSelectionCommandBinding(numberPicker));
             registry.RegisterCustomBindingFactory<View>(
                 "Touch", view => new MvxViewTouchBinding(view));
         }
