@@ -274,7 +274,7 @@ namespace AndroidHost
         }
 
         /// <summary>Picks row <paramref name="position"/> of a list/spinner ("dialog" = the shown dialog's list), a tab, a
-        /// pager's page (a swipe), a slider's or number picker's value, or taps the n-th row of another container (a recycler view's row).</summary>
+        /// pager's page (a swipe), a slider's or number picker's value, a map's marker n (a tap on it), or taps the n-th row of another container (a recycler view's row).</summary>
         public void Select(string idName, int position)
         {
             if (idName == "dialog")
@@ -298,6 +298,7 @@ namespace AndroidHost
                     if (position < np.MinValue || position > np.MaxValue) throw new InvalidOperationException("'" + idName + "' takes " + np.MinValue + ".." + np.MaxValue + "; not " + position);
                     np.SpinTo(position);
                     break;
+                case Android.Gms.Maps.MapView map: Has(map.Map.Markers.Count); map.Map.ClickMarker(map.Map.Markers[position]); break;
                 case ViewGroup g: Has(g.ChildCount); TapView(g.GetChildAt(position)); break;
                 default: throw new InvalidOperationException("'" + idName + "' is a " + v.GetType().Name + ", not a list");
             }
@@ -421,7 +422,7 @@ namespace AndroidHost
             if (v == null || v.Visibility == ViewStates.Gone) return;
             var name = NameOf(v.Id);
             var text = Describe(v);
-            bool show = name != null || text != null || v is AdapterView || IsRecycler(v);
+            bool show = name != null || text != null || v is AdapterView || IsRecycler(v) || v is Android.Gms.Maps.MapView;
             if (show)
             {
                 sb.Append(new string(' ', depth * 2)).Append(name ?? "-").Append(' ').Append(v.GetType().Name);
@@ -447,6 +448,15 @@ namespace AndroidHost
                     sb.Append('\n');
                 }
                 foreach (var f in all.Skip(headers + rows)) Dump(sb, f, depth);
+                return;
+            }
+            if (v is Android.Gms.Maps.MapView map)
+            {
+                // a map's markers as rows: where each stands, its icon and its snippet
+                var markers = map.Map.Markers;
+                for (int i = 0; i < markers.Count; i++)
+                    sb.Append(new string(' ', depth * 2)).Append('[').Append(i).Append("] ").Append(FormattableString.Invariant($"{markers[i].Position.Latitude},{markers[i].Position.Longitude}"))
+                        .Append(" (").Append(markers[i].Icon?.Name).Append(')').Append(markers[i].Snippet == null ? "" : " \"" + markers[i].Snippet + "\"").Append('\n');
                 return;
             }
             if (IsRecycler(v))
