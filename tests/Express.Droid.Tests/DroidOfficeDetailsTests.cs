@@ -4,8 +4,8 @@ namespace Express.Tests
 {
     public class DroidOfficeDetailsTests
     {
-        /// <summary>Searches, switches to the office search and opens the first office (a tap selects it, the next opens it).</summary>
-        internal static void OpenSpringfieldNorth(DroidTestHost host)
+        /// <summary>Searches and switches to the office search; returns the results list once it shows the offices.</summary>
+        internal static MvvmCross.Droid.Support.V7.RecyclerView.MvxRecyclerView SearchOffices(DroidTestHost host)
         {
             var list = DroidJobDetailsTests.SearchForklift(host);
             // the job search has finished (refine is enabled again) before the mode changes
@@ -13,6 +13,13 @@ namespace Express.Tests
             host.TapWhenReady("search_mode_image_view");
             host.TapWhenReady("search_mode_offices_button");
             Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Springfield North"), 15000), host.App.Show());
+            return list;
+        }
+
+        /// <summary>Searches, switches to the office search and opens the first office (a tap selects it, the next opens it).</summary>
+        internal static void OpenSpringfieldNorth(DroidTestHost host)
+        {
+            var list = SearchOffices(host);
             list.GetChildAt(0).PerformClick();
             list.GetChildAt(0).PerformClick();
         }

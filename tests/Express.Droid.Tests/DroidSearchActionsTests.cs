@@ -9,7 +9,7 @@ using Xunit;
 namespace Express.Tests
 {
     /// <summary>Search: a picked suggestion, a checked result saved from the bottom actions bar, the watchlist's sort, the 18+ answer
-    /// of the application form and Build your profile after it, an office's site and mail.</summary>
+    /// of the application form and Build your profile after it, an office's site and mail, directions to an office picked on the map.</summary>
     public class DroidSearchActionsTests
     {
         [Fact]
@@ -102,6 +102,22 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => host.App.SentIntents.Any(i => i.Action == Intent.ActionView && i.Data?.Scheme?.StartsWith("http") == true)), host.App.Show());
                 host.TapWhenReady("office_email");
                 Assert.True(host.App.WaitFor(() => host.App.SentIntents.Any(i => i.Action == Intent.ActionSendto && i.Data?.ToString() == "mailto:office101%40staffing.example")), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void DirectionsGoToTheMapsAppForTheOfficeTappedOnTheMap()
+        {
+            using (var host = new DroidTestHost(s => { Seeds.Account(s); Seeds.JobsAndOffices(s); }))
+            {
+                DroidOfficeDetailsTests.SearchOffices(host);
+                Android.Gms.Maps.GoogleMap map = null;
+                Assert.True(host.App.WaitFor(() => (map = host.App.Find<Android.Gms.Maps.MapView>("MapView").Map).Markers.Count == 2), host.App.Show());
+                // Springfield South's marker
+                host.App.Select("MapView", map.Markers.ToList().FindIndex(m => m.Position.Latitude == 35.4));
+                host.App.Check("cell_office_checkbox");
+                host.TapWhenReady("bottom_actions_directions");
+                Assert.True(host.App.WaitFor(() => host.App.SentIntents.Any(i => i.Action == Intent.ActionView && i.Data?.ToString().StartsWith("https://maps.google.com/maps?daddr=35.4,-97.5(") == true)), host.App.Show());
             }
         }
     }
