@@ -158,6 +158,8 @@ namespace Express.Droid
             );
             registry.RegisterCustomBindingFactory<EditText>(
                 "PhoneFormattedText", editText => new PhoneFormattedTextTargetBinding(editText));
+            registry.RegisterCustomBindingFactory<TextView>(
+                "Validate", textView => new TextViewValidateBinding(textView));
             registry.RegisterCustomBindingFactory<FormFieldView>(
                 "HeaderText", formFieldView => new HeaderTextFormFieldBinding(formFieldView));
             registry.RegisterCustomBindingFactory<FormFieldView>(

@@ -50,6 +50,20 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void APasswordLeftEmptyShowsItsError()
+        {
+            using (var host = new DroidTestHost(Seeds.Lookups))
+            {
+                ToAccountSetUp(host);
+                host.App.Type("setup_account_password", "");
+                Assert.DoesNotContain("A password is required", host.App.Show());
+                // the password is validated when the next field takes the focus
+                host.App.Type("inputConfirmUsername", "Secret123!");
+                Assert.Contains("setup_account_password_error TextView \"A password is required", host.App.Show());
+            }
+        }
+
+        [Fact]
         public void TheEulaLinkOpensTheEula()
         {
             using (var host = new DroidTestHost(Seeds.Lookups))
