@@ -30,5 +30,28 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => (int?)info["StateCode"] == 36), host.App.Show());
             }
         }
+
+        [Fact]
+        public void AStateLeftUnpickedMarksItsLabel()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                var info = Seeds.Account(s).PersonalInformation;
+                info["AddressLine1"] = "1 Main Street"; info["PostalCode"] = "73100";
+            }))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                host.TapText("Personal information");
+                host.TapWhenReady("stateListHolder");
+                host.TapText("Done");
+                Assert.Contains("stateLabel TextView \"State\" color #333333", host.App.Execute("show stateLabel"));
+
+                // the picker is validated when the next field takes the focus: its label turns red
+                Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
+                host.App.Type("zipCodeHolder", "73100");
+                Assert.Contains("stateLabel TextView \"State\" color #dc143c", host.App.Execute("show stateLabel"));
+            }
+        }
     }
 }
