@@ -181,7 +181,7 @@ namespace AndroidHost
         }
 
         // the views the user sees: in a (plain) FrameLayout, a child that fills it and shows something covers the ones before it;
-        // of those children, the one holding the screen (fragment) put up last is in front, else the last one
+        // of those children, the one holding the screen (fragment) put up last is in front, else the last one; of a pager's pages, the current one
         static IEnumerable<View> Seen(View v)
         {
             if (v == null) yield break;
@@ -191,7 +191,7 @@ namespace AndroidHost
             int front = g.GetType() != typeof(FrameLayout) ? -1 : Enumerable.Range(0, children.Count)
                 .Where(i => children[i].LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent && children[i].LayoutParameters.Height == ViewGroup.LayoutParams.MatchParent && Shows(children[i]))
                 .OrderBy(i => WhenPutUp(children[i])).ThenBy(i => i).DefaultIfEmpty(-1).Last();
-            foreach (var c in children.Skip(Math.Max(front, 0))) foreach (var x in Seen(c)) yield return x;
+            foreach (var c in children.Skip(Math.Max(front, 0)).Where(c => !(g is Android.Support.V4.View.ViewPager p) || p.ShowsPage(c))) foreach (var x in Seen(c)) yield return x;
         }
 
         static long WhenPutUp(View v) => Math.Max(ActivityThread.ShownOrder.TryGetValue(v, out var n) ? (long)n : 0,

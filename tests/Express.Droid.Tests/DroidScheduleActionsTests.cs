@@ -35,6 +35,8 @@ namespace Express.Tests
                 DroidMyJobsTests.OpenTheAssignmentsSchedule(host);
                 host.TapWhenReady("schedule_next_day");
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("schedule_date TextView \"" + DayLabel(Seeds.BeginningOfWeek.AddDays(7)) + "\""), 15000), host.App.Show());
+                // the pager's new adapter took the place of the old one: this week's page is gone
+                Assert.DoesNotContain(DayLabel(Seeds.BeginningOfWeek), host.App.Show());
             }
         }
 
@@ -52,14 +54,20 @@ namespace Express.Tests
         [Fact]
         public void PullingTheScheduleReloadsIt()
         {
-            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s)))
+            ExpressServer.ExpressStore.Account account = null;
+            using (var host = new DroidTestHost(s => account = Seeds.WithTimeCard(s)))
             {
                 DroidMyJobsTests.OpenTheAssignmentsSchedule(host);
-                Assert.True(host.App.WaitFor(() => host.App.Find("swipeRefreshLayout")?.IsShown == true, 15000), host.App.Show());
+                // the load's HUD covers the page until the week is read
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("schedule_hours TextView \"08\"") && host.App.Dialog == null, 15000), host.App.Show());
+                // the office records an hour more on Monday; the pull shows it in place of the old page
+                var monday = account.TimeCards[Seeds.JobKey]["Days"][0];
+                monday["Hours"] = 9;
+                monday["Events"][0]["EndTime"] = Seeds.BeginningOfWeek.AddHours(17).AddMinutes(30);
                 var pull = host.App.Find<SwipeRefreshLayout>("swipeRefreshLayout");
                 pull.PerformRefresh();
-                // the view model's reload runs and its flag ends the pull
-                Assert.True(host.App.WaitFor(() => !pull.Refreshing, 15000), host.App.Show());
+                Assert.True(host.App.WaitFor(() => !pull.Refreshing && host.App.Show().Contains("schedule_hours TextView \"09\""), 15000), host.App.Show());
+                Assert.DoesNotContain("schedule_hours TextView \"08\"", host.App.Show());
             }
         }
 

@@ -32,11 +32,11 @@ namespace Express.Tests
             Assert.True(host.App.WaitFor(() => PresentationSource.CurrentPresentedViewModel is T vm && !(bool)running.GetValue(vm), 15000), host.App.Show());
         }
 
-        /// <summary>Waits for a shown text on the screen, then taps it (or the row holding it).</summary>
+        /// <summary>Waits for a shown, enabled text on the screen, then taps it (or the row holding it).</summary>
         public static void TapText(this DroidTestHost host, string text)
         {
             TextView found = null;
-            Assert.True(host.App.WaitFor(() => (found = All(host.App.Dialog?.ContentRoot).Concat(All(host.App.Current.ContentRoot)).OfType<TextView>().FirstOrDefault(t => t.Text == text && t.IsShown)) != null, 30000), host.App.Show());
+            Assert.True(host.App.WaitFor(() => (found = All(host.App.Dialog?.ContentRoot).Concat(All(host.App.Current.ContentRoot)).OfType<TextView>().FirstOrDefault(t => t.Text == text && t.IsShown && t.Enabled)) != null, 30000), host.App.Show());
             for (View v = found; v != null && !v.PerformClick(); v = v.Parent as View) { }
             host.App.Pump();
         }

@@ -1,5 +1,7 @@
-// Stand-in for android.support.v4.view.ViewPager: shows one page of its adapter at a time (the current item's page is made
-// by the adapter, the previous one destroyed) and raises PageSelected when the current item changes.
+// Stand-in for android.support.v4.view.ViewPager: the current item's page is made by the adapter when shown and kept while
+// within OffscreenPageLimit of the current item, else destroyed through it; a replaced adapter's pages, and on
+// NotifyDataSetChanged those GetItemPosition calls PositionNone, are destroyed through it too; raises PageSelected when the
+// current item changes.
 using System;
 using Android.Content;
 using Android.Util;
@@ -13,7 +15,7 @@ namespace Android.Support.V4.View
 
         private PagerAdapter adapter;
         private int currentItem;
-        private Java.Lang.Object currentPage;
+        private readonly System.Collections.Generic.Dictionary<int, Java.Lang.Object> pages = new System.Collections.Generic.Dictionary<int, Java.Lang.Object>();
 
         public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -45,6 +47,7 @@ namespace Android.Support.V4.View
             set
             {
                 if (adapter != null) adapter.DataSetChanged -= OnDataSetChanged;
+                DestroyPages(p => true);
                 adapter = value;
                 if (adapter != null) adapter.DataSetChanged += OnDataSetChanged;
                 currentItem = 0;
@@ -74,17 +77,25 @@ namespace Android.Support.V4.View
 
         private void OnDataSetChanged(object sender, EventArgs e)
         {
+            DestroyPages(p => adapter.GetItemPosition(pages[p]) == PagerAdapter.PositionNone);
             if (currentItem >= adapter.Count) currentItem = Math.Max(0, adapter.Count - 1);
             ShowPage();
         }
 
         private void ShowPage()
         {
-            if (currentPage != null)
-                adapter?.DestroyItem(this, currentItem, currentPage);
-            currentPage = null;
-            if (adapter != null && adapter.Count > 0)
-                currentPage = adapter.InstantiateItem(this, currentItem);
+            DestroyPages(p => Math.Abs(p - currentItem) > OffscreenPageLimit);
+            if (adapter != null && adapter.Count > 0 && !pages.ContainsKey(currentItem))
+                pages[currentItem] = adapter.InstantiateItem(this, currentItem);
+        }
+
+        /// <summary>The host's: whether a child view is the current item's page, the one a user sees.</summary>
+        public bool ShowsPage(Android.Views.View child) => pages.TryGetValue(currentItem, out var page) && adapter.IsViewFromObject(child, page);
+
+        private void DestroyPages(Func<int, bool> which)
+        {
+            foreach (var p in new System.Collections.Generic.List<int>(pages.Keys))
+                if (which(p)) { adapter.DestroyItem(this, p, pages[p]); pages.Remove(p); }
         }
 
         public class PageSelectedEventArgs : EventArgs

@@ -8,8 +8,8 @@ namespace AndroidX.Fragment.App
 {
     public abstract class FragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
     {
-        readonly FragmentManager fragmentManager;
-        readonly Dictionary<int, Fragment> made = new Dictionary<int, Fragment>();
+        internal readonly FragmentManager fragmentManager;
+        internal readonly Dictionary<int, Fragment> made = new Dictionary<int, Fragment>();
 
         protected FragmentPagerAdapter(FragmentManager fm) { fragmentManager = fm; }
         protected FragmentPagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }

@@ -9,5 +9,11 @@ namespace AndroidX.Fragment.App
     {
         protected FragmentStatePagerAdapter(FragmentManager fm) : base(fm) { }
         protected FragmentStatePagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public override void DestroyItem(Android.Views.ViewGroup container, int position, Java.Lang.Object @object)
+        {
+            made.Remove(position);
+            if (@object is Fragment f) fragmentManager?.BeginTransaction().Remove(f).CommitNowAllowingStateLoss();
+        }
     }
 }

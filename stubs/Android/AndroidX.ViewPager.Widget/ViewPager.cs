@@ -11,6 +11,5 @@ namespace AndroidX.ViewPager.Widget
 
         public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public int OffscreenPageLimit { get; set; } = 1;
     }
 }
