@@ -36,6 +36,8 @@ namespace Express.Tests
                 host.TapWhenReady("bottom_actions_action");
                 var account = host.Server.Store.Accounts[Seeds.User];
                 Assert.True(host.App.WaitFor(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 1) != 0, 15000), host.App.Show());
+                // the saved row is unchecked and the bar goes
+                Assert.True(host.App.WaitFor(() => host.App.Find("bottom_actions_container")?.IsShown == false, 15000), host.App.Show());
             }
         }
 

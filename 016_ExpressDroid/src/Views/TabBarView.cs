@@ -11,6 +11,7 @@ using Android.Views.InputMethods;
 using AndroidX.Fragment.App;
 using Express.Droid.Presenters;
 using Express.Droid.Views.Profile;
+using Express.Messages;
 using Express.Resources;
 using Express.ViewModels;
 using Express.ViewModels.MyJobs;
@@ -18,6 +19,7 @@ using Google.Android.Material.Tabs;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Platforms.Android.Presenters;
+using MvvmCross.Plugin.Messenger;
 
 namespace Express.Droid.Views
 {
@@ -40,6 +42,7 @@ namespace Express.Droid.Views
         private TabLayout _tabLayout;
         private View _bottomActionsContainer;
         private BottomActionsView _bottomActionsView;
+        private MvxSubscriptionToken _bottomActionsToken;
         private int _shownTab = -1;
 
         protected override int ModalFragmentContainerId => Resource.Id.tab_bar_modal_container;
@@ -82,8 +85,8 @@ namespace Express.Droid.Views
             SupportFragmentManager.BeginTransaction()
                 .Add(Resource.Id.bottom_actions_container, _bottomActionsView, _bottomActionsView.UniqueImmutableCacheTag)
                 .CommitNow();
-            UpdateBottomActionsVisibility();
-            ViewModel.BottomActionsViewModel.PropertyChanged += BottomActionsViewModelOnPropertyChanged;
+            _bottomActionsContainer.Visibility = ViewStates.Gone;
+            _bottomActionsToken = Mvx.IoCProvider.Resolve<IMvxMessenger>().SubscribeOnMainThread<ListingsChangeMessage>(ListingsChangeMessageHandler);
 
             _tabLayout = FindViewById<TabLayout>(Resource.Id.tab_bar_tabs);
             var titles = new[] { General.Search, General.Watchlist, General.MyJobs, General.Messages, General.Profile };
@@ -104,7 +107,7 @@ namespace Express.Droid.Views
         protected override void OnDestroy()
         {
             ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
-            ViewModel.BottomActionsViewModel.PropertyChanged -= BottomActionsViewModelOnPropertyChanged;
+            _bottomActionsToken?.Dispose();
             if (Mvx.IoCProvider.Resolve<IMvxAndroidViewPresenter>() is MvxTabsViewPresenter presenter && presenter.TabBarView == this)
             {
                 presenter.TabBarView = null;
@@ -130,20 +133,16 @@ namespace Express.Droid.Views
             }
         }
 
-        private void BottomActionsViewModelOnPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == nameof(BottomActionsViewModel.NumberOfSelectedItems))
-            {
-                RunOnUiThread(UpdateBottomActionsVisibility);
-            }
-        }
-
         /// <summary>
-        /// The bottom actions bar is shown while items are selected in a list.
+        /// The bottom actions bar shows and hides as the search and watchlist tables publish: shown when a result is
+        /// checked, hidden when none is left checked or the selection was acted on (saved, shared, applied, cancelled).
         /// </summary>
-        private void UpdateBottomActionsVisibility()
+        private void ListingsChangeMessageHandler(ListingsChangeMessage message)
         {
-            _bottomActionsContainer.Visibility = ViewModel.BottomActionsViewModel.NumberOfSelectedItems > 0 ? ViewStates.Visible : ViewStates.Gone;
+            if (message.NextAction == ListingsChangeMessage.ListingsAction.ShowBottomView || message.NextAction == ListingsChangeMessage.ListingsAction.HideBottomView)
+            {
+                _bottomActionsContainer.Visibility = message.NextAction == ListingsChangeMessage.ListingsAction.ShowBottomView ? ViewStates.Visible : ViewStates.Gone;
+            }
         }
 
         private void UpdateMessagesBadge()
