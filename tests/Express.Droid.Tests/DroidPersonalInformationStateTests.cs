@@ -7,18 +7,27 @@ namespace Express.Tests
     /// <summary>Profile → personal information of a profile without a state: save waits for a state picked from the list.</summary>
     public class DroidPersonalInformationStateTests
     {
+        /// <summary>A profile with an address but no state.</summary>
+        static void AddressWithoutState(ExpressServer.ExpressStore s)
+        {
+            var info = Seeds.Account(s).PersonalInformation;
+            info["AddressLine1"] = "1 Main Street"; info["PostalCode"] = "73100";
+        }
+
+        /// <summary>Signs in and opens Profile → Personal information.</summary>
+        internal static void OpenPersonalInformation(DroidTestHost host)
+        {
+            host.SignInToTabs();
+            host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+            host.TapText("Personal information");
+        }
+
         [Fact]
         public void AStatePickedFromTheListIsSaved()
         {
-            using (var host = new DroidTestHost(s =>
+            using (var host = new DroidTestHost(AddressWithoutState))
             {
-                var info = Seeds.Account(s).PersonalInformation;
-                info["AddressLine1"] = "1 Main Street"; info["PostalCode"] = "73100";
-            }))
-            {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("Personal information");
+                OpenPersonalInformation(host);
                 Assert.True(host.App.WaitFor(() => (host.App.Find("firstNameHolder") as FormFieldView)?.EditText.Text == "Jane"), host.App.Show());
                 Assert.False(host.App.Find("save").Enabled);
 
@@ -34,15 +43,9 @@ namespace Express.Tests
         [Fact]
         public void AStateLeftUnpickedMarksItsLabel()
         {
-            using (var host = new DroidTestHost(s =>
+            using (var host = new DroidTestHost(AddressWithoutState))
             {
-                var info = Seeds.Account(s).PersonalInformation;
-                info["AddressLine1"] = "1 Main Street"; info["PostalCode"] = "73100";
-            }))
-            {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("Personal information");
+                OpenPersonalInformation(host);
                 host.TapWhenReady("stateListHolder");
                 host.TapText("Done");
                 Assert.Contains("stateLabel TextView \"State\" color #333333", host.App.Execute("show stateLabel"));

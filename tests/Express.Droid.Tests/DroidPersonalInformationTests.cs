@@ -1,5 +1,4 @@
 using Express.Droid.CustomControls;
-using Google.Android.Material.Tabs;
 using Xunit;
 
 namespace Express.Tests
@@ -16,9 +15,7 @@ namespace Express.Tests
                 info["AddressLine1"] = "1 Main Street"; info["StateCode"] = 36; info["StateName"] = "Oklahoma"; info["PostalCode"] = "73100";
             }))
             {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("Personal information");
+                DroidPersonalInformationStateTests.OpenPersonalInformation(host);
                 Assert.True(host.App.WaitFor(() => (host.App.Find("firstNameHolder") as FormFieldView)?.EditText.Text == "Jane"), host.App.Show());
                 host.App.Find<FormFieldView>("firstNameHolder").EditText.Text = "Janet";
                 host.App.Pump();
