@@ -1,5 +1,6 @@
 // Stand-in for the device and its user: starts an Android app of this repo on the Mono.Android stand-in and drives
-// its screens (show/tap/type/check/select/menu/alert/back). Used by the start command and by the apps' tests.
+// its screens (show, show <id>, tap/type/check/select/menu/alert/link/pull/back/wait). Used by the start command and
+// by the apps' tests.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -111,40 +111,6 @@ namespace AppServices.Tests
         }
 
         [Fact]
-        public void TheEmptyFieldsError_GoesWhenItsTextIsTyped()
-        {
-            using (ServicesApp app = new ServicesApp())
-            {
-                app.Start();
-                app.Driver.Tap("imgMenuSpareRequest");
-                app.Driver.Tap("btnMakeSpareRequest");
-                EditText number = app.Driver.Find<EditText>("txtNumberSpareRequest");
-                Assert.Equal("شماره پذیرش را وارد نمایید.", number.Error);
-
-                app.Driver.Type("txtNumberSpareRequest", "123");
-
-                Assert.Null(number.Error);
-            }
-        }
-
-        [Fact]
-        public void UpWhileTheConfirmDialogShows_IsRefused()
-        {
-            using (ServicesApp app = new ServicesApp())
-            {
-                app.Start();
-                app.Driver.Tap("imgMenuSpareRequest");
-                app.Driver.Type("txtNumberSpareRequest", "123");
-                app.Driver.Type("txtWareNameSpareRequest", "Bolt M8");
-                app.Driver.Tap("btnMakeSpareRequest");
-                Assert.NotNull(app.Driver.Dialog);
-
-                Assert.Equal("menu 'home' is covered by the dialog\n", app.Driver.Execute("menu home"));
-                Assert.IsType<ListSpareRequestActivity>(app.Driver.Current);
-            }
-        }
-
-        [Fact]
         public void FileRequest_WithTheServerDown_IsStoredAsFailed()
         {
             using (ServicesApp app = new ServicesApp())

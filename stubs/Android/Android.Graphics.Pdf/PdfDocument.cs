@@ -10,7 +10,6 @@ namespace Android.Graphics.Pdf
     public class PdfDocument : Java.Lang.Object
     {
         protected readonly List<Page> finished = new List<Page>();
-        public IList<PageInfo> Pages => finished.ConvertAll(p => p.Info);
 
         public Page StartPage(PageInfo pageInfo) => new Page(pageInfo);
         public void FinishPage(Page page) => finished.Add(page);
@@ -94,8 +93,6 @@ namespace Android.Graphics.Pdf
                 float x1 = MapX(startX), y1 = height - MapY(startY), x2 = MapX(stopX), y2 = height - MapY(stopY);
                 Add(paint, cb => { cb.MoveTo(x1, y1); cb.LineTo(x2, y2); });
             }
-
-            public override void DrawRect(RectF rect, Paint paint) => DrawRect(rect.Left, rect.Top, rect.Right, rect.Bottom, paint);
 
             public override void DrawRect(float left, float top, float right, float bottom, Paint paint) => DrawRoundRect(new RectF(left, top, right, bottom), 0, 0, paint);
 

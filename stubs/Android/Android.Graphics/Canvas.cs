@@ -21,7 +21,7 @@ namespace Android.Graphics
         public virtual void DrawText(string text, float x, float y, Paint paint) { }
         public virtual void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
         public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
-        public virtual void DrawRect(RectF rect, Paint paint) { }
+        public void DrawRect(RectF rect, Paint paint) { }
         public void DrawRect(Rect r, Paint paint) { }
         public virtual void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
@@ -29,8 +29,8 @@ namespace Android.Graphics
         public float ScaleFactorY { get; private set; } = 1f;
         public void Scale(float sx, float sy) { ScaleFactorX *= sx; ScaleFactorY *= sy; }
         public virtual void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
-        public float TranslateX { get; private set; }
-        public float TranslateY { get; private set; }
+        float TranslateX { get; set; }
+        float TranslateY { get; set; }
         /// <summary>Where the point (x, y) drawn now lands on the canvas: scaled, then moved by the translation.</summary>
         protected float MapX(float x) => TranslateX + ScaleFactorX * x;
         protected float MapY(float y) => TranslateY + ScaleFactorY * y;

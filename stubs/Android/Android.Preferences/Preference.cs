@@ -32,16 +32,15 @@ namespace Android.Preferences
         {
             var handler = PreferenceChange;
             if (handler == null) return true;
-            var e = new PreferenceChangeEventArgs(true, this, newValue);
+            var e = new PreferenceChangeEventArgs(true, newValue);
             handler(this, e);
             return e.Handled;
         }
 
         public class PreferenceChangeEventArgs : System.EventArgs
         {
-            public PreferenceChangeEventArgs(bool handled, Preference preference, Java.Lang.Object newValue) { Handled = handled; Preference = preference; NewValue = newValue; }
+            public PreferenceChangeEventArgs(bool handled, Java.Lang.Object newValue) { Handled = handled; NewValue = newValue; }
             public bool Handled { get; set; }
-            public Preference Preference { get; }
             public Java.Lang.Object NewValue { get; }
         }
 

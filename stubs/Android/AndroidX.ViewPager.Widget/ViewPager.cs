@@ -1,4 +1,5 @@
-// Stand-in for androidx.viewpager.widget.ViewPager (same as the support-library one): shows the adapter's current page.
+// Stand-in for androidx.viewpager.widget.ViewPager: the support-library pager stand-in under the AndroidX name (pages
+// made, kept within OffscreenPageLimit and destroyed through the adapter as there).
 using System;
 using Android.Content;
 using Android.Util;
