@@ -749,47 +749,45 @@ namespace GalratroServer
 
         /// <summary>
         /// Shares (in percent) of the blood sugar readings before meal, after meal and other that are low, normal
-        /// or high, the blood pressure readings per grade, and the average steps, in the asked range.
+        /// or high, the blood pressure readings per grade, and the average steps, in the asked range (its end day
+        /// whole: the app sends that day's 00:00). Each reading is graded as the core grades the mean
+        /// (AppCore.checkBPSYS, checkBPDIA, checkBG): by the standards of the initial data, the grade of the first
+        /// line the value is below, else the last; with no standards, normal. A group with no readings is left out.
         /// </summary>
         private JToken analysis(JObject self, JObject p)
         {
             var hid = visibleHid(self, (string)p["hid"]);
-            DateTime start = date((string)p["start_date"]), end = date((string)p["end_date"]);
+            DateTime start = date((string)p["start_date"]), end = date((string)p["end_date"]).AddDays(1);
             Func<string, List<JObject>> inRange = kind => readings(hid, kind).Cast<JObject>()
-                .Where(r => date((string)r["date_time"]) >= start && date((string)r["date_time"]) <= end).ToList();
+                .Where(r => date((string)r["date_time"]) >= start && date((string)r["date_time"]) < end).ToList();
             var bgs = inRange("bg");
             var bps = inRange("bp");
             var steps = inRange("step");
-            Func<IEnumerable<JObject>, JObject> bg = values =>
+            Func<List<double>, string, string, string[], JObject> group = (v, standard, line, grades) =>
             {
-                var v = values.Select(r => num(r["bg"])).ToList();
-                return new JObject
+                if (v.Count == 0) return null;
+                var lines = (Data["initial"]?[standard] as JArray)?.Select(s => num(s[line])).ToList();
+                Func<double, string> grade = x =>
                 {
-                    ["avg"] = v.Count == 0 ? 0 : Math.Round(v.Average(), 1),
-                    ["low"] = share(v, x => x < 70),
-                    ["normal"] = share(v, x => x >= 70 && x < 140),
-                    ["high"] = share(v, x => x >= 140)
+                    if (lines == null) return "normal";
+                    var i = lines.TakeWhile(l => x >= l).Count();
+                    return i == lines.Count ? grades.Last() : grades[i];
                 };
+                var result = new JObject { ["avg"] = Math.Round(v.Average(), 1) };
+                foreach (var name in grades) result[name] = share(v, x => grade(x) == name);
+                return result;
             };
-            Func<string, double, double, double, JObject> bp = (field, mild, moderate, severe) =>
-            {
-                var v = bps.Select(r => num(r[field])).ToList();
-                return new JObject
-                {
-                    ["avg"] = v.Count == 0 ? 0 : Math.Round(v.Average(), 1),
-                    ["normal"] = share(v, x => x < mild),
-                    ["mild"] = share(v, x => x >= mild && x < moderate),
-                    ["moderate"] = share(v, x => x >= moderate && x < severe),
-                    ["severe"] = share(v, x => x >= severe)
-                };
-            };
+            string[] bgGrades = { "low", "normal", "high" }, bpGrades = { "normal", "mild", "moderate", "severe" };
+            Func<IEnumerable<JObject>, string, JObject> bg = (values, line) => group(values.Select(r => num(r["bg"])).ToList(), "bg_stdandard", line, bgGrades);
+            Func<string, JObject> bp = field => group(bps.Select(r => num(r[field])).ToList(), "bp_stdandard", field + "_base_line", bpGrades);
             return new JObject
             {
-                ["bg_ac"] = bg(bgs.Where(r => AcSlots.Contains((string)r["timeSlot"]))),
-                ["bg_pc"] = bg(bgs.Where(r => PcSlots.Contains((string)r["timeSlot"]))),
-                ["bg_other"] = bg(bgs.Where(r => !AcSlots.Contains((string)r["timeSlot"]) && !PcSlots.Contains((string)r["timeSlot"]))),
-                ["bp_sys"] = bp("sys", 140, 160, 180),
-                ["bp_dia"] = bp("dia", 90, 100, 110),
+                ["bg_ac"] = bg(bgs.Where(r => AcSlots.Contains((string)r["timeSlot"])), "ac_base_line"),
+                ["bg_pc"] = bg(bgs.Where(r => PcSlots.Contains((string)r["timeSlot"])), "pc_base_line"),
+                // the app grades the other readings' mean as before a meal ("PRN")
+                ["bg_other"] = bg(bgs.Where(r => !AcSlots.Contains((string)r["timeSlot"]) && !PcSlots.Contains((string)r["timeSlot"])), "ac_base_line"),
+                ["bp_sys"] = bp("sys"),
+                ["bp_dia"] = bp("dia"),
                 ["step_avg"] = steps.Count == 0 ? 0 : Math.Round(steps.Average(r => num(r["step"])), 0)
             };
         }

@@ -85,21 +85,23 @@ namespace Galratro.Tests
         [Fact]
         public void AReadingInAJournalRowHasItsConditionsColour()
         {
-            var core = Run.SignedIn();
-            var bp = new BloodPressure { sys = 150, dia = 95, date_time = DateTime.UtcNow.AddMinutes(-10) };
-            var diary = new HealthDiary { diary_id = Guid.NewGuid().ToString(), hid = core.CurrentUser.Hid, date_time = DateTime.UtcNow.AddMinutes(-5), emotion_id = "2",
-                reference_kind = MeasureValue.BLOOD_PRESSURE, reference_value = bp, activity = new DiaryActivity { type = "walk", time = 30 } };
-            Run.Call(h => core.updateDiary(diary, core.CurrentUser, h));
+            var core = Run.SignedIn(purpose: "3");
+            // graded by the test server's standards: 150/95 中度, 126/82 輕度
+            foreach (var (bp, minutes) in new[] { (new BloodPressure { sys = 150, dia = 95 }, 10), (new BloodPressure { sys = 126, dia = 82 }, 20) })
+            {
+                bp.date_time = DateTime.UtcNow.AddMinutes(-minutes);
+                var diary = new HealthDiary { diary_id = Guid.NewGuid().ToString(), hid = core.CurrentUser.Hid, date_time = bp.date_time.AddMinutes(5), emotion_id = "2",
+                    reference_kind = MeasureValue.BLOOD_PRESSURE, reference_value = bp, activity = new DiaryActivity { type = "walk", time = 30 } };
+                Run.Call(h => core.updateDiary(diary, core.CurrentUser, h));
+            }
             var d = DroidHost.Current;
-            DroidHost.LogInHome(d, core.CurrentUser.Account, "secret123");
-            DroidHost.OpenDiaryTab(d, "TabHost");
-            Assert.True(d.WaitFor(() => d.Find("tutorialBtnOk") != null, 20000), d.Show());
-            d.Tap("tutorialBtnOk");
-
-            Assert.True(d.WaitFor(() => d.Find("layoutMeasureValue") != null, 20000), d.Show());
-            var value = (TextView)d.Find<ViewGroup>("layoutMeasureValue").GetChildAt(1);
-            Assert.Equal("150/95 mmHg", value.Text);
-            Assert.Equal((int)Color.ParseColor(ApplicationCore.instance.color(bp)), value.CurrentTextColor);
+            // the diary tab of a member with weight at heart lists every diary
+            DroidHost.LogInTabs(d, core.CurrentUser.Account, "secret123");
+            DroidHost.OpenDiaryTab(d, "Tabs");
+            Assert.True(d.WaitFor(() => d.Find("layoutMeasureValue#1") != null, 20000), d.Show());
+            Func<int, TextView> value = n => (TextView)d.Find<ViewGroup>("layoutMeasureValue#" + n).GetChildAt(1);
+            Assert.Equal(("150/95 mmHg", (int)Color.ParseColor("#fe6622")), (value(0).Text, value(0).CurrentTextColor));
+            Assert.Equal(("126/82 mmHg", (int)Color.ParseColor("#f5b421")), (value(1).Text, value(1).CurrentTextColor));
         }
     }
 }

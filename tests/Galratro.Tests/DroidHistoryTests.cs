@@ -106,14 +106,15 @@ namespace Galratro.Tests
         }
 
         [Fact]
-        public void HealthAnalysisShowsTheMeansOfTheMonthsSystolicAndBeforeMealBloodSugar()
+        public void HealthAnalysisDrawsTheMonthsGradedSystolicWithItsLastDayAndAnEmptyAfterMealPage()
         {
             var m = Run.Member(purpose: "3");
             var hid = m.Hid;
-            seed(hid, "bp", DateTime.UtcNow.AddDays(-2), "\"sys\": \"150\", \"dia\": \"95\"");
+            // a systolic 150 of the period's last day (today) and a 130: by the standards 中度 and 輕度, their mean 140 中度
+            seed(hid, "bp", DateTime.UtcNow, "\"sys\": \"150\", \"dia\": \"95\"");
             seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
+            // blood sugar before meals only
             seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"95\", \"timeSlot\": \"AC_B\"");
-            seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"150\", \"timeSlot\": \"PC_L\"");
             var d = DroidHost.Start();
             DroidHost.LogInTabs(d, m.Account, "secret123");
 
@@ -123,9 +124,24 @@ namespace Galratro.Tests
             d.Tap("fdt_imgHealthAnalysis");
             Func<Android.Views.View, System.Collections.Generic.IEnumerable<Android.Views.View>> all = null;
             all = v => new[] { v }.Concat(v is Android.Views.ViewGroup g ? g.Children.SelectMany(all) : Enumerable.Empty<Android.Views.View>());
-            // the first page of each pager: the mean systolic, the mean blood sugar before meals
-            Func<bool, HealthAnalysisContentView> first = bp => d.Current is HealthAnalysisActivity ? all(d.Current.ContentRoot).OfType<BGHealthAnalysisViewPager>().Where(p => p is BPHealthAnalysisViewPager == bp).SelectMany(all).OfType<HealthAnalysisContentView>().FirstOrDefault() : null;
-            Assert.True(d.WaitFor(() => first(true)?.Mean == "140" && first(false)?.Mean == "95", 20000), d.Show());
+            // the shown pages of each pager (blood pressure first, its first page systolic)
+            Func<bool, HealthAnalysisContentView[]> pages = bp => d.Current is HealthAnalysisActivity ? all(d.Current.ContentRoot).OfType<BGHealthAnalysisViewPager>().Where(p => p is BPHealthAnalysisViewPager == bp).SelectMany(all).OfType<HealthAnalysisContentView>().ToArray() : new HealthAnalysisContentView[0];
+            // the answer is in once the blood sugar before meals has its mean
+            Assert.True(d.WaitFor(() => pages(false).FirstOrDefault()?.Mean == "95", 20000), d.Show());
+            // what a page draws: title, mean, description, then each grade's label and share
+            Func<HealthAnalysisContentView, System.Collections.Generic.List<(string Text, Android.Graphics.Color Color)>> drawn = page =>
+            {
+                var canvas = new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(360, 180, Android.Graphics.Bitmap.Config.Argb8888));
+                page.Draw(canvas);
+                return canvas.DrawnTexts;
+            };
+            var systolic = drawn(pages(true)[0]);
+            Assert.Equal(new[] { "血壓", "140", "收縮壓平均", "正常", "0%", "輕度", "50%", "中度", "50%", "重度", "0%" }, systolic.Select(t => t.Text));
+            Assert.Equal(Android.Graphics.Color.ParseColor("#FF601B"), systolic[1].Color);
+            // the blood sugar pager's next page: after meals
+            d.Tap("btnNext#1");
+            var afterMeal = drawn(pages(false).Last());
+            Assert.Equal(new[] { "血糖", "--", "餐後平均", "過低", "- -%", "正常", "- -%", "過高", "- -%" }, afterMeal.Select(t => t.Text));
         }
     }
 }

@@ -56,11 +56,11 @@ namespace Galratro.Tests
         }
 
         /// <summary>
-        /// The app started on a fresh device and its core (005's ApplicationCore) signed in as a new member.
+        /// The app started on a fresh device and its core (005's ApplicationCore) signed in as a new member (of that purpose).
         /// </summary>
-        public static AppCore SignedIn()
+        public static AppCore SignedIn(string purpose = "0")
         {
-            var m = Member();
+            var m = Member(purpose);
             DroidHost.Start();
             Call(h => ApplicationCore.instance.login(m.Account, "secret123", h));
             return ApplicationCore.instance;

@@ -31,7 +31,8 @@ namespace Galratro.Tests
                         { ""id"": ""FORA_NB_IOT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""NB-IoT"", ""type"": ""1"" },
                         { ""id"": ""eBPM200PT"", ""connect_code"": ""CLOUD_DEVICE"", ""name"": ""FORA"", ""desc"": ""eBPM200PT"", ""type"": ""1"" }
                     ],
-                    ""bp_stdandard"": [], ""bg_stdandard"": [],
+                    ""bp_stdandard"": [ { ""sys_base_line"": 120, ""dia_base_line"": 80 }, { ""sys_base_line"": 140, ""dia_base_line"": 90 }, { ""sys_base_line"": 160, ""dia_base_line"": 100 } ],
+                    ""bg_stdandard"": [ { ""ac_base_line"": 70, ""pc_base_line"": 70 }, { ""ac_base_line"": 100, ""pc_base_line"": 140 } ],
                     ""privacy_policy"": ""https://portal.example/privacy"", ""terms_of_service"": ""https://portal.example/terms"",
                     ""about_us"": ""https://portal.example/about"", ""system"": ""https://portal.example/news"",
                     ""version"": ""https://portal.example/version/"", ""misfit"": ""https://portal.example/misfit"", ""buy"": ""https://portal.example/buy""

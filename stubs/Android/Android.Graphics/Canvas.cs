@@ -18,7 +18,9 @@ namespace Android.Graphics
         public readonly System.Collections.Generic.List<(Bitmap Bitmap, float Left, float Top)> DrawnBitmaps = new System.Collections.Generic.List<(Bitmap, float, float)>();
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) => DrawnBitmaps.Add((bitmap, left, top));
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
-        public virtual void DrawText(string text, float x, float y, Paint paint) { }
+        /// <summary>The texts drawn, with their paint's colour, in order (a record of the calls; no pixels).</summary>
+        public readonly System.Collections.Generic.List<(string Text, Color Color)> DrawnTexts = new System.Collections.Generic.List<(string, Color)>();
+        public virtual void DrawText(string text, float x, float y, Paint paint) => DrawnTexts.Add((text, paint.Color));
         public virtual void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
         public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
         public virtual void DrawRect(RectF rect, Paint paint) { }
