@@ -70,8 +70,9 @@ namespace GalratroServer
                 body = reader.ReadToEnd();
             }
             var path = context.Request.Url.AbsolutePath;
-            // a picture the data holds (an article's img), as its bytes
-            var picture = path.StartsWith("/pictures/") ? Store.Picture(path.Substring("/pictures/".Length)) : null;
+            // a picture the data holds (an article's img) or a diary photo the app uploaded, as its bytes
+            var picture = path.StartsWith("/pictures/") ? Store.Picture(path.Substring("/pictures/".Length))
+                : path.StartsWith("/photos/") ? Store.Photo(path.Substring("/photos/".Length)) : null;
             if (picture != null)
             {
                 context.Response.ContentType = "image/png";

@@ -1,5 +1,6 @@
 // Stand-in for the data behind the galratro REST server: accounts, activation, profile, relations, readings per
-// type, diary, articles, device bindings, messages, settings, initial data, widgets and carrier SIM cards.
+// type, diary, articles, device bindings, messages, settings, initial data, widgets and carrier SIM cards; it computes
+// the weather of a position (the nearest stored station's) and serves the data's pictures and the uploaded diary photos.
 // Everything lives in one JSON document (Data) that tests and runs may seed; every answer is read from it.
 using System;
 using System.Collections.Generic;
@@ -690,6 +691,9 @@ namespace GalratroServer
                 item["diary_id"] = (_nextId++).ToString();
             }
             item["date_time"] = iso((string)item["date_time"]) ?? now();
+            // a photo named by its file name (the app uploads it with uploadHealthPhoto) is answered with the address it is served at
+            foreach (var url in item.SelectTokens("$..photos[*].url").OfType<JValue>().Where(u => ((string)u)?.Length > 0 && !((string)u).Contains("/")).ToList())
+                url.Value = BaseAddress + "/photos/" + (string)url;
             item["state"] = "default";
             item["isSync"] = "true";
             diaries.Add(item);
@@ -934,6 +938,16 @@ namespace GalratroServer
         {
             var data = (string)Data["pictures"]?[name];
             return data == null ? null : Convert.FromBase64String(data);
+        }
+
+        /// <summary>The photo uploaded (uploadHealthPhoto) under that file name, or null.</summary>
+        public byte[] Photo(string filename)
+        {
+            lock (_lock)
+            {
+                var data = (string)(Data["photos"] as JArray)?.LastOrDefault(f => (string)f["filename"] == filename)?["base64"];
+                return data == null ? null : Convert.FromBase64String(data);
+            }
         }
 
         private JObject withFavorite(JObject self, JToken article)

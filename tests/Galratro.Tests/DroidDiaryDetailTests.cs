@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Android.Support.V7.Widget;
 using Android.Widget;
@@ -42,6 +43,32 @@ namespace Galratro.Tests
             Assert.True(d.WaitFor(() => (d.Find("imgLike") as ImageView)?.ImageResourceName == "like_small_happy", 20000), d.Show());
             d.Tap("txtTotalLike");
             Assert.True(d.WaitFor(() => d.Current is DiaryLikeListActivity && d.Show().Contains("Tester") && d.Show().Contains("(like_small_happy)"), 20000), d.Show());
+        }
+
+        [Fact]
+        public void ADiarySavedWithACameraPhotoShowsThatPictureInItsDetailAfterARestart()
+        {
+            var m = Run.Member(purpose: "3");
+            var storage = Path.Combine(Path.GetTempPath(), "galratro-droid-tests", Guid.NewGuid().ToString("N"));
+            var d = DroidHost.Start(storage);
+            DroidHost.LogInTabs(d, m.Account, "secret123");
+            DroidHost.OpenDiaryTab(d, "Tabs");
+            Assert.True(d.WaitFor(() => d.Find("toolbar_button") != null, 20000), d.Show());
+            d.Tap("toolbar_button");
+            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("btnDietPhoto") != null), d.Show());
+            d.Tap("btnDietPhoto");
+            d.Select("dialog", 1);
+            d.Tap("btnSave");
+            // the save uploads the photo and then deletes the device's copy: the restarted app has only the server's
+            Assert.True(d.WaitFor(() => TestServer.Store.Get("photos")?.Any(f => (string)f["hid"] == m.Hid) == true, 20000), d.Show());
+
+            d = DroidHost.Start(storage);
+            Assert.True(d.WaitFor(() => ApplicationCore.instance.CurrentUser?.Hid == m.Hid, 20000), d.Show());
+            DroidHost.OpenDiaryTab(d, "Tabs");
+            Assert.True(d.WaitFor(() => (d.Find("lvDiary") as RecyclerView)?.ChildCount > 1, 20000), d.Show());
+            d.Select("lvDiary", 1);
+            // the camera's 640x480 picture at the detail's sample size, not the 1x1 placeholder
+            Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("firstImage") as ImageView)?.ImageBitmap?.Width == 320, 20000), d.Show());
         }
     }
 }

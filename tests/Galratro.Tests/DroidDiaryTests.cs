@@ -80,6 +80,13 @@ namespace Galratro.Tests
             d.Tap("tutorialBtnOk");
             Assert.True(ApplicationCore.instance.boolConfig(AppCore.TUTORIAL_DIARY));
             Assert.Equal(ApplicationCore.instance.lang("WHEN_DIARY_BOOK_EMPTY"), d.Find<TextView>("noDiaryMsg").Text);
+
+            // opened again, the journal loads its card again without the tutorial
+            d.Select("TabHost", 0);
+            Assert.True(d.WaitFor(() => d.Find("noDiaryMsg") == null, 20000), d.Show());
+            d.Select("TabHost", 2);
+            Assert.True(d.WaitFor(() => d.Find("noDiaryMsg") != null, 20000), d.Show());
+            Assert.Null(d.Find("tutorialBtnOk"));
         }
 
         [Fact]
