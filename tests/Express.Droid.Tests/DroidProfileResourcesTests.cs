@@ -83,6 +83,7 @@ namespace Express.Tests
                 host.App.Type("field_current_password", Seeds.Password);
                 host.App.Type("field_new_password", "New45");
                 host.App.Type("field_password_confirm", "New46");
+                Assert.Contains("form_edit_field_edit_text EditText \"" + new string('\u2022', 5) + "\"", host.App.Show());
                 host.TapWhenReady("change_password_button");
                 var footer = host.App.Find<FormFieldView>("field_password_confirm").ErrorFooterField;
                 Assert.True(host.App.WaitFor(() => footer.IsShown && footer.Text == "The new passwords do not match"), host.App.Show());

@@ -15,8 +15,8 @@ namespace Galratro.Tests
 
             var m = Run.Member();
             DroidHost.LogIn(d, m.Account, "wrong-password1");
-            Assert.True(d.WaitFor(() => d.Dialog != null));
-            Assert.Contains("wrong", d.Show());
+            Assert.True(d.WaitFor(() => d.Dialog != null && d.Show().Contains("wrong")), d.Show());
+            Assert.Contains("txtPassword EditText \"" + new string('\u2022', 15) + "\"", d.Show());
             Assert.IsType<LoginActivity>(d.Current);
         }
 

@@ -133,6 +133,7 @@ namespace Android.Views
                 if (A("text") != null) tv.Text = R("text");
                 if (A("hint") != null) tv.Hint = R("hint");
                 if (A("inputType") != null) tv.InputTypeName = A("inputType");
+                if (A("inputType") == "textPassword") tv.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
             }
             if (view is Android.Widget.CompoundButton cb && A("checked") == "true") cb.Checked = true;
             if (view is Android.Widget.LinearLayout ll && A("orientation") == "vertical") ll.Orientation = Android.Widget.Orientation.Vertical;
