@@ -38,6 +38,35 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AnAddedUndergraduateEducationShowsItsMajor()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                Seeds.Account(s);
+                s.Lookups["api/lookup/majorstudiessubjects"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 6, ["Name"] = "Nursing" }) };
+                s.Lookups["api/lookup/degrees"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 8, ["Name"] = "Bachelor" }) };
+            }))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                host.TapText("Education training");
+                host.TapText("Add undergraduate graduate school maximum");
+                Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField3") is FormFieldView), host.App.Show());
+                host.App.Find<FormFieldView>("viewFormField3").EditText.Text = "State University";
+                host.App.Type("edit_text", "09/2016");
+                host.TapWhenReady("viewFormDatePicker6");
+                host.TapText("Nursing");
+                host.TapWhenReady("training_list_back");
+                host.TapWhenReady("viewFormDatePicker2");
+                host.TapText("Bachelor");
+                host.TapWhenReady("training_list_back");
+                host.TapWhenReady("saveTrainingProgramButton");
+
+                Assert.True(host.App.WaitFor(() => (host.App.Find("education_subject") as Android.Widget.TextView)?.Text == "Nursing | Bachelor", 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
         public void ThePreferredAvailabilityIsSaved()
         {
             using (var host = new DroidTestHost(s => Seeds.Account(s)))
