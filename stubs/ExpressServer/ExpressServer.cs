@@ -1,5 +1,5 @@
 // Stand-in for the Express Mobile API server: a small HTTP server on 127.0.0.1 that answers the
-// endpoints the Express core calls, from the data kept in its ExpressStore.
+// endpoints the Express core calls, and the pictures its data holds, from the data kept in its ExpressStore.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -101,7 +101,7 @@ namespace ExpressServer
 
                 response.StatusCode = reply.Status;
                 response.ContentType = reply.ContentType;
-                var bytes = reply.Bytes ?? Encoding.UTF8.GetBytes(reply.Json?.ToString(Formatting.None) ?? string.Empty);
+                var bytes = reply.Bytes ?? Encoding.UTF8.GetBytes(WithPictureAddresses(reply.Json)?.ToString(Formatting.None) ?? string.Empty);
                 response.ContentLength64 = bytes.Length;
                 response.OutputStream.Write(bytes, 0, bytes.Length);
             }
@@ -115,6 +115,18 @@ namespace ExpressServer
             {
                 response.Close();
             }
+        }
+
+        /// <summary>A copy of the answer with the data's own pictures ("/pictures/<name>") at this server's address.</summary>
+        private JToken WithPictureAddresses(JToken json)
+        {
+            var copy = json?.DeepClone();
+            foreach (var value in (copy as JContainer)?.Descendants().OfType<JValue>().Where(v => (v.Value as string)?.StartsWith("/pictures/") == true).ToList() ?? new List<JValue>())
+            {
+                value.Value = BaseAddress + value.Value;
+            }
+
+            return copy;
         }
 
         private static Dictionary<string, string> ParseQuery(string query)
@@ -184,6 +196,13 @@ namespace ExpressServer
         private Reply Route(Call c)
         {
             var p = c.Path.ToLowerInvariant();
+
+            // a picture the data holds (an office's Images), as its bytes
+            if (p.StartsWith("pictures/"))
+            {
+                return Store.Pictures.TryGetValue(c.Path.Substring("pictures/".Length), out var picture)
+                    ? new Reply { Bytes = Convert.FromBase64String(picture), ContentType = "image/png" } : NotFound;
+            }
 
             // Calls that need no signed-in user.
             switch (p)

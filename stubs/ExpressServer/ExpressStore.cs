@@ -43,6 +43,8 @@ namespace ExpressServer
         public readonly List<JObject> Offices = new List<JObject>();
         /// <summary>Lookup lists by endpoint path, e.g. "api/lookup/countries".</summary>
         public readonly Dictionary<string, JToken> Lookups = new Dictionary<string, JToken>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Pictures by name (PNG as base64), served at "/pictures/<name>", the address an office's Images give.</summary>
+        public readonly Dictionary<string, string> Pictures = new Dictionary<string, string>();
         /// <summary>Places the geo endpoints find: name, place id and coordinates.</summary>
         public readonly List<JObject> Places = new List<JObject>();
 

@@ -1,3 +1,5 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Express.Tests
@@ -22,6 +24,35 @@ namespace Express.Tests
             var list = SearchOffices(host);
             list.GetChildAt(0).PerformClick();
             list.GetChildAt(0).PerformClick();
+        }
+
+        [Fact]
+        public void AnOfficesDetailsShowItsStreetAboveItsCityAndItsPictures()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                Seeds.ReadyToApply(s);
+                Seeds.JobsAndOffices(s);
+                // the office's pictures at the server's address: a blank PNG (8x6) each
+                s.Offices[0]["Images"] = new JObject { ["Background"] = "/pictures/background.png", ["Banner"] = "/pictures/banner.png", ["Profile"] = "/pictures/profile.png" };
+                foreach (var name in new[] { "background.png", "banner.png", "profile.png" })
+                    s.Pictures[name] = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAD0lEQVR42mP4jwMwDKQEAAjcj3H0N8gkAAAAAElFTkSuQmCC";
+            }))
+            {
+                var list = SearchOffices(host);
+                Android.Gms.Maps.GoogleMap map = null;
+                Assert.True(host.App.WaitFor(() => (map = host.App.Find<Android.Gms.Maps.MapView>("MapView").Map).Markers.Count == 2), host.App.Show());
+                // Springfield North's marker selects the office: the map header shows its banner; a tap on its row opens it
+                host.App.Select("MapView", map.Markers.ToList().FindIndex(m => m.Position.Latitude == 35.5));
+                Assert.True(host.App.WaitFor(() => host.App.Find<Android.Widget.ImageView>("section_office_background_image").ImageBitmap != null), host.App.Show() + host.Errors);
+                list.GetChildAt(0).PerformClick();
+                Assert.True(host.App.WaitFor(() => host.App.Execute("show officeDetailsPager").Contains("OfficeLocationOnlyImage ImageView (office_picturesprofile.png) picture 8x6"), 15000),
+                    host.App.Execute("show officeDetailsPager") + host.Errors);
+                var details = host.App.Execute("show officeDetailsPager");
+                Assert.Contains("OfficeMapOrLocationImage ImageView (office_picturesbackground.png) picture 8x6", details);
+                Assert.Contains("office_address_line1 TextView \"101 Main Street\" color #000000\noffice_address TextView \"Springfield, OK 73100\"", details);
+                Assert.DoesNotContain("NullReferenceException", host.Errors);
+            }
         }
 
         [Fact]

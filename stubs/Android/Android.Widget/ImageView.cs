@@ -26,7 +26,7 @@ namespace Android.Widget
 
         public void SetImageResource(int resId) { ImageResourceName = ResourceTable.GetName("Drawable", resId, Context?.GetType().Assembly) ?? ResourceTable.GetName("Mipmap", resId, Context?.GetType().Assembly); Drawable = null; ImageBitmap = null; }
         public virtual void SetImageBitmap(Android.Graphics.Bitmap bm) { ImageBitmap = bm; ImageResourceName = null; }
-        public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResourceName = d?.ResourceName; }
+        public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResourceName = d?.ResourceName; ImageBitmap = (d as Android.Graphics.Drawables.BitmapDrawable)?.Bitmap; }
         public void SetImageURI(Android.Net.Uri uri) { ImageResourceName = uri?.ToString(); }
         public void SetScaleType(ScaleType type) => CurrentScaleType = type;
 

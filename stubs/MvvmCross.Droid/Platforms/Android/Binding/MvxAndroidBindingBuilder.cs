@@ -27,6 +27,8 @@ namespace MvvmCross.Platforms.Android.Binding
                     return new MvxViewClickTargetBinding(view, true);
                 case "DrawableId" when target is ImageView imageView:
                     return new MvxImageViewDrawableIdTargetBinding(imageView);
+                case "Drawable" when target is ImageView imageView:
+                    return new MvxImageViewDrawableTargetBinding(imageView);
                 case "BackgroundColor" when target is View view:
                     return new MvxViewBackgroundColorTargetBinding(view);
             }

@@ -26,7 +26,7 @@ namespace Express.Services.Data.Impl.Queries
                 // Throws UriFormatException if AbsoluteUrl is not an absolute URI, and
                 // ArgumentNullException if it is null.
                 var uri = new Uri(Argument.AbsoluteUrl);
-                return uri.Scheme + "://" + uri.Host;
+                return uri.Scheme + "://" + uri.Authority;
 
             }
         }
