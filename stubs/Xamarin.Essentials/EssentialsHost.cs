@@ -1,5 +1,5 @@
 // Host side of the Xamarin.Essentials stand-in (no such type in Xamarin.Essentials): what the device would report.
-// Devices report nothing unless a test feeds them: no location, network as the machine has it, permission requests
+// Devices report nothing unless a test feeds them: network as the machine has it, permission requests
 // answered with PermissionAnswer; pages the app opens are recorded.
 using System;
 using System.Collections.Generic;
@@ -10,19 +10,15 @@ namespace Xamarin.Essentials
     {
         private static NetworkAccess? _networkOverride;
 
-        /// <summary>The device position Geolocation returns; null means no position could be found.</summary>
-        public static Location Location { get; set; }
-
         /// <summary>What the user answers when a permission is requested.</summary>
         public static PermissionStatus PermissionAnswer { get; set; } = PermissionStatus.Granted;
 
         /// <summary>Pages and apps the app asked to open (Browser.OpenAsync), in order.</summary>
         public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
-        /// <summary>Puts the device back as new: no location, permissions not asked, machine network, no preferences.</summary>
+        /// <summary>Puts the device back as new: permissions not asked, machine network, no preferences.</summary>
         public static void Reset()
         {
-            Location = null;
             PermissionAnswer = PermissionStatus.Granted;
             Permissions.BasePlatformPermission.ClearStatuses();
             lock (OpenedUris)

@@ -1,6 +1,5 @@
 // Stand-in for Xamarin.Essentials.Platform (Android): Init keeps the application/activity it is given; permission
-// results need no forwarding here (Permissions answers at once). The Android types are taken as object so that the
-// portable core that uses this stand-in needs no Android assembly.
+// results need no forwarding here (Permissions answers at once). The Android types are taken as object.
 namespace Xamarin.Essentials
 {
     public static class Platform

@@ -10,7 +10,7 @@ namespace Express.Tests
             using (var host = new DroidTestHost(s => { Seeds.ReadyToApply(s); Seeds.JobsAndOffices(s); }, Android.Net.Uri.Parse("https://jobs.staffing.example/job/2")))
             {
                 // the job's details measure the distance from the device
-                Xamarin.Essentials.EssentialsHost.Location = new Xamarin.Essentials.Location(35.5, -97.5);
+                host.SetDeviceLocation(35.5, -97.5);
                 Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>().Wait();
                 host.SignInToTabs();
                 Assert.True(host.App.WaitFor(() => host.App.Find("one_click_apply_button")?.IsShown == true, 15000), host.App.Show() + host.Errors);

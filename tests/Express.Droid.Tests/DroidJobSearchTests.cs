@@ -52,5 +52,29 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => list.ChildCount == 1 && !host.App.Show().Contains("Warehouse Associate"), 15000), host.App.Show());
             }
         }
+
+        [Fact]
+        public void UseCurrentLocationSearchesAtTheDevicesPosition()
+        {
+            using (var host = new DroidTestHost(store => { Seeds.Account(store); Seeds.JobsAndOffices(store); }))
+            {
+                host.SetDeviceLocation(35.5, -97.5);
+                host.WaitForActivity<TourGetStartedView>();
+                host.TapWhenReady("tvSkip");
+                host.WaitForActivity<TabBarView>();
+
+                host.TapWhenReady("search_keywords_edit_text");
+                Assert.True(host.App.WaitFor(() => host.App.Find("editText_location") != null), host.App.Show());
+                host.App.Type("editText_location", "Spr");
+                // the suggestions for "Spr" have come (its place) before location is enabled
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("Springfield, OK"), 15000), host.App.Show());
+                host.TapText("Enable location");
+                host.TapText("Use current location");
+                host.TapWhenReady("btn_done");
+
+                Assert.True(host.App.WaitFor(() => host.Server.Store.RequestLog.ToList().Any(l => l.StartsWith("POST api/jobs/search")
+                    && l.Contains("\"Coordinates\":{\"Latitude\":35.5,\"Longitude\":-97.5}")), 15000), string.Join("\n", host.Server.Store.RequestLog));
+            }
+        }
     }
 }

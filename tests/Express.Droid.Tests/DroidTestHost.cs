@@ -42,7 +42,17 @@ namespace Express.Tests
             Express.Presentation.PresentationSource.CurrentPresentedViewModel = null;
             Android.App.ActivityLifecycle.Callbacks.Clear();
             Xamarin.Essentials.EssentialsHost.Reset();
+            Android.Locations.LocationManager.EnabledProviders.Clear();
+            Android.Locations.LocationManager.LastKnownLocations.Clear();
             App = AppDriver.Start(typeof(Express.Droid.MainApplication).Assembly, _root, link);
+        }
+
+        /// <summary>Gives the device's GPS this last known position (as ANDROID_LOCATION does for a run).</summary>
+        public void SetDeviceLocation(double latitude, double longitude)
+        {
+            Android.Locations.LocationManager.EnabledProviders.Add(Android.Locations.LocationManager.GpsProvider);
+            Android.Locations.LocationManager.LastKnownLocations[Android.Locations.LocationManager.GpsProvider] =
+                new Android.Locations.Location(Android.Locations.LocationManager.GpsProvider) { Latitude = latitude, Longitude = longitude };
         }
 
         /// <summary>Waits (pumping the UI queue) until an activity of this type is on top.</summary>
