@@ -382,7 +382,10 @@ namespace GalratroServer
                             photo["isSync"] = "true";
                             photo["hid"] = hidOf(self);
                             list(Data, "photos").Add(photo);
-                            stored.Add(photo);
+                            // the echo names the stored photo; its picture stays on the server
+                            var echo = (JObject)photo.DeepClone();
+                            echo.Remove("base64");
+                            stored.Add(echo);
                         }
                         return stored;
                     }
