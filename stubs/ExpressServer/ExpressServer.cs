@@ -431,6 +431,8 @@ namespace ExpressServer
             }
 
             var isList = Lists.Contains(key);
+            // an education item's "…/{n}" is its level (ItemType), as the app's update and remove address it; the body keeps its Id
+            var by = key == "api/profile/educationhistoryitem" ? "ItemType" : "Id";
             a.Profile.TryGetValue(key, out var stored);
             if (isList && stored == null)
             {
@@ -441,7 +443,7 @@ namespace ExpressServer
             {
                 if (isList && isItem)
                 {
-                    return Ok(((JArray)stored).FirstOrDefault(i => i["Id"]?.ToString() == last));
+                    return Ok(((JArray)stored).FirstOrDefault(i => i[by]?.ToString() == last));
                 }
 
                 // an unset primary language is the one of the country chosen at sign-up (French for 70, as the app maps it back)
@@ -452,7 +454,7 @@ namespace ExpressServer
             {
                 if (isList)
                 {
-                    foreach (var item in ((JArray)stored).Where(i => i["Id"]?.ToString() == last).ToList()) item.Remove();
+                    foreach (var item in ((JArray)stored).Where(i => i[by]?.ToString() == last).ToList()) item.Remove();
                     return Ok(stored);
                 }
 
@@ -466,7 +468,7 @@ namespace ExpressServer
                 var items = (JArray)stored;
                 foreach (var one in body is JArray many ? many.OfType<JObject>().ToList() : new List<JObject> { (JObject)body })
                 {
-                    if (isItem) one["Id"] = int.Parse(last);
+                    if (isItem) one[by] = int.Parse(last);
                     if (one["Id"] == null || one["Id"].Type == JTokenType.Null || (int?)one["Id"] == 0)
                     {
                         one["Id"] = items.Count == 0 ? 1 : items.Max(i => (int?)i["Id"] ?? 0) + 1;

@@ -63,6 +63,13 @@ namespace Express.Tests
                 host.TapWhenReady("saveTrainingProgramButton");
 
                 Assert.True(host.App.WaitFor(() => (host.App.Find("education_subject") as Android.Widget.TextView)?.Text == "Nursing | Bachelor", 15000), host.App.Show());
+
+                // a tap on the saved row reopens it filled; a changed school is saved in its place
+                host.TapText("State University");
+                Assert.True(host.App.WaitFor(() => host.App.Find("training_delete")?.IsShown == true && host.App.Find<FormFieldView>("viewFormField3").EditText.Text == "State University", 15000), host.App.Show());
+                host.App.Find<FormFieldView>("viewFormField3").EditText.Text = "City College";
+                host.TapWhenReady("saveTrainingProgramButton");
+                Assert.True(host.App.WaitFor(() => (host.App.Find("education_institution") as Android.Widget.TextView)?.Text == "City College", 15000), host.App.Show());
             }
         }
 

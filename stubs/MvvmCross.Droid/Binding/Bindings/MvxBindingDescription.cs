@@ -13,6 +13,8 @@ namespace MvvmCross.Binding.Bindings
         public object ConverterParameter { get; set; }
         public object FallbackValue { get; set; }
         public object CommandParameter { get; set; }
+        /// <summary>A source path whose value the bound command runs with (Tibet "CommandParameter(Command, Path)").</summary>
+        public string CommandParameterPath { get; set; }
         public MvxBindingMode Mode { get; set; }
         /// <summary>A literal value bound instead of a source path (Swiss "Target 'text'").</summary>
         public object Literal { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in for the MvvmCross 6.x "Swiss" binding parser of the MvxBind attribute:
 //   "Target Source.Path, Converter=Name, ConverterParameter=x, FallbackValue=y, Mode=TwoWay; Target2 Path2"
-// A source may be a quoted literal ('text'), a number, true/false/null, or empty ("." = the data context itself).
+// A source may be a quoted literal ('text'), a number, true/false/null, or empty ("." = the data context itself);
+// of the Tibet form only "Target CommandParameter(Command.Path, Parameter.Path)" (the command run with the path's value).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +34,12 @@ namespace MvvmCross.Binding.Bindings
                 {
                     description.HasLiteral = true;
                     description.Literal = literal;
+                }
+                else if (source.StartsWith("CommandParameter(") && source.EndsWith(")"))
+                {
+                    var args = Split(source.Substring(17, source.Length - 18), ',');
+                    description.SourcePath = args[0].Trim();
+                    description.CommandParameterPath = args[1].Trim();
                 }
                 else
                     description.SourcePath = source;

@@ -1,6 +1,7 @@
 // Stand-in for MvvmCross.Binding.Bindings.MvxFullBinding (MvvmCross 6.x): joins a source path of the data context to a
 // view end. Source -> view on every change (OneWay/TwoWay; once for OneTime), converted by the converter; view -> source
-// on the view's changes (TwoWay/OneWayToSource), converted back. View updates run on the UI thread.
+// on the view's changes (TwoWay/OneWayToSource), converted back. View updates run on the UI thread. A bound command with
+// a command parameter (a literal, or a source path read when it runs) runs with it.
 using System;
 using System.Globalization;
 using System.Windows.Input;
@@ -77,9 +78,17 @@ namespace MvvmCross.Binding.Bindings
             if (value == MvxBindingConstant.DoNothing)
                 return;
             if (_description.CommandParameter != null && value is ICommand command)
-                value = new MvxWithParameterCommand(command, _description.CommandParameter);
+                value = new MvxWithParameterCommand(command, () => _description.CommandParameter);
+            else if (_description.CommandParameterPath != null && value is ICommand pathCommand)
+                value = new MvxWithParameterCommand(pathCommand, CommandParameterValue);
             var targetBinding = _targetBinding;
             Android.Runtime.ActivityThread.RunOnUi(() => targetBinding.SetValue(value));
+        }
+
+        private object CommandParameterValue()
+        {
+            using (var path = new MvxSourcePath(_dataContext, _description.CommandParameterPath))
+                return path.GetValue();
         }
 
         private void TargetOnValueChanged(object sender, MvxTargetChangedEventArgs e)
@@ -117,9 +126,9 @@ namespace MvvmCross.Binding.Bindings
         private sealed class MvxWithParameterCommand : ICommand
         {
             private readonly ICommand _inner;
-            private readonly object _parameter;
+            private readonly Func<object> _parameter;
 
-            public MvxWithParameterCommand(ICommand inner, object parameter)
+            public MvxWithParameterCommand(ICommand inner, Func<object> parameter)
             {
                 _inner = inner;
                 _parameter = parameter;
@@ -131,9 +140,9 @@ namespace MvvmCross.Binding.Bindings
                 remove => _inner.CanExecuteChanged -= value;
             }
 
-            public bool CanExecute(object parameter) => _inner.CanExecute(_parameter);
+            public bool CanExecute(object parameter) => _inner.CanExecute(_parameter());
 
-            public void Execute(object parameter) => _inner.Execute(_parameter);
+            public void Execute(object parameter) => _inner.Execute(_parameter());
         }
     }
 }
