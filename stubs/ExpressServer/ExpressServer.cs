@@ -431,7 +431,7 @@ namespace ExpressServer
             }
 
             var isList = Lists.Contains(key);
-            // an education item's "…/{n}" is its level (ItemType), as the app's update and remove address it; the body keeps its Id
+            // an education item's "…/{n}" is its level (ItemType), as the app's update and remove address it; the body names its Id
             var by = key == "api/profile/educationhistoryitem" ? "ItemType" : "Id";
             a.Profile.TryGetValue(key, out var stored);
             if (isList && stored == null)
@@ -454,7 +454,7 @@ namespace ExpressServer
             {
                 if (isList)
                 {
-                    foreach (var item in ((JArray)stored).Where(i => i[by]?.ToString() == last).ToList()) item.Remove();
+                    foreach (var item in ((JArray)stored).Where(i => i[by]?.ToString() == last && (by == "Id" || i["Id"]?.ToString() == c.Body?["Id"]?.ToString())).ToList()) item.Remove();
                     return Ok(stored);
                 }
 
