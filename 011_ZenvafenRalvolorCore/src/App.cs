@@ -25,9 +25,9 @@ namespace Zenvafen.Ralvolor.Core
             Mvx.RegisterSingleton<IStateMachine>(new StateMachine.StateMachine());
             Mvx.RegisterSingleton<IDataModel>(new BluetoothDataModelFactory().CreateDataModel());
             // The management service listens to the state machine from its constructor, so it is
-            // created now; the connection service starts scanning when first resolved.
+            // created first; the connection service then starts its first scan at start-up.
             Mvx.RegisterSingleton<IManagementService>(Mvx.IocConstruct<ManagementService>());
-            Mvx.LazyConstructAndRegisterSingleton<IConnectionService, ConnectionService>();
+            Mvx.RegisterSingleton<IConnectionService>(Mvx.IocConstruct<ConnectionService>());
 
             RegisterAppStart(new AppStart());
         }

@@ -87,6 +87,16 @@ namespace Ralvolor.Tests
             Assert.True(next.WaitFor(() => next.Show().Contains("ConnectionView")), next.Show());
         }
 
+        [Fact]
+        public void TheServiceScansFromStart_TheMeterIsFoundWhileTheTermsShow()
+        {
+            FeedDevice();
+            var d = Start();
+            var dataModel = Cirrious.CrossCore.Mvx.Resolve<Zenvafen.Ralvolor.Core.DataModel.IDataModel>();
+            Assert.True(d.WaitFor(() => dataModel.Fihms.Count > 0, 5000), d.Show());
+            Assert.Contains("TermOfUserView", d.Show());
+        }
+
         /// <summary>Agree, connect to the fed device, choose the sequence, the start hand and the duration (strip taps from the default 8 s), start.</summary>
         private static void OpenTest(AppDriver d, string hand, int seconds, string sequence = "sequenceAlternative")
         {
@@ -238,7 +248,8 @@ namespace Ralvolor.Tests
         {
             FeedDevice();
             var d = Start();
-            d.Tap("btnAgree");
+            // the meter is listed at once (the service scans from start): act after the screen's check, which closes any popup
+            TapThenAfterBluetoothCheck<Zenvafen.Ralvolor.Droid.Views.ConnectionView>(d, "btnAgree");
             Assert.True(d.WaitFor(() => d.Show().Contains("RALVOLOR 7"), 15000), d.Show());
             d.Tap("ralvolorItem");
             Assert.True(d.WaitFor(() => d.Show().Contains("\"Connected\""), 15000), d.Show());

@@ -192,11 +192,9 @@ namespace Zenvafen.Ralvolor.Core.Services
                 // Moves to discovering before the loop starts so a disconnect from there is a
                 // valid transition.
                 _stateMachine.StartScan();
-                // Swapped atomically: two scans started at once (service start and screen start)
-                // must not cancel a source the other has already disposed.
-                var previousSource = Interlocked.Exchange(ref _cancelationTokenSource, new CancellationTokenSource());
-                previousSource?.Cancel();
-                previousSource?.Dispose();
+                _cancelationTokenSource?.Cancel();
+                _cancelationTokenSource?.Dispose();
+                _cancelationTokenSource = new CancellationTokenSource();
                 // The token is read after the new source is set, so the loop uses the fresh token
                 // and not the cancelled one.
                 await Task.Run(() => RestartScanning(_cancelationTokenSource.Token));
