@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using iTextSharp.text.pdf;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -782,7 +783,7 @@ namespace ExpressServer
             var number = int.Parse(c.Q("CtlNum") ?? "0");
             var check = a.PayChecks.TryGetValue(year, out var checks) ? checks.FirstOrDefault(k => (int?)k["CheckCntlNo"] == number) : null;
             if (check == null) return NotFound;
-            return Pdf($"Pay statement {check["CheckNo"]} of {check["CheckDate"]}: total {check["Total"]}");
+            return Pdf($"Pay statement {check["CheckNo"]} of {check["CheckDate"]}: total {check["Total"]}", (string)check["PdfPassword"]);
         }
 
         private Reply W2Pdf(ExpressStore.Account a, Call c)
@@ -794,9 +795,9 @@ namespace ExpressServer
         }
 
         /// <summary>
-        /// A one-page PDF document that shows the given line of text.
+        /// A one-page PDF document that shows the given line of text, encrypted when the data gives it a password.
         /// </summary>
-        private static Reply Pdf(string text)
+        private static Reply Pdf(string text, string password = null)
         {
             var escaped = text.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
             var content = $"BT /F1 12 Tf 72 720 Td ({escaped}) Tj ET";
@@ -820,7 +821,16 @@ namespace ExpressServer
             sb.Append($"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n");
             foreach (var offset in offsets) sb.Append($"{offset:D10} 00000 n \n");
             sb.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
-            return new Reply { Bytes = Encoding.ASCII.GetBytes(sb.ToString()), ContentType = "application/pdf" };
+            var bytes = Encoding.ASCII.GetBytes(sb.ToString());
+            if (password != null)
+            {
+                var encrypted = new MemoryStream();
+                // one password opens and rewrites it: the app stamps a decrypted copy, which needs the owner's password
+                PdfEncryptor.Encrypt(new PdfReader(bytes), encrypted, Encoding.UTF8.GetBytes(password), Encoding.UTF8.GetBytes(password), PdfWriter.AllowPrinting, true);
+                bytes = encrypted.ToArray();
+            }
+
+            return new Reply { Bytes = bytes, ContentType = "application/pdf" };
         }
 
         private static double Distance(JObject from, JObject to, bool miles)
