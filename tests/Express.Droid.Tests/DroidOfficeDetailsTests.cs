@@ -33,8 +33,9 @@ namespace Express.Tests
             {
                 Seeds.ReadyToApply(s);
                 Seeds.JobsAndOffices(s);
-                // the office's pictures at the server's address: a blank PNG (8x6) each
-                s.Offices[0]["Images"] = new JObject { ["Background"] = "/pictures/background.png", ["Banner"] = "/pictures/banner.png", ["Profile"] = "/pictures/profile.png" };
+                // the offices' pictures at the server's address (the server always gives them): a blank PNG (8x6) each
+                foreach (var office in s.Offices)
+                    office["Images"] = new JObject { ["Background"] = "/pictures/background.png", ["Banner"] = "/pictures/banner.png", ["Profile"] = "/pictures/profile.png" };
                 foreach (var name in new[] { "background.png", "banner.png", "profile.png" })
                     s.Pictures[name] = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAD0lEQVR42mP4jwMwDKQEAAjcj3H0N8gkAAAAAElFTkSuQmCC";
             }))
