@@ -9,6 +9,18 @@ namespace Express.Tests
     /// <summary>Profile → education training and preferred availability: what the user enters is saved on the server.</summary>
     public class DroidEducationAndAvailabilityTests
     {
+        /// <summary>Signs in, opens Profile → Education training → the add button, and fills the school and its start.</summary>
+        private static void AddEducation(DroidTestHost host, string addButton, string school, string from)
+        {
+            host.SignInToTabs();
+            host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+            host.TapText("Education training");
+            host.TapText(addButton);
+            Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField3") is FormFieldView), host.App.Show());
+            host.App.Find<FormFieldView>("viewFormField3").EditText.Text = school;
+            host.App.Type("edit_text", from);
+        }
+
         [Fact]
         public void AnAddedTechnicalTrainingIsSaved()
         {
@@ -18,13 +30,7 @@ namespace Express.Tests
                 s.Lookups["api/lookup/skilltradelicenses"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 3, ["Name"] = "Welding" }) };
             }))
             {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("Education training");
-                host.TapText("Add technical training maximum");
-                Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField3") is FormFieldView), host.App.Show());
-                host.App.Find<FormFieldView>("viewFormField3").EditText.Text = "City Tech";
-                host.App.Type("edit_text", "05/2020");
+                AddEducation(host, "Add technical training maximum", "City Tech", "05/2020");
                 host.TapWhenReady("viewFormDatePicker6");
                 host.TapText("Welding");
                 host.TapWhenReady("training_list_back");
@@ -47,13 +53,7 @@ namespace Express.Tests
                 s.Lookups["api/lookup/degrees"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 8, ["Name"] = "Bachelor" }) };
             }))
             {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("Education training");
-                host.TapText("Add undergraduate graduate school maximum");
-                Assert.True(host.App.WaitFor(() => host.App.Find("viewFormField3") is FormFieldView), host.App.Show());
-                host.App.Find<FormFieldView>("viewFormField3").EditText.Text = "State University";
-                host.App.Type("edit_text", "09/2016");
+                AddEducation(host, "Add undergraduate graduate school maximum", "State University", "09/2016");
                 host.TapWhenReady("viewFormDatePicker6");
                 host.TapText("Nursing");
                 host.TapWhenReady("training_list_back");

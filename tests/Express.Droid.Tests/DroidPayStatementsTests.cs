@@ -10,19 +10,25 @@ namespace Express.Tests
     /// <summary>Profile → all pay statements → a year → a check: its PDF is fetched, shown and handed to a viewer.</summary>
     public class DroidPayStatementsTests
     {
+        /// <summary>Signs in with a 2025 check (with the given extra fields) and opens it from all previous pay statements.</summary>
+        private static DroidTestHost OpenStatement(JObject extra)
+        {
+            var check = new JObject { ["CheckCntlNo"] = 15, ["CheckNo"] = "100015", ["CheckDate"] = "12/05/2025", ["Id"] = "15", ["Name"] = "Jane Doe", ["Total"] = 612.40m, ["PayTotals"] = new JArray() };
+            check.Merge(extra);
+            var host = new DroidTestHost(s => Seeds.Account(s).PayChecks[2025] = new List<JObject> { check });
+            host.SignInToTabs();
+            host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+            host.TapText("All previous pay statements");
+            host.TapText("2025");
+            host.TapText("100015");
+            return host;
+        }
+
         [Fact]
         public void AStatementOfAYearOpensAsPdf()
         {
-            using (var host = new DroidTestHost(s => Seeds.Account(s).PayChecks[2025] = new List<JObject>
+            using (var host = OpenStatement(new JObject()))
             {
-                new JObject { ["CheckCntlNo"] = 15, ["CheckNo"] = "100015", ["CheckDate"] = "12/05/2025", ["Id"] = "15", ["Name"] = "Jane Doe", ["Total"] = 612.40m, ["PayTotals"] = new JArray() }
-            }))
-            {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("All previous pay statements");
-                host.TapText("2025");
-                host.TapText("100015");
                 Assert.True(host.App.WaitFor(() => host.App.Find("No")?.IsShown == true), host.App.Show());
                 host.App.Tap("No"); // documents download on Wi-Fi only: not this device's settings
                 Assert.True(host.App.WaitFor(() => host.App.Find("open")?.IsShown == true), host.App.Show());
@@ -36,16 +42,8 @@ namespace Express.Tests
         [Fact]
         public void AProtectedStatementAsksForItsPasswordUntilItIsRight()
         {
-            using (var host = new DroidTestHost(s => Seeds.Account(s).PayChecks[2025] = new List<JObject>
+            using (var host = OpenStatement(new JObject { ["PdfPassword"] = "s3cret" }))
             {
-                new JObject { ["CheckCntlNo"] = 15, ["CheckNo"] = "100015", ["CheckDate"] = "12/05/2025", ["Id"] = "15", ["Name"] = "Jane Doe", ["Total"] = 612.40m, ["PayTotals"] = new JArray(), ["PdfPassword"] = "s3cret" }
-            }))
-            {
-                host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
-                host.TapText("All previous pay statements");
-                host.TapText("2025");
-                host.TapText("100015");
                 Assert.True(host.App.WaitFor(() => host.App.Find("passwordInputText")?.IsShown == true), host.App.Show());
                 host.App.Type("passwordInputText", "wrong");
                 host.App.Tap("OK");
