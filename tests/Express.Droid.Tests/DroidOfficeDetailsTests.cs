@@ -1,5 +1,4 @@
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Express.Tests
@@ -29,16 +28,7 @@ namespace Express.Tests
         [Fact]
         public void AnOfficesDetailsShowItsStreetAboveItsCityAndItsPictures()
         {
-            using (var host = new DroidTestHost(s =>
-            {
-                Seeds.ReadyToApply(s);
-                Seeds.JobsAndOffices(s);
-                // the offices' pictures at the server's address (the server always gives them): a blank PNG (8x6) each
-                foreach (var office in s.Offices)
-                    office["Images"] = new JObject { ["Background"] = "/pictures/background.png", ["Banner"] = "/pictures/banner.png", ["Profile"] = "/pictures/profile.png" };
-                foreach (var name in new[] { "background.png", "banner.png", "profile.png" })
-                    s.Pictures[name] = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAD0lEQVR42mP4jwMwDKQEAAjcj3H0N8gkAAAAAElFTkSuQmCC";
-            }))
+            using (var host = new DroidTestHost(s => { Seeds.ReadyToApply(s); Seeds.JobsAndOffices(s); }))
             {
                 var list = SearchOffices(host);
                 Android.Gms.Maps.GoogleMap map = null;

@@ -96,6 +96,11 @@ namespace Express.Tests
             var south = Office(102, "Springfield South", 35.40, -97.50);
             store.Offices.Add(north);
             store.Offices.Add(south);
+            // the offices' pictures at the server's address, as the server always gives them: a blank PNG (8x6) each
+            foreach (var name in new[] { "background", "banner", "profile" })
+                store.Pictures[name + ".png"] = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAD0lEQVR42mP4jwMwDKQEAAjcj3H0N8gkAAAAAElFTkSuQmCC";
+            foreach (var office in store.Offices)
+                office["Images"] = new JObject { ["Background"] = "/pictures/background.png", ["Banner"] = "/pictures/banner.png", ["Profile"] = "/pictures/profile.png" };
             store.Jobs.Add(Job(1, "Forklift Operator", north, 35.51, -97.50));
             store.Jobs.Add(Job(2, "Warehouse Associate", south, 35.41, -97.51));
             store.Jobs.Add(Job(3, "Forklift Operator", south, 40.00, -90.00));

@@ -30,7 +30,8 @@ namespace Galratro.Tests
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, m.Account, "secret123");
             d.Select("TabHost", 1);
-            d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1, 20000);
+            // the rows show first, the readings once the sync has brought them
+            Assert.True(d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1 && d.Show().Contains("\"150\""), 20000), d.Show());
             return d;
         }
 
