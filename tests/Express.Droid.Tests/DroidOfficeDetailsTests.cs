@@ -42,7 +42,8 @@ namespace Express.Tests
                 var details = host.App.Execute("show officeDetailsPager");
                 Assert.Contains("OfficeMapOrLocationImage ImageView (office_picturesbackground.png) picture 8x6", details);
                 Assert.Contains("office_address_line1 TextView \"101 Main Street\" color #000000\noffice_address TextView \"Springfield, OK 73100\"", details);
-                Assert.DoesNotContain("NullReferenceException", host.Errors);
+                // none thrown by the office code (standard error is the process's: an earlier test's app may still write to it)
+                Assert.DoesNotMatch(@"NullReferenceException[^\n]*\n\s+at Express\.ViewModels\.(Search\.ListingsViewModel|Offices\.)", host.Errors);
             }
         }
 
