@@ -1,5 +1,6 @@
-// Stand-in for android.graphics.Canvas: nothing is drawn here (no pixels); a canvas over a bitmap keeps its size, and the
-// scale and translation set on it (saved and restored), so a PDF page's canvas puts what is drawn at its place.
+// Stand-in for android.graphics.Canvas: nothing is drawn here (no pixels); it records the bitmaps and texts drawn on it; a
+// canvas over a bitmap keeps its size, and the scale and translation set on it (saved and restored), so a PDF page's
+// canvas puts what is drawn at its place.
 namespace Android.Graphics
 {
     public class Canvas : Java.Lang.Object
