@@ -46,6 +46,10 @@ namespace GalratroServer
             { "weightdata", "weight" }, { "offfatdata", "off_fat" }, { "bmrdata", "bmr" }, { "muscleratiodata", "muscle_ratio" }
         };
 
+        // the diary's emotions (HealthDiary): the first ten good, the next ten bad
+        private static readonly string[] Emotions = { "HAPPY", "CHEERFUL", "SATISFIED", "EXCITED", "PROUD", "HAPPINESS", "COMFORTABLE", "CONFIDENCE", "HOPEFUL", "SURPRISED",
+            "ANGRY", "TIRED", "PRESSURE", "SCARE", "SAD", "NERVOUS", "SORRY", "PUZZLED", "ANXIOUS", "DISGUSTED" };
+
         /// <summary>
         /// The app's blood sugar slots before and after a meal (BloodSugar.BEFORE_BREAKFAST …); any other is "other".
         /// </summary>
@@ -756,10 +760,10 @@ namespace GalratroServer
 
         /// <summary>
         /// Shares (in percent) of the blood sugar readings before meal, after meal and other that are low, normal
-        /// or high, the blood pressure readings per grade, and the average steps, in the asked range (its end day
-        /// whole: the app sends that day's 00:00). Each reading is graded as the core grades the mean
+        /// or high, the blood pressure readings per grade, the average steps and the diaries' shares, in the asked
+        /// range (its end day whole: the app sends that day's 00:00). Each reading is graded as the core grades the mean
         /// (AppCore.checkBPSYS, checkBPDIA, checkBG): by the standards of the initial data, the grade of the first
-        /// line the value is below, else the last; with no standards, normal. A group with no readings is left out.
+        /// line the value is below, else the last; with no standards, normal. A group with no entries is left out.
         /// </summary>
         private JToken analysis(JObject self, JObject p)
         {
@@ -770,6 +774,12 @@ namespace GalratroServer
             var bgs = inRange("bg");
             var bps = inRange("bp");
             var steps = inRange("step");
+            var diaries = list(Data, "diaries").Where(d => (string)d["hid"] == hid && (string)d["state"] != "deleted"
+                && date((string)d["date_time"]) >= start && date((string)d["date_time"]) < end).ToList();
+            var moods = diaries.Select(d => (string)d["emotion_id"]).Where(e => Emotions.Contains(e)).ToList();
+            var foods = diaries.SelectMany(d => ((string)d["diet"]?["type"] ?? "").Split(';')).Where(f => f != "").ToList();
+            var activities = diaries.Select(d => d["activity"]).Where(a => !string.IsNullOrEmpty((string)a?["type"])).ToList();
+            var medicines = diaries.Select(d => d["medicine"]).Where(m => !string.IsNullOrEmpty((string)m?["compliance"])).ToList();
             Func<List<double>, string, string, string[], JObject> group = (v, standard, line, grades) =>
             {
                 if (v.Count == 0) return null;
@@ -795,11 +805,30 @@ namespace GalratroServer
                 ["bg_other"] = bg(bgs.Where(r => !AcSlots.Contains((string)r["timeSlot"]) && !PcSlots.Contains((string)r["timeSlot"])), "ac_base_line"),
                 ["bp_sys"] = bp("sys"),
                 ["bp_dia"] = bp("dia"),
-                ["step_avg"] = steps.Count == 0 ? 0 : Math.Round(steps.Average(r => num(r["step"])), 0)
+                ["step_avg"] = steps.Count == 0 ? 0 : Math.Round(steps.Average(r => num(r["step"])), 0),
+                // the range's diaries: the shares of good and bad moods (NaN: no mood), of each food type named, of
+                // each activity level (with its minutes) and of each medicine compliance (with its count)
+                ["emotion_forward"] = moods.Count == 0 ? double.NaN : share(moods, e => Array.IndexOf(Emotions, e) < 10),
+                ["emotion_reverse"] = moods.Count == 0 ? double.NaN : share(moods, e => Array.IndexOf(Emotions, e) >= 10),
+                ["diet"] = foods.Count == 0 ? null : new JArray(foods.Distinct().Select(f => new JObject { ["type"] = f, ["percent"] = share(foods, x => x == f) })),
+                ["activity_mild"] = part(activities, "ACTIVITY_MILD", "min", a => a.Sum(x => num(x["time"]))),
+                ["activity_moderate"] = part(activities, "ACTIVITY_MODERATED", "min", a => a.Sum(x => num(x["time"]))),
+                ["activity_severe"] = part(activities, "ACTIVITY_SEVERE", "min", a => a.Sum(x => num(x["time"]))),
+                ["medicine_on_time"] = part(medicines, "ON_TIME", "count", m => m.Count),
+                ["medicine_after_ware"] = part(medicines, "AFTER_WARE", "count", m => m.Count),
+                ["medicine_forget"] = part(medicines, "FORGOT", "count", m => m.Count),
+                ["medicine_adjust"] = part(medicines, "ADJUST", "count", m => m.Count)
             };
         }
 
-        private static double share(List<double> values, Func<double, bool> test)
+        /// <summary>The share of the entries of this kind among all, and its figure; none of the kind: null.</summary>
+        private static JObject part(List<JToken> entries, string kind, string figure, Func<List<JToken>, double> value)
+        {
+            var those = entries.Where(e => (string)(e["type"] ?? e["compliance"]) == kind).ToList();
+            return those.Count == 0 ? null : new JObject { ["percent"] = share(entries, e => those.Contains(e)), [figure] = value(those) };
+        }
+
+        private static double share<T>(List<T> values, Func<T, bool> test)
         {
             return values.Count == 0 ? 0 : Math.Round(100.0 * values.Count(test) / values.Count, 1);
         }

@@ -107,7 +107,7 @@ namespace Galratro.Tests
         }
 
         [Fact]
-        public void HealthAnalysisDrawsTheMonthsGradedSystolicWithItsLastDayAndAnEmptyAfterMealPage()
+        public void HealthAnalysisDrawsTheMonthsGradedSystolicWithItsLastDayAndAnEmptyAfterMealPageAndSharesTheDiaries()
         {
             var m = Run.Member(purpose: "3");
             var hid = m.Hid;
@@ -116,6 +116,9 @@ namespace Galratro.Tests
             seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
             // blood sugar before meals only
             seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"95\", \"timeSlot\": \"AC_B\"");
+            // a diary of two food types, 45 minutes of moderate activity and a medicine taken late
+            TestServer.Store.Add("diaries", "{ \"diary_id\": \"a-" + hid + "\", \"hid\": \"" + hid + "\", \"state\": \"default\", \"date_time\": \"" + DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", "
+                + "\"diet\": { \"type\": \"STAPLE_FOOD;VEGETABLES\" }, \"activity\": { \"type\": \"ACTIVITY_MODERATED\", \"time\": \"45\" }, \"medicine\": { \"compliance\": \"AFTER_WARE\" }, \"like_emotions\": [], \"message\": [] }");
             var d = DroidHost.Start();
             DroidHost.LogInTabs(d, m.Account, "secret123");
 
@@ -143,6 +146,9 @@ namespace Galratro.Tests
             d.Tap("btnNext#1");
             var afterMeal = drawn(pages(false).Last());
             Assert.Equal(new[] { "血糖", "--", "餐後平均", "過低", "- -%", "正常", "- -%", "過高", "- -%" }, afterMeal.Select(t => t.Text));
+            // the diary's shares: each food type half, the moderate level all of the activity, the medicine once; no mood
+            Assert.Equal(new[] { "主食類", "50", "蔬菜類", "50", "--類", "--" }, new[] { "txt_food_first_title", "txt_food_first_value", "txt_food_second_title", "txt_food_second_value", "txt_food_third_title", "txt_food_third_value" }.Select(f => (d.Find(f) as TextView)?.Text));
+            Assert.Equal(new[] { "100", "45分鐘", "--", "100", "1次", "--" }, new[] { "txt_sport_middle_value", "txt_sport_middle_summary", "txt_sport_light_value", "txt_drug_after_ware_value", "txt_drug_after_ware_summary", "txt_good_mood_value" }.Select(f => (d.Find(f) as TextView)?.Text));
         }
     }
 }
