@@ -213,10 +213,12 @@ namespace AndroidHost
         // ---- commands ----
 
         /// <summary>A tap: a view (see Find), or on the shown dialog a button ("positive", "negative", "neutral" or its text).
-        /// The view's click, else its touch handling; with neither, the view holding it takes the tap (a list's row).</summary>
+        /// The view's click, else its touch handling; with neither, the view holding it takes the tap (a list's row).
+        /// With no dialog shown, the touch passes the activity's DispatchTouchEvent first, as on a device.</summary>
         public void Tap(string idName)
         {
             if (Dialog is AlertDialog ad && TapDialogButton(ad, idName)) { Pump(); return; }
+            if (Dialog == null) Current?.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, 0, 0));
             for (var v = Usable(idName); ; v = v.Parent as View)
             {
                 if (v == null) { Console.Error.WriteLine("W/Host: '" + idName + "' has no click handler"); break; }

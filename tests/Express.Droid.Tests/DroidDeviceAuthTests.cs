@@ -1,4 +1,7 @@
-using Google.Android.Material.Tabs;
+using System;
+using System.Reflection;
+using Express.Services.Support;
+using MvvmCross;
 using Xunit;
 
 namespace Express.Tests
@@ -12,7 +15,12 @@ namespace Express.Tests
             using (var host = new DroidTestHost(s => { Seeds.Account(s); s.FeatureSettings[17] = true; s.Settings[14] = "1"; }))
             {
                 host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
+                // the idle time is the server's setting once its answer is in (the app asks without waiting); the tap
+                // on the tab is the last user activity, from which the lock counts that time
+                var idle = Mvx.IoCProvider.Resolve<IUserIdleService>();
+                var idleTime = idle.GetType().GetProperty("MinimalIdleTime", BindingFlags.Instance | BindingFlags.NonPublic);
+                Assert.True(host.App.WaitFor(() => (TimeSpan)idleTime.GetValue(idle) == TimeSpan.FromMinutes(1), 15000));
+                host.App.Tap("Profile");
                 Assert.True(host.App.WaitFor(() => host.App.Find("deviceAuthPassword")?.IsShown == true, 90000), host.App.Show());
                 host.App.Type("deviceAuthPassword", Seeds.Password);
                 host.TapWhenReady("deviceAuthButton");
