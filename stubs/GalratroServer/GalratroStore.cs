@@ -769,17 +769,17 @@ namespace GalratroServer
         {
             var hid = visibleHid(self, (string)p["hid"]);
             DateTime start = date((string)p["start_date"]), end = date((string)p["end_date"]).AddDays(1);
-            Func<string, List<JObject>> inRange = kind => readings(hid, kind).Cast<JObject>()
-                .Where(r => date((string)r["date_time"]) >= start && date((string)r["date_time"]) < end).ToList();
+            Func<JToken, bool> within = x => date((string)x["date_time"]) >= start && date((string)x["date_time"]) < end;
+            Func<string, List<JObject>> inRange = kind => readings(hid, kind).Cast<JObject>().Where(r => within(r)).ToList();
             var bgs = inRange("bg");
             var bps = inRange("bp");
             var steps = inRange("step");
-            var diaries = list(Data, "diaries").Where(d => (string)d["hid"] == hid && (string)d["state"] != "deleted"
-                && date((string)d["date_time"]) >= start && date((string)d["date_time"]) < end).ToList();
+            var diaries = list(Data, "diaries").Where(d => (string)d["hid"] == hid && (string)d["state"] != "deleted" && within(d)).ToList();
             var moods = diaries.Select(d => (string)d["emotion_id"]).Where(e => Emotions.Contains(e)).ToList();
             var foods = diaries.SelectMany(d => ((string)d["diet"]?["type"] ?? "").Split(';')).Where(f => f != "").ToList();
             var activities = diaries.Select(d => d["activity"]).Where(a => !string.IsNullOrEmpty((string)a?["type"])).ToList();
             var medicines = diaries.Select(d => d["medicine"]).Where(m => !string.IsNullOrEmpty((string)m?["compliance"])).ToList();
+            Func<List<JToken>, double> minutes = a => a.Sum(x => num(x["time"]));
             Func<List<double>, string, string, string[], JObject> group = (v, standard, line, grades) =>
             {
                 if (v.Count == 0) return null;
@@ -811,21 +811,21 @@ namespace GalratroServer
                 ["emotion_forward"] = moods.Count == 0 ? double.NaN : share(moods, e => Array.IndexOf(Emotions, e) < 10),
                 ["emotion_reverse"] = moods.Count == 0 ? double.NaN : share(moods, e => Array.IndexOf(Emotions, e) >= 10),
                 ["diet"] = foods.Count == 0 ? null : new JArray(foods.Distinct().Select(f => new JObject { ["type"] = f, ["percent"] = share(foods, x => x == f) })),
-                ["activity_mild"] = part(activities, "ACTIVITY_MILD", "min", a => a.Sum(x => num(x["time"]))),
-                ["activity_moderate"] = part(activities, "ACTIVITY_MODERATED", "min", a => a.Sum(x => num(x["time"]))),
-                ["activity_severe"] = part(activities, "ACTIVITY_SEVERE", "min", a => a.Sum(x => num(x["time"]))),
-                ["medicine_on_time"] = part(medicines, "ON_TIME", "count", m => m.Count),
-                ["medicine_after_ware"] = part(medicines, "AFTER_WARE", "count", m => m.Count),
-                ["medicine_forget"] = part(medicines, "FORGOT", "count", m => m.Count),
-                ["medicine_adjust"] = part(medicines, "ADJUST", "count", m => m.Count)
+                ["activity_mild"] = part(activities, "type", "ACTIVITY_MILD", "min", minutes),
+                ["activity_moderate"] = part(activities, "type", "ACTIVITY_MODERATED", "min", minutes),
+                ["activity_severe"] = part(activities, "type", "ACTIVITY_SEVERE", "min", minutes),
+                ["medicine_on_time"] = part(medicines, "compliance", "ON_TIME", "count", m => m.Count),
+                ["medicine_after_ware"] = part(medicines, "compliance", "AFTER_WARE", "count", m => m.Count),
+                ["medicine_forget"] = part(medicines, "compliance", "FORGOT", "count", m => m.Count),
+                ["medicine_adjust"] = part(medicines, "compliance", "ADJUST", "count", m => m.Count)
             };
         }
 
-        /// <summary>The share of the entries of this kind among all, and its figure; none of the kind: null.</summary>
-        private static JObject part(List<JToken> entries, string kind, string figure, Func<List<JToken>, double> value)
+        /// <summary>The share of the entries whose field is this kind among all, and its figure; none of the kind: null.</summary>
+        private static JObject part(List<JToken> entries, string field, string kind, string figure, Func<List<JToken>, double> value)
         {
-            var those = entries.Where(e => (string)(e["type"] ?? e["compliance"]) == kind).ToList();
-            return those.Count == 0 ? null : new JObject { ["percent"] = share(entries, e => those.Contains(e)), [figure] = value(those) };
+            var those = entries.Where(e => (string)e[field] == kind).ToList();
+            return those.Count == 0 ? null : new JObject { ["percent"] = share(entries, e => (string)e[field] == kind), [figure] = value(those) };
         }
 
         private static double share<T>(List<T> values, Func<T, bool> test)
