@@ -776,9 +776,9 @@ namespace GalratroServer
             var steps = inRange("step");
             var diaries = list(Data, "diaries").Where(d => (string)d["hid"] == hid && (string)d["state"] != "deleted" && within(d)).ToList();
             var moods = diaries.Select(d => (string)d["emotion_id"]).Where(e => Emotions.Contains(e)).ToList();
-            var foods = diaries.SelectMany(d => ((string)d["diet"]?["type"] ?? "").Split(';')).Where(f => f != "").ToList();
-            var activities = diaries.Select(d => d["activity"]).Where(a => !string.IsNullOrEmpty((string)a?["type"])).ToList();
-            var medicines = diaries.Select(d => d["medicine"]).Where(m => !string.IsNullOrEmpty((string)m?["compliance"])).ToList();
+            var foods = diaries.SelectMany(d => ((string)(d["diet"] as JObject)?["type"] ?? "").Split(';')).Where(f => f != "").ToList();
+            var activities = diaries.Select(d => d["activity"]).Where(a => !string.IsNullOrEmpty((string)(a as JObject)?["type"])).ToList();
+            var medicines = diaries.Select(d => d["medicine"]).Where(m => !string.IsNullOrEmpty((string)(m as JObject)?["compliance"])).ToList();
             Func<List<JToken>, double> minutes = a => a.Sum(x => num(x["time"]));
             Func<List<double>, string, string, string[], JObject> group = (v, standard, line, grades) =>
             {

@@ -119,6 +119,9 @@ namespace Galratro.Tests
             // a diary of two food types, 45 minutes of moderate activity and a medicine taken late
             TestServer.Store.Add("diaries", "{ \"diary_id\": \"a-" + hid + "\", \"hid\": \"" + hid + "\", \"state\": \"default\", \"date_time\": \"" + DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", "
                 + "\"diet\": { \"type\": \"STAPLE_FOOD;VEGETABLES\" }, \"activity\": { \"type\": \"ACTIVITY_MODERATED\", \"time\": \"45\" }, \"medicine\": { \"compliance\": \"AFTER_WARE\" }, \"like_emotions\": [], \"message\": [] }");
+            // and one with its sections left empty, which the app saves as null: counted as none
+            TestServer.Store.Add("diaries", "{ \"diary_id\": \"b-" + hid + "\", \"hid\": \"" + hid + "\", \"state\": \"default\", \"date_time\": \"" + DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", "
+                + "\"diet\": null, \"activity\": null, \"medicine\": null, \"like_emotions\": [], \"message\": [] }");
             var d = DroidHost.Start();
             DroidHost.LogInTabs(d, m.Account, "secret123");
 

@@ -275,6 +275,22 @@ namespace Ralvolor.Tests
         }
 
         [Fact]
+        public void ALaterStartConnectsToTheLastUsedMeterInRange()
+        {
+            FeedDevice();
+            var root = Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+            var d = Start(root);
+            d.Tap("btnAgree");
+            Assert.True(d.WaitFor(() => d.Show().Contains("RALVOLOR 7"), 15000), d.Show());
+            d.Tap("ralvolorItem");
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"Connected\""), 15000), d.Show());
+
+            // the app stored the meter; started again with it in range, it connects by itself
+            var next = Start(root);
+            Assert.True(next.WaitFor(() => next.Show().Contains("\"Connected\""), 15000), next.Show());
+        }
+
+        [Fact]
         public void TheSecondMeterIsConnectedFromItsRow()
         {
             FeedDevice();

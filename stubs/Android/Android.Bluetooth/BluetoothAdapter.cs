@@ -1,5 +1,5 @@
 // Stand-in for android.bluetooth.BluetoothAdapter: the phone's Bluetooth, switched off and seeing no devices unless a test
-// switches it on (Enable) and hands it devices (StandInDevices). An LE scan reports each device once, a little later, on a
+// switches it on (Enable) and hands it devices (StandInDevices). An LE scan reports each device once, as it starts, on a
 // worker thread, until StopLeScan.
 using System.Collections.Generic;
 using System.Linq;
@@ -37,9 +37,8 @@ namespace Android.Bluetooth
             List<BluetoothDevice> devices;
             lock (StandInDevices)
                 devices = StandInDevices.ToList();
-            Task.Run(async () =>
+            Task.Run(() =>
             {
-                await Task.Delay(100);
                 foreach (var device in devices)
                 {
                     lock (scanning)

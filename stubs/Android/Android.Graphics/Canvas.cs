@@ -32,8 +32,8 @@ namespace Android.Graphics
         public float ScaleFactorY { get; private set; } = 1f;
         public void Scale(float sx, float sy) { ScaleFactorX *= sx; ScaleFactorY *= sy; }
         public virtual void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
-        float TranslateX { get; set; }
-        float TranslateY { get; set; }
+        private float TranslateX { get; set; }
+        private float TranslateY { get; set; }
         /// <summary>Where the point (x, y) drawn now lands on the canvas: scaled, then moved by the translation.</summary>
         protected float MapX(float x) => TranslateX + ScaleFactorX * x;
         protected float MapY(float y) => TranslateY + ScaleFactorY * y;
