@@ -30,7 +30,7 @@ namespace Express.Tests
                 s.Lookups["api/lookup/skilltradelicenses"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 3, ["Name"] = "Welding" }) };
             }))
             {
-                AddEducation(host, "Add technical training maximum", "City Tech", "05/2020");
+                AddEducation(host, "Add technical training (maximum 1)", "City Tech", "05/2020");
                 host.TapWhenReady("viewFormDatePicker6");
                 host.TapText("Welding");
                 host.TapWhenReady("training_list_back");
@@ -53,7 +53,7 @@ namespace Express.Tests
                 s.Lookups["api/lookup/degrees"] = new JObject { ["Items"] = new JArray(new JObject { ["Id"] = 8, ["Name"] = "Bachelor" }) };
             }))
             {
-                AddEducation(host, "Add undergraduate graduate school maximum", "State University", "09/2016");
+                AddEducation(host, "Add undergraduate or graduate school (maximum 2)", "State University", "09/2016");
                 host.TapWhenReady("viewFormDatePicker6");
                 host.TapText("Nursing");
                 host.TapWhenReady("training_list_back");
