@@ -64,6 +64,28 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void TheEmailAndItsConfirmationShowTheirMistakes()
+        {
+            using (var host = new DroidTestHost(Seeds.Lookups))
+            {
+                host.WaitForActivity<TourGetStartedView>();
+                host.TapWhenReady("btnSignIn");
+                host.TapWhenReady("tvSignUp");
+                host.TapWhenReady("id_search_country_edit_text");
+                host.TapText("United States");
+                host.TapWhenReady("country_next");
+
+                Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+                // each field is checked when the next takes the focus
+                host.App.Type("inputEmailAddress", "jane@");
+                host.App.Type("inputEmailAddressConfirm", "jane@mail.example");
+                host.App.Type("inputPhoneNumber", "12345");
+                Assert.Contains("- TextView \"Invalid input\"", host.App.Execute("show inputEmailAddress"));
+                Assert.Contains("- TextView \"The email addresses do not match\"", host.App.Execute("show inputEmailAddressConfirm"));
+            }
+        }
+
+        [Fact]
         public void TheEulaLinkOpensTheEula()
         {
             using (var host = new DroidTestHost(Seeds.Lookups))
