@@ -108,6 +108,20 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AnOfficeWithoutAnEmailAddressSaysSoUntilDismissed()
+        {
+            using (var host = new DroidTestHost(s => { Seeds.Account(s); Seeds.JobsAndOffices(s); s.Offices[0]["EmailAddress"] = ""; }))
+            {
+                DroidOfficeDetailsTests.OpenSpringfieldNorth(host);
+                host.TapWhenReady("office_email");
+                // the title, its message and the Dismiss button
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("dialog_error_message TextView \"This office has no email address.\"")), host.App.Show());
+                host.App.Tap("Dismiss");
+                Assert.True(host.App.WaitFor(() => host.App.Dialog == null), host.App.Show());
+            }
+        }
+
+        [Fact]
         public void DirectionsGoToTheMapsAppForTheOfficeTappedOnTheMap()
         {
             using (var host = new DroidTestHost(s => { Seeds.Account(s); Seeds.JobsAndOffices(s); }))

@@ -158,7 +158,8 @@ namespace Express.Droid.CustomControls
                     break;
                 case DialogState.Dismiss:
                     _ivWarning.Visibility = ViewStates.Visible;
-                    SetConfirmButton();
+                    SetErrorMessageTextView(errorMessage);
+                    ConfigureDismissButton();
                     break;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(state), state, null);
