@@ -42,6 +42,21 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AJobRemovedFromTheWatchlistLeavesIt()
+        {
+            using (var host = new DroidTestHost(s => { Seeds.JobsAndOffices(s); Seeds.Account(s).TrackedJobs[1] = 1; }))
+            {
+                host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
+                Assert.True(host.App.WaitFor(() => Shown<MvxRecyclerView>(host.App.Current.ContentRoot, Droid.Resource.Id.jobSearchTableView)?.ChildCount == 1, 15000), host.App.Show());
+                host.App.Check("cell_job_checkbox");
+                host.TapWhenReady("bottom_actions_action");
+                host.TapWhenReady("Yes, remove");
+                Assert.True(host.App.WaitFor(() => host.App.Find("track_no_data_title")?.IsShown == true, 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
         public void TheWatchlistFilterSortsItByTitle()
         {
             using (var host = new DroidTestHost(s => { Seeds.JobsAndOffices(s); var a = Seeds.Account(s); a.TrackedJobs[2] = 1; a.TrackedJobs[1] = 1; }))

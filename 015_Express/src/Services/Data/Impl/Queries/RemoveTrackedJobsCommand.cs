@@ -20,13 +20,13 @@ namespace Express.Services.Data.Impl.Queries
         {
             var response = await restClient.ExecuteRequestAsync(Argument);
 
-            // After server success, the jobs are untracked under the Default status and flagged as
+            // After server success, the jobs lose their Saved status and are flagged as
             // not modified offline.
             if (response.Succeed)
             {
                 using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.ReadWrite))
                 {
-                    await context.DatabaseService.UntrackJobs(Argument.JobIds, TrackedJobStatus.None, markEdited: false);
+                    await context.DatabaseService.UntrackJobs(Argument.JobIds, TrackedJobStatus.Saved, markEdited: false);
                 }
             }
 
@@ -39,7 +39,7 @@ namespace Express.Services.Data.Impl.Queries
         /// </summary>
         protected override async Task UpdateRequestCacheCore(RemoveTrackedJobsParams data, IDatabaseContext databaseContext)
         {
-            await databaseContext.DatabaseService.UntrackJobs(data.JobIds, TrackedJobStatus.None, markEdited: true);
+            await databaseContext.DatabaseService.UntrackJobs(data.JobIds, TrackedJobStatus.Saved, markEdited: true);
         }
     }
 }

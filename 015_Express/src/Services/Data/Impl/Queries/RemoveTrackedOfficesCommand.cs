@@ -21,13 +21,13 @@ namespace Express.Services.Data.Impl.Queries
         {
             var response = await restClient.ExecuteRequestAsync(Argument);
 
-            // After server success, the offices are untracked under the Default status and flagged
+            // After server success, the offices lose their Saved status and are flagged
             // as not modified offline.
             if (response.Succeed)
             {
                 using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.ReadWrite))
                 {
-                    await context.DatabaseService.UntrackOffices(Argument.SiteCtlnums, TrackedOfficeStatus.None, needSync: false);
+                    await context.DatabaseService.UntrackOffices(Argument.SiteCtlnums, TrackedOfficeStatus.Saved, needSync: false);
                 }
             }
             return response;
@@ -39,7 +39,7 @@ namespace Express.Services.Data.Impl.Queries
         /// </summary>
         protected override async Task UpdateRequestCacheCore(RemoveTrackedOfficesParams data, IDatabaseContext databaseContext)
         {
-            await databaseContext.DatabaseService.UntrackOffices(data.SiteCtlnums, TrackedOfficeStatus.None, needSync: true);
+            await databaseContext.DatabaseService.UntrackOffices(data.SiteCtlnums, TrackedOfficeStatus.Saved, needSync: true);
         }
     }
 }
