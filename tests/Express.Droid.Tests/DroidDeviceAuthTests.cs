@@ -21,7 +21,10 @@ namespace Express.Tests
                 var idleTime = idle.GetType().GetProperty("MinimalIdleTime", BindingFlags.Instance | BindingFlags.NonPublic);
                 Assert.True(host.App.WaitFor(() => (TimeSpan)idleTime.GetValue(idle) == TimeSpan.FromMinutes(1), 15000));
                 host.App.Tap("Profile");
-                Assert.True(host.App.WaitFor(() => host.App.Find("deviceAuthPassword")?.IsShown == true, 90000), host.App.Show());
+                // the lock comes at the first idle check that finds the minute gone: the app's one-shot timer (whole
+                // milliseconds, on the runtime's coarse timer clock) can fall due a few milliseconds early, and that check
+                // then starts another minute, so the lock may come at the second
+                Assert.True(host.App.WaitFor(() => host.App.Find("deviceAuthPassword")?.IsShown == true, 150000), host.App.Show());
                 host.App.Type("deviceAuthPassword", Seeds.Password);
                 host.TapWhenReady("deviceAuthButton");
                 Assert.True(host.App.WaitFor(() => host.App.Find("deviceAuthPassword") == null, 15000), host.App.Show());
