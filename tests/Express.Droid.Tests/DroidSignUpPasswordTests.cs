@@ -12,13 +12,7 @@ namespace Express.Tests
         {
             using (var host = new DroidTestHost(Seeds.Lookups))
             {
-                host.WaitForActivity<TourGetStartedView>();
-                host.TapWhenReady("btnSignIn");
-                host.TapWhenReady("tvSignUp");
-                host.TapWhenReady("id_search_country_edit_text");
-                host.TapText("United States");
-                host.TapWhenReady("country_next");
-                Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+                DroidSignUpTests.ToTellUsMore(host, "United States");
                 void Fill(string id, string text) { host.App.Find<FormFieldView>(id).EditText.Text = text; host.App.Pump(); }
                 Fill("inputFirstName", "Sam");
                 Fill("inputLastName", "Roe");

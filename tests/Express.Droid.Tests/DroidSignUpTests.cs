@@ -8,17 +8,22 @@ namespace Express.Tests
     /// <summary>Sign-up from the sign-in screen: country, "tell us more", account set-up and its EULA link.</summary>
     public class DroidSignUpTests
     {
-        /// <summary>From the start through country and "tell us more" to the account set-up, for sam@mail.example.</summary>
-        static void ToAccountSetUp(DroidTestHost host)
+        /// <summary>From the start through the country to the "tell us more" form.</summary>
+        internal static void ToTellUsMore(DroidTestHost host, string country)
         {
             host.WaitForActivity<TourGetStartedView>();
             host.TapWhenReady("btnSignIn");
             host.TapWhenReady("tvSignUp");
             host.TapWhenReady("id_search_country_edit_text");
-            host.TapText("Canada");
+            host.TapText(country);
             host.TapWhenReady("country_next");
-
             Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+        }
+
+        /// <summary>From the start through country and "tell us more" to the account set-up, for sam@mail.example.</summary>
+        static void ToAccountSetUp(DroidTestHost host)
+        {
+            ToTellUsMore(host, "Canada");
             void Fill(string id, string text) => host.App.Type(id, text);
             Fill("inputFirstName", "Sam");
             Fill("inputLastName", "Roe");
@@ -68,14 +73,7 @@ namespace Express.Tests
         {
             using (var host = new DroidTestHost(Seeds.Lookups))
             {
-                host.WaitForActivity<TourGetStartedView>();
-                host.TapWhenReady("btnSignIn");
-                host.TapWhenReady("tvSignUp");
-                host.TapWhenReady("id_search_country_edit_text");
-                host.TapText("United States");
-                host.TapWhenReady("country_next");
-
-                Assert.True(host.App.WaitFor(() => host.App.Find("inputFirstName")?.IsShown == true), host.App.Show());
+                ToTellUsMore(host, "United States");
                 // each field is checked when the next takes the focus
                 host.App.Type("inputEmailAddress", "jane@");
                 host.App.Type("inputEmailAddressConfirm", "jane@mail.example");

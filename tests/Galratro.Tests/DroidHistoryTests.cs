@@ -116,12 +116,12 @@ namespace Galratro.Tests
             seed(hid, "bp", DateTime.UtcNow.AddDays(-3), "\"sys\": \"130\", \"dia\": \"85\"");
             // blood sugar before meals only
             seed(hid, "bg", DateTime.UtcNow.AddDays(-2), "\"bg\": \"95\", \"timeSlot\": \"AC_B\"");
+            Action<string, string> diary = (id, sections) => TestServer.Store.Add("diaries", "{ \"diary_id\": \"" + id + hid + "\", \"hid\": \"" + hid + "\", \"state\": \"default\", \"date_time\": \""
+                + DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", " + sections + ", \"like_emotions\": [], \"message\": [] }");
             // a diary of two food types, 45 minutes of moderate activity and a medicine taken late
-            TestServer.Store.Add("diaries", "{ \"diary_id\": \"a-" + hid + "\", \"hid\": \"" + hid + "\", \"state\": \"default\", \"date_time\": \"" + DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", "
-                + "\"diet\": { \"type\": \"STAPLE_FOOD;VEGETABLES\" }, \"activity\": { \"type\": \"ACTIVITY_MODERATED\", \"time\": \"45\" }, \"medicine\": { \"compliance\": \"AFTER_WARE\" }, \"like_emotions\": [], \"message\": [] }");
+            diary("a-", "\"diet\": { \"type\": \"STAPLE_FOOD;VEGETABLES\" }, \"activity\": { \"type\": \"ACTIVITY_MODERATED\", \"time\": \"45\" }, \"medicine\": { \"compliance\": \"AFTER_WARE\" }");
             // and one with its sections left empty, which the app saves as null: counted as none
-            TestServer.Store.Add("diaries", "{ \"diary_id\": \"b-" + hid + "\", \"hid\": \"" + hid + "\", \"state\": \"default\", \"date_time\": \"" + DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", "
-                + "\"diet\": null, \"activity\": null, \"medicine\": null, \"like_emotions\": [], \"message\": [] }");
+            diary("b-", "\"diet\": null, \"activity\": null, \"medicine\": null");
             var d = DroidHost.Start();
             DroidHost.LogInTabs(d, m.Account, "secret123");
 

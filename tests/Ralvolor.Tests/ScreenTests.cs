@@ -21,9 +21,12 @@ namespace Ralvolor.Tests
     /// <summary>The app's screens through the Android host stand-in (Setup, App and views as the app joins them).</summary>
     public class ScreenTests
     {
+        /// <summary>A fresh device's storage.</summary>
+        private static string NewRoot() => Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+
         private static AppDriver Start(string root = null)
         {
-            root = root ?? Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+            root = root ?? NewRoot();
             return AppDriver.Start(typeof(Zenvafen.Ralvolor.Droid.SplashScreen).Assembly, root);
         }
 
@@ -62,7 +65,7 @@ namespace Ralvolor.Tests
         public void Start_Terms_Agree_Connection_NoBluetoothPopup_About_Instructions_NextLaunchAtConnection()
         {
             BluetoothAdapter.DefaultAdapter.Disable();
-            var root = Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+            var root = NewRoot();
             var d = Start(root);
             Assert.Contains("TermOfUserView", d.Show());
             d.Tap("btnAgree");
@@ -278,7 +281,7 @@ namespace Ralvolor.Tests
         public void ALaterStartConnectsToTheLastUsedMeterInRange()
         {
             FeedDevice();
-            var root = Path.Combine(Path.GetTempPath(), "ralvolor-screens-" + Guid.NewGuid().ToString("N"));
+            var root = NewRoot();
             var d = Start(root);
             d.Tap("btnAgree");
             Assert.True(d.WaitFor(() => d.Show().Contains("RALVOLOR 7"), 15000), d.Show());
