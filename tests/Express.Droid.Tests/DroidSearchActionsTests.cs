@@ -8,7 +8,8 @@ using Xunit;
 
 namespace Express.Tests
 {
-    /// <summary>Search: a picked suggestion, a checked result saved from the bottom actions bar, the watchlist's sort, the 18+ answer
+    /// <summary>Search: a picked suggestion, a checked result saved from the bottom actions bar, a job and an office removed from the
+    /// watchlist, the watchlist's sort, the 18+ answer
     /// of the application form and Build your profile after it, an office's site and mail, directions to an office picked on the map.</summary>
     public class DroidSearchActionsTests
     {
@@ -53,6 +54,22 @@ namespace Express.Tests
                 host.TapWhenReady("bottom_actions_action");
                 host.TapWhenReady("Yes, remove");
                 Assert.True(host.App.WaitFor(() => host.App.Find("track_no_data_title")?.IsShown == true, 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
+        public void AnOfficeRemovedFromTheWatchlistLeavesIt()
+        {
+            using (var host = new DroidTestHost(s => { Seeds.JobsAndOffices(s); Seeds.Account(s).TrackedOffices[101] = 1; }))
+            {
+                // the watchlist shows offices once the search is in offices mode
+                DroidOfficeDetailsTests.SearchOffices(host);
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
+                Assert.True(host.App.WaitFor(() => Shown<MvxRecyclerView>(host.App.Current.ContentRoot, Droid.Resource.Id.jobSearchTableView)?.ChildCount == 1, 15000), host.App.Show());
+                host.App.Check("cell_office_checkbox");
+                host.TapWhenReady("bottom_actions_action");
+                host.TapWhenReady("Yes, remove");
+                Assert.True(host.App.WaitFor(() => host.App.Find("track_no_data_title")?.IsShown == true && host.Server.Store.Accounts[Seeds.User].TrackedOffices[101] == 0, 15000), host.App.Show());
             }
         }
 

@@ -204,11 +204,11 @@ namespace Express.ViewModels.Search
             else
             {
                 BottomActionsViewModel.NumberOfSelectedItems = officesSelected.Count;
-                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)))
+                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Applied)))
                 {
                     return ActionState.Applied;
                 }
-                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved) || j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)))
+                if (officesSelected.All(j => j.OfficeStatus.HasFlag(TrackedOfficeStatus.Applied) || j.OfficeStatus.HasFlag(TrackedOfficeStatus.Saved)))
                 {
                     return ActionState.Removing;
                 }
