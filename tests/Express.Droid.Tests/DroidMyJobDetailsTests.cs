@@ -82,6 +82,7 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => host.App.Find<MvxRecyclerView>("menuItemsRecyclerView").ChildCount == 1, 65000), host.App.Show());
                 host.App.Find<MvxRecyclerView>("menuItemsRecyclerView").GetChildAt(0).PerformClick();
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("interview_details_office TextView \"Springfield North\""), 15000), host.App.Show());
+                Assert.True(host.App.Find<TextView>("interview_details_bring").Text.Split('\n').Length > 1, host.App.Show());
             }
         }
 
