@@ -56,7 +56,7 @@ namespace Express.Tests
                 AddEducation(host, "Add undergraduate or graduate school (maximum 2)", "State University", "09/2016");
                 // the form shows its subtitle, and the school field its header
                 Assert.Contains("training_subtitle TextView \"Tell us about a college or university you attended.\"", host.App.Show());
-                Assert.Contains("textViewFormFieldHeader TextView \"Undergraduate graduate school\"", host.App.Show());
+                Assert.Contains("textViewFormFieldHeader TextView \"Undergraduate or graduate school\"", host.App.Show());
                 host.TapWhenReady("viewFormDatePicker6");
                 host.TapText("Nursing");
                 host.TapWhenReady("training_list_back");
