@@ -48,13 +48,19 @@ namespace Express.Tests
             using (var host = new DroidTestHost(s => { Seeds.JobsAndOffices(s); Seeds.Account(s).TrackedJobs[1] = 1; }))
             {
                 host.SignInToTabs();
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
-                Assert.True(host.App.WaitFor(() => Shown<MvxRecyclerView>(host.App.Current.ContentRoot, Droid.Resource.Id.jobSearchTableView)?.ChildCount == 1, 15000), host.App.Show());
-                host.App.Check("cell_job_checkbox");
-                host.TapWhenReady("bottom_actions_action");
-                host.TapWhenReady("Yes, remove");
-                Assert.True(host.App.WaitFor(() => host.App.Find("track_no_data_title")?.IsShown == true, 15000), host.App.Show());
+                RemoveTheWatchlistsOnlyRow(host, "cell_job_checkbox");
             }
+        }
+
+        /// <summary>Opens the watchlist, checks its one row, removes it and waits for the empty watchlist.</summary>
+        static void RemoveTheWatchlistsOnlyRow(DroidTestHost host, string checkbox)
+        {
+            host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
+            Assert.True(host.App.WaitFor(() => Shown<MvxRecyclerView>(host.App.Current.ContentRoot, Droid.Resource.Id.jobSearchTableView)?.ChildCount == 1, 15000), host.App.Show());
+            host.App.Check(checkbox);
+            host.TapWhenReady("bottom_actions_action");
+            host.TapWhenReady("Yes, remove");
+            Assert.True(host.App.WaitFor(() => host.App.Find("track_no_data_title")?.IsShown == true, 15000), host.App.Show());
         }
 
         [Fact]
@@ -64,12 +70,8 @@ namespace Express.Tests
             {
                 // the watchlist shows offices once the search is in offices mode
                 DroidOfficeDetailsTests.SearchOffices(host);
-                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
-                Assert.True(host.App.WaitFor(() => Shown<MvxRecyclerView>(host.App.Current.ContentRoot, Droid.Resource.Id.jobSearchTableView)?.ChildCount == 1, 15000), host.App.Show());
-                host.App.Check("cell_office_checkbox");
-                host.TapWhenReady("bottom_actions_action");
-                host.TapWhenReady("Yes, remove");
-                Assert.True(host.App.WaitFor(() => host.App.Find("track_no_data_title")?.IsShown == true && host.Server.Store.Accounts[Seeds.User].TrackedOffices[101] == 0, 15000), host.App.Show());
+                RemoveTheWatchlistsOnlyRow(host, "cell_office_checkbox");
+                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].TrackedOffices[101] == 0, 15000), host.App.Show());
             }
         }
 
