@@ -312,9 +312,9 @@ namespace galratro.application
                     _token = Token;
                 }
 
-                // Saved accounts exist but no token is available, so the user is treated as logged
+                // No token is available, so the user is treated as logged
                 // out and LoginChecked is not raised.
-                if (string.IsNullOrEmpty(_token) && AppAccounts.Count > 0)
+                if (string.IsNullOrEmpty(_token))
                 {
                     AppLoginState = LoginState.LogOut;
                     return;
