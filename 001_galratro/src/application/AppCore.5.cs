@@ -669,6 +669,8 @@ namespace galratro.application
                 return BodyFatCondition.Normal;
             
             var bodyFatBaseline = retriveBodyFatBaseline(user);
+            if (bodyFatBaseline == null)
+                return BodyFatCondition.Normal;
             return this.check<BodyFatCondition>(value, BODYFATCONDITIONS, bodyFatBaseline);
         }
 
@@ -711,10 +713,11 @@ namespace galratro.application
 
         public WeightCondition checkWeight(double value, User user)
         {
-            // Used when the profile has no height entry.
+            // Used when the profile has no usable height entry.
             var height = (double)172;
-            if (user.Profile.ContainsKey("height"))
-                double.TryParse(user.Profile["height"], out height);
+            double parsedHeight;
+            if (user.Profile.ContainsKey("height") && double.TryParse(user.Profile["height"], out parsedHeight) && parsedHeight > 0)
+                height = parsedHeight;
             // Height is in centimetres, hence the factor 10000. For example, 70 kg at the default
             // 172 cm gives 70 / 29584 * 10000 = 23.66, which rounds to 23.7. That is below 24, so
             // it gets the second condition.
@@ -787,7 +790,7 @@ namespace galratro.application
 
             // The message is filled with the upper body-fat limit, for example 25 for a male aged
             // 30 or more.
-            int bodyFatBaseline = (int)retriveBodyFatBaseline(user).LastOrDefault(); 
+            int bodyFatBaseline = (int)(retriveBodyFatBaseline(user) ?? new double[0]).LastOrDefault(); 
 
             return String.Format(result, bodyFatBaseline);
         }
