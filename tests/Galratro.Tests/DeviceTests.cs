@@ -26,6 +26,22 @@ namespace Galratro.Tests
             Assert.Contains("/oauth/xiaomi", core.getXiaomiConfirmUrl(new AppResultHandler()));
         }
 
+        [Fact]
+        public void ABloodPressureMeterIsNoStepSourceAndItAndAGarminAreUnbound()
+        {
+            var core = Run.SignedIn();
+            Run.Call(h => core.init(h));
+            Run.Call(h => core.registryDevice(DeviceIdentifier.eBPM200PT, "BP-7", "BP-7", h));
+            Assert.False(core.getStepDeviceStartState());
+            Run.Call(h => core.unregistryDevice(DeviceIdentifier.eBPM200PT, "BP-7", h));
+
+            Run.Call(h => core.registryDevice(DeviceIdentifier.GARMIN, "G-1", "G-1", h));
+            Assert.True(core.getStepDeviceStartState());
+            Run.Call(h => core.unregistryDevice(DeviceIdentifier.GARMIN, "G-1", h));
+            Assert.Empty((IEnumerable<Newtonsoft.Json.Linq.JToken>)TestServer.Store.Get("equipment." + core.CurrentUser.Hid));
+            Assert.DoesNotContain(core.ConnectedDevices, d => d.id == DeviceIdentifier.GARMIN);
+        }
+
         /// <summary>The NB-IoT meter's SIM check (its success is walked through the binding screen) refuses a card the
         /// carrier reports not in use, naming its status, and a meter whose SIM is not on file.</summary>
         [Theory]

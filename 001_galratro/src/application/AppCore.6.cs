@@ -393,11 +393,14 @@ namespace galratro.application
 
     private void unprepareDevice()
     {
+      var connectedDevices = _connectedDevices;
+      var connectedLocalDevices = _connectedLocalDevices;
+      var connectedRemoteDevices = _connectedRemoteDevices;
       Task.Factory.StartNew(() =>
       {
-        _connectedDevices.Clear();
-        _connectedLocalDevices.Clear();
-        _connectedRemoteDevices.Clear();
+        connectedDevices.Clear();
+        connectedLocalDevices.Clear();
+        connectedRemoteDevices.Clear();
         timerStop();
 
         if (_blehelper is ISupportWatchList)
@@ -418,8 +421,8 @@ namespace galratro.application
 
     private void releaseDevice()
     {
-      // unprepareDevice runs later on the pool and clears the lists, while the lock is disposed
-      // and the list fields set to null right away, so its work can find them already null.
+      // unprepareDevice runs later on the pool and clears the lists it took when called, while the
+      // lock is disposed and the list fields set to null right away.
       unprepareDevice();
       _deviceListLock.Dispose();
       _availableDevices = null;
@@ -514,10 +517,10 @@ namespace galratro.application
           break;
       }
 
-      // This FORA check runs after the switch, so FORA_D40G and FORA_NB_IOT end up with the
-      // nearby-discovery helper, not the cloud helper. It casts _blehelper without a type check
-      // and throws if the helper lacks ISupportNearbyDiscovery.
-      if (deviceId.ToString().Contains("FORA"))
+      // This FORA check runs after the switch, so FORA_D40G ends up with the nearby-discovery
+      // helper (it pairs by Bluetooth) while FORA_NB_IOT keeps the cloud helper. It casts _blehelper
+      // without a type check and throws if the helper lacks ISupportNearbyDiscovery.
+      if (deviceId != DeviceIdentifier.FORA_NB_IOT && deviceId.ToString().Contains("FORA"))
       {
         result = new FORARegistryHelper();
         ((ISupportNearbyDiscovery)_blehelper).DeviceFilter = availableDevice.model;
@@ -587,7 +590,8 @@ namespace galratro.application
               flowRetriveRemoteConnectedDevices();
               flowRetriveLocalConnectedDevices();
               flowMergeConnectedDevices();
-              CurrentUser.StepCounterSource = device.id;
+              if (device.type == "0")
+                CurrentUser.StepCounterSource = device.id;
 
               Success(handler,device);
             }
@@ -755,7 +759,9 @@ namespace galratro.application
         case DeviceIdentifier.APEXBIO:
         case DeviceIdentifier.OSTAR:
         case DeviceIdentifier.FORA_D40G:
+        case DeviceIdentifier.GARMIN:
         case DeviceIdentifier.FORA_NB_IOT:
+        case DeviceIdentifier.eBPM200PT:
           Task.Factory.StartNew(() =>
           {
             try
@@ -819,6 +825,13 @@ namespace galratro.application
           flowStoreLocalConnectedDevices();
           flowMergeConnectedDevices();
           flowSyncWatchList();
+          Success(handler,device);
+          break;
+        case DeviceIdentifier.OMRON_HEM_7280T:
+        case DeviceIdentifier.OMRON_HBF_254C:
+          _connectedLocalDevices.Remove(device);
+          flowStoreLocalConnectedDevices();
+          flowMergeConnectedDevices();
           Success(handler,device);
           break;
         default:
