@@ -743,12 +743,13 @@ namespace galratro.application
                         //首先取近本周本地的，然后是远程的，最后是从新设置isSync字段，本地离线的优先级更高。
                         foreach (var item in service.getHealthDiary(token, owner.Hid, type, PAGE_SIZE.ToString(), page.ToString())){
                             item.isSync = "true";
-                            // When a diary exists both locally and remotely, the copy with the
-                            // later date_time wins, and a tie goes to the remote copy.
+                            // When a diary exists both locally and remotely, an unsynced local
+                            // copy wins; otherwise the copy with the later date_time wins, and a
+                            // tie goes to the remote copy.
                             var dup = local.Where(p => p.diary_id == item.diary_id).FirstOrDefault();
                             if(dup != null){
 
-                            if( item.date_time < dup.date_time){
+                            if( item.date_time < dup.date_time || dup.isSync == "false"){
                                 remote.Add(dup);
                                 
                             }else{
