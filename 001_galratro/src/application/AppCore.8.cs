@@ -382,8 +382,8 @@ namespace galratro.application
 
         /// <summary>
         /// Copies each cached photo into the images folder, records it as unsynced, then deletes
-        /// the cached copy. The file is matched by the name part of the URL, but the record stores
-        /// the full URL as filename.
+        /// the cached copy. The file is matched by the name part of the URL, and the record stores
+        /// that name part as filename.
         /// </summary>
         private void moveImages(String type_id, String type, IList<PhotoData> photos)
         {
@@ -405,7 +405,7 @@ namespace galratro.application
                     localService.setValue(new HealthPhoto()
                     {
                         type = type,
-                        filename = photo.url,
+                        filename = filename,
                         date_time = DateTime.Now.ToUniversalTime(),
                         isSync = "false",
                         type_id = type_id
