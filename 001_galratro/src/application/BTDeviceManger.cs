@@ -22,6 +22,7 @@ namespace galratro.application
 
         private List<Device> _nearbyDevices;
         private List<Device> _syncingDevices;
+        private readonly object _nearbyLock = new object();
         public string DeviceFilter { get; set; }
         private Device _selectedDevice;
         public IList<Device> WatchList { get; set; }
@@ -49,7 +50,10 @@ namespace galratro.application
             {
                 // Matching is by substring of connect_code, so a code contained in a longer one
                 // counts as already listed.
-                if (!_nearbyDevices.Any(d => d.connect_code.Contains(device.connect_code)))
+                lock (_nearbyLock)
+                {
+                if (!_nearbyDevices.Any(d => d.connect_code.Contains(device.connect_code))
+                    && !(_syncingDevices?.Any(d => d.connect_code.Contains(device.connect_code)) ?? false))
                 {
                     // A cached serial lets the device be listed at once without waiting on the
                     // device.
@@ -71,6 +75,8 @@ namespace galratro.application
                     updateForaDeviceSerialNumber(device)
                         .ContinueWith(_ =>
                         {
+                            lock (_nearbyLock)
+                            {
                             _nearbyDevices.Add(device);
                             if (!string.IsNullOrEmpty(device.serialid) && !_serialData.ContainsKey(device.connect_code))
                             {
@@ -78,11 +84,13 @@ namespace galratro.application
                             }
                             NearbyListUpdated?.Invoke(this, EventArgs.Empty);
                             _syncingDevices.Remove(device);
+                            }
                         });
                 }
                 else
                 {
                     NearbyListUpdated?.Invoke(this, EventArgs.Empty);
+                }
                 }
 
 
@@ -191,7 +199,10 @@ namespace galratro.application
         public void reset()
         {
             disconnectDevice();
-            _nearbyDevices.Clear();
+            lock (_nearbyLock)
+            {
+                _nearbyDevices.Clear();
+            }
             refresh();
         }
 
