@@ -239,8 +239,8 @@ namespace galratro.application
             if (string.IsNullOrEmpty(Nickname)) { Nickname = string.Empty; }
 
             var fontSize = 12.0f;
-            // This requires an AVATAR image even though the size it reads is never used.
-            var avatarSize = canvas.getImageSize(Images["AVATAR"]);
+            // This reads the AVATAR image size only when one is present, and the size is never used.
+            if (Images.ContainsKey("AVATAR")) { var avatarSize = canvas.getImageSize(Images["AVATAR"]); }
             var nicknameSize = canvas.getTextSize(Nickname, fontSize);
             var point = new Point { x = canvas.width * 0.5f - nicknameSize.width / 2f, y = canvas.height * 0.3f - nicknameSize.height / 2f };
             canvas.drawText(Nickname, point, "#666666", fontSize, true);
