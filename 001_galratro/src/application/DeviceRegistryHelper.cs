@@ -197,9 +197,12 @@ namespace galratro.application {
 				handler.Success(null);
 
             foreach (var newDevice in updated) {
-                // Stops at the first device without a connect code; later devices in the list are
-                // not registered and the total count stays unmet.
-                if (newDevice.connect_code == null) break;
+                // A device without a connect code is not registered; it is counted as a finished
+                // job so the total count is still met.
+                if (newDevice.connect_code == null) {
+                    handlerForoneJob.Success(null);
+                    continue;
+                }
                 var connectCode = newDevice.connect_code;
                 // A connect code like "abc/xyz" is sent as code "abc" with extension "xyz".
                 if (connectCode.Contains("/")) {
