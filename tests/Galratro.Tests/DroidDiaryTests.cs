@@ -39,6 +39,38 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void ADiaryWithACheckNoteThatFailedToSaveOfflineIsSavedAgainOnline()
+        {
+            var m = Run.Member(purpose: "3");
+            var d = DroidHost.Start();
+            DroidHost.LogInTabs(d, m.Account, "secret123");
+            DroidHost.OpenDiaryTab(d, "Tabs");
+            Assert.True(d.WaitFor(() => d.Find("toolbar_button") != null, 20000), d.Show());
+            d.Tap("toolbar_button");
+            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtCheckComment") != null), d.Show());
+            d.Type("edtCheckComment", "fasting lab test");
+
+            var address = RemoteServiceRepository.BASE_ADDRESS;
+            RemoteServiceRepository.BASE_ADDRESS = "http://127.0.0.1:9";
+            try
+            {
+                d.Tap("btnSave");
+                Assert.True(d.WaitFor(() => d.Dialog != null && !d.Show().Contains("Loading..."), 20000), d.Show());
+                Assert.IsType<DiaryNewEditActivity>(d.Current);
+                d.Tap("positive");
+            }
+            finally
+            {
+                RemoteServiceRepository.BASE_ADDRESS = address;
+            }
+            d.Tap("btnSave");
+            Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
+
+            var journal = (List<HealthDiary>)Run.Call(h => ApplicationCore.instance.getHealthJournal(h));
+            Assert.Contains(journal, x => x.check != null && x.check.comment == "fasting lab test");
+        }
+
+        [Fact]
         public void ADiaryWrittenWithADietTypeAndAnActivityShowsThemInItsDetail()
         {
             var m = Run.Member(purpose: "3");

@@ -106,12 +106,12 @@ namespace galratro.application
             }
             else
             {
-                correctDiary();
                 if (!String.IsNullOrEmpty(measureType) && !String.IsNullOrEmpty(json))
                 {
                     initialDiary(measureType, json);
                     return;
                 }
+                correctDiary();
                 // Raised here only on the plain new-entry path; the other paths raise it
                 // themselves once the diary is ready.
                 this.DiaryUpdated?.Invoke(this, EventArgs.Empty);
@@ -275,9 +275,8 @@ namespace galratro.application
             if (double.IsNaN(this.Diary.check.a1c)) count++;
             if (double.IsNaN(this.Diary.check.total_cholesterol)) count++;
             if (String.IsNullOrEmpty(this.Diary.check.comment)) count++;
-            // Unlike cleanDiet there is no null check, so this relies on correctDiary having set
-            // photos to a list.
-            if (this.Diary.check.photos.Count == 0)
+            // Unlike cleanDiet a null list also counts as empty here.
+            if (this.Diary.check.photos == null || this.Diary.check.photos.Count == 0)
             {
                 this.Diary.check.photos = null;
                 count++;
