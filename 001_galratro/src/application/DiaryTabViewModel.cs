@@ -35,6 +35,7 @@ namespace galratro.application
         private ReaderWriterLockSlim diaryLocker;
         private IList<HealthDiary> diaryList;
         private bool loading = false;
+        private int generation = 0;
 
         public DiaryTabViewModel(AppCore core, User owner, string type) : base(core)
         {
@@ -91,6 +92,7 @@ namespace galratro.application
                 return;
             }
             this.loading = true;
+            var requestGeneration = this.generation;
             ApplicationCore.diaries(this.owner, this.type, this.pageIndex, new AppResultHandler
             {
                 Success = result =>
@@ -99,6 +101,11 @@ namespace galratro.application
                     // held.
                     var response = result as IList<HealthDiary>;
                     this.diaryLocker.EnterWriteLock();
+                    if (requestGeneration != this.generation)
+                    {
+                        this.diaryLocker.ExitWriteLock();
+                        return;
+                    }
                     foreach (var dairy in response)
                     {
                         this.diaryList.Add(dairy);
@@ -115,21 +122,27 @@ namespace galratro.application
                 },
                 Fail = ex =>
                 {
+                    if (requestGeneration != this.generation)
+                    {
+                        return;
+                    }
                     this.loading = false;
                     triggerException(ex);
                 }
             });
         }
         /// <summary>
-        /// The clear is not blocked by the loading flag, so an in-flight page can still append
-        /// after it.
+        /// The clear is not blocked by the loading flag; a page requested before it is discarded
+        /// when it arrives.
         /// </summary>
         public void reload()
         {
             this.diaryLocker.EnterWriteLock();
             diaryList.Clear();
+            this.generation++;
             this.diaryLocker.ExitWriteLock();
             this.pageIndex = 1;
+            this.loading = false;
             more();
         }
 
