@@ -47,6 +47,11 @@ namespace galratro.application
 		private long lastestId;
 
 		/// <summary>
+		/// Token of the latest export reload, set to the requested end time in ticks.
+		/// </summary>
+		private long lastestExportId;
+
+		/// <summary>
 		/// 測量數據所屬用戶
 		/// </summary>
 		/// <value>The owner.</value>
@@ -86,7 +91,7 @@ namespace galratro.application
 		/// <param name="end">結束時間.</param>
 		public void reloadExportData(DateTime begin, DateTime end)
 		{
-			lastestId = end.Ticks;
+			lastestExportId = end.Ticks;
 			lock (exportValues)
 			{
 				exportValues.Clear();
@@ -109,7 +114,7 @@ namespace galratro.application
 				{
 					// A stale response only returns; the action is skipped, so neither the update
 					// event nor later chained loads run for it.
-					if (end.Ticks != lastestId) return;
+					if (end.Ticks != (data == exportValues ? lastestExportId : lastestId)) return;
 					foreach (var e in result as List<BloodPressure>)
 					{
 						data.Add(e);
@@ -126,7 +131,7 @@ namespace galratro.application
 			{
 				Success = result =>
 				{
-					if (end.Ticks != lastestId) return;
+					if (end.Ticks != (data == exportValues ? lastestExportId : lastestId)) return;
 					data.AddRange(result as List<BloodSugar>);
 					action?.Invoke();
 				},
@@ -140,7 +145,7 @@ namespace galratro.application
 			{
 				Success = result =>
 				{
-					if (end.Ticks != lastestId) return;
+					if (end.Ticks != (data == exportValues ? lastestExportId : lastestId)) return;
 					data.AddRange(result as List<Pulse>);
 					action?.Invoke();
 				},
