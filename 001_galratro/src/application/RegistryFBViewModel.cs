@@ -69,7 +69,7 @@ namespace galratro.application {
         }
 
         public void checkNickname(string nickname) {
-            this.NicknameErrMessage = string.IsNullOrEmpty(nickname) ? ApplicationCore.lang("ERR_CONFIRMPASSWORD_INCORRECT") : null;
+            this.NicknameErrMessage = string.IsNullOrEmpty(nickname) ? ApplicationCore.lang("NICKNAME_IS_REQUIRED") : null;
             this.on(ValidationUpdated);
         }
 
