@@ -62,7 +62,7 @@ namespace galratro.application
 			}
 			else if (value.Kind == DateTimeKind.Local)
 			{
-				return value.ToString("u");
+				return value.ToUniversalTime().ToString("u");
 			}
 			throw new AppException("DateTimeKind.Unspecified is not allow.");
 		}
