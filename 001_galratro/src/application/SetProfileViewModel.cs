@@ -97,9 +97,11 @@ namespace galratro.application
 
 		public int getAge(DateTime birthDay)
 		{
-            // Year difference only, so someone whose birthday is later this year is counted a year
-            // older. For example, born in December 2000, in March 2024 this returns 24.
-            return DateTime.Today.Year - birthDay.Year;
+            // Full years only, so someone whose birthday is later this year is not yet counted a year
+            // older. For example, born in December 2000, in March 2024 this returns 23.
+            int age = DateTime.Today.Year - birthDay.Year;
+            if (birthDay.Date > DateTime.Today.AddYears(-age)) age--;
+            return age;
 		}
 
 		public double getBMI(double weight)
