@@ -13,7 +13,9 @@ namespace galratro.application {
     }
 
     public void add(Action action) {
-      this.queus.Enqueue(action);
+      lock (this.queus) {
+        this.queus.Enqueue(action);
+      }
     }
 
     /// <summary>
@@ -27,6 +29,7 @@ namespace galratro.application {
           Task.Delay(500).Wait();
 
           // The check is "<=", so up to size + 1 actions can run at once.
+          lock (this.queus) {
           if (_count <= this._size && this.queus.Count > 0) {
             _count += 1;
 
@@ -34,6 +37,7 @@ namespace galratro.application {
                         .ContinueWith((Task) =>  {
                           _count--;
                         });
+          }
           }
         }
       });
