@@ -45,12 +45,14 @@ namespace galratro.domain
 			var smry = new List<BloodSugarMonthlySummary>();
 			for (var i = 0; i < months; i++) {
 				var nowMonth = begin.AddMonths(i).Month;
-				// Entries are matched by month number only, so a range longer than twelve months
-				// reuses the same month's summary for each year it appears in.
-				if (r.Monthly.Where(x => x.Month == nowMonth).FirstOrDefault() == null) {
+				var nowYear = begin.AddMonths(i).Year;
+				// Readings are matched by year and month, so a range longer than twelve months
+				// gets a separate summary for each year a month appears in.
+				var inMonth = src.Where(v => !double.IsNaN(v.bg) && v.local_date_time.Year == nowYear && v.local_date_time.Month == nowMonth);
+				if (inMonth.FirstOrDefault() == null) {
 					smry.Add(new BloodSugarMonthlySummary{ Month = nowMonth});
 				} else {
-					var month = r.Monthly.Where(x => x.Month == nowMonth).First();
+					var month = summaryMonth(inMonth);
 					smry.Add(month);
 				}
 			}
