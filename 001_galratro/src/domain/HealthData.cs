@@ -214,7 +214,7 @@ namespace galratro.domain
 
         private string encodeImages(string[] images)
         {
-            return string.Join(",", images);
+            return images == null ? null : string.Join(",", images);
         }
 
         /// <summary>
