@@ -121,6 +121,9 @@ namespace galratro.domain
 				// Only blood sugar, blood pressure and pulse map to a type; any other kind gives
 				// null here.
 				Type type = GetType(reference_kind);
+				if (type == null) {
+					return null;
+				}
 				// Serialising and then deserialising turns the loosely typed value into the
 				// concrete subclass.
 				var json = Newtonsoft.Json.JsonConvert.SerializeObject (reference_value);
