@@ -61,7 +61,7 @@ namespace galratro.domain
 				var v = p.GetValue(src);
 				if (v != null)
 				{
-					ret.attributes.Add(p.Name, v);
+					ret.attributes[p.Name] = v;
 				}
 			}
 			return ret;
