@@ -153,12 +153,17 @@ namespace galratro.domain
         }
 
 		/// <summary>
-		/// Counts calendar years only. Born 2000-12-31 and checked on 2020-01-01, this gives 20
-		/// although the person is 19.
+		/// Counts whole years. Born 2000-12-31 and checked on 2020-01-01, this gives 19.
 		/// </summary>
 		public static int calculateAge(DateTime date)
 		{
-			return DateTime.Now.Year - date.Year;
+			var today = DateTime.Today;
+			var age = today.Year - date.Year;
+			if (date.Date > today.AddYears(-age))
+			{
+				age--;
+			}
+			return age;
 		}
 		/// <summary>
 		/// Each read builds a new object, so changing its fields does not write back; assign a
