@@ -133,8 +133,11 @@ namespace AppServices.Adapter
 
 				if (constraint == null)
 				{
-					// A null constraint leaves Values unset; PublishResults then reads a null
-					// Values.
+					// A null constraint returns the full unfiltered list.
+					if (_adapter._originalData != null)
+						reg.AddRange(_adapter._originalData);
+					results.Values = Java.Lang.Object.FromArray(reg.Select(r => r.ToJavaObject()).ToArray());
+					results.Count = reg.Count;
 					return results;
 				}
 
@@ -167,7 +170,7 @@ namespace AppServices.Adapter
 				_adapter.NotifyDataSetChanged();
 
 				// Don't do this and see GREF counts rising
-				constraint.Dispose();
+				constraint?.Dispose();
 				results.Dispose();
 			}
 		}
