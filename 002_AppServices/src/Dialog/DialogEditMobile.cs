@@ -111,12 +111,18 @@ namespace AppServices.Dialog
             base.OnDismiss(dialog);
         }
 
+        public override void OnDetach()
+        {
+            base.OnDetach();
+            base.Dispose();
+        }
+
         public override void OnDestroy()
         {
             try
             {
                 // Unhook the handlers and drop the references so the Java views do not hold this
-                // fragment alive; any failure is swallowed so the Dispose and GC below still run.
+                // fragment alive; any failure is swallowed so the GC below still runs.
                 btnChangeEditMobile.Click -= BtnChangeEditMobile_Click;
                 btnCancelEditMobile.Click -= BtnCancelEditMobile_Click;
                 lblTitleEditMobile = null;
@@ -128,7 +134,6 @@ namespace AppServices.Dialog
                 base.OnDestroy();
             }
             catch { }
-            base.Dispose();
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Java.Lang.JavaSystem.Gc();

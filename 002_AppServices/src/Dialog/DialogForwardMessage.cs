@@ -219,6 +219,12 @@ namespace AppServices.Dialog
             base.OnDismiss(dialog);
         }
 
+        public override void OnDetach()
+        {
+            base.OnDetach();
+            base.Dispose();
+        }
+
         public override void OnDestroy()
         {
             try
@@ -235,7 +241,6 @@ namespace AppServices.Dialog
             }
             catch { }
             // Runs even when the cleanup above throws, because the catch swallows the error.
-            base.Dispose();
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Java.Lang.JavaSystem.Gc();

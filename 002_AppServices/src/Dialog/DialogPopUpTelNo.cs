@@ -107,6 +107,12 @@ namespace AppServices.Dialog
             base.OnDismiss(dialog);
         }
 
+        public override void OnDetach()
+        {
+            base.OnDetach();
+            Dispose();
+        }
+
         public override void OnDestroy()
         {
             try
@@ -127,7 +133,6 @@ namespace AppServices.Dialog
                 base.OnDestroy();
             }
             catch { }
-            Dispose();
             System.GC.Collect();
             System.GC.WaitForPendingFinalizers();
             Java.Lang.JavaSystem.Gc();

@@ -143,6 +143,12 @@ namespace AppServices.Dialog
             base.OnDismiss(dialog);
         }
 
+        public override void OnDetach()
+        {
+            base.OnDetach();
+            base.Dispose();
+        }
+
         public override void OnDestroy()
         {
             try
@@ -162,7 +168,6 @@ namespace AppServices.Dialog
                 base.OnDestroy();
             }
             catch { }
-            base.Dispose();
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Java.Lang.JavaSystem.Gc();
