@@ -201,7 +201,8 @@ namespace AppServices.Dialog
             }
             catch (Exception ex)
             {
-                Toast.MakeText(view.Context, "Error code : SOR-D107" + ex.Message, ToastLength.Long).Show();
+                if (view != null)
+                    Toast.MakeText(view.Context, "Error code : SOR-D107" + ex.Message, ToastLength.Long).Show();
             }
         }
 
