@@ -111,6 +111,24 @@ namespace AppServices.Tests
         }
 
         [Fact]
+        public void FileRequest_WithNoStoredCompany_AsksForThePhoto()
+        {
+            using (ServicesApp app = new ServicesApp())
+            {
+                app.Db.DeleteCompany(app.Db.GetCompanyByNxCode("NX1"));
+                app.Start();
+                app.Driver.Tap("imgMenuSpareRequest");
+                app.Driver.Type("txtNumberSpareRequest", "126");
+                app.Driver.Type("txtWareNameSpareRequest", "Bolt M8");
+                app.Driver.Tap("btnMakeSpareRequest");
+
+                Assert.Contains("عکس از قطعه ثبت نشده است.", app.Driver.Toasts);
+                Assert.Null(app.Driver.Dialog);
+                Assert.Empty(app.Server.Messages);
+            }
+        }
+
+        [Fact]
         public void FileRequest_WithTheServerDown_IsStoredAsFailed()
         {
             using (ServicesApp app = new ServicesApp())

@@ -127,6 +127,8 @@ namespace AppServices.Activities
                 if (savedInstanceState.GetString("pictureUri") != null)
                 {
                     pictureUri = Android.Net.Uri.Parse(savedInstanceState.GetString("pictureUri"));
+                    try
+                    {
                     spareRequestImg = Android.Provider.MediaStore.Images.Media.GetBitmap(ContentResolver, pictureUri);
                     // The displayed image is a 150x150 copy rotated by 90 degrees. spareRequestImg
                     // keeps the full picture that is later scaled and sent.
@@ -146,6 +148,11 @@ namespace AppServices.Activities
                         BitmapHelpers.RecycleBitmap(ImgSpareRequest);
                         ImgSpareRequest.SetImageBitmap(spareRequestImg);
                         ImgSpareRequest.SetScaleType(ImageView.ScaleType.FitXy);
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+
                     }
                 }
             }
@@ -477,8 +484,15 @@ namespace AppServices.Activities
                             else
                             {
                                 // If the upload fails, the server-side message is deleted. The
-                                // local row stays as it was stored above, picture included.
+                                // local row keeps its picture and is marked as not delivered.
                                 execution = await api.DeleteMessageAsync(invoiceMxCode);
+                                AppSnMessages failedMg = db.GetMessagesByMxCode(invoiceMxCode);
+                                if (execution && failedMg != null)
+                                {
+                                    failedMg.Observed = false;
+                                    failedMg.Failed = true;
+                                    db.UpdateMessages(failedMg);
+                                }
                             }
                         });
                     });
@@ -572,7 +586,7 @@ namespace AppServices.Activities
 
             // A photo is required unless the company's PickPicOptional flag is set. Only the full
             // bitmap is checked, not the preview.
-            if (valid && !companies.PickPicOptional && spareRequestImg == null)
+            if (valid && (companies == null || !companies.PickPicOptional) && spareRequestImg == null)
             {
                 MessageBox.showToastMessage(this, "عکس از قطعه ثبت نشده است.", Color.White, Resource.Drawable.cancell, 20, ToastLength.Long, Resource.Drawable.toastblue);
                 valid = false;
