@@ -535,13 +535,13 @@ namespace BLEApp
 			_WeightScaleRecord.mHeight = height;
 			_WeightScaleRecord.mWeight = bw;
 			_WeightScaleRecord.mAge = age;
-			_WeightScaleRecord.mBmi = bf;
+			_WeightScaleRecord.mBmi = bmi;
 			_WeightScaleRecord.mBmr  = bmr;
-			_WeightScaleRecord.mBf = muscleRatio;
-			_WeightScaleRecord.mMuscleRatio = skeletonWeight;
-			_WeightScaleRecord.mSkeletonWeight = moistureContent;
-			_WeightScaleRecord.mBw = offFat;
-			_WeightScaleRecord.mOffFat	= bmi;
+			_WeightScaleRecord.mBf = bf;
+			_WeightScaleRecord.mMuscleRatio = muscleRatio;
+			_WeightScaleRecord.mSkeletonWeight = skeletonWeight;
+			_WeightScaleRecord.mBw = bw;
+			_WeightScaleRecord.mOffFat	= offFat;
 			_WeightScaleRecord.mAmr = amr;
 			return _WeightScaleRecord;
 		}
