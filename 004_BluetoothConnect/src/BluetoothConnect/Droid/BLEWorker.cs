@@ -228,9 +228,8 @@ namespace BluetoothConnect.Droid
         //Search Callback
         public void OnLeScan(BluetoothDevice device, int rssi, byte[] scanRecord)
         {
-            // The check runs against a copy, and the new entry is added only to that copy.
-            // DiscoveredDevices itself is never filled here, so repeated scan callbacks for the
-            // same address each raise DeviceDiscovered again.
+            // The check runs against a copy, and the new entry is added to DiscoveredDevices,
+            // so repeated scan callbacks for the same address raise DeviceDiscovered only once.
             var temporalDevices = new Dictionary<Guid, BridgeDevice>(DiscoveredDevices);
 
             if (temporalDevices.Values.Where(d => d.Address == device.Address).Count() == 0)
@@ -242,7 +241,7 @@ namespace BluetoothConnect.Droid
                     Name = device.Name,
                     Guid = guid
                 };
-                temporalDevices.Add(guid, bridgeDevice);
+                DiscoveredDevices.Add(guid, bridgeDevice);
                 System.Console.WriteLine($"Name:{bridgeDevice.Name}, Address:{bridgeDevice.Address}, RSSI:{rssi}");
                 if (DeviceDiscovered != null)
                 {
@@ -345,6 +344,10 @@ namespace BluetoothConnect.Droid
             // value to it is what makes the device push values. GetDescriptor returns null if the
             // characteristic has no such descriptor.
             BluetoothGattDescriptor descriptor = CurrentBluetoothGattCharacteristic.GetDescriptor(Java.Util.UUID.FromString("00002902-0000-1000-8000-00805f9b34fb"));
+            if (descriptor == null)
+            {
+                return;
+            }
             descriptor.SetValue(BluetoothGattDescriptor.EnableIndicationValue.ToArray());
 
             var writeResult = ConnectedDevice.Gatt.WriteDescriptor(descriptor);
@@ -612,7 +615,7 @@ namespace BluetoothConnect.Droid
                     case ProfileState.Disconnected:
                         {
                             // A disconnect is reported only for a known device. The Gatt object is
-                            // not closed here; DisconnectDevice closes it.
+                            // closed here once the link is down.
                             var dDevices = Parent.DiscoveredDevices.Values.Where(d => d.Address == gatt.Device.Address).ToList();
                             if (1 == dDevices.Count)
                             {
@@ -633,6 +636,7 @@ namespace BluetoothConnect.Droid
 
                                 System.Console.WriteLine($"OnConnectionStateChange, Disconnected,-" + status.ToString());
                             }
+                            gatt.Close();
                             break;
                         }
                 }
@@ -736,7 +740,7 @@ namespace BluetoothConnect.Droid
                                     if (characteristic != null)
                                     {
                                         BluetoothGattDescriptor descriptor = characteristic.GetDescriptor(Java.Util.UUID.FromString("00002902-0000-1000-8000-00805f9b34fb"));
-                                        descriptor.SetValue(BluetoothGattDescriptor.EnableNotificationValue.ToArray());
+                                        descriptor.SetValue((characteristic.Properties.HasFlag(GattProperty.Indicate) ? BluetoothGattDescriptor.EnableIndicationValue : BluetoothGattDescriptor.EnableNotificationValue).ToArray());
 
                                         var writeResult = gatt.WriteDescriptor(descriptor);
                                         System.Console.WriteLine($"HTSService writeResult:{writeResult}");
@@ -749,7 +753,7 @@ namespace BluetoothConnect.Droid
                                     if (characteristic != null)
                                     {
                                         BluetoothGattDescriptor descriptor = characteristic.GetDescriptor(Java.Util.UUID.FromString("00002902-0000-1000-8000-00805f9b34fb"));
-                                        descriptor.SetValue(BluetoothGattDescriptor.EnableNotificationValue.ToArray());
+                                        descriptor.SetValue((characteristic.Properties.HasFlag(GattProperty.Indicate) ? BluetoothGattDescriptor.EnableIndicationValue : BluetoothGattDescriptor.EnableNotificationValue).ToArray());
                                         var writeResult = gatt.WriteDescriptor(descriptor);
                                         System.Console.WriteLine($"BloodPressureService writeResult:{writeResult}");
                                     }
