@@ -307,6 +307,7 @@ namespace BluetoothConnect.Droid
             EventHandler<DeviceDisconnectedEventArgs> handleDeviceDisconnected = null;
             handleDeviceDisconnected = (object sender, DeviceDisconnectedEventArgs e) =>
             {
+                Worker.NumberOfDataRead -= handleNumberOfRecord;
                 // A disconnect before the count or the composed result arrives ends the wait with
                 // a read-error result instead of leaving the task pending. TrySetResult is used
                 // because the task may already have a result.
@@ -330,8 +331,8 @@ namespace BluetoothConnect.Droid
         #region device action
 
         /// <summary>
-        /// Always reads user index 1. The wrapping task completes only if ReadDeviceRecord
-        /// succeeds; an exception inside Task.Run leaves it pending.
+        /// Always reads user index 1. The wrapping task completes with the records, or faults if
+        /// an exception occurs inside Task.Run.
         /// </summary>
         public Task<IList<MeasureValue>> records(BTDevice device, DateTime from, DateTime to)
         {
@@ -339,10 +340,17 @@ namespace BluetoothConnect.Droid
            
             Task.Run(async () =>
             {
+                try
+                {
                 var result = await ReadDeviceRecord(1, from, to);
                 List<MeasureValue> model = new List<MeasureValue>();
                 model.AddRange(result.TransferToMeasureValue());
                 tcs.SetResult((IList<MeasureValue>)model);
+                }
+                catch (Exception ex)
+                {
+                    tcs.TrySetException(ex);
+                }
             });
 
             return tcs.Task;
@@ -366,8 +374,8 @@ namespace BluetoothConnect.Droid
             await Task.Delay(5 * 1000);
             var receivedResult = await this.ReadDeviceRecord(indexOfUser, fromDate, toDate, needToClear);
 
-            receivedResult.BloodPressures.ForEach(obj => Console.WriteLine(string.Format("ReadHeartRateRecordWaitConnnect Systolic:{0}", obj.Systolic)));
-            receivedResult.BloodGlucoses.ForEach(obj => Console.WriteLine(string.Format("ReadHeartRateRecordWaitConnnect GlucoseValue:{0}", obj.GlucoseValue)));
+            receivedResult.BloodPressures?.ForEach(obj => Console.WriteLine(string.Format("ReadHeartRateRecordWaitConnnect Systolic:{0}", obj.Systolic)));
+            receivedResult.BloodGlucoses?.ForEach(obj => Console.WriteLine(string.Format("ReadHeartRateRecordWaitConnnect GlucoseValue:{0}", obj.GlucoseValue)));
 
             // Clearing happens only after the filtered read has returned. Records outside the date
             // range are removed as well.
@@ -634,8 +642,8 @@ namespace BluetoothConnect.Droid
         }
 
         /// <summary>
-        /// The returned task is never completed in this method; the handler only logs the
-        /// disconnect.
+        /// The returned task completes with true when the handler sees the disconnect, which it
+        /// also logs.
         /// </summary>
         public Task<bool> DisconnectDevice()
         {
@@ -645,6 +653,7 @@ namespace BluetoothConnect.Droid
             {
                 Worker.DeviceDisconnected -= handleDeviceDisconnected;
                 Console.WriteLine(e.DisconnectedDevice.Name + " disconnected");
+                tcs.TrySetResult(true);
             };
             Worker.DeviceDisconnected += handleDeviceDisconnected;
 
