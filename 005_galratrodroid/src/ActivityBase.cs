@@ -536,15 +536,15 @@ namespace galratro.droid {
 			if (!String.IsNullOrEmpty(pageToRedirect)) {
 				Uri uri = new Uri(pageToRedirect);
 
-				// A diary link whose hid belongs to a related user shows a notice instead of
-				// opening.
+				// A diary link whose hid belongs neither to the current user nor to a related user
+				// shows a notice instead of opening.
 				if (uri.Authority == "diary") {
 					var queryParams = AppCore.parseQueryPart(uri.Query);
 
 					string hid = queryParams.Keys.Contains("hid") ? queryParams["hid"] : string.Empty;
 					string diaryId = queryParams.Keys.Contains("diaryId") ? queryParams["diaryId"] : string.Empty;
 
-					if (this.core.hasRelatedUser(hid)) {
+					if (this.core.userWithHID(hid) != this.core.CurrentUser && !this.core.hasRelatedUser(hid)) {
 						this.showMessage(string.Empty, this.core.lang("CANCEL_FOLLOW"));
 						return;
 					} //else get hid diary and check whether the diary is deleted
@@ -573,6 +573,12 @@ namespace galratro.droid {
 				}
 			});
 		}
+
+        protected override void OnDestroy(){
+            core.SyncDeviceSuccess -= OnSyncDeviceSuccess;
+            core.SyncDeviceFail -= OnSyncDeviceFail;
+            base.OnDestroy();
+        }
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data){
             base.OnActivityResult(requestCode, resultCode, data);

@@ -46,6 +46,23 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void ALinkToTheDiaryOfAFollowedMemberOpensThatDiaryAfterSignIn()
+        {
+            var followed = Run.Member();
+            var family = Run.Member(purpose: "1");
+            TestServer.Store.Add("relations." + family.Hid, "{ \"hid\": \"" + followed.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            var id = "link-" + Guid.NewGuid().ToString("N");
+            TestServer.Store.Add("diaries", "{ \"diary_id\": \"" + id + "\", \"hid\": \"" + followed.Hid + "\", \"state\": \"default\", \"date_time\": \""
+                + DateTime.UtcNow.AddHours(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", \"activity\": { \"type\": \"ACTIVITY_MODERATED\", \"time\": \"45\", \"comment\": \"park\" }, \"like_emotions\": [], \"message\": [] }");
+            var d = DroidHost.Start();
+            // the link (as a notification or a device's link hands it on) waits for the sign-in
+            galratro.droid.ApplicationCore.instance.handleOpenUrl("galratro://diary?hid=" + followed.Hid + "&diaryId=" + id);
+            DroidHost.LogInHome(d, family.Account, "secret123");
+            // the followed member's diary opens; no "no longer followed" notice
+            Assert.True(d.WaitFor(() => d.Current is DiaryDetailViewActivity && (d.Find("txtNoteActivity") as TextView)?.Text == "park", 20000), d.Show());
+        }
+
+        [Fact]
         public void ADiarySavedWithACameraPhotoShowsThatPictureInItsDetailAfterARestart()
         {
             var m = Run.Member(purpose: "3");
