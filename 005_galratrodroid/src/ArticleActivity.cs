@@ -131,7 +131,7 @@ namespace galratro.droid
                 this.Finish();
             }
 
-            if(sender == this.btnLike)
+            if(sender == this.btnLike && this.article != null)
             {
                 // article stays null until the load succeeds, so tapping Like before then has no
                 // article to read.
@@ -178,7 +178,7 @@ namespace galratro.droid
             this.txtCategoryTitle.Text = this.article.sub_type;
             this.txtTitle.Text = this.article.title;
             this.txtAuthor.Text = string.Format("{0}／{1}", this.article.author, this.article.source);
-            this.wbContent.LoadData(this.article.content, "text/html; charset=utf-8", "UTF-8");
+            this.wbContent.LoadDataWithBaseURL(null, this.article.content, "text/html", "UTF-8", null);
             // The subtitle format receives the date as yyyy/MM/dd and the view count passed in the
             // Intent.
             this.txtTime.Text = string.Format(ApplicationCore.instance.lang("Article_List_SubTitle"), AppCore.format(this.article.date_time,"yyyy/MM/dd"), this.views );
@@ -208,6 +208,10 @@ namespace galratro.droid
 
             popupMenu.MenuItemClick += (object sender, PopupMenu.MenuItemClickEventArgs e) =>
             {
+                if (this.article == null)
+                {
+                    return;
+                }
                 switch (e.Item.ItemId)
                 {
                     case Resource.Id.action_share_other_service:

@@ -24,9 +24,8 @@ namespace Express.Droid.Views
             var webViewClient = new Profile.About.ExpressWebViewClient (progressBar: null);
             webView.SetWebViewClient (webViewClient);
             webView.Settings.DefaultTextEncodingName = "utf-8";
-            // The welcome text is HTML passed inline, declared as UTF-8 both in the MIME type and
-            // the encoding argument.
-            webView.LoadData(ViewModel.WelcomeDescriptionText, "text/html; charset=utf-8", "utf-8");
+            // The welcome text is HTML passed inline as UTF-8 text, not as a URL-encoded page.
+            webView.LoadDataWithBaseURL(null, ViewModel.WelcomeDescriptionText, "text/html", "utf-8", null);
         }
 
         /// <summary>

@@ -31,9 +31,10 @@ namespace Android.Webkit
         WebViewClient viewClient;
         public void SetWebViewClient(WebViewClient client) => viewClient = client;
 
-        /// <summary>The page text given to LoadData (base64 data read as the page's UTF-8 text).</summary>
+        /// <summary>The page text given to LoadData (base64 data read as the page's UTF-8 text) or LoadDataWithBaseURL.</summary>
         public string Data { get; private set; }
         public void LoadData(string data, string mimeType, string encoding) => Data = encoding == "base64" ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(data)) : data;
+        public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Data = data;
 
         public void LoadUrl(string url)
         {
