@@ -50,6 +50,10 @@ namespace galratro.droid
                 {
                     this.RunOnUiThread(() =>
                     {
+                        if (this.model == null || this.data == null || this.adapter == null)
+                        {
+                            return;
+                        }
                         // The list is rebuilt from the model's full article list each time, not
                         // appended, so earlier pages stay in place.
                         this.data.Clear();
