@@ -454,7 +454,8 @@ namespace galratro.droid
 
             txtHeaderTitle.Text = core.lang("ADD_WEIGHT_AND_HEIGHT");
             txtWeight.Hint = core.lang("WEIGHT");
-            txtWeight.Text = core.CurrentUser.Profile["weight"] != null ? Convert.ToDouble(core.CurrentUser.Profile["weight"]).ToString(df) : string.Empty;
+            double _profileWeight;
+            txtWeight.Text = Double.TryParse(core.CurrentUser.Profile["weight"], out _profileWeight) ? _profileWeight.ToString(df) : string.Empty;
             txtWeight.TextChanged += (ss, ee) =>
             {
                 btnOK.Enabled = !(string.IsNullOrEmpty(txtHeight.Text) || string.IsNullOrEmpty(txtWeight.Text));
@@ -468,10 +469,10 @@ namespace galratro.droid
 
             txtWeight.Click += (ss, ee) =>
             {
-                // The stored weight is split into the two picker wheels. For example, 65.37 gives
-                // 65 and (int)(0.37*10) = 3.
-                int _integerValue = (int)this.defaultWeight;
-                int _decimalValue = (int)((this.defaultWeight - _integerValue) * 10);
+                // The stored weight is split into the two picker wheels. For example, 65.37 rounds
+                // to 65.4 and gives 65 and 4.
+                int _integerValue = (int)Math.Round(this.defaultWeight * 10) / 10;
+                int _decimalValue = (int)Math.Round(this.defaultWeight * 10) % 10;
 
                 lstResource.Clear();
                 lstResource.Add(getNumberDictionary(string.Empty, 25, 350));
@@ -497,8 +498,8 @@ namespace galratro.droid
             };
             txtHeight.Click += (ss, ee) =>
             {
-                int _integerValue = (int)this.defaultHeight;
-                int _decimalValue = (int)((this.defaultHeight - _integerValue) * 10);
+                int _integerValue = (int)Math.Round(this.defaultHeight * 10) / 10;
+                int _decimalValue = (int)Math.Round(this.defaultHeight * 10) % 10;
 
                 lstResource.Clear();
                 lstResource.Add(getNumberDictionary(string.Empty, 80, 220));
@@ -516,7 +517,8 @@ namespace galratro.droid
 				this.showPickerDialog(lstResource, ApplicationCore.instance.lang("SET_HEIGHT"), lstTxtTarget, lstPickerIndex);
             };
             txtHeight.Hint = ApplicationCore.instance.lang("PleaseFillHeight");
-            txtHeight.Text = core.CurrentUser.Profile["height"] != null ? Convert.ToDouble(core.CurrentUser.Profile["height"]).ToString(df) : string.Empty;
+            double _profileHeight;
+            txtHeight.Text = Double.TryParse(core.CurrentUser.Profile["height"], out _profileHeight) ? _profileHeight.ToString(df) : string.Empty;
             txtKilograms.Text = ApplicationCore.instance.lang("Kilogram");
             txtCentimeter.Text = ApplicationCore.instance.lang("Centimeter");
 

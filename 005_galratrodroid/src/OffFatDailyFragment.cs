@@ -422,7 +422,8 @@ namespace galratro.droid
             txtDialogTitle.Text = core.lang("ADD_WEIGHT_AND_HEIGHT");
 
             txtWeight.Hint = core.lang("WEIGHT");
-            txtWeight.Text = core.CurrentUser.Profile["weight"] != null ? Convert.ToDouble(core.CurrentUser.Profile["weight"]).ToString(DEFAULT_VALUE) : string.Empty;
+            double profileWeight;
+            txtWeight.Text = double.TryParse(core.CurrentUser.Profile["weight"], out profileWeight) ? profileWeight.ToString(DEFAULT_VALUE) : string.Empty;
             txtWeight.TextChanged += (ss, ee) => {
                 btnOK.Enabled = string.IsNullOrEmpty(txtHeight.Text) || string.IsNullOrEmpty(txtWeight.Text) ? false : true;
             };
@@ -437,8 +438,8 @@ namespace galratro.droid
             {
                 // The picker start is taken from the profile default, not the text shown. For
                 // example, 68.4 gives whole index 68 - 25 = 43 and decimal index 4.
-                var _integerValue = (int)(defaultWeight);
-                var _decimalValue = (int)((defaultWeight - _integerValue) * 10);
+                var _integerValue = (int)Math.Round(defaultWeight * 10) / 10;
+                var _decimalValue = (int)Math.Round(defaultWeight * 10) % 10;
                 lstResource.Clear();
                 // Weight runs from 25 to 350; a default below 25, such as 0 from an empty profile,
                 // gives a negative starting index.
@@ -461,8 +462,8 @@ namespace galratro.droid
             };
             txtHeight.Click += (ss, ee) =>
             {
-                var _integerValue = (int)(defaultHeight);
-                var _decimalValue = (int)((defaultHeight - _integerValue) * 10);
+                var _integerValue = (int)Math.Round(defaultHeight * 10) / 10;
+                var _decimalValue = (int)Math.Round(defaultHeight * 10) % 10;
 
                 lstResource.Clear();
                 // Height runs from 80 to 220; index 0 is 80, so for example 172.5 gives whole
@@ -480,7 +481,8 @@ namespace galratro.droid
             };
 
             txtHeight.Hint = ApplicationCore.instance.lang("PleaseFillHeight");
-            txtHeight.Text = core.CurrentUser.Profile["height"] != null ? Convert.ToDouble(core.CurrentUser.Profile["height"]).ToString(DEFAULT_VALUE) : string.Empty;
+            double profileHeight;
+            txtHeight.Text = double.TryParse(core.CurrentUser.Profile["height"], out profileHeight) ? profileHeight.ToString(DEFAULT_VALUE) : string.Empty;
 
             txtKilograms.Text = ApplicationCore.instance.lang("Kilogram");
             txtCentimeter.Text = ApplicationCore.instance.lang("Centimeter");
