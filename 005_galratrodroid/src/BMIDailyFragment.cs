@@ -219,9 +219,9 @@ namespace galratro.droid
 				return;
 			activity.RunOnUiThread(() =>
 			{
-				// Activity is checked again inside the posted action, because the fragment may
-				// detach between posting and running.
-				if (Activity == null)
+				// Activity and the view are checked again inside the posted action, because the
+				// fragment may detach or lose its view between posting and running.
+				if (Activity == null || view == null)
 					return;
 				values.Clear();
 				// "reload" refills the list from the model. Any other update type leaves it empty.

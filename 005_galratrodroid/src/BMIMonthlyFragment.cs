@@ -174,6 +174,10 @@ namespace galratro.droid
 			// thread.
 			Activity.RunOnUiThread(() =>
 			{
+				// The view may have been destroyed before this action runs.
+				if (view == null)
+					return;
+
 				source.Clear();
 
 				if (e.UpdateType == "reload")
@@ -223,7 +227,8 @@ namespace galratro.droid
 			// A resource id of 0 clears the background, so no arrow shows when there is no report
 			// or no change.
 			var imgBMIArrowResId = (report == null) ? 0 : getIcon(report.BMIChanges);
-			imgBMIArrow.SetBackgroundResource(imgBMIArrowResId);
+			if (imgBMIArrowResId > -1)
+				imgBMIArrow.SetBackgroundResource(imgBMIArrowResId);
 			setIconMargin(imgBMIArrow, (report == null) ? 0.0d : report.BMIChanges);
 
 			lblWeightChangedValue.Text = (report == null) ? blankValue : AppCore.format(Math.Abs(report.WeightChanges), string.Empty);

@@ -168,6 +168,10 @@ namespace galratro.droid
 			// The UI thread is required because DataUpdated may be raised from another thread.
 			Activity.RunOnUiThread(() =>
 			{
+				// The view may have been destroyed before this action runs.
+				if (view == null)
+					return;
+
 				source.Clear();
 
 				if (e.UpdateType == "reload")

@@ -134,6 +134,7 @@ namespace galratro.droid
             // DataUpdated may be raised off the UI thread, so all view work is marshalled onto it.
             this.Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 // Every update type clears the chart data first. Only "reload" refills it, so any
                 // other type draws an empty chart.
                 this.source.Clear();

@@ -98,6 +98,7 @@ namespace galratro.droid
         {
             this.Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 // The chart source is emptied on every update and refilled only for "reload", so
                 // any other update type leaves the chart and empty state blank.
                 source.Clear();

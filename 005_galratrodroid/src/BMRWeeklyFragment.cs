@@ -101,6 +101,7 @@ namespace galratro.droid
         {
             this.Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 // The chart source is emptied on every update and refilled only for "reload", so
                 // other update types show the empty state until the next reload.
                 source.Clear();

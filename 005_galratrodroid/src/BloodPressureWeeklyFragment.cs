@@ -222,6 +222,7 @@ namespace galratro.droid
 		/// </summary>
 		private void OnDataUpdated(object sender, DataUpdatedEventArgs e) {
 			Activity.RunOnUiThread(delegate {
+				if (view == null) return;
 				// Source is cleared on every update. Only a "reload" refills it, so any other
 				// update type leaves the chart empty and shows the empty message.
 				source.Clear();

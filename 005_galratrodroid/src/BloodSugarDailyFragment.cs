@@ -413,6 +413,7 @@ namespace galratro.droid
         {
             Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 values.Clear();
                 // Only "reload" copies the model's values; any other type leaves the list empty,
                 // so the screen shows the empty message.

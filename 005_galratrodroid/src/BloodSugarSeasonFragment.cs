@@ -308,6 +308,7 @@ namespace galratro.droid
         {
             // The model can raise this event off the UI thread, and every step here touches views.
             Activity.RunOnUiThread(() => {
+                if (view == null) return;
                 // Source is emptied for every update type. Only a reload copies the readings back,
                 // so other updates leave the chart and list in their empty state.
                 source.Clear();

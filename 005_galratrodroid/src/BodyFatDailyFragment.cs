@@ -349,6 +349,7 @@ public class BodyFatDailyFragment: Fragment, Android.Views.View.IOnTouchListener
 
 	private void OnDataUpdated(object sender, DataUpdatedEventArgs e) {
 		Activity.RunOnUiThread(() => {
+			if (view == null) return;
 			// Any update empties the list first, and only "reload" refills it from the model.
 			// "clear" renders the empty state and then asks the model to reload.
 			values.Clear ();

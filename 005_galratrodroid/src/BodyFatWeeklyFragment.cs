@@ -125,6 +125,7 @@ public class BodyFatWeeklyFragment: Fragment, Android.Views.View.IOnTouchListene
 	private void OnDataUpdated(object sender, DataUpdatedEventArgs e) {
 
 		Activity.RunOnUiThread (() => {
+			if (view == null) return;
 			source.Clear ();
 			if (e.UpdateType == "reload") {
 				// Copy under a lock on the model's list, so the snapshot is not taken while that

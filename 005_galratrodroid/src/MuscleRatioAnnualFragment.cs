@@ -130,6 +130,7 @@ namespace galratro.droid
             // thread.
             this.Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 // The list is cleared for every update type and refilled only on "reload", so
                 // other update types render no points.
                 this.source.Clear();

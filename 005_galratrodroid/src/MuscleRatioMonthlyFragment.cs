@@ -132,6 +132,7 @@ namespace galratro.droid
         {
             Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 // The chart list is emptied on every update, so any update type other than
                 // "reload" shows an empty chart.
                 source.Clear();

@@ -137,6 +137,7 @@ namespace galratro.droid
         {
             Activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 // The chart list is emptied on every update, so only "reload" fills the chart.
                 source.Clear();
                 if (e.UpdateType == "reload")

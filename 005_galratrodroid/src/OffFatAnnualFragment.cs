@@ -144,6 +144,7 @@ namespace galratro.droid
 			// the UI thread.
 			Activity.RunOnUiThread(() =>
 			{
+				if (view == null) return;
 				// Clearing first means any update type other than "reload" redraws an empty chart
 				// with the empty-data note.
 				source.Clear();

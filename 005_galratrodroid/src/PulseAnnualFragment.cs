@@ -187,6 +187,7 @@ namespace galratro.droid
 			// thread.
 			this.Activity.RunOnUiThread(() =>
 			{
+				if (view == null) return;
 				// Every update type empties the list first, so only a "reload" leaves data on
 				// screen.
 				source.Clear();

@@ -188,6 +188,7 @@ namespace galratro.droid
 		{
 			Activity.RunOnUiThread(() =>
 			{
+				if (view == null) return;
 				source.Clear();
 				if (e.UpdateType == "reload")
 				{

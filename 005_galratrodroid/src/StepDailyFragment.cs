@@ -378,6 +378,7 @@ namespace galratro.droid
 		{
 			Activity.RunOnUiThread(() =>
 				{
+					if (view == null) return;
 					values.Clear();
 					// "reload" refills values from the model, while any other update type leaves
 					// the list empty.

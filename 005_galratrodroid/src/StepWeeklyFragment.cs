@@ -183,6 +183,7 @@ namespace galratro.droid
 		{
 			Activity.RunOnUiThread(() =>
 			{
+				if (view == null) return;
 				// The local copy is cleared for every update type. Only "reload" fills it again,
 				// so any other update shows the empty state.
 				source.Clear();
