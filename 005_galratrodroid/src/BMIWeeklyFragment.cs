@@ -216,7 +216,8 @@ namespace galratro.droid
 
 			// A resource id of 0 clears the arrow when there is no report or no change.
 			var imgBMIArrowResId = (report == null) ? 0 : getIcon(report.BMIChanges);
-			imgBMIArrow.SetBackgroundResource(imgBMIArrowResId);
+			if (imgBMIArrowResId > -1)
+				imgBMIArrow.SetBackgroundResource(imgBMIArrowResId);
 			setIconMargin(imgBMIArrow, (report == null) ? 0.0d : report.BMIChanges);
 
 			lblWeightChangedValue.Text = (report == null) ? blankValue : AppCore.format(Math.Abs(report.WeightChanges), string.Empty);
