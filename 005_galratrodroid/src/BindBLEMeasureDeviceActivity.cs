@@ -150,6 +150,10 @@ namespace galratro.droid
 				// e.Position counts the header row; GetItemIdAtPosition maps it to the adapter
 				// position, which GetItemId returns as the id.
 				long pos = lvDevices.GetItemIdAtPosition(e.Position);
+				if (pos < 0)
+				{
+					return;
+				}
 
 				Device item = adapter[(int)pos];
 
