@@ -40,6 +40,8 @@ namespace galratro.droid
 
         private IList<BLEDevice> bleDevices;
 
+        private readonly Dictionary<View, BLEDevice> boundDevices = new Dictionary<View, BLEDevice>();
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -280,8 +282,8 @@ namespace galratro.droid
         }
 
         /// <summary>
-        /// Called per row with a possibly recycled view, so each call adds another CheckedChange
-        /// and Click handler to that view.
+        /// Called per row with a possibly recycled view, so the CheckedChange and Click handlers
+        /// are attached once per view and act on the device the view currently shows.
         /// </summary>
         private void lvConnectedDevices_Binding(View convertView, BLEDevice bleDevice)
         {
@@ -294,25 +296,35 @@ namespace galratro.droid
 
             tvDevice.Text = string.Format("{0}\n{1}", bleDevice.Instance.name, bleDevice.Instance.serialid);
             tvUser.Text = string.Format("{0} {1}", ApplicationCore.instance.lang("USER"), dic["userId"]);
+            bool firstBind = !boundDevices.ContainsKey(convertView);
+            boundDevices[convertView] = null;
             chkBind.Checked = bleDevice.IsConnected;
+            boundDevices[convertView] = bleDevice;
 
+            if (firstBind)
             chkBind.CheckedChange += (sender, e) =>
                 {
                     // Unchecking does nothing; a registered device is removed only through the
                     // modify button.
-                    if (e.IsChecked)
+                    BLEDevice current;
+                    if (e.IsChecked && boundDevices.TryGetValue(convertView, out current) && current != null)
                     {
-                        model.add(bleDevice.Instance);
+                        model.add(current.Instance);
                         btnConfirm.Enabled = true;
                     }
                 };
 
             // The modify button appears only on registered rows.
             btnModify.Visibility = bleDevice.IsConnected ? ViewStates.Visible : ViewStates.Gone;
+            if (firstBind)
             btnModify.Click += (s, e) =>
             {
-                model.remove(bleDevice.Instance);
-                btnConfirm.Enabled = true;
+                BLEDevice current;
+                if (boundDevices.TryGetValue(convertView, out current) && current != null)
+                {
+                    model.remove(current.Instance);
+                    btnConfirm.Enabled = true;
+                }
             };
         }
 
