@@ -152,9 +152,16 @@ namespace galratro.droid
 				})
 				.AddOnConnectionFailedListener(result =>
 				{
-					// A failed connection starts the sign-in flow; its result comes back through
-					// OnActivityResult under GOOGLE_OAUTH_REQUEST_CODE.
-					result.StartResolutionForResult(this, GOOGLE_OAUTH_REQUEST_CODE);
+					// A failed connection that has a resolution starts the sign-in flow; its result comes back through
+					// OnActivityResult under GOOGLE_OAUTH_REQUEST_CODE. Otherwise the switch follows the model.
+					if (result.HasResolution)
+					{
+						result.StartResolutionForResult(this, GOOGLE_OAUTH_REQUEST_CODE);
+					}
+					else
+					{
+						updateSwitch();
+					}
 				});
 			fitnessClient = builder.Build();
 		}

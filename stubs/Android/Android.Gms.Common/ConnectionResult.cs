@@ -11,6 +11,8 @@ namespace Android.Gms.Common
 
         public ConnectionResult(int errorCode) { ErrorCode = errorCode; }
         public int ErrorCode { get; }
+        /// <summary>A sign-in can resolve it.</summary>
+        public bool HasResolution => ErrorCode == SignInRequired;
 
         /// <summary>No Google sign-in here: the resolution activity comes back cancelled.</summary>
         public void StartResolutionForResult(Activity activity, int requestCode)
