@@ -197,7 +197,8 @@ namespace galratro.droid
 			var deviceModel = results.ContainsKey("deviceType") ? results["deviceType"] : "UNDEFINED";
 
 			var deviceDefine = core.AvailableDevices.FirstOrDefault(d => d.model.Equals(deviceModel));
-			deviceDefine = core.AvailableDevices.FirstOrDefault(d => d.id == extraDeviceId);
+			if (deviceDefine == null)
+				deviceDefine = core.AvailableDevices.FirstOrDefault(d => d.id == extraDeviceId);
 
 			if (deviceDefine == null) { showErrorMessage("Device Define Not Found"); return; }
 
