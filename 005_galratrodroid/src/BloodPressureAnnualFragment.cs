@@ -235,6 +235,9 @@ namespace galratro.droid
 			// onto it.
 			Activity.RunOnUiThread(() =>
 				{
+					// The view may already be torn down when this callback runs.
+					if (view == null) return;
+
 					// source is cleared on every event. Only "reload" refills it, so any other
 					// update type shows the empty state.
 					source.Clear();
