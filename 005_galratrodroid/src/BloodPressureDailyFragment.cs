@@ -250,9 +250,9 @@ namespace galratro.droid
             // DataUpdated can be raised from a background task, as in OnResume, so all view
             // changes are posted to the UI thread.
             Activity.RunOnUiThread(() => {
-                // The callback can arrive after the fragment has been detached, when the views
-                // used below are gone.
-                if (!IsAdded) return;
+                // The callback can arrive after the fragment has been detached or its view
+                // destroyed, when the views used below are gone.
+                if (!IsAdded || view == null) return;
 
                 values.Clear();
                 // Only a "reload" update copies the model's values; any other update type leaves
