@@ -225,13 +225,16 @@ namespace galratro.droid
         }
 
         /// <summary>
-        /// Model updates may arrive off the UI thread, so all view work is marshalled onto it. This
-        /// relies on Activity still being attached when the event fires.
+        /// Model updates may arrive off the UI thread, so all view work is marshalled onto it.
+        /// Updates that arrive with no attached Activity, or after the view is gone, are dropped.
         /// </summary>
         private void OnDataUpdated(object sender, DataUpdatedEventArgs e)
         {
-            Activity.RunOnUiThread(() =>
+            var activity = Activity;
+            if (activity == null) return;
+            activity.RunOnUiThread(() =>
             {
+                if (this.view == null) return;
                 // Every update type empties the list, so any update other than "reload" leaves the
                 // chart and empty state showing no readings.
                 source.Clear();
