@@ -305,7 +305,7 @@ namespace galratro.droid
             double sum;
             if (timeSlot == BEFORE_MEAL)
             {
-                sum = summary == null ? 0 : report.LowerCountOfBeforeMeal + report.NormalCountOfBeforeMeal + report.HigherCountOfBeforeMeal;
+                sum = summary == null ? 0 : System.Math.Max(1, report.LowerCountOfBeforeMeal + report.NormalCountOfBeforeMeal + report.HigherCountOfBeforeMeal);
                 txtBeforeLowPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.LowerCountOfBeforeMeal / sum, percentFormat);
                 txtBeforeNormalPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.NormalCountOfBeforeMeal / sum, percentFormat);
                 txtBeforeHighPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.HigherCountOfBeforeMeal / sum, percentFormat);
@@ -315,7 +315,7 @@ namespace galratro.droid
             }
             if (timeSlot == AFTER_MEAL)
             {
-                sum = summary == null ? 0 : report.LowerCountOfAfterMeal + report.NormalCountOfAfterMeal + report.HigherCountOfAfterMeal;
+                sum = summary == null ? 0 : System.Math.Max(1, report.LowerCountOfAfterMeal + report.NormalCountOfAfterMeal + report.HigherCountOfAfterMeal);
                 txtBeforeLowPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.LowerCountOfAfterMeal / sum, percentFormat);
                 txtBeforeNormalPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.NormalCountOfAfterMeal / sum, percentFormat);
                 txtBeforeHighPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.HigherCountOfAfterMeal / sum, percentFormat);
@@ -325,7 +325,7 @@ namespace galratro.droid
             }
             if (timeSlot == OTHER)
             {
-                sum = summary == null ? 0 : report.LowerCountOfOther + report.NormalCountOfOther + report.HigherCountOfOther;
+                sum = summary == null ? 0 : System.Math.Max(1, report.LowerCountOfOther + report.NormalCountOfOther + report.HigherCountOfOther);
                 txtBeforeLowPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.LowerCountOfOther / sum, percentFormat);
                 txtBeforeNormalPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.NormalCountOfOther / sum, percentFormat);
                 txtBeforeHighPercent.Text = summary == null ? defaultEmpty : AppCore.format(report.HigherCountOfOther / sum, percentFormat);

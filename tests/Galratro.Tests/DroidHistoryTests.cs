@@ -97,6 +97,27 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheBloodSugarYearShowsNoSharesOfAMealTimeNeverMeasuredAsZero()
+        {
+            var m = Run.Member();
+            // a blood sugar before breakfast only
+            seed(m.Hid, "bg", DateTime.UtcNow.AddMinutes(-5), "\"bg\": \"140\", \"timeSlot\": \"AC_B\"");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            d.Select("TabHost", 1);
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"140\""), 20000), d.Show());
+            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""140""").Groups[1].Value));
+            Assert.True(d.WaitFor(() => d.Current is BloodSugarHistoryActivity && d.Find("tabHost")?.Enabled == true, 20000), d.Show());
+            if (d.Find("tutorialBtnOk") != null)
+                d.Tap("tutorialBtnOk");
+            d.Select("tabHost", 3);
+            // the year's before-meal shares: all of it the one reading's grade
+            Assert.True(d.WaitFor(() => new[] { "txtLowPercent", "txtNormalPercent", "txtHighPercent" }.Any(f => (d.Find(f) as TextView)?.Text == "100%"), 20000), d.Show());
+            d.Tap("btnAfterMeal");
+            Assert.Equal(new[] { "0%", "0%", "0%" }, new[] { "txtLowPercent", "txtNormalPercent", "txtHighPercent" }.Select(f => d.Find<TextView>(f).Text));
+        }
+
+        [Fact]
         public void ANewMembersOverviewListsTheTenTypesNeverMeasured()
         {
             var d = DroidHost.Start();
