@@ -499,8 +499,8 @@ namespace galratro.droid
             var picker = view.FindViewById<NumberPicker>(Resource.Id.time_slot);
             picker.MinValue = 0; 
             picker.MaxValue = timeSoltKeys.Count - 1;
-            // IndexOf gives -1 for an empty or unknown slot, which the picker clamps to 0 (AC0).
-            picker.Value = timeSoltKeys.IndexOf(value.timeSlot);
+            // An empty slot starts on PRN, as the list shows it; an unknown slot starts on 0 (AC0).
+            picker.Value = Math.Max(0, timeSoltKeys.IndexOf(string.IsNullOrEmpty(value.timeSlot) ? "PRN" : value.timeSlot));
             picker.SetDisplayedValues(timeSoltVal.ToArray());
 
             var BtnUpdate = view.FindViewById<Button>(Resource.Id.btn_ok);
