@@ -381,8 +381,11 @@ namespace galratro.droid
         /// </summary>
         private void OnDataUpdated(object sender, DataUpdatedEventArgs e)
         {
-            Activity.RunOnUiThread(() =>
+            var activity = Activity;
+            if (activity == null) return;
+            activity.RunOnUiThread(() =>
             {
+                if (view == null) return;
                 source.Clear();
                 if (e.UpdateType == "reload")
                 {
