@@ -152,6 +152,7 @@ namespace galratro.droid
             // DataUpdated may be raised off the UI thread, so the whole update is marshalled onto
             // it.
             this.Activity.RunOnUiThread(() => {
+                if (view == null) return;
                 source.Clear();
                 if (e.UpdateType == "reload")
                 {
