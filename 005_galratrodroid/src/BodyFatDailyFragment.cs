@@ -238,7 +238,7 @@ public class BodyFatDailyFragment: Fragment, Android.Views.View.IOnTouchListener
 		ntentOmron.PutExtra ("hasNotStartTarnsfer", true);
 		ntentOmron.PutExtra ("omronDeviceIdentifier", DeviceIdentifier.OMRON_HBF.ToString());
 		
-		StartActivity (ntentOmron);
+		StartActivityForResult (ntentOmron, 0);
 	}
 	
 	private void OnItemViewBinding(View v, object val, int position) {
@@ -286,6 +286,9 @@ public class BodyFatDailyFragment: Fragment, Android.Views.View.IOnTouchListener
 				imgArrow.Visibility = ViewStates.Gone;
 			} else {
 				txtChangedValue.Text = AppCore.format(System.Math.Abs(changedValue), String.Empty);
+				txtChangedValue.Visibility = ViewStates.Visible;
+				imgArrow.Visibility = ViewStates.Visible;
+				llChanged.Visibility = ViewStates.Visible;
 				// A NaN reading hides its unit, so no unit sits beside an empty value.
 				txtUnit.Visibility = value.body_fat.Equals(double.NaN) ? ViewStates.Gone : ViewStates.Visible;
 
