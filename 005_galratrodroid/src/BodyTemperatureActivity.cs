@@ -242,9 +242,9 @@ namespace galratro.droid
             setMenuButtonView(btnBG, imgBG, typeof(BloodSugar),!noMeasureValueList.Contains("BLOOD_SUGAR"));
             setMenuButtonView(btnBP, imgBP, typeof(BloodPressure), !noMeasureValueList.Contains("BLOOD_PRESSURE"));
             setMenuButtonView(btnPulse, imgPulse, typeof(Pulse), !noMeasureValueList.Contains("PULSE"));
-            // The Step entry checks the "PULSE" key, not a step key, so whether Step is enabled
-            // follows the Pulse data.
-            setMenuButtonView(btnStep, imgStep, typeof(Step), !noMeasureValueList.Contains("PULSE"));
+            // The Step entry checks the "STEP" key, so whether Step is enabled
+            // follows the step data.
+            setMenuButtonView(btnStep, imgStep, typeof(Step), !noMeasureValueList.Contains("STEP"));
             setMenuButtonView(btnBMI, imgBMI, typeof(BMI), !noMeasureValueList.Contains("BMI"));
             setMenuButtonView(btnBodyfat, imgBodyfat, typeof(BodyFat), !noMeasureValueList.Contains("BODY_FAT"));
             setMenuButtonView(btnTemperature, imgBodyTemperature, typeof(BodyTemperature), !noMeasureValueList.Contains("BODY_TEMPERATURE"));

@@ -451,7 +451,7 @@ namespace galratro.droid
 			setMenuButtonView (btnBG, imgBG, typeof(BloodSugar), !noMeasureValueList.Contains("BLOOD_SUGAR"));
 			setMenuButtonView (btnBP, imgBP, typeof(BloodPressure), !noMeasureValueList.Contains("BLOOD_PRESSURE"));
 			setMenuButtonView (btnPulse, imgPulse, typeof(Pulse), !noMeasureValueList.Contains("PULSE"));
-			setMenuButtonView (btnStep, imgStep, typeof(Step), !noMeasureValueList.Contains("PULSE"));
+			setMenuButtonView (btnStep, imgStep, typeof(Step), !noMeasureValueList.Contains("STEP"));
 			setMenuButtonView (btnBMI, imgBMI, typeof(BMI), !noMeasureValueList.Contains("BMI"));
 			setMenuButtonView (btnBodyfat, imgBodyfat, typeof(galratro.domain.BodyFat), !noMeasureValueList.Contains("BODY_FAT"));
 			setMenuButtonView (btnTemperature, imgTemperature, typeof(BodyTemperature), !noMeasureValueList.Contains("BODY_TEMPERATURE"));

@@ -85,6 +85,26 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheTemperatureHistorysMenuOffersStepsOnlyToAMemberWithSteps()
+        {
+            var m = Run.Member();
+            var now = DateTime.UtcNow.AddMinutes(-5);
+            // a temperature and a pulse, no steps
+            seed(m.Hid, "temperature", now, "\"temperature\": \"36.8\"");
+            seed(m.Hid, "pulse", now, "\"pulse\": \"72\"");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            d.Select("TabHost", 1);
+            Assert.True(d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1 && d.Show().Contains("\"36.8\""), 20000), d.Show());
+            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""36.8""").Groups[1].Value));
+            Assert.True(d.WaitFor(() => d.Current is BodyTemperatureActivity && d.Find("btnMenuTitle")?.Enabled == true, 20000), d.Show());
+            d.Tap("btnMenuTitle");
+            Assert.True(d.WaitFor(() => d.Find("btnStep") != null, 20000), d.Show());
+            Assert.True(d.Find("btnPulse").Enabled);
+            Assert.False(d.Find("btnStep").Enabled);
+        }
+
+        [Fact]
         public void AFamilyMembersHomeShowsTheFollowedMembersPage()
         {
             var followed = Run.Member();
