@@ -43,6 +43,21 @@ namespace galratro.droid
 		{
 			base.OnCreate(savedInstanceState);
 			createDirectoryForPictures();
+
+			if (savedInstanceState != null) {
+				string savedFilePath = savedInstanceState.GetString("cameraFilePath");
+				if (savedFilePath != null) {
+					file = new Java.IO.File(savedFilePath);
+				}
+			}
+		}
+
+		protected override void OnSaveInstanceState(Bundle outState)
+		{
+			base.OnSaveInstanceState(outState);
+			if (file != null) {
+				outState.PutString("cameraFilePath", file.Path);
+			}
 		}
 
 		protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
@@ -55,6 +70,9 @@ namespace galratro.droid
 
 			if (requestCode == TAKE_PICTURE_FROM_GALLERY_REQUEST) {
 				string filePath = getPathFromMediaStore(data.Data);
+				if (filePath == null) {
+					return;
+				}
 				string fileName = moveToCacheFolder(filePath);
 				OnPictureHasTaken(requestSender, fileName);
 			}
