@@ -158,10 +158,11 @@ namespace galratro.droid
                 model.verifyPassword(this.txtNewPassword.Text);
             }
 
-            if (sender == this.txtConfirmPassword)
+            if (sender == this.txtConfirmPassword
+                || (sender == this.txtNewPassword && !String.IsNullOrEmpty(this.txtConfirmPassword.Text)))
             {
-                // The confirmation is checked against the current new password, but editing the
-                // new password later does not recheck it.
+                // The confirmation is checked against the current new password, and editing the
+                // new password later rechecks a confirmation already typed.
                 model.verifyConfirmPassword(this.txtNewPassword.Text, 
                                             this.txtConfirmPassword.Text);
             }
