@@ -71,6 +71,9 @@ namespace galratro.droid {
                     // redraws.
                     core.loadBytes(value.AvatarURL, new AppResultHandler<byte[]>(){
                         Success = (byte[] res) => {
+                            if (model == null || ImageHelper == null) {
+                                return;
+                            }
                             Bitmap avatarImageTemp = (Bitmap)ImageHelper.decode(res);
                             ((IDictionary<string, object>)model.Images)["AVATAR"] = ImageHelper.resizeTouchFromOutside(avatarImageTemp, 40f * Density, 40f * Density);
                             this.Invalidate();
@@ -123,7 +126,9 @@ namespace galratro.droid {
 			double circleRadiusSquare = Math.Pow (100, 2);
 
 			if (xSquare + ySquare <= circleRadiusSquare) {
-				Clicked (this, null);
+				if (Clicked != null) {
+					Clicked (this, null);
+				}
 				return base.OnTouchEvent (e);
 			} else {
 				return false;
