@@ -107,9 +107,13 @@ namespace galratro.droid
         {
             var likeInfo = likeList[position];
             DiaryLikeListViewHolder diaryLikeListHolder = holder as DiaryLikeListViewHolder;
-            // First throws if the emotion has no drawable, for example "NONE" entries that appear
+            // An emotion with no drawable shows no icon, for example "NONE" entries that appear
             // in the ALL tab.
-            diaryLikeListHolder.ImgEmotion.SetImageResource(likeDrawables.Where(x => x.Key.Equals(likeInfo.EmotionType)).First().Value);
+            var emotionDrawable = likeDrawables.Where(x => x.Key.Equals(likeInfo.EmotionType)).FirstOrDefault();
+            if (emotionDrawable.Key != null)
+                diaryLikeListHolder.ImgEmotion.SetImageResource(emotionDrawable.Value);
+            else
+                diaryLikeListHolder.ImgEmotion.SetImageDrawable(null);
 
             // The name and avatar come from the known related users. The current user is the
             // fallback.
