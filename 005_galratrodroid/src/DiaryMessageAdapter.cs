@@ -62,6 +62,12 @@ namespace galratro.droid {
             }
         }
 
+        public override int ViewTypeCount {
+            get {
+                return 2;
+            }
+        }
+
         public override View GetView(int position, View convertView, ViewGroup parent) {
             var message = messages[position];
 
