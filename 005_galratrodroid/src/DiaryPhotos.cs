@@ -92,7 +92,7 @@ namespace galratro.droid
 			// list.
 			this.photoDatas.Clear();
 
-			// A null list is treated as empty, which leaves the current layout unchanged.
+			// A null list is treated as empty, which clears the current layout.
 			if (photoDatas == null) photoDatas = new List<PhotoData>();
 			foreach (var photoData in photoDatas) this.photoDatas.Add(photoData);
 			initUI();
@@ -168,6 +168,7 @@ namespace galratro.droid
 					}
 					break;
 				default:
+					releaseUI();
 					break;
 			}
 		}
