@@ -77,10 +77,11 @@ namespace galratro.droid
 						lvFamily.ItemLongClick += OnListviewItemLongClick;
 						lvFamily.ItemClick -= OnListViewItemClick;
 
-                        // AddFooterView runs here without a prior remove, and OnResume adds it
-                        // again, so the footer can be added more than once.
+                        // The footer is removed before it is added, as OnResume does, so the
+                        // list never holds it more than once.
                         if (footer != null && model.RelatedUser.Count > 0)
                         { 
+                            lvFamily.RemoveFooterView(footer);
                             lvFamily.AddFooterView(footer, null, false);
                         }
                         llBottom.Visibility = ViewStates.Visible;
@@ -154,6 +155,7 @@ namespace galratro.droid
                     btnEdit.Visibility = (model.RelatedUser.Count > 0) ? ViewStates.Visible : ViewStates.Gone;
                     if (footer != null)
                     {
+                        lvFamily.RemoveFooterView(footer);
                         lvFamily.AddFooterView(footer, null, false);
                     }
                 }
@@ -399,10 +401,10 @@ namespace galratro.droid
 		public void change(int p1, int p2)
 		{
 			// Sort from low to high 
+			// Swap if previous position is -1.
+			p2 = ((p2 == -1) ? _data.Count - 1 : p2);
 			if (p1 > p2)
 			{
-				// Swap if previous position is -1.
-				p2 = ((p2 == -1) ? _data.Count : p2);
 				for (int i = p1; i > p2; i--)
 				{
 					User swap = _data[i - 1];

@@ -70,6 +70,31 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheRelationsPageShowsItsMemoOnceAfterResumingAndSwitchingModes()
+        {
+            var other = Run.Member();
+            var m = Run.Member(purpose: "2");
+            TestServer.Store.Add("relations." + m.Hid, "{ \"hid\": \"" + other.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            Tab(d, 4);
+            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
+            d.Select("lvValues", 2);
+            Assert.True(d.WaitFor(() => d.Current is FollowRelatedActivity && d.Find<ListView>("lv_family").Adapter.Count == 1, 20000), d.Show());
+            int memos() => System.Text.RegularExpressions.Regex.Matches(d.Show(), @"\btxt_memo\b").Count;
+            Assert.Equal(1, memos());
+            // the normal mode hides the memo; resumed there, the page is back in edit mode, and Edit keeps it once
+            d.Tap("btn_edit");
+            Assert.Equal(0, memos());
+            d.Tap("btn_add_relation");
+            Assert.True(d.WaitFor(() => d.Current is MoreFeaturesAddRelationActivity), d.Show());
+            d.Back();
+            Assert.True(d.WaitFor(() => d.Current is FollowRelatedActivity), d.Show());
+            d.Tap("btn_edit");
+            Assert.Equal(1, memos());
+        }
+
+        [Fact]
         public void ThePurposeChangedToFollowBothLeadsThroughItsPagesToTheFamilyMemberFollowedAndIsStored()
         {
             var other = Run.Member();
