@@ -16,6 +16,10 @@ namespace galratro.droid
 	/// </summary>
 	public class ForaSelectUserFragment : DialogFragment
 	{
+		public ForaSelectUserFragment()
+		{
+		}
+
 		/// <summary>
 		/// The handler receives a clone of the device when a slot was changed, so the caller's
 		/// instance stays untouched until confirm.
@@ -148,6 +152,12 @@ namespace galratro.droid
 		public override void OnResume()
 		{
 			base.OnResume();
+			// A dialog recreated by the system has no device or handler to work with.
+			if (device == null)
+			{
+				Dismiss();
+				return;
+			}
 			// Handlers are attached here rather than in OnCreateView so updateView below can set
 			// Checked without firing them while detached.
 			rbUser1.CheckedChange += userCheckedChanged;
