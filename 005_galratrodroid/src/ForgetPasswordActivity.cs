@@ -57,8 +57,8 @@ namespace galratro.droid
 
 			btnSent.Click+= (sender,e)=>{
 				showLoading();
-				// The success callback switches to the UI thread, but the fail callback calls
-				// hideLoading and the message directly on the thread that runs it.
+				// Both the success and the fail callbacks switch to the UI thread before
+				// touching the views.
 				model.forgetPassword(txtPhoneNumber.Text, new AppResultHandler {
 					Success = (result) => {
 						RunOnUiThread(()=>{
@@ -72,8 +72,10 @@ namespace galratro.droid
 						});
 					},
 					Fail = (ex) => {
-						hideLoading();
-						showErrorMessage(ex.Message);
+						RunOnUiThread(()=>{
+							hideLoading();
+							showErrorMessage(ex.Message);
+						});
 					}
 				});
 			};
