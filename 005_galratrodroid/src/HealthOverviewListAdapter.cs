@@ -366,14 +366,14 @@ namespace galratro.droid
         }
 
         /// <summary>
-        /// The visceral fat unit is a fixed translated text, and its unit label's visibility is
-        /// never set here. It keeps whatever visibility the view last had.
+        /// The visceral fat unit is a fixed translated text, hidden when the value is NaN.
         /// </summary>
         private void setOffFatItem(OffFat value) {
             var color = core.color(value);
             int days = model.daysFromLastMeasurement(value.date_time);
             OffFatCondition condition = core.check(value);
             labUnit.Text = core.lang("OFF_FAT_UNIT");
+            labUnit.Visibility = double.IsNaN(value.offFat) ? ViewStates.Gone : ViewStates.Visible;
             labValueFirst.Text = AppCore.format(value.offFat, string.Empty);
             labValueFirst.SetTextColor(Android.Graphics.Color.ParseColor(color));
             labMeasureType.Text = core.lang(value.type);
