@@ -138,12 +138,12 @@ namespace galratro.droid{
       }
 
       /// <summary>
-      /// Detaches the handlers subscribed in OnStart so that the owner and the model don't call
+      /// Detaches the handlers subscribed in OnResume so that the owner and the model don't call
       /// back into a paused fragment, then releases the model.
       /// </summary>
       public override void OnPause() {
          base.OnPause();
-         Owner.OverviewUpdated -= updateOverView;
+         Owner?.OverviewUpdated -= updateOverView;
          model.HealthRecommendationUpdate -= updateRecommendation;
          model.release();
       }
@@ -212,8 +212,16 @@ namespace galratro.droid{
 
       }
 
+      /// <summary>
+      /// Subscribes to overview updates only when an owner was resolved. The recommendation handler
+      /// is always attached.
+      /// </summary>
       public override void OnResume() {
          base.OnResume();
+         if (model.Owner != null) {
+            model.Owner.OverviewUpdated += updateOverView;
+         }
+         model.HealthRecommendationUpdate += updateRecommendation;
          RefreshView();
 
       }
@@ -236,16 +244,8 @@ namespace galratro.droid{
          model.RecommendationUpdate();
       }
 
-      /// <summary>
-      /// Subscribes to overview updates only when an owner was resolved. The recommendation handler
-      /// is always attached.
-      /// </summary>
       public override void OnStart() {
          base.OnStart();
-         if (model.Owner != null) {
-            model.Owner.OverviewUpdated += updateOverView;
-         }
-         model.HealthRecommendationUpdate += updateRecommendation;
       }
 
       /// <summary>
@@ -731,7 +731,7 @@ namespace galratro.droid{
 
             icon = bmi_condition_icon[bodyfat_condition];
             valueString = value != null ? string.Format("{0:F1}", value.values[0]) : "--";
-            colorString = value != null ? core.colorforHome((BMI)value) : defaultColor;
+            colorString = value != null ? core.colorforHome((BodyFat)value, Owner) : defaultColor;
             valueName = core.lang("BODY_FAT");
          });
 
