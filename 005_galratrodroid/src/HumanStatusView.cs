@@ -92,6 +92,7 @@ namespace galratro.droid
             this.txtStep = null;
             if (this.subview != null)
             {
+                this.RemoveView(this.subview);
                 this.subview.Dispose();
             }
 
@@ -133,6 +134,7 @@ namespace galratro.droid
             this.txtStep = this.subview.FindViewById<TextView>(Resource.Id.txtStep);
             this.subview.FindViewById<RelativeLayout>(Resource.Id.relativeLayout).SetOnClickListener(this);
             this.AddView(this.subview);
+            this.updateView();
         }
 
         public void OnClick(View v)
@@ -167,16 +169,16 @@ namespace galratro.droid
             if (ov == null)
             {
                 // With no overview, both readings show the not-measured text and steps show zero.
-                this.txtBg.Text = "未量測";
-                this.txtBp.Text = "未量測";
-                this.txtStep.Text = "0";
+                if (this.txtBg != null) this.txtBg.Text = "未量測";
+                if (this.txtBp != null) this.txtBp.Text = "未量測";
+                if (this.txtStep != null) this.txtStep.Text = "0";
                 return;
             }
-            this.txtBg.Text = ov.bgdata == null ? "0" : string.Format("{0}", ov.bgdata.bg);
+            if (this.txtBg != null) this.txtBg.Text = ov.bgdata == null ? "0" : string.Format("{0}", ov.bgdata.bg);
             // Blood pressure is shown as systolic/diastolic, for example 120/80; with no reading
             // it is left blank, while glucose falls back to "0".
-            this.txtBp.Text = ov.bpdata == null ? "" : string.Format("{0}/{1}", ov.bpdata.sys, ov.bpdata.dia);
-            this.txtStep.Text = ov.stepdata == null ? "0" : ov.stepdata.step.ToString();
+            if (this.txtBp != null) this.txtBp.Text = ov.bpdata == null ? "" : string.Format("{0}/{1}", ov.bpdata.sys, ov.bpdata.dia);
+            if (this.txtStep != null) this.txtStep.Text = ov.stepdata == null ? "0" : ov.stepdata.step.ToString();
         }
 
         /// <summary>
