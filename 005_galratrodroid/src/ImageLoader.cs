@@ -130,8 +130,8 @@ namespace galratro.droid
 			}
 		}
 		/// <summary>
-		/// Runs entirely on the UI thread, including file reads and the blocking wait on
-		/// loadBytes(...).Result.
+		/// Cache lookups and file reads run on the UI thread; downloads complete through the
+		/// loadBytes callback.
 		/// </summary>
 		public static void loadDiaryImage(Activity context, Dictionary<string, ImageView> images, int inSampleSize)
 		{ 
@@ -167,13 +167,18 @@ namespace galratro.droid
 					}
 					else
 					{
-						var result = ApplicationCore.instance.loadBytes(item.Key);
-						if (result.Result != null)
+						ApplicationCore.instance.loadBytes(item.Key, new AppResultHandler<byte[]>()
 						{
-							var bitmap = imageHelper.decode(result.Result, inSampleSize) as Bitmap;
-							_cache.Put(item.Key, bitmap);
-							item.Value.SetImageBitmap((Bitmap)_cache.Get(item.Key));
-						}
+							Success = (res) =>
+							{
+								if (res != null)
+								{
+									var bitmap = imageHelper.decode(res, inSampleSize) as Bitmap;
+									_cache.Put(item.Key, bitmap);
+									setImageBitmap(context, item.Value, (Bitmap)_cache.Get(item.Key));
+								}
+							}
+						});
 					}
 				}
 			});
