@@ -453,7 +453,7 @@ namespace galratro.droid
 				// Every profile field falls back to an empty string when the lookup gave no
 				// profile. A present profile must contain each key, or the indexer throws.
 				facebookData.PutString("level",model.profile == null ? "" : model.profile["level"].ToString());
-				facebookData.PutString("due_date", model.profile == null ? "" : model.profile["level"].ToString());
+				facebookData.PutString("due_date", model.profile == null ? "" : model.profile["due_date"].ToString());
 				facebookData.PutString("phone", model.profile == null ? "" : model.profile["phone"].ToString());
 				facebookData.PutString("gender", model.profile == null ? "" : model.profile["gender"].ToString());
 				facebookData.PutString("height", model.profile == null ? "" : model.profile["height"].ToString());
