@@ -112,6 +112,7 @@ namespace galratro.droid {
 				view = inflater.Inflate (Resource.Layout.measure_list_view, container, false);
 
 				lvValues = (ListView)view.FindViewById (Resource.Id.lvValues);
+				lvValues.Adapter = adapter;
 			}
 			Update ();
 
