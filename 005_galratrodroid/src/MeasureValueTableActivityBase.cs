@@ -152,8 +152,11 @@ namespace galratro.droid
             }
 
             // A header is added only after one of the three type branches has inflated it. Other
-            // types have no branch here.
-            lv.AddHeaderView(header);
+            // types have no branch here and get no header.
+            if (header != null)
+            {
+                lv.AddHeaderView(header);
+            }
         }
 
         private void setBgHeader()
