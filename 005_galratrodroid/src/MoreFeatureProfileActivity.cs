@@ -425,7 +425,7 @@ namespace galratro.droid
             if (requestCode.Equals(0))
             {
 
-                if (resultCode == Result.Ok)
+                if (resultCode == Result.Ok && App._file != null)
                 {
 
                     // Broadcasting the new file lets the media scanner add the photo to the
