@@ -163,8 +163,17 @@ namespace galratro.droid
         {
             // The whole update is marshalled to the UI thread because DataUpdated may fire from a
             // background task.
-            this.Activity.RunOnUiThread(() =>
+            var activity = this.Activity;
+            if (activity == null)
             {
+                return;
+            }
+            activity.RunOnUiThread(() =>
+            {
+                if (this.lvValues == null || this.core == null || this.Activity == null)
+                {
+                    return;
+                }
                 this.lvValues.Adapter = new MoreFeatureAdapter<MuscleRatio>(this.Activity, this.model.values, core);
 
                 // Index 0 is treated as the most recent reading. Every access to it is guarded by
