@@ -60,7 +60,9 @@ namespace galratro.droid
             // flipped it, so the new value is what gets sent.
             btnToggle.Click += (b, d) =>
             {
-                _model.setNotification(getNotificationTitle(position), btnToggle.Checked, new AppResultHandler
+                bool isChecked = btnToggle.Checked;
+                item.Checked = isChecked;
+                _model.setNotification(getNotificationTitle(position), isChecked, new AppResultHandler
                 {
                     Fail = ex =>
                     {
@@ -68,6 +70,8 @@ namespace galratro.droid
                         // on it.
                         _context.RunOnUiThread(() =>
                         {
+                            item.Checked = !isChecked;
+                            btnToggle.Checked = !isChecked;
                             var builder = new AlertDialog.Builder(_context);
                             builder.SetMessage(ex.Message).SetPositiveButton(ApplicationCore.instance.lang("CONFIRM"), (sender, e) =>
                             {

@@ -51,6 +51,23 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void ANotificationTurnedOffStaysOffWhenItsRowIsDrawnAgain()
+        {
+            var m = Run.Member();
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            Tab(d, 4);
+            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
+            d.Select("lvValues", 3);
+            Assert.True(d.WaitFor(() => d.Current is NotifySettingActivity && d.Find("btnSwitch") != null), d.Show());
+            Assert.True(d.Find<ToggleButton>("btnSwitch").Checked);
+            d.Check("btnSwitch");
+            Assert.True(d.WaitFor(() => (bool?)TestServer.Store.Get("accounts['" + m.Account + "'].notification.step") == false), d.Show());
+            // the list draws its rows anew from its items
+            Assert.False(d.Find<ToggleButton>("btnSwitch").Checked, d.Show());
+        }
+
+        [Fact]
         public void AFamilyMemberIsFollowedByTheirIdFromTheRelationsPage()
         {
             var other = Run.Member();
