@@ -232,7 +232,7 @@ namespace galratro.droid
             {
                 // An update can arrive after the fragment is detached; this check stops it
                 // touching views that no longer exist.
-                if (Activity == null)
+                if (Activity == null || view == null || adapter == null)
                 {
                     return;
                 }
