@@ -51,6 +51,12 @@ namespace galratro.droid
 					return;
 				}
 			}
+			var currentDevice = core.ConnectedDevices.FirstOrDefault(d => d.id.ToString().Equals(MeasureValueHistoryActivity<BloodPressure>.deviceId));
+			if (currentDevice == null)
+			{
+				Finish();
+				return;
+			}
 			serialID = GetSerialID(MeasureValueHistoryActivity<BloodPressure>.deviceId);
 			if (intent.GetBooleanExtra("hasNotStartTarnsfer", false))
 			{
