@@ -99,10 +99,11 @@ namespace galratro.droid
 			var dayFormat = "{0}" + core.lang("DAY");
 
 			pickerYear.ValueChanged += (sender, e) => {
+				setPickerValue(ViewStates.Visible, pickerDay, 1, DateTime.DaysInMonth((pickerYear.Value + 1911), pickerMonth.Value), (DateTime.DaysInMonth((pickerYear.Value + 1911), pickerMonth.Value) < (pickerDay.Value) ? 1 : pickerDay.Value), getNumberDictionary(dayFormat, 1, DateTime.DaysInMonth(pickerYear.Value + 1911, pickerMonth.Value)).Keys.ToArray());
 				_dateSelectedHandler(new DateTime(pickerYear.Value + 1911, pickerMonth.Value, pickerDay.Value));
 			};
 			pickerMonth.ValueChanged += (sender, e) => {
-				setPickerValue(ViewStates.Visible, pickerDay, 1, DateTime.DaysInMonth((1911), pickerMonth.Value), (DateTime.DaysInMonth((1911), pickerMonth.Value) < (pickerDay.Value) ? 1 : pickerDay.Value), getNumberDictionary(dayFormat, 1, DateTime.DaysInMonth(1911, pickerMonth.Value)).Keys.ToArray());
+				setPickerValue(ViewStates.Visible, pickerDay, 1, DateTime.DaysInMonth((pickerYear.Value + 1911), pickerMonth.Value), (DateTime.DaysInMonth((pickerYear.Value + 1911), pickerMonth.Value) < (pickerDay.Value) ? 1 : pickerDay.Value), getNumberDictionary(dayFormat, 1, DateTime.DaysInMonth(pickerYear.Value + 1911, pickerMonth.Value)).Keys.ToArray());
 				_dateSelectedHandler(new DateTime(pickerYear.Value + 1911, pickerMonth.Value, pickerDay.Value));
 			};
 			pickerDay.ValueChanged += (sender, e) => {
@@ -116,7 +117,7 @@ namespace galratro.droid
 			//date pickers
 			setPickerValue(ViewStates.Visible, pickerYear, 1, today.Year - 1911, defaultTime.Year - 1911, getNumberDictionary(yearPickerTitle, 1, today.Year - 1911).Keys.ToArray());
 			setPickerValue(ViewStates.Visible, pickerMonth, 1, 12, defaultTime.Month, getNumberDictionary(monthFormat, 1, 12).Keys.ToArray());
-			setPickerValue(ViewStates.Visible, pickerDay, 1, DateTime.DaysInMonth(1911, pickerMonth.Value), defaultTime.Day, getNumberDictionary(dayFormat, 1, DateTime.DaysInMonth(1911, pickerMonth.Value)).Keys.ToArray());
+			setPickerValue(ViewStates.Visible, pickerDay, 1, DateTime.DaysInMonth(pickerYear.Value + 1911, pickerMonth.Value), defaultTime.Day, getNumberDictionary(dayFormat, 1, DateTime.DaysInMonth(pickerYear.Value + 1911, pickerMonth.Value)).Keys.ToArray());
 
 			Button btnOK = v.FindViewById<Button>(Resource.Id.btnOk);
 			Button btnCancel = v.FindViewById<Button>(Resource.Id.btnCancel);

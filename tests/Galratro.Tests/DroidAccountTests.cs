@@ -67,5 +67,24 @@ namespace Galratro.Tests
             // the year wheel counts the years of the Republic era: 80 is 1991
             Assert.StartsWith("1991-", (string)TestServer.Store.Get("accounts['" + account + "'].profile.birthday"));
         }
+
+        [Fact]
+        public void TheBirthdayPickerOffersTheTwentyNinthOfFebruaryInALeapYear()
+        {
+            var account = Run.Member(purpose: null).Account;
+            var d = DroidHost.Start();
+            DroidHost.LogIn(d, account, "secret123");
+            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+
+            d.Check("radioButtonMale");
+            d.Tap("SetProfileNextQues");
+            d.Tap("btnSetBirthDay");
+            // 89 is 2000, a leap year
+            d.Select("pcYear", 89);
+            d.Select("pcMonth", 2);
+            d.Select("pcDay", 29);
+            d.Tap("btnOk");
+            Assert.EndsWith("89年2月29日", d.Find<Android.Widget.TextView>("txtBirthDay").Text);
+        }
     }
 }
