@@ -178,7 +178,7 @@ namespace galratro.droid
 		public override void OnDestroyView()
 		{
 			// Base teardown runs first here; model.DataUpdated is unsubscribed last, so an update
-			// raised during teardown would touch views already set to null.
+			// raised during teardown finds the adapter set to null and does nothing.
 			base.OnDestroyView();
 
 			if (lvValues != null)
@@ -242,6 +242,7 @@ namespace galratro.droid
 		{
 			this.Activity.RunOnUiThread(() =>
 			{
+				if (adapter == null) return;
 				// The list is cleared for every update type, so only a "reload" fills it again
 				// from the model.
 				values.Clear();
