@@ -257,6 +257,7 @@ namespace galratro.droid
 			// thread.
 			Activity.RunOnUiThread(() =>
 			{
+				if(view == null || core == null) return;
 				// The local list is emptied on every update, so only a "reload" refills it; any
 				// other update type shows the empty state.
 				source.Clear();
