@@ -191,6 +191,8 @@ namespace galratro.droid
 			// thread.
 			Activity.RunOnUiThread(() =>
 			{
+				// The view may have been destroyed before this queued action runs.
+				if(view == null) return;
 				// The list is emptied on every update, so anything other than "reload" leaves the
 				// chart empty.
 				source.Clear();
