@@ -146,8 +146,11 @@ namespace galratro.droid
                         {
                             Success = delegate (object result)
                             {
-                                hideLoading();
-                                this.StartActivity(typeof(ActiveKeyActivity));
+                                this.RunOnUiThread(() =>
+                                {
+                                    hideLoading();
+                                    this.StartActivity(typeof(ActiveKeyActivity));
+                                });
                             },
                             Fail = delegate (Exception ex)
                             {
@@ -169,8 +172,11 @@ namespace galratro.droid
                         {
                             Success = delegate (object result)
                             {
-                                hideLoading();
-                                this.StartActivity(typeof(ActiveKeyActivity));
+                                this.RunOnUiThread(() =>
+                                {
+                                    hideLoading();
+                                    this.StartActivity(typeof(ActiveKeyActivity));
+                                });
                             },
                             Fail = delegate (Exception ex)
                             {
