@@ -31,6 +31,7 @@ namespace galratro.droid
 		galratro.application.ScannerViewModel model;
 
 		ZXingScannerFragment scanFragment;
+		System.Timers.Timer focusTimer;
 
 		public string description = "";
 
@@ -69,6 +70,7 @@ namespace galratro.droid
 		{
 			// Scanning stops before the base pause, so the camera is let go when the activity
 			// leaves.
+			focusTimer?.Dispose ();
 			scanFragment.StopScanning ();
 			base.OnPause ();
 		}
@@ -97,7 +99,9 @@ namespace galratro.droid
 
 		void Scan(){
 			// Autofocus is requested every 3000 ms. Each Scan call makes a new timer.
+			focusTimer?.Dispose ();
 			System.Timers.Timer timer = new System.Timers.Timer ();
+			focusTimer = timer;
 			timer.Interval = 3000;
 			timer.Elapsed += Timer_Elapsed;
 			timer.Start ();
