@@ -264,7 +264,7 @@ namespace galratro.droid
                     model.stringValue("sys", bloodPressure_SYS);
 
                     var bloodPressure_DIA = settings.GetString(Const_BloodPressure_DIA, string.Empty);
-                    model.stringValue("dia", bloodPressure_DIA);
+                    model.stringValue("dia", bloodPressure_DIA.Replace(" / ", string.Empty));
 
                     // 追蹤家人
                     if (model.Purpose == UserPurpose.Hybird)
@@ -1072,7 +1072,7 @@ namespace galratro.droid
                 // 若已經有生日(回來這個畫面會設定)
                 if (ApplicationCore.instance.CurrentUser != null)
                 {
-                    if (!string.IsNullOrEmpty(ApplicationCore.instance.CurrentUser.Profile["birthday"]))
+                    if (!string.IsNullOrEmpty(ApplicationCore.instance.CurrentUser.Profile["birthday"]) && string.IsNullOrEmpty(model.stringValue("birthday")))
                     {
                         // Dates are stored as "yyyy-MM-dd" in both the model and the preferences,
                         // and age is shown with two digits, such as "07".
@@ -1174,7 +1174,7 @@ namespace galratro.droid
                 // 若以設定身高，直接填入
                 if (ApplicationCore.instance.CurrentUser != null)
                 {
-                    if (!string.IsNullOrEmpty(ApplicationCore.instance.CurrentUser.Profile["height"]))
+                    if (!string.IsNullOrEmpty(ApplicationCore.instance.CurrentUser.Profile["height"]) && string.IsNullOrEmpty(model.stringValue("height")))
                     {
                         txtHeight.Text = ApplicationCore.instance.CurrentUser.Profile["height"];
                         model.doubleValue("height", double.Parse(txtHeight.Text));
@@ -1263,7 +1263,7 @@ namespace galratro.droid
                 // 若以設定體重，直接填入
                 if (ApplicationCore.instance.CurrentUser != null)
                 {
-                    if (!string.IsNullOrEmpty(ApplicationCore.instance.CurrentUser.Profile["weight"]))
+                    if (!string.IsNullOrEmpty(ApplicationCore.instance.CurrentUser.Profile["weight"]) && string.IsNullOrEmpty(model.stringValue("weight")))
                     {
                         txtWeight.Text = ApplicationCore.instance.CurrentUser.Profile["weight"];
 

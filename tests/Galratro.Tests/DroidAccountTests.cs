@@ -86,5 +86,28 @@ namespace Galratro.Tests
             d.Tap("btnOk");
             Assert.EndsWith("89年2月29日", d.Find<Android.Widget.TextView>("txtBirthDay").Text);
         }
+
+        [Fact]
+        public void ABirthdayPickedOverTheAccountsOneIsStillShownWhenTheWizardComesBackToIt()
+        {
+            var account = Run.Member(purpose: null).Account;
+            TestServer.Store.Put("accounts." + account + ".profile.birthday", "\"1980-05-05\"");
+            var d = DroidHost.Start();
+            DroidHost.LogIn(d, account, "secret123");
+            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+
+            d.Check("radioButtonMale");
+            d.Tap("SetProfileNextQues");
+            Assert.EndsWith("69年5月5日", d.Find<Android.Widget.TextView>("txtBirthDay").Text);
+            d.Tap("btnSetBirthDay");
+            d.Select("pcYear", 80);
+            d.Tap("btnOk");
+            d.Tap("SetProfileNextQues");
+            Assert.True(d.WaitFor(() => d.Find("txtHeight") != null), d.Show());
+            d.Tap("SetProfilePreQues");
+            Assert.True(d.WaitFor(() => d.Find("txtBirthDay") != null), d.Show());
+            // the wheel opens on January 1st: the year picked, 80, is 1991
+            Assert.EndsWith("80年1月1日", d.Find<Android.Widget.TextView>("txtBirthDay").Text);
+        }
     }
 }
