@@ -118,6 +118,9 @@ namespace galratro.droid
             
             // The adapter uses ChildFragmentManager because its pages are fragments nested inside
             // this dialog fragment.
+            if (lstImage == null && savedInstanceState != null) {
+                lstImage = savedInstanceState.GetIntArray("lstImage");
+            }
             _adapter = new TutorialAdapter(ChildFragmentManager, lstImage);
 
             _viewpage = view.FindViewById<ViewPager>(Resource.Id.tutorialViewpage);
@@ -150,6 +153,13 @@ namespace galratro.droid
             };
 
             return view;
+        }
+
+        public override void OnSaveInstanceState(Bundle outState) {
+            base.OnSaveInstanceState(outState);
+            if (lstImage != null) {
+                outState.PutIntArray("lstImage", new List<int>(lstImage).ToArray());
+            }
         }
 
     }

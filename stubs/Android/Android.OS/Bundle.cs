@@ -41,6 +41,8 @@ namespace Android.OS
         public void PutFloat(string key, float value) => map[key] = value;
         public float GetFloat(string key) => GetFloat(key, 0);
         public float GetFloat(string key, float defaultValue) => map.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+        public void PutIntArray(string key, int[] value) => map[key] = value;
+        public int[] GetIntArray(string key) => Get<int[]>(key);
         public void PutStringArray(string key, string[] value) => map[key] = value;
         public string[] GetStringArray(string key) => Get<string[]>(key);
         public void PutStringArrayList(string key, IList<string> value) => map[key] = value;
