@@ -83,6 +83,10 @@ namespace Zalrorex
                     {
 
                     }
+                    catch (System.FormatException)
+                    {
+
+                    }
 
                 }
             }
