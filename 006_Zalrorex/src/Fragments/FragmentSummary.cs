@@ -43,6 +43,10 @@ namespace Zalrorex.Fragments
       public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
       {
          View v = inflater.Inflate(Resource.Layout.data_summary, container, false);
+         if (dev == null)
+         {
+            return v;
+         }
          EditText txtModel = v.FindViewById<EditText>(Resource.Id.txtLoggerType);
          EditText txtDescription = v.FindViewById<EditText>(Resource.Id.txtDescription);
          EditText txtSerial = v.FindViewById<EditText>(Resource.Id.txtSerialNumber);
