@@ -59,6 +59,20 @@ namespace Zalrorex.Tests
         }
 
         [Fact]
+        public void LoggerWithOneReadingOpensTheGraph()
+        {
+            var d = ZalrorexHost.Start(nfc: true);
+            ZalrorexHost.ReadLogger(d, new LoggerTag { Samples = 1 });
+
+            Assert.IsType<GraphActivity>(d.Current);
+            var model = Fragments.FragmentTemp_Graph.plotViewModel.Model;
+            var ambient = model.Series.OfType<LineSeries>().First();
+            Assert.Single(ambient.Points);
+            var start = OxyPlot.Axes.DateTimeAxis.ToDateTime(ambient.Points[0].X);
+            Assert.EndsWith("Record from: " + start + " to " + start, model.Axes[0].Title);
+        }
+
+        [Fact]
         public void EmptyLoggerIsReportedAndNothingIsSaved()
         {
             var d = ZalrorexHost.Start(nfc: true);

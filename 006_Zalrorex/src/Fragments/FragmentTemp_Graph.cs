@@ -169,9 +169,9 @@ namespace Zalrorex.Fragments
             plot.Series.Add(lineSeriesRect);
          }
 
-         // The axis title reads the point at Count - 2, so at least two readings are needed.
+         // The axis title reads the point at Count - 1, so at least one reading is needed.
          plot.Axes[0].Title = "Model: " + dev.loggerName +
-            ", Record from: " + DateTimeAxis.ToDateTime(lineSeriesRect.Points[0].X) + " to " + DateTimeAxis.ToDateTime(lineSeriesRect.Points[dev.myChannelInfo[0].channelData.Count - 2].X);
+            ", Record from: " + DateTimeAxis.ToDateTime(lineSeriesRect.Points[0].X) + " to " + DateTimeAxis.ToDateTime(lineSeriesRect.Points[dev.myChannelInfo[0].channelData.Count - 1].X);
          return plot;
       }
    }
