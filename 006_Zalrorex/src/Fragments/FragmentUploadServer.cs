@@ -63,12 +63,16 @@ namespace Zalrorex.Fragments
 
       private void BtnUpload_Click(object sender, EventArgs e)
       {
-         string ftp = "ftp://" + ip;
-         // The remote folder is fixed here; the saved RemotePath and port are not used by this
+         string ftp = "ftp://" + ip + ":" + port;
+         // The remote folder is fixed here; the saved RemotePath is not used by this
          // screen.
          string remotePath = "Zalrorex";
-         string Response = FTPClass.UploadFile(ftp, mFunction.filePath, username, password, remotePath);
-         Toast.MakeText(this.Context, Response, ToastLength.Long).Show();
+         var activity = this.Activity;
+         System.Threading.Tasks.Task.Run(() =>
+         {
+            string Response = FTPClass.UploadFile(ftp, mFunction.filePath, username, password, remotePath);
+            activity.RunOnUiThread(() => Toast.MakeText(activity, Response, ToastLength.Long).Show());
+         });
 
       }
    }
