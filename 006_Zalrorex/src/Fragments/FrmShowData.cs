@@ -48,7 +48,7 @@ namespace Zalrorex.Fragments
 
 
          // Ceiling division: 100 readings at 33 per page gives 3 full pages plus 1 partial page,
-         // so 4 buttons. With no readings size is 0, and addItem(0) still reads a full page.
+         // so 4 buttons. With no readings size is 0, and addItem(0) reads no rows.
          size = dev.myChannelInfo[0].channelData.Count / rowSize;
          if (dev.myChannelInfo[0].channelData.Count % rowSize != 0)
          {
@@ -105,7 +105,7 @@ namespace Zalrorex.Fragments
 
          // Only the last page stops at the data count. Every other page reads exactly rowSize
          // rows, which always fit because those pages are full.
-         if (btnId == size - 1)
+         if (btnId >= size - 1)
          {
             if (dev.DataInfo.Count > 1)
             {
