@@ -95,13 +95,14 @@ namespace Zalrorex
                 dataProbeOfOneRow.lowest = dev.myChannelInfo[0].channelData.Min() + "°" + dev.unit;
                 dataProbeOfOneRow.average = dev.myChannelInfo[0].channelData.Average().ToString(".00") + "°" + dev.unit;
                 int len = dev.myChannelInfo[0].channelData.Count;
+                var sorted0 = dev.myChannelInfo[0].channelData.OrderBy(x => x).ToList();
                 if (len % 2 != 0)
                 {
-                    dataProbeOfOneRow.median = dev.myChannelInfo[0].channelData[len / 2].ToString(".00") + "°" + dev.unit;
+                    dataProbeOfOneRow.median = sorted0[len / 2].ToString(".00") + "°" + dev.unit;
                 }
                 else
                 {
-                    dataProbeOfOneRow.median = ((dev.myChannelInfo[0].channelData[(len - 1) / 2] + dev.myChannelInfo[0].channelData[(len - 1) / 2 + 1]) / 2.0).ToString(".00") + "°" + dev.unit;
+                    dataProbeOfOneRow.median = ((sorted0[(len - 1) / 2] + sorted0[(len - 1) / 2 + 1]) / 2.0).ToString(".00") + "°" + dev.unit;
                 }
                 dataProbeOfOneRow.meanKinetic = mFunction.MKT(dev.myChannelInfo[0].channelData).ToString(".00") + "°" + dev.unit;
                 dev.DataInfo = new List<SummayInfo>();
@@ -110,6 +111,7 @@ namespace Zalrorex
                 //For secondChannel
                 if (dev.myChannelInfo[1].channelData.Count > 0)
                 {
+                    var sorted1 = dev.myChannelInfo[1].channelData.OrderBy(x => x).ToList();
                     if (dev.deviceType == "PEXO-53rh")
                     {
                         dataProbeOfRh.tttAlarm = "";
@@ -121,11 +123,11 @@ namespace Zalrorex
                         dataProbeOfRh.meanKinetic = "";
                         if (len % 2 != 0)
                         {
-                            dataProbeOfRh.median = dev.myChannelInfo[1].channelData[len / 2].ToString(".00") + "%";
+                            dataProbeOfRh.median = sorted1[len / 2].ToString(".00") + "%";
                         }
                         else
                         {
-                            dataProbeOfRh.median = ((dev.myChannelInfo[1].channelData[(len - 1) / 2] + dev.myChannelInfo[1].channelData[(len - 1) / 2 + 1]) / 2.0).ToString(".00") + "%";
+                            dataProbeOfRh.median = ((sorted1[(len - 1) / 2] + sorted1[(len - 1) / 2 + 1]) / 2.0).ToString(".00") + "%";
                         }
                     }
                     else
@@ -139,11 +141,11 @@ namespace Zalrorex
                         dataProbeOfRh.meanKinetic = mFunction.MKT(dev.myChannelInfo[1].channelData).ToString(".00") + "°" + dev.unit;
                         if (len % 2 != 0)
                         {
-                            dataProbeOfRh.median = dev.myChannelInfo[1].channelData[len / 2].ToString(".00") + "°" + dev.unit;
+                            dataProbeOfRh.median = sorted1[len / 2].ToString(".00") + "°" + dev.unit;
                         }
                         else
                         {
-                            dataProbeOfRh.median = ((dev.myChannelInfo[1].channelData[(len - 1) / 2] + dev.myChannelInfo[1].channelData[(len - 1) / 2 + 1]) / 2.0).ToString(".00") + "°" + dev.unit;
+                            dataProbeOfRh.median = ((sorted1[(len - 1) / 2] + sorted1[(len - 1) / 2 + 1]) / 2.0).ToString(".00") + "°" + dev.unit;
                         }
                     }
                     dev.DataInfo.Add(dataProbeOfRh);

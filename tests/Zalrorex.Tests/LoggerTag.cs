@@ -17,6 +17,7 @@ namespace Zalrorex.Tests
         public readonly List<byte[]> Requests = new List<byte[]>();
         public int Samples = 59;
         public int RunHours = 1;
+        public Func<int, int> Ambient = i => 200 + i;
         readonly Queue<byte[]> dump = new Queue<byte[]>();
 
         public LoggerTag()
@@ -69,7 +70,7 @@ namespace Zalrorex.Tests
                     for (int k = 0; k < 16; k++)
                     {
                         int i = block * 16 + k;
-                        int ch0 = i < Samples ? 200 + i : 0xFFFF, ch1 = i < Samples ? 50 + i : 0xFFFF;
+                        int ch0 = i < Samples ? Ambient(i) : 0xFFFF, ch1 = i < Samples ? 50 + i : 0xFFFF;
                         b[k * 4] = (byte)ch0; b[k * 4 + 1] = (byte)(ch0 >> 8);
                         b[k * 4 + 2] = (byte)ch1; b[k * 4 + 3] = (byte)(ch1 >> 8);
                     }

@@ -116,6 +116,16 @@ namespace Zalrorex.Tests
         }
 
         [Fact]
+        public void SummaryMedianIsTheMiddleOfTheSortedReadings()
+        {
+            var d = ZalrorexHost.Start(nfc: true);
+            // 20.0 … 25.8 in shuffled order: the middle reading in time is 22.6, the median 22.9
+            ZalrorexHost.ReadLogger(d, new LoggerTag { Ambient = i => 200 + i * 7 % 59 });
+            d.Menu("nav_sumaryProbe");
+            Assert.StartsWith("22.90", d.Find<EditText>("DA1median").Text);
+        }
+
+        [Fact]
         public void SavedReceiverAddressIsUsedToSendData()
         {
             var d = OpenSavedFile();
