@@ -24,7 +24,7 @@ namespace Zalrorex
         {
             try
             {
-                string input = dest.ToString()+ source.ToString();
+                string input = dest.ToString().Substring(0, dstart) + source.ToString().Substring(start, end - start) + dest.ToString().Substring(dend);
                 if (input != "")
                 {
                     try
