@@ -182,7 +182,7 @@ namespace Zalrorex
                 command[2] = endAddr;
 
                 mfu.Timeout = 500;
-                mfu.Transceive(command);
+                answer = mfu.Transceive(command);
                 mfu.Timeout = timeout;
             }
             catch (Java.IO.IOException)
@@ -209,7 +209,7 @@ namespace Zalrorex
                 command[1] = blockNr;
 
 
-                mfu.Transceive(command);
+                answer = mfu.Transceive(command);
             }
             catch (Java.IO.IOException)
             {
@@ -305,7 +305,7 @@ namespace Zalrorex
                 answer = concat(answer, c);
             }
             //if not reached read the rest
-            if (i < absEnd)
+            if (i <= absEnd)
             {
                 c = mfu.ReadPages(absEnd - 3);
 
@@ -355,8 +355,6 @@ namespace Zalrorex
                     Array.Copy(data, 64, data, 0, data.Length - 64);
                 }
             }
-            throw (new Android.Nfc.FormatException());
-
         }
         /// <summary>
         /// Always writes all 16 SRAM pages (64 bytes). Bytes past the end of data are sent as zero,
@@ -839,10 +837,8 @@ namespace Zalrorex
             dev.stopTime = dev.stopTime.AddMinutes(Temp[7]);
             dev.stopTime = dev.stopTime.AddHours(Temp[8]);
 
-            // Unlike the other date fields, a day byte of exactly 1 lands here and is added whole,
-            // so the stop date comes out one day later than the same bytes would give for
-            // startTime.
-            if (Temp[9] > 1)
+            // As with the other date fields, the day byte is 1-based.
+            if (Temp[9] >= 1)
             {
                 dev.stopTime = dev.stopTime.AddDays(Temp[9] - 1);
             }
@@ -1334,7 +1330,7 @@ namespace Zalrorex
             dev.stopTime = dev.stopTime.AddSeconds(mFunction.Bcd2Number(temp3[68]));
             dev.stopTime = dev.stopTime.AddMinutes(mFunction.Bcd2Number(temp3[69]));
             dev.stopTime = dev.stopTime.AddHours(mFunction.Bcd2Number(temp3[70]));
-            if (temp3[71] > 1)
+            if (temp3[71] >= 1)
             {
                 dev.stopTime = dev.stopTime.AddDays(mFunction.Bcd2Number(temp3[71]) - 1);
             }
@@ -1395,7 +1391,7 @@ namespace Zalrorex
 
                 // The days byte is turned into hex text and then parsed as decimal. The day total
                 // is hundreds * 100 plus that number.
-                tttM = Convert.ToString(mFunction.Bcd2Number(temp3[77]), 16);
+                tttM = Convert.ToString(temp3[77], 16);
                 tttMi = Convert.ToInt32(kk, 2) * 100 + Convert.ToInt32(tttM, 10);
 
                 dev.tttAlarmNtc = new TimeSpan(tttMi, tttHo, mFunction.Bcd2Number(temp3[75]), mFunction.Bcd2Number(temp3[74]));
@@ -1421,7 +1417,7 @@ namespace Zalrorex
                 tttHo = Convert.ToInt32(tttH, 2);
                 string kk = (bit[1].ToString() + bit[0].ToString());
 
-                // Unlike the two other blocks, this day byte skips Bcd2Number. The raw byte's hex
+                // As in the alarm blocks, this day byte skips Bcd2Number. The raw byte's hex
                 // digits are read as decimal.
                 tttM = Convert.ToString(temp3[81], 16);
                 tttMi = Convert.ToInt32(kk, 2) * 100 + Convert.ToInt32(tttM, 10);
@@ -1452,7 +1448,7 @@ namespace Zalrorex
                 tttHo = Convert.ToInt32(tttH, 2);
                 string kk = (bit[1].ToString() + bit[0].ToString());
 
-                tttM = Convert.ToString(mFunction.Bcd2Number(temp3[85]), 16);
+                tttM = Convert.ToString(temp3[85], 16);
                 tttMi = Convert.ToInt32(kk, 2) * 100 + Convert.ToInt32(tttM, 10);
 
                 dev.lowAlarmNtc = new TimeSpan(tttMi, tttHo,
@@ -1705,11 +1701,10 @@ namespace Zalrorex
             {
                 dev.timeRun = new TimeSpan(0, 0, 0, 0);
             }
-            if (Temp[15] < 59)
+            if (Temp[17] < 59)
             {
-                // Days come from bytes 21/20, hours from 19, minutes from 17 and seconds from 15.
-                // Byte 15 is also the high part of the timeRun days.
-                dev.tttAlarmNtc = new TimeSpan((int)(mFunction.getData(Temp[21], Temp[20])), Temp[19], Temp[17], Temp[15]);
+                // Days come from bytes 21/20, hours from 19, minutes from 18 and seconds from 17.
+                dev.tttAlarmNtc = new TimeSpan((int)(mFunction.getData(Temp[21], Temp[20])), Temp[19], Temp[18], Temp[17]);
             }
             else
             {
@@ -1791,7 +1786,7 @@ namespace Zalrorex
         
         /// <summary>
         /// Does nothing when the sector is already the current one. The select is sent in two
-        /// parts: first a 2-byte command through nfca, then a 4-byte frame carrying the sector
+        /// parts: first a 2-byte command through mfu, then a 4-byte frame carrying the sector
         /// number.
         /// </summary>
         public void SectorSelect(byte sector)
@@ -1808,7 +1803,7 @@ namespace Zalrorex
                 command[0] = (byte)0b11000010;
                 command[1] = (byte)0b11111111;
 
-                nfca.Transceive(command);
+                mfu.Transceive(command);
 
 
                 command = new byte[4];

@@ -17,6 +17,7 @@ namespace Zalrorex.Tests
         public readonly List<byte[]> Requests = new List<byte[]>();
         public int Samples = 59;
         public int RunHours = 1;
+        public int StopDay = 2;
         public Func<int, int> Ambient = i => 200 + i;
         readonly Queue<byte[]> dump = new Queue<byte[]>();
 
@@ -52,7 +53,7 @@ namespace Zalrorex.Tests
             else if (q[1] == 0xD1)
             {
                 a[0] = 0; a[1] = 0; a[2] = 8; a[3] = 1; a[4] = 6; a[5] = 24;   // start 2024-06-01 08:00
-                a[6] = 0; a[7] = 0; a[8] = 9; a[9] = 2; a[10] = 6; a[11] = 24; // stop
+                a[6] = 0; a[7] = 0; a[8] = 9; a[9] = (byte)StopDay; a[10] = 6; a[11] = 24; // stop
                 a[19] = (byte)RunHours;                                         // time run
                 a[29] = 12; a[30] = 3; a[31] = 16; a[34] = (byte)'S';
                 a[39] = 2; a[40] = 5;                                            // firmware 2.5

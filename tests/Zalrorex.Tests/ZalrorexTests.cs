@@ -126,6 +126,15 @@ namespace Zalrorex.Tests
         }
 
         [Fact]
+        public void SummaryShowsAStopOnTheFirstOfTheMonth()
+        {
+            var d = ZalrorexHost.Start(nfc: true);
+            ZalrorexHost.ReadLogger(d, new LoggerTag { StopDay = 1 });
+            d.Menu("nav_sumaryProbe");
+            Assert.Equal(new System.DateTime(2024, 6, 1, 9, 0, 0).ToString(), d.Find<EditText>("txtTime_Stop").Text);
+        }
+
+        [Fact]
         public void SavedReceiverAddressIsUsedToSendData()
         {
             var d = OpenSavedFile();
