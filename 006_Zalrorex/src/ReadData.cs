@@ -335,7 +335,7 @@ namespace Zalrorex
 
                             for (int i = 0; i < 64; i += 2)
                             {
-                                dev.myChannelInfo[0].channelData.Add(mFunction.getData(buf[i + 1], buf[i]) / 10.0);
+                                dev.myChannelInfo[0].channelData.Add(((dev.deviceType == "PEXO-55A" || dev.deviceType == "PEXO-41P") ? mFunction.getDatapx55(buf[i + 1], buf[i]) : mFunction.getData(buf[i + 1], buf[i])) / 10.0);
                             }
                             percent = System.Math.Round((double)k / countBlock, 2) * 100 + "%";
                             PublishProgress(percent);
@@ -364,15 +364,16 @@ namespace Zalrorex
                     }
                     //calculate data to display
                     int indexFF = -1;
-                    if (dev.deviceType == "PEXO-48" || dev.deviceType == "PEXO-53rh" || dev.deviceType == "PEXO-53A")
+                    double ffValue = (dev.deviceType == "PEXO-55A" || dev.deviceType == "PEXO-41P") ? 6143.9 : 3276.7;
+                    if (dev.deviceType == "PEXO-48" || dev.deviceType == "PEXO-53rh" || dev.deviceType == "PEXO-53A" || dev.deviceType == "PEXO-55A" || dev.deviceType == "PEXO-41P")
                     {
                         //tim tat ca vi tri phan tu FF
-                        indexFF = dev.myChannelInfo[0].channelData.IndexOf(3276.7);
+                        indexFF = dev.myChannelInfo[0].channelData.IndexOf(ffValue);
 
                         // In a wrapped buffer the first filler value splits new from old data. A
                         // second one marks the end of valid data, so the cut starts at listFF[1]
                         // and only when there are two or more.
-                        List<int> listFF = Enumerable.Range(0, dev.myChannelInfo[0].channelData.Count).Where(i => dev.myChannelInfo[0].channelData[i] >= 3276.7).ToList();
+                        List<int> listFF = Enumerable.Range(0, dev.myChannelInfo[0].channelData.Count).Where(i => dev.myChannelInfo[0].channelData[i] >= ffValue).ToList();
                         var temstring = dev.myChannelInfo[0].channelData.FindAll(x => x >= 3276.7);
                         if (listFF.Count >= 2)
                         {
