@@ -710,11 +710,15 @@ namespace Zalrorex
                             else
                             {
                                 ShowErrorSeting2("Cannot check device", "stop");
+                                pd.Dismiss();
+                                return;
                             }
                         }
                         else
                         {
                             ShowErrorSeting2("Cannot connect to logger", "stop");
+                            pd.Dismiss();
+                            return;
                         }
                     }
                     catch (Exception)
@@ -805,11 +809,15 @@ namespace Zalrorex
                             else
                             {
                                 ShowErrorSeting2("Cannot check device", "write");
+                                pd.Dismiss();
+                                return;
                             }
                         }
                         else
                         {
                             ShowErrorSeting2("Cannot connect to logger", "write");
+                            pd.Dismiss();
+                            return;
                         }
                     }
                     catch (Exception)
@@ -836,9 +844,9 @@ namespace Zalrorex
                                 if (dev.deviceStt != "THE END")
                                 {
                                     bool st27 = WritesettingPx27();
-                                    // st27 is overwritten here, so only the time-zone write
-                                    // decides the message shown.
-                                    st27 = WriteTimezonePx27();
+                                    // Both the setting and the time-zone write must succeed
+                                    // for the message to report success.
+                                    st27 = WriteTimezonePx27() && st27;
                                     RunOnUiThread(() =>
                                     {
                                         if (st27)
@@ -1109,6 +1117,7 @@ namespace Zalrorex
         private bool WriteSetting2()
         {
             byte[] sram = new byte[64];
+            sram[0] = 0x01;
             sram[1] = 0xC9;
             // The probe limits are filled in only while the probe rows are shown. Otherwise bytes
             // 2 to 5 stay 0. The time zone id always follows from byte 6.
@@ -1172,6 +1181,7 @@ namespace Zalrorex
         private bool WriteTimezonePx53A()
         {
             byte[] sram = new byte[64];
+            sram[0] = 0x01;
             sram[1] = 0xC9;
             mFunction.StrToArray(timzone.TimeZoneID, ref sram, 6);
 
