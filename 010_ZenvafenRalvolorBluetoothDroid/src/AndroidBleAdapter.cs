@@ -282,6 +282,8 @@ namespace Zenvafen.Ralvolor.Bluetooth.Droid
             {
                 device.Connected -= OnDeviceConnected;
                 device.Disconnected -= OnDeviceDisconnected;
+                if (_connecteDevice == device)
+                    _connecteDevice = null;
             }
             // The args carry null when the sender is not an AndroidBleDevice.
             EventHandler<DeviceConnectionEventArgs> handler = DeviceDisconnected;
