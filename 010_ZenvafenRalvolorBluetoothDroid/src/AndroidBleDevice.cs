@@ -225,6 +225,8 @@ namespace Zenvafen.Ralvolor.Bluetooth.Droid
 
         public override IBleService[] GetServices()
         {
+            if (_services == null)
+                return new IBleService[0];
             return _services.ToArray();
         }
 
