@@ -194,7 +194,9 @@ namespace Zenvafen.Ralvolor.Core.DataModel
         {
             // DelaySecond is set to -1 on purpose so that a running countdown timer is stopped.
             DelaySecond = -1;
-            MaxHandTestCount = 0;
+            MaxHandTestCount = TestParameter == null ? 0
+                : TestParameter.SequenceOfTest == SequenceTest.Alternative ? 6
+                : TestParameter.SequenceOfTest == SequenceTest.Consecutive ? 3 : 0;
             Measurements = new List<IMeasurement>();
         }
 
