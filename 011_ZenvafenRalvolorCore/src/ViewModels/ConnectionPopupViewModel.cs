@@ -316,6 +316,8 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
         {
             DataModel.DeviceConnected -= OnDeviceConnected;
             DataModel.DeviceDisconnected -= OnDeviceDisconnected;
+            if (DataModel.ConnectedRalvolor != null)
+                DataModel.ConnectedRalvolor.BatteryChanged -= OnBatteryChanged;
 
             Close(this);
         }
