@@ -230,7 +230,8 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
             // Navigates to the next screen before this one closes.
             ShowViewModel<TestParameterViewModel>();
             Localizer.UpdateLoadingStatus(false);
-            Close(this);
+            // Detaches the handlers as Back does, then closes.
+            OnBackCommand();
         }
 
         private void OnDisconnectRalvolorCommand()
