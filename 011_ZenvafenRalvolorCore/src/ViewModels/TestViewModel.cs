@@ -1650,7 +1650,8 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
             DataIsReset = true;
             CurrentValue = "";
             RaisePropertyChanged(() => ValueLists);
-            _testData.CurrentMeasurement.MaxForce = 999999f;
+            if (_testData.CurrentMeasurement != null)
+                _testData.CurrentMeasurement.MaxForce = 999999f;
             IsStop = false;
         }
 
