@@ -63,7 +63,14 @@ namespace Zenvafen.Ralvolor.Droid.Controls
             int sizeValueList = ValueLists.Length;
             for (int i = 0; i < sizeValueList; i++)
             {
-                OnDrawLineByColor(_canvas, ValueLists[i], ValueListColor[i]);
+                if (ValueListColor != null)
+                {
+                    OnDrawLineByColor(_canvas, ValueLists[i], ValueListColor[i]);
+                }
+                else
+                {
+                    DrawGraphLine(_canvas, ValueLists[i], ColorHelper.TsBackgroundLine);
+                }
             }
             Invalidate();
         }
@@ -169,7 +176,11 @@ namespace Zenvafen.Ralvolor.Droid.Controls
             set
             {
                 _isFinished = value;
-                if (value)
+                if (value && _canvas == null)
+                {
+                    Invalidate();
+                }
+                else if (value)
                 {
                     DrawAxises();
                     drawAllTestGraphs();
@@ -281,7 +292,8 @@ namespace Zenvafen.Ralvolor.Droid.Controls
 
         public int GraphY
         {
-            get; set;
+            get { return graphY; }
+            set { graphY = value; }
         }
 
         private Bitmap _background = null;
@@ -321,6 +333,10 @@ namespace Zenvafen.Ralvolor.Droid.Controls
             if (_background == null)
             {
                 InitBasic();
+                if (_isFinished)
+                {
+                    drawAllTestGraphs();
+                }
             }
             DrawBitmap(c, _background);
 
