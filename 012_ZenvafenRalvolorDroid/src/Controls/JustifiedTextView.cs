@@ -51,7 +51,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
             Settings.DefaultTextEncodingName = "utf-8";
             SetBackgroundColor(Color.Transparent);
             // The text is put into the HTML as it is, so any markup in it is rendered.
-            LoadData(string.Format(textStyle, _fontColor, _text), "text/html", "utf-8");
+            LoadDataWithBaseURL(null, string.Format(textStyle, _fontColor, _text), "text/html", "utf-8", null);
         }
     }
 }
