@@ -246,7 +246,8 @@ namespace Zenvafen.Ralvolor.Droid.Controls
 
         public int GraphY
         {
-            get; set;
+            get { return graphY; }
+            set { graphY = value; }
         }
 
         private Bitmap _background = null;
