@@ -109,8 +109,8 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
 				if (folderPath != null)
 				{
 					// Directory.Delete without recursion throws if the folder is not empty, and
-					// that exception is not caught here.
-					Directory.Delete(folderPath);
+					// that exception is ignored here.
+					try { Directory.Delete(folderPath); } catch (IOException) { }
 				}
 
 				return null;
@@ -213,7 +213,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
 
                 if (folderPath != null)
                 {
-                    Directory.Delete(folderPath);
+                    try { Directory.Delete(folderPath); } catch (IOException) { }
                 }
 
                 return null;
@@ -285,7 +285,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
 
 				if (folderPath != null)
 				{
-					Directory.Delete(folderPath);
+					try { Directory.Delete(folderPath); } catch (IOException) { }
 				}
 
                 return null;
