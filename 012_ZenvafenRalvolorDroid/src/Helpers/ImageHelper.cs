@@ -27,6 +27,10 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
             // The blur is written back into the input, so the caller's bitmap is changed and the
             // same instance is returned.
             output.CopyTo(originalBitmap);
+            script.Destroy();
+            input.Destroy();
+            output.Destroy();
+            rs.Destroy();
 
             return originalBitmap;
         }

@@ -14,6 +14,8 @@ namespace Android.Renderscripts
 
         public void CopyTo(Bitmap bitmap) { }
 
+        public void Destroy() { }
+
         public enum MipmapControl { MipmapNone, MipmapFull, MipmapOnSyncToTexture }
     }
 }

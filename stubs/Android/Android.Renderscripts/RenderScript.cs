@@ -6,5 +6,7 @@ namespace Android.Renderscripts
     public class RenderScript : Java.Lang.Object
     {
         public static RenderScript Create(Context context) => new RenderScript();
+
+        public void Destroy() { }
     }
 }

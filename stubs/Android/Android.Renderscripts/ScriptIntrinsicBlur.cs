@@ -18,5 +18,7 @@ namespace Android.Renderscripts
         }
 
         public void ForEach(Allocation output) { }
+
+        public void Destroy() { }
     }
 }
