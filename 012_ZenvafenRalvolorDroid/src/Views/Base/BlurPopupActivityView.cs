@@ -47,6 +47,7 @@ namespace Zenvafen.Ralvolor.Droid.Views.Base
 
 						// take blur background image from main view
 						SetBackgroundWithBlurImage();
+						_background = _background ?? previousBackground;
 
 						// out has three parts: background, overlay and popup layout => set visible all
 						_imgviewBackground.Visibility = ViewStates.Visible;
@@ -56,7 +57,7 @@ namespace Zenvafen.Ralvolor.Droid.Views.Base
 						_overlay.Visibility = ViewStates.Visible;
 
 						// clear prev bg
-						if (previousBackground != null)
+						if (previousBackground != null && previousBackground != _background)
 						{
 							// Recycle frees the native pixels and Dispose releases the managed
 							// wrapper. The image view no longer holds this bitmap at this point.
@@ -129,12 +130,13 @@ namespace Zenvafen.Ralvolor.Droid.Views.Base
 			// keep prev bg to clear it later
 			var prevBackground = _background;
 			SetBackgroundWithBlurImage();
+			_background = _background ?? prevBackground;
 
 			// show temporary background
 			_imgviewBackground.Visibility = ViewStates.Visible;
 
 			// clear prev bg
-			if (prevBackground != null)
+			if (prevBackground != null && prevBackground != _background)
 			{
 				prevBackground.Recycle();
 				prevBackground.Dispose();
