@@ -2,7 +2,9 @@ using System.IO;
 using System.Linq;
 using AndroidHost;
 using Dorvodor.Xvds;
+using GalaSoft.MvvmLight.Ioc;
 using Torlalor.Mobile.Droid.Activities;
+using Torlalor.Mobile.Model;
 using Xunit;
 
 namespace Torlalor.Tests
@@ -110,6 +112,29 @@ namespace Torlalor.Tests
             d.Tap("btnStartTest");
 
             Assert.True(d.WaitFor(() => { lock (vehicle.Commands) return vehicle.Commands.Contains(VehicleAppCommand.RunProcedureByVdsid); }), d.Show());
+        }
+
+        [Fact]
+        public void ADiagnosticTestTheModuleDoesNotSupportCanBeStartedAgain()
+        {
+            var d = OpenOverview();
+            // the module answers the procedure command with 11, XvdsResult.ApplicationNotSupported
+            var run = vehicle.Engine.Handlers["WI_RunVehicleAppCommand"];
+            vehicle.Engine.Handlers["WI_RunVehicleAppCommand"] = a =>
+            {
+                var result = run(a);
+                return (VehicleAppCommand)a[1] == VehicleAppCommand.RunProcedureByVdsid ? (short)11 : result;
+            };
+            d.Select("ModuleSelection", 3);
+            Assert.True(d.WaitFor(() => d.Show().Contains("Cylinder Cutout Test")), d.Show());
+            d.Select("DatapointList", 0);
+
+            d.Tap("btnStartTest");
+            Assert.True(d.WaitFor(() => { lock (vehicle.Commands) return vehicle.Commands.Contains(VehicleAppCommand.RunProcedureByVdsid); }), d.Show());
+            d.WaitFor(() => !SimpleIoc.Default.GetInstance<IGxService>().TestRunning, 2000);
+            d.Tap("btnStartTest");
+
+            Assert.True(d.WaitFor(() => { lock (vehicle.Commands) return vehicle.Commands.Count(c => c == VehicleAppCommand.RunProcedureByVdsid) == 2; }), d.Show());
         }
 
         [Fact]

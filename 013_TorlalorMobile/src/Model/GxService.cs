@@ -64,7 +64,8 @@ namespace Torlalor.Mobile.Model
 			return Task.Run(() =>
 			{
 				AddTestEventHandlers();
-
+				try
+				{
 				var builder = new StringBuilder();
 				builder.Append(test.XvdsDatapoint.Id.ToString());
 				// Blocks on the worker thread for the whole procedure while module messages arrive
@@ -72,14 +73,18 @@ namespace Torlalor.Mobile.Model
 				XvdsResult result = test.XvdsDatapoint.Module.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, builder);
 				if (result == XvdsResult.ApplicationNotSupported)
 				{
-					// Throwing here skips the cleanup below, leaving TestRunning set and the
-					// handler attached.
+					// Throwing here still runs the cleanup below, clearing TestRunning and
+					// detaching the handler.
 					throw new NotSupportedException($"Module ID {test.XvdsDatapoint.Module.ModuleId} doesn't support the RunProcedureByVdsid command");
 				}
 
+				}
+				finally
+				{
 				RemoveTestEventHandlers();
 				TestRunning = false;
 				Test = null;
+				}
 			});
 		}
 
