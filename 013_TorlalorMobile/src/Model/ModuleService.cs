@@ -547,7 +547,7 @@ namespace Torlalor.Mobile.Model
             List<IXvdsModule> list = null;
 
             // ABS module
-            list = xvdsClient.Modules.Where(m => m.EcuId == 2 && m.Protocol == Dorvodor.Xvds.Protocol.Mdi).ToList();
+            list = xvdsClient.Modules.Where(m => m.EcuId == 11 && m.Protocol == Dorvodor.Xvds.Protocol.Mdi).ToList();
             if (list != null && list.Count > 0)
             {
                 return list[0];
@@ -1011,7 +1011,7 @@ namespace Torlalor.Mobile.Model
             faultReceivedEvent.Set();
             // Restarting the timer on every code pushes the end of fault collection back by one
             // full interval after the latest code.
-            faultTimer.Reset();
+            faultTimer?.Reset();
         }
 
         private void XvdsClient_ConnectionStatusReceived(object sender, ConnectionStatusReceivedEventArgs e)
