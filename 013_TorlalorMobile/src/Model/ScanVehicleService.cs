@@ -78,6 +78,8 @@ namespace Torlalor.Mobile.Model
             autoId.ScanMode = scanMode;
             autoId.Connect();
 
+            try
+            {
             log.WriteLine("Identifying modules on vehicle");
 
             // Vin and VinIsValid are only updated when at least one module is found, so an empty
@@ -96,8 +98,12 @@ namespace Torlalor.Mobile.Model
 
                 result.AddRange(autoId.AutoIdItems);
             }
-            // Disconnect runs after both an empty and a non-empty scan, but not if Scan throws.
-            autoId.Disconnect();
+            }
+            finally
+            {
+                // Disconnect runs after both an empty and a non-empty scan, and also if Scan throws.
+                autoId.Disconnect();
+            }
 
             return result;
         }
