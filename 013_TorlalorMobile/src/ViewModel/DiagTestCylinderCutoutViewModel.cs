@@ -298,10 +298,10 @@ namespace Torlalor.Mobile.ViewModel
 		{
 			Log.WriteLine(string.Format("DiagTestCylinderCutoutViewModel.DatapointReceived: {0} {1}",
 				e.Datapoint.LongDescription, e.Datapoint.Value));
-			// SingleOrDefault throws if a list entry has no XvdsDatapoint or two entries share an
-			// Id.
+			// Entries without an XvdsDatapoint are skipped; SingleOrDefault throws if two entries
+			// share an Id.
 			var dpModel = this.Datapoints.SingleOrDefault(o =>
-				o.XvdsDatapoint.Id == e.Datapoint.Id);
+				o.XvdsDatapoint != null && o.XvdsDatapoint.Id == e.Datapoint.Id);
 			if (dpModel != null)
 			{
 				Dispatcher.Invoke(new Action(() =>
