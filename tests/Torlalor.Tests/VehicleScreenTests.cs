@@ -1,10 +1,12 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using AndroidHost;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight.Ioc;
 using Torlalor.Mobile.Droid.Activities;
 using Torlalor.Mobile.Model;
+using Torlalor.Mobile.ViewModel;
 using Xunit;
 
 namespace Torlalor.Tests
@@ -135,6 +137,68 @@ namespace Torlalor.Tests
             d.Tap("btnStartTest");
 
             Assert.True(d.WaitFor(() => { lock (vehicle.Commands) return vehicle.Commands.Count(c => c == VehicleAppCommand.RunProcedureByVdsid) == 2; }), d.Show());
+        }
+
+        [Fact]
+        public void AVariableArgumentTestWithoutAStatusDatapointTurnsActiveOnTheModulesAcknowledgement()
+        {
+            var d = OpenOverview();
+            var loaded = new ManualResetEventSlim();
+            var ended = new ManualResetEventSlim();
+            var startTapped = false;
+            var run = vehicle.Engine.Handlers["WI_RunVehicleAppCommand"];
+            var respond = vehicle.Engine.Handlers["WI_SendUIMsgResp"];
+            // The host starts the test's screen at once, before the test's description is read:
+            // the engine knows no datapoint 0 and no category 0.
+            var describe = vehicle.Engine.Handlers["WI_GetDatapointBinInfo"];
+            vehicle.Engine.Handlers["WI_GetDatapointBinInfo"] = a => (uint)a[1] == 0 ? (short)1 : describe(a);
+            vehicle.Engine.Handlers["WI_GetCategoryBinInfoByID"] = a => 1;
+            // The procedure loads the plugin, describes a test with one argument (0 - 100 s) and no
+            // status datapoint, and runs until the test ends; the start is acknowledged with 206.
+            vehicle.Engine.Handlers["WI_RunVehicleAppCommand"] = a =>
+            {
+                var result = run(a);
+                if ((VehicleAppCommand)a[1] == VehicleAppCommand.RunProcedureByVdsid)
+                {
+                    vehicle.Client.CallbackDataInputMessageReceived(7, "", "221", 0, "", "", "", 0);
+                    loaded.Wait(10000);
+                    vehicle.Client.CallbackDataInputMessageReceived(7, "", "201§15§106§999§55§1§104§1§0§100§s", 0, "", "", "", 0);
+                    ended.Wait(10000);
+                }
+
+                return result;
+            };
+            vehicle.Engine.Handlers["WI_SendUIMsgResp"] = a =>
+            {
+                var result = respond(a);
+                loaded.Set();
+                if (startTapped)
+                {
+                    vehicle.Client.CallbackDataInputMessageReceived(7, "", "206", 0, "", "", "", 0);
+                }
+
+                return result;
+            };
+            try
+            {
+                d.Select("ModuleSelection", 3);
+                Assert.True(d.WaitFor(() => d.Show().Contains("Cylinder Cutout Test")), d.Show());
+                d.Select("DatapointList", 0);
+                d.Tap("btnStartTest");
+                Assert.True(d.WaitFor(() => d.Current is DiagTestVariableArgumentActivity), d.Show());
+
+                // the screen took its entry's length limit before the description came: the argument
+                // goes to the view model as the entry's two-way binding passes it
+                SimpleIoc.Default.GetInstance<DiagTestVariableArgumentViewModel>().Argument = "50";
+                startTapped = true;
+                d.Tap("start_button");
+
+                Assert.True(d.WaitFor(() => d.Find("stop_button").Enabled), d.Show());
+            }
+            finally
+            {
+                ended.Set();
+            }
         }
 
         [Fact]

@@ -287,12 +287,20 @@ namespace Torlalor.Mobile.ViewModel
                     dispatcher.Invoke(() =>
                     {
                         // When a status datapoint exists, it reports the state, so the
-                        // acknowledgement is used only for the fan override toggle.
+                        // acknowledgement is used only when there is none.
                         if (statusDatapoint == null && testId == VariableArgumentTestId.FanOverride)
                         {
                             fanOverrideTestActive = !fanOverrideTestActive;
                             TestStatus = fanOverrideTestActive ? VariableArgumentTestStatus.Active : VariableArgumentTestStatus.Completed;
                             UpdateTimer();
+                        }
+                        else if (statusDatapoint == null && TestStatus == VariableArgumentTestStatus.Starting)
+                        {
+                            TestStatus = VariableArgumentTestStatus.Active;
+                        }
+                        else if (statusDatapoint == null && TestStatus == VariableArgumentTestStatus.Stopping)
+                        {
+                            TestStatus = VariableArgumentTestStatus.Completed;
                         }
                     });
 
