@@ -121,6 +121,7 @@ namespace Torlalor.Mobile.ViewModel
 			}
 
 			// subscribe to any datapoints with data
+			this.Category.XvdsCategory.Module.DatapointReceived -= XvdsModule_DatapointReceived;
 			this.Category.XvdsCategory.Module.DatapointReceived += XvdsModule_DatapointReceived;
 			this.SubscribeDatapoints();
 		}
