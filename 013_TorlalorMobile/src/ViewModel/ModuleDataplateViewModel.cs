@@ -23,6 +23,7 @@ namespace Torlalor.Mobile.ViewModel
 
         private readonly IModuleService moduleService;
         private readonly ILogService log;
+        private int loadVersion;
 
         /// <summary>
         /// Notifies clients that datapoint's value has been changed.
@@ -75,8 +76,11 @@ namespace Torlalor.Mobile.ViewModel
 
             // The dataplate is rebuilt on every appearance, so readings are fetched again each
             // time the page is shown.
+            var version = ++loadVersion;
             Datapoints = new ObservableCollection<DatapointModel>();
             await GetDataplateAsync(Module);
+            if (version != loadVersion)
+                return;
 
             // The handler is attached only after all four sections are loaded, so incoming values
             // always find their rows.
@@ -92,6 +96,13 @@ namespace Torlalor.Mobile.ViewModel
             Module.XvdsModule.DatapointReceived -= XvdsModule_DatapointReceived;
         }
 
+        protected override void OnViewDidDisappear()
+        {
+            base.OnViewDidDisappear();
+            // A load still running when the page is left attaches nothing.
+            loadVersion++;
+        }
+
         /// <summary>
         /// Get Dataplate information for module.
         /// </summary>
@@ -99,58 +110,59 @@ namespace Torlalor.Mobile.ViewModel
         /// <returns>background task that completes once the Dataplate is populated.</returns>
         private async Task GetDataplateAsync(ModuleModel module)
         {
+            var rows = Datapoints;
             #region Calibration
-            Datapoints.Add(new DatapointModel(Strings.Calibration));
+            rows.Add(new DatapointModel(Strings.Calibration));
             var calibrationDatapoints = await GetDatapointsAsync(module.XvdsModule, CategoryNameCalibration);
             if (calibrationDatapoints.Count > 0)
                 foreach (var datapoint in calibrationDatapoints)
                 {
-                    Datapoints.Add(datapoint);
+                    rows.Add(datapoint);
                 }
             else
             {
-                Datapoints.Add(new DatapointModel(string.Empty));
+                rows.Add(new DatapointModel(string.Empty));
             }
             #endregion
 
             #region ECM
-            Datapoints.Add(new DatapointModel(Strings.ECM));
+            rows.Add(new DatapointModel(Strings.ECM));
             var ecmDatapoints = await GetDatapointsAsync(module.XvdsModule, CategoryNameEcm);
             if (ecmDatapoints.Count > 0)
                 foreach (var datapoint in ecmDatapoints)
                 {
-                    Datapoints.Add(datapoint);
+                    rows.Add(datapoint);
                 }
             else
             {
-                Datapoints.Add(new DatapointModel(string.Empty));
+                rows.Add(new DatapointModel(string.Empty));
             }
             #endregion
             #region Engine Information From Module
-            Datapoints.Add(new DatapointModel(Strings.EngineInformationFromModule));
+            rows.Add(new DatapointModel(Strings.EngineInformationFromModule));
             var engineInfoForModuleDatapoints = await GetDatapointsAsync(module.XvdsModule, CategoryNameEngineInformationFromModule);
             if (engineInfoForModuleDatapoints.Count > 0)
                 foreach (var datapoint in engineInfoForModuleDatapoints)
                 {
-                    Datapoints.Add(datapoint);
+                    rows.Add(datapoint);
                 }
             else
             {
-                Datapoints.Add(new DatapointModel(string.Empty));
+                rows.Add(new DatapointModel(string.Empty));
             }
             #endregion
 
             #region System
-            Datapoints.Add(new DatapointModel(Strings.System));
+            rows.Add(new DatapointModel(Strings.System));
             var systemDatapoints = await GetDatapointsAsync(module.XvdsModule, CategoryNameSystem);
             if (systemDatapoints.Count > 0)
                 foreach (var datapoint in systemDatapoints)
                 {
-                    Datapoints.Add(datapoint);
+                    rows.Add(datapoint);
                 }
             else
             {
-                Datapoints.Add(new DatapointModel(string.Empty));
+                rows.Add(new DatapointModel(string.Empty));
             }
             #endregion
 
