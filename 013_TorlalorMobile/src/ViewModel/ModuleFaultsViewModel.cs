@@ -111,12 +111,12 @@ namespace Torlalor.Mobile.ViewModel
 		/// </summary>
 		protected override void OnViewWillAppear()
 		{
-			// Faults is replaced rather than cleared, so the list always restarts from the
+			// Faults is cleared and refilled, so the list always restarts from the
 			// module's current fault codes each time the view appears.
 			base.OnViewWillAppear();
 
-			// create a new collection of FaultModels
-			this.Faults = new ObservableCollection<FaultModel>();
+			// clear the bound collection of FaultModels
+			this.Faults.Clear();
 
 			// convert XvdsFaultCodes to FaultModels and add then to the collection
 			foreach (var faultCode in this.Module.XvdsModule.FaultCodes)
@@ -202,7 +202,15 @@ namespace Torlalor.Mobile.ViewModel
 			// after it keeps the caller from re-subscribing immediately after the clear.
 			return Task.Run(() =>
 				{
-					var result = this.Module.XvdsModule.ClearFaultCodes();
+					var result = false;
+					try
+					{
+						result = this.Module.XvdsModule.ClearFaultCodes();
+					}
+					catch (Exception ex)
+					{
+						log.WriteLine(String.Format("ModuleFaultsViewModel.ClearFaultCodesAsync failed: {0}", ex.Message));
+					}
 					Task.Delay(2000).Wait();
 					return result;
 				});
