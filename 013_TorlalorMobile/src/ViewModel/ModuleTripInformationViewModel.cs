@@ -16,6 +16,7 @@ namespace Torlalor.Mobile.ViewModel
     {
         private readonly IModuleService moduleService;
         private readonly ILogService log;
+        private bool pageLeft;
 
         /// <summary>
         /// Notifies clients that datapoint's value has been changed.
@@ -66,6 +67,7 @@ namespace Torlalor.Mobile.ViewModel
         protected override async void OnViewWillAppear()
         {
             base.OnViewWillAppear();
+            pageLeft = false;
 
             // The list is rebuilt only when arriving from another page, so returning to this page
             // keeps the loaded rows and their values instead of reading the module again.
@@ -92,8 +94,16 @@ namespace Torlalor.Mobile.ViewModel
                 }
             }
 
+            // The page was left while the list was loading.
+            if (pageLeft)
+            {
+                return;
+            }
+
             // The handler is attached after the list is built, so every received value can be
-            // matched against a row that already exists.
+            // matched against a row that already exists. Removing it first keeps one handler when
+            // the page was shown again while the list was loading.
+            Module.XvdsModule.DatapointReceived -= XvdsModule_DatapointReceived;
             Module.XvdsModule.DatapointReceived += XvdsModule_DatapointReceived;
 
             // Subscription covers only rows that hold a datapoint; header rows are skipped.
@@ -109,6 +119,12 @@ namespace Torlalor.Mobile.ViewModel
             base.OnViewWillDisappear();
             UnsubscribeDatapoints();
             Module.XvdsModule.DatapointReceived -= XvdsModule_DatapointReceived;
+        }
+
+        protected override void OnViewDidDisappear()
+        {
+            base.OnViewDidDisappear();
+            pageLeft = true;
         }
 
         /// <summary>
