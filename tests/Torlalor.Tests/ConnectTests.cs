@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text;
 using GalaSoft.MvvmLight.Ioc;
+using Dorvodor.Xvds;
 using Rp1210Drivers;
 using Torlalor.Mobile.Droid.Activities;
 using Torlalor.Mobile.Model;
@@ -74,6 +75,24 @@ namespace Torlalor.Tests
             Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity, 30000), d.Show());
             Assert.Contains(error, d.Show());
             Assert.Equal(ConnectionType.Disconnected, SimpleIoc.Default.GetInstance<IConnectionService>().ConnectionType);
+        }
+
+        [Fact]
+        public void AModuleThatFailsToRegisterBeforeTheRegisteredEngineIsReportedAndTheConnectGoesOnWithTheEngine()
+        {
+            var vehicle = new FedVehicle();
+            var d = TorlalorHost.Start();
+            vehicle.Use();
+            d.Open<ScanVehicleActivity>();
+            // the engine refuses the brake module's application (11, XvdsResult.ApplicationNotSupported)
+            var register = vehicle.Engine.Handlers["WI_RegisterWithModuleInfo"];
+            vehicle.Engine.Handlers["WI_RegisterWithModuleInfo"] = a => (int)a[1] == 2000 ? (short)11 : register(a);
+
+            vehicle.Connect(new AutoIdItem { ModuleId = 2000, IsVisible = true, EcuLongName = "Brakes", ApplicationName = "Torlalor Brakes" });
+
+            Assert.True(d.WaitFor(() => d.Current is ErrorMessageActivity), d.Show());
+            Assert.Contains("Torlalor Brakes (11)", d.Show());
+            Assert.Equal(ConnectionType.Connected, SimpleIoc.Default.GetInstance<IConnectionService>().ConnectionType);
         }
 
         private static byte[] J1939Frame(int pgn, byte[] data)

@@ -27,6 +27,7 @@ namespace Torlalor.Tests
             new List<(XvdsCategoryType, string, string, (uint, int, string, string, string)[])>();
         private readonly List<(string Description, string[] Attributes)> faults = new List<(string, string[])>();
         private uint nextId = 100;
+        private bool used;
 
         public FedVehicle()
         {
@@ -109,14 +110,25 @@ namespace Torlalor.Tests
 
         public XvdsClient Client { get; private set; }
 
-        /// <summary>The app's services now talk to this engine; a connect through the app's own connection service follows, and the engine reports its faults.</summary>
-        public void Connect()
+        /// <summary>The app's services now talk to this engine (they are made again).</summary>
+        public void Use()
         {
             TorlalorHost.UseXvdsClient(() => Client = new XvdsClient(api, new Torlalor.Mobile.Droid.Model.XvdsCallbacks(), null, "EN"));
+            used = true;
+        }
+
+        /// <summary>The app's services talk to this engine (see Use); a connect through the app's own connection service follows (to the given modules found before the engine, if any), and the engine reports its faults.</summary>
+        public void Connect(params AutoIdItem[] before)
+        {
+            if (!used)
+            {
+                Use();
+            }
+
             var connection = SimpleIoc.Default.GetInstance<IConnectionService>();
             var engine = new AutoIdItem { ModuleId = 1350, IsVisible = true, EcuLongName = "Torlalor Engine", ApplicationName = "Torlalor Engine" };
             // Off the UI thread, as the app awaits it: the UI queue is not pumped while the test waits.
-            Task.Run(() => connection.ConnectAsync(new List<AutoIdItem> { engine })).Wait();
+            Task.Run(() => connection.ConnectAsync(new List<AutoIdItem>(before) { engine })).Wait();
 
             var data = Marshal.AllocHGlobal(1);
             try

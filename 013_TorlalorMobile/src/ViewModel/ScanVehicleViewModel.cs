@@ -423,9 +423,9 @@ namespace Torlalor.Mobile.ViewModel
 				}
 
 				await errorDialog.Show(modulesWithErrors.ToString(), Strings.ModuleRegistrationErrorCaption);
-				// For example, with modules A unregistered and B registered, both the dialog and
-				// the return value depend only on A: the result is false.
-				return modules[0].Registered;	// proceed with modules only if the first module is registered
+				// For example, with modules A unregistered and B registered, the result is true
+				// whatever the order of the list.
+				return modules.Any(o => o.Registered);	// proceed with modules if any module is registered
 			}
 
 			return false;	// proceed without modules
