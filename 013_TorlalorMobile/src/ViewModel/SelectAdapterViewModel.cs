@@ -146,7 +146,17 @@ namespace Torlalor.Mobile.ViewModel
         {
             progress.Show(Strings.SearchingForDatalinkAdapters);
 
-            Task.Run(new Action(ScanDevices));
+            Task.Run(new Action(ScanDevices)).ContinueWith(t =>
+            {
+                // observe the failure and close the search so the page does not stay blocked
+                var error = t.Exception;
+                ServiceLocator.Current.GetInstance<IDispatchOnUIThread>().Invoke(new System.Action(() =>
+                {
+                    progress.Hide();
+
+                    ScanDevicesComplete?.Invoke(this, EventArgs.Empty);
+                }));
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
