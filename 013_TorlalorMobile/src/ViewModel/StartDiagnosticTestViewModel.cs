@@ -119,8 +119,8 @@ namespace Torlalor.Mobile.ViewModel
         }
 
         /// <summary>
-        /// async void: only AggregateException is caught and logged; any other exception from the
-        /// test run is not caught here.
+        /// async void: any exception from the test run is caught and logged here, with the inner
+        /// exceptions of an AggregateException logged one by one.
         /// </summary>
         private async void OnStartTest()
         {
@@ -132,6 +132,10 @@ namespace Torlalor.Mobile.ViewModel
             {
                 foreach (var ex in aex.InnerExceptions)
                     log.WriteLine(ex.ToString());
+            }
+            catch (Exception ex)
+            {
+                log.WriteLine(ex.ToString());
             }
         }
 
