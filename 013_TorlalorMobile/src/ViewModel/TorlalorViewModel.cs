@@ -104,15 +104,24 @@ namespace Torlalor.Mobile.ViewModel
             get
             {
                 // An async void lambda: an exception from gathering or reporting is not awaited by
-                // any caller. The progress dialog shown here is never hidden in this method, which
-                // is left to the report service.
+                // any caller. The progress dialog shown here is hidden in this method only when
+                // gathering fails; otherwise that is left to the report service.
                 return generateReportCommand ?? (generateReportCommand = new RelayCommand(async () =>
                     {
                         var progressDialogService = ServiceLocator.Current.GetInstance<IProgressDialogService>();
                         var reportService = ServiceLocator.Current.GetInstance<IReportService>();
 
                         progressDialogService.Show(Strings.GatheringEquipmentData);
-                        var snapshot = await GatherReportDataAsync();
+                        Snapshot snapshot;
+                        try
+                        {
+                            snapshot = await GatherReportDataAsync();
+                        }
+                        catch (Exception)
+                        {
+                            progressDialogService.Hide();
+                            return;
+                        }
 
                         reportService.GenerateReport(snapshot);
                     }, false));
