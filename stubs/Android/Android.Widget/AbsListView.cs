@@ -1,4 +1,4 @@
-// Stand-in for android.widget.AbsListView: checked items (choice mode).
+// Stand-in for android.widget.AbsListView: checked items (choice mode); InvalidateViews has the rows made again.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -25,6 +25,8 @@ namespace Android.Widget
             if (value) checkedItems.Add(position); else checkedItems.Remove(position);
         }
         public void SmoothScrollToPosition(int position) { }
+        /// <summary>Drops the rows made so far: the adapter makes each row again when it is next shown.</summary>
+        public void InvalidateViews() => OnDataChanged();
         IOnScrollListener scrollListener;
         public void SetOnScrollListener(IOnScrollListener listener) => scrollListener = listener;
         public interface IOnScrollListener : IJavaObject

@@ -108,8 +108,8 @@ namespace Torlalor.Mobile.Droid.Activities
             // Child views are indexed from the first visible row, so with rows 10 to 15 visible,
             // position 12 is child 2.
             var v = DatapointList.GetChildAt(position - firstVisiblePosition);
-            if (v != null)
-                DatapointList.Adapter.GetView(position, v, DatapointList);
+            if (v != null && DatapointList.Adapter.GetView(position, v, DatapointList) != v)
+                DatapointList.InvalidateViews();
         }
 
         /// ------------------------------------------------------------------------------------

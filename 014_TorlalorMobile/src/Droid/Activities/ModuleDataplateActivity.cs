@@ -101,8 +101,10 @@ namespace Torlalor.Mobile.Droid.Activities
                 return;
             }
 
-            // Force the item to be redrawn with its new value
-            DatapointList.Adapter.GetView(index, itemView, DatapointList);
+            // Force the item to be redrawn with its new value; a two-line row comes back as a new
+            // view, which only a new layout of the rows shows
+            if (DatapointList.Adapter.GetView(index, itemView, DatapointList) != itemView)
+                DatapointList.InvalidateViews();
         }
 
         protected override void OnStop()
