@@ -112,7 +112,13 @@ namespace Torlalor.Mobile.Droid.Activities
                 View view = DatapointsListView.GetChildAt(position - first);
                 if (view != null)
                 {
-                    ((IListAdapter)DatapointsListView.Adapter).GetView(position, view, DatapointsListView);
+                    View boundView = ((IListAdapter)DatapointsListView.Adapter).GetView(position, view, DatapointsListView);
+                    if (!ReferenceEquals(boundView, view))
+                    {
+                        // The adapter built a new view instead of reusing the row, so the list has
+                        // to lay out its rows again to show it.
+                        DatapointsListView.InvalidateViews();
+                    }
                 }
             }
         }
