@@ -19,6 +19,8 @@ namespace Torlalor.Mobile.Droid.Activities
 
         public override TorlalorViewModel BaseViewModel => vm;
 
+        private bool paused;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -31,10 +33,10 @@ namespace Torlalor.Mobile.Droid.Activities
             SubtitleLabel.Text = vm.Vin;
 
             // The passed test is taken out of the navigation store, so it is read once here; a
-            // recreated activity relies on it still being available.
-            vm.Test = NavigationService.GetAndRemoveParameter<DiagnosticTest>(this.Intent);
+            // recreated activity keeps the test already held by the view model.
+            vm.Test = NavigationService.GetAndRemoveParameter<DiagnosticTest>(this.Intent) ?? vm.Test;
 
-            FindViewById<TextView>(Resource.Id.RecordedTestTextTextView).Text = vm.Test.Description;
+            FindViewById<TextView>(Resource.Id.RecordedTestTextTextView).Text = vm.Test?.Description;
             FindViewById<TextView>(Resource.Id.PreconditionInstructionsTextView).Text = vm.Instructions;
 
             var header = LayoutInflater.Inflate(Resource.Layout.EditPreconditionsVinHeader, null);
@@ -55,14 +57,23 @@ namespace Torlalor.Mobile.Droid.Activities
             // by ViewWillAppearCommand.
             triggerList.Adapter = vm.Preconditions.GetAdapter(GetPreconditionAdapter);
 
-            // Subscribed in OnStart but removed in OnPause, so after a pause and resume without a
-            // stop, updates no longer reach the list.
-            vm.ValueChanged += Vm_ValueChanged;
         }
 
         protected override void OnResume()
         {
             base.OnResume();
+
+            // ViewWillDisappear in OnPause released the view model's preconditions; after a pause
+            // without a stop they are subscribed again here (OnStart does it after a stop).
+            if (paused)
+            {
+                paused = false;
+                vm.ViewWillAppearCommand.Execute(null);
+            }
+
+            // Subscribed in OnResume and removed in OnPause, so updates reach the list whenever
+            // the activity is in the foreground.
+            vm.ValueChanged += Vm_ValueChanged;
 
             vm.ViewDidAppearCommand.Execute(null);
         }
@@ -72,6 +83,7 @@ namespace Torlalor.Mobile.Droid.Activities
             base.OnPause();
 
             vm.ViewWillDisappearCommand.Execute(null);
+            paused = true;
 
             vm.ValueChanged -= Vm_ValueChanged;
         }
@@ -79,6 +91,7 @@ namespace Torlalor.Mobile.Droid.Activities
         protected override void OnStop()
         {
             base.OnStop();
+            paused = false;
 
             vm.ViewDidDisappearCommand.Execute(null);
         }
