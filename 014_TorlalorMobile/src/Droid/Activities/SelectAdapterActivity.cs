@@ -107,6 +107,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
             // Subscribed in OnResume but removed in OnStop, so a scan that finishes while paused
             // but still started can still show the none-found dialog.
+            ViewModel.ScanDevicesComplete -= OnScanDevicesComplete;
             ViewModel.ScanDevicesComplete += OnScanDevicesComplete;
             ViewModel.ViewDidAppearCommand.Execute(null);
         }
