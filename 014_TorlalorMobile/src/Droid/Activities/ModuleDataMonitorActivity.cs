@@ -78,6 +78,8 @@ namespace Torlalor.Mobile.Droid.Activities
             get { return App.ViewModelLocator.ModuleDataMonitorViewModel; }
         }
 
+        private bool paused;
+
         public ListView DatapointList
         {
             // Looked up on every access, so these view properties only work after SetContentView.
@@ -120,6 +122,14 @@ namespace Torlalor.Mobile.Droid.Activities
         protected override void OnResume()
         {
             base.OnResume();
+            // After a pause without a stop, what OnPause released is taken up again here (OnStart
+            // does it after a stop).
+            if (this.paused)
+            {
+                this.paused = false;
+                this.DataMonitorViewModel.ViewWillAppearCommand.Execute(null);
+                this.DataMonitorViewModel.ValueChanged += Vm_ValueChanged;
+            }
             this.DataMonitorViewModel.ViewDidAppearCommand.Execute(null);
         }
 
@@ -142,12 +152,14 @@ namespace Torlalor.Mobile.Droid.Activities
             base.OnPause();
             this.DataMonitorViewModel.ViewWillDisappearCommand.Execute(null);
             this.DataMonitorViewModel.ValueChanged -= Vm_ValueChanged;
+            this.paused = true;
 
         }
 
         protected override void OnStop()
         {
             base.OnStop();
+            this.paused = false;
             this.DataMonitorViewModel.ViewDidDisappearCommand.Execute(null);
         }
 

@@ -29,6 +29,7 @@ namespace Torlalor.Mobile.Droid.Activities
         private List<GalaSoft.MvvmLight.Helpers.Binding> gb = new List<GalaSoft.MvvmLight.Helpers.Binding>();
         public override TorlalorViewModel BaseViewModel => FaultDetailViewModel;
         public ModuleFaultDetailViewModel FaultDetailViewModel => App.ViewModelLocator.ModuleFaultDetailViewModel;
+        private bool paused;
         public ListView DatapointsListView => FindViewById<ListView>(Resource.Id.ModuleFaultDetailDatapoints);
         public ListView FreezeFrameListView => FindViewById<ListView>(Resource.Id.FaultFreezeFrameDatapoints);
         public TextView CustomerAckText => FindViewById<TextView>(Resource.Id.CustomerAck);
@@ -122,10 +123,26 @@ namespace Torlalor.Mobile.Droid.Activities
             FaultDetailViewModel.Datapoints.CollectionChanged -= Datapoints_CollectionChanged;
             FaultDetailViewModel.FreezeFrameDatapoints.CollectionChanged -= FreezeFrameDatapoints_CollectionChanged;
             FaultDetailViewModel.ValueChanged -= Vm_ValueChanged;
+            paused = true;
+        }
+        protected override void OnResume()
+        {
+            base.OnResume();
+            // After a pause without a stop, the subscriptions OnPause removed are made again here
+            // (OnStart does it after a stop).
+            if (paused)
+            {
+                paused = false;
+                BaseViewModel.ViewWillAppearCommand.Execute(null);
+                FaultDetailViewModel.Datapoints.CollectionChanged += Datapoints_CollectionChanged;
+                FaultDetailViewModel.FreezeFrameDatapoints.CollectionChanged += FreezeFrameDatapoints_CollectionChanged;
+                FaultDetailViewModel.ValueChanged += Vm_ValueChanged;
+            }
         }
         protected override void OnStop()
         {
             base.OnStop();
+            paused = false;
             BaseViewModel.ViewDidDisappearCommand.Execute(null);
         }
 

@@ -35,6 +35,8 @@ namespace Torlalor.Mobile.Droid.Activities
 			get { return App.ViewModelLocator.ModuleFaultsViewModel; }
 		}
 
+		private bool paused;
+
 		public TorlalorButton ClearFaultsButton
 		{
 			get { return FindViewById<TorlalorButton>(Resource.Id.button_clear_faults); }
@@ -79,6 +81,7 @@ namespace Torlalor.Mobile.Droid.Activities
 		protected override void OnStop()
 		{
 			base.OnStop();
+			paused = false;
 
 			ViewModel.ViewDidDisappearCommand.Execute(null);
 		}
@@ -88,6 +91,7 @@ namespace Torlalor.Mobile.Droid.Activities
 			base.OnPause();
 
 			ViewModel.ViewWillDisappearCommand.Execute(null);
+			paused = true;
 
 			// Unwire the StatusChanged event
 			ViewModel.StatusChanged -= Vm_StatusChanged;
@@ -116,6 +120,14 @@ namespace Torlalor.Mobile.Droid.Activities
 		protected override void OnResume() 
 		{
 			base.OnResume ();
+			// After a pause without a stop, what OnPause released is taken up again here (OnStart
+			// does it after a stop).
+			if (paused)
+			{
+				paused = false;
+				ViewModel.ViewWillAppearCommand.Execute(null);
+				ViewModel.StatusChanged += Vm_StatusChanged;
+			}
 			ViewModel.ViewDidAppearCommand.Execute(null);
 		}
 

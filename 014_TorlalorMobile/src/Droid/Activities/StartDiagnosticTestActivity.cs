@@ -25,6 +25,8 @@ namespace Torlalor.Mobile.Droid.Activities
             get { return App.ViewModelLocator.StartDiagnosticTestViewModel; }
         }
 
+        private bool paused;
+
         #region Controls
         private TorlalorButton BtnStartTest
         {
@@ -81,6 +83,7 @@ namespace Torlalor.Mobile.Droid.Activities
         {
             base.OnPause();
             ((TorlalorViewModel)ViewModel).ViewWillDisappearCommand.Execute(null);
+            paused = true;
             // Detaching here stops value updates from touching the list while the screen is
             // paused, and keeps OnStart from adding a second handler on return.
             ViewModel.ValueChanged -= Vm_ValueChanged;
@@ -89,7 +92,18 @@ namespace Torlalor.Mobile.Droid.Activities
         protected override void OnResume()
         {
             base.OnResume();
+            // ViewWillDisappear in OnPause released the view model's preconditions; after a pause
+            // without a stop they are subscribed again here (OnStart does it after a stop).
+            if (paused)
+            {
+                paused = false;
+                ((TorlalorViewModel)ViewModel).ViewWillAppearCommand.Execute(null);
+            }
             ((TorlalorViewModel)ViewModel).ViewDidAppearCommand.Execute(null);
+            // Re-attach after a pause; removing first keeps a single handler when OnStart has
+            // already attached it.
+            ViewModel.ValueChanged -= Vm_ValueChanged;
+            ViewModel.ValueChanged += Vm_ValueChanged;
         }
 
         protected override void OnStart()
@@ -106,6 +120,7 @@ namespace Torlalor.Mobile.Droid.Activities
         protected override void OnStop()
         {
             base.OnStop();
+            paused = false;
             ((TorlalorViewModel)ViewModel).ViewDidDisappearCommand.Execute(null);
         }
 
