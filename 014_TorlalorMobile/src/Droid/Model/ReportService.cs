@@ -80,7 +80,7 @@ namespace Torlalor.Mobile.Droid.Model
                 catch (Exception ex)
                 {
                     logService.WriteLine(ex.ToString());
-                    progressService.Hide();
+                    dispatcher.Invoke(() => progressService.Hide());
                     // The rethrow ends the task faulted, but nothing awaits it, so the failure
                     // reaches only the log; the spinner is hidden first so it is not left showing.
                     throw;
