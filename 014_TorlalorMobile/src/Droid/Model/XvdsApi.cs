@@ -754,7 +754,7 @@ namespace Torlalor.Mobile.Droid.Model
         }
 
         /// <summary>
-        /// Data is sent as an exact-length UTF-32 buffer with no trailing NUL slot. An empty string
+        /// Data is sent as a UTF-32 buffer ending in a NUL slot. An empty string
         /// is sent as null.
         /// </summary>
         public short WI_SendUIMsgResp(int ModHandle, short Selection, string Data)
@@ -950,8 +950,8 @@ namespace Torlalor.Mobile.Droid.Model
         }
 
         /// <summary>
-        /// Encodes a plain string for a native call that only reads it. The buffer holds exactly
-        /// the encoded characters and has no spare zero slot. An empty or null string gives null,
+        /// Encodes a plain string for a native call that only reads it. The buffer holds the
+        /// encoded characters followed by one zero slot. An empty or null string gives null,
         /// so the native side receives no buffer rather than an empty one.
         /// </summary>
         private static byte[] CreateUtf32BufferFromString(string s)
@@ -959,8 +959,8 @@ namespace Torlalor.Mobile.Droid.Model
             if (s != null && s.Length > 0)
             {
                 // s.Length counts UTF-16 units, so 4 bytes per unit always covers the UTF-32 form.
-                // For example, "AB" needs 8 bytes.
-                var buffer = new byte[s.Length * 4];
+                // For example, "AB" needs 8 bytes, plus 4 zero bytes for the terminator.
+                var buffer = new byte[(s.Length + 1) * 4];
                 Encoding.GetEncoding("UTF-32").GetBytes(s).CopyTo(buffer, 0);
                 return buffer;
             }
