@@ -391,11 +391,12 @@ namespace Torlalor.Mobile.Droid.Model
         }
 
         /// <summary>
-        /// The native call supplies the id list array and its count.
+        /// The native call fills the id list array of BufSize entries and supplies its count.
         /// </summary>
         public short WI_GetExtendedFaultCodeInfo(int ModHandle, long BinNumber, bool IsPidID, int PidSidID, short FMI, short BufSize, out int[] VdsidList, out short CountVdsid)
         {
-            return XvdsApiMono.WI_GetExtendedFaultCodeInfo(ModHandle, BinNumber, IsPidID, PidSidID, FMI, BufSize, out VdsidList, out CountVdsid);
+            VdsidList = new int[BufSize];
+            return XvdsApiMono.WI_GetExtendedFaultCodeInfo(ModHandle, BinNumber, IsPidID, PidSidID, FMI, BufSize, VdsidList, out CountVdsid);
         }
 
         public short WI_GetExtendedModuleDefinitionByIndex(short Index, out short AppID, out int ModuleID, StringBuilder AppDesc, short AppDescSize, out byte Major, out byte Minor, out byte Revision, out byte Build, [MarshalAs(UnmanagedType.U1)] out bool IsSuite, out RegistrationStatus Status, out short UsageCount, out short MaxEvaluationCount)

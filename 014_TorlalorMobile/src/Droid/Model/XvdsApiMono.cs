@@ -212,7 +212,7 @@ namespace Torlalor.Mobile.Droid.Model
         public static extern Int16 WI_GetFaultCodeBinExtendedInfo(Int32 ModHandle, Int16 VehicleIndex, Int16 ComponentIndex, Int16 GroupIndex, Int16 FaultIndex, DescriptionType DescriptionType, Byte[] Description, Int16 DescriptionLength, Byte[] ASCIIName, Int32 MaxASCIINameLength, out Int64 BinNumber, out Int32 ReadAccessLevel, out Int32 WriteAccessLevel, Byte[] ReferenceUrl, Int16 ReferenceUrlLength);
 
         [DllImport(LibraryName, EntryPoint = "WI_GetExtendedFaultCodeInfo", CharSet = CharSet.Unicode)]
-        public static extern Int16 WI_GetExtendedFaultCodeInfo(Int32 ModHandle, Int64 BinNumber, Boolean IsPidID, Int32 PidSidID, Int16 FMI, Int16 BufSize, out Int32[] VdsidList, out Int16 CountVdsid);
+        public static extern Int16 WI_GetExtendedFaultCodeInfo(Int32 ModHandle, Int64 BinNumber, Boolean IsPidID, Int32 PidSidID, Int16 FMI, Int16 BufSize, [Out] Int32[] VdsidList, out Int16 CountVdsid);
 
         [DllImport(LibraryName, EntryPoint = "WI_GetFaultCodeAttributeBinInfo", CharSet = CharSet.Unicode)]
         public static extern Int16 WI_GetFaultCodeAttributeBinInfo(Int32 ModHandle, Int16 VehicleIndex, Int16 ComponentIndex, Int16 GroupIndex, Int16 FaultIndex, Int16 AttributeIndex, DescriptionType DescriptionType, Byte[] Description, Int16 DescriptionLength, Byte[] ASCIIName, Int16 MaxASCIINameLength);
