@@ -34,9 +34,9 @@ namespace Torlalor.Mobile.Model
             iTextSharp.text.Document document = new iTextSharp.text.Document(PageSize.Letter, leftMargin, leftMargin,
                 topMargin, bottomMargin);
             
-            // File.OpenWrite does not truncate the file. If a longer file already exists at this
-            // path, its tail bytes remain after the new PDF.
-            using (FileStream outStream = File.OpenWrite(path))
+            // File.Create truncates any existing file at this path, so no old bytes remain
+            // after the new PDF.
+            using (FileStream outStream = File.Create(path))
             {
                 PdfWriter writer = PdfWriter.GetInstance(document, outStream);
 
