@@ -110,11 +110,15 @@ namespace Express.Core.Services.Rest
                 }
                 catch (Exception e)
                 {
-                    // HandleError either throws or returns a plain Response. The cast to
-                    // Response<TResult> only succeeds when it returns null, so the
-                    // TaskCanceledException branch that returns a Response makes this cast throw
-                    // InvalidCastException.
-                    return (Response<TResult>)HandleError(e, httpRequest, out responseString);
+                    // HandleError either throws or returns a plain Response, whose fields are
+                    // copied into a Response<TResult>.
+                    var plainResponse = HandleError(e, httpRequest, out responseString);
+                    return new Response<TResult>
+                    {
+                        Type = plainResponse.Type,
+                        Succeed = plainResponse.Succeed,
+                        Error = plainResponse.Error
+                    };
                 }
                 finally
                 {
@@ -215,9 +219,9 @@ namespace Express.Core.Services.Rest
                 }
                 catch (Exception e)
                 {
-                    // Same cast rule as the typed request: the Response returned for a
-                    // cancellation while offline is not a FileResponse, so the cast throws.
-                    return (FileResponse)HandleError(e, httpRequest, out responseString);
+                    // The Response returned for a cancellation while offline is wrapped in a
+                    // FileResponse.
+                    return new FileResponse(HandleError(e, httpRequest, out responseString));
                 }
                 finally
                 {
