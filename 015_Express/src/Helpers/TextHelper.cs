@@ -26,7 +26,7 @@ namespace Express.Helpers
             if (html == null) return null;
             // Style blocks are removed with their content, other tags replaced by a space so
             // adjacent words stay apart; whitespace is then collapsed.
-            var removedTags = Regex.Replace(html, "(?:<style.+?>.+?</style>|<(?:!|/?[a-zA-Z]+).*?/?>)", " ");
+            var removedTags = Regex.Replace(html, "(?:(?s:<style\\b[^>]*>.*?</style>)|<(?:!|/?[a-zA-Z]+).*?/?>)", " ");
             return Regex.Replace(removedTags, @"\s+", " ").Trim();
         }
 
