@@ -186,15 +186,16 @@ namespace Express
 
             if (current != null)
             {
-                // While the latest saved criteria has no location, nothing new is ever stored.
-                if (current.Location == null)
+                // Both without a location: a duplicate when keywords and search mode also match.
+                if (current.Location == null && criteria.Location == null &&
+                    criteria.Keywords.SequenceEqual(current.Keywords) && current.SearchMode == criteria.SearchMode)
                 {
                     return;
                 }
 
                 // Duplicate check: same location, same keywords in the same order, and same search
                 // mode. criteria.Keywords must not be null here.
-                if (current.Location.Equals(criteria.Location) &&
+                if (current.Location != null && current.Location.Equals(criteria.Location) &&
                     criteria.Keywords.SequenceEqual(current.Keywords) && current.SearchMode == criteria.SearchMode)
                 {
                     return;
