@@ -66,12 +66,11 @@ namespace Express.Migrations
                     var migrationObj = Activator.CreateInstance(migration.Value) as IMigration;
                     if (migrationObj != null)
                     {
-                        // A migration that throws is only logged and the loop goes on with the
-                        // next one.
+                        // A migration that throws is logged and the loop stops, so no later
+                        // migration runs before it.
                         await migrationObj.ExecuteMigrationAsync().ConfigureAwait(false);
-                        // Only successful migrations set this, so a failed migration below a later
-                        // success is still recorded as done. Example: 3 fails, 4 succeeds, and 4
-                        // is stored.
+                        // Only successful migrations set this, and the loop stops at the first
+                        // failure, so a failed migration is never recorded as done.
                         newLastMigrationId = migration.Key;
                         _logger.Information("Migration " + migration.Key + " executed");
                     }
@@ -79,6 +78,7 @@ namespace Express.Migrations
                 catch
                 {
                     _logger.Error("Unable to execute migration number: " + migration.Key);
+                    break;
                 }
             }
 
