@@ -79,8 +79,8 @@ namespace Express.Models.Helpers
 
             // This gives the central angle in radians between the two points.
             double dist =
-                Math.Acos(Math.Sin(baseLat) * Math.Sin(targetLat) + Math.Cos(baseLat) * Math.Cos(targetLat) *
-                    Math.Cos(radtheta));
+                Math.Acos(Math.Min(1D, Math.Max(-1D, Math.Sin(baseLat) * Math.Sin(targetLat) + Math.Cos(baseLat) * Math.Cos(targetLat) *
+                    Math.Cos(radtheta))));
 
             dist = dist * 180D / Math.PI;
             // The angle in degrees times 60 nautical miles per degree times 1.1515 miles per
