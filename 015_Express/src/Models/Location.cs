@@ -43,7 +43,7 @@ namespace Express.Models
             // Address matching is ordinal and case-sensitive, and two null addresses never match.
             var addressEquals = Address != null && location.Address != null && Address.Equals(location.Address);
 
-            if (HasCoordinates() || location.HasCoordinates())
+            if (!HasCoordinates() || !location.HasCoordinates())
             {
                 return addressEquals;
             }
@@ -66,8 +66,8 @@ namespace Express.Models
         {
             // Compares against the marker within double.Epsilon, which in practice means exact
             // equality.
-            bool latitudeHasValue = Math.Abs(Latitude - CoordinateNoValue) < double.Epsilon;
-            bool longitudeHasValue = Math.Abs(Longitude - CoordinateNoValue) < double.Epsilon;
+            bool latitudeHasValue = Math.Abs(Latitude - CoordinateNoValue) >= double.Epsilon;
+            bool longitudeHasValue = Math.Abs(Longitude - CoordinateNoValue) >= double.Epsilon;
 
             return latitudeHasValue && longitudeHasValue;
         }
