@@ -123,7 +123,8 @@ namespace Express.Models.Search
 		{
 			var officesParameters = _searchSettingsService.GetOfficeSearchParams();
 			var officeResponse = await _dataContext.OfficesService.GetOffices(officesParameters, requestMode);
-			await ExtendAppliedOffices(officeResponse.Value);
+			if (officeResponse.Value != null)
+				await ExtendAppliedOffices(officeResponse.Value);
 			Result = new OfficesSearchResult(officeResponse.Value);
 			RaiseOfficeSearchFinishedEvent(officeResponse);
 		}
