@@ -38,8 +38,7 @@ namespace Express.Services.Data.CacheUpdateHelper
 
         public void Start()
         {
-            // Once Stop has been called, Start does nothing until the restart path in Process
-            // clears the flag.
+            // Once Stop has been called, Start does nothing.
             if (_stopped)
             {
                 _logger.Warning("Cant start CacheUpdateHelperService as it is already force stopped");
@@ -114,16 +113,18 @@ namespace Express.Services.Data.CacheUpdateHelper
                 {
                     _messengerService.Publish(new RefreshTokenFailedMessage(this, true));
                 }
-                // Only these two exception types restart the loop; any other error is logged and
-                // the loop stays dead.
-                if (e is TaskCanceledException || e is RefreshTokenInvalidException)
+                // Only these two exception types restart the loop, and only when not stopped; any
+                // other error is logged and the loop is cleared so a later Start can run again.
+                if (!_stopped && (e is TaskCanceledException || e is RefreshTokenInvalidException))
                 {
                     Cancel();
                     await Task.Delay(1000);
-                    // Clears the stop flag before restarting, so a Stop made during the one-second
-                    // delay is overridden.
-                    _stopped = false;
+                    // Start refuses when Stop was called during the one-second delay.
                     Start();
+                }
+                else
+                {
+                    Cancel();
                 }
             }
         }
