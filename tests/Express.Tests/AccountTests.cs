@@ -1,5 +1,6 @@
 using Express.MobileApi.Dto.Parameters.ApplicationProfile;
 using Express.MobileApi.Dto.Parameters.Shared;
+using Express.ViewModels;
 using Express.ViewModels.Profile;
 using MvvmCross.Commands;
 using Xunit;
@@ -46,6 +47,26 @@ namespace Express.Tests
                 host.Run(changing);
                 Assert.Equal(Seeds.Password, host.Server.Store.Accounts[Seeds.User].Password);
                 Assert.Null(change.CurrentPasswordValue);
+            }
+        }
+
+        [Fact]
+        public void AMistypedSignInLeavesTheAppLockPasswordAsItWas()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            {
+                var facade = host.Resolve<Express.Services.Facade.IAuthenticationFacade>();
+                facade.DataContext = host.SignIn();
+                Assert.False(host.Run(facade.SignIn(Seeds.User, "Secret123?")).Succeed);
+
+                // the lock screen (no fingerprint on the device) takes the password of the last good sign-in
+                var lockScreen = host.Load<DeviceAuthViewModel>();
+                lockScreen.Password = Seeds.Password;
+                var unlocking = ((IMvxAsyncCommand)lockScreen.DeviceAuthCommand).ExecuteAsync();
+
+                Assert.True(host.App.WaitFor(() => unlocking.IsCompleted || host.App.Show().Contains("Unable to sign in")), host.App.Show());
+                Assert.DoesNotContain("Unable to sign in", host.App.Show());
+                host.Run(unlocking);
             }
         }
     }

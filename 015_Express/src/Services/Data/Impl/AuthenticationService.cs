@@ -77,8 +77,9 @@ namespace Express.Services.Data.Impl
                 _userIdleService.TrackUserActivity();
 			}
             
-            // Runs whether or not the request succeeded.
-            SavePassword(password);
+            // Runs only when the request succeeded.
+            if (response.Succeed)
+                SavePassword(password);
 
 			return response;
 		}
