@@ -29,12 +29,13 @@ namespace Express.Services.Data.Impl.Queries
                 }
             }
 
-            // Only error, success flag and type are copied into the returned response.
+            // Error, success flag, type and the returned item are copied into the returned response.
             return new Response<IEducationHistoryItem>
             {
                 Error = response.Error,
                 Succeed = response.Succeed,
-                Type = response.Type
+                Type = response.Type,
+                Value = response.Value
             };
         }
     }
