@@ -105,17 +105,16 @@ namespace Express.Services.Data.Impl.Rest
                 {
                     using (var restClient = RestClientFactory.CreateRestClient(BaseUrl, CancellationToken))
                     {
-                        // The cache file is opened for writing before the download, so the
-                        // existing file may already be changed if the request fails.
-                        using (var cacheFileStream = await FileCache.OpenWriteAsync(FileRelativePath))
+                        // The download goes to memory first; the cache file is written only
+                        // after the request succeeds.
+                        using (var downloadStream = new MemoryStream())
                         {
                             Logger.Information("Getting live data with REST client.");
 
                             // Headers, including If-None-Match, must be filled in before the core
                             // request is sent.
                             PopulateHeaders();
-                            var response = await GetLiveDataCore(restClient, cacheFileStream);
-                            await cacheFileStream.FlushAsync();
+                            var response = await GetLiveDataCore(restClient, downloadStream);
 
                             Logger.Information("Live data retrieved.");
                             var result = new Response<StorageFileInfo>
@@ -127,6 +126,12 @@ namespace Express.Services.Data.Impl.Rest
 
                             if (response.Succeed)
                             {
+                                using (var cacheFileStream = await FileCache.OpenWriteAsync(FileRelativePath))
+                                {
+                                    downloadStream.Position = 0;
+                                    await downloadStream.CopyToAsync(cacheFileStream);
+                                }
+
                                 var file = await FileCache.GetInfoAsync(FileRelativePath);
 
                                 if (file != null)
