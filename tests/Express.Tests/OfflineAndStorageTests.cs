@@ -1,6 +1,9 @@
 using System.Linq;
 using Express.Interfaces;
+using Express.MobileApi.Dto.Parameters.MyJobs.Enums;
+using Express.Services.Data.Impl.Rest;
 using Express.Services.Persistence;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace Express.Tests
@@ -19,6 +22,29 @@ namespace Express.Tests
                 var logDatabase = host.Resolve<IDatabaseLoggerService>();
                 Assert.True(host.App.WaitFor(() => host.Run(logDatabase.GetAllAppLogs()).Any(l => l.Message == "Disk almost full" && l.Severity == "Warning")));
                 Assert.Contains(host.Run(logDatabase.GetAllAppLogs()), l => l.Message == "Migration 5 executed");
+            }
+        }
+
+        [Fact]
+        public void OfflineAnAutoReadGivesWhatTheDeviceHasStored()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithJob(s)))
+            {
+                var jobs = host.SignIn().MyJobsService;
+                Assert.Single(host.Run(jobs.GetMyJobs(MyJobType.Active, CachedRequestMode.Live)).Value);
+
+                EssentialsHost.NetworkOverride = NetworkAccess.None;
+                try
+                {
+                    var offline = host.Run(jobs.GetMyJobs(MyJobType.Active, CachedRequestMode.Auto));
+                    Assert.Equal(ResponseType.Cached, offline.Type);
+                    Assert.Equal("418", offline.Error?.ErrorMessage?.Code);
+                    Assert.Equal(Seeds.JobKey, Assert.Single(offline.Value).Key);
+                }
+                finally
+                {
+                    EssentialsHost.NetworkOverride = NetworkAccess.Internet;
+                }
             }
         }
     }

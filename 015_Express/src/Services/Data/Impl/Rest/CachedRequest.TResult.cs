@@ -104,7 +104,15 @@ namespace Express.Services.Data.Impl.Rest
 
         private async Task<Response<TResult>> ProccessAuto()
         {
-            var response = await ExecuteRequestAsync();
+            Response<TResult> response;
+            try
+            {
+                response = await ExecuteRequestAsync();
+            }
+            catch (Exception ex) when (ex is NoConnectivityDataException || ex is LiveRequestsForbiddenException || ex is ServerDataException)
+            {
+                return await GetCachedDataAsync(ex);
+            }
 
             // Returns null or successful responses as they are. Only an explicit failure is
             // considered for the cache fallback.
