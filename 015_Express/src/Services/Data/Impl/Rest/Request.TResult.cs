@@ -51,6 +51,8 @@ namespace Express.Services.Data.Impl.Rest
 
                 // The first client has already been disposed, so a new one carries both the
                 // refresh and the retry.
+                try
+                {
                 using (restClient = RestClientFactory.CreateRestClient(BaseUrl, CancellationToken))
                 {
                     Logger.Information("Making refresh token request");
@@ -84,6 +86,12 @@ namespace Express.Services.Data.Impl.Rest
                         // response.
                         throw new RefreshTokenInvalidException(HttpStatusCode.Unauthorized);
                     }
+                }
+                }
+                catch (RestException refreshRestException) when (!(refreshRestException is RefreshTokenInvalidException))
+                {
+                    Logger.Warning("Request failed. Error: {0}", refreshRestException);
+                    throw new ServerDataException(refreshRestException);
                 }
             }
             catch (RestException ex)
