@@ -48,6 +48,8 @@ namespace Express.Services.Data.Impl.Rest
 
                 // The first client has already been disposed, so a new one carries both the
                 // refresh and the retry.
+                try
+                {
                 using (restClient = RestClientFactory.CreateRestClient(BaseUrl, CancellationToken))
                 {
                     Logger.Information("Making refresh token request");
@@ -81,6 +83,12 @@ namespace Express.Services.Data.Impl.Rest
                         // response.
                         throw new RefreshTokenInvalidException(HttpStatusCode.Unauthorized);
                     }
+                }
+                }
+                catch (RestException restException) when (!(restException is RefreshTokenInvalidException))
+                {
+                    Logger.Warning("Request failed. Error: {0}", restException);
+                    throw new ServerDataException(restException);
                 }
             }
             catch (RestException ex)
