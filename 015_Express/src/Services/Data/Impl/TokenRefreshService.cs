@@ -91,11 +91,25 @@ namespace Express.Services.Data.Impl
                                         }
                                     );
             }
+            catch (RestSecurityException e)
+            {
+                // The server refused the refresh token (401): the failed response below deletes
+                // both tokens.
+                response = new Response<TokenModel>
+                {
+                    Succeed = false,
+                    Error = new Error
+                    {
+                        Message = e.Message
+                    }
+                };
+            }
             catch (Exception e)
             {
-                // Any exception becomes a failed response, so the code below always has a response
-                // to inspect.
-                response = new Response<TokenModel>
+                // Any other exception means the server gave no answer, so the stored tokens are kept
+                // and a failed response is returned.
+                _logger.Warning($"[TokenRefresh] Refreshing the current token threw: {e.Message}");
+                return new Response<ITokenModel>
                 {
                     Succeed = false,
                     Error = new Error
