@@ -40,6 +40,8 @@ namespace Express.Services.Data
 		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 		{
 			var implementations =  serializer.Deserialize<List<TImplementation>>(reader);
+			if (implementations == null)
+				return null;
 
 			var referenceList = new List<TInterface>();
 			foreach (var implementation in implementations)
