@@ -43,11 +43,11 @@ namespace Express.Services.DeepLink
                 {
                     // A null segment converts to 0 rather than throwing, so a link with no
                     // segments would open job 0. An out-of-range number throws OverflowException,
-                    // which is not caught here.
+                    // which is caught and logged below.
                     var id = Convert.ToInt32(url.Segments.LastOrDefault());
                     return CreateJobDeepLink(id);
                 }
-                catch (FormatException e)
+                catch (Exception e) when (e is FormatException || e is OverflowException)
                 {
                     _logger.Error("[DeepLinkFactory] Deeplink error: " + e.Message);
                 }
