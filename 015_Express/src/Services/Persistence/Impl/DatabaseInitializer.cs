@@ -9,6 +9,7 @@ using Express.Services.Persistence.Impl.Models.MyJobs;
 using Express.Services.Persistence.Impl.Models.Profile;
 using Express.Services.Persistence.Impl.Models.Settings;
 using SQLite;
+using System.Threading;
 using System.Threading.Tasks;
 using SQLiteJobSearchCriteria = Express.Core.Services.Persistence.Models.SQLiteJobSearchCriteria;
 
@@ -21,6 +22,7 @@ namespace Express.Services.Persistence.Impl
     public class DatabaseInitializer : IDatabaseInitializer
     {
         private readonly IDatabaseConnectionProvider _connectionProvider;
+        private static readonly SemaphoreSlim _initLock = new SemaphoreSlim(1, 1);
 
         public DatabaseInitializer(IDatabaseConnectionProvider connectionProvider)
         {
@@ -30,13 +32,24 @@ namespace Express.Services.Persistence.Impl
         public async Task<SQLiteAsyncConnection> GetConnectionToInitializedDataBase()
         {
             var connection = DatabaseConnection;
-            // The flag is set before the tables are created, so a second caller that arrives
-            // during the await gets the connection before its tables exist. If creation throws,
-            // the flag stays true and creation is not tried again.
+            // The flag is set only after the tables are created, under a lock, so a second caller
+            // waits until they exist. If creation throws, the flag stays false and creation is
+            // tried again on the next call.
             if (!connection.Initialized)
             {
-                connection.Initialized = true;
-                await InitializeConnection(connection.Connection);
+                await _initLock.WaitAsync();
+                try
+                {
+                    if (!connection.Initialized)
+                    {
+                        await InitializeConnection(connection.Connection);
+                        connection.Initialized = true;
+                    }
+                }
+                finally
+                {
+                    _initLock.Release();
+                }
             }
 
             return connection.Connection;
