@@ -78,10 +78,9 @@ namespace Express.Services.Persistence.Impl.Models.MyJobs
         public string CoordinatesBlobbed { get; set; }
         public ICoordinates Coordinates => CoordinatesValue;
         /// <summary>
-        /// Getter-only, so the constructor sets it, but SQLite-net cannot write it back when
-        /// loading a row; a loaded job keeps zero here.
+        /// Set by the constructor, and written back by SQLite-net when loading a row.
         /// </summary>
-        public int JobCtlNum { get; }
+        public int JobCtlNum { get; set; }
         public string JobTitle { get; set; }
         public string Key { get; set; }
         public string LocationCity { get; set; }
@@ -91,9 +90,9 @@ namespace Express.Services.Persistence.Impl.Models.MyJobs
         public string LocationAddressLine2 { get; set; }
         public string Notes { get; set; }
         /// <summary>
-        /// Getter-only like JobCtlNum; loaded rows read zero.
+        /// Stored and restored like JobCtlNum.
         /// </summary>
-        public int ThisShiftDuration { get; }
+        public int ThisShiftDuration { get; set; }
         public string OfficePhone { get; set; }
         public string PayRate { get; set; }
 
@@ -107,9 +106,9 @@ namespace Express.Services.Persistence.Impl.Models.MyJobs
         public string RulesBlobbed { get; set; }
         public string ShiftName { get; set; }
         /// <summary>
-        /// Getter-only like JobCtlNum; loaded rows read zero.
+        /// Stored and restored like JobCtlNum.
         /// </summary>
-        public int SiteCtlNum { get; }
+        public int SiteCtlNum { get; set; }
         public string SupervisorName { get; set; }
         public string SupervisorTitle { get; set; }
         public bool IsTimeLoggingEnabled { get; set; }
