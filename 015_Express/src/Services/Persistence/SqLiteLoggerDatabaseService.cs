@@ -29,16 +29,16 @@ namespace Express.Services.Persistence
         }
 
         /// <summary>
-        /// The Initialized flag is set before table creation is awaited, so a concurrent caller can
-        /// receive the connection before the table exists.
+        /// The Initialized flag is set only after table creation has completed, so a concurrent caller
+        /// also creates the table before using the connection.
         /// </summary>
         private async Task<SQLiteAsyncConnection> GetConnection()
         {
             var conn = _connectionProvider.GetConnection();
             if (!conn.Initialized)
             {
-                conn.Initialized = true;
                 await InitializeConnection(conn.Connection);
+                conn.Initialized = true;
             }
 
             return conn.Connection;
@@ -75,10 +75,14 @@ namespace Express.Services.Persistence
             await connection.RunInTransactionAsync(obj =>
             {
                 // Timestamps are parsed as stored text in the "MM/dd/yyyy hh:mm:ss.fff tt"
-                // invariant format, for example "03/04/2021 01:05:09.250 PM".
-                obj.Table<LogEntry>().Where(al =>
-                    DateTime.ParseExact(al.Timestamp, "MM/dd/yyyy hh:mm:ss.fff tt", System.Globalization.CultureInfo.InvariantCulture)
-                    < oldestDateAllowed);
+                // format of the current culture, as SQLiteSink writes them, for example
+                // "03/04/2021 01:05:09.250 PM".
+                foreach (var oldLog in obj.Table<LogEntry>().ToList().Where(al =>
+                    DateTime.ParseExact(al.Timestamp, "MM/dd/yyyy hh:mm:ss.fff tt", System.Globalization.CultureInfo.CurrentCulture)
+                    < oldestDateAllowed))
+                {
+                    obj.Delete(oldLog);
+                }
             });
         }
 
@@ -101,11 +105,11 @@ namespace Express.Services.Persistence
                 return new List<LogEntry>();
             }
 
-            // This orders by the timestamp string, so rows compare as text and not as dates. With
-            // that format, the month comes first, so a December entry sorts above a January entry
-            // of the next year.
-            return await connection.Table<LogEntry>()
-                .OrderByDescending(al => al.Timestamp).Take(count)?.ToListAsync() ?? new List<LogEntry>();
+            // The timestamp strings are parsed, so rows are ordered as dates and not as text.
+            var logs = await connection.Table<LogEntry>().ToListAsync() ?? new List<LogEntry>();
+            return logs.OrderByDescending(al => DateTime.ParseExact(al.Timestamp, "MM/dd/yyyy hh:mm:ss.fff tt",
+                    System.Globalization.CultureInfo.CurrentCulture))
+                .Take(count).ToList();
         }
     }
 }
