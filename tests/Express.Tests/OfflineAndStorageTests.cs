@@ -1,6 +1,8 @@
 using System.Linq;
 using Express.Interfaces;
+using Express.MobileApi.Dto.Parameters.Jobs;
 using Express.MobileApi.Dto.Parameters.MyJobs.Enums;
+using Express.Models;
 using Express.Services.Data.Impl.Rest;
 using Express.Services.Persistence;
 using Xamarin.Essentials;
@@ -22,6 +24,21 @@ namespace Express.Tests
                 var logDatabase = host.Resolve<IDatabaseLoggerService>();
                 Assert.True(host.App.WaitFor(() => host.Run(logDatabase.GetAllAppLogs()).Any(l => l.Message == "Disk almost full" && l.Severity == "Warning")));
                 Assert.Contains(host.Run(logDatabase.GetAllAppLogs()), l => l.Message == "Migration 5 executed");
+            }
+        }
+
+        [Fact]
+        public void ASearchByCurrentLocationIsRememberedWithItsKeywords()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            {
+                var jobs = host.SignIn().JobsService;
+                var here = new Express.Models.Location { IsCurrentLocation = true, Latitude = 35.5, Longitude = -97.5 };
+                host.Run(jobs.SaveJobSearchCriteria(new JobSearchCriteria(new[] { new Keyword { Value = "Forklift" } }, here)));
+
+                var recent = Assert.Single(host.Run(jobs.GetRecentJobSearchCriterias()));
+                Assert.True(recent.Location.IsCurrentLocation);
+                Assert.Equal("Forklift", Assert.Single(recent.Keywords).Value);
             }
         }
 

@@ -143,10 +143,20 @@ namespace Express.Services
                     .ToList();
 
                 connection.DeleteAll(jobsIntersect, recursive: true);
-                // The new response is written last, inside the same transaction, so a failure at
+                // The new response is written inside the same transaction, so a failure at
                 // any step leaves the previous search result, tracked jobs and saved jobs as they
                 // were.
                 connection.InsertOrReplaceWithChildren(jobsResponse, recursive: true);
+
+                foreach (var storedJob in jobsIntersect.OfType<SQLiteJobResponse>())
+                {
+                    var newJobs = connection.GetAllWithChildren<SQLiteJobResponse>(j => j.Id == storedJob.Id);
+                    foreach (var newJob in newJobs)
+                    {
+                        newJob.SQLiteJobStatus |= storedJob.SQLiteJobStatus;
+                    }
+                    connection.UpdateAll(newJobs);
+                }
             });
         }
 
@@ -519,6 +529,7 @@ namespace Express.Services
             // UpdateWithChildren can then write the foreign keys that link them.
             connection.Insert(newCriteria);
             connection.Insert(newCriteria.Location);
+            connection.InsertAll(newCriteria.SQLiteKeywords);
             connection.UpdateWithChildren(newCriteria);
         }
 
@@ -1376,12 +1387,12 @@ namespace Express.Services
         public async Task UpdateSweepstake(ISweepstake sweepstake)
         {
             var asyncConnection = await GetConnection();
-            await asyncConnection.RunInTransactionAsync(async connection =>
+            await asyncConnection.RunInTransactionAsync(connection =>
             {
                 connection.DeleteAll<SQLiteSweepstake>();
 
                 var dataBaseModel = new SQLiteSweepstake(sweepstake);
-                await asyncConnection.InsertOrReplaceWithChildrenAsync(dataBaseModel, recursive: false);
+                connection.InsertOrReplaceWithChildren(dataBaseModel, recursive: false);
             });
         }
 
@@ -1478,7 +1489,7 @@ namespace Express.Services
                 var existingRecords = connection.GetAllWithChildren<SQLiteCompletedHighSchool>(recursive: true);
                 connection.DeleteAll(existingRecords, recursive: true);
 
-                asyncConnection.InsertOrReplaceWithChildrenAsync(model, recursive: false);
+                connection.InsertOrReplaceWithChildren(model, recursive: false);
             });
         }
 
@@ -1493,7 +1504,7 @@ namespace Express.Services
                 var existingRecords = connection.GetAllWithChildren<SQLiteCompletedHighSchool>(recursive: true);
                 connection.DeleteAll(existingRecords, recursive: true);
 
-                asyncConnection.InsertOrReplaceWithChildrenAsync(model, recursive: false);
+                connection.InsertOrReplaceWithChildren(model, recursive: false);
             });
         }
 
