@@ -29,10 +29,9 @@ namespace Express.Services.Support.Impl
                                     .ToDictionary(p => p.Name);
 
 
-            // Compares the JSON name with the CLR name, so a renamed property keeps its JSON name
-            // and is not removed.
+            // Compares the CLR name with the CLR name, so a renamed property is removed as well.
             return base.CreateProperties(type, memberSerialization)
-                       .Where(p => !propsToIgnore.ContainsKey(p.PropertyName)).ToList();
+                       .Where(p => !propsToIgnore.ContainsKey(p.UnderlyingName)).ToList();
         }
     }
 }
