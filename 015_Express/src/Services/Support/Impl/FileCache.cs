@@ -52,9 +52,9 @@ namespace Express.Services.Support.Impl
                     Directory.CreateDirectory(directoryPath);
                 }
 
-                // OpenOrCreate does not truncate. Writing a shorter file over a longer one leaves
-                // the old tail in place.
-                return File.Open(filePath, FileMode.OpenOrCreate);
+                // Create truncates an existing file. Writing a shorter file over a longer one leaves
+                // no old tail in place.
+                return File.Open(filePath, FileMode.Create);
             });
         }
 
