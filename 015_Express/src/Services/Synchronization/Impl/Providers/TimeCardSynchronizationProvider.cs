@@ -11,7 +11,7 @@ using Xamarin.Essentials;
 namespace Express.Services.Synchronization.Impl.Providers
 {
     /// <summary>
-    /// Uploads pending time-card changes as a single update request.
+    /// Uploads pending time-card changes, one update request per pending time card.
     /// </summary>
     public class TimeCardSynchronizationProvider : BaseSynchronizationProvider
     {
@@ -26,11 +26,14 @@ namespace Express.Services.Synchronization.Impl.Providers
             var pendingTimeCards = await databaseContext.DatabaseService.GetSynchronizationPending<SQLiteTimeCard>();
             var requests = new List<IEndpointDefinition>();
 
-            var updateTimecardRequest = GetUpdateTimeCardRequest(pendingTimeCards);
-			if (updateTimecardRequest != null)
-			{
-				requests.Add(updateTimecardRequest);
-			}
+            foreach (var pendingTimeCard in pendingTimeCards)
+            {
+                var updateTimecardRequest = GetUpdateTimeCardRequest(new List<SQLiteTimeCard> { pendingTimeCard });
+			    if (updateTimecardRequest != null)
+			    {
+				    requests.Add(updateTimecardRequest);
+			    }
+            }
 
             return requests;
         }
