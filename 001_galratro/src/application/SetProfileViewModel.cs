@@ -97,11 +97,9 @@ namespace galratro.application
 
 		public int getAge(DateTime birthDay)
 		{
-            // Full years only, so someone whose birthday is later this year is not yet counted a year
-            // older. For example, born in December 2000, in March 2024 this returns 23.
-            int age = DateTime.Today.Year - birthDay.Year;
-            if (birthDay.Date > DateTime.Today.AddYears(-age)) age--;
-            return age;
+            // Full years only, as User.calculateAge counts them: born in December 2000, in March
+            // 2024 this returns 23.
+            return User.calculateAge(birthDay);
 		}
 
 		public double getBMI(double weight)

@@ -77,9 +77,7 @@ namespace Express.Services.Persistence
                 // Timestamps are parsed as stored text in the "MM/dd/yyyy hh:mm:ss.fff tt"
                 // format of the current culture, as SQLiteSink writes them, for example
                 // "03/04/2021 01:05:09.250 PM".
-                foreach (var oldLog in obj.Table<LogEntry>().ToList().Where(al =>
-                    DateTime.ParseExact(al.Timestamp, "MM/dd/yyyy hh:mm:ss.fff tt", System.Globalization.CultureInfo.CurrentCulture)
-                    < oldestDateAllowed))
+                foreach (var oldLog in obj.Table<LogEntry>().ToList().Where(al => ParseTimestamp(al.Timestamp) < oldestDateAllowed))
                 {
                     obj.Delete(oldLog);
                 }
@@ -107,9 +105,12 @@ namespace Express.Services.Persistence
 
             // The timestamp strings are parsed, so rows are ordered as dates and not as text.
             var logs = await connection.Table<LogEntry>().ToListAsync() ?? new List<LogEntry>();
-            return logs.OrderByDescending(al => DateTime.ParseExact(al.Timestamp, "MM/dd/yyyy hh:mm:ss.fff tt",
-                    System.Globalization.CultureInfo.CurrentCulture))
-                .Take(count).ToList();
+            return logs.OrderByDescending(al => ParseTimestamp(al.Timestamp)).Take(count).ToList();
+        }
+
+        private static DateTime ParseTimestamp(string timestamp)
+        {
+            return DateTime.ParseExact(timestamp, "MM/dd/yyyy hh:mm:ss.fff tt", System.Globalization.CultureInfo.CurrentCulture);
         }
     }
 }
