@@ -36,13 +36,20 @@ namespace Galratro.Tests
             Assert.Equal("1", (string)TestServer.Store.Get("accounts['" + account + "'].profile.active"));
         }
 
+        /// <summary>Signs <paramref name="account"/> in, up to the profile wizard's first page.</summary>
+        static AndroidHost.AppDriver StartProfileWizard(string account)
+        {
+            var d = DroidHost.Start();
+            DroidHost.LogIn(d, account, "secret123");
+            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+            return d;
+        }
+
         [Fact]
         public void TheProfileWizardStoresTheAnswersAndLeadsThroughEquipmentToHome()
         {
             var account = Run.Member(purpose: null).Account;
-            var d = DroidHost.Start();
-            DroidHost.LogIn(d, account, "secret123");
-            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+            var d = StartProfileWizard(account);
 
             d.Check("radioButtonMale");
             d.Tap("SetProfileNextQues");
@@ -72,9 +79,7 @@ namespace Galratro.Tests
         public void TheBirthdayPickerOffersTheTwentyNinthOfFebruaryInALeapYear()
         {
             var account = Run.Member(purpose: null).Account;
-            var d = DroidHost.Start();
-            DroidHost.LogIn(d, account, "secret123");
-            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+            var d = StartProfileWizard(account);
 
             d.Check("radioButtonMale");
             d.Tap("SetProfileNextQues");
@@ -92,9 +97,7 @@ namespace Galratro.Tests
         {
             var account = Run.Member(purpose: null).Account;
             TestServer.Store.Put("accounts." + account + ".profile.birthday", "\"1980-05-05\"");
-            var d = DroidHost.Start();
-            DroidHost.LogIn(d, account, "secret123");
-            Assert.True(d.WaitFor(() => d.Find("radioButtonMale") != null, 20000), d.Show());
+            var d = StartProfileWizard(account);
 
             d.Check("radioButtonMale");
             d.Tap("SetProfileNextQues");

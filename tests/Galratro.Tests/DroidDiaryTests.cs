@@ -38,8 +38,8 @@ namespace Galratro.Tests
             Assert.Contains(journal, x => x.diet != null && x.diet.comment == "brown rice and fish");
         }
 
-        [Fact]
-        public void ADiaryWithACheckNoteThatFailedToSaveOfflineIsSavedAgainOnline()
+        /// <summary>Signs in a member (purpose weight) and opens a new diary from the diary tab, up to its field <paramref name="field"/>.</summary>
+        static AndroidHost.AppDriver OpenNewDiary(string field)
         {
             var m = Run.Member(purpose: "3");
             var d = DroidHost.Start();
@@ -47,7 +47,14 @@ namespace Galratro.Tests
             DroidHost.OpenDiaryTab(d, "Tabs");
             Assert.True(d.WaitFor(() => d.Find("toolbar_button") != null, 20000), d.Show());
             d.Tap("toolbar_button");
-            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("edtCheckComment") != null), d.Show());
+            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find(field) != null), d.Show());
+            return d;
+        }
+
+        [Fact]
+        public void ADiaryWithACheckNoteThatFailedToSaveOfflineIsSavedAgainOnline()
+        {
+            var d = OpenNewDiary("edtCheckComment");
             d.Type("edtCheckComment", "fasting lab test");
 
             var address = RemoteServiceRepository.BASE_ADDRESS;
@@ -73,13 +80,7 @@ namespace Galratro.Tests
         [Fact]
         public void ADiaryWrittenWithADietTypeAndAnActivityShowsThemInItsDetail()
         {
-            var m = Run.Member(purpose: "3");
-            var d = DroidHost.Start();
-            DroidHost.LogInTabs(d, m.Account, "secret123");
-            DroidHost.OpenDiaryTab(d, "Tabs");
-            Assert.True(d.WaitFor(() => d.Find("toolbar_button") != null, 20000), d.Show());
-            d.Tap("toolbar_button");
-            Assert.True(d.WaitFor(() => d.Current is DiaryNewEditActivity && d.Find("txtTypeDiet") != null), d.Show());
+            var d = OpenNewDiary("txtTypeDiet");
 
             d.Tap("txtTypeDiet");
             d.Check("chbFoodCatalog3");

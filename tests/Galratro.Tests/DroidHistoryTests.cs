@@ -35,10 +35,16 @@ namespace Galratro.Tests
             return d;
         }
 
+        /// <summary>Opens the overview's row that shows <paramref name="value"/>.</summary>
+        static void SelectOverviewRow(AndroidHost.AppDriver d, string value)
+        {
+            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""" + value + @"""").Groups[1].Value));
+        }
+
         /// <summary>Opens the overview's blood pressure row (150/95) and the week of its history, whose systolic average is 135.</summary>
         static void OpenBloodPressureWeek(AndroidHost.AppDriver d)
         {
-            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""150""").Groups[1].Value));
+            SelectOverviewRow(d, "150");
             // the day's load starts off the UI thread after the screen is up: its rows, then its end re-enabling the tabs
             Assert.True(d.WaitFor(() => d.Current is BloodPressureHistoryActivity && d.Find("bloodPressureSysText") != null && d.Find("tabHost").Enabled, 20000), d.Show());
             // the screen's tutorial (its first page t20) stands in front of it until its OK
@@ -96,7 +102,7 @@ namespace Galratro.Tests
             DroidHost.LogInHome(d, m.Account, "secret123");
             d.Select("TabHost", 1);
             Assert.True(d.WaitFor(() => (d.Find("lvValues") as ListView)?.Count > 1 && d.Show().Contains("\"36.8\""), 20000), d.Show());
-            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""36.8""").Groups[1].Value));
+            SelectOverviewRow(d, "36.8");
             Assert.True(d.WaitFor(() => d.Current is BodyTemperatureActivity && d.Find("btnMenuTitle")?.Enabled == true, 20000), d.Show());
             d.Tap("btnMenuTitle");
             Assert.True(d.WaitFor(() => d.Find("btnStep") != null, 20000), d.Show());
@@ -126,7 +132,7 @@ namespace Galratro.Tests
             DroidHost.LogInHome(d, m.Account, "secret123");
             d.Select("TabHost", 1);
             Assert.True(d.WaitFor(() => d.Show().Contains("\"140\""), 20000), d.Show());
-            d.Select("lvValues", int.Parse(System.Text.RegularExpressions.Regex.Match(d.Show(), @"\[(\d+)\][^\n]*""140""").Groups[1].Value));
+            SelectOverviewRow(d, "140");
             Assert.True(d.WaitFor(() => d.Current is BloodSugarHistoryActivity && d.Find("tabHost")?.Enabled == true, 20000), d.Show());
             if (d.Find("tutorialBtnOk") != null)
                 d.Tap("tutorialBtnOk");
