@@ -115,11 +115,14 @@ namespace Express.Services
             {
                 var account = await _accountService.GetCurrentAccount();
 
-                // Unlike the jobs path, account is not null-checked here, so a null account from
-                // GetCurrentAccount throws.
-                shareMessage = string.Format(officesList.Count() > 1
-                    ? Resources.General.ShareOfficesMessageAuthenticatedMany
-                    : Resources.General.ShareOfficesMessageAuthenticatedOne, account.FirstName);
+                // As in the jobs path, a null account from GetCurrentAccount keeps the anonymous
+                // message.
+                if (account != null)
+                {
+                    shareMessage = string.Format(officesList.Count() > 1
+                        ? Resources.General.ShareOfficesMessageAuthenticatedMany
+                        : Resources.General.ShareOfficesMessageAuthenticatedOne, account.FirstName);
+                }
             }
 
             var branches = new StringBuilder();
