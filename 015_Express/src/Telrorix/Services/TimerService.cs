@@ -34,6 +34,8 @@ namespace Express.Services
         /// </summary>
         public Action Started { get; set; }
 
+        private int _generation;
+
         public TimerService(TimeSpan interval, Action tick = null, bool runOnce = false)
         {
             Interval = interval;
@@ -51,6 +53,7 @@ namespace Express.Services
             if (!IsRunning)
             {
                 IsRunning = true;
+                _generation++;
                 Started?.Invoke();
                 // Not awaited: Start returns immediately and exceptions from Tick are lost with
                 // the task.
@@ -65,19 +68,20 @@ namespace Express.Services
         /// </summary>
         public void Stop()
         {
-            // Stop does not cancel the pending delay; the loop exits after it elapses, and a Start
-            // within that window can leave two loops running.
+            // Stop does not cancel the pending delay; the loop exits after it elapses, and a loop
+            // from an earlier Start exits without ticking once a newer Start has begun.
             IsRunning = false;
             Stopped?.Invoke();
         }
 
         private async Task RunTimer()
         {
-            while (IsRunning)
+            var generation = _generation;
+            while (IsRunning && generation == _generation)
             {
                 await Task.Delay(Interval);
                 // Rechecked after the delay so a Stop during the wait suppresses the tick.
-                if (IsRunning)
+                if (IsRunning && generation == _generation)
                 {
                     Tick?.Invoke();
 
