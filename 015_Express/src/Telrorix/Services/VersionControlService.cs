@@ -114,11 +114,10 @@ namespace Express.Services
 
                 var response = await GetAppVersionCompatibilityStatus(_cancellationTokenSource);
 
-                if (response.Succeed)
+                if (response.Succeed && response.Value != null)
                 {
                     var url = response.Value?.AppStoreUrl ?? _platformProvider.FallbackAppStoreUrl;
-                    // Value is dereferenced without a null check here, while the line above
-                    // tolerates null.
+                    // Value is known to be non-null here, as checked by the condition above.
                     _lastVersionCompatibility = response.Value.AppVersion;
 
                     _mvxMessenger.Publish(new VersionControlUpdateMessage(this,
