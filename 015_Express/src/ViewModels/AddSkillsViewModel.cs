@@ -251,6 +251,7 @@ namespace Express.ViewModels
                         return;
                     }
                         MySkills.Remove(toRemove);
+                    _skills?.Remove(toRemove.Skill);
                     ProcessHUDService.HideDialog(spinnerId);
                 }
                 else
