@@ -257,11 +257,17 @@ namespace Express.ViewModels
                 {
                     _currentCallsToApi++;
                 }
-                // Asks the server for at most 10 suggestions.
-                suggestReponse = await DataContext.KeywordsService.GetSkillsSuggestions(query, 10);
-                lock (_lockObject)
+                try
                 {
-                    _currentCallsToApi--;
+                    // Asks the server for at most 10 suggestions.
+                    suggestReponse = await DataContext.KeywordsService.GetSkillsSuggestions(query, 10);
+                }
+                finally
+                {
+                    lock (_lockObject)
+                    {
+                        _currentCallsToApi--;
+                    }
                 }
                 // Drops a response that is older than the newest one shown, but only if the text
                 // has changed since the request.
@@ -321,6 +327,7 @@ namespace Express.ViewModels
                         SaveAction = SaveSkill,
                         RemoveAction = RemoveSkill,
                         CheckAction = CheckboxStateChanged,
+                        IsApplyFlow = IsApplyFlow,
                     }
                 };
         }
