@@ -94,6 +94,15 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AUnitedStatesUserMeasuresInMilesByDefault()
+        {
+            using (var host = SignedInOnProfile())
+            {
+                Assert.Equal(DistanceUnit.Miles, Mvx.IoCProvider.Resolve<ISettingsService>().GetDistanceUnitForUser());
+            }
+        }
+
+        [Fact]
         public void AChosenDistanceUnitIsApplied()
         {
             using (var host = SignedInOnProfile())

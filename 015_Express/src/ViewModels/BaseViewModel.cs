@@ -219,7 +219,7 @@ namespace Express.ViewModels
 
             // This only chooses a default. A unit the user has already set is never overwritten,
             // because of the early return above.
-            var distanceUnit = CultureHelper.GetCultureCode() == "en-CA"
+            var distanceUnit = CultureHelper.GetCultureCode() == "en-US"
                 ? DistanceUnit.Miles
                 : DistanceUnit.Kilometers;
 
