@@ -256,8 +256,18 @@ namespace Express.ViewModels
             _personalInfo.CellPhone = PhoneNumber;
 
             var dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("UpdatingPersonalInfo")));
-            // The screen closes only after the save completes; a failing save is not caught here.
-            await DataContext.ProfileService.SavePersonalInformation(_personalInfo);
+            // The screen closes only after the save completes; a failing save hides the spinner and
+            // goes to HandleUnhandledServiceException.
+            try
+            {
+                await DataContext.ProfileService.SavePersonalInformation(_personalInfo);
+            }
+            catch (Exception e)
+            {
+                ProcessHUDService.HideDialog(dialogId);
+                await HandleUnhandledServiceException(e);
+                return;
+            }
             ProcessHUDService.HideDialog(dialogId);
             await _navigationService.Close(this);
         }
