@@ -139,9 +139,10 @@ namespace Express.ViewModels
                             WelcomeMessageHtmlText = settingsList.FirstOrDefault(s => s.Key == SettingType.WelcomeScreenMessage)?.Value
                         });
                     });
-                    // Returns without leaving this screen; the next OnActivated, after the welcome
-                    // screen closes, continues to the tour or tabs.
-                    return;
+                    // When the welcome screen was shown, returns without leaving this screen; the next
+                    // OnActivated, after the welcome screen closes, continues to the tour or tabs.
+                    if (WelcomeMessageScreenPresented)
+                        return;
                 }
                 await GoToInitialView(new TabBarParameters());
             }
