@@ -186,7 +186,7 @@ namespace Express.ViewModels
         {
             if (userPrimaryLanguage == null)
             {
-                return "";
+                return null;
             }
 
             switch (userPrimaryLanguage.Value)
