@@ -146,7 +146,7 @@ namespace Express.ViewModels
             ProcessHUDService.HideDialog(id);
 
 
-            if (response.Succeed || response.Value != null)
+            if (response.Value != null)
                 await ShowViewModelWithCustomParameters<InterviewDetailsViewModel>(new InterviewDetailsParameters
                 {
                     Office = response.Value,
@@ -225,12 +225,13 @@ namespace Express.ViewModels
                     await ProcessHUDService
                         .ShowDialogAsync(errorDialog.Build());
                 }
-                // Only reset on the non-throwing path; after an exception the refreshing flag
-                // stays set.
+                // Reset on the non-throwing path; after an exception the catch below resets the
+                // refreshing flag.
                 PullToRefreshingFlag = false;
             }
             catch (Exception e)
             {
+                PullToRefreshingFlag = false;
                 await HandleUnhandledServiceException(e);
             }
         }
