@@ -103,6 +103,24 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void EditHoursGoesNoFurtherBackThanTheAssignmentsStart()
+        {
+            using (var host = new DroidTestHost(s => { LastWeeksTwoDays(s); s.Accounts[Seeds.User].MyJobs[0]["AssignmentStart"] = Seeds.BeginningOfWeek.AddDays(-6); }))
+            {
+                DroidMyJobsTests.OpenTheAssignmentsSchedule(host);
+                // the schedule opens on Monday, a day before the assignment: Tuesday's page is edited
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains($"schedule_date TextView \"{DayLabel(Seeds.BeginningOfWeek.AddDays(-7))}\""), 15000), host.App.Show());
+                host.TapWhenReady("schedule_next_day");
+                host.TapWhenReady("schedule_edit_hours");
+                Assert.True(host.App.WaitFor(() => host.App.Find("edit_hours_clock_time")?.IsShown == true, 15000), host.App.Show());
+                var date = host.App.Find<TextView>("edit_hours_date");
+                // the assignment started on Tuesday: its Monday is not the user's to edit
+                Assert.True(host.App.WaitFor(() => date.Text == DayLabel(Seeds.BeginningOfWeek.AddDays(-6))), host.App.Show());
+                Assert.False(host.App.Find("edit_hours_previous_day").Enabled, host.App.Show());
+            }
+        }
+
+        [Fact]
         public void ATappedDayOfSubmitHoursOpensItsSchedule()
         {
             using (var host = new DroidTestHost(LastWeeksTwoDays))

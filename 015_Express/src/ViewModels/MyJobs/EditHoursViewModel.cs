@@ -158,9 +158,9 @@ namespace Express.ViewModels.MyJobs
                     return false;
                 }
 
-                // Either condition allows going back. So a day after the assignment start counts
-                // as enough, even if it is the first day on the timecard.
-                return currentDateTime > JobDetails.AssignmentStart.Date || currentDateTime > TimeCard.Days.FirstOrDefault()?.ShiftStart?.Date;
+                // Both conditions are needed to go back. The day must be after the assignment
+                // start and after the first day on the timecard.
+                return currentDateTime > JobDetails.AssignmentStart.Date && currentDateTime > TimeCard.Days.FirstOrDefault()?.ShiftStart?.Date;
             }
         }
 
