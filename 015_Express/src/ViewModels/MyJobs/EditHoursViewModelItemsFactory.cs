@@ -119,7 +119,7 @@ namespace Express.ViewModels.MyJobs
             breakEvent.EndTitleProvider = () => $"{viewModel.GetTranslation("Break")} {GetBreakNumber(viewModel, breakEvent)} - {viewModel.GetTranslation("End")}";
 
             // The default calendar date/ time to open in the time picker when the item does not have a value.
-            breakEvent.DefaultPickerEndDateTime = breakEvent.SetDateTime(viewModel.CurrentDay.ShiftEnd.Value.Date).Value;
+            breakEvent.DefaultPickerEndDateTime = breakEvent.SetDateTime((viewModel.CurrentDay.ShiftEnd ?? viewModel.CurrentDay.ShiftStart.Value).Date).Value;
             breakEvent.DefaultPickerStartDateTime = breakEvent.SetDateTime(viewModel.CurrentDay.ShiftStart.Value.Date).Value;
 
             // Selecting a break row removes that break.
