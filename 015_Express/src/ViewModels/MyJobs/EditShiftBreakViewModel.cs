@@ -112,8 +112,8 @@ namespace Express.ViewModels.MyJobs
                 // SetProperty runs first so that the display text and next-day flag are worked out
                 // from the new value.
                 SetProperty(ref _startDateTime, value);
-                // The adjustment works on a copy of the nullable value and its result is not
-                // assigned back, so StartDateTime itself does not change here.
+                // When the picker gave a date in January of year one, the adjustment assigns the
+                // shift's year and month back to StartDateTime.
                 AdjustYearAndMonthIfNecessary(StartDateTime);
                 // The display value is the stored time as hours and minutes with AM/PM. Seconds
                 // were already dropped by SetDateTime.
@@ -181,8 +181,9 @@ namespace Express.ViewModels.MyJobs
                 // the month/year will be assigned by the date picker. Here, since the picker only provides a day value,
                 // a date only with day is treated as an empty time and then the month/year values are set to match that
                 // of the shift day.
-                date.Value.SetYear(_shiftDate.Year, false);
-                date.Value.SetDay(_shiftDate.Day, false);
+                var adjusted = date.Value.SetYear(_shiftDate.Year, false).AddMonths(_shiftDate.Month - 1);
+                if (_startDateTime == date) StartDateTime = adjusted;
+                else if (_endDateTime == date) EndDateTime = adjusted;
             }
         }
 
