@@ -189,7 +189,7 @@ namespace Express.ViewModels.MyJobs
         {
             get
             {
-                if (_showAllItems)
+                if (_showAllItems || _sections == null)
                 {
                     return _sections;
                 }
