@@ -104,9 +104,8 @@ namespace Express.ViewModels.MyJobs
                 var day = viewModel.Day;
 
                 SubmitTimesheetVisible = IsTimeLoggingEnabled;
-                // ShiftStart.Value throws when the day has no shift start, so every page reached
-                // this way needs one.
-                SelectedDate = day.ShiftStart.Value.Date;
+                // A day with no shift start keeps the current SelectedDate.
+                SelectedDate = day.ShiftStart?.Date ?? SelectedDate;
                 RaisePropertyChanged(() => CurrentPageIndex);
                 // SelectedDate is set before the page refreshes its card, so the card reads the
                 // new date and not the old one.
@@ -823,6 +822,7 @@ namespace Express.ViewModels.MyJobs
                 if(response.Error.HttpStatusCode == System.Net.HttpStatusCode.NotAcceptable 
                     || response.Error.HttpStatusCode == System.Net.HttpStatusCode.Conflict)
                 {
+                    ProcessHUDService.HideDialog(id);
                     // On 406 or 409 the week is reloaded live so the screen shows the server's
                     // state before the message appears.
                     await UpdateData(true);
