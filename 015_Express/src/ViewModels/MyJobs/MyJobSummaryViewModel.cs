@@ -13,7 +13,7 @@ namespace Express.ViewModels.MyJobs
             _item = item;
         }
 
-        public override string Title => $"{_item?.JobTitle} ({_item?.ShiftName.Trim()})";
+        public override string Title => $"{_item?.JobTitle} ({_item?.ShiftName?.Trim()})";
 
         public string Distance { get; set; }
 
