@@ -405,12 +405,18 @@ namespace Express.ViewModels.MyJobs
             try
             {
                 // The spinner covers only the location lookup and is hidden before the edit screen
-                // opens; an exception before HideDialog skips hiding it.
+                // opens, also when the lookup throws.
                 var processHUDId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
-                var userLocation = (await _locationService.GetCurrentLocationAsync())?.ToCoordinates();
-                var parameters = new EditHoursParameters(_myJobScheduleViewModel.TimeCard, _jobDetails, _myJobScheduleViewModel.CurrentPageIndex, userLocation);
-
-                ProcessHUDService.HideDialog(processHUDId);
+                EditHoursParameters parameters;
+                try
+                {
+                    var userLocation = (await _locationService.GetCurrentLocationAsync())?.ToCoordinates();
+                    parameters = new EditHoursParameters(_myJobScheduleViewModel.TimeCard, _jobDetails, _myJobScheduleViewModel.CurrentPageIndex, userLocation);
+                }
+                finally
+                {
+                    ProcessHUDService.HideDialog(processHUDId);
+                }
 
                 var result =
                     await ShowViewModelWithResultAndCustomParameters<EditHoursViewModel, EditHoursResult>(EditHoursParameters.EditHoursRequestCode, parameters);
