@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Express.DtoModels;
 using Express.MobileApi.Dto.Parameters.MyJobs.Enums;
 using Express.Services.Data.Impl.Rest;
@@ -21,6 +22,24 @@ namespace Express.Tests
                 Assert.Single(host.Run(jobs.GetMyJobs(MyJobType.Active, CachedRequestMode.Live)).Value);
                 // the active rows replaced in the device's cache, the past one is still there
                 Assert.Equal("P1-0", Assert.Single(host.Run(jobs.GetMyJobs(MyJobType.Past, CachedRequestMode.Cached)).Value).Key);
+            }
+        }
+
+        [Fact]
+        public void AnAssignmentThatEndedLeavesTheActiveListAndTheInterviewStays()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithJob(s)))
+            {
+                host.SignIn();
+                var myJobs = host.Load<MyJobsViewModel>();
+                host.Run(myJobs.FetchJobs(true));
+                Assert.Contains(myJobs.Items.SelectMany(s => s.Items), i => i is MyJobSummaryViewModel);
+
+                // the last active assignment ends: a refresh shows only the interview
+                host.Server.Store.Accounts[Seeds.User].MyJobs.Clear();
+                host.Run(myJobs.FetchJobs(true));
+                Assert.DoesNotContain(myJobs.Items.SelectMany(s => s.Items), i => i is MyJobSummaryViewModel);
+                Assert.Contains(myJobs.Items.SelectMany(s => s.Items), i => i is MyJobInterviewViewModel);
             }
         }
 

@@ -350,9 +350,8 @@ namespace Express.ViewModels.MyJobs
 					live ? CachedRequestMode.Live : CachedRequestMode.Auto);
 			}
 
-			// No jobs gives null rather than an empty list. The caller treats null as "leave the
-			// current list as it is", so an empty fetch never replaces what is shown.
-			return jobList.Any() ? await MapJobsToViewModels(type, jobList) : null;
+			// No jobs gives an empty list, so an empty fetch replaces what is shown.
+			return await MapJobsToViewModels(type, jobList);
 		}
 
 		private async Task<List<ListSectionViewModel>> MapJobsToViewModels(MyJobType type, IList<IAssignedJob> jobList)
@@ -583,30 +582,38 @@ namespace Express.ViewModels.MyJobs
 		{
 			var dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
 
-			var interviewResponse = await DataContext.MyJobsService.GetMyInterviewAsync(interview.InterviewKey);
-
-			if (DtoExtensions.ResponsesContainValue(interviewResponse))
+			try
 			{
-				var interviewParameters = new InterviewParameters
-				{
-					InitialJobState = MyJobState.JobDetails,
-					DialogToHideId = dialogId,
-					MyJobMode = MyJobMode.AsInterviewView,
-					InterviewDetails = interviewResponse.Value
-				};
+				var interviewResponse = await DataContext.MyJobsService.GetMyInterviewAsync(interview.InterviewKey);
 
-				// The interview screen hides the spinner using DialogToHideId. On failure it is
-				// hidden below before the error dialog opens.
-				await this.ShowViewModelWithCustomParameters<MyJobViewModel>(interviewParameters);
+				if (DtoExtensions.ResponsesContainValue(interviewResponse))
+				{
+					var interviewParameters = new InterviewParameters
+					{
+						InitialJobState = MyJobState.JobDetails,
+						DialogToHideId = dialogId,
+						MyJobMode = MyJobMode.AsInterviewView,
+						InterviewDetails = interviewResponse.Value
+					};
+
+					// The interview screen hides the spinner using DialogToHideId. On failure it is
+					// hidden below before the error dialog opens.
+					await this.ShowViewModelWithCustomParameters<MyJobViewModel>(interviewParameters);
+				}
+				else
+				{
+					ProcessHUDService.HideDialog(dialogId);
+
+					var dialogParams = new AsyncErrorDialogParametersBuilder()
+						.AddError(interviewResponse.Error);
+
+					await ProcessHUDService.ShowDialogAsync(dialogParams.Build());
+				}
 			}
-			else
+			catch (Exception ex)
 			{
 				ProcessHUDService.HideDialog(dialogId);
-
-				var dialogParams = new AsyncErrorDialogParametersBuilder()
-					.AddError(interviewResponse.Error);
-
-				await ProcessHUDService.ShowDialogAsync(dialogParams.Build());
+				await HandleUnhandledServiceException(ex);
 			}
 		}
 
