@@ -901,7 +901,7 @@ namespace Express.ViewModels.Profile
                 var dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
                 var updateResult = await DataContext.ProfileService.UpdateAvailabilityMethod(parameters);
                 ProcessHUDService.HideDialog(dialogId);
-                if (updateResult.Succeed || updateResult.Value != null)
+                if (updateResult.Succeed)
                 {
                     // The user confirms the save before Edited is set and the screen closes with a
                     // true result.
