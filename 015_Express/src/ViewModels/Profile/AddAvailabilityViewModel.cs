@@ -854,6 +854,7 @@ namespace Express.ViewModels.Profile
 
         private async Task DoEdit()
         {
+            string dialogId = null;
             try
             {
                 if (!ValidateFields())
@@ -898,7 +899,7 @@ namespace Express.ViewModels.Profile
                 };
                 // The spinner is hidden as soon as the call returns, before either the success or
                 // the error dialog appears.
-                var dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
+                dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
                 var updateResult = await DataContext.ProfileService.UpdateAvailabilityMethod(parameters);
                 ProcessHUDService.HideDialog(dialogId);
                 if (updateResult.Succeed)
@@ -916,6 +917,7 @@ namespace Express.ViewModels.Profile
             }
             catch (Exception e)
             {
+                ProcessHUDService.HideDialog(dialogId);
                 await HandleUnhandledServiceException(e);
             }
         }

@@ -1187,6 +1187,7 @@ namespace Express.ViewModels.Profile
                 return;
             }
 
+            string progressDialog = null;
             try
             {
                 // Both add and edit return an empty list. The caller receives no updated entries
@@ -1203,7 +1204,7 @@ namespace Express.ViewModels.Profile
                 // The spinner is hidden in each branch before any result dialog is shown. The
                 // success dialog is awaited so that the screen closes only after the candidate
                 // dismisses it.
-                string progressDialog = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
+                progressDialog = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
                 switch (_profileSectionStatus)
                 {
                     case ProfileSectionStatus.Adding:
@@ -1257,6 +1258,7 @@ namespace Express.ViewModels.Profile
             }
             catch (Exception ex)
             {
+                ProcessHUDService.HideDialog(progressDialog);
                 await HandleUnhandledServiceException(ex);
             }
         }

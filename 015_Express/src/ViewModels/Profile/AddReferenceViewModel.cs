@@ -675,6 +675,7 @@ namespace Express.ViewModels.Profile
         }
         private async Task DoSave()
         {
+            string hudGuid = null;
             try
             {
                 if (!ValidateFields())
@@ -691,7 +692,7 @@ namespace Express.ViewModels.Profile
                     this.CloseWithResult(this, AddReferenceParameter.AddReferenceRequestCode, references);
                     return;
                 }
-                var hudGuid = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
+                hudGuid = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
                 switch (_profileSectionStatus)
                 {
                     case ProfileSectionStatus.Adding:
@@ -730,6 +731,7 @@ namespace Express.ViewModels.Profile
             }
             catch (Exception exception)
             {
+                ProcessHUDService.HideDialog(hudGuid);
                 await HandleUnhandledServiceException(exception);
             }
         }

@@ -163,21 +163,20 @@ namespace Express.ViewModels.Profile
 
         private async Task DoSave()
         {
+            var processHudId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
             try
             {
-                var processHudId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
                 var agreementResponse = await DataContext.ProfileService.UpdateAgreementsMethod(new AgreementParams
                 {
                     IsAuthorized = IsEligibleToWork,
                     MeetsAgeRequirement = MeetsAgeRequirement
                 });
                 // The spinner is hidden before any result dialog so the two never overlap; if the
-                // update call throws, this line is skipped.
+                // update call throws, this line is skipped and the catch hides it.
                 ProcessHUDService.HideDialog(processHudId);
 
-                // A failure with neither error content nor a message falls through to the success
-                // branch and is reported as saved.
-                if (!agreementResponse.Succeed && (agreementResponse.Error?.Content != null || agreementResponse.Error?.ErrorMessage != null))
+                // Any failure shows the error dialog; only a success is reported as saved.
+                if (!agreementResponse.Succeed)
                 {
                     var errorData = InstabugErrorHelper.CreateInstabugErrorData(GetScreenName(), agreementResponse.Error);
                     var parametersBuilder = new AsyncErrorDialogParametersBuilder()
@@ -195,6 +194,7 @@ namespace Express.ViewModels.Profile
             }
             catch (Exception exception)
             {
+                ProcessHUDService.HideDialog(processHudId);
                 await HandleUnhandledServiceException(exception);
             }
         }

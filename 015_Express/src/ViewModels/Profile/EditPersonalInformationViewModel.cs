@@ -1176,6 +1176,7 @@ namespace Express.ViewModels.Profile
 				return;
 			}
 
+			string dialogId = null;
 			try
 			{
 				// The profile id is taken from the loaded data, so the save updates that same
@@ -1199,11 +1200,11 @@ namespace Express.ViewModels.Profile
 
 				paramPersonalInfo.PostalCode = ZipCode?.Trim();
 
-				var dialogId =
+				dialogId =
 					ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
 
 				// An exception from the save skips HideDialog and goes to the catch block, which
-				// handles the error.
+				// hides the spinner and handles the error.
 				var response = await DataContext.ProfileService.SavePersonalInformation(paramPersonalInfo);
 
 				ProcessHUDService.HideDialog(dialogId);
@@ -1229,6 +1230,7 @@ namespace Express.ViewModels.Profile
 			}
 			catch (Exception ex)
 			{
+				ProcessHUDService.HideDialog(dialogId);
 				await HandleUnhandledServiceException(ex);
 			}
 		}
