@@ -392,15 +392,15 @@ namespace Express.ViewModels.Profile
 
 		private void ValidateZipCode()
 		{
-            // The zip pattern is applied only when the address is required and the zip is empty.
-            // In every other case the zip is accepted as entered.
-            if (GetAddressFieldRequisite() && ZipCode.IsNullOrWhiteSpace())
+            // The zip is required while the address is required. A non-empty zip must always
+            // match the zip pattern.
+            if (GetAddressFieldRequisite())
 			{
 				IsZipCodeValid = !ZipCode.IsNullOrWhiteSpace() && Regex.IsMatch(ZipCode, ValidationConfiguration.ZipPattern);
 			}
 			else
 			{
-				IsZipCodeValid = true;
+				IsZipCodeValid = ZipCode.IsNullOrWhiteSpace() || Regex.IsMatch(ZipCode, ValidationConfiguration.ZipPattern);
 			}
 
 			RaisePropertyChanged(() => IsZipCodeValid);
@@ -853,6 +853,7 @@ namespace Express.ViewModels.Profile
 			&& IsPhoneOrEmailAddressValid
             && IsHomePhoneValid 
             && IsAddressValid
+            && IsAddressLine1Valid
             && IsAddressLine2Valid;
 
         /// <summary>
