@@ -77,6 +77,18 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void ADegreeListTheServerSendsWithoutItemsStillOpens()
+        {
+            using (var host = new DroidTestHost(s => Seeds.Account(s)))
+            {
+                AddEducation(host, "Add undergraduate or graduate school (maximum 2)", "State University", "09/2016");
+                // the server knows no degrees: the lookup answers without items
+                host.TapWhenReady("viewFormDatePicker2");
+                Assert.True(host.App.WaitFor(() => host.App.Find("training_list_back")?.IsShown == true, 15000), host.App.Show());
+            }
+        }
+
+        [Fact]
         public void ThePreferredAvailabilityIsSaved()
         {
             using (var host = new DroidTestHost(s => Seeds.Account(s)))

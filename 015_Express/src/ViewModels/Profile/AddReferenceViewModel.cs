@@ -635,7 +635,7 @@ namespace Express.ViewModels.Profile
                 // The spinner is hidden on the normal path only after the list is assigned.
                 var hudGuid = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
                 var response = await DataContext.LookupService.GetReferencesType();
-                if (response.Succeed || response.Value?.Items != null)
+                if (response.Value?.Items != null)
                 {
                     CurrentDisplayList = response.Value.Items.Select(s => new ListItemValueViewModel(s)).ToList();
                 }

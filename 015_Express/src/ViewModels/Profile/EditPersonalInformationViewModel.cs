@@ -1086,7 +1086,7 @@ namespace Express.ViewModels.Profile
 
 			// The state list is replaced only when states came back. Otherwise it stays as cleared
 			// by ShowList.
-			if (stateResponse.Succeed || stateResponse.Value?.States != null)
+			if (stateResponse.Value?.States != null)
 			{
 				CurrentDisplayList = stateResponse.Value.States
 					.Select(s => new ListItemValueViewModel(s.Id, s.Name) { Model = s} ).ToList();

@@ -898,9 +898,9 @@ namespace Express.ViewModels.Profile.Education
 
             Response<ISkillTradeLicenseResponse> response = await DataContext.LookupService.GetSkillTradeLicenses();
 
-            // On success the items are loaded even if none came back. If the call fails but still
-            // returns items, they are loaded too.
-            if (response.Succeed || response.Value?.Items != null)
+            // The items are loaded whenever they came back, even from a failed call; without
+            // items the list stays as it was.
+            if (response.Value?.Items != null)
             {
                 CurrentDisplayList = response.Value.Items.Select(s => new ListItemValueViewModel(s)).ToList();
             }
@@ -916,7 +916,7 @@ namespace Express.ViewModels.Profile.Education
 
             Response<IMajorStudiesSubjectResponse> response = await DataContext.LookupService.GetMajorStudiesSubjects();
 
-            if (response.Succeed || response.Value?.Items != null)
+            if (response.Value?.Items != null)
             {
                 CurrentDisplayList = response.Value.Items.Select(s => new ListItemValueViewModel(s)).ToList();
             }
@@ -930,7 +930,7 @@ namespace Express.ViewModels.Profile.Education
 
             Response<ICertificateResponse> response = await DataContext.LookupService.GetCertificates();
 
-            if (response.Succeed || response.Value?.Items != null)
+            if (response.Value?.Items != null)
             {
                 CurrentDisplayList = response.Value.Items.Select(s => new ListItemValueViewModel(s)).ToList();
             }
@@ -944,7 +944,7 @@ namespace Express.ViewModels.Profile.Education
 
             Response<IDegreeResponse> response = await DataContext.LookupService.GetDegrees();
 
-            if (response.Succeed || response.Value?.Items != null)
+            if (response.Value?.Items != null)
             {
                 CurrentDisplayList = response.Value.Items.Select(s => new ListItemValueViewModel(s)).ToList();
             }
