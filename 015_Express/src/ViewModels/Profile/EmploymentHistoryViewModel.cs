@@ -178,9 +178,8 @@ namespace Express.ViewModels.Profile
                         CountrySeekingWorkIn = _countrySeekingWorkIn
                     });
 
-                // A null result from the add/edit screen throws on ToList and lands in the catch
-                // below.
-                await CheckResultAndRefreshIfNeeded(workHistory.ToList());
+                // A null result from the add/edit screen is passed on as null and ignored.
+                await CheckResultAndRefreshIfNeeded(workHistory?.ToList());
             }
             catch (Exception ex)
             {
@@ -246,7 +245,7 @@ namespace Express.ViewModels.Profile
                         DialogToHideId = dialogId
                     });
 
-                await CheckResultAndRefreshIfNeeded(workHistory.ToList());
+                await CheckResultAndRefreshIfNeeded(workHistory?.ToList());
             }
             catch (Exception ex)
             {

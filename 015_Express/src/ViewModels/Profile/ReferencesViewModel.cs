@@ -138,9 +138,8 @@ namespace Express.ViewModels.Profile
                         DialogToHideId = loadingId
                     });
 
-                // ToList runs before the null check in CheckResultAndRefreshIfNeeded, so a null
-                // result throws here and ends up in HandleUnhandledServiceException.
-                await CheckResultAndRefreshIfNeeded(result.ToList());
+                // A null result from the add/edit screen is passed on as null and ignored.
+                await CheckResultAndRefreshIfNeeded(result?.ToList());
             }
             catch (Exception ex)
             {
@@ -162,7 +161,7 @@ namespace Express.ViewModels.Profile
                         Reference = record.Reference,
                         DialogToHideId = loadingId
                     });
-                await CheckResultAndRefreshIfNeeded(result.ToList());
+                await CheckResultAndRefreshIfNeeded(result?.ToList());
             }
             catch (Exception ex)
             {
