@@ -81,6 +81,11 @@ namespace Express.ViewModels.Profile
                 // The month list depends on the year: the current year lists only months up to
                 // now, e.g. in March it holds three entries.
                 Months = GetMonths(_selectedYear.Key);
+
+                if (!Months.Any(m => m.Key == _selectedMonth.Key))
+                {
+                    SelectedMonth = Months.Last();
+                }
             }
         }
 
