@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
+using Express.Interfaces;
 using Google.Android.Material.Tabs;
+using MvvmCross;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -11,12 +13,14 @@ namespace Express.Tests
     public class DroidPayStatementsTests
     {
         /// <summary>Signs in with a 2025 check (with the given extra fields) and opens it from all previous pay statements.</summary>
-        private static DroidTestHost OpenStatement(JObject extra)
+        private static DroidTestHost OpenStatement(JObject extra, bool wiFiOnly = false)
         {
             var check = new JObject { ["CheckCntlNo"] = 15, ["CheckNo"] = "100015", ["CheckDate"] = "12/05/2025", ["Id"] = "15", ["Name"] = "Jane Doe", ["Total"] = 612.40m, ["PayTotals"] = new JArray() };
             check.Merge(extra);
             var host = new DroidTestHost(s => Seeds.Account(s).PayChecks[2025] = new List<JObject> { check });
             host.SignInToTabs();
+            // this device is not on Wi-Fi: documents download on it only with the Wi-Fi-only setting off
+            Mvx.IoCProvider.Resolve<ISettingsService>().DownloadDocsOnWifiOnly = wiFiOnly;
             host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(4).Select();
             host.TapText("All previous pay statements");
             host.TapText("2025");
@@ -29,13 +33,22 @@ namespace Express.Tests
         {
             using (var host = OpenStatement(new JObject()))
             {
-                Assert.True(host.App.WaitFor(() => host.App.Find("No")?.IsShown == true), host.App.Show());
-                host.App.Tap("No"); // documents download on Wi-Fi only: not this device's settings
                 Assert.True(host.App.WaitFor(() => host.App.Find("open")?.IsShown == true), host.App.Show());
                 host.App.Tap("open");
                 var chooser = host.App.SentIntents.Last();
                 var view = (Intent)chooser.GetParcelableExtra(Intent.ExtraIntent);
                 Assert.Equal("application/pdf", view.Type);
+            }
+        }
+
+        [Fact]
+        public void AStatementIsNotDownloadedOffWiFiWhileDocumentsDownloadOnWiFiOnly()
+        {
+            using (var host = OpenStatement(new JObject(), wiFiOnly: true))
+            {
+                Assert.True(host.App.WaitFor(() => host.App.Find("No")?.IsShown == true), host.App.Show());
+                host.App.Tap("No");
+                Assert.False(host.App.WaitFor(() => host.Server.Store.RequestLog.ToList().Any(l => l.StartsWith("GET api/statements/pdf")), 3000), host.App.Show());
             }
         }
 

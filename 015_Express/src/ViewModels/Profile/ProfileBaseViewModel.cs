@@ -132,11 +132,12 @@ namespace Express.ViewModels.Profile
                 }
                 else
                 {
-                    // The prompt is not awaited, so the download below starts at once even while
-                    // the user is being asked about Wi-Fi.
+                    // When documents may only be downloaded on Wi-Fi, the user is asked about Wi-Fi
+                    // and the download below is not started.
                     if (SettingsService.DownloadDocsOnWifiOnly && !ConnectivityService.IsConnectedToWiFi)
                     {
                         GetUpdateWiFiSettingsConfirmation();
+                        return;
                     }
 
                     // The spinner id is kept so that this spinner, and not another dialog, is
