@@ -536,11 +536,17 @@ namespace Express.ViewModels.Profile
 
             var newUserParams = new UpdateAccountParams2 { NewPassword = Password, Password = oldPassword };
 
-            var response = await DataContext.AuthenticationService.ExpressAccountUpdate(newUserParams, Username);
-
-            // The spinner is hidden before any result or error dialog is shown, so it never covers
-            // them.
-            ProcessHUDService.HideDialog(dialogId);
+            Response response;
+            try
+            {
+                response = await DataContext.AuthenticationService.ExpressAccountUpdate(newUserParams, Username);
+            }
+            finally
+            {
+                // The spinner is hidden before any result or error dialog is shown, so it never covers
+                // them.
+                ProcessHUDService.HideDialog(dialogId);
+            }
 
             if (response.Succeed)
             {

@@ -478,19 +478,26 @@ namespace Express.ViewModels.Profile
         public async Task SetupAccount()
         {
             var overlayId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
-            var deviceId = _deviceIdService.GetOrGenerateDeviceId();
-            var username = _secureStoreService.GetString(SecureStoreConstants.UsernameBasedOn(deviceId));
-            var password = _secureStoreService.GetString(SecureStoreConstants.PasswordBasedOn(deviceId));
-
-            UpdateAccountParams2 parameters = new UpdateAccountParams2
+            Response response;
+            try
             {
-                NewPassword = Password,
-                Password = password
-            };
+                var deviceId = _deviceIdService.GetOrGenerateDeviceId();
+                var username = _secureStoreService.GetString(SecureStoreConstants.UsernameBasedOn(deviceId));
+                var password = _secureStoreService.GetString(SecureStoreConstants.PasswordBasedOn(deviceId));
 
-            Response response = await DataContext.AuthenticationService.ExpressAccountUpdate(parameters, Username);
-            // The spinner is hidden before any confirmation or error dialog appears.
-            ProcessHUDService.HideDialog(overlayId);
+                UpdateAccountParams2 parameters = new UpdateAccountParams2
+                {
+                    NewPassword = Password,
+                    Password = password
+                };
+
+                response = await DataContext.AuthenticationService.ExpressAccountUpdate(parameters, Username);
+            }
+            finally
+            {
+                // The spinner is hidden before any confirmation or error dialog appears.
+                ProcessHUDService.HideDialog(overlayId);
+            }
             if (response.Succeed)
             {
                 string requestCode = ConfirmationViewParameters.ConfirmationViewRequestCode;
