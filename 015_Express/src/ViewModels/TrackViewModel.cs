@@ -287,7 +287,7 @@ namespace Express.ViewModels
                         // The removal happens only in the YES callback, after the confirmation
                         // dialog. The mode is captured when YES is pressed.
                         GetRemoveJobConfirmation(//YES
-                                                 async (sender, e) =>
+                                                 async (sender, e) => await ExecuteInCatchBlockWithErrorHandling(async () =>
                                                  {
                                                      ProcessHUDService.HideDialog(RemoveItemDialogId);
                                                      var selectedResults = SearchTableViewModel.SelectedResults;
@@ -311,7 +311,7 @@ namespace Express.ViewModels
                                                      // removing duplicates.
                                                      await RemoveItems(itemsSelectedForRemove.Concat(resultsSelectedForRemove).Concat(officesSelectedForRemove).ToList(), mode);
                                                      HandleSwipeToRemove();
-                                                 }, //NO
+                                                 }), //NO
                                                  (sender, e) =>
                                                  {
                                                      ProcessHUDService.HideDialog(RemoveItemDialogId);

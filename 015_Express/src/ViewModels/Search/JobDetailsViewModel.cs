@@ -456,11 +456,18 @@ namespace Express.ViewModels.Search
                 {
                     ProcessHUDService.HideDialog(RemoveItemDialogId);
 
-                    Tracker.TrackUserFlow(AnalyticsConstants.UserFlowAction.RemovedJob, _currentJobOffer.Id.ToString());
+                    try
+                    {
+                        Tracker.TrackUserFlow(AnalyticsConstants.UserFlowAction.RemovedJob, _currentJobOffer.Id.ToString());
 
-                    await DataContext.JobsService.RemoveTrackedJobs(new List<int>() { _currentJobOffer.Id });
+                        await DataContext.JobsService.RemoveTrackedJobs(new List<int>() { _currentJobOffer.Id });
 
-                    await UpdateDataTask(CachedRequestMode.Cached);
+                        await UpdateDataTask(CachedRequestMode.Cached);
+                    }
+                    catch (Exception e)
+                    {
+                        await HandleUnhandledServiceException(e);
+                    }
                 },
                 (obj, args) =>
                 {

@@ -1537,7 +1537,7 @@ namespace Express.ViewModels.Search
                         await UpdateDataAndReloadView();
                         break;
                     case BottomAction.Delete:
-                        GetRemoveJobConfirmation(async (sender, args) =>
+                        GetRemoveJobConfirmation(async (sender, args) => await ExecuteInCatchBlockWithErrorHandling(async () =>
                         {
                             ProcessHUDService.HideDialog(RemoveItemDialogId);
                             IEnumerable<ISearchResponseViewModel> selectedResults = _searchTableViewModel.SelectedResults;
@@ -1557,7 +1557,7 @@ namespace Express.ViewModels.Search
                                 DeselectItemsAndHideBottomActionsTab();
                             }
                             await UpdateDataAndReloadView();
-                        }, (sender, args) =>
+                        }), (sender, args) =>
                         {
                             ProcessHUDService.HideDialog(RemoveItemDialogId);
                             DeselectItemsAndHideBottomActionsTab();
