@@ -79,10 +79,14 @@ namespace Express.ViewModels.Search
             {
                 _localJobState = value;
 
-                // Only StatusName is refreshed here; StatusColor, CellType and the texts that
-                // depend on JobState are not raised.
+                // StatusName, StatusColor, CellType and the texts that depend on JobState
+                // are raised with it.
                 RaisePropertyChanged(() => JobState);
                 RaisePropertyChanged(() => StatusName);
+                RaisePropertyChanged(() => StatusColor);
+                RaisePropertyChanged(() => CellType);
+                RaisePropertyChanged(() => ShouldShowStatus);
+                RaisePropertyChanged(() => PurpleViewMainText);
             }
         }
 
