@@ -127,7 +127,8 @@ namespace Express.ViewModels.Search
         private bool IsApplyEnabled()
         {
             // if there is no location => disable
-            if (Location.Address.IsNullOrEmpty()
+            if (Location != null
+                && Location.Address.IsNullOrEmpty()
                 && !Location.ToCoordinates().CoordinatesWithinMaxAndMinRange())
             {
                 return false;
@@ -460,7 +461,7 @@ namespace Express.ViewModels.Search
                 // The result is dropped only when this call started before the newest one that
                 // already applied and the last keyword has changed since; an older call whose
                 // query still matches the current keyword may still replace the panel.
-                if (callTime < _newestKeywordsSearchCall && lastKeyword.Value != keywordQuery)
+                if (callTime < _newestKeywordsSearchCall && Keywords.LastOrDefault()?.Value != keywordQuery)
                 {
                     return;
                 }
