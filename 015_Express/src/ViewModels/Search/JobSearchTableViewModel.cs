@@ -36,6 +36,7 @@ namespace Express.ViewModels.Search
         private JobSearchViewType _jobSearchViewType;
         private MapState _currentMapState;
         private BottomActionsViewModel _bottomActionViewModel;
+        private MvxNotifyCollectionChangedEventSubscription _responsesSubscription;
 
 
         public JobSearchTableViewModel(IDataContext dataContext,
@@ -51,9 +52,9 @@ namespace Express.ViewModels.Search
             _locationService = locationService;
             _responses = new ObservableCollection<ISearchResponseViewModel>();
             ItemSelectedCommand = new MvxCommand<ISearchResponseViewModel>(async (response) => await DoSelect(response));
-            // A weak subscription does not keep this view model alive. It is attached only to the
-            // collection created here.
-            Responses.WeakSubscribe(ResponsesCollectionChanged);
+            // A weak subscription does not keep this view model alive. It is moved to any
+            // collection assigned later.
+            _responsesSubscription = Responses.WeakSubscribe(ResponsesCollectionChanged);
         }
 
         private void ResponsesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => UpdateHasResponsesToShow();
@@ -68,9 +69,11 @@ namespace Express.ViewModels.Search
             get => _responses;
             set
             {
-                // Assigning a new collection does not move the subscription, so the flag is
+                // Assigning a new collection moves the subscription, and the flag is
                 // recomputed here directly.
+                _responsesSubscription?.Dispose();
                 SetProperty(ref _responses, value);
+                _responsesSubscription = _responses?.WeakSubscribe(ResponsesCollectionChanged);
                 UpdateHasResponsesToShow();
             }
         }
@@ -293,7 +296,7 @@ namespace Express.ViewModels.Search
                     ClickedIndex = Responses.IndexOf(response);
                     await ShowViewModelAsChildWithCustomParameters<JobDetailsPagerViewModel>(new JobDetailsPagerViewModel.JobDetailsPagerParameters
                     {
-                        CurrentIndex = ClickedIndex,
+                        CurrentIndex = _responses.OfType<JobResponseViewModel>().ToList().IndexOf(jobResponse),
                         Jobs = jobResponses,
                         Coordinates = coordinates,
                         LocationTextSuffix = locationSuffix
@@ -314,7 +317,7 @@ namespace Express.ViewModels.Search
                     var offices = _responses.OfType<OfficeResponseViewModel>();
                     await ShowViewModelAsChildWithCustomParameters<OfficeDetailsPagerViewModel>(new OfficeDetailsPagerViewModel.OfficeDetailsPagerParameters
                     {
-                        CurrentIndex = ClickedIndex,
+                        CurrentIndex = offices.ToList().IndexOf(officeResponse),
                         Offices = offices
                     });
                     break;
