@@ -71,6 +71,7 @@ namespace Express.ViewModels.Search
         private readonly IPermissionsService _permissionsService;
 
         private MvxSubscriptionToken _bottomActionToken;
+        private MvxSubscriptionToken _updateListingsToken;
 
         private bool _shouldFetchLive;
         private bool _locationPermissionSet;
@@ -185,7 +186,7 @@ namespace Express.ViewModels.Search
             ShowSelectedOfficeCommand = new MvxCommand(DoShowSelectedOffice, () => IsOfficeSelected);
             // Listing update messages force a fetch with no criteria; errors go through the shared
             // handler.
-            MessengerService.Subscribe<UpdateListingsViewItemsMessage>(async (m) => await ExecuteInCatchBlockWithErrorHandling(async () =>
+            _updateListingsToken = MessengerService.Subscribe<UpdateListingsViewItemsMessage>(async (m) => await ExecuteInCatchBlockWithErrorHandling(async () =>
                  await _searchHandler.Fetch(null, false, false)
             ));
         }
@@ -504,14 +505,25 @@ namespace Express.ViewModels.Search
                 OfficeBackgroundImagePath = string.Empty;
                 // When no width provider is set, 0 is passed as the requested image width.
                 int officeHeaderImageWidth = GetHeaderOfficeImageWidth?.Invoke() ?? 0;
+                var office = SelectedOffice;
 
                 ExecuteInCatchBlockWithErrorHandling(async () =>
                 {
-                    var responseData = await officesService.GetOfficeImage(SelectedOffice.Response.SiteCtlNum, SelectedOffice.Response.Images.Banner, officeHeaderImageWidth, CachedFileRequestMode.CachedIfNotModified);
+                    var responseData = await officesService.GetOfficeImage(office.Response.SiteCtlNum, office.Response.Images.Banner, officeHeaderImageWidth, CachedFileRequestMode.CachedIfNotModified);
 
                     if (responseData.Value != null)
                     {
-                        SelectedOffice.MainOfficeImagePath = responseData.Value.FullPath;
+                        office.MainOfficeImagePath = responseData.Value.FullPath;
+                    }
+
+                    // Only the office that is still selected gets its background shown.
+                    if (SelectedOffice == null || !Equals(SelectedOffice.Response.SiteCtlNum, office.Response.SiteCtlNum))
+                    {
+                        return;
+                    }
+
+                    if (responseData.Value != null)
+                    {
                         OfficeBackgroundImagePath = responseData.Value.FullPath;
                     }
 
