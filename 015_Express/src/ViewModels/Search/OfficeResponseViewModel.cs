@@ -46,6 +46,7 @@ namespace Express.ViewModels.Search
                 _localOfficeStatus = value;
                 RaisePropertyChanged(() => OfficeStatus);
                 RaisePropertyChanged(() => OfficeStatusName);
+                RaisePropertyChanged(() => OfficeStatusColor);
             }
         }
           
