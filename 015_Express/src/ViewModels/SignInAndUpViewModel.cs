@@ -575,7 +575,7 @@ namespace Express.ViewModels
                 return false;
             }
 
-            if (personalInformationResponse.Value.HasMinimumPersonalInfo())
+            if (!personalInformationResponse.Value.HasMinimumPersonalInfo())
             {
                 try
                 {
