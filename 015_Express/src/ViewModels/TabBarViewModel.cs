@@ -408,9 +408,9 @@ namespace Express.ViewModels
 
                     case NavigationHint.InterviewDetails:
                         InitialTabIndex = MessagesTabIndex;
-                        if (!navHint.Key.IsNullOrEmpty())
+                        if (!navHint.Key.IsNullOrEmpty() && int.TryParse(navHint.Key, out int interviewId))
                         {
-                            await MessagesViewModel.ShowInterviewDetails(0,false);
+                            await MessagesViewModel.ShowInterviewDetails(interviewId,false);
                         }
                         break;
                     default:
@@ -494,8 +494,11 @@ namespace Express.ViewModels
                 case PermissionStatus.Unknown:
                     await _permissionsService.RequestPermission<Permissions.LocationWhenInUse>();
 
-                    await HandleLocationServicesGranted();
-                    // After the permission prompt and the follow-up dialog, control joins the same
+                    if (await _permissionsService.IsPermissionGranted<Permissions.LocationWhenInUse>())
+                    {
+                        await HandleLocationServicesGranted();
+                    }
+                    // After the permission prompt, and the follow-up dialog when granted, control joins the same
                     // shared branch as every other known status, whatever the user chose.
                     goto case PermissionStatus.Denied;
 
