@@ -567,6 +567,7 @@ namespace Express.ViewModels
             ProcessHUDService.HideDialog(dialogToken);
             if (response.Succeed)
             {
+                _personalInfo = response.Value;
                 FillData(response.Value);
             }
             else
