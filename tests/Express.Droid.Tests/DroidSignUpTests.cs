@@ -84,6 +84,18 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AConfirmationTypedBeforeTheEmailShowsTheMismatch()
+        {
+            using (var host = new DroidTestHost(Seeds.Lookups))
+            {
+                ToTellUsMore(host, "United States");
+                host.App.Type("inputEmailAddressConfirm", "jane@mail.example");
+                host.App.Type("inputPhoneNumber", "12345");
+                Assert.Contains("- TextView \"The email addresses do not match\"", host.App.Execute("show inputEmailAddressConfirm"));
+            }
+        }
+
+        [Fact]
         public void TheEulaLinkOpensTheEula()
         {
             using (var host = new DroidTestHost(Seeds.Lookups))

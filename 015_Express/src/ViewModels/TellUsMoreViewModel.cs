@@ -207,7 +207,7 @@ namespace Express.ViewModels
             // Valid only when confirm is non-blank, equals the trimmed e-mail, and the e-mail
             // matches the pattern. An invalid e-mail therefore also makes confirm invalid.
             IsConfirmEmailAddressValid = !ConfirmEmailAddress.IsNullOrWhiteSpace() &&
-                                         EmailAddress.Trim().Equals(ConfirmEmailAddress.Trim()) &&
+                                         string.Equals(EmailAddress?.Trim(), ConfirmEmailAddress.Trim()) &&
                                          Regex.IsMatch(EmailAddress.Trim(),
                                              ValidationConfiguration.ValidEmailAddressPattern);
             RaisePropertyChanged(() => ConfirmEmailAddressFormFieldErrorText);
@@ -263,7 +263,7 @@ namespace Express.ViewModels
             }
 
             // This is an exact, case-sensitive comparison of the stored values.
-            return EmailAddress.Equals(ConfirmEmailAddress) ? string.Empty : GetTranslation("ValidationEmailConfirmFailed");
+            return string.Equals(EmailAddress, ConfirmEmailAddress) ? string.Empty : GetTranslation("ValidationEmailConfirmFailed");
         }
 
         public bool IsConfirmEmailAddressFormFieldErrorTextEmpty =>
