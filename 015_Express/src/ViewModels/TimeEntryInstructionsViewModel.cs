@@ -103,7 +103,7 @@ namespace Express.ViewModels
             var settings = await _webSettingsService.GetSettingsAsync();
             // A setting key missing from the server list yields null here, and that is handled the
             // same as an empty URL.
-            var url = settings?.Value.Settings.FirstOrDefault(c => c.Key == urlType)?.Value;
+            var url = settings?.Value?.Settings.FirstOrDefault(c => c.Key == urlType)?.Value;
             
             if (string.IsNullOrEmpty(url))
             {
@@ -111,25 +111,34 @@ namespace Express.ViewModels
                 // on screen together.
                 ProcessHUDService.HideDialog(waitDialog);
                 await ShowDefaultInstabugErrorDialog(settings);
-                // This reads settings.Error directly, so it assumes a response object came back
-                // whenever the URL is missing.
-                Logger.Error(settings.Error.Message);
+                // A successful response carries no error object, so a fallback text is logged
+                // when the URL is missing.
+                Logger.Error(settings?.Error?.Message ?? $"Setting {urlType} has no URL.");
                 return;
             }
             
-            var filePath = await _downloader.DownloadFile(url);
-            
-            var param = new PdfViewParameters
+            try
             {
-                FilePath = filePath,
-                Title = title
-            };
-            
-            // The spinner stays up through the download and is hidden just before the viewer
-            // opens.
-            ProcessHUDService.HideDialog(waitDialog);
-            
-            await ShowViewModelAsChildWithCustomParameters<PdfViewModel>(param);
+                var filePath = await _downloader.DownloadFile(url);
+                
+                var param = new PdfViewParameters
+                {
+                    FilePath = filePath,
+                    Title = title
+                };
+                
+                // The spinner stays up through the download and is hidden just before the viewer
+                // opens.
+                ProcessHUDService.HideDialog(waitDialog);
+                
+                await ShowViewModelAsChildWithCustomParameters<PdfViewModel>(param);
+            }
+            catch (Exception e)
+            {
+                ProcessHUDService.HideDialog(waitDialog);
+                await ShowDefaultInstabugErrorDialog(settings);
+                Logger.Error(e.Message);
+            }
         }
 
         private TimeEntryInstructionsItemViewModel CreateListItemVideo(string title)
@@ -162,13 +171,13 @@ namespace Express.ViewModels
             var waitDialog = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Loading")));
 
             var settings = await _webSettingsService.GetSettingsAsync();
-            var url = settings?.Value.Settings.FirstOrDefault(c => c.Key == urlType)?.Value;
+            var url = settings?.Value?.Settings.FirstOrDefault(c => c.Key == urlType)?.Value;
 
             if (string.IsNullOrEmpty(url))
             {
                 ProcessHUDService.HideDialog(waitDialog);
                 await ShowDefaultInstabugErrorDialog(settings);
-                Logger.Error(settings.Error.Message);
+                Logger.Error(settings?.Error?.Message ?? $"Setting {urlType} has no URL.");
                 return;
             }
 
