@@ -57,6 +57,20 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void AnAttireGuideWithNoAddressShowsAnErrorAndTheAppGoesOn()
+        {
+            using (var host = SignedInOnProfile())
+            {
+                Open(host, "Work attire", "attire_back");
+                host.TapText("Professional");
+                Assert.True(host.App.WaitFor(() => host.App.Find("dialog_confirm_btn")?.IsShown == true), host.App.Show());
+                host.App.Tap("dialog_confirm_btn");
+                Assert.True(host.App.WaitFor(() => host.App.Find("dialog_confirm_btn") == null), host.App.Show());
+                Assert.Contains("\"Professional\"", host.App.Show());
+            }
+        }
+
+        [Fact]
         public void AChangedPasswordIsStoredOnTheServer()
         {
             using (var host = SignedInOnProfile())

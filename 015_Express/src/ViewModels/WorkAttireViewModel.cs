@@ -126,14 +126,24 @@ namespace Express.ViewModels
                     // The spinner is hidden before the error dialog so the two do not overlap.
                     ProcessHUDService.HideDialog(progressId);
                     await ShowDefaultInstabugErrorDialog(response);
-                    // Logged after the dialog closes, and reads response.Error, so it relies on a
-                    // response being present.
-                    Logger.Error(response.Error.Message);
+                    // Logged after the dialog closes, and reads response.Error when there is one.
+                    Logger.Error(response?.Error?.Message);
                     return;
                 }
 
                 // The spinner stays up for the download as well as the settings request.
-                var filePath = await _downloader.DownloadFile(url);
+                string filePath;
+                try
+                {
+                    filePath = await _downloader.DownloadFile(url);
+                }
+                catch (Exception e)
+                {
+                    ProcessHUDService.HideDialog(progressId);
+                    await ShowDefaultInstabugErrorDialog(response);
+                    Logger.Error(e.Message);
+                    return;
+                }
 
                 var parameters = new PdfViewParameters
                 {
@@ -173,9 +183,9 @@ namespace Express.ViewModels
             // reporting dialog.
             var instabugErrorData = InstabugErrorHelper.CreateInstabugErrorData(
                 GetScreenName(),
-                response.Error);
+                response?.Error);
             var parametersBuilder = new AsyncErrorDialogParametersBuilder()
-                                    .AddError(response.Error)
+                                    .AddError(response?.Error)
                                     .AddInstabugErrorData(instabugErrorData);
             await ProcessHUDService.ShowDialogAsync(parametersBuilder.Build());
         }
