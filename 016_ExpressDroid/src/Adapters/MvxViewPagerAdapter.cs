@@ -33,12 +33,12 @@ namespace Express.Droid.Adapters
 
         public MvxViewPagerAdapter(FragmentManager fm, IEnumerable<TViewModel> viewModels) : base(fm)
         {
-            _fragmentInfos = viewModels.Select(vm => new FragmentInfo { ViewModel = vm });
+            _fragmentInfos = viewModels.Select(vm => new FragmentInfo { ViewModel = vm }).ToList();
         }
 
         public MvxViewPagerAdapter(FragmentManager fm, IEnumerable<FragmentInfo> fragmentInfos) : base(fm)
         {
-            _fragmentInfos = fragmentInfos;
+            _fragmentInfos = fragmentInfos.ToList();
         }
 
         public override AndroidX.Fragment.App.Fragment GetItem(int position)
