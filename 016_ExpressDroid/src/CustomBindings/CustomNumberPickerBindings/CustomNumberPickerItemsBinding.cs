@@ -42,6 +42,12 @@ namespace Express.Droid.CustomBindings.CustomNumberPickerBindings
                 .ToList();
             customNumberPicker.Items = items;
             customNumberPicker.MinValue = 0;
+            if (items.Count == 0)
+            {
+                customNumberPicker.SetDisplayedValues(null);
+                customNumberPicker.MaxValue = 0;
+                return;
+            }
 
             // The order matters: when shrinking, MaxValue is lowered before the shorter labels are
             // set, and when growing, the labels are set first. This keeps the label count no
