@@ -111,10 +111,13 @@ namespace Express.Droid.CustomControls
 
         /// <summary>
         /// This constructor reads no attributes, so _contentType keeps its default value and the
-        /// layout ids stay 0.
+        /// layout ids use the default layouts.
         /// </summary>
         public FormFieldView(Context context) : base(context)
         {
+            _headerLabelView = Resource.Layout.form_field_header_content_layout;
+            _editFieldView = Resource.Layout.form_field_edit_content_layout;
+            _footerErrorLabelView = Resource.Layout.form_field_footer_content_layout;
             Initialize(context);
         }
 
@@ -267,7 +270,7 @@ namespace Express.Droid.CustomControls
             switch (_editTextInputType)
             {
                 case EditTextInputType.NumberDecimal:
-                    editText.InputType = InputTypes.NumberFlagDecimal;
+                    editText.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
                     break;
                 case EditTextInputType.Phone:
                     editText.InputType = InputTypes.ClassPhone;
@@ -332,11 +335,11 @@ namespace Express.Droid.CustomControls
         {
             if (!isValid)
             {
-                HeadTextControl.SetTextColor(RedColor);
+                HeadTextControl?.SetTextColor(RedColor);
             }
             else
             {
-                HeadTextControl.SetTextColor(GreyColor);
+                HeadTextControl?.SetTextColor(GreyColor);
             }
         }
 
@@ -368,6 +371,11 @@ namespace Express.Droid.CustomControls
 
         protected void SetBackgroundDrawable(bool isValid)
         {
+            if (EditTextControl == null)
+            {
+                return;
+            }
+
             if (IsDropDownArrow)
             {
                 if (!isValid)
