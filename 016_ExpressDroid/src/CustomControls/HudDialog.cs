@@ -118,8 +118,10 @@ namespace Express.Droid.CustomControls
 
             HideAllButText();
 
-            // Replaced on each Show; SetConfirmButton adds this handler to Click and DismissEvent,
-            // while TryClose only removes the latest one from DismissEvent.
+            // Replaced on each Show after the previous one is detached from Click and DismissEvent;
+            // SetConfirmButton adds this handler to both.
+            _btnConfirm.Click -= _hideDialogHandler;
+            DismissEvent -= _hideDialogHandler;
             _hideDialogHandler = (sender, e) => 
             {
                 action?.Invoke();
@@ -165,17 +167,15 @@ namespace Express.Droid.CustomControls
                     throw new System.ArgumentOutOfRangeException(nameof(state), state, null);
             }
 
-            _tvMessage.TextFormatted = Html.FromHtml(userMessage);
+            _tvMessage.TextFormatted = Html.FromHtml(userMessage ?? string.Empty);
             _tvMessage.Visibility = string.IsNullOrWhiteSpace(userMessage) ? ViewStates.Gone : ViewStates.Visible;
 
-            // Adds another Click handler on every Show, so when SetConfirmButton also ran, a
-            // non-null action runs twice per click.
+            // Keeps the current handler attached to Click exactly once, so a non-null action runs
+            // once per click.
             if (action != null)
             {
-                _btnConfirm.Click += (e, args) =>
-                {
-                    action();
-                };
+                _btnConfirm.Click -= _hideDialogHandler;
+                _btnConfirm.Click += _hideDialogHandler;
             }
             else
             {
@@ -214,11 +214,14 @@ namespace Express.Droid.CustomControls
 
             _btnReportBug.Text = General.ReportError;
             _btnReportBug.Visibility = ViewStates.Visible;
-            _btnReportBug.Click += (e, args) =>
-            {
-                // BugReporting.Show is the Instabug call that opens its bug report screen.
-                BugReporting.Show(0);
-            };
+            _btnReportBug.Click -= ReportBug_Click;
+            _btnReportBug.Click += ReportBug_Click;
+        }
+
+        private void ReportBug_Click(object sender, EventArgs e)
+        {
+            // BugReporting.Show is the Instabug call that opens its bug report screen.
+            BugReporting.Show(0);
         }
 
         private void ConfigureDismissButton()
