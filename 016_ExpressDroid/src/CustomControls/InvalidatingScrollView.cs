@@ -57,7 +57,10 @@ namespace Express.Droid.CustomControls
         /// </summary>
         public void RegisterMessenger()
         {
-            _messenger.Unsubscribe<ScrollMessage>(token);
+            if (_messenger == null)
+                _messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
+            if (token != null)
+                _messenger.Unsubscribe<ScrollMessage>(token);
             token = _messenger.Subscribe<ScrollMessage>(OnScrollMessage);
         }
 
@@ -89,18 +92,18 @@ namespace Express.Droid.CustomControls
             {
                 if (!scrolling)
                 {
-                    // Throws if TouchAction is not set and the user taps without scrolling.
-                    TouchAction();
+                    // Does nothing if TouchAction is not set and the user taps without scrolling.
+                    TouchAction?.Invoke();
                     
                     scrolling = false;
                 }
+
+                return base.OnTouchEvent(ev);
             }
             else
             {
                 return base.OnTouchEvent(ev);
             }
-
-            return false;
         }
 
         private void OnScrollMessage(ScrollMessage message)
