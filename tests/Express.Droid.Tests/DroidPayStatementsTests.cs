@@ -67,5 +67,17 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => host.App.Execute("show image").Contains("picture")), host.App.Show());
             }
         }
+
+        [Fact]
+        public void APasswordPromptCancelledByATapOutsideClosesTheStatement()
+        {
+            using (var host = OpenStatement(new JObject { ["PdfPassword"] = "s3cret" }))
+            {
+                Assert.True(host.App.WaitFor(() => host.App.Find("passwordInputText")?.IsShown == true), host.App.Show());
+                // a tap outside the prompt cancels it
+                host.App.Dialog.Cancel();
+                Assert.True(host.App.WaitFor(() => host.App.Find("passwordInputText") == null && host.App.Find("pdf_back") == null), host.App.Show());
+            }
+        }
     }
 }

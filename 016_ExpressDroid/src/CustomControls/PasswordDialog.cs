@@ -113,6 +113,7 @@ namespace Express.Droid.CustomControls
 
             // Cancelable lets a tap outside or the back key close the dialog.
             SetCancelable(true);
+            CancelEvent += (sender, args) => _taskCompletionSource?.TrySetResult(null);
             SetContentView(Resource.Layout.password_dialog);
         }
 
