@@ -32,6 +32,12 @@ namespace Express.Droid.Fragments
         /// </summary>
         private int _fullViewHeight = -1;
 
+        /// <summary>
+        /// Width at which _fullViewHeight was recorded. A width change, such as a rotation, means
+        /// the height must be measured again.
+        /// </summary>
+        private int _fullViewWidth = -1;
+
         protected FocusControllerView FocusController;
 
         protected View ThisView;
@@ -76,9 +82,10 @@ namespace Express.Droid.Fragments
 
         private void OnViewTreeObserverOnGlobalLayout(object sender, EventArgs args)
         {
-            if (_fullViewHeight < 0)
+            if (_fullViewHeight < 0 || _fullViewWidth != ThisView.Width)
             {
                 _fullViewHeight = ThisView.Height;
+                _fullViewWidth = ThisView.Width;
             }
 
             // Example: a full height of 1800 that falls to 1100 gives a delta of 700, over 100, so
