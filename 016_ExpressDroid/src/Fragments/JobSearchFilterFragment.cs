@@ -30,6 +30,7 @@ namespace Express.Droid.Fragments
         private EditText _editTextKeywords, _editTextLocation;
         private Button _clearKeywordsButton, _clearLocationButton;
         private string _keywordsHint, _locationHint;
+        private EventHandler<Animation.AnimationEndEventArgs> _slideOutEndHandler;
 
         /// <summary>
         /// Layout resource inflated by the base class.
@@ -61,25 +62,35 @@ namespace Express.Droid.Fragments
 
         /// <summary>
         /// The command runs only after the slide-out ends, so the screen closes after it has
-        /// animated away. Each call adds another handler to the shared animation.
+        /// animated away. Each call replaces the handler on the shared animation.
         /// </summary>
         private void ApplyFilter(object sender, EventArgs e)
         {
-            // Handlers are never removed, so after a cancel then done, both commands run at the
+            // The previous handler is removed, so only the last chosen command runs at the
             // end of the animation.
-            _slideOutDialogAnimation.AnimationEnd += (sndr, args) =>
+            SetSlideOutEndHandler((sndr, args) =>
             {
                 ViewModel.ApplyFilterCommand.Execute(this);
-            };
+            });
             HideAnimation();
+        }
+
+        private void SetSlideOutEndHandler(EventHandler<Animation.AnimationEndEventArgs> handler)
+        {
+            if (_slideOutEndHandler != null)
+            {
+                _slideOutDialogAnimation.AnimationEnd -= _slideOutEndHandler;
+            }
+            _slideOutEndHandler = handler;
+            _slideOutDialogAnimation.AnimationEnd += _slideOutEndHandler;
         }
 
         private void CancelFilter(object sender, EventArgs e)
         {
-            _slideOutDialogAnimation.AnimationEnd += (sndr, args) =>
+            SetSlideOutEndHandler((sndr, args) =>
             {
                 ViewModel.CancelCommand.Execute();
-            };
+            });
             HideAnimation();
         }
 
