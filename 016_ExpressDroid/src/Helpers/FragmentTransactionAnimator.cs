@@ -15,7 +15,7 @@ namespace Express.Droid.Helpers
             {
                 case FragmentAnimation.SlideFromRight:
                     transaction.SetCustomAnimations(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left,
-                        Resource.Animation.slide_out_right, Resource.Animation.slide_in_left);
+                        Resource.Animation.slide_in_left, Resource.Animation.slide_out_right);
                     break;
                 case FragmentAnimation.SlideFromBottom:
                     // The screen below stays still while the new one slides up, and slides down
