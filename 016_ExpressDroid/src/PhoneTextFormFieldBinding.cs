@@ -102,7 +102,8 @@ namespace Express.Droid
                 // Only the part after the common prefix and before the cursor is inspected; every
                 // non-digit in it was inserted by formatting. For example, cursor 3 with one new
                 // "-" in that span gives position 4.
-                var textBetweenLastOkIndexAndCursorPosition = newText.Substring(leftSideIntersection.Length, currentCursorPosition - leftSideIntersection.Length);
+                var prefixLength = System.Math.Min(leftSideIntersection.Length, currentCursorPosition);
+                var textBetweenLastOkIndexAndCursorPosition = newText.Substring(prefixLength, currentCursorPosition - prefixLength);
 
                 return currentCursorPosition + textBetweenLastOkIndexAndCursorPosition.Count(c => !char.IsDigit(c));
             }
@@ -123,9 +124,8 @@ namespace Express.Droid
 
         private void EditTextOnAfterTextChanged(object sender, AfterTextChangedEventArgs e)
         {
-            // Every user edit forces the cursor to the end before the value is pushed to the view
+            // The cursor is left where the user edited before the value is pushed to the view
             // model; SetValueImpl then places it again.
-            EditTextControl.SetSelection(EditTextControl.Text.Length);
 
             // Here the target binding part, "FireValueChanged" fires value change events
             FireValueChanged(EditTextControl.Text);
