@@ -34,7 +34,7 @@ namespace Express.Droid.Presenters
         {
             base.OnCreateView(inflater, container, savedInstanceState);
             var view = inflater.Inflate(Resource.Layout.fragment_navigation_controller, container, false);
-            if (_currentFragment != null)
+            if (_currentFragment != null && !_currentFragment.IsAdded)
             {
                 // The root is added without a back-stack entry, so popping every entry still
                 // leaves it showing.
@@ -63,6 +63,10 @@ namespace Express.Droid.Presenters
                     }
 
                     await viewModel.EnsureUserIsActiveAndRegisterForIdleEvent();
+                    if (_currentFragment == null)
+                    {
+                        return;
+                    }
                 }
 
                 await _currentFragment.OnShow();
