@@ -14,6 +14,7 @@ namespace Express.Droid.Services.ContextualHelp
     {
         private System.Lazy<Dictionary<object, View>> _presentedDialogs = new System.Lazy<Dictionary<object, View>>();
         protected Dictionary<object, View> PresentedDialogs => _presentedDialogs.Value;
+        private readonly Dictionary<object, TaskCompletionSource<bool>> _pendingCompletions = new Dictionary<object, TaskCompletionSource<bool>>();
 
         public void RemoveDialog(object parentView)
         {
@@ -46,6 +47,10 @@ namespace Express.Droid.Services.ContextualHelp
         public async Task PresentSideArrowsContextualHelpDialog(object parentView, int positionY, string text,
             bool left = true, bool right = false)
         {
+            if (_pendingCompletions.TryGetValue(parentView, out var previousCompletion))
+            {
+                previousCompletion.TrySetCanceled();
+            }
             RemoveDialog(parentView);
 
             var dialog = new ArrowsContextualHelpDialog(CrossCurrentActivity.Current?.Activity);
@@ -62,6 +67,7 @@ namespace Express.Droid.Services.ContextualHelp
             dialog.Text = text;
 
             var taskCompletionSource = new TaskCompletionSource<bool>();
+            _pendingCompletions[parentView] = taskCompletionSource;
 
             dialog.ConfirmButton.Click += (sender, e) =>
             {
@@ -73,12 +79,16 @@ namespace Express.Droid.Services.ContextualHelp
             // TryAdd keeps an existing entry, but RemoveDialog above already cleared the one for
             // this parent.
             PresentedDialogs.TryAdd(parentView, dialog);
-            // Completes only when the confirm button is tapped; no other path sets a result.
+            // Completes when the confirm button is tapped; a later dialog on this parent cancels it.
             await taskCompletionSource.Task;
         }
 
         public async Task<bool> PresentSimpleContextualHelpDialog(object parentView, int positionX, int positionY, string text, bool down = false)
         {
+            if (_pendingCompletions.TryGetValue(parentView, out var previousCompletion))
+            {
+                previousCompletion.TrySetCanceled();
+            }
             RemoveDialog(parentView);
 
             BaseContextualHelpDialog dialog;
@@ -103,6 +113,7 @@ namespace Express.Droid.Services.ContextualHelp
             dialog.Text = text;
 
             var taskCompletionSource = new TaskCompletionSource<bool>();
+            _pendingCompletions[parentView] = taskCompletionSource;
 
             if (dialog.ConfirmButton != null)
             {
