@@ -16,8 +16,12 @@ namespace Express.Droid.Services
         {
             var ni = Connectivity.GetNetworkInfo(Application.Context);
             TelephonyManager mTelephonyManager = TelephonyManager.FromContext(Application.Context);
-            // The NetworkInfo is dereferenced here without a null check, so calling with no active
-            // network throws.
+            // With no active network there is no NetworkInfo, so there is no cellular connection.
+            if (ni == null)
+            {
+                return CellularNetworkType.None;
+            }
+
             if (ni.Type != ConnectivityType.Mobile)
             {
                 return CellularNetworkType.None;
