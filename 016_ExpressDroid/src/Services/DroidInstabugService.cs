@@ -78,7 +78,7 @@ namespace Express.Droid.Services
                     }
                 }
             }
-            catch (Exception e)
+            catch (global::System.Exception e)
             {
                 _logger.Error(e.Message);
             }
