@@ -24,7 +24,7 @@ namespace Express.Droid.Services
 
             var builder = CalendarContract.ContentUri.BuildUpon();
             builder.AppendPath("time");
-            var datetimeOffset = new DateTimeOffset(startDate, TimeSpan.Zero);
+            var datetimeOffset = new DateTimeOffset(startDate);
             builder.AppendPath(datetimeOffset.ToUnixTimeMilliseconds().ToString());
 
             var intent = new Intent(Intent.ActionView, builder.Build());
