@@ -57,11 +57,10 @@ namespace Express.Droid
         }
 
         /// <summary>
-        /// Because this is async void, the caller continues once the first await is reached, so
-        /// setup returns while migrations may still be running, and an exception from them cannot
-        /// reach the caller.
+        /// Setup waits here until migrations have finished, and an exception from them reaches
+        /// the caller.
         /// </summary>
-        protected override async void InitializeLastChance()
+        protected override void InitializeLastChance()
         {
             base.InitializeLastChance();
 
@@ -79,7 +78,7 @@ namespace Express.Droid
             .CreateLogger());
 
             // Lazy registration means the connection factories are built only when first resolved,
-            // which for the migrator happens in the await below.
+            // which for the migrator happens in the migration call below.
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IDatabaseConnectionFactory, DroidDatabaseConnectionFactory>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IDebugDatabaseConnectionFactory, DroidDebugDatabaseConnectionFactory>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IKeyValueStoreService, DroidKeyValueStoreService>();
@@ -91,7 +90,7 @@ namespace Express.Droid
             // This runs last so that the connection factories, the key-value store and the
             // migration assembly provider registered above already exist when the migrator
             // resolves them.
-            await ExecuteDatabaseMigrations();
+            Task.Run(() => ExecuteDatabaseMigrations()).GetAwaiter().GetResult();
         }
 
         async Task ExecuteDatabaseMigrations()
