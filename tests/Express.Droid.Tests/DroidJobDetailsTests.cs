@@ -65,5 +65,26 @@ namespace Express.Tests
                     && host.App.Find("save_text")?.IsShown != true, 15000), host.App.Show());
             }
         }
+
+        [Fact]
+        public void TheThirteenthJobsOfficeAddressOpensTheMapsOnce()
+        {
+            using (var host = new DroidTestHost(s =>
+            {
+                Seeds.ReadyToApply(s);
+                Seeds.JobsAndOffices(s);
+                for (var id = 4; id < 16; id++)
+                    s.Jobs.Add(Seeds.Job(id, "Forklift Operator", s.Offices[0], 35.51, -97.50));
+            }))
+            {
+                OpenFirstForkliftJob(host);
+                // the pager keeps twelve page views: the thirteenth job's page reuses the first job's
+                for (var page = 1; page <= 12; page++)
+                    host.App.Select("viewPager", page);
+                var sent = host.App.SentIntents.Count;
+                host.TapWhenReady("telrorix_office_address");
+                Assert.Equal(1, host.App.SentIntents.Count - sent);
+            }
+        }
     }
 }

@@ -122,6 +122,7 @@ namespace Express.Droid.Views
             get => (JobDetailsViewModel) ViewModel;
             set
             {
+                BindingContext?.ClearAllBindings();
                 ViewModel = value;
                 Bind();
             }
