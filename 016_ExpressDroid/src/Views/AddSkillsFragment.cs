@@ -23,6 +23,7 @@ namespace Express.Droid.Views
     {
         NestedScrollView _scrollView;
         MvxRecyclerView _recyclerView;
+        MvxNotifyPropertyChangedEventSubscription _viewModelSubscription;
 
         protected override int FragmentId
         {
@@ -46,7 +47,7 @@ namespace Express.Droid.Views
 
             // A weak subscription keeps the ViewModel from holding this fragment alive after it is
             // destroyed.
-            ViewModel.WeakSubscribe(ViewModelPropertyChanged);
+            _viewModelSubscription = ViewModel.WeakSubscribe(ViewModelPropertyChanged);
 
             return view;
         }

@@ -40,6 +40,7 @@ namespace Express.Droid.Views
         private MvxViewPagerAdapter<MyJobSchedulePageViewModel, MyJobSchedulePageFragment> _pagerAdapter;
 
         private SwipeRefreshLayout _swipeRefreshLayout;
+        private MvxNotifyPropertyChangedEventSubscription _viewModelSubscription;
         /// <summary>
         /// Counts pages that have reported loading; the parent is told only once every page has
         /// reported.
@@ -73,7 +74,7 @@ namespace Express.Droid.Views
 
             // A weak subscription lets the view model drop this fragment without an explicit
             // unsubscribe.
-            ViewModel.WeakSubscribe(ViewModelPropertyChanged);
+            _viewModelSubscription = ViewModel.WeakSubscribe(ViewModelPropertyChanged);
 
             _calendarWeekView = _view.FindViewById<CalendarWeekView>(Resource.Id.scheduleWeekView);
 

@@ -28,6 +28,7 @@ namespace Express.Droid.Views.Profile
     {
         private View _saveButton;
         private InvalidatingScrollView _scrollView;
+        private MvxNotifyPropertyChangedEventSubscription _viewModelSubscription;
 
         protected override int FragmentId => Resource.Layout.fragment_education_training_graduate;
 
@@ -40,7 +41,7 @@ namespace Express.Droid.Views.Profile
             // The month and year picker view model is loaded afresh each time the view is created.
             ViewModel.MonthYearPickerViewModel = viewModelLoader.LoadViewModel<MonthYearDatePickerViewModel>();
 
-            (ViewModel as INotifyPropertyChanged)?.WeakSubscribe(ViewModelPropertyChanged);
+            _viewModelSubscription = (ViewModel as INotifyPropertyChanged)?.WeakSubscribe(ViewModelPropertyChanged);
 
             InitFocusForDatePickers(view);
 
