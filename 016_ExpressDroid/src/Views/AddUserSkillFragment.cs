@@ -20,6 +20,8 @@ namespace Express.Droid.Views
 
         private InvalidatingScrollView _scrollView;
 
+        private System.IDisposable _viewModelSubscription;
+
         protected override int FragmentId => Resource.Layout.fragment_add_user_skill;
 
         public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
@@ -35,7 +37,7 @@ namespace Express.Droid.Views
             _recyclerView.InterceptTouchEvent += MvxRec_InterceptTouchEvent;
 
             // The weak subscription does not keep this fragment alive through the view model.
-            ViewModel.WeakSubscribe(ViewModelPropertyChanged);
+            _viewModelSubscription = ViewModel.WeakSubscribe(ViewModelPropertyChanged);
 
             return view;
         }
