@@ -96,6 +96,8 @@ namespace Express.Droid.Views.CustomControls
                 _editText.ShowSoftInputOnFocus = false;
                 _editText.Touch += (sender, args) =>
                 {
+                    args.Handled = false;
+                    if (args.Event.Action != MotionEventActions.Up) return;
                     _editText.RequestFocus();
                     _activatePickerCommand?.Execute();
                 };
