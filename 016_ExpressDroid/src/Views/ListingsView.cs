@@ -287,7 +287,7 @@ namespace Express.Droid.Views
             _listingsFragment.ViewModel = ViewModel.JobSearchTableViewModel;
 
             FragmentTransaction fragmentTransaction = ChildFragmentManager.BeginTransaction();
-            fragmentTransaction.Add(Resource.Id.listings_container, _listingsFragment, "listings_list");
+            fragmentTransaction.Replace(Resource.Id.listings_container, _listingsFragment, "listings_list");
             fragmentTransaction.Commit();
 
             var listingsContainer = _view.FindViewById(Resource.Id.listings_container);
@@ -312,7 +312,7 @@ namespace Express.Droid.Views
                                  .InvokeCompassEnabled(false);
                     _mapFragment = SupportMapFragment.NewInstance(mapOptions);
 
-                FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTransaction = ChildFragmentManager.BeginTransaction();
                 fragmentTransaction.Add(Resource.Id.section_map_wraper, _mapFragment, "listings_map");
                 fragmentTransaction.Commit();
             }
@@ -328,6 +328,14 @@ namespace Express.Droid.Views
             {
                 _listingsFragment.SetScrollingEnabled(false);
             }
+
+            _animator?.Start();
+        }
+
+        public override void OnPause()
+        {
+            _animator?.Cancel();
+            base.OnPause();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -661,7 +669,7 @@ namespace Express.Droid.Views
 
             ViewModel.RowPositionProvider = (position) =>
             {
-                if (_listingsFragment?.recyclerView == null || _listingsFragment.recyclerView.ItemsSource?.Count() <= 0)
+                if (_listingsFragment?.recyclerView == null || (_listingsFragment.recyclerView.ItemsSource?.Count() ?? 0) <= 0)
                 {
                     return null;
                 }
@@ -669,6 +677,10 @@ namespace Express.Droid.Views
                 // The hint always anchors to the first visible row, whatever the position
                 // argument.
                 var viewHolder = _listingsFragment.recyclerView.FindViewHolderForLayoutPosition(0);
+                if (viewHolder == null)
+                {
+                    return null;
+                }
                 var rowLocation = new[] { 0, 0 };
 
                 viewHolder.ItemView.GetLocationInWindow(rowLocation);
@@ -683,12 +695,16 @@ namespace Express.Droid.Views
 
             ViewModel.CirclePositionProvider = (position) =>
             {
-                if (_listingsFragment?.recyclerView == null || _listingsFragment.recyclerView.ItemsSource.Count() <= 0)
+                if (_listingsFragment?.recyclerView == null || (_listingsFragment.recyclerView.ItemsSource?.Count() ?? 0) <= 0)
                 {
                     return null;
                 }
 
                 var viewHolder = _listingsFragment.recyclerView.FindViewHolderForLayoutPosition(0);
+                if (viewHolder == null)
+                {
+                    return null;
+                }
                 var checkBox = (CheckBox)viewHolder.ItemView.FindViewById(Resource.Id.favorite_toggle_button);
                 var checkBoxLocation = new[] { 0, 0 };
 
@@ -881,7 +897,7 @@ namespace Express.Droid.Views
             {
                 ViewModel.UpdateOfficesCommand?.Execute(this);
             }
-            else
+            else if (_map != null)
             {
                 ViewModel.RestoreAndUpdateClustersCommand.Execute(GetRegionWidthDistance());
             }
@@ -954,7 +970,7 @@ namespace Express.Droid.Views
             );
 
             // Infinite restart loop: the circle pulses from 0 to 100 every 3.5 s until the next
-            // AddCircleToMap ends it.
+            // AddCircleToMap ends it; it is cancelled while the screen is paused.
             _animator = new ValueAnimator
             {
                 RepeatCount = ValueAnimator.Infinite,
@@ -1085,7 +1101,7 @@ namespace Express.Droid.Views
 
         private async Task DrawSearchLocation()
         {
-            if (ViewModel.SearchResult?.Coordinates != null)
+            if (ViewModel.SearchResult?.Coordinates != null && _map != null)
             {
                 AddCircleToMap(ViewModel.SearchResult.Coordinates.Latitude, ViewModel.SearchResult.Coordinates.Longitude);
                 await UpdateUserLocationMarker();
