@@ -88,6 +88,7 @@ namespace Express.Droid.Views
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             _myJobsView = base.OnCreateView(inflater, container, savedInstanceState);
+            _fragmentFinishedCount = 0;
 
             _viewPager = _myJobsView.FindViewById<CustomViewPager>(Resource.Id.my_jobs_view_pager);
             _pageTabs = _myJobsView.FindViewById<TabLayout>(Resource.Id.tabs);
@@ -144,20 +145,35 @@ namespace Express.Droid.Views
             {
                 // Map updates assume the location tab is at index 2, which exists only outside
                 // interview mode.
-                ViewModel.MyJobScheduleViewModel.DataUpdated += (s, ev) =>
-                {
-                    (((DroidNavigationController)_adapter.InstantiateItem(_viewPager, _pageTabs.GetTabAt(2).Position))?.GetLastFragment()
-                        as MyJobMapItemFragment)?.UpdateMap(ViewModel.MyJobScheduleViewModel.JobDetails);
-                };
-                ViewModel.MyJobDetailsViewModel.DataUpdated += (s, ev) =>
-                {
-                    (((DroidNavigationController)_adapter.InstantiateItem(_viewPager, _pageTabs.GetTabAt(2).Position))?.GetLastFragment()
-                        as MyJobMapItemFragment)?.UpdateMap(ViewModel.MyJobDetailsViewModel.JobDetails);
-                };
+                ViewModel.MyJobScheduleViewModel.DataUpdated += OnScheduleDataUpdated;
+                ViewModel.MyJobDetailsViewModel.DataUpdated += OnDetailsDataUpdated;
             }
 
 
             return _myJobsView;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (MyJobMode != MyJobMode.AsInterviewView)
+            {
+                ViewModel.MyJobScheduleViewModel.DataUpdated -= OnScheduleDataUpdated;
+                ViewModel.MyJobDetailsViewModel.DataUpdated -= OnDetailsDataUpdated;
+            }
+
+            base.OnDestroyView();
+        }
+
+        private void OnScheduleDataUpdated(object s, EventArgs ev)
+        {
+            (((DroidNavigationController)_adapter.InstantiateItem(_viewPager, _pageTabs.GetTabAt(2).Position))?.GetLastFragment()
+                as MyJobMapItemFragment)?.UpdateMap(ViewModel.MyJobScheduleViewModel.JobDetails);
+        }
+
+        private void OnDetailsDataUpdated(object s, EventArgs ev)
+        {
+            (((DroidNavigationController)_adapter.InstantiateItem(_viewPager, _pageTabs.GetTabAt(2).Position))?.GetLastFragment()
+                as MyJobMapItemFragment)?.UpdateMap(ViewModel.MyJobDetailsViewModel.JobDetails);
         }
 
         private void SetTabsStyle()
