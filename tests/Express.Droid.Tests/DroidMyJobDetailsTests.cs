@@ -35,6 +35,26 @@ namespace Express.Tests
             }
         }
 
+        [Fact]
+        public void AnAssignmentWithoutCoordinatesIsPinnedWhereItsMapCentres()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).MyJobs[0].Remove("Coordinates")))
+            {
+                host.SetDeviceLocation(35.4, -97.6);
+                Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>().Wait();
+                var tabBar = host.SignInToTabs();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
+                host.TapText("Forklift Operator (Day)");
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"$18.00\""), 15000), host.App.Show());
+
+                // the map centres on the device's position, and the job's pin and card are there
+                host.App.Find<TabLayout>("tabs").GetTabAt(2).Select();
+                GoogleMap map = null;
+                Assert.True(host.App.WaitFor(() => (map = MapOf(tabBar.SupportFragmentManager))?.Markers.Count == 1, 15000), host.App.Show());
+                Assert.True(host.App.WaitFor(() => map.Markers[0].Position.Latitude == 35.4, 15000), host.App.Show());
+            }
+        }
+
         static GoogleMap MapOf(AndroidX.Fragment.App.FragmentManager fm) =>
             fm.Fragments.Select(f => f.Tag == "myjobs_map" ? ((SupportMapFragment)f).Map : MapOf(f.ChildFragmentManager)).LastOrDefault(m => m != null);
 

@@ -139,6 +139,11 @@ namespace Express.Droid.Views
                 var coordinates = await ViewModel.GetCoordinates();
 
                 markerPosition = new LatLng(coordinates.Latitude, coordinates.Longitude);
+                if (_marker != null)
+                {
+                    _marker.Position = markerPosition;
+                    _marker.ShowInfoWindow();
+                }
             }
 
             _map.MoveCamera(CameraUpdateFactory.NewLatLngZoom(markerPosition, 13));
@@ -159,7 +164,8 @@ namespace Express.Droid.Views
         {
             MarkerOptions markerOptions = new MarkerOptions();
             markerOptions.SetIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.mapsPin));
-            // Missing coordinates put the marker at latitude 0, longitude 0.
+            // Missing coordinates put the marker at latitude 0, longitude 0 until CenterOnJobLocation
+            // moves it to the fetched point.
             markerOptions.SetPosition(new LatLng(ViewModel?.JobDetails?.Coordinates?.Latitude ?? 0, ViewModel?.JobDetails?.Coordinates?.Longitude ?? 0));
             // Anchoring at the middle places the pin's center, not its bottom edge, on the
             // coordinate.
