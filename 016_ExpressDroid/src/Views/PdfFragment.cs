@@ -387,10 +387,12 @@ namespace Express.Droid.Views
 
       // The page must already be open, since PageHeight reads the page's size and returns 0 when
       // no page is open.
+      var previousBitmap = _bitmapForPDFImage;
       _bitmapForPDFImage = Bitmap.CreateBitmap(BitmapWidth, PageHeight, Bitmap.Config.Argb8888);
       _currentPage.Render(_bitmapForPDFImage, null, null, PdfRenderMode.ForDisplay);
 
       _imageView.SetImageBitmap(_bitmapForPDFImage);
+      previousBitmap?.Recycle();
       _imageView.SetForegroundGravity(GravityFlags.Top);
 
       UpdateUi();
