@@ -71,9 +71,9 @@ namespace Express.Droid.CustomControls
             // instance twice runs each handler more than once.
             etPasswordField.EditorAction += (sender, args) =>
             {
+                args.Handled = args.ActionId == Android.Views.InputMethods.ImeAction.Done;
                 if (args.ActionId == Android.Views.InputMethods.ImeAction.Done)
                 {
-                    args.Handled = true;
                     // TrySetResult is used because several paths can finish the same task; only
                     // the first result counts and later ones are ignored.
                     taskCompletionSource.TrySetResult(etPasswordField.Text);

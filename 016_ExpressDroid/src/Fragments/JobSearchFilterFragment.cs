@@ -157,6 +157,7 @@ namespace Express.Droid.Fragments
             };
             _editTextKeywords.EditorAction += (sender, args) =>
             {
+                args.Handled = args.ActionId is ImeAction.Done;
                 // The keyboard's Done key applies the filter straight away, without the slide-out
                 // animation.
                 if (args.ActionId is ImeAction.Done)
@@ -166,6 +167,7 @@ namespace Express.Droid.Fragments
             };
             _editTextLocation.EditorAction += (sender, args) =>
             {
+                args.Handled = args.ActionId is ImeAction.Done;
                 if (args.ActionId is ImeAction.Done)
                 {
                     ViewModel.ApplyFilterCommand.Execute();

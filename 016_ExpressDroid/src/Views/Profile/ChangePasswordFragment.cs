@@ -48,7 +48,7 @@ namespace Express.Droid.Views.Profile
         private void AddDoneButtonAction(int id)
         {
             var currentPass = _view.FindViewById<Droid.CustomControls.FormFieldView>(id).EditText;
-            currentPass.WeakSubscribe(nameof(currentPass.EditorAction), HideKeyboardOnDoneEditorAction(currentPass));
+            currentPass.EditorAction += HideKeyboardOnDoneEditorAction(currentPass);
         }
 
         private EventHandler<EditorActionEventArgs> HideKeyboardOnDoneEditorAction(View currentPass)
@@ -56,6 +56,7 @@ namespace Express.Droid.Views.Profile
             return (sender, args) =>
            {
                // Other editor actions pass through untouched.
+               args.Handled = args.ActionId == ImeAction.Done;
                if (args.ActionId == ImeAction.Done)
                {
                    ((TabBarView)Activity).HideKeyboard(currentPass);
