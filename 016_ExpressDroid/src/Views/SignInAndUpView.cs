@@ -119,8 +119,8 @@ namespace Express.Droid.Views
                 return new SocialLoginResponse { Error = loginResult.Error };
             }
 
-            // ToDictionary throws if a claim type appears twice.
-            var loginData = new SocialLoginData(loginResult.User.Claims.ToDictionary(c => c.Type, c => c.Value));
+            // When a claim type appears more than once, the first value is kept.
+            var loginData = new SocialLoginData(loginResult.User.Claims.GroupBy(c => c.Type).ToDictionary(g => g.Key, g => g.First().Value));
 
             return new SocialLoginResponse
             {
