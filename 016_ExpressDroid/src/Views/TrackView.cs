@@ -75,13 +75,19 @@ namespace Express.Droid.Views
             // Swipe to remove is only turned on when the view is showing saved jobs at load time.
             ViewModel.SearchTableViewModel.SwipeToRemoveEnabled = ViewModel.CurrentViewState ==
                                                                   ViewModels.WatchlistViewState.SavedJobs;
-            _listingsFragment = (JobSearchTableView)Activator.CreateInstance(typeof(JobSearchTableView));
+            _listingsFragment = ChildFragmentManager.FindFragmentByTag("track_list") as JobSearchTableView;
+            var restored = _listingsFragment != null;
+            if (!restored)
+                _listingsFragment = (JobSearchTableView)Activator.CreateInstance(typeof(JobSearchTableView));
             if (_listingsFragment != null)
             {
                 _listingsFragment.ViewModel = ViewModel.SearchTableViewModel;
-                var fragmentTrans = ChildFragmentManager.BeginTransaction();
-                fragmentTrans.Add(Resource.Id.jobsearchtable_container, _listingsFragment, "track_list");
-                fragmentTrans.Commit();
+                if (!restored)
+                {
+                    var fragmentTrans = ChildFragmentManager.BeginTransaction();
+                    fragmentTrans.Add(Resource.Id.jobsearchtable_container, _listingsFragment, "track_list");
+                    fragmentTrans.Commit();
+                }
             }
 
             // The handler assumes _listingsFragment was created above.
