@@ -154,8 +154,9 @@ namespace Dorvodor.AutoId.Lite
 		/// <returns>Task.</returns>
 		public async Task<List<AutoIdItem>> ScanAsync()
 		{
-			// Unlike Scan, this skips the vendor, device and discovery string checks and does not
-			// clear AutoIdItems, so items from a previous scan stay in the list.
+			// Unlike Scan, this skips the vendor, device and discovery string checks; results from
+			// an earlier scan are dropped first.
+			AutoIdItems.Clear();
 			return await Task.Run(() => ScanThread());
 		}
 
@@ -165,7 +166,7 @@ namespace Dorvodor.AutoId.Lite
 		public void Dispose()
 		{
 			//dispose of the data link scans
-			if (ScanMode != AutoIdScanMode.J1939)
+			if (j1587 != null)
 				DisposeOfScan(j1587);
 			// The J1939 scan always exists once connected, so it is disposed whatever the mode;
 			// DisposeOfScan returns early if Connect never ran.

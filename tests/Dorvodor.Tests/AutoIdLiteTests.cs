@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Dorvodor.AutoId.Lite;
 using Dorvodor.Rp1210Api;
 using Dorvodor.Xvds;
@@ -110,6 +111,22 @@ namespace Dorvodor.Tests
                 Assert.Equal("Transmission #1", items[1].EcuShortName);
                 Assert.Equal("Brakes, Power Unit", items[2].EcuLongName);
                 Assert.Equal(0x1188, items[2].FamilyIndex);
+            }
+        }
+
+        [Fact]
+        public async Task AScanAfterAnotherListsEachModuleOnce()
+        {
+            var truck = Truck("PACCR", j1939Vin: true);
+            using (var folder = new Rp1210Folder())
+            {
+                var autoId = Connect(folder, truck);
+                autoId.Scan(AutoIdScanMode.J1587AndJ1939);
+
+                autoId.Connect();
+                var items = await autoId.ScanAsync();
+
+                Assert.Equal(new[] { "J1939:0", "J1939:3", "J1708:136" }, items.Select(i => i.Protocol + ":" + i.EcuId));
             }
         }
 
