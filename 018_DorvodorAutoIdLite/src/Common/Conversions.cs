@@ -26,7 +26,7 @@ namespace Dorvodor.AutoId.Lite.Common
                     return Dorvodor.Xvds.Protocol.J1939_250;
 
                 case Protocols.J1939_500:
-                    return Dorvodor.Xvds.Protocol.J1939_250;
+                    return Dorvodor.Xvds.Protocol.J1939;
 
                 case Protocols.VirtualJ1708:
                     return Dorvodor.Xvds.Protocol.VirtualJ1708;
