@@ -107,8 +107,8 @@ namespace Dorvodor.AutoId.Lite
 			// stop the monitor and cleanup
 			cancellationTokenSource.Cancel();
 			// Cancellation is only checked between reads, so if no message arrives a blocking read
-			// can hold up this await.
-			await monitorTask;
+			// may outlast this wait; the monitor then exits after its next read.
+			await Task.WhenAny(monitorTask, Task.Delay(2000));
 		}
 
 		private void AddDdecModuleToAutoID(byte sourceAddress)
