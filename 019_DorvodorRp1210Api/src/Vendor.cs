@@ -282,9 +282,11 @@ namespace Dorvodor.Rp1210Api
 
             if (lastError != RP1210ErrorCodes.NO_ERRORS)
             {
-                // Close runs InitDataMembers, which sets lastError back to NO_ERRORS. The
-                // assignment above comes first, so the reported error is lost at this point.
+                // Close runs InitDataMembers, which sets lastError back to NO_ERRORS, so the
+                // code is kept and set again after Close.
+                var configError = lastError;
                 this.Close();
+                lastError = configError;
             }
         }
 

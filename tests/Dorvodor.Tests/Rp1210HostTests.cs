@@ -61,5 +61,21 @@ namespace Dorvodor.Tests
                 Assert.Null(host.Vendors[1].SupportedDevices);
             }
         }
+
+        [Fact]
+        public void VendorIniWithoutDevicesKeepsItsError()
+        {
+            using (var folder = new Rp1210Folder())
+            {
+                folder.Write("rp121032.ini", "[RP1210Support]\r\nAPIImplementations=TESTLINK\r\n");
+                folder.Write("testlink.ini", Rp1210Folder.VendorIni.Replace("Devices=1,2\nProtocols", "Protocols"));
+
+                var host = new Rp1210Api.Rp1210(new SimulatedRp1210Api(), folder);
+
+                var vendor = Assert.Single(host.Vendors);
+                Assert.Equal(RP1210ErrorCodes.API_VENDOR_INI_FILE_NOT_FOUND, vendor.LastError);
+                Assert.Null(vendor.SupportedDevices);
+            }
+        }
     }
 }
