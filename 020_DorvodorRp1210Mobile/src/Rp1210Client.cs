@@ -758,10 +758,9 @@ namespace Dorvodor.Rp1210.Mobile
 
             if (this.Ioctl(Rp1210Client.Rp1210IoctlGetIpAddress, inputOutput, inputOutput) == 0)
             {
-                // The result is read from the start of the buffer, so the type byte comes first.
-                // Because 0x1 is not zero, TakeWhile does not stop at it, and it ends up in the
-                // returned string.
-                var trimmedIpAddress = inputOutput.TakeWhile(o => o != '\0').ToArray();
+                // The type byte comes first in the buffer, so it is skipped and the address is
+                // read from the bytes after it.
+                var trimmedIpAddress = inputOutput.Skip(1).TakeWhile(o => o != '\0').ToArray();
                 ipAddress = Encoding.UTF8.GetString(trimmedIpAddress, 0, trimmedIpAddress.Length);
             }
 
@@ -1001,8 +1000,8 @@ namespace Dorvodor.Rp1210.Mobile
             // apply only to the other implementations.
             if (this.Vendor.RP1210 != Implementations.Comm)
             {
-                // J1939 gets no Baud parameter, so a Channel appended below is joined with a comma
-                // to a string that has no colon.
+                // J1939 gets no Baud parameter, so a Channel appended below opens the parameter
+                // list with a colon when the string has none.
                 if (this.Protocol.ProtocolType == Protocols.SAE_J1939)
                 {
                     connectionProtocol = string.Format("{0}", this.Protocol.ProtocolString);
@@ -1024,7 +1023,10 @@ namespace Dorvodor.Rp1210.Mobile
 
                 if (!string.IsNullOrEmpty(this.Channel) && this.Channel != "Default")
                 {
-                    connectionProtocol = string.Format("{0},Channel={1}", connectionProtocol, this.Channel);
+                    connectionProtocol = string.Format(
+                        connectionProtocol.Contains(":") ? "{0},Channel={1}" : "{0}:Channel={1}",
+                        connectionProtocol,
+                        this.Channel);
                 }
             }
 
