@@ -274,10 +274,9 @@ namespace Dorvodor.Xvds {
 			}
 
 		public AutoIdScanMode ScanMode {
-			// Stored as four bytes but read back through a short, so only the low 16 bits survive
-			// in the enum.
-			get { return (AutoIdScanMode) (short) BitConverter.ToInt32(data, scanModeOffset); }
-			set { BitConverter.GetBytes((int) (short) value).CopyTo(data, scanModeOffset); }
+			// Stored as two bytes through a short, so only the low 16 bits survive in the enum.
+			get { return (AutoIdScanMode) BitConverter.ToInt16(data, scanModeOffset); }
+			set { BitConverter.GetBytes((short) value).CopyTo(data, scanModeOffset); }
 			}
 
 		public string ReceivedModel {
