@@ -778,10 +778,14 @@ namespace Dorvodor.Xvds
 
             this.OnGenericDataInputMessageReceived(e);
             char[] messageChars = e.ResponseMessage.ToCharArray();
-            // The reply is cut to bufferSize characters. With a buffer of 10 and a 14-character
-            // reply, only the first 10 are copied back.
-            int length = messageChars.Length > bufferSize ? bufferSize : messageChars.Length;
-            Marshal.Copy(messageChars, 0, responseMessagePtr, length);
+            // The reply is cut to leave room for a null terminator. With a buffer of 10 and a
+            // 14-character reply, only the first 9 are copied back, followed by a null.
+            int length = messageChars.Length >= bufferSize ? bufferSize - 1 : messageChars.Length;
+            if (length >= 0)
+            {
+                Marshal.Copy(messageChars, 0, responseMessagePtr, length);
+                Marshal.WriteInt16(responseMessagePtr, length * 2, 0);
+            }
             result = e.Result;
         }
 
