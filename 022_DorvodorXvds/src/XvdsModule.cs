@@ -544,13 +544,14 @@ namespace Dorvodor.Xvds
 
                 if (criticalModuleErrors)
                 {
-                    // Rolls back children that did register. This module itself stays registered
-                    // even though false is returned.
+                    // Rolls back children that did register, then this module itself.
                     foreach (var child in Children)
                     {
                         if (child.Registered)
                             child.Unregister();
                     }
+
+                    Unregister();
                 }
 
                 return !criticalModuleErrors;
