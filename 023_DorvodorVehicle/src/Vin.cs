@@ -641,7 +641,7 @@ namespace Dorvodor.Vehicle
             // Rejects I, O and Q in either case. Lowercase is accepted because callers uppercase
             // before relying on letter values. Surrounding whitespace fails the match, since
             // nothing is trimmed first.
-            VinRegexValidCharacters = new Regex("^[a-h,j-n,p,r-z,A-H,J-N,P,R-Z,0-9]+$");
+            VinRegexValidCharacters = new Regex("^[a-hj-npr-zA-HJ-NPR-Z0-9]+$");
             // Matches one digit followed by the same digit sixteen more times, anywhere in the
             // string. It is tested before the length checks, so a longer string containing such a
             // run reports RepeatingNumber rather than TooLong.
@@ -927,7 +927,7 @@ namespace Dorvodor.Vehicle
             // is treated as a placeholder and replaced whenever the computed digit is not 10.
             if (vin.Length == 17 && (string.Compare(vin[8].ToString(), "X", System.StringComparison.OrdinalIgnoreCase) == 0 || !Regex.IsMatch(vin[8].ToString(), "^[0-9X]$")))
             {
-                var vinArray = vin.ToCharArray();
+                var vinArray = vin.ToUpper().ToCharArray();
                 var checkDigit = GetCheckDigitFromWeighedValues(AddWeightsToVinPositions(ConvertVinCharsTo(vinArray)));
 
                 char cdChar;
