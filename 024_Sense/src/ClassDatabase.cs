@@ -499,12 +499,17 @@ namespace Sense
                     type = DbType.String;
                     length = Fields[i].Length;
                 }
+                else if (Fields[i].Type == ValidationType.DateTime)
+                {
+                    // DateTime fields are bound as DateTime.
+                    type = DbType.DateTime;
+                    length = 8;
+                }
                 else
                 {
-                    // Every type other than Text is bound as Int32 with length 4, DateTime fields
-                    // included.
-                    type = DbType.Int32;
-                    length = 4;
+                    // Numeric fields are bound as Int64 with length 8.
+                    type = DbType.Int64;
+                    length = 8;
                 }
                 insertCommand.Parameters.Add("@" + Fields[i].Name, type, length, Fields[i].Name);
                 updateCommand.Parameters.Add("@" + Fields[i].Name, type, length, Fields[i].Name);
