@@ -602,6 +602,7 @@ namespace Sense
             if (horizontal)
             {
                 labelslayout.LayoutParameters.Height = ColumnHeaderHeight;
+                labelslayout.LayoutParameters.Width = ViewGroup.LayoutParams.MatchParent;
                 // The list gets the bounds height minus the header height. For example, 400 - 30 =
                 // 370.
                 listview.LayoutParameters.Height = bounds.Height - ColumnHeaderHeight;
