@@ -66,7 +66,7 @@ namespace Sense
             set
             {
                 selectionlength = value;
-                SetSelection(this.SelectionStart, selectionlength);
+                SetSelection(this.SelectionStart, this.SelectionStart + selectionlength);
             }
         }
 
@@ -120,8 +120,8 @@ namespace Sense
             get { return readOnly; }
             set
             {
-                // Checked only by OnKeyPress, which then consumes characters without changing the
-                // text.
+                // Checked by OnKeyPress and by the Del and Back handling in OnKeyDown, which then
+                // consume keys without changing the text.
                 readOnly = value;
 
 
@@ -607,6 +607,8 @@ namespace Sense
                     // Back is treated like Del, and both are consumed here.
                     case Keycode.Back:
                     case Keycode.Del:
+                        if (ReadOnly || FixedEntry)
+                            return true;
                         int tmpPos = SelectionStart;
                         string followtext;
                         // Without a selection, the character before the caret is removed. In

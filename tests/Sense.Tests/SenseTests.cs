@@ -145,6 +145,21 @@ namespace Sense.Tests
         }
 
         [Fact]
+        public void Keyboard_DelLeavesAReadOnlyFieldAlone()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                run.Form.tbName.Focus();
+                run.Driver.Pump();
+                run.Key("A");
+                run.Form.tbName.ReadOnly = true;
+                run.Key("Del");   // the key event reaches the field from a background task
+                run.Driver.Wait(500);
+                Assert.Equal("A", run.Form.tbName.Text.Trim());
+            }
+        }
+
+        [Fact]
         public async Task DateField_ShowsTheTypedDate()
         {
             using (ExampleRun run = new ExampleRun())
