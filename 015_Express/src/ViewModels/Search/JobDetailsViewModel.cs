@@ -452,23 +452,16 @@ namespace Express.ViewModels.Search
             await ExecuteInCatchBlockWithErrorHandling(async () => {
                 // Removal happens only from the confirmation dialog's accept handler; both
                 // handlers close the dialog first.
-                GetRemoveJobConfirmation(async (obj, args) =>
+                GetRemoveJobConfirmation(async (obj, args) => await ExecuteInCatchBlockWithErrorHandling(async () =>
                 {
                     ProcessHUDService.HideDialog(RemoveItemDialogId);
 
-                    try
-                    {
-                        Tracker.TrackUserFlow(AnalyticsConstants.UserFlowAction.RemovedJob, _currentJobOffer.Id.ToString());
+                    Tracker.TrackUserFlow(AnalyticsConstants.UserFlowAction.RemovedJob, _currentJobOffer.Id.ToString());
 
-                        await DataContext.JobsService.RemoveTrackedJobs(new List<int>() { _currentJobOffer.Id });
+                    await DataContext.JobsService.RemoveTrackedJobs(new List<int>() { _currentJobOffer.Id });
 
-                        await UpdateDataTask(CachedRequestMode.Cached);
-                    }
-                    catch (Exception e)
-                    {
-                        await HandleUnhandledServiceException(e);
-                    }
-                },
+                    await UpdateDataTask(CachedRequestMode.Cached);
+                }),
                 (obj, args) =>
                 {
                     ProcessHUDService.HideDialog(RemoveItemDialogId);

@@ -31,6 +31,19 @@ namespace Express.Droid.Services.ContextualHelp
             viewToRemove = null;
         }
 
+        /// <summary>
+        /// Cancels the task of a dialog still pending on this parent, which the new dialog replaces,
+        /// and keeps the new dialog's task in its place.
+        /// </summary>
+        private TaskCompletionSource<bool> ReplacePendingCompletion(object parentView)
+        {
+            if (_pendingCompletions.TryGetValue(parentView, out var previousCompletion))
+            {
+                previousCompletion.TrySetCanceled();
+            }
+            return _pendingCompletions[parentView] = new TaskCompletionSource<bool>();
+        }
+
         public void SetDialogVisibility(bool show)
         {
             if (!PresentedDialogs.Any())
@@ -47,10 +60,7 @@ namespace Express.Droid.Services.ContextualHelp
         public async Task PresentSideArrowsContextualHelpDialog(object parentView, int positionY, string text,
             bool left = true, bool right = false)
         {
-            if (_pendingCompletions.TryGetValue(parentView, out var previousCompletion))
-            {
-                previousCompletion.TrySetCanceled();
-            }
+            var taskCompletionSource = ReplacePendingCompletion(parentView);
             RemoveDialog(parentView);
 
             var dialog = new ArrowsContextualHelpDialog(CrossCurrentActivity.Current?.Activity);
@@ -65,9 +75,6 @@ namespace Express.Droid.Services.ContextualHelp
 
             dialog.PositionY = positionY;
             dialog.Text = text;
-
-            var taskCompletionSource = new TaskCompletionSource<bool>();
-            _pendingCompletions[parentView] = taskCompletionSource;
 
             dialog.ConfirmButton.Click += (sender, e) =>
             {
@@ -85,10 +92,7 @@ namespace Express.Droid.Services.ContextualHelp
 
         public async Task<bool> PresentSimpleContextualHelpDialog(object parentView, int positionX, int positionY, string text, bool down = false)
         {
-            if (_pendingCompletions.TryGetValue(parentView, out var previousCompletion))
-            {
-                previousCompletion.TrySetCanceled();
-            }
+            var taskCompletionSource = ReplacePendingCompletion(parentView);
             RemoveDialog(parentView);
 
             BaseContextualHelpDialog dialog;
@@ -111,9 +115,6 @@ namespace Express.Droid.Services.ContextualHelp
             dialog.PositionX = positionX;
             dialog.PositionY = positionY;
             dialog.Text = text;
-
-            var taskCompletionSource = new TaskCompletionSource<bool>();
-            _pendingCompletions[parentView] = taskCompletionSource;
 
             if (dialog.ConfirmButton != null)
             {
