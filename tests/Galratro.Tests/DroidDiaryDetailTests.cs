@@ -50,7 +50,7 @@ namespace Galratro.Tests
         {
             var followed = Run.Member();
             var family = Run.Member(purpose: "1");
-            TestServer.Store.Add("relations." + family.Hid, "{ \"hid\": \"" + followed.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            Run.Follow(family.Hid, followed.Hid);
             var id = "link-" + Guid.NewGuid().ToString("N");
             TestServer.Store.Add("diaries", "{ \"diary_id\": \"" + id + "\", \"hid\": \"" + followed.Hid + "\", \"state\": \"default\", \"date_time\": \""
                 + DateTime.UtcNow.AddHours(-1).ToString("yyyy-MM-ddTHH:mm:ssZ") + "\", \"activity\": { \"type\": \"ACTIVITY_MODERATED\", \"time\": \"45\", \"comment\": \"park\" }, \"like_emotions\": [], \"message\": [] }");

@@ -115,7 +115,7 @@ namespace Galratro.Tests
         {
             var followed = Run.Member();
             var family = Run.Member(purpose: "1");
-            TestServer.Store.Add("relations." + family.Hid, "{ \"hid\": \"" + followed.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            Run.Follow(family.Hid, followed.Hid);
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, family.Account, "secret123");
             // the page of a followed member with blood pressure at heart, before that member's overview arrives

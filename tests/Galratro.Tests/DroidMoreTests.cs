@@ -13,6 +13,17 @@ namespace Galratro.Tests
             d.Select("TabHost", index);
         }
 
+        /// <summary>Signs the account in and opens row n of the More tab's list.</summary>
+        static AndroidHost.AppDriver OpenMoreRow(string account, int row)
+        {
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, account, "secret123");
+            Tab(d, 4);
+            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
+            d.Select("lvValues", row);
+            return d;
+        }
+
         static void Row(AndroidHost.AppDriver d, string list, int position)
         {
             d.Select(list, position);
@@ -54,11 +65,7 @@ namespace Galratro.Tests
         public void ANotificationTurnedOffStaysOffWhenItsRowIsDrawnAgain()
         {
             var m = Run.Member();
-            var d = DroidHost.Start();
-            DroidHost.LogInHome(d, m.Account, "secret123");
-            Tab(d, 4);
-            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
-            d.Select("lvValues", 3);
+            var d = OpenMoreRow(m.Account, 3);
             Assert.True(d.WaitFor(() => d.Current is NotifySettingActivity && d.Find("btnSwitch") != null), d.Show());
             Assert.True(d.Find<ToggleButton>("btnSwitch").Checked);
             d.Check("btnSwitch");
@@ -72,11 +79,7 @@ namespace Galratro.Tests
         {
             var other = Run.Member();
             var m = Run.Member(purpose: "2");
-            var d = DroidHost.Start();
-            DroidHost.LogInHome(d, m.Account, "secret123");
-            Tab(d, 4);
-            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
-            d.Select("lvValues", 2);
+            var d = OpenMoreRow(m.Account, 2);
             Assert.True(d.WaitFor(() => d.Find("btn_add_relation") != null), d.Show());
             d.Tap("btn_add_relation");
             Assert.True(d.WaitFor(() => d.Current is MoreFeaturesAddRelationActivity), d.Show());
@@ -91,12 +94,8 @@ namespace Galratro.Tests
         {
             var other = Run.Member();
             var m = Run.Member(purpose: "2");
-            TestServer.Store.Add("relations." + m.Hid, "{ \"hid\": \"" + other.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
-            var d = DroidHost.Start();
-            DroidHost.LogInHome(d, m.Account, "secret123");
-            Tab(d, 4);
-            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
-            d.Select("lvValues", 2);
+            Run.Follow(m.Hid, other.Hid);
+            var d = OpenMoreRow(m.Account, 2);
             Assert.True(d.WaitFor(() => d.Current is FollowRelatedActivity && d.Find<ListView>("lv_family").Adapter.Count == 1, 20000), d.Show());
             int memos() => System.Text.RegularExpressions.Regex.Matches(d.Show(), @"\btxt_memo\b").Count;
             Assert.Equal(1, memos());
@@ -116,11 +115,7 @@ namespace Galratro.Tests
         {
             var other = Run.Member();
             var m = Run.Member();
-            var d = DroidHost.Start();
-            DroidHost.LogInHome(d, m.Account, "secret123");
-            Tab(d, 4);
-            Assert.True(d.WaitFor(() => d.Find("lvValues") != null), d.Show());
-            d.Select("lvValues", 1);
+            var d = OpenMoreRow(m.Account, 1);
             Assert.True(d.WaitFor(() => d.Current is MoreFeatureProfileActivity), d.Show());
             d.Tap("btnTargetdisease");
             Assert.True(d.WaitFor(() => d.Current is MoreFeatureSetPurposeActivity && d.Find("radioButtonFollowBoth") != null), d.Show());
@@ -184,7 +179,7 @@ namespace Galratro.Tests
             TestServer.Store.Add("articles", "{ \"id\": \"sl1\", \"article_origin\": \"clinic\", \"type\": \"SL\", \"title\": \"Sleep well\", \"content\": \"<p>sleep</p>\", \"url\": \"https://portal.example/sl1\", \"date_time\": \"2026-12-01T08:00:00Z\" }");
             var other = Run.Member();
             var m = Run.Member(purpose: "1");
-            TestServer.Store.Add("relations." + m.Hid, "{ \"hid\": \"" + other.Hid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+            Run.Follow(m.Hid, other.Hid);
             var d = DroidHost.Start();
             DroidHost.LogInHome(d, m.Account, "secret123");
             var intent = new Android.Content.Intent(d.Current, typeof(ArticleActivity));

@@ -56,6 +56,14 @@ namespace Galratro.Tests
         }
 
         /// <summary>
+        /// The member (by hid) follows another member: a family relation, first in the member's list.
+        /// </summary>
+        public static void Follow(string hid, string followedHid)
+        {
+            TestServer.Store.Add("relations." + hid, "{ \"hid\": \"" + followedHid + "\", \"relation\": \"1\", \"sort\": \"1\" }");
+        }
+
+        /// <summary>
         /// The app started on a fresh device and its core (005's ApplicationCore) signed in as a new member (of that purpose).
         /// </summary>
         public static AppCore SignedIn(string purpose = "0")
