@@ -422,7 +422,7 @@ namespace Sense
             {
                 // Flag bit 1 marks a sort field; marked fields are appended to ORDER BY in array
                 // order.
-                if ((Fields[i].Flags & 1) != 0)
+                if ((Fields[i].Flags & (int)FieldsFlags.f_index) != 0)
                 {
                     // first one
                     if (first)

@@ -322,7 +322,7 @@ namespace Sense
 				{
 					// A null number gives Length spaces, or an empty string when flag 8 asks for
 					// trimmed output.
-					if((Flags & 8)>0) 
+					if((Flags & (int)FieldsFlags.f_nospaces)>0) 
 					{
 						return "";
 					}
@@ -335,7 +335,7 @@ namespace Sense
 				
 				// Zero is formatted as a number only when flag 4 is set; otherwise it becomes
 				// blank in the else branch.
-				if(((Flags & 4)==0 && lVal!=0) || (Flags & 4)>0)
+				if(((Flags & (int)FieldsFlags.f_shownull)==0 && lVal!=0) || (Flags & (int)FieldsFlags.f_shownull)>0)
 				{
 					// string vystupu
 					string sFormat = "{0," + Length;
@@ -364,7 +364,7 @@ namespace Sense
 						}
 						else
 						{
-							if((Flags & 2)>0) sFormat += "0";
+							if((Flags & (int)FieldsFlags.f_prefnull)>0) sFormat += "0";
 						}						
 					}
 
@@ -385,7 +385,7 @@ namespace Sense
 					// Normalises the decimal separator to a dot, whatever the culture.
 					retval = retval.Replace(',','.');
 
-					if((Flags & 8)>0) 
+					if((Flags & (int)FieldsFlags.f_nospaces)>0) 
 					{
 						retval = retval.Trim();
 					}
@@ -398,7 +398,7 @@ namespace Sense
 					// cislo nulove a hodnota Nula se ma tisknout jako prazdne misto
 					retval = string.Format("{0,-" + Length + "}",s);
 
-					if((Flags & 8)>0) 
+					if((Flags & (int)FieldsFlags.f_nospaces)>0) 
 					{
 						retval = retval.Trim();
 					}
@@ -418,7 +418,7 @@ namespace Sense
 				// alignment only pads.
 				retval = string.Format("{0,-" + Length + "}",strVal);
 
-				if((Flags & 8)>0) 
+				if((Flags & (int)FieldsFlags.f_nospaces)>0) 
 				{
 					retval = retval.Trim();
 				}

@@ -293,7 +293,7 @@ namespace Sense
 			Android.Graphics.TypefaceStyle tstyle;
 
 			// Flag 16 selects normal weight; without it the text is bold.
-			if((Flags & 16)>0) 
+			if((Flags & (int)Sense.KeyFlags.FontWidthRegular)>0) 
 			{
 				tstyle = TypefaceStyle.Normal;
 			}
@@ -305,22 +305,22 @@ namespace Sense
 				float tsize;
 				// The size flags are checked in priority order 262144, 8, 2, 1, so only the first
 				// one set counts. With none set the size is 12.5.
-				if((Flags & 262144)>0) 
+				if((Flags & (int)Sense.KeyFlags.FontLarge1)>0) 
 				{
 				tsize = (float)16.5;
 				} 
 				else 
-				if((Flags & 8)>0)
+				if((Flags & (int)Sense.KeyFlags.FontLarge)>0)
 			{
 				tsize = (float)20; 
 			} 
 			else 
-				if((Flags & 2)>0) 
+				if((Flags & (int)Sense.KeyFlags.FontMedium)>0) 
 			{
 				tsize = (float)9;
 			} 
 			else 
-					 if((Flags & 1)>0) 
+					 if((Flags & (int)Sense.KeyFlags.FontSmall)>0) 
 				{
 				tsize = (float)7.5;
 			}
