@@ -29,7 +29,7 @@ namespace Sense
 			lbSfo.Name = "lbSfo";
 
 			layoutmain = new AbsoluteLayout(theApp);
-			layoutmain.LayoutParameters = new FrameLayout.LayoutParams(-1, -1);
+			layoutmain.LayoutParameters = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 			lbSfo.TextAlignment = MyLabel.Alignment.MiddleCenter;
 			layoutmain.AddView(lbSfo);
 			layoutmain.SetBackgroundColor(Color.Black);

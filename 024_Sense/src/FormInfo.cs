@@ -39,7 +39,7 @@ namespace Sense
 
 			layoutmain.LayoutParameters = new FrameLayout.LayoutParams((int)(510 * theApp.fFactorX), (int)(70 * theApp.fFactorY));
 
-			myLabel1.LayoutParameters = new ViewGroup.LayoutParams(-1, -1);
+			myLabel1.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 			layoutmain.AddView(myLabel1);
 			layoutmain.SetBackgroundColor(Color.Black);
 			myLabel1.SetTextColor(Color.White);
