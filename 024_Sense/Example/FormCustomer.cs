@@ -25,7 +25,7 @@ namespace Sense.Example
             Dataset.TableName = "Customer";
             Dataset.Fields = new ClassDbField[]
             {
-                new ClassDbField("Name", ValidationType.Text, 20, 1),
+                new ClassDbField("Name", ValidationType.Text, 20, (int)FieldsFlags.f_index),
                 new ClassDbField("Number", ValidationType.Numeric, 6, 0, 0)
             };
 
