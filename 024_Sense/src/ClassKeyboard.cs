@@ -845,7 +845,7 @@ namespace Sense
             // a stroke.
             GradientDrawable gdFocus = new GradientDrawable();
             gdFocus.SetColor(theApp.BackColorKey);
-            gdFocus.SetStroke((int)4, Color.Red);
+            gdFocus.SetStroke(4, Color.Red);
             GradientDrawable gdNoFocus = new GradientDrawable();
             gdNoFocus.SetColor(theApp.BackColorKey);
 
