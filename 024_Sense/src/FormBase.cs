@@ -42,7 +42,7 @@ namespace Sense
         public MyIcon iconForm;
         public MyLabel lbHeader;
         public MyLabel lbDateTime;
-        public MyProgressBar progressBar1;
+        public MyProgressBar batteryBar;
         public MyButton btMin;
         public MyButton btExit;
         public MyButton btMinRhpf;
@@ -105,8 +105,8 @@ namespace Sense
 
                 // Each element is placed from the previous element's right edge, so moving or
                 // resizing the date label shifts the battery bar and both header buttons.
-                progressBar1.Bounds = new Rectangle(lbDateTime.Right + 10, 6, 70, 22);
-                btMin.Bounds = new Rectangle(progressBar1.Right + 10, 6, 26, 22);
+                batteryBar.Bounds = new Rectangle(lbDateTime.Right + 10, 6, 70, 22);
+                btMin.Bounds = new Rectangle(batteryBar.Right + 10, 6, 26, 22);
                 btExit.Bounds = new Rectangle(btMin.Right + 2, 6, 26, 22);
                 // The second pair of header buttons is anchored to the right edge of the default
                 // width instead of following the date label.
@@ -147,8 +147,8 @@ namespace Sense
                 // effect in portrait, and the elements after it are chained from its right edge.
                 lbDateTime.Bounds = new Rectangle(290, 0, 225, 50);
 
-                progressBar1.Bounds = new Rectangle(lbDateTime.Right + 10, 7, 65, 36);
-                btMin.Bounds = new Rectangle(progressBar1.Right + 10, 7, 36, 36);
+                batteryBar.Bounds = new Rectangle(lbDateTime.Right + 10, 7, 65, 36);
+                btMin.Bounds = new Rectangle(batteryBar.Right + 10, 7, 36, 36);
                 btExit.Bounds = new Rectangle(btMin.Right + 2, 7, 36, 36);
                 btMinRhpf.Bounds = new Rectangle((int)(theApp.iDefaultWidth) - 74, 0, 36, 36);
                 btExitRhpf.Bounds = new Rectangle(btMinRhpf.Right + 2, 0, 36, 36);
@@ -176,7 +176,7 @@ namespace Sense
             // These are read after scaling, so they hold device pixel positions rather than the
             // design values above.
             iLeft1 = lbDateTime.Left;
-            iLeft2 = progressBar1.Left;
+            iLeft2 = batteryBar.Left;
 
             SetDateTime();
         }
@@ -212,16 +212,16 @@ namespace Sense
             }
 
             // The battery bar turns green above 20 percent and red at 20 percent or below.
-            progressBar1.Value = GetBatteryPercent();
+            batteryBar.Value = GetBatteryPercent();
 
             // red
-            if (progressBar1.Value > 20)
+            if (batteryBar.Value > 20)
             {
-                progressBar1.BackColor = Color.Green;
+                batteryBar.BackColor = Color.Green;
             }
             else
             {
-                progressBar1.BackColor = Color.Red;
+                batteryBar.BackColor = Color.Red;
             }
         }
 
@@ -778,7 +778,7 @@ namespace Sense
             this.iconForm = new MyIcon(theApp);
             this.lbHeader = new MyLabel(theApp);
             this.lbDateTime = new MyLabel(theApp);
-            this.progressBar1 = new MyProgressBar(theApp);
+            this.batteryBar = new MyProgressBar(theApp);
             this.btMin = new MyButton(theApp);
             this.btExit = new MyButton(theApp);
             this.btMinRhpf = new MyButton(theApp);
@@ -846,7 +846,7 @@ namespace Sense
             this.panelTop.AddView(this.iconForm);
             this.panelTop.AddView(this.lbHeader);
             this.panelTop.AddView(this.lbDateTime);
-            this.panelTop.AddView(this.progressBar1);
+            this.panelTop.AddView(this.batteryBar);
             this.panelTop.AddView(this.btMin);
             this.panelTop.AddView(this.btExit);
             this.AddView(this.btClose);
