@@ -12,7 +12,7 @@ namespace Sense
 	/// </summary>
 	public class FormInfo : MyDialog
 	{
-		public TextView myLabel1;
+		public TextView lbText;
 		ClassAppBase theapp;
 		public ClassAppBase theApp
 		{
@@ -31,18 +31,18 @@ namespace Sense
 			AbsoluteLayout layoutmain = new AbsoluteLayout(theApp);
 			this.SetContentView(layoutmain);
 
-			myLabel1 = new TextView(theApp);
-			myLabel1.SetTextSize(ComplexUnitType.Px, 21 * theApp.fFactorFont);
-			myLabel1.SetTypeface(Android.Graphics.Typeface.DefaultBold, TypefaceStyle.Bold);
-			myLabel1.Gravity = Android.Views.GravityFlags.Center;
-			myLabel1.Text = strText;
+			lbText = new TextView(theApp);
+			lbText.SetTextSize(ComplexUnitType.Px, 21 * theApp.fFactorFont);
+			lbText.SetTypeface(Android.Graphics.Typeface.DefaultBold, TypefaceStyle.Bold);
+			lbText.Gravity = Android.Views.GravityFlags.Center;
+			lbText.Text = strText;
 
 			layoutmain.LayoutParameters = new FrameLayout.LayoutParams((int)(510 * theApp.fFactorX), (int)(70 * theApp.fFactorY));
 
-			myLabel1.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
-			layoutmain.AddView(myLabel1);
+			lbText.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+			layoutmain.AddView(lbText);
 			layoutmain.SetBackgroundColor(Color.Black);
-			myLabel1.SetTextColor(Color.White);
+			lbText.SetTextColor(Color.White);
 
 		}
 	}
