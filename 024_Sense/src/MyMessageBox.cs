@@ -115,42 +115,42 @@ namespace Sense
             txhead.SetTextColor(Android.Graphics.Color.Black);
 
 
-            Android.Graphics.Drawables.GradientDrawable draw1 = new Android.Graphics.Drawables.GradientDrawable();
-            draw1.SetColor((int)theApp.BackColorKey);
+            Android.Graphics.Drawables.GradientDrawable gdFocus = new Android.Graphics.Drawables.GradientDrawable();
+            gdFocus.SetColor((int)theApp.BackColorKey);
             // The stroke width is 4 raw pixels and does not follow the scale factors.
-            draw1.SetStroke(4, Android.Graphics.Color.Red);
-            // One draw2 instance serves as the background of the three buttons that are not
+            gdFocus.SetStroke(4, Android.Graphics.Color.Red);
+            // One gdNoFocus instance serves as the background of the three buttons that are not
             // framed.
-            Android.Graphics.Drawables.GradientDrawable draw2 = new Android.Graphics.Drawables.GradientDrawable();
-            draw2.SetColor((int)theApp.BackColorKey);
+            Android.Graphics.Drawables.GradientDrawable gdNoFocus = new Android.Graphics.Drawables.GradientDrawable();
+            gdNoFocus.SetColor((int)theApp.BackColorKey);
 
             if (focus == 1)
             {
-                btok.SetBackgroundDrawable(draw1);
-                btnein.SetBackgroundDrawable(draw2);
-                btall.SetBackgroundDrawable(draw2);
-                btabbruch.SetBackgroundDrawable(draw2);
+                btok.SetBackgroundDrawable(gdFocus);
+                btnein.SetBackgroundDrawable(gdNoFocus);
+                btall.SetBackgroundDrawable(gdNoFocus);
+                btabbruch.SetBackgroundDrawable(gdNoFocus);
             }
             if (focus == 2)
             {
-                btok.SetBackgroundDrawable(draw2);
-                btnein.SetBackgroundDrawable(draw1);
-                btall.SetBackgroundDrawable(draw2);
-                btabbruch.SetBackgroundDrawable(draw2);
+                btok.SetBackgroundDrawable(gdNoFocus);
+                btnein.SetBackgroundDrawable(gdFocus);
+                btall.SetBackgroundDrawable(gdNoFocus);
+                btabbruch.SetBackgroundDrawable(gdNoFocus);
             }
             if (focus == 3)
             {
-                btnein.SetBackgroundDrawable(draw2);
-                btok.SetBackgroundDrawable(draw2);
-                btall.SetBackgroundDrawable(draw1);
-                btabbruch.SetBackgroundDrawable(draw2);
+                btnein.SetBackgroundDrawable(gdNoFocus);
+                btok.SetBackgroundDrawable(gdNoFocus);
+                btall.SetBackgroundDrawable(gdFocus);
+                btabbruch.SetBackgroundDrawable(gdNoFocus);
             }
             if (focus == 4)
             {
-                btnein.SetBackgroundDrawable(draw2);
-                btok.SetBackgroundDrawable(draw2);
-                btall.SetBackgroundDrawable(draw2);
-                btabbruch.SetBackgroundDrawable(draw1);
+                btnein.SetBackgroundDrawable(gdNoFocus);
+                btok.SetBackgroundDrawable(gdNoFocus);
+                btall.SetBackgroundDrawable(gdNoFocus);
+                btabbruch.SetBackgroundDrawable(gdFocus);
 
             }
 
