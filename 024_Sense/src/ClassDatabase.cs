@@ -804,9 +804,9 @@ namespace Sense
         {
             // The eof field is sampled before SaveDsNoUpdate, which reads Eof and refreshes it;
             // Update(true) then treats the save as an insert of a new last row.
-            bool eofx = eof;
+            bool eofBeforeSave = eof;
             SaveDsNoUpdate();
-            Update(eofx);
+            Update(eofBeforeSave);
         }
 
         public void DeleteDs()

@@ -41,15 +41,15 @@ namespace Sense
                         if (Name == "tbKluppe")
                         {
                             ParentDialog.CentralField.Focus();
-                            Timer Timer1 = new Timer();
-                            Timer1.Start();
-                            Timer1.Interval = 100;
-                            Timer1.Enabled = true;
+                            Timer enterTimer = new Timer();
+                            enterTimer.Start();
+                            enterTimer.Interval = 100;
+                            enterTimer.Enabled = true;
                             // The timer fires on a pool thread. Stop prevents a second firing, and
                             // the click is marshalled to the UI thread.
-                            Timer1.Elapsed += delegate (object senderTimer, ElapsedEventArgs eTimer)
+                            enterTimer.Elapsed += delegate (object senderTimer, ElapsedEventArgs eTimer)
                             {
-                                Timer1.Stop();
+                                enterTimer.Stop();
                                 theApp.RunOnUiThread(() =>
                                 {
                                     if (this.bCanPressEnter)
@@ -57,9 +57,9 @@ namespace Sense
                                         ParentDialog.btEnter_Click(sender, null);
                                     }
                                 });
-                                Timer1.Dispose();
+                                enterTimer.Dispose();
                             };
-                            Timer1.Start();
+                            enterTimer.Start();
                         }
                         else
                         {
