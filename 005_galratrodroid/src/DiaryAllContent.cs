@@ -117,10 +117,10 @@ namespace galratro.droid
             {
                 noDiarySection.Visibility = ViewStates.Gone;
 
-                var tts = diary.local_date_time;
+                var localDateTime = diary.local_date_time;
                 // Uses a 12-hour clock with the AM/PM mark lowercased, so 14:07 shows as "02:07
                 // pm".
-                time.Text = tts.ToString("yyyy/MM/dd hh:mm tt").ToLower();
+                time.Text = localDateTime.ToString("yyyy/MM/dd hh:mm tt").ToLower();
                 timeSection.Visibility = ViewStates.Visible;
 
                 var weather = diary.weather;

@@ -179,13 +179,13 @@ namespace galratro.droid
 			if(string.IsNullOrEmpty(link)){
 				return true;
 			}
-			var anchor = new System.Uri(link);
-			if(anchor.Authority != "diary"){
+			var uri = new System.Uri(link);
+			if(uri.Authority != "diary"){
 				return true;
 			}
 			// Example: a query of "?hid=A1" gives {"hid": "A1"}; the link counts only if A1 is the
 			// current user or a related user.
-			var queryPair = AppCore.parseQueryPart(anchor.Query);
+			var queryPair = AppCore.parseQueryPart(uri.Query);
 			if(!queryPair.Keys.Contains("hid")){
 				return false;
 			}
@@ -573,10 +573,10 @@ namespace galratro.droid
                     // Any movement at all, even within the drag filter, cancels the tap.
                     if (currentX == firstFabX && currentY == firstFabY && _model.FloatWidget?.FirstOrDefault() != null)
                     {
-                        var constantString = _model.FloatWidget?.FirstOrDefault();
+                        var floatWidget = _model.FloatWidget?.FirstOrDefault();
                         Intent intent = new Intent(Context, typeof(WebViewActivity));
-                        intent.PutExtra("title", constantString.name);
-						intent.PutExtra("url", constantString.url);
+                        intent.PutExtra("title", floatWidget.name);
+						intent.PutExtra("url", floatWidget.url);
                         StartActivity(intent);
                     }
                     break;

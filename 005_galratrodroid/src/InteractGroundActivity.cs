@@ -91,8 +91,8 @@ namespace galratro.droid
 
 		private void open(HealthMessage message)
 		{
-			var laz = new AndroidLinkHelper(this);
-			laz.open(message.link, new AppResultHandler
+			var linkHelper = new AndroidLinkHelper(this);
+			linkHelper.open(message.link, new AppResultHandler
 				{
 					Success = delegate(object obj)
 					{

@@ -301,7 +301,7 @@ namespace galratro.droid
 			item2.SetTextColor(Color.ParseColor(_core.color (item,_owner)));
 		}
 
-		private BloodSugarCondition wl(BloodSugar value){
+		private BloodSugarCondition checkCondition(BloodSugar value){
 			return _core.check (value, _core.CurrentUser);
 		}
 

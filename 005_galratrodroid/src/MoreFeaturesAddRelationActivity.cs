@@ -107,11 +107,11 @@ namespace galratro.droid
                 l.X = 0;
                 l.Y = 50;
 
-                View viewb = this.LayoutInflater.Inflate(Resource.Layout.more_features_choose_title, null, false);
+                View view = this.LayoutInflater.Inflate(Resource.Layout.more_features_choose_title, null, false);
 
 
-                TextView txt_title = viewb.FindViewById<TextView>(Resource.Id.txtToolbarTitle);
-                NumberPicker pickerLeft = viewb.FindViewById<NumberPicker>(Resource.Id.numberPickerLeft);
+                TextView txt_title = view.FindViewById<TextView>(Resource.Id.txtToolbarTitle);
+                NumberPicker pickerLeft = view.FindViewById<NumberPicker>(Resource.Id.numberPickerLeft);
                 txt_title.Text = core.lang("CHOOSE_TITLE");                
 
                 pickerLeft.MinValue
@@ -126,12 +126,12 @@ namespace galratro.droid
                 pickerLeft.SetDisplayedValues(dicFamily.Values.ToArray());
             
 
-                Button btn_aho =  viewb.FindViewById<Button>(Resource.Id.btnOK);
+                Button okButton =  view.FindViewById<Button>(Resource.Id.btnOK);
          
-                Button btn_p2 =  viewb.FindViewById<Button>(Resource.Id.btnCancel);
+                Button cancelButton =  view.FindViewById<Button>(Resource.Id.btnCancel);
 
-                btn_aho.Text = ApplicationCore.instance.lang("OK");
-                btn_aho.Click += delegate (object e, EventArgs o)
+                okButton.Text = ApplicationCore.instance.lang("OK");
+                okButton.Click += delegate (object e, EventArgs o)
                 {
                     txtRelation.Text = dicFamily.Values.ToArray()[pickerLeft.Value];
                     // The index is stored only on OK; Cancel leaves the earlier choice unchanged.
@@ -140,13 +140,13 @@ namespace galratro.droid
          
                 };
 
-                btn_p2.Text = ApplicationCore.instance.lang("CANCEL");
-                btn_p2.Click += delegate (object p, EventArgs r)
+                cancelButton.Text = ApplicationCore.instance.lang("CANCEL");
+                cancelButton.Click += delegate (object p, EventArgs r)
                 {
                     dialog.Cancel();
                 };
 
-                dialog.SetView(viewb);
+                dialog.SetView(view);
                 dialog.Show();
             };
         }

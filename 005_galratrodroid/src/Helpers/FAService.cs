@@ -33,9 +33,9 @@ namespace galratro.droid.Helpers
         /// </summary>
         public static FAService GetInstance()
         {
-            FAService splitTest = thisRef ?? new FAService();
-            thisRef = splitTest;
-            return splitTest;
+            FAService instance = thisRef ?? new FAService();
+            thisRef = instance;
+            return instance;
         }
 
         /// <summary>

@@ -276,7 +276,7 @@ namespace BluetoothConnect.Droid
 
                 // Both bounds are exclusive: a record stamped exactly at fromDate or toDate is
                 // dropped. Glucose records are filtered by the same rule below.
-                var bloodPressures = e.Result.BloodPressures.Where(rate => rate.TimeStamp > fromDate && rate.TimeStamp < toDate).ToList();
+                var bloodPressures = e.Result.BloodPressures.Where(bloodPressure => bloodPressure.TimeStamp > fromDate && bloodPressure.TimeStamp < toDate).ToList();
                 result.BloodPressures.AddRange(bloodPressures);
 
                 var glucoses = e.Result.BloodGlucoses.Where(glucose => glucose.TimeStamp > fromDate && glucose.TimeStamp < toDate).ToList();
