@@ -34,8 +34,7 @@ namespace galratro.droid
     {
       setDiaryFragment();
 
-      var view = inflater.Inflate(Resource.Layout.fragment_diary_home, container, false);
-      return view;
+      return inflater.Inflate(Resource.Layout.fragment_diary_home, container, false);
     }
         #endregion
 

@@ -149,9 +149,7 @@ namespace galratro.droid
         {
             View view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.layout_emotion_list_item, parent, false);
 
-            DiaryLikeListViewHolder likeListViewHolder = new DiaryLikeListViewHolder(view);
-
-            return likeListViewHolder;
+            return new DiaryLikeListViewHolder(view);
         }
 
 

@@ -705,8 +705,7 @@ namespace galratro.droid
 
 
 				var m = _users[position];
-				var v = new HomeContainerFragment(){ Hid = m.Hid, Position = position, Count = _users.Count};
-				return v;
+				return new HomeContainerFragment(){ Hid = m.Hid, Position = position, Count = _users.Count};
 			}
 
 		}
