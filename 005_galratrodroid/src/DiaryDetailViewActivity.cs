@@ -227,7 +227,7 @@ namespace galratro.droid
 			base.OnActivityResult(requestCode, resultCode, data);
 
 			//新增編輯刪除回來的結果
-			if (requestCode == 0 && resultCode == Result.Ok)
+			if (requestCode == DIARY_NEW_EDIT_REQUEST_CODE && resultCode == Result.Ok)
 			{
 				// Only a result code of 0 with Result.Ok reaches this point. Photo viewers started
 				// from this screen also use request code 0, so their results are read here as
@@ -492,7 +492,7 @@ namespace galratro.droid
                 DiaryNewEditView.PutExtra(DIARY_ID, diaryId);
                 DiaryNewEditView.PutExtra(HID, hid);
 				// Request code 0 is what OnActivityResult checks to read the edit result.
-				StartActivityForResult(DiaryNewEditView, 0);
+				StartActivityForResult(DiaryNewEditView, DIARY_NEW_EDIT_REQUEST_CODE);
             };
 
             SetSupportActionBar(toolbar);
