@@ -660,9 +660,8 @@ namespace BluetoothConnect.Droid
                     // The service list is rebuilt from scratch on every discovery, so each service
                     // is added once.
                     CurrentDevice.Services.Clear();
-                    foreach (var item in gatt.Services)
+                    foreach (var gattService in gatt.Services)
                     {
-                        var gattService = item as BluetoothGattService;
                         Console.WriteLine("gattService={0},gattService.Uuid={1}", gattService, gattService?.Uuid?.ToString());
 
                         bool isExistsService = false;

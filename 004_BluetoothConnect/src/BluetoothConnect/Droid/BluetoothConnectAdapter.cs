@@ -345,7 +345,7 @@ namespace BluetoothConnect.Droid
                 var result = await ReadDeviceRecord(1, from, to);
                 List<MeasureValue> model = new List<MeasureValue>();
                 model.AddRange(result.TransferToMeasureValue());
-                tcs.SetResult((IList<MeasureValue>)model);
+                tcs.SetResult(model);
                 }
                 catch (Exception ex)
                 {
