@@ -59,7 +59,7 @@ namespace BluetoothConnect.Droid
         #region PropertyChanged
 
 
-        // ※ “Issue ID=12054	Error when scan Blood Glucose device” to reset the field before read.
+        // ※ “Error when scan Blood Glucose device” to reset the field before read.
         private DeviceResponseQueue DeviceResponse { get; set; }
          
         public int CurrentUserIndex { get; set; }
