@@ -86,7 +86,7 @@ namespace galratro.droid {
 				ActivityCompat.RequestPermissions (this, permissions.ToArray (), 15442);
 			}
 
-            ((ApplicationCore)ApplicationCore.instance).registCurrentActivity(this);
+            ApplicationCore.instance.registCurrentActivity(this);
 
             ProgressHUD = KProgressHUD.KProgressHUD.Create(this, KProgressHUD.KProgressHUD.Style.SpinnerIndeterminate);
             ProgressHUD.SetWindowColor(Color.Transparent);

@@ -354,7 +354,7 @@ namespace galratro.droid
                     break;
                 case 2:
                     // 設定線性漸層色
-                    paint.SetShader(new LinearGradient(0, 0, 0, (float)bitmap.Height, Color.ParseColor(colors[0]), Color.ParseColor(colors[1]), Shader.TileMode.Mirror));
+                    paint.SetShader(new LinearGradient(0, 0, 0, bitmap.Height, Color.ParseColor(colors[0]), Color.ParseColor(colors[1]), Shader.TileMode.Mirror));
                     break;
             }
             // The original pixels are drawn onto their own copy first so the SrcIn pass that

@@ -64,7 +64,7 @@ namespace galratro.droid
 				_holder.lblItemContent.Text = string.Format (core.lang ("Article_List_SubTitle"), AppCore.format (data.date_time, "yyyy/MM/dd"), data.views);
 			// the placeholder first, so a recycled row does not keep another article's picture while this one downloads
 			ImageLoader.loadResources (_context, _holder.imgItem, Resource.Drawable.noData);
-			new ImageDownloader ((ImageView)_holder.imgItem).Execute (data.img);
+			new ImageDownloader (_holder.imgItem).Execute (data.img);
 		}
 
 		void OnClick (int position)

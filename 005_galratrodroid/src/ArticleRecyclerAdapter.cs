@@ -137,7 +137,7 @@ namespace galratro.droid
 			// Shows the placeholder first so a recycled row does not keep the previous article's
 			// picture while the new one downloads.
 			ImageLoader.loadResources(_context,_holder.imgItem,Resource.Drawable.noData);
-			new ImageDownloader((ImageView)_holder.imgItem).Execute(data.img);
+			new ImageDownloader(_holder.imgItem).Execute(data.img);
 		}
 
 

@@ -102,9 +102,9 @@ namespace galratro.droid
                 deactive(btnOtherTime);
             }
 
-            (btnBeforeMeal as TextView).Text = core.lang("BEFORE_MEAL");
-            (btnAfterMeal as TextView).Text = core.lang("AFTER_MEAL");
-            (btnOtherTime as TextView).Text = core.lang("OTHER_TIMESLOT");
+            btnBeforeMeal.Text = core.lang("BEFORE_MEAL");
+            btnAfterMeal.Text = core.lang("AFTER_MEAL");
+            btnOtherTime.Text = core.lang("OTHER_TIMESLOT");
 
             // Each tab handler restyles all three buttons and then rebuilds the rows from the
             // report for that tab.

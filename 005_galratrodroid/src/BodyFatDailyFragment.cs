@@ -280,7 +280,7 @@ public class BodyFatDailyFragment: Fragment, Android.Views.View.IOnTouchListener
 			var changedValue = value.difference;
 			// A difference of exactly zero hides both the change text and the arrow. Any other
 			// value shows its absolute size and uses colour and arrow for direction.
-			if (changedValue.Equals((double) 0)) {
+			if (changedValue.Equals(0)) {
 				txtChangedValue.Text = "--";
 				txtChangedValue.Visibility = ViewStates.Gone;
 				imgArrow.Visibility = ViewStates.Gone;
@@ -292,17 +292,17 @@ public class BodyFatDailyFragment: Fragment, Android.Views.View.IOnTouchListener
 				// A NaN reading hides its unit, so no unit sits beside an empty value.
 				txtUnit.Visibility = value.body_fat.Equals(double.NaN) ? ViewStates.Gone : ViewStates.Visible;
 
-				if (changedValue > (double) 0) {
+				if (changedValue > 0) {
 					llChanged.SetBackgroundResource(Resource.Drawable.bg_change_display_up);
 					imgArrow.SetBackgroundResource(Resource.Drawable.displayweight_up);
 					txtChangedValue.SetTextColor(Android.Graphics.Color.ParseColor("#f01d85"));
 				}
 				// Because of the outer check, only NaN can reach here. NaN also fails both the > 0
 				// and < 0 tests, so the change box is just hidden.
-				if (changedValue.Equals((double) 0) || changedValue.Equals(double.NaN)) {
+				if (changedValue.Equals(0) || changedValue.Equals(double.NaN)) {
 					llChanged.Visibility = ViewStates.Gone;
 				}
-				if (changedValue < (double) 0) {
+				if (changedValue < 0) {
 					llChanged.SetBackgroundResource(Resource.Drawable.bg_change_display_down);
 					imgArrow.SetBackgroundResource(Resource.Drawable.displayweight_down);
 					txtChangedValue.SetTextColor(Android.Graphics.Color.ParseColor("#4dbc00"));

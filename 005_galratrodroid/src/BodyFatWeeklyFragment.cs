@@ -163,14 +163,14 @@ public class BodyFatWeeklyFragment: Fragment, Android.Views.View.IOnTouchListene
 		
 			txtFatChangedValue.Text = bodyFatReport == null ? emptyDefaultValue : AppCore.format (Math.Abs(bodyFatReport.BodyFatChanges), String.Empty);
 		
-			if(!bodyFatReport.BodyFatChanges.Equals((double)0)) {
+			if(!bodyFatReport.BodyFatChanges.Equals(0)) {
 				imgFatArrow.Visibility = ViewStates.Visible;
 				
-				if(bodyFatReport.BodyFatChanges > (double) 0){
+				if(bodyFatReport.BodyFatChanges > 0){
 					imgFatArrow.SetBackgroundResource(Resource.Drawable.displayweight_up);
 				}
 				
-				if(bodyFatReport.BodyFatChanges < (double) 0){
+				if(bodyFatReport.BodyFatChanges < 0){
 					imgFatArrow.SetBackgroundResource(Resource.Drawable.displayweight_down);
 				}
 				setIconMargin(imgFatArrow, bodyFatReport.BodyFatChanges);
@@ -180,23 +180,23 @@ public class BodyFatWeeklyFragment: Fragment, Android.Views.View.IOnTouchListene
 		
 			// The label follows source[0] and falls back to "fat" when the week is empty. The
 			// background colour falls back to the Normal colour instead.
-			txtFatCondition.Text = source.Count > (int) 0 && core.check (source[0], model.Owner) == BodyFatCondition.Normal ? core.lang ("NORMAL") : core.lang("FAT");
+			txtFatCondition.Text = source.Count > 0 && core.check (source[0], model.Owner) == BodyFatCondition.Normal ? core.lang ("NORMAL") : core.lang("FAT");
 			txtFatCondition.Visibility = ViewStates.Visible;
-			txtFatCondition.SetBackgroundColor (Color.ParseColor (source.Count > (int) 0 ? core.color (source[0], model.Owner) : core.color (BodyFatCondition.Normal)));
+			txtFatCondition.SetBackgroundColor (Color.ParseColor (source.Count > 0 ? core.color (source[0], model.Owner) : core.color (BodyFatCondition.Normal)));
 		
 			txtWeightChangedValue.Text = bodyFatReport == null ? emptyDefaultValue : AppCore.format (Math.Abs(bodyFatReport.WeightChanges), String.Empty);
 			// Formats as "oldest unit - newest unit", for example "70 kg - 68.5 kg". The unit text
 			// comes from WEIGHT_UNIT.
 			txtWeightDecription.Text = String.Format ("{0}{2} - {1}{2}", bodyFatReport == null ? emptyDefaultValue : AppCore.format ((bodyFatReport.OldestWeight), String.Empty), bodyFatReport == null ? emptyDefaultValue : AppCore.format ((bodyFatReport.NewestWeight), String.Empty), core.lang ("WEIGHT_UNIT"));
 		
-			if(!bodyFatReport.WeightChanges.Equals((double)0)) {
+			if(!bodyFatReport.WeightChanges.Equals(0)) {
 				imgWeightArrow.Visibility = ViewStates.Visible;
 				
-				if(bodyFatReport.WeightChanges > (double) 0){
+				if(bodyFatReport.WeightChanges > 0){
 					imgWeightArrow.SetBackgroundResource(Resource.Drawable.displayweight_up);
 				} 
 			
-				if(bodyFatReport.WeightChanges < (double) 0){
+				if(bodyFatReport.WeightChanges < 0){
 					imgWeightArrow.SetBackgroundResource(Resource.Drawable.displayweight_down);
 				} 
 				
@@ -217,10 +217,10 @@ public class BodyFatWeeklyFragment: Fragment, Android.Views.View.IOnTouchListene
 	/// </summary>
 	private void setIconMargin(ImageView imgArrow, double changeValue) {
 		var param = (ViewGroup.MarginLayoutParams) imgArrow.LayoutParameters;
-		if (changeValue > (double) 0) {
+		if (changeValue > 0) {
 			param.TopMargin = 0;
 		}
-		if (changeValue < (double) 0) {
+		if (changeValue < 0) {
 			param.TopMargin = 25;	
 		}
 		imgArrow.LayoutParameters = param;

@@ -58,7 +58,7 @@ namespace galratro.droid {
 			set {
                 // Looks in the shared image cache by avatar URL first; a miss falls through to a
                 // network load below.
-                Bitmap avatarImage = (Bitmap)((ApplicationCore)ApplicationCore.instance).ImagesCache.Get(value.AvatarURL);
+                Bitmap avatarImage = (Bitmap)ApplicationCore.instance.ImagesCache.Get(value.AvatarURL);
 
                 // Falls back to the "name" profile entry when no nickname is set.
                 model.Nickname = value.Profile.ContainsKey("nickname") ? value.Profile["nickname"] : value.Profile["name"];
@@ -75,12 +75,12 @@ namespace galratro.droid {
                                 return;
                             }
                             Bitmap avatarImageTemp = (Bitmap)ImageHelper.decode(res);
-                            ((IDictionary<string, object>)model.Images)["AVATAR"] = ImageHelper.resizeTouchFromOutside(avatarImageTemp, 40f * Density, 40f * Density);
+                            model.Images["AVATAR"] = ImageHelper.resizeTouchFromOutside(avatarImageTemp, 40f * Density, 40f * Density);
                             this.Invalidate();
                         }
                     });
                 } else {
-                    ((IDictionary<string, object>)model.Images)["AVATAR"] = ImageHelper.resizeTouchFromOutside(avatarImage, 40f * Density, 40f * Density);
+                    model.Images["AVATAR"] = ImageHelper.resizeTouchFromOutside(avatarImage, 40f * Density, 40f * Density);
                     this.Invalidate();
                 }
 			}

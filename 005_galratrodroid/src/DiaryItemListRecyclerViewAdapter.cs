@@ -519,7 +519,7 @@ namespace galratro.droid
             // layout is nested.
             ViewGroup view = (sender as View).Parent.Parent as ViewGroup;
             View view_Item = (View)view.Parent;
-            LinearLayout layout = ((View)view).FindViewById<LinearLayout>(Resource.Id.ll_FloatEmotionList);
+            LinearLayout layout = view.FindViewById<LinearLayout>(Resource.Id.ll_FloatEmotionList);
             if (layout.Visibility == ViewStates.Invisible)
             {
                 showEmotionView(view);

@@ -86,10 +86,10 @@ namespace galratro.droid
 
             // Asks for location at most once per day: SetToday records the prompt so IsNextDay is
             // false until the date changes.
-            if ((ApplicationCore.instance as galratro.application.AppCore).IsNextDay())
+            if (ApplicationCore.instance.IsNextDay())
             {
                 showLoactionDialog();
-                (ApplicationCore.instance as galratro.application.AppCore).SetToday();
+                ApplicationCore.instance.SetToday();
             }
             _tabHost.TabChanged += delegate (object sender, TabHost.TabChangeEventArgs e)
             {
@@ -100,10 +100,10 @@ namespace galratro.droid
                 {
                     RunOnUiThread(() =>
                     {
-                        if (!(ApplicationCore.instance as galratro.application.AppCore).IsAppOpened)
+                        if (!ApplicationCore.instance.IsAppOpened)
                         {
                             showLoactionDialog();
-                            (ApplicationCore.instance as galratro.application.AppCore).IsAppOpened = true;
+                            ApplicationCore.instance.IsAppOpened = true;
                         }
                     });
                 }

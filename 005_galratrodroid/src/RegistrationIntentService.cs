@@ -39,7 +39,7 @@ namespace galratro.droid
                     // Uses the ANDROID_ID secure setting as the device identifier passed along
                     // with the token and the app version.
                     var deviceId = Android.Provider.Settings.Secure.GetString(this.Application.BaseContext.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
-					((ApplicationCore)ApplicationCore.instance).updateDeviceInfo(this.Application.BaseContext, deviceId, token, version);
+					ApplicationCore.instance.updateDeviceInfo(this.Application.BaseContext, deviceId, token, version);
 
 					Log.Info ("RegistrationIntentService", "GCM Registration Token received");
 

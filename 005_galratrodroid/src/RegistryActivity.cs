@@ -39,7 +39,7 @@ namespace galratro.droid
             // Chooses the submit path: true sends the form through LoginFBViewModel.registryFB
             // instead of model.registry; defaults to false when the extra is absent.
             isFromFbLogin = this.Intent.GetBooleanExtra("fromFBLogin", false);
-            core = (galratro.application.AppCore)ApplicationCore.instance;
+            core = ApplicationCore.instance;
             model = new RegistryViewModel(ApplicationCore.instance);
             // Validation can change outside the text handlers, so the view is refreshed whenever
             // the model reports an update.

@@ -33,7 +33,7 @@ namespace galratro.droid.FCM
         {
             string currentAppVersion = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
 
-            ((ApplicationCore)ApplicationCore.instance).updateDeviceInfo(Application.BaseContext, string.Empty, token, currentAppVersion);
+            ApplicationCore.instance.updateDeviceInfo(Application.BaseContext, string.Empty, token, currentAppVersion);
         }
     }
 }
