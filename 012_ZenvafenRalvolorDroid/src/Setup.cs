@@ -79,19 +79,19 @@ namespace Zenvafen.Ralvolor.Droid
         {
             // Each entry maps a binding property name on a control type to the target binding that
             // applies it; a name missing here cannot be bound on that control.
-            registry.RegisterCustomBindingFactory<TsItem>("Name", binary => new TsItemNameTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsItem>("Value", binary => new TsItemValueTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsItem>("Unit", binary => new TsItemUnitTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsItem>("Hint", binary => new TsItemHintTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsItem>("State", binary => new TsItemStateTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsItem>("PsHand", binary => new TsItemHandTargetBinding(binary));
+            registry.RegisterCustomBindingFactory<TsItem>("Name", view => new TsItemNameTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsItem>("Value", view => new TsItemValueTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsItem>("Unit", view => new TsItemUnitTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsItem>("Hint", view => new TsItemHintTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsItem>("State", view => new TsItemStateTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsItem>("PsHand", view => new TsItemHandTargetBinding(view));
 
-            registry.RegisterCustomBindingFactory<TsMaxItem>("Name", binary => new TsMaxItemNameTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsMaxItem>("Value", binary => new TsMaxItemValueTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsMaxItem>("Unit", binary => new TsMaxItemUnitTargetBinding(binary));
-            registry.RegisterCustomBindingFactory<TsMaxItem>("PrHand", binary => new TsMaxItemHandTargetBinding(binary));
+            registry.RegisterCustomBindingFactory<TsMaxItem>("Name", view => new TsMaxItemNameTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsMaxItem>("Value", view => new TsMaxItemValueTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsMaxItem>("Unit", view => new TsMaxItemUnitTargetBinding(view));
+            registry.RegisterCustomBindingFactory<TsMaxItem>("PrHand", view => new TsMaxItemHandTargetBinding(view));
 
-            registry.RegisterCustomBindingFactory<CountDownView>("Text", binary => new CountDownViewTextTargetBinding(binary));
+            registry.RegisterCustomBindingFactory<CountDownView>("Text", view => new CountDownViewTextTargetBinding(view));
 
             // Base registration runs after the custom factories.
             base.FillTargetFactories(registry);
