@@ -120,33 +120,33 @@ namespace Zenvafen.Ralvolor.Core.Localization
 		/// </summary>
 		public UserSetting UserSetting { get
             {
-                var changeSetting = new UserSetting();
+                var setting = new UserSetting();
                 if (_fileStore.TryReadTextFile(_filePath, out string buf))
                 {
                     if (!string.IsNullOrWhiteSpace(buf))
                     {
-                        changeSetting = JsonConvert.DeserializeObject<UserSetting>(buf);
+                        setting = JsonConvert.DeserializeObject<UserSetting>(buf);
                     }
                 }
 
-                return changeSetting;
+                return setting;
             } 
         }
 
 		public void UpdateReceiverEmail(string newEmail)
 		{
 			LastReceiverEmail = newEmail;
-			var settingsFile = UserSetting;
-			settingsFile.LastReceiverEmail = newEmail;
-			WriteFile(settingsFile);
+			var setting = UserSetting;
+			setting.LastReceiverEmail = newEmail;
+			WriteFile(setting);
 		}
 
 		public void UpdateLanguage(string locale)
 		{
 			CurrentLanguage = locale;
-			var settingsFile = UserSetting;
-			settingsFile.CurrentLanguage = locale;
-			WriteFile(settingsFile);
+			var setting = UserSetting;
+			setting.CurrentLanguage = locale;
+			WriteFile(setting);
 		}
 
 		/// <summary>
@@ -154,25 +154,25 @@ namespace Zenvafen.Ralvolor.Core.Localization
 		/// </summary>
 		public void UpdateConnectDevice(string phoneName)
 		{
-			var settingsFile = UserSetting;
-			settingsFile.LastConnectDevice = phoneName;
-			WriteFile(settingsFile);
+			var setting = UserSetting;
+			setting.LastConnectDevice = phoneName;
+			WriteFile(setting);
 		}
 
 		public void UpdateLoadingStatus(bool isFirstLoaded)
 		{
 			IsFirstLoaded = isFirstLoaded;
-			var settingsFile = UserSetting;
-			settingsFile.IsFirstLoaded = isFirstLoaded;
-			WriteFile(settingsFile);
+			var setting = UserSetting;
+			setting.IsFirstLoaded = isFirstLoaded;
+			WriteFile(setting);
 		}
 
 		public void UpdateInstrViewStatus(bool isInstructionShown)
 		{
 			IsInstructionShown = isInstructionShown;
-			var settingsFile = UserSetting;
-			settingsFile.IsInstructionShown = isInstructionShown;
-			WriteFile(settingsFile);
+			var setting = UserSetting;
+			setting.IsInstructionShown = isInstructionShown;
+			WriteFile(setting);
 		}
 
 		private void WriteFile(UserSetting setting)
@@ -206,11 +206,11 @@ namespace Zenvafen.Ralvolor.Core.Localization
 		{
 			try
 			{
-				var settingRead = new StreamReader(inputStream);
+				var reader = new StreamReader(inputStream);
 
-				if (settingRead == null)
+				if (reader == null)
 					return false;
-				var streamBuf = settingRead.ReadToEnd();
+				var streamBuf = reader.ReadToEnd();
 				var settingInfo = JsonConvert.DeserializeObject<UserSettingInfo>(streamBuf);
 				CurrentLanguage = settingInfo.CurrentLanguage;
 				IsFirstLoaded = Convert.ToBoolean(settingInfo.IsFirstLoaded);
