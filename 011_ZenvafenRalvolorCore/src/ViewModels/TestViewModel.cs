@@ -75,7 +75,7 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
         private bool _isUpload;
         private string _filePath;
         private string _fileName;
-        private IDataModel _dataModal;
+        private IDataModel _dataModel;
 
         private MvxCommand _uploadConfirmCommand;
         private MvxCommand _cancelUploadCommand;
@@ -512,11 +512,11 @@ namespace Zenvafen.Ralvolor.Core.ViewModels
         {
             get
             {
-                return _dataModal;
+                return _dataModel;
             }
             set
             {
-                _dataModal = value;
+                _dataModel = value;
                 RaisePropertyChanged(() => DtModel);
             }
         }

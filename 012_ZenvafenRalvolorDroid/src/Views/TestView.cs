@@ -75,7 +75,7 @@ namespace Zenvafen.Ralvolor.Droid.Views
         private bool _isUpload;
         private string path;
         private string _fileName;
-        IDataModel _dataModal;
+        IDataModel _dataModel;
         string _timestamp;
         bool _isDeleteFolder;
         Android.Graphics.Bitmap _scrollImage;
@@ -778,8 +778,8 @@ namespace Zenvafen.Ralvolor.Droid.Views
         }
         public IDataModel DataModel
         {
-            get { return _dataModal; }
-            set { _dataModal = value; }
+            get { return _dataModel; }
+            set { _dataModel = value; }
         }
         public string CurrentTimestamp
         {
