@@ -291,8 +291,8 @@ namespace Zenvafen.Ralvolor.Bluetooth.Droid
             _services = new List<AndroidBleService>();
             foreach (BluetoothGattService service in gatt.Services)
             {
-                var androidAndroidBleService = new AndroidBleService(service);
-                _services.Add(androidAndroidBleService);
+                var androidBleService = new AndroidBleService(service);
+                _services.Add(androidBleService);
                 Console.WriteLine("OnGattServicesDiscovered" + service.Uuid);
             }
 
