@@ -34,7 +34,7 @@ namespace Zenvafen.Ralvolor.Core.Services
             ReceiveTime = maxMeasurement / 8;
             // The delay between simulated packets in ms. For example, with 50 packets it is 8 *
             // 1000 / 50 = 160 ms. maxMeasurement must be at least 8, or this divides by zero.
-            DataReceivedDuaration = MaxMeasurementCount * 1000 / (int)ReceiveTime;
+            DataReceivedDuaration = MaxMeasurementCount * 1000 / ReceiveTime;
             _isStoped = false;
             var testData = _dataModel.TestData;
             testData.CurrentMeasurement.MeasurementStatus = MeasurementStatus.Running;

@@ -222,7 +222,7 @@ namespace Zenvafen.Ralvolor.Droid.Views
 
             var mod = (currentX) % FrameSizePx;
             // An exact half-frame remainder rounds down here, while ScrollAdjust rounds it up.
-            var index = mod > FrameSizePx / 2 ? (((int)currentX) / FrameSizePx) + 1 : ((int)currentX) / FrameSizePx;
+            var index = mod > FrameSizePx / 2 ? (currentX / FrameSizePx) + 1 : currentX / FrameSizePx;
 
             return index + 1;
         }

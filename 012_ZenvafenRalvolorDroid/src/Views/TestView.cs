@@ -992,9 +992,9 @@ namespace Zenvafen.Ralvolor.Droid.Views
             // The scale keeps the aspect ratio and makes the longer side equal maxImageSize. For
             // 1000x500 with 575 the ratio is 0.575, giving 575x288, since Math.Round takes 287.5
             // to the even 288.
-            float ratio = Math.Min((float)maxImageSize / realImage.Width, (float)maxImageSize / realImage.Height);
-            int width = (int)Math.Round((double)(ratio * realImage.Width));
-            int height = (int)Math.Round((double)(ratio * realImage.Height));
+            float ratio = Math.Min(maxImageSize / realImage.Width, maxImageSize / realImage.Height);
+            int width = (int)Math.Round(ratio * realImage.Width);
+            int height = (int)Math.Round(ratio * realImage.Height);
 
             Android.Graphics.Bitmap newBitmap = Android.Graphics.Bitmap.CreateScaledBitmap(realImage, width, height,
            filter);
@@ -1015,9 +1015,9 @@ namespace Zenvafen.Ralvolor.Droid.Views
             bool filter)
         {
             // Same aspect-preserving scale as ScaleImage, without the border.
-            float ratio = Math.Min((float)maxImageSize / (float)realImage.Width, (float)maxImageSize / (float)realImage.Height);
-            int width = (int)Math.Round((double)(ratio * realImage.Width));
-            int height = (int)Math.Round((double)(ratio * realImage.Height));
+            float ratio = Math.Min((float)maxImageSize / realImage.Width, (float)maxImageSize / realImage.Height);
+            int width = (int)Math.Round(ratio * realImage.Width);
+            int height = (int)Math.Round(ratio * realImage.Height);
 
             Android.Graphics.Bitmap newBitmap = Android.Graphics.Bitmap.CreateScaledBitmap(realImage, width, height,
            filter);
