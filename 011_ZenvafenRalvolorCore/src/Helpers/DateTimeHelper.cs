@@ -14,9 +14,7 @@ namespace Zenvafen.Ralvolor.Core.Helpers {
         /// The result has DateTimeKind.Unspecified.
         /// </summary>
         public static DateTime FromUnixTime(long timeStamp) {
-            var currentDateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-            currentDateTime = currentDateTime.AddSeconds(timeStamp);
-            return currentDateTime;
+            return new DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(timeStamp);
         }
 
         

@@ -6,9 +6,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
         {
             // Casting back to int truncates toward zero: Divide(7, 2) is 3 and Divide(-7, 2) is
             // -3. When b is 0 the cast of an infinite value gives no defined result.
-            var result = a / (double)b;
-
-            return (int)result;
+            return (int)(a / (double)b);
         }
 
         public static int Round(double a)
