@@ -51,7 +51,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
         {
             var a = context.ObtainStyledAttributes(attrs, Resource.Styleable.Switch);
 
-            _isSelectedOnlyOne = a.GetBoolean(0, true);
+            _isSelectedOnlyOne = a.GetBoolean(Resource.Styleable.Switch_isSelectedOnlyOne, true);
             Initialize();
         }
 
@@ -59,7 +59,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
         {
             var a = context.ObtainStyledAttributes(attrs, Resource.Styleable.Switch);
 
-            _isSelectedOnlyOne = a.GetBoolean(0, true);
+            _isSelectedOnlyOne = a.GetBoolean(Resource.Styleable.Switch_isSelectedOnlyOne, true);
 
             Initialize();
         }

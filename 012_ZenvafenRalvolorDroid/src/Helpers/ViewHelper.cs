@@ -18,7 +18,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
         {
             // Before API 17 View.GenerateViewId does not exist, so ids come from this counter
             // instead.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 17)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.JellyBeanMr1)
             {
                 while (true)
                 {
