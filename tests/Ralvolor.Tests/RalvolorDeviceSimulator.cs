@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Zenvafen.Ralvolor.Core.Enum;
 
 namespace Ralvolor.Tests
 {
@@ -25,30 +26,30 @@ namespace Ralvolor.Tests
             var command = frame[1];
             switch (command)
             {
-                case 0: // Connect
-                case 1: // CalibrateTare
-                case 3: // StopMeasurement
+                case (byte)RalvolorCommand.Connect:
+                case (byte)RalvolorCommand.CalibrateTare:
+                case (byte)RalvolorCommand.StopMeasurement:
                     yield return Value(command, 0);
                     break;
-                case 2: // StartMeasurement [seconds]
+                case (byte)RalvolorCommand.StartMeasurement: // [seconds]
                     yield return Value(command, 0);
                     var packets = (int)Math.Ceiling(50 * frame[2] / 8.0);
                     for (var p = 1; p <= packets; p++)
                         yield return DataPacket((byte)p);
                     break;
-                case 4:
+                case (byte)RalvolorCommand.GetTare:
                     yield return Value(command, Tare);
                     break;
-                case 6: // GetMeasurementData [index]
+                case (byte)RalvolorCommand.GetMeasurementData: // [index]
                     yield return DataPacket(frame[2]);
                     break;
-                case 7:
+                case (byte)RalvolorCommand.GetBatteryLevel:
                     yield return Value(command, Battery);
                     break;
-                case 12:
-                case 13:
-                case 14:
-                    var text = Encoding.ASCII.GetBytes(command == 12 ? DeviceId : "1.0");
+                case (byte)RalvolorCommand.GetDeviceId:
+                case (byte)RalvolorCommand.GetSerialNumber:
+                case (byte)RalvolorCommand.GetFirmwareVersion:
+                    var text = Encoding.ASCII.GetBytes(command == (byte)RalvolorCommand.GetDeviceId ? DeviceId : "1.0");
                     yield return new byte[] { (byte)text.Length, command, 0 }.Concat(text).ToArray();
                     break;
                 default:
@@ -64,7 +65,7 @@ namespace Ralvolor.Tests
 
         public byte[] DataPacket(byte index)
         {
-            var frame = new List<byte> { 17, 6, 0, index };
+            var frame = new List<byte> { 17, (byte)RalvolorCommand.GetMeasurementData, 0, index };
             for (var i = 0; i < 8; i++)
             {
                 var grams = ForceGrams((index - 1) * 8 + i);
