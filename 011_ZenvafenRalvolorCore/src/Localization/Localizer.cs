@@ -18,7 +18,7 @@ namespace Zenvafen.Ralvolor.Core.Localization
         /// Prefix of the manifest resource names. A file name is appended to it, e.g.
         /// "Zenvafen.Ralvolor.Core.Localization.UserConfig_lang_de.properties".
         /// </summary>
-        private const string Assembly = "Zenvafen.Ralvolor.Core.Localization.";
+        private const string ResourcePrefix = "Zenvafen.Ralvolor.Core.Localization.";
         private const string LanguageFileNameFormat = "UserConfig_lang_{0}.properties";
         private const string DefaultLanguageFileName = "UserConfig_lang_en.properties";
 
@@ -229,7 +229,7 @@ namespace Zenvafen.Ralvolor.Core.Localization
         private static string ReadResourceFile(string fileName)
         {
                 var assembly = typeof(Localizer).GetTypeInfo().Assembly;
-                var resource = Assembly + fileName;
+                var resource = ResourcePrefix + fileName;
             try
             {
                 using (var stream = assembly.GetManifestResourceStream(resource))
