@@ -438,14 +438,14 @@ namespace BLEApp
 
 			// The top two bits give the scene: 1 is AC, 2 is PC, 3 is QC, and 0 falls back to
 			// General.
-			var levela1 = data [5] >> 6;
-			if (1 == levela1) {
+			var scene = data [5] >> 6;
+			if (1 == scene) {
 				bloodglucose.MeasureScene = MeasureBloodGlucoseScene.AC;
 			}
-			else if (2 == levela1) {
+			else if (2 == scene) {
 				bloodglucose.MeasureScene = MeasureBloodGlucoseScene.PC;
 			}
-			else if (3 == levela1) {
+			else if (3 == scene) {
 				bloodglucose.MeasureScene = MeasureBloodGlucoseScene.QC;
 			}
 			else
@@ -455,11 +455,11 @@ namespace BLEApp
 
 			// Bits 2 to 5 give the type: 6 is hematocrit, 7 is ketone, and anything else is
 			// General.
-			var levela2 = (data [5] & 0x3C) >> 2;
-			if ( 6 == levela2) {
+			var type = (data [5] & 0x3C) >> 2;
+			if ( 6 == type) {
 				bloodglucose.MeasureType = MeasureBloodGlucoseType.HEMATOCRIT;
 			}
-			else if (7 == levela2) {
+			else if (7 == type) {
 				bloodglucose.MeasureType = MeasureBloodGlucoseType.KETONE;
 			}
 			else

@@ -8,7 +8,7 @@ namespace galratro.application
 	public class HealthPoint
 	{
 		public DateTime date { get; set;}
-		public int porint { get; set;}
+		public int point { get; set;}
 		public string context { get; set;}
 	}
 }

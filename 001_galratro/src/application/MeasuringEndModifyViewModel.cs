@@ -22,34 +22,34 @@ namespace galratro.application
                 var rs = new List<MeasureValue>();
                 for (int i = 0; i < rnd.Next(10,40); i++)
                 {
-                    var v0 = new BloodSugar();
-                    v0.guid = Guid.NewGuid().ToString();
-                    v0.id = "LOCAL-" + v0.guid;
-                    v0.date_time = DateTime.Now.AddDays(rnd.Next(-30, 0)).AddHours(rnd.Next(0, 24)).AddSeconds(rnd.Next(0, 3600));
-                    v0.bg = rnd.Next(100, 220);
-                    v0.timeSlot = "PRN";
-                    rs.Add(v0);
+                    var bloodSugar = new BloodSugar();
+                    bloodSugar.guid = Guid.NewGuid().ToString();
+                    bloodSugar.id = "LOCAL-" + bloodSugar.guid;
+                    bloodSugar.date_time = DateTime.Now.AddDays(rnd.Next(-30, 0)).AddHours(rnd.Next(0, 24)).AddSeconds(rnd.Next(0, 3600));
+                    bloodSugar.bg = rnd.Next(100, 220);
+                    bloodSugar.timeSlot = "PRN";
+                    rs.Add(bloodSugar);
                 }
                 for (int i = 0; i < rnd.Next(10, 40); i++)
                 {
                     var dateId = Guid.NewGuid().ToString();
 
                     var dateTime = DateTime.Now.AddDays(rnd.Next(-30, 0)).AddHours(rnd.Next(0, 24)).AddSeconds(rnd.Next(0, 3600));
-                    var v0 = new BloodPressure();
-                    v0.guid = dateId;
-                    v0.id = "LOCAL-" + v0.guid;
-                    v0.date_time = dateTime;
-                    v0.sys = rnd.Next(100, 180);
-                    v0.dia = rnd.Next(70, 110);
+                    var bloodPressure = new BloodPressure();
+                    bloodPressure.guid = dateId;
+                    bloodPressure.id = "LOCAL-" + bloodPressure.guid;
+                    bloodPressure.date_time = dateTime;
+                    bloodPressure.sys = rnd.Next(100, 180);
+                    bloodPressure.dia = rnd.Next(70, 110);
 
-                    var v1 = new Pulse();
-                    v1.guid = dateId;
-                    v1.id = "LOCAL-" + v1.guid;
-                    v1.date_time = dateTime;
-                    v1.pulse = rnd.Next(80, 220);
+                    var pulse = new Pulse();
+                    pulse.guid = dateId;
+                    pulse.id = "LOCAL-" + pulse.guid;
+                    pulse.date_time = dateTime;
+                    pulse.pulse = rnd.Next(80, 220);
 
-                    rs.Add(v0);
-                    rs.Add(v1);
+                    rs.Add(bloodPressure);
+                    rs.Add(pulse);
                 }
                 return rs;
             }
@@ -154,10 +154,10 @@ namespace galratro.application
                 {
                         v.Append(string.Format("/{0}", e.values[1]));
                 }
-                var lmk = new StringBuilder("[" +AppCore.format(e.date_time, "yyyy/MM/dd HH:mm:ss") + "]" + "[" + core.lang(e.type) + "]" + string.Format("[{0}]", v));
+                var line = new StringBuilder("[" +AppCore.format(e.date_time, "yyyy/MM/dd HH:mm:ss") + "]" + "[" + core.lang(e.type) + "]" + string.Format("[{0}]", v));
                 if (e is BloodSugar)
                 {
-                    lmk.Append("[" + core.lang(((BloodSugar)e).timeSlot) + "]");
+                    line.Append("[" + core.lang(((BloodSugar)e).timeSlot) + "]");
                 }
             }
         }
