@@ -721,7 +721,7 @@ namespace galratro.application
             // Height is in centimetres, hence the factor 10000. For example, 70 kg at the default
             // 172 cm gives 70 / 29584 * 10000 = 23.66, which rounds to 23.7. That is below 24, so
             // it gets the second condition.
-            var bmi = Math.Round((double)(value / (height * height) * 10000), 1);
+            var bmi = Math.Round(value / (height * height) * 10000, 1);
             // The bands are under 18.5, under 24, under 30.01, and everything above, so
             // WEIGHTCONDITIONS needs four entries.
             var weightBaseline = new double[] { 18.5, 24, 30.01 };

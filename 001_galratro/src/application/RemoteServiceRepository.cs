@@ -855,8 +855,7 @@ namespace galratro.application
         }
 		public List<EcCardLifeCyleStatistics> getEcCardLifeCyleStatistics(string appId, string ebId, string transId, string token)
 		{
-			var list = CMPRequest<EcCardLifeCyleStatistics>(appId, ebId, transId, token, "ecCardLifeCyleStatistics", "").result;
-			return list;
+			return CMPRequest<EcCardLifeCyleStatistics>(appId, ebId, transId, token, "ecCardLifeCyleStatistics", "").result;
 		}
 
 		public List<FloatWidget> getWidgetByOrgId(string orgId)
@@ -1115,8 +1114,7 @@ namespace galratro.application
 
 		private WidgetResponse WidgetRequest(string action, IDictionary<string, string> param)
 		{
-			WidgetResponse r = getJsonResponse<WidgetResponse>(WidgetPost("getWidgetByOrgId", param));
-			return r;
+			return getJsonResponse<WidgetResponse>(WidgetPost("getWidgetByOrgId", param));
 		}
 
 		private T getJsonResponse<T>(string json)

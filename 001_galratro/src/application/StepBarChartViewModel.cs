@@ -24,7 +24,7 @@ namespace galratro.application
 
 				// A goal of 8000 gives levels 4000, 8000 … 20000 and a Max of 20000; Max is taken
 				// before rounding.
-				float itemheight = (float)this.stepGoal / 2;
+				float itemheight = this.stepGoal / 2;
 
 				this.Min = 0;
 				this.Levels = new List<float>();
