@@ -300,7 +300,7 @@ namespace BLEApp
 
 			byte BPMFlag = data[offset];
 
-			int firstBit = BPMFlag & (0x01);
+			int firstBit = BPMFlag & FIRST_BIT_MASK;
 			bool secBit = (BPMFlag & (0x02)) > 0;
 			bool thirdBit = (BPMFlag & (0x04)) > 0;
 
@@ -430,7 +430,7 @@ namespace BLEApp
 		{
 			var bloodglucose = new BloodGlucose ();
 			// Glucose is 16-bit little-endian. Example: bytes 0x78, 0x00 give 120.
-			bloodglucose.GlucoseValue = (data [3] << 8) + data [2];
+			bloodglucose.GlucoseValue = (data [3] << SHIFT_LEFT_8BITS) + data [2];
 			bloodglucose.AmbientValue = data [4];
 			// Code keeps the low 6 bits, so it shares bits 2 to 5 with the type field decoded
 			// below.
@@ -493,13 +493,13 @@ namespace BLEApp
 			int height = array[11];
 			// Two-byte fields are big-endian, and tenths are scaled by 0.1. Example: 0x02, 0xBC
 			// gives 700, which becomes 70.0.
-			double bw = ((array[16] << 8) + array[17]) * 0.1;
-			double bf = ((array[20] << 8) + array[21]) * 0.1;
-			int bmr = (array[23] << 0) + (array[22] << 8);
-			double muscleRatio = ((array[24] << 8) + array[25]) * 0.1;
-			double skeletonWeight = ((array[26] << 8) + array[27]) * 0.1;
+			double bw = ((array[16] << SHIFT_LEFT_8BITS) + array[17]) * 0.1;
+			double bf = ((array[20] << SHIFT_LEFT_8BITS) + array[21]) * 0.1;
+			int bmr = (array[23] << 0) + (array[22] << SHIFT_LEFT_8BITS);
+			double muscleRatio = ((array[24] << SHIFT_LEFT_8BITS) + array[25]) * 0.1;
+			double skeletonWeight = ((array[26] << SHIFT_LEFT_8BITS) + array[27]) * 0.1;
 			double moistureContent = array[28] * 0.1;
-			double offFat = ((array[29] << 8) + array[30]) * 0.1;
+			double offFat = ((array[29] << SHIFT_LEFT_8BITS) + array[30]) * 0.1;
 			int cmdType = array[1];
 			int age = 0;
 			double bmi = 0;
@@ -511,7 +511,7 @@ namespace BLEApp
 				int amr1 = array[34];
 				int amr2 = array[35];
 				int userAge = array[36];
-				amr = (amr1 << 8) + amr2;
+				amr = (amr1 << SHIFT_LEFT_8BITS) + amr2;
 				age = userAge;
 			} else {
 				bmi = 0;
