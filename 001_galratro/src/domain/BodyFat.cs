@@ -56,12 +56,12 @@ namespace galratro.domain
 			var ret = new BodyFatReport(){};
 			// The first item is taken as the newest and the last as the oldest, so the input must
 			// be ordered newest first. For body fat 22 then 25, BodyFatChanges is 22 - 25 = -3.
-			var e = data.FirstOrDefault();
-			var s = data.LastOrDefault();
-			ret.BodyFatChanges = e.body_fat - s.body_fat;
-			ret.NewestWeight =  e.weight;
-			ret.OldestWeight = s.weight;
-			ret.WeightChanges = e.weight - s.weight;
+			var newest = data.FirstOrDefault();
+			var oldest = data.LastOrDefault();
+			ret.BodyFatChanges = newest.body_fat - oldest.body_fat;
+			ret.NewestWeight =  newest.weight;
+			ret.OldestWeight = oldest.weight;
+			ret.WeightChanges = newest.weight - oldest.weight;
 
 			return ret;
 		}

@@ -68,12 +68,12 @@ namespace galratro.domain
 			};
 			// With equal pulses, the stable sort makes Max the last such reading and Min the
 			// first.
-			var s = data.OrderBy(v => v.pulse).LastOrDefault();
-			var e = data.OrderBy(v => v.pulse).FirstOrDefault();
-			ret.Max = s.pulse;
-			ret.Min = e.pulse;
-			ret.MaxDate = s.local_date_time;
-			ret.MinDate = e.local_date_time;
+			var highest = data.OrderBy(v => v.pulse).LastOrDefault();
+			var lowest = data.OrderBy(v => v.pulse).FirstOrDefault();
+			ret.Max = highest.pulse;
+			ret.Min = lowest.pulse;
+			ret.MaxDate = highest.local_date_time;
+			ret.MinDate = lowest.local_date_time;
 			ret.Monthly = summaryMonths(data);
 			return ret;
 		}

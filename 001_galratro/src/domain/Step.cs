@@ -81,12 +81,12 @@ namespace galratro.domain
 				AverageCalories = data.Average(v => v.calories)
 
 			};
-			var s = data.OrderBy(v => v.step).LastOrDefault();
-			var e = data.OrderBy(v => v.step).FirstOrDefault();
-			ret.Min = e.step;
-			ret.Max = s.step;
-			ret.MinDate = e.local_date_time;
-			ret.MaxDate = s.local_date_time;
+			var highest = data.OrderBy(v => v.step).LastOrDefault();
+			var lowest = data.OrderBy(v => v.step).FirstOrDefault();
+			ret.Min = lowest.step;
+			ret.Max = highest.step;
+			ret.MinDate = lowest.local_date_time;
+			ret.MaxDate = highest.local_date_time;
 			return ret;
 		}
 	}
