@@ -373,7 +373,7 @@ namespace Dorvodor.AutoId.Lite
         /// </summary>
         private AutoIdItem CreateNewDeereItem(byte sourceAddress, string vin = "", string makeString = "", string modelString = "")
         {
-            AutoIdItem newItem = new AutoIdItem
+            return new AutoIdItem
             {
                 ApplicationName = "DEERE",
                 Channel = 1,
@@ -392,13 +392,11 @@ namespace Dorvodor.AutoId.Lite
                 ReceivedMake = (String.IsNullOrEmpty(makeString)) ? string.Empty : makeString,
                 ReceivedModel = modelString
             };
-            
-            return newItem;
         }
 
         private AutoIdItem CreateNewJcbItem(byte sourceAddress, string vin = "", string makeString = "")
         {
-            AutoIdItem newItem = new AutoIdItem
+            return new AutoIdItem
             {
                 ApplicationName = "JCB",
                 Channel = 1,
@@ -416,13 +414,11 @@ namespace Dorvodor.AutoId.Lite
                 ParentModuleId = 0,
                 ReceivedMake = (String.IsNullOrEmpty(makeString))? string.Empty : makeString
             };
-
-            return newItem;
         }
 
         private AutoIdItem CreateNewTorlalorItem(byte sourceAddress, string makeString="")
         {
-            AutoIdItem newItem = new AutoIdItem
+            return new AutoIdItem
             {
                 ApplicationName = "Torlalor",
                 Channel = 1,
@@ -438,8 +434,6 @@ namespace Dorvodor.AutoId.Lite
                 ParentModuleId = 0,
                 ReceivedMake = (String.IsNullOrEmpty(makeString)) ? string.Empty : makeString
             };
-
-            return newItem;
         }
 
         private AutoIdItem CreateNewHdsJ1939Item(byte sourceAddress, string vin = "", string makeString = "")

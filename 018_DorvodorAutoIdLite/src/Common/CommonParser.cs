@@ -34,9 +34,7 @@ namespace Dorvodor.AutoId.Lite.Common
             vinArray = vinArray.TakeWhile(b => b != 0).ToArray();
             var parsedVin = Encoding.UTF8.GetString(vinArray, 0, vinArray.Length).Split('*');
 
-            var returnedValue = new Vin {VinString = parsedVin.Length >= 1 ? parsedVin[0] : string.Empty};
-            
-            return returnedValue;
+            return new Vin {VinString = parsedVin.Length >= 1 ? parsedVin[0] : string.Empty};
         }
     }
 }
