@@ -492,7 +492,7 @@ namespace Dorvodor.AutoId.Lite
 
             // The loop reads until ReadMessage returns a negative value or 5 seconds pass. The
             // deadline is only checked after a read returns.
-            while ((result = client.ReadMessage(response, (short) response.Length, (short) 1)) >= 0 &&
+            while ((result = client.ReadMessage(response, (short) response.Length, 1)) >= 0 &&
                    DateTime.Now.Ticks < startTime.AddSeconds(5).Ticks)
             {
                 // Messages of 8 bytes or fewer are too short to contain the source address at
@@ -552,7 +552,7 @@ namespace Dorvodor.AutoId.Lite
 
             var response = new byte[128];
 
-            while ((result = client.ReadMessage(response, (short) response.Length, (short) 1)) >= 0 &&
+            while ((result = client.ReadMessage(response, (short) response.Length, 1)) >= 0 &&
                    DateTime.Now.Ticks < startTime.AddSeconds(5).Ticks)
             {
                 if (result > 8 && IsValidAddress(response[SourceAddressIndex]) &&
@@ -672,7 +672,7 @@ namespace Dorvodor.AutoId.Lite
 
             DateTime endOfRequestTime = DateTime.Now.AddSeconds(2);
 
-            while ((result = client.ReadMessage(response, (short) response.Length, (short) 1)) >= 0 &&
+            while ((result = client.ReadMessage(response, (short) response.Length, 1)) >= 0 &&
                    DateTime.Now.Ticks < endOfRequestTime.Ticks)
             {
                 if (result > 8 &&
@@ -740,7 +740,7 @@ namespace Dorvodor.AutoId.Lite
 
             DateTime endOfRequestTime = DateTime.Now.AddSeconds(2);
 
-            while ((result = client.ReadMessage(response, (short) response.Length, (short) 1)) >= 0 &&
+            while ((result = client.ReadMessage(response, (short) response.Length, 1)) >= 0 &&
                    DateTime.Now.Ticks < endOfRequestTime.Ticks)
             {
                 if (result > 8 &&

@@ -1072,7 +1072,7 @@ namespace Dorvodor.Rp1210Api
                 throw new Exception("Unexpected marshaling behavior for RP1210_ReadMessage.");
             }
 
-            return (short)iRet;
+            return iRet;
         }
 
         public short RP1210_SendCommand(short sCommandNumber, short sClientID, byte[] byClientCommand, short sMessageSize)

@@ -168,7 +168,7 @@ namespace Dorvodor.Xvds
 
             if (result != 0)
             {
-                throw new XvdsException((int)result);
+                throw new XvdsException(result);
             }
 
             return sb.ToString();
@@ -264,7 +264,7 @@ namespace Dorvodor.Xvds
 
             if (result != 0)
             {
-                throw new XvdsException((int)result);
+                throw new XvdsException(result);
             }
         }
 

@@ -188,7 +188,7 @@ namespace Torlalor.Mobile.Droid.Activities
             FilterArray[0] = new InputFilterLengthFilter(ViewModel.MaxArgumentLength);
             Entry.SetFilters(FilterArray);
 
-            LayoutInflater inflater = (LayoutInflater)this.LayoutInflater;
+            LayoutInflater inflater = this.LayoutInflater;
             View drawHeader = inflater.Inflate(Resource.Layout.diag_tests_list_header, null);
             drawHeader.FindViewById<TextView>(Resource.Id.datapoint_label).Text = GetString(Resource.String.label_diag_tests_filename);
             // The header is not selectable, and it shifts every datapoint's list position by one.
@@ -281,9 +281,9 @@ namespace Torlalor.Mobile.Droid.Activities
 
             // The list's child views hold only the visible rows, so the child index is the list
             // position less FirstVisiblePosition.
-            View view = ((ViewGroup)ListView).GetChildAt(index - ListView.FirstVisiblePosition);
+            View view = ListView.GetChildAt(index - ListView.FirstVisiblePosition);
             if (null != view)
-                ((Android.Widget.IListAdapter)ListView.Adapter).GetView(index, view, (ViewGroup)ListView);
+                ListView.Adapter.GetView(index, view, ListView);
         }
 
         private View GetDatapointAdapter(int position, DatapointModel datapointModel, View convertView)

@@ -53,7 +53,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
             bb_home_icon.SetImageResource(Resource.Drawable.header_icon_tripinfo);
 
-            TxtModuleName.Text = ((TorlalorViewModel)Vm).Title;
+            TxtModuleName.Text = Vm.Title;
             TxtVin.Text = Vm.Vin;
         }
 
@@ -112,7 +112,7 @@ namespace Torlalor.Mobile.Droid.Activities
                 View view = DatapointsListView.GetChildAt(position - first);
                 if (view != null)
                 {
-                    View boundView = ((IListAdapter)DatapointsListView.Adapter).GetView(position, view, DatapointsListView);
+                    View boundView = DatapointsListView.Adapter.GetView(position, view, DatapointsListView);
                     if (!ReferenceEquals(boundView, view))
                     {
                         // The adapter built a new view instead of reusing the row, so the list has

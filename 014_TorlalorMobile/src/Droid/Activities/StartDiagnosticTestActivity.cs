@@ -75,14 +75,14 @@ namespace Torlalor.Mobile.Droid.Activities
             // shifts every data row down by one position.
             LvPreconditionResults.AddHeaderView(footer, null, false);
 
-            BtnStartTest.Text = ((TorlalorViewModel)ViewModel).Title;
+            BtnStartTest.Text = ViewModel.Title;
             BtnStartTest.SetCommand(nameof(BtnStartTest.Click), ViewModel.StartTestCommand);
         }
 
         protected override void OnPause()
         {
             base.OnPause();
-            ((TorlalorViewModel)ViewModel).ViewWillDisappearCommand.Execute(null);
+            ViewModel.ViewWillDisappearCommand.Execute(null);
             paused = true;
             // Detaching here stops value updates from touching the list while the screen is
             // paused, and keeps OnStart from adding a second handler on return.
@@ -97,9 +97,9 @@ namespace Torlalor.Mobile.Droid.Activities
             if (paused)
             {
                 paused = false;
-                ((TorlalorViewModel)ViewModel).ViewWillAppearCommand.Execute(null);
+                ViewModel.ViewWillAppearCommand.Execute(null);
             }
-            ((TorlalorViewModel)ViewModel).ViewDidAppearCommand.Execute(null);
+            ViewModel.ViewDidAppearCommand.Execute(null);
             // Re-attach after a pause; removing first keeps a single handler when OnStart has
             // already attached it.
             ViewModel.ValueChanged -= Vm_ValueChanged;
@@ -109,7 +109,7 @@ namespace Torlalor.Mobile.Droid.Activities
         protected override void OnStart()
         {
             base.OnStart();
-            ((TorlalorViewModel)ViewModel).ViewWillAppearCommand.Execute(null);
+            ViewModel.ViewWillAppearCommand.Execute(null);
 
             // The adapter is rebuilt and the handler attached on every start, matching the detach
             // in OnPause.
@@ -121,7 +121,7 @@ namespace Torlalor.Mobile.Droid.Activities
         {
             base.OnStop();
             paused = false;
-            ((TorlalorViewModel)ViewModel).ViewDidDisappearCommand.Execute(null);
+            ViewModel.ViewDidDisappearCommand.Execute(null);
         }
 
         private void Vm_ValueChanged(object sender, ConditionalValue e)

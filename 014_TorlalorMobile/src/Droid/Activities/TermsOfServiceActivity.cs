@@ -61,7 +61,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
             SetContentView(Resource.Layout.terms_of_service);
 
-            BtnAccept.Text = ((TorlalorViewModel)ViewModel).Title;
+            BtnAccept.Text = ViewModel.Title;
             // Path.Combine joins the asset folder and the file name into the full asset URL of the
             // terms page.
             var url = Path.Combine($@"file:///android_asset/", "TermsOfService.html");

@@ -96,7 +96,7 @@ namespace Torlalor.Mobile.Droid.Activities
 
             SetContentView(Resource.Layout.update_required);
 
-            BtnUpdateNow.Text = ((TorlalorViewModel)ViewModel).Title;
+            BtnUpdateNow.Text = ViewModel.Title;
             // Once expired, the later option is removed so the user can only update.
             BtnUpdateLater.Visibility = aes == ApplicationExpiryState.Expired ? ViewStates.Gone : ViewStates.Visible;
             lblMessage.Text = aes == ApplicationExpiryState.Expired

@@ -61,7 +61,7 @@ namespace Torlalor.Mobile.Droid.Model
 
             // The layout is inflated with no parent and then handed to the builder as the dialog's
             // content.
-            var view = ((Activity)MainActivity.GetCurrentActivity()).LayoutInflater.Inflate(Resource.Layout.alert_input_dialog,null);
+            var view = MainActivity.GetCurrentActivity().LayoutInflater.Inflate(Resource.Layout.alert_input_dialog,null);
             var messageTextView = view.FindViewById<TextView>(Resource.Id.messageTextView);
             messageTextView.Text = message;
 

@@ -26,7 +26,7 @@ namespace Torlalor.Mobile.Droid.Model
 	    /// </summary>
 	    public void Close()
 	    {
-	       ((Activity)MainActivity.Instance).FinishAffinity();
+	       MainActivity.Instance.FinishAffinity();
 	    }
 	}
 }
