@@ -1063,11 +1063,11 @@ namespace Dorvodor.Rp1210Api
 
             // The buffer length must fit in a short or checked throws OverflowException. The
             // sBufferSize argument is ignored, and the array's own length is passed instead.
-            var bullshit = checked((short)byAPIMessage.Length);
-            var iRet = this.rp1210Api.ReadMessage(sClientID, byAPIMessage, bullshit, sBlockOnRead);
+            var bufferLength = checked((short)byAPIMessage.Length);
+            var iRet = this.rp1210Api.ReadMessage(sClientID, byAPIMessage, bufferLength, sBlockOnRead);
             // The array must keep its length across the native call; a change means the marshaling
             // resized it, so an exception is thrown.
-            if (checked((short)byAPIMessage.Length) != bullshit)
+            if (checked((short)byAPIMessage.Length) != bufferLength)
             {
                 throw new Exception("Unexpected marshaling behavior for RP1210_ReadMessage.");
             }

@@ -228,10 +228,10 @@ namespace Torlalor.Mobile.Model
                     log.WriteLine("GuiExtensionService received UnloadPlugin command");
                     dispatcher.Invoke(() =>
                     {
-                        int plugTestID = module.ModuleId;
+                        int modID = module.ModuleId;
                         if (fields.Length >= 2 && !string.IsNullOrEmpty(fields[1]))
                         {
-                            plugTestID = int.Parse(fields[1]);
+                            modID = int.Parse(fields[1]);
                         }
 
                         EndTest();

@@ -124,8 +124,8 @@ namespace Torlalor.Mobile.ViewModel
 
 			int i = 0;
 			// Throws FormatException if the first field is not an integer.
-			var mgsCnt = int.Parse(fields[i++]);
-			switch ((GxTestCommand)mgsCnt)
+			var command = int.Parse(fields[i++]);
+			switch ((GxTestCommand)command)
 			{
 				case GxTestCommand.StartTest: // 201
 					dispatcher.Invoke(new Action(() =>

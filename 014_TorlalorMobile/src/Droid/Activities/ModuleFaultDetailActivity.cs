@@ -224,11 +224,11 @@ namespace Torlalor.Mobile.Droid.Activities
             if (convertView == null)
                 convertView = LayoutInflater.Inflate(Resource.Layout.ModuleFaultDetailDataListItem, null);
 
-            var textView0 = convertView.FindViewById<TextView>(Resource.Id.moduleFaultDetailLongDescription);
+            var longDescriptionTextView = convertView.FindViewById<TextView>(Resource.Id.moduleFaultDetailLongDescription);
             if (string.IsNullOrEmpty(datapointModel.XvdsDatapoint.Units))
-                textView0.Text = datapointModel.LongDescription;
+                longDescriptionTextView.Text = datapointModel.LongDescription;
             else
-                textView0.Text = $"{datapointModel.LongDescription} ({datapointModel.XvdsDatapoint.Units})";
+                longDescriptionTextView.Text = $"{datapointModel.LongDescription} ({datapointModel.XvdsDatapoint.Units})";
             convertView.FindViewById<TextView>(Resource.Id.moduleFaultDetailXVValue).Text = $"{datapointModel.XvdsDatapoint.Value}";
 
             return convertView;
