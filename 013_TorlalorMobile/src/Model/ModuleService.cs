@@ -457,8 +457,8 @@ namespace Torlalor.Mobile.Model
             {
                 foreach (IXvdsCategory category in categories)
                 {
-                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
-                    datapoints.AddRange(tripDatapoints);
+                    var lifeDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
+                    datapoints.AddRange(lifeDatapoints);
                 }
             }
 
@@ -480,8 +480,8 @@ namespace Torlalor.Mobile.Model
             {
                 foreach (IXvdsCategory category in categories)
                 {
-                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
-                    datapoints.AddRange(tripDatapoints);
+                    var vehicleInfoDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
+                    datapoints.AddRange(vehicleInfoDatapoints);
                 }
             }
             else
@@ -491,8 +491,8 @@ namespace Torlalor.Mobile.Model
                 categories = allCategories.Where(o => o.SymbolicName.StartsWith("Vehicle Info", StringComparison.Ordinal));
                 foreach (IXvdsCategory category in categories)
                 {
-                    var tripDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
-                    datapoints.AddRange(tripDatapoints);
+                    var vehicleInfoDatapoints = category.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
+                    datapoints.AddRange(vehicleInfoDatapoints);
                 }
             }
 

@@ -227,12 +227,12 @@ namespace Torlalor.Mobile.ViewModel
 				{
 					// get the XvdsCategoryId for the returned categoryId
 					categoryId = dataBuffer[0];
-					var icat = faultCode.Module.GetCategoryById(categoryId);
+					var category = faultCode.Module.GetCategoryById(categoryId);
 
 					// if the category is valid, then for each XvdsDatapoint in the category's DatapointCollection, add to a list of FreezeFrameDatapoints object
-					if(null != icat)
+					if(null != category)
 					{
-						var datapoints = icat.GetDatapoints(DatapointAttributes.None);
+						var datapoints = category.GetDatapoints(DatapointAttributes.None);
 						// The first frame that yields a category creates the rows with FirstValue;
 						// each later frame only overwrites LastValue, so with three frames
 						// LastValue holds frame 2.
