@@ -1175,7 +1175,7 @@ namespace Dorvodor.Rp1210Api
         {
             short sIndex = 0;
             var sPos = 0;
-            string temp;
+            string token;
 
             // One byte is allocated per input character plus one, which is always enough because
             // every token takes at least one character and a space.
@@ -1199,13 +1199,13 @@ namespace Dorvodor.Rp1210Api
                 sPos = (short)strClientMessage.IndexOf(" ");
                 if (sPos > -1)
                 {
-                    temp = strClientMessage.Substring(0, sPos);
+                    token = strClientMessage.Substring(0, sPos);
                     strClientMessage = strClientMessage.Substring(sPos + 1, strClientMessage.Length - (sPos + 1));
 
                     if (bHex)
                     {
                         // validate we have the correct number of characters to avoid an overflow.
-                        if (temp.Length > 2)
+                        if (token.Length > 2)
                         {
                             this.lastError = RP1210ErrorCodes.ERR_MESSAGE_NOT_SENT;
                             return (short)this.lastError;
@@ -1215,7 +1215,7 @@ namespace Dorvodor.Rp1210Api
                     {
                         // Decimal tokens of up to three digits can still exceed 255; byte.Parse
                         // then throws and the message is refused.
-                        if (temp.Length > 3)
+                        if (token.Length > 3)
                         {
                             this.lastError = RP1210ErrorCodes.ERR_MESSAGE_NOT_SENT;
                             return (short)this.lastError;
@@ -1224,7 +1224,7 @@ namespace Dorvodor.Rp1210Api
 
                     try
                     {
-                        message[sIndex] = byte.Parse(temp, style);
+                        message[sIndex] = byte.Parse(token, style);
                     }
                     catch
                     {
@@ -1244,8 +1244,8 @@ namespace Dorvodor.Rp1210Api
 
         public string FormatMessage(bool bIncludeTimeStamp, bool bHex, bool bEchoByte, byte[] byMsg, short sMsgLength)
         {
-            string temp;
-            var outDir = new StringBuilder();
+            string byteText;
+            var output = new StringBuilder();
 
             if (bIncludeTimeStamp)
             {
@@ -1269,7 +1269,7 @@ namespace Dorvodor.Rp1210Api
                 // and "0" otherwise. For example, 3723001 gives "@01:02:03.0015: ".
                 var sampleRate = ((timestamp & 0x1) > 0) ? "5" : "0";
 
-                outDir.Append("@" +
+                output.Append("@" +
                               hour.PadLeft(2, '0') + ":" +
                               min.PadLeft(2, '0') + ":" +
                               sec.PadLeft(2, '0') + "." +
@@ -1286,31 +1286,31 @@ namespace Dorvodor.Rp1210Api
                 {
                     if (bHex)
                     {
-                        temp = string.Format("{0:X}", byMsg[nPos]);
-                        outDir.Append(temp.PadLeft(2, '0'));
+                        byteText = string.Format("{0:X}", byMsg[nPos]);
+                        output.Append(byteText.PadLeft(2, '0'));
                     }
                     else
                     {
-                        temp = byMsg[nPos].ToString();
-                        outDir.Append(temp.PadLeft(3, '0'));
+                        byteText = byMsg[nPos].ToString();
+                        output.Append(byteText.PadLeft(3, '0'));
                     }
                 }
                 catch
                 {
                     // Any failure, such as an index past the array, returns an empty string rather
                     // than a partial message.
-                    outDir.Length = 0;
+                    output.Length = 0;
                     return "";
                 }
 
                 // Values are separated by two spaces, with no separator after the last one.
                 if (nPos < sMsgLength - 1)
                 {
-                    outDir.Append("  ");
+                    output.Append("  ");
                 }
             }
 
-            return outDir.ToString();
+            return output.ToString();
         }
 
         public short RP1210_Ioctl(short clientId, int ioctlId, byte[] input, byte[] output)

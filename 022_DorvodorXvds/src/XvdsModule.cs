@@ -896,15 +896,15 @@ namespace Dorvodor.Xvds
         {
             short count;
             bool b = false;
-            int temp = -1;
+            int faultClearingCapabilities = -1;
 
             var buffer = new StringBuilder(256);
             var path = new StringBuilder(1024);
 
             // fault clearing
-            if (RunVehicleAppCommand(VehicleAppCommand.GetFaultClearingCapabilities, ref temp) == XvdsResult.Success && temp > 0)
+            if (RunVehicleAppCommand(VehicleAppCommand.GetFaultClearingCapabilities, ref faultClearingCapabilities) == XvdsResult.Success && faultClearingCapabilities > 0)
             {
-                faultClearingSupport = (FaultClearingSupport)temp;
+                faultClearingSupport = (FaultClearingSupport)faultClearingCapabilities;
                 canClearAllFaults = ((faultClearingSupport & FaultClearingSupport.AllBatch) == FaultClearingSupport.AllBatch);
             }
             else
