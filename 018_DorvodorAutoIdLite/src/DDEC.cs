@@ -188,11 +188,11 @@ namespace Dorvodor.AutoId.Lite
 		{
 			// The PGN is written low byte first into 3 bytes; for 0xDA00 that gives 0x00, 0xDA,
 			// 0x00.
-			var tmp = new byte[]
+			var pgnBytes = new byte[]
 			{
 				0x01, (byte) (pgn & 0xFF), (byte) ((pgn >> 8) & 0xFF), (byte) ((pgn >> 16) & 0xFF), 0x00, 0x00, 0x00
 			};
-			return client.SendCommand(4, tmp, (short) tmp.Length);
+			return client.SendCommand(4, pgnBytes, (short) pgnBytes.Length);
 		}
 	}
 }

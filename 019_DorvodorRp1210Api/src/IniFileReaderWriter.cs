@@ -72,15 +72,15 @@ namespace Dorvodor.Rp1210Api
 
             try
             {
-                var dorvodorIni = iniFile[section][key];
+                var iniValue = iniFile[section][key];
 
                 // A value whose length is not below bufferSize is dropped: nothing is appended and
                 // 0 is returned, the same as a missing value. With bufferSize 1024, a
                 // 1023-character value is returned and a 1024-character one is not.
-                if (dorvodorIni != null && dorvodorIni.Length < bufferSize)
+                if (iniValue != null && iniValue.Length < bufferSize)
                 {
-                    value.Append(dorvodorIni);
-                    return dorvodorIni.Length;
+                    value.Append(iniValue);
+                    return iniValue.Length;
                 }
             }
             catch (ArgumentException)
