@@ -104,11 +104,11 @@ namespace Torlalor.Mobile.Droid.Model
         {
             string titleStr = IntPtrToUtf32String(title);
             string messageStr = IntPtrToUtf32String(message);
-            string typeStr = IntPtrToUtf32String(max);
-            string maxStr = IntPtrToUtf32String(min);
-            string minStr = IntPtrToUtf32String(data);
+            string maxStr = IntPtrToUtf32String(max);
+            string minStr = IntPtrToUtf32String(min);
+            string dataStr = IntPtrToUtf32String(data);
             _listener.OnDataInputMessageCallback(moduleHandle, titleStr, messageStr,
-                type, typeStr, maxStr, minStr, reason);
+                type, maxStr, minStr, dataStr, reason);
         }
 
         /*
