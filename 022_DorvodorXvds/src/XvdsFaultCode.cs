@@ -844,25 +844,25 @@ namespace Dorvodor.Xvds
 
             var buffer = new StringBuilder(capacity);
 
-            string url;
-            string info;
-            long textLength;
+            string asciiName;
+            string referenceUrl;
+            long binNumber;
             int readAccessLevel;
             int writeAccessLevel;
 
             if (this.xvdsApi.WI_GetFaultCodeBinExtendedInfo(this.module.Handle, this.vehicleIndex, this.componentIndex,
-                this.faultGroupIndex, this.faultIndex, descriptionType, buffer, (short)buffer.Capacity, out url,
-                1024, out textLength, out readAccessLevel, out writeAccessLevel, out info,
+                this.faultGroupIndex, this.faultIndex, descriptionType, buffer, (short)buffer.Capacity, out asciiName,
+                1024, out binNumber, out readAccessLevel, out writeAccessLevel, out referenceUrl,
                 1024) != (short)XvdsResult.OK)
             {
                 return null;
             }
 
             // Side effect: each successful call overwrites the access levels and referenceUrl. The
-            // URL field is set from the info output, not from url.
+            // URL field is set from the ReferenceUrl output, not from the ASCII name.
             this.readAccessLevel = readAccessLevel;
             this.writeAccessLevel = writeAccessLevel;
-            this.referenceUrl = info;
+            this.referenceUrl = referenceUrl;
 
             return buffer.ToString();
         }
