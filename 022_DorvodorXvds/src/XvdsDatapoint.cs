@@ -924,9 +924,9 @@ namespace Dorvodor.Xvds
 
         public void UpdateEnumerations()
         {
-            int value;
+            int itemId;
             int resourceId;
-            int data;
+            int itemValue;
             string dummy = null;
 
             var stringBuffer = new StringBuilder(256);
@@ -966,7 +966,7 @@ namespace Dorvodor.Xvds
 
                 for (short enumIndex = 0; enumIndex < enumCount; enumIndex++)
                 {
-                    if (this.xvdsApi.WI_GetDPEnumGroupItemInfo(this.module.Handle, this.id, index, enumIndex, out value, out resourceId, out data, dummy) != XvdsDefines.OkXvds)
+                    if (this.xvdsApi.WI_GetDPEnumGroupItemInfo(this.module.Handle, this.id, index, enumIndex, out itemId, out resourceId, out itemValue, dummy) != XvdsDefines.OkXvds)
                     {
                         return;
                     }
@@ -978,7 +978,7 @@ namespace Dorvodor.Xvds
                         return;
                     }
 
-                    var datapointEnum = new DatapointEnum(stringBuffer.ToString(), value, resourceId, data);
+                    var datapointEnum = new DatapointEnum(stringBuffer.ToString(), itemId, resourceId, itemValue);
                     this.enumerations.Add(datapointEnum);
                 }
             }
