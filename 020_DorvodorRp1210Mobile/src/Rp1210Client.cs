@@ -876,16 +876,16 @@ namespace Dorvodor.Rp1210.Mobile
 
             Marshal.StructureToPtr(firmwareStatus, firmwarePointer, false);
 
-            byte[] input = new byte[firmwareStructSize];
-            Marshal.Copy(firmwarePointer, input, 0, firmwareStructSize);
+            byte[] output = new byte[firmwareStructSize];
+            Marshal.Copy(firmwarePointer, output, 0, firmwareStructSize);
 
             // A null input and a zeroed output buffer are passed. The Status field therefore
             // starts at Query (0) before the driver fills it in.
-            this.Ioctl(Rp1210Client.Rp1210IoctlFirmwareStatus, null, input);
+            this.Ioctl(Rp1210Client.Rp1210IoctlFirmwareStatus, null, output);
 
             // The bytes returned by the driver are copied back into unmanaged memory so that
             // PtrToStructure can rebuild the struct from them.
-            Marshal.Copy(input, 0, firmwarePointer, firmwareStructSize);
+            Marshal.Copy(output, 0, firmwarePointer, firmwareStructSize);
 
             var returnStatus = (Rp1210FirmwareStatus)Marshal.PtrToStructure(firmwarePointer, typeof(Rp1210FirmwareStatus));
 
