@@ -162,12 +162,12 @@ namespace AppServices.Activities
             companies = db.GetCompanyByNxCode(NxCode);
             IdsCompanies = db.GetIdsCompanyByNxCode(NxCode);
             adapterBind(NxCode);
-            txtNumberSpareRequest.FocusChange += TxtNumberInvoice_FocusChange;
-            txtEstimatPriceSpareRequest.FocusChange += TxtEtcTotalpReceipt_FocusChange;
-            btnMakeSpareRequest.Click += BtnMakeInvoiceLayout_Click;
-            btnCancelSpareRequest.Click += BtnCancelInvoiceLayout_Click;
-            btnTakePictureSpareRequest.Click += BtnTakePictureInvoice_Click;
-            btnClearPictureSpareRequest.Click += BtnClearPictureInvoice_Click;
+            txtNumberSpareRequest.FocusChange += TxtNumberSpareRequest_FocusChange;
+            txtEstimatPriceSpareRequest.FocusChange += TxtEstimatPriceSpareRequest_FocusChange;
+            btnMakeSpareRequest.Click += BtnMakeSpareRequest_Click;
+            btnCancelSpareRequest.Click += BtnCancelSpareRequest_Click;
+            btnTakePictureSpareRequest.Click += BtnTakePictureSpareRequest_Click;
+            btnClearPictureSpareRequest.Click += BtnClearPictureSpareRequest_Click;
 
             // A job number passed from the caller prefills the field. It is not converted to
             // Persian digits until the field loses focus.
@@ -198,7 +198,7 @@ namespace AppServices.Activities
         /// On leaving the price field, its digits are rewritten in Persian. The value sent is read
         /// through GetNumericValueOrDefault, not from this text.
         /// </summary>
-        void TxtEtcTotalpReceipt_FocusChange(object sender, Android.Views.View.FocusChangeEventArgs e)
+        void TxtEstimatPriceSpareRequest_FocusChange(object sender, Android.Views.View.FocusChangeEventArgs e)
         {
             if (!e.HasFocus)
             {
@@ -209,7 +209,7 @@ namespace AppServices.Activities
         /// <summary>
         /// An empty job number is left alone so the required-field check still sees it as empty.
         /// </summary>
-        void TxtNumberInvoice_FocusChange(object sender, Android.Views.View.FocusChangeEventArgs e)
+        void TxtNumberSpareRequest_FocusChange(object sender, Android.Views.View.FocusChangeEventArgs e)
         {
             if (!e.HasFocus && !string.IsNullOrEmpty(txtNumberSpareRequest.Text))
             {
@@ -221,7 +221,7 @@ namespace AppServices.Activities
         /// Validation runs first. The confirmation dialog is shown only when write-storage
         /// permission is granted, and the request is sent only from its positive button.
         /// </summary>
-        void BtnMakeInvoiceLayout_Click(object sender, EventArgs e)
+        void BtnMakeSpareRequest_Click(object sender, EventArgs e)
         {
             if (ValidateInputs())
             {
@@ -240,7 +240,7 @@ namespace AppServices.Activities
         /// Only the photo is cleared. The MediaStore entry and pictureUri are kept, so a later
         /// restore can reload the old picture.
         /// </summary>
-        void BtnClearPictureInvoice_Click(object sender, EventArgs e)
+        void BtnClearPictureSpareRequest_Click(object sender, EventArgs e)
         {
             if (spareRequestImg != null && spareRequestImg.IsRecycled)
                 spareRequestImg.Recycle();
@@ -252,7 +252,7 @@ namespace AppServices.Activities
         /// <summary>
         /// Resets the whole form and returns the cursor to the job number field.
         /// </summary>
-        void BtnCancelInvoiceLayout_Click(object sender, EventArgs e)
+        void BtnCancelSpareRequest_Click(object sender, EventArgs e)
         {
             ClearTab();
             txtNumberSpareRequest.RequestFocus();
@@ -262,7 +262,7 @@ namespace AppServices.Activities
         /// The camera writes straight to a new MediaStore entry given by ExtraOutput. pictureUri is
         /// kept so OnActivityResult and a recreated screen can read the photo back.
         /// </summary>
-        void BtnTakePictureInvoice_Click(object sender, EventArgs e)
+        void BtnTakePictureSpareRequest_Click(object sender, EventArgs e)
         {
             if (IsThereAnAppToTakePictures())
             {
@@ -707,12 +707,12 @@ namespace AppServices.Activities
         {
             try
             {
-                txtNumberSpareRequest.FocusChange -= TxtNumberInvoice_FocusChange;
-                txtEstimatPriceSpareRequest.FocusChange -= TxtEtcTotalpReceipt_FocusChange;
-                btnMakeSpareRequest.Click -= BtnMakeInvoiceLayout_Click;
-                btnCancelSpareRequest.Click -= BtnCancelInvoiceLayout_Click;
-                btnTakePictureSpareRequest.Click -= BtnTakePictureInvoice_Click;
-                btnClearPictureSpareRequest.Click -= BtnClearPictureInvoice_Click;
+                txtNumberSpareRequest.FocusChange -= TxtNumberSpareRequest_FocusChange;
+                txtEstimatPriceSpareRequest.FocusChange -= TxtEstimatPriceSpareRequest_FocusChange;
+                btnMakeSpareRequest.Click -= BtnMakeSpareRequest_Click;
+                btnCancelSpareRequest.Click -= BtnCancelSpareRequest_Click;
+                btnTakePictureSpareRequest.Click -= BtnTakePictureSpareRequest_Click;
+                btnClearPictureSpareRequest.Click -= BtnClearPictureSpareRequest_Click;
 
                 lblTitleSpareRequest = lblNumberSpareRequest = lblWareNameSpareRequest = lblDesSpareRequest = lblEstimatPriceSpareRequest = null;
                 txtNumberSpareRequest = txtWareNameSpareRequest = null; txtDesSpareRequest = null; txtEstimatPriceSpareRequest = null;
