@@ -82,7 +82,7 @@ namespace AppServices.Dialog
         {
             if (!string.IsNullOrEmpty(mobileno))
             {
-                Android.Net.Uri number = Android.Net.Uri.Parse("tel:" + AppServices.Utility.persianTools.convertFromPersian((string)mobileno));
+                Android.Net.Uri number = Android.Net.Uri.Parse("tel:" + AppServices.Utility.persianTools.convertFromPersian(mobileno));
                 Intent callIntent = new Intent(Intent.ActionDial, number);
                 StartActivity(callIntent);
             }

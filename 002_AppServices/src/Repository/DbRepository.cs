@@ -502,14 +502,12 @@ namespace AppServices.Repository
         public List<AppSnMessagesStatus> GetAllMessagesStatusByNxCode(string nxcode)
         {
             // Returns an empty list, not null, when no status matches.
-            var values = db.Table<AppSnMessagesStatus>().Where(c => c.NxCode == nxcode).ToList();
-            return values;
+            return db.Table<AppSnMessagesStatus>().Where(c => c.NxCode == nxcode).ToList();
         }
         public List<AppSnMessagesStatus> GetAllMessagesStatusByJobDistName(string nxcode, string jobdistname)
         {
             // The jobdistname argument is matched against MessageStatus.
-            var values = db.Table<AppSnMessagesStatus>().Where(c => c.NxCode == nxcode && c.MessageStatus== jobdistname).ToList();
-            return values;
+            return db.Table<AppSnMessagesStatus>().Where(c => c.NxCode == nxcode && c.MessageStatus== jobdistname).ToList();
         }
         public AppSnMessagesStatus GetMessagesStatusByCnCode(string cncode, string nxcode)
         {
@@ -583,8 +581,7 @@ namespace AppServices.Repository
         /// </summary>
         public List<AppInvoice> GetAllAppInvoiceByNxCode(string nxcode,bool ispiad)
         {
-            var values = db.Table<AppInvoice>().Where(c => c.NxCode == nxcode && c.IsPaid == ispiad).ToList();
-            return values;
+            return db.Table<AppInvoice>().Where(c => c.NxCode == nxcode && c.IsPaid == ispiad).ToList();
         }
 
         public AppInvoice GetAppInvoiceByCnCode(string cncode, string nxcode)
@@ -648,8 +645,7 @@ namespace AppServices.Repository
         }
         public List<AppJobDistCode> GetAllAppJobDistByNxCode(string nxcode)
         {
-            var values = db.Table<AppJobDistCode>().Where(c => c.NxCode == nxcode).ToList();
-            return values;
+            return db.Table<AppJobDistCode>().Where(c => c.NxCode == nxcode).ToList();
         }
 
         /// <summary>
@@ -693,8 +689,7 @@ namespace AppServices.Repository
         }
         public List<AppReceiptGood> GetAllAppReceiptGoodByNxCode(string nxcode)
         {
-            var values = db.Table<AppReceiptGood>().Where(c => c.NxCode == nxcode).ToList();
-            return values;
+            return db.Table<AppReceiptGood>().Where(c => c.NxCode == nxcode).ToList();
         }
 
         public AppReceiptGood GetAppReceiptGoodByCnCode(string cncode, string nxcode)
