@@ -188,8 +188,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    DailyAttendanceModel rows = conn.Query<DailyAttendanceModel>("SELECT * FROM DailyAttendanceModel Where StaffCode=? and Outtime is NULL and AttendDate LIKE ?  order by prid desc", StaffCode, "%" + Date + "-" + Month + "-" + Year + "%").FirstOrDefault();
-                    return rows;
+                    return conn.Query<DailyAttendanceModel>("SELECT * FROM DailyAttendanceModel Where StaffCode=? and Outtime is NULL and AttendDate LIKE ?  order by prid desc", StaffCode, "%" + Date + "-" + Month + "-" + Year + "%").FirstOrDefault();
                 }
             }
             catch (SQLite.SQLiteException ex)
@@ -204,8 +203,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    DailyAttendanceModel rows = conn.Query<DailyAttendanceModel>("SELECT StartTime,StaffCode,AttendDate,Intime FROM DailyAttendanceModel Where StaffCode=? and AttendDate LIKE ?  order by prid asc LIMIT 1", StaffCode, "%" + Date + "-" + Month + "-" + Year + "%").FirstOrDefault();
-                    return rows;
+                    return conn.Query<DailyAttendanceModel>("SELECT StartTime,StaffCode,AttendDate,Intime FROM DailyAttendanceModel Where StaffCode=? and AttendDate LIKE ?  order by prid asc LIMIT 1", StaffCode, "%" + Date + "-" + Month + "-" + Year + "%").FirstOrDefault();
                 }
             }
             catch (SQLite.SQLiteException ex)
@@ -220,8 +218,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    List<DisplayDataModel> rows = conn.Query<DisplayDataModel>("SELECT distinct a.AttendDate,b.EmpName,b.Designation,a.Intime,a.OutTime,a.LocationRemarksIn,a.LocationRemarksOut FROM DailyAttendanceModel a inner join UserModel b on a.StaffCode=b.srno Where a.StaffCode=? and a.AttendDate LIKE ?", StaffCode, "%" + Month + "-" + Year + "%").ToList();
-                    return rows;
+                    return conn.Query<DisplayDataModel>("SELECT distinct a.AttendDate,b.EmpName,b.Designation,a.Intime,a.OutTime,a.LocationRemarksIn,a.LocationRemarksOut FROM DailyAttendanceModel a inner join UserModel b on a.StaffCode=b.srno Where a.StaffCode=? and a.AttendDate LIKE ?", StaffCode, "%" + Month + "-" + Year + "%").ToList();
                 }
             }
             catch (SQLite.SQLiteException ex)
@@ -236,8 +233,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    UserModel rows = conn.Query<UserModel>("SELECT * FROM UserModel Where UPPER(Empmailid)=? and password=?", Empmailid.ToUpper(), Password).FirstOrDefault();
-                    return rows;
+                    return conn.Query<UserModel>("SELECT * FROM UserModel Where UPPER(Empmailid)=? and password=?", Empmailid.ToUpper(), Password).FirstOrDefault();
                 }
             }
             catch (SQLite.SQLiteException ex)
@@ -252,8 +248,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    List<T> rows = conn.Query<T>("SELECT * FROM " + QuoteName(type) + " Where UPPER(EnterBy)=?", EnterBy.ToUpper());
-                    return rows;
+                    return conn.Query<T>("SELECT * FROM " + QuoteName(type) + " Where UPPER(EnterBy)=?", EnterBy.ToUpper());
                 }
             }
             catch (SQLite.SQLiteException ex)
@@ -268,8 +263,7 @@ namespace Mark_Attendance
             {
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(folder, "MarkAttendance.db"), true))
                 {
-                    T rows = conn.Query<T>("SELECT * FROM " + QuoteName(type) + " Where UPPER(EnterBy)=?", EnterBy.ToUpper()).FirstOrDefault();
-                    return rows;
+                    return conn.Query<T>("SELECT * FROM " + QuoteName(type) + " Where UPPER(EnterBy)=?", EnterBy.ToUpper()).FirstOrDefault();
                 }
             }
             catch (SQLite.SQLiteException ex)
