@@ -68,23 +68,23 @@ namespace Mark_Attendance
                         string retData = string.Empty;
                         if (allread != null)
                         {
-                            foreach (DailyAttendanceModel v1 in allread)
+                            foreach (DailyAttendanceModel attendance in allread)
                             {
-                                if (v1.Tag == "0")
+                                if (attendance.Tag == "0")
                                 {
-                                    v1.Tag = "1";
+                                    attendance.Tag = "1";
 
-                                    string json = JsonConvert.SerializeObject(v1);
+                                    string json = JsonConvert.SerializeObject(attendance);
                                     //Replaceing Json sreialization additional charcaters which those not required
                                     string normaldata = json.Substring(1, json.Length - 2).Replace(",", "&").Replace(":", "=").Replace("\"", "");
                                     byte[] bytes = System.Text.Encoding.UTF8.GetBytes(normaldata);
                                     //http post data and get response in to retDate variable
-                                    string[] Datespts = v1.AttendDate.Split("-");
-                                    string AttendanceDateOther = Datespts[2] + "-" + Datespts[1] + "-" + Datespts[0];
-                                    string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + v1.StaffCode.ToString() + "&AttendDate=" + AttendanceDateOther + "&OrginasationID=" + v1.OrginasationID + "&Intime=" + v1.Intime.Replace(v1.AttendDate, AttendanceDateOther) + "&OutTime=" + v1.OutTime.Replace(v1.AttendDate, AttendanceDateOther) + "&StartTime=" + v1.StartTime.Replace(v1.AttendDate, AttendanceDateOther) + "&EndTime=" + v1.EndTime.Replace(v1.AttendDate, AttendanceDateOther) + "&LocationRemarksIn=" + v1.LocationRemarksIn + "&LocationRemarksOut=" + v1.LocationRemarksOut + "&AddressIn=" + v1.AddressIn + "&AddressOut=" + v1.AddressOut + "&LongIn=" + v1.LongIn + "&LongOut=" + v1.LongOut + "&LatIn=" + v1.LatIn + "&LatOut=" + v1.LatOut + "&Tag=" + v1.Tag + "&UnqiueId=" + v1.UnqiueId;
+                                    string[] dateParts = attendance.AttendDate.Split("-");
+                                    string AttendanceDateOther = dateParts[2] + "-" + dateParts[1] + "-" + dateParts[0];
+                                    string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + attendance.StaffCode.ToString() + "&AttendDate=" + AttendanceDateOther + "&OrginasationID=" + attendance.OrginasationID + "&Intime=" + attendance.Intime.Replace(attendance.AttendDate, AttendanceDateOther) + "&OutTime=" + attendance.OutTime.Replace(attendance.AttendDate, AttendanceDateOther) + "&StartTime=" + attendance.StartTime.Replace(attendance.AttendDate, AttendanceDateOther) + "&EndTime=" + attendance.EndTime.Replace(attendance.AttendDate, AttendanceDateOther) + "&LocationRemarksIn=" + attendance.LocationRemarksIn + "&LocationRemarksOut=" + attendance.LocationRemarksOut + "&AddressIn=" + attendance.AddressIn + "&AddressOut=" + attendance.AddressOut + "&LongIn=" + attendance.LongIn + "&LongOut=" + attendance.LongOut + "&LatIn=" + attendance.LatIn + "&LatOut=" + attendance.LatOut + "&Tag=" + attendance.Tag + "&UnqiueId=" + attendance.UnqiueId;
                                     WebClient WC = new WebClient();
                                     retData = WC.PostDataToRestService(loginAPIUrl, bytes);
-                                    sq.UpdateTag(v1);
+                                    sq.UpdateTag(attendance);
                                     string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
                                 }
                             }
@@ -172,18 +172,18 @@ namespace Mark_Attendance
                         bool success = false;
                         SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
                         DailyAttendanceModel dt = JsonConvert.DeserializeObject<DailyAttendanceModel>(data.Replace("&", "\",\"").Replace("=", "\":\""));
-                        DailyAttendanceModel dt1 = SQL.GetDailyAttendanceByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
-                        if (dt1 == null)
+                        DailyAttendanceModel openEntry = SQL.GetDailyAttendanceByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+                        if (openEntry == null)
                         {
                             //Take Start time from Database and apply it to LocalVariable
-                            DailyAttendanceModel dt3 = SQL.GetStartTimeByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+                            DailyAttendanceModel firstEntry = SQL.GetStartTimeByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
 
                             DailyAttendanceModel dailyatt = new DailyAttendanceModel();
                             dailyatt.OrginasationID = dt.OrginasationID;
                             dailyatt.StaffCode = dt.StaffCode;
                             dailyatt.AttendDate = dt.AttendDate;
                             dailyatt.Intime = dt.Intime;
-                            if (dt3 == null)
+                            if (firstEntry == null)
                             {
                                 //Save first attempt
                                 dailyatt.StartTime = dt.StartTime;
@@ -191,7 +191,7 @@ namespace Mark_Attendance
                             else
                             {
                                 //save as query from Database
-                                dailyatt.StartTime = dt3.StartTime;
+                                dailyatt.StartTime = firstEntry.StartTime;
                             }
                             dailyatt.EndTime = dt.EndTime;
                             dailyatt.LocationRemarksIn = dt.LocationRemarksIn;
@@ -205,7 +205,7 @@ namespace Mark_Attendance
                         }
                         else
                         {
-                            dt.UnqiueId = dt1.UnqiueId;
+                            dt.UnqiueId = openEntry.UnqiueId;
                             success = SQL.UpdateAttendance(dt);
                         }
                         view.LoadUrl("javascript:SaveAttendanceDataTab1('" + success.ToString() + "');");
@@ -310,15 +310,15 @@ namespace Mark_Attendance
                     var position = locator.GetPositionAsync(TimeSpan.FromMilliseconds(5000)).GetAwaiter();
                     position.OnCompleted(() =>
                     {
-                        var getval = position.GetResult().Latitude.ToString();
-                        var getval1 = position.GetResult().Longitude.ToString();
+                        var latitude = position.GetResult().Latitude.ToString();
+                        var longitude = position.GetResult().Longitude.ToString();
                         using (Geocoder geocoder = new Geocoder(Application.Context))
                         {
                             var addresses = geocoder.GetFromLocation(position.GetResult().Latitude, position.GetResult().Longitude, 1);
                             if (addresses.Count > 0)
                             {
                                 var address = addresses[0].GetAddressLine(0).ToString();
-                                view.LoadUrl("javascript:GPSStatus('" + chk.ToString() + "','" + JsString(getval) + "','" + JsString(getval1) + "','" + JsString(address) + "');");
+                                view.LoadUrl("javascript:GPSStatus('" + chk.ToString() + "','" + JsString(latitude) + "','" + JsString(longitude) + "','" + JsString(address) + "');");
                             }
                         }
                        
