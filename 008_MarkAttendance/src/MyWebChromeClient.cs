@@ -91,13 +91,13 @@ namespace Mark_Attendance
                         }
 
                         string[] Arguments = message.Split(",");
-                        if (Arguments[1].ToString() == "SignOut")
+                        if (Arguments[1] == "SignOut")
                         {
                             //close all the window and exit the program
                             ((MainActivity)view.Context).FinishAffinity();
                             System.Environment.Exit(0);
                         }
-                        else if (Arguments[1].ToString() == "Home")
+                        else if (Arguments[1] == "Home")
                         {
                             view.LoadUrl("javascript:GotoHome();");
                         }
