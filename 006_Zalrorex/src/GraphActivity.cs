@@ -245,10 +245,10 @@ namespace Zalrorex
                     break;
 
                 case Resource.Id.nav_sendData:
-                    string reCeiver = Application.Context.GetSharedPreferences("Zalrorex", FileCreationMode.Private).GetString("ReceiverEmail", "");
+                    string receiver = Application.Context.GetSharedPreferences("Zalrorex", FileCreationMode.Private).GetString("ReceiverEmail", "");
                     Android.Net.Uri fileUri = Android.Net.Uri.FromFile(new Java.IO.File(mFunction.filePath));
                     Intent i = new Intent(Intent.ActionSend);
-                    i.PutExtra(Android.Content.Intent.ExtraEmail, new string[] { reCeiver, "" });
+                    i.PutExtra(Android.Content.Intent.ExtraEmail, new string[] { receiver, "" });
                     i.PutExtra(Android.Content.Intent.ExtraSubject, "Zalrorex data Logger");
                     i.PutExtra(Android.Content.Intent.ExtraText, "This is auto message created by Zalrorex Android App");
                     i.PutExtra(Intent.ExtraStream, fileUri);
@@ -373,10 +373,10 @@ namespace Zalrorex
             {
                 base.OnPostExecute(result);
                 pd.Dismiss();
-                string reCeiver = Application.Context.GetSharedPreferences("Zalrorex", FileCreationMode.Private).GetString("ReceiverEmail", "");
+                string receiver = Application.Context.GetSharedPreferences("Zalrorex", FileCreationMode.Private).GetString("ReceiverEmail", "");
                 Android.Net.Uri fileUri = Android.Net.Uri.FromFile(new Java.IO.File(pathPdf));
                 Intent i = new Intent(Intent.ActionSend);
-                i.PutExtra(Android.Content.Intent.ExtraEmail, new string[] { reCeiver, "" });
+                i.PutExtra(Android.Content.Intent.ExtraEmail, new string[] { receiver, "" });
                 i.PutExtra(Android.Content.Intent.ExtraSubject, "Zalrorex Report Data");
                 i.PutExtra(Android.Content.Intent.ExtraText, "This is Report Summary created by Zalrorex Android App");
                 i.PutExtra(Intent.ExtraStream, fileUri);

@@ -411,7 +411,7 @@ namespace Zalrorex
         /// </summary>
         public byte[] readSRAM(int blocks, R_W_Methods method)
         {
-            byte[] hype = new byte[0];
+            byte[] data = new byte[0];
             for (int i = 0; i < blocks; i++)
             {
                 switch (method)
@@ -431,10 +431,10 @@ namespace Zalrorex
                         break;
                 }
                 byte[] part = readSRAMBlock();
-                hype = concat(hype, part);
+                data = concat(data, part);
             }
-            answer = hype;
-            return hype;
+            answer = data;
+            return data;
         }
         #region Device Setting
 
@@ -1757,15 +1757,15 @@ namespace Zalrorex
             dev.intervalTime = Temp[43] + Temp[42] * 60 + Temp[41] * 3600;
 
             // Same round-up sample count as the other models. An interval of 0 throws.
-            int a1 = (dev.durationDay * 24 + dev.durationHour) * 3600;
-            if (a1 % dev.intervalTime == 0)
+            int durationSeconds = (dev.durationDay * 24 + dev.durationHour) * 3600;
+            if (durationSeconds % dev.intervalTime == 0)
             {
-                dev.maxDataPexo = a1 / dev.intervalTime;
+                dev.maxDataPexo = durationSeconds / dev.intervalTime;
 
             }
             else
             {
-                dev.maxDataPexo = a1 / dev.intervalTime + 1;
+                dev.maxDataPexo = durationSeconds / dev.intervalTime + 1;
 
             }
             #endregion
