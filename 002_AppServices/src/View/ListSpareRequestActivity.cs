@@ -344,7 +344,7 @@ namespace AppServices.Activities
         {
             try
             {
-                string invoiceMsg = string.Empty;
+                string spareRequestMsg = string.Empty;
                 string wareName = string.Empty, m = string.Empty;
                 // CnCode is read again from the field here because updateMessageStatus empties it
                 // after a status update. It cannot be relied on to still hold the value set in
@@ -357,12 +357,12 @@ namespace AppServices.Activities
                 // For job "123" and code "7" that prefix is "P123-7-". Each optional line is added
                 // only when its field's raw text is non-empty. The price line tests the text, not
                 // the parsed value, so a typed "0" still adds a line reading 0.
-                invoiceMsg = "P" + CnCode + "-" + companies.JobDistCodeSpareRequest + "-" + (string.IsNullOrEmpty(txtWareNameSpareRequest.Text) ? "" : " \n نام قطعه :" + wareName) + (string.IsNullOrEmpty(txtEstimatPriceSpareRequest.Text) ? "" : " \n مبلغ تخمینی : " + estimatedPrice.ToString("N0", nfi) + " ریال ") + (string.IsNullOrEmpty(txtDesSpareRequest.Text) ? "" : " \n توضیحات :" + m);
+                spareRequestMsg = "P" + CnCode + "-" + companies.JobDistCodeSpareRequest + "-" + (string.IsNullOrEmpty(txtWareNameSpareRequest.Text) ? "" : " \n نام قطعه :" + wareName) + (string.IsNullOrEmpty(txtEstimatPriceSpareRequest.Text) ? "" : " \n مبلغ تخمینی : " + estimatedPrice.ToString("N0", nfi) + " ریال ") + (string.IsNullOrEmpty(txtDesSpareRequest.Text) ? "" : " \n توضیحات :" + m);
 
                 if (IdsCompanies != null)
                 {
                     // The background task only posts back to the UI thread. The progress dialog,
-                    // the one-second wait, the database writes and SendInvoice all run on the UI
+                    // the one-second wait, the database writes and SendSpareRequest all run on the UI
                     // thread, between awaits.
                     System.Threading.Tasks.Task.Run(() =>
                     {
@@ -394,10 +394,10 @@ namespace AppServices.Activities
                                 }
 
                                 // The returned server code is not used here. Success or failure is
-                                // reported to the user from inside SendInvoice.
-                                SendInvoice(invoiceMsg, spareRequestImg);
+                                // reported to the user from inside SendSpareRequest.
+                                SendSpareRequest(spareRequestMsg, spareRequestImg);
 
-                                // The form is cleared before the upload started inside SendInvoice
+                                // The form is cleared before the upload started inside SendSpareRequest
                                 // finishes. That upload works from its own copy of the message,
                                 // not from the form fields.
                                 ClearTab();
@@ -419,43 +419,43 @@ namespace AppServices.Activities
             }
         }
 
-        string SendInvoice(string invoiceMsg, Bitmap invoiceImg)
+        string SendSpareRequest(string spareRequestMsg, Bitmap picture)
         {
-            string invoiceMxCode = string.Empty;
-            AppSnMessages messageInvoice = new AppSnMessages();
-            messageInvoice.MxCode = "MX";
-            messageInvoice.FromCode = IdsCompanies.SnCode;
-            messageInvoice.MessageBody = invoiceMsg;
+            string spareRequestMxCode = string.Empty;
+            AppSnMessages spareRequestMessage = new AppSnMessages();
+            spareRequestMessage.MxCode = "MX";
+            spareRequestMessage.FromCode = IdsCompanies.SnCode;
+            spareRequestMessage.MessageBody = spareRequestMsg;
             // Local time is a placeholder. If the server accepts the message, these fields are
             // overwritten with the server's registration time.
-            messageInvoice.M_RegDate = messageInvoice.M_HostRegDate = messageInvoice.HostRegDateTime = DateTime.Now;
-            messageInvoice.S_HostRegDate = messageInvoice.S_RegDate = ConvertDate.ShamsiDate();
-            messageInvoice.HostRegTime = messageInvoice.RegTime = DateTime.Now.ToString("HH:mm:ss");
-            messageInvoice.ToCode = NxCode.TrimEnd();
+            spareRequestMessage.M_RegDate = spareRequestMessage.M_HostRegDate = spareRequestMessage.HostRegDateTime = DateTime.Now;
+            spareRequestMessage.S_HostRegDate = spareRequestMessage.S_RegDate = ConvertDate.ShamsiDate();
+            spareRequestMessage.HostRegTime = spareRequestMessage.RegTime = DateTime.Now.ToString("HH:mm:ss");
+            spareRequestMessage.ToCode = NxCode.TrimEnd();
             // The full-size captured bitmap is scaled here, not the 150x150 preview. A null image
             // is passed through when no photo was taken and a photo is optional.
-            messageInvoice.PictureMsg = BitmapHelpers.scaleDown(invoiceImg, 1024, 90, true);
-            messageInvoice.Observed = true;
-            messageInvoice.Failed = false;
+            spareRequestMessage.PictureMsg = BitmapHelpers.scaleDown(picture, 1024, 90, true);
+            spareRequestMessage.Observed = true;
+            spareRequestMessage.Failed = false;
 
             if (api.IsOnline())
             {
                 // A non-empty result from insertMessage counts as accepted. An empty result falls
                 // to the else branch and is stored the same way as the offline case.
-                if (!string.IsNullOrEmpty(api.insertMessage(messageInvoice, out invoiceMxCode, out HostRegDateTime)))
+                if (!string.IsNullOrEmpty(api.insertMessage(spareRequestMessage, out spareRequestMxCode, out HostRegDateTime)))
                 {
                     bool execution = true;
                     // The server-assigned code replaces the "MX" placeholder. It is also the key
                     // for the upload, the file name and the later lookup.
-                    messageInvoice.MxCode = invoiceMxCode;
-                    messageInvoice.M_RegDate = messageInvoice.M_HostRegDate = messageInvoice.HostRegDateTime = HostRegDateTime;
-                    messageInvoice.S_HostRegDate = messageInvoice.S_RegDate = ConvertDate.ShamsiDate(HostRegDateTime);
-                    messageInvoice.HostRegTime = messageInvoice.RegTime = HostRegDateTime.ToString("HH:mm:ss");
-                    messageInvoice.Observed = true;
-                    messageInvoice.Failed = false;
+                    spareRequestMessage.MxCode = spareRequestMxCode;
+                    spareRequestMessage.M_RegDate = spareRequestMessage.M_HostRegDate = spareRequestMessage.HostRegDateTime = HostRegDateTime;
+                    spareRequestMessage.S_HostRegDate = spareRequestMessage.S_RegDate = ConvertDate.ShamsiDate(HostRegDateTime);
+                    spareRequestMessage.HostRegTime = spareRequestMessage.RegTime = HostRegDateTime.ToString("HH:mm:ss");
+                    spareRequestMessage.Observed = true;
+                    spareRequestMessage.Failed = false;
                     // The row is stored with its picture bytes before the upload. If the upload
                     // fails, the local copy still holds the image.
-                    db.InsertMessages(messageInvoice);
+                    db.InsertMessages(spareRequestMessage);
 
                     System.Threading.Tasks.Task.Run(() =>
                     {
@@ -463,18 +463,18 @@ namespace AppServices.Activities
                         {
                             // The upload file name is the message code plus ".jpg". The URL built
                             // below must use that same name.
-                            execution = await api.UploadBitmapAsync(messageInvoice.PictureMsg, invoiceMxCode + ".jpg", invoiceMxCode, NxCode);
+                            execution = await api.UploadBitmapAsync(spareRequestMessage.PictureMsg, spareRequestMxCode + ".jpg", spareRequestMxCode, NxCode);
                             if (execution)
                             {
                                 AppSnMessages tempMg = new AppSnMessages();
-                                tempMg = db.GetMessagesByMxCode(invoiceMxCode);
+                                tempMg = db.GetMessagesByMxCode(spareRequestMxCode);
                                 if (tempMg != null && tempMg.PictureMsg != null)
                                 {
                                     tempMg.PictureMsg = null;
                                     // On success the bytes are dropped from the local row and
                                     // replaced by the server path. That path is built from the
                                     // message's ToCode and code.
-                                    tempMg.PictureMsgUrl = "/UploadedFiles/" + tempMg.ToCode + "/" + invoiceMxCode + ".jpg";
+                                    tempMg.PictureMsgUrl = "/UploadedFiles/" + tempMg.ToCode + "/" + spareRequestMxCode + ".jpg";
                                 }
 
                                 db.UpdateMessages(tempMg);
@@ -485,8 +485,8 @@ namespace AppServices.Activities
                             {
                                 // If the upload fails, the server-side message is deleted. The
                                 // local row keeps its picture and is marked as not delivered.
-                                execution = await api.DeleteMessageAsync(invoiceMxCode);
-                                AppSnMessages failedMg = db.GetMessagesByMxCode(invoiceMxCode);
+                                execution = await api.DeleteMessageAsync(spareRequestMxCode);
+                                AppSnMessages failedMg = db.GetMessagesByMxCode(spareRequestMxCode);
                                 if (execution && failedMg != null)
                                 {
                                     failedMg.Observed = false;
@@ -501,9 +501,9 @@ namespace AppServices.Activities
                 {
                     // Observed false and Failed true mark the row as not delivered. The toast
                     // below still reports the request as issued.
-                    messageInvoice.Observed = false;
-                    messageInvoice.Failed = true;
-                    db.InsertMessages(messageInvoice);
+                    spareRequestMessage.Observed = false;
+                    spareRequestMessage.Failed = true;
+                    db.InsertMessages(spareRequestMessage);
                     updateMessageStatus(CnCode);
                     MessageBox.showToastMessage(this, "درخواست قطعه صادر " + CnCode + " گردید.", Color.White, Resource.Drawable.ok, 20, ToastLength.Long, Resource.Drawable.toastgreen);
                 }
@@ -511,13 +511,13 @@ namespace AppServices.Activities
             else
             {
                 //no online
-                messageInvoice.Observed = false;
-                messageInvoice.Failed = true;
-                db.InsertMessages(messageInvoice);
+                spareRequestMessage.Observed = false;
+                spareRequestMessage.Failed = true;
+                db.InsertMessages(spareRequestMessage);
                 updateMessageStatus(CnCode);
                 MessageBox.showToastMessage(this, "درخواست قطعه صادر " + CnCode + " گردید.", Color.White, Resource.Drawable.ok, 20, ToastLength.Long, Resource.Drawable.toastgreen);
             }
-            return invoiceMxCode;
+            return spareRequestMxCode;
         }
 
         /// <summary>
