@@ -230,17 +230,17 @@ namespace Mark_Attendance
                         SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
                         List<DisplayDataModel> olist = SQL.GetDailyAttendanceByMonthAndYear(Convert.ToInt32(Arguments[1]), Arguments[2], Arguments[3]);
                         
-                        string GetHtmlString = "<table border='1'><tr bgColor='#ceeff0' color='black'><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
+                        string html = "<table border='1'><tr bgColor='#ceeff0' color='black'><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
                         if (olist != null)
                         {
                             foreach (DisplayDataModel d in olist)
                             {
-                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                                html = html + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
                             }
                         }
-                        GetHtmlString = GetHtmlString + "</table>";
+                        html = html + "</table>";
                         MainActivity ma = ((MainActivity)view.Context);
-                        ma.GeneratePDF(Arguments[6], GetHtmlString, Arguments[3], Arguments[4]);
+                        ma.GeneratePDF(Arguments[6], html, Arguments[3], Arguments[4]);
 
                         ProgressBar.Hide();
                         ProgressBar.Dismiss();
@@ -263,17 +263,17 @@ namespace Mark_Attendance
                         SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
                         List<DisplayDataModel> olist = SQL.GetDailyAttendanceByMonthAndYear(Convert.ToInt32(Arguments[1]), Arguments[2], Arguments[3]);
 
-                        string GetHtmlString = "<table border='1'><tr><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
+                        string html = "<table border='1'><tr><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
                         if (olist != null)
                         {
                             foreach (DisplayDataModel d in olist)
                             {
-                                GetHtmlString = GetHtmlString + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                                html = html + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
                             }
                         }
-                        GetHtmlString = GetHtmlString + "</table>";
+                        html = html + "</table>";
                         MainActivity ma = ((MainActivity)view.Context);
-                        string retpath = ma.GeneratePDFForAttachment(Arguments[6], GetHtmlString, Arguments[3], Arguments[4]);
+                        string retpath = ma.GeneratePDFForAttachment(Arguments[6], html, Arguments[3], Arguments[4]);
 
                         //get senders mail ids
                         WebClient WC = new WebClient();
