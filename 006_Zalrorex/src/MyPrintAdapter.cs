@@ -457,10 +457,10 @@ namespace Zalrorex
         }
 
         /// <summary>
-        /// Draws exactly 40 rows from index vitri. OnWrite calls it only for pages before the last
+        /// Draws exactly 40 rows from index startIndex. OnWrite calls it only for pages before the last
         /// one, so every index stays below the reading count.
         /// </summary>
-        private void drawAllData(int pageNumber, Canvas canvas, int vitri)
+        private void drawAllData(int pageNumber, Canvas canvas, int startIndex)
         {
             int startX = 54;
             int startY = 54;
@@ -470,7 +470,7 @@ namespace Zalrorex
 
             if (dev.DataInfo.Count > 1)
             {
-                for (int i = vitri; i < vitri + 40; i++)
+                for (int i = startIndex; i < startIndex + 40; i++)
                 {
                     startY += 18;
                     canvas.DrawText((i + 1).ToString(), startX + 12, startY, paint);
@@ -481,7 +481,7 @@ namespace Zalrorex
             }
             else
             {
-                for (int i = vitri; i < vitri + 40; i++)
+                for (int i = startIndex; i < startIndex + 40; i++)
                 {
                     startY += 18;
                     canvas.DrawText((i + 1).ToString(), startX + 12, startY, paint);
