@@ -739,7 +739,7 @@ namespace Zalrorex
         /// </summary>
         public string ReadSerialNum()
         {
-            string hotenh = null;
+            string serialNumber = null;
 
             byte[] temp = new byte[64];
             temp[0] = 1;
@@ -759,12 +759,12 @@ namespace Zalrorex
 
                 temp = readSRAMBlock();
 
-                hotenh = mFunction.ArrayToStr(ref temp, 0, 6);
-                if (hotenh == "pexobu")
+                serialNumber = mFunction.ArrayToStr(ref temp, 0, 6);
+                if (serialNumber == "pexobu")
                 {
                     return null;
                 }
-                return hotenh;
+                return serialNumber;
             }
             catch (System.Exception)
             {
@@ -1031,15 +1031,15 @@ namespace Zalrorex
             // The sample count is the duration divided by the interval, rounded up. For example, 2
             // days at 300 s gives 172800 / 300 = 576 exactly. At 420 s it gives 411 with a
             // remainder, so 412. An interval of 0 throws DivideByZeroException.
-            int a = (dev.durationDay * 24 + dev.durationHour) * 3600;
-            if (a % dev.intervalTime == 0)
+            int durationSeconds = (dev.durationDay * 24 + dev.durationHour) * 3600;
+            if (durationSeconds % dev.intervalTime == 0)
             {
-                dev.maxDataPexo = a / dev.intervalTime;
+                dev.maxDataPexo = durationSeconds / dev.intervalTime;
 
             }
             else
             {
-                dev.maxDataPexo = a / dev.intervalTime + 1;
+                dev.maxDataPexo = durationSeconds / dev.intervalTime + 1;
 
             }
 
@@ -1228,15 +1228,15 @@ namespace Zalrorex
             dev.intervalSec = mFunction.Bcd2Number(temp3[15]);
             dev.intervalTime = dev.intervalSec + dev.intervalMin * 60 + dev.intervalHour * 3600;
 
-            int a = (dev.durationDay * 24 + dev.durationHour) * 3600;
-            if (a % dev.intervalTime == 0)
+            int durationSeconds = (dev.durationDay * 24 + dev.durationHour) * 3600;
+            if (durationSeconds % dev.intervalTime == 0)
             {
-                dev.maxDataPexo = a / dev.intervalTime;
+                dev.maxDataPexo = durationSeconds / dev.intervalTime;
 
             }
             else
             {
-                dev.maxDataPexo = a / dev.intervalTime + 1;
+                dev.maxDataPexo = durationSeconds / dev.intervalTime + 1;
 
             }
 
@@ -1363,10 +1363,10 @@ namespace Zalrorex
             #endregion
 
 
-            string tttH = "";
-            string tttM = "";
-            int tttMi = 0;
-            int tttHo = 0;
+            string hoursBits = "";
+            string daysText = "";
+            int days = 0;
+            int hours = 0;
             char[] bit;
 
             #region
@@ -1383,18 +1383,18 @@ namespace Zalrorex
                 bit = Convert.ToString(mFunction.Bcd2Number(temp3[76]), 2).PadLeft(8, '0').ToCharArray();
                 for (int i = 2; i < 8; i++)
                 {
-                    tttH += bit[i];
+                    hoursBits += bit[i];
                 }
 
-                tttHo = Convert.ToInt32(tttH, 2);
-                string kk = (bit[1].ToString() + bit[0].ToString());
+                hours = Convert.ToInt32(hoursBits, 2);
+                string dayHundredsBits = (bit[1].ToString() + bit[0].ToString());
 
                 // The days byte is turned into hex text and then parsed as decimal. The day total
                 // is hundreds * 100 plus that number.
-                tttM = Convert.ToString(temp3[77], 16);
-                tttMi = Convert.ToInt32(kk, 2) * 100 + Convert.ToInt32(tttM, 10);
+                daysText = Convert.ToString(temp3[77], 16);
+                days = Convert.ToInt32(dayHundredsBits, 2) * 100 + Convert.ToInt32(daysText, 10);
 
-                dev.tttAlarmNtc = new TimeSpan(tttMi, tttHo, mFunction.Bcd2Number(temp3[75]), mFunction.Bcd2Number(temp3[74]));
+                dev.tttAlarmNtc = new TimeSpan(days, hours, mFunction.Bcd2Number(temp3[75]), mFunction.Bcd2Number(temp3[74]));
             }
 
             #endregion
@@ -1408,21 +1408,21 @@ namespace Zalrorex
             {
                 bit = Convert.ToString(mFunction.Bcd2Number(temp3[80]), 2).PadLeft(8, '0').ToCharArray();
 
-                tttH = "";
+                hoursBits = "";
                 for (int i = 2; i < 8; i++)
                 {
-                    tttH += bit[i];
+                    hoursBits += bit[i];
                 }
 
-                tttHo = Convert.ToInt32(tttH, 2);
-                string kk = (bit[1].ToString() + bit[0].ToString());
+                hours = Convert.ToInt32(hoursBits, 2);
+                string dayHundredsBits = (bit[1].ToString() + bit[0].ToString());
 
                 // As in the alarm blocks, this day byte skips Bcd2Number. The raw byte's hex
                 // digits are read as decimal.
-                tttM = Convert.ToString(temp3[81], 16);
-                tttMi = Convert.ToInt32(kk, 2) * 100 + Convert.ToInt32(tttM, 10);
+                daysText = Convert.ToString(temp3[81], 16);
+                days = Convert.ToInt32(dayHundredsBits, 2) * 100 + Convert.ToInt32(daysText, 10);
 
-                dev.timeRun = new TimeSpan(tttMi, tttHo, mFunction.Bcd2Number(temp3[79]), mFunction.Bcd2Number(temp3[78]));
+                dev.timeRun = new TimeSpan(days, hours, mFunction.Bcd2Number(temp3[79]), mFunction.Bcd2Number(temp3[78]));
 
                 if (temp3[78] == 0xFF)
                 {
@@ -1439,19 +1439,19 @@ namespace Zalrorex
             else
             {
                 bit = Convert.ToString(mFunction.Bcd2Number(temp3[84]), 2).PadLeft(8, '0').ToCharArray();
-                tttH = "";
+                hoursBits = "";
                 for (int i = 2; i < 8; i++)
                 {
-                    tttH += bit[i];
+                    hoursBits += bit[i];
                 }
 
-                tttHo = Convert.ToInt32(tttH, 2);
-                string kk = (bit[1].ToString() + bit[0].ToString());
+                hours = Convert.ToInt32(hoursBits, 2);
+                string dayHundredsBits = (bit[1].ToString() + bit[0].ToString());
 
-                tttM = Convert.ToString(temp3[85], 16);
-                tttMi = Convert.ToInt32(kk, 2) * 100 + Convert.ToInt32(tttM, 10);
+                daysText = Convert.ToString(temp3[85], 16);
+                days = Convert.ToInt32(dayHundredsBits, 2) * 100 + Convert.ToInt32(daysText, 10);
 
-                dev.lowAlarmNtc = new TimeSpan(tttMi, tttHo,
+                dev.lowAlarmNtc = new TimeSpan(days, hours,
                                                mFunction.Bcd2Number(temp3[83]), mFunction.Bcd2Number(temp3[82]));
 
             }

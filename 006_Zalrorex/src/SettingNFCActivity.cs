@@ -2488,9 +2488,9 @@ namespace Zalrorex
         {
             // SingleTop makes tag intents reach this same instance through OnNewIntent instead of
             // starting a new screen.
-            var intent2 = new Intent(this, this.GetType()).AddFlags(ActivityFlags.SingleTop);
+            var intent = new Intent(this, this.GetType()).AddFlags(ActivityFlags.SingleTop);
 
-            mPendingIntent = PendingIntent.GetActivity(this, 0, intent2, 0);
+            mPendingIntent = PendingIntent.GetActivity(this, 0, intent, 0);
         }
     }
 }
