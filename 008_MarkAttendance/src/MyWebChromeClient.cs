@@ -171,42 +171,42 @@ namespace Mark_Attendance
                         string data = message.Replace("SaveAttendanceData,", string.Empty).Trim();
                         bool success = false;
                         SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
-                        DailyAttendanceModel dt = JsonConvert.DeserializeObject<DailyAttendanceModel>(data.Replace("&", "\",\"").Replace("=", "\":\""));
-                        DailyAttendanceModel openEntry = SQL.GetDailyAttendanceByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+                        DailyAttendanceModel postedEntry = JsonConvert.DeserializeObject<DailyAttendanceModel>(data.Replace("&", "\",\"").Replace("=", "\":\""));
+                        DailyAttendanceModel openEntry = SQL.GetDailyAttendanceByAttendDate(Convert.ToInt32(postedEntry.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
                         if (openEntry == null)
                         {
                             //Take Start time from Database and apply it to LocalVariable
-                            DailyAttendanceModel firstEntry = SQL.GetStartTimeByAttendDate(Convert.ToInt32(dt.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
+                            DailyAttendanceModel firstEntry = SQL.GetStartTimeByAttendDate(Convert.ToInt32(postedEntry.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
 
                             DailyAttendanceModel dailyatt = new DailyAttendanceModel();
-                            dailyatt.OrginasationID = dt.OrginasationID;
-                            dailyatt.StaffCode = dt.StaffCode;
-                            dailyatt.AttendDate = dt.AttendDate;
-                            dailyatt.Intime = dt.Intime;
+                            dailyatt.OrginasationID = postedEntry.OrginasationID;
+                            dailyatt.StaffCode = postedEntry.StaffCode;
+                            dailyatt.AttendDate = postedEntry.AttendDate;
+                            dailyatt.Intime = postedEntry.Intime;
                             if (firstEntry == null)
                             {
                                 //Save first attempt
-                                dailyatt.StartTime = dt.StartTime;
+                                dailyatt.StartTime = postedEntry.StartTime;
                             }
                             else
                             {
                                 //save as query from Database
                                 dailyatt.StartTime = firstEntry.StartTime;
                             }
-                            dailyatt.EndTime = dt.EndTime;
-                            dailyatt.LocationRemarksIn = dt.LocationRemarksIn;
-                            dailyatt.AddressIn = dt.AddressIn;
-                            dailyatt.LongIn = dt.LongIn;
-                            dailyatt.LatIn = dt.LatIn;
-                            dailyatt.UnqiueId = dt.UnqiueId;
+                            dailyatt.EndTime = postedEntry.EndTime;
+                            dailyatt.LocationRemarksIn = postedEntry.LocationRemarksIn;
+                            dailyatt.AddressIn = postedEntry.AddressIn;
+                            dailyatt.LongIn = postedEntry.LongIn;
+                            dailyatt.LatIn = postedEntry.LatIn;
+                            dailyatt.UnqiueId = postedEntry.UnqiueId;
                             dailyatt.Tag = "0";
                             string data1 = JsonConvert.SerializeObject(dailyatt);
                             success = SQL.CreateAndSingleInsert(data1);
                         }
                         else
                         {
-                            dt.UnqiueId = openEntry.UnqiueId;
-                            success = SQL.UpdateAttendance(dt);
+                            postedEntry.UnqiueId = openEntry.UnqiueId;
+                            success = SQL.UpdateAttendance(postedEntry);
                         }
                         view.LoadUrl("javascript:SaveAttendanceDataTab1('" + success.ToString() + "');");
                         result.Confirm();
