@@ -466,18 +466,18 @@ namespace AppServices.Activities
                             execution = await api.UploadBitmapAsync(spareRequestMessage.PictureMsg, spareRequestMxCode + ".jpg", spareRequestMxCode, NxCode);
                             if (execution)
                             {
-                                AppSnMessages tempMg = new AppSnMessages();
-                                tempMg = db.GetMessagesByMxCode(spareRequestMxCode);
-                                if (tempMg != null && tempMg.PictureMsg != null)
+                                AppSnMessages storedMessage = new AppSnMessages();
+                                storedMessage = db.GetMessagesByMxCode(spareRequestMxCode);
+                                if (storedMessage != null && storedMessage.PictureMsg != null)
                                 {
-                                    tempMg.PictureMsg = null;
+                                    storedMessage.PictureMsg = null;
                                     // On success the bytes are dropped from the local row and
                                     // replaced by the server path. That path is built from the
                                     // message's ToCode and code.
-                                    tempMg.PictureMsgUrl = "/UploadedFiles/" + tempMg.ToCode + "/" + spareRequestMxCode + ".jpg";
+                                    storedMessage.PictureMsgUrl = "/UploadedFiles/" + storedMessage.ToCode + "/" + spareRequestMxCode + ".jpg";
                                 }
 
-                                db.UpdateMessages(tempMg);
+                                db.UpdateMessages(storedMessage);
                                 updateMessageStatus(CnCode);
                                 MessageBox.showToastMessage(this, "درخواست قطعه صادر " + CnCode + " گردید.", Color.White, Resource.Drawable.ok, 20, ToastLength.Long, Resource.Drawable.toastgreen);
                             }
