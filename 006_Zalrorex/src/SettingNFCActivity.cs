@@ -2268,17 +2268,17 @@ namespace Zalrorex
 
         private int ConvertDuration2Interval(double duration, double memory)
         {
-            var a = 0;
-            int b = 0;
-            int c = 0;
+            var quotient = 0;
+            int remainder = 0;
+            int count = 0;
 
             try
             {
 
                 // Integer quotient plus a remainder test give a rounded-up division. Example: 3600
                 // / 16000 gives 0 with remainder 3600, so 1.
-                a = (int)(duration / memory);
-                b = (int)(duration % memory);
+                quotient = (int)(duration / memory);
+                remainder = (int)(duration % memory);
             }
             catch (Java.Lang.Exception e)
             {
@@ -2286,16 +2286,16 @@ namespace Zalrorex
                 Console.WriteLine(e);
             }
 
-            if (b == 0)
+            if (remainder == 0)
             {
-                c = a;
+                count = quotient;
             }
             else
             {
-                c = a + 1;
+                count = quotient + 1;
             }
 
-            return c;
+            return count;
         }
 
         private double ConvertInterval2Duration(int interval, double memory)
