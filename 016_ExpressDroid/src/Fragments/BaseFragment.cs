@@ -29,7 +29,7 @@ namespace Express.Droid.Fragments
         /// <summary>
         /// The view counts as modal only when its parent has this fixed resource id.
         /// </summary>
-        protected virtual bool IsModal => ((ViewGroup)View?.Parent)?.Id == 2131362449;
+        protected virtual bool IsModal => ((ViewGroup)View?.Parent)?.Id == Resource.Id.tab_bar_modal_container;
 
         protected BaseFragment()
         {

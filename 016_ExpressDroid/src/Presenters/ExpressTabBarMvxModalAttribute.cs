@@ -20,7 +20,7 @@ namespace Express.Droid.Presenters
         /// The third argument adds the screen to the back stack; the host is the TabBarViewModel
         /// view.
         /// </summary>
-        public ExpressTabBarMvxModalAttribute(bool forceReplacement = false, bool isModal = true, bool presentFullscreen = true, bool showWhenShowingBottomNavigation = false) : base(typeof(TabBarViewModel), 2131362449, true)
+        public ExpressTabBarMvxModalAttribute(bool forceReplacement = false, bool isModal = true, bool presentFullscreen = true, bool showWhenShowingBottomNavigation = false) : base(typeof(TabBarViewModel), Resource.Id.tab_bar_modal_container, true)
         {
             ForceReplacement = forceReplacement;
             IsModal = isModal;

@@ -17,7 +17,7 @@ namespace Express.Droid.Presenters
         /// The third argument adds the screen to the back stack; the host is the
         /// TourGetStartedViewModel view.
         /// </summary>
-        public ExpressTourGetStartedMvxModalAttribute(bool forceReplacement = false, bool isModal = true, bool presentFullscreen = true, bool showWhenShowingBottomNavigation = false) : base(typeof(TourGetStartedViewModel), 2131362708, true)
+        public ExpressTourGetStartedMvxModalAttribute(bool forceReplacement = false, bool isModal = true, bool presentFullscreen = true, bool showWhenShowingBottomNavigation = false) : base(typeof(TourGetStartedViewModel), Resource.Id.FrameModalContainer, true)
         {
             ForceReplacement = forceReplacement;
             IsModal = isModal;

@@ -21,7 +21,7 @@ namespace Express.Droid.TemplateSelectors
             if(forItemObject.Saved)
                 return Resource.Layout.cell_vehicle;
 
-            return 2131558711;
+            return Resource.Layout.skill_item_template;
         }
 
         #endregion

@@ -20,7 +20,7 @@ namespace Express.Droid.TemplateSelectors
     protected override int SelectItemViewType(Express.ViewModels.ListItemViewModel forItemObject)
     {
         if (forItemObject is EditShiftClockInOutViewModel)
-            return 2131558642;
+            return Resource.Layout.myjobs_schedule_edit_hours_clockinout_item_template;
 	    else if (forItemObject is EditShiftBreakViewModel)
 			return Resource.Layout.cell_timesheet_break;
         else if (forItemObject is ProfileSettingButtonViewModel)
