@@ -305,7 +305,7 @@ namespace Express.Droid.CustomControls
                 return;
             }
 
-            ((InputMethodManager) ((Context) this.Activity).GetSystemService(Context.InputMethodService))
+            ((InputMethodManager) this.Activity.GetSystemService(Context.InputMethodService))
                 ?.ToggleSoftInputFromWindow(view.WindowToken, ShowSoftInputFlags.Implicit, HideSoftInputFlags.None);
         }
 

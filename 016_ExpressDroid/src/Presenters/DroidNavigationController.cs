@@ -120,7 +120,7 @@ namespace Express.Droid.Presenters
 
         public bool RemoveFragment(IMvxViewModel viewModel)
         {
-            var searchedFragment = ChildFragmentManager.Fragments.FirstOrDefault(fragmentCandidate => (fragmentCandidate as BaseFragment)?.ViewModel == (object)viewModel) as BaseFragment;
+            var searchedFragment = ChildFragmentManager.Fragments.FirstOrDefault(fragmentCandidate => (fragmentCandidate as BaseFragment)?.ViewModel == viewModel) as BaseFragment;
 
             if (searchedFragment != null)
             {

@@ -134,7 +134,7 @@ namespace Express.Droid.Views
             {
                 _currentRefineModeVisible = value;
                 ((LinearLayout)_sortingTextContainer.Parent).LayoutTransition =
-                    _sortingTextContainer.Visibility == ViewStates.Visible ? (LayoutTransition)null : new LayoutTransition();
+                    _sortingTextContainer.Visibility == ViewStates.Visible ? null : new LayoutTransition();
                 _sortingTextContainer.Visibility = _currentRefineModeVisible ? ViewStates.Visible : ViewStates.Gone;
                 RefreshBottomSheetAndMapsMargins();
             }

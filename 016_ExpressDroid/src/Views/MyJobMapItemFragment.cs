@@ -73,14 +73,14 @@ namespace Express.Droid.Views
         {
             // The map fragment is looked up by tag in the parent's manager so that repeated calls
             // reuse one map instead of stacking a new one each time.
-            this._mapFragment = ((IJavaObject)ParentFragment.FragmentManager.FindFragmentByTag("myjobs_map")).JavaCast<SupportMapFragment>();
+            this._mapFragment = ParentFragment.FragmentManager.FindFragmentByTag("myjobs_map").JavaCast<SupportMapFragment>();
 
             // A null result means no map has been added yet under that tag, so one is created and
             // committed with the same tag for later lookups.
             if (this._mapFragment == null)
             {
                 var mapOptions = new GoogleMapOptions()
-                    .InvokeMapType((int)GoogleMap.MapTypeNormal)
+                    .InvokeMapType(GoogleMap.MapTypeNormal)
                     .InvokeZoomControlsEnabled(false)
                     .InvokeRotateGesturesEnabled(false)
                     .InvokeUseViewLifecycleInFragment(true)

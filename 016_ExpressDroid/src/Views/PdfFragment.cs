@@ -449,7 +449,7 @@ namespace Express.Droid.Views
 
       intent.SetAction(Intent.ActionView);
 
-      var context = ((Context)activity).ApplicationContext;
+      var context = activity.ApplicationContext;
 
       var fileName = new File(ViewModel.FilePath);
       var applicationId = context.PackageName;
@@ -462,7 +462,7 @@ namespace Express.Droid.Views
 
       var openFileIntent = Intent.CreateChooser(intent, "Open File");
 
-      var packageManager = ((Context)activity).ApplicationContext.PackageManager;
+      var packageManager = activity.ApplicationContext.PackageManager;
 
       // Each app that can view PDFs is granted read access to the content URI, since the chooser
       // cannot pass the grant on by itself.
@@ -472,7 +472,7 @@ namespace Express.Droid.Views
       {
         var packageName = app.ActivityInfo.PackageName;
 
-        ((Context)activity).ApplicationContext.GrantUriPermission(packageName, apkUri, ActivityFlags.GrantReadUriPermission);
+        activity.ApplicationContext.GrantUriPermission(packageName, apkUri, ActivityFlags.GrantReadUriPermission);
       }
 
       try
