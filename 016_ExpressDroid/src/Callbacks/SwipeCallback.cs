@@ -108,7 +108,6 @@ namespace Express.Droid.Callbacks
             // 2.
             var intrinsicWidth = (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, 60, global::Android.App.Application.Context.Resources.DisplayMetrics);
             var xMarkLeft = itemView.Right - xMarkMargin - intrinsicWidth;
-            var xMarkRight = itemView.Right - xMarkMargin;
             // Centres the square slot vertically: a 200 px row with a 120 px slot gives a top
             // offset of 40.
             var xMarkTop = itemView.Top + (itemHeight - intrinsicWidth) / 2;
@@ -125,7 +124,6 @@ namespace Express.Droid.Callbacks
             }
 
             var position = viewHolder.AdapterPosition;
-            var adapter = (MvxRecyclerAdapter)recyclerView.Adapter;
             ParentView.RemoveItem(position);
         }
     }

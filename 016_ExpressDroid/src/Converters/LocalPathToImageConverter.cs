@@ -21,8 +21,7 @@ namespace Express.Droid.Converters
                 return _defaultValue;
             // CreateFromPath gives null for missing or unreadable files; the default covers that
             // and may itself be null.
-            var result = Drawable.CreateFromPath(value) ?? _defaultValue;
-            return result;
+            return Drawable.CreateFromPath(value) ?? _defaultValue;
         }
     }
 }

@@ -13,8 +13,7 @@ namespace Express.Droid.Services
         public static NetworkInfo GetNetworkInfo(Context context)
         {
             ConnectivityManager cm = (ConnectivityManager)context.GetSystemService(Context.ConnectivityService);
-            var result = cm.ActiveNetworkInfo;
-            return result;
+            return cm.ActiveNetworkInfo;
         }
     }
 }
