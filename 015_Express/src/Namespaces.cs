@@ -413,7 +413,3 @@ namespace Express.ViewModels.Profile.PersonalInfo
 namespace Express.ViewModels.Profile.Dialogs
 {
 }
-
-namespace PluginCalendar
-{
-}

@@ -9,7 +9,7 @@ using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
-using PluginCalendar;
+using Plugin.Calendars;
 using Serilog;
 using System.Linq.Expressions;
 using System.Windows.Input;
