@@ -807,7 +807,7 @@ namespace Express.ViewModels.MyJobs
 
             var parameters = new UpdatedTimeCardParams()
             {
-                TimeCard = (ITimeCard)TimeCard.ToTimeCard()
+                TimeCard = TimeCard.ToTimeCard()
             };
             // The week key sent is the Monday of the selected date's week.
             var timeCardParams = new TimeCardParams() { Key = _jobDetails.Key, BeginningOfWeek = SelectedDate.BeginningOfWeek(DayOfWeek.Monday) };

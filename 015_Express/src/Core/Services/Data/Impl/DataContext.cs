@@ -53,7 +53,7 @@ namespace Express.Core.Services.Data.Impl
             // to finish.
             service.OperationExecutedCallback = OnOperationExecuted;
 
-            return service as TAbstract;
+            return service;
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // The client deserializes into the concrete model, so the argument must be an
             // IEndpointDefinition or this cast throws.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.Settings.FeatureSettingResponse>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.Settings.FeatureSettingResponse>(Argument);
             // Copying field by field turns the concrete-typed response into the interface-typed
             // one the base class expects.
             return new Response<MobileApi.Dto.Interfaces.Settings.IFeatureSettingResponse>()

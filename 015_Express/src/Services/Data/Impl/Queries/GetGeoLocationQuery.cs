@@ -18,7 +18,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // Deserializes into the concrete GeoLocation model, which is then exposed through
             // IGeoLocation.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.Suggestions.GeoLocation>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.Suggestions.GeoLocation>(Argument);
 
             return new Response<Express.MobileApi.Dto.Interfaces.Geo.IGeoLocation>()
             {

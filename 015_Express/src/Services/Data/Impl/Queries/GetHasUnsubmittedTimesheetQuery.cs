@@ -18,7 +18,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<Response<bool>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
             // A primitive bool body is deserialized directly; no model type is involved.
-            var response = await restClient.ExecuteRequestAsync<bool>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<bool>(Argument);
 
             return new Response<bool>()
             {

@@ -24,7 +24,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // The concrete CompletedHighSchool model is what gets deserialized and then exposed as
             // the interface.
-            var response = await restClient.ExecuteRequestAsync<CompletedHighSchool>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<CompletedHighSchool>(Argument);
 
             return new Response<ICompletedHighSchool>()
             {

@@ -27,7 +27,7 @@ namespace Express.Services.Data.Impl.Queries
 
         protected override async Task<Response<IJobResponse>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
-            var response = await restClient.ExecuteRequestAsync<JobResponse>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<JobResponse>(Argument);
 
             return new Response<IJobResponse>()
             {

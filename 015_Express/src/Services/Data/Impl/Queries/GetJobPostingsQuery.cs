@@ -26,7 +26,7 @@ namespace Express.Services.Data.Impl.Queries
 
         protected override async Task<Response<IFindJobsResponse>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
-            var response = await restClient.ExecuteRequestAsync<FindJobsResponse>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<FindJobsResponse>(Argument);
 
             return new Response<IFindJobsResponse>()
             {

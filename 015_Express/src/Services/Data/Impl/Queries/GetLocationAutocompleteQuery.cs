@@ -23,7 +23,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // Deserializes a list of concrete GeoSuggestion models; IEnumerable is covariant, so
             // it can be returned as IEnumerable<IGeoSuggestion> without copying.
-            var response = await restClient.ExecuteRequestAsync<IEnumerable<Express.Models.Suggestions.GeoSuggestion>>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<IEnumerable<Express.Models.Suggestions.GeoSuggestion>>(Argument);
 
             return new Response<IEnumerable<IGeoSuggestion>>()
             {

@@ -20,7 +20,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<Response<IOffice>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
             // The concrete Office model is deserialized and then exposed as IOffice.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.Office.Office>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.Office.Office>(Argument);
 
             return new Response<IOffice>()
             {

@@ -23,7 +23,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // Deserializes into the concrete MaintenanceSettings model, which implements
             // IMaintenanceSettingsResponse.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.Settings.MaintenanceSettings>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.Settings.MaintenanceSettings>(Argument);
 
             return new Response<IMaintenanceSettingsResponse>()
             {

@@ -21,7 +21,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<Response<IMajorStudiesSubjectResponse>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
             // The concrete lookup model is deserialized and then exposed through its interface.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.Lookup.MajorStudiesSubjectResponse>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.Lookup.MajorStudiesSubjectResponse>(Argument);
 
             return new Response<IMajorStudiesSubjectResponse>()
             {

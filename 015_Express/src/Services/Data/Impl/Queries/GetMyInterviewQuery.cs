@@ -20,7 +20,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<Response<IInterviewWithDetails>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
             // Deserializes into the concrete InterviewWithDetails model.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.MyJobs.InterviewWithDetails>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.MyJobs.InterviewWithDetails>(Argument);
 
             return new Response<IInterviewWithDetails>()
             {

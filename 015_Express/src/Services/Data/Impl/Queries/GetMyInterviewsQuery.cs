@@ -23,7 +23,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // IList is not covariant, so the concrete list cannot be returned as IList<IInterview>
             // directly.
-            var response = await restClient.ExecuteRequestAsync<IList<Express.Models.MyJobs.Interview>>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<IList<Express.Models.MyJobs.Interview>>(Argument);
 
             // Cast plus ToList makes a new IList<IInterview>; the ?. passes a null Value through
             // as null instead of throwing.

@@ -20,7 +20,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<Response<IAssignedDetailedJob>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
             // Deserializes into the concrete AssignedDetailedJob model.
-            var response = await restClient.ExecuteRequestAsync<Express.Models.MyJobs.AssignedDetailedJob>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<Express.Models.MyJobs.AssignedDetailedJob>(Argument);
 
             return new Response<IAssignedDetailedJob>()
             {

@@ -22,7 +22,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<Response<IList<IAssignedJob>>> ExecuteRequestCore(Core.Services.Rest.IRestClient restClient)
         {
             // IList is not covariant, so the concrete list is converted below.
-            var response = await restClient.ExecuteRequestAsync<IList<Express.Models.MyJobs.AssignedJob>>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<IList<Express.Models.MyJobs.AssignedJob>>(Argument);
 
             // Cast and ToList build an IList<IAssignedJob>; a null Value stays null instead of
             // throwing.

@@ -26,7 +26,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // Deserializes the concrete NotificationWithPayload list; IEnumerable covariance lets
             // it be returned without conversion.
-            var response = await restClient.ExecuteRequestAsync<IEnumerable<Core.Models.Notifications.NotificationWithPayload>>((MobileApi.Dto.Parameters.IEndpointDefinition)Argument);
+            var response = await restClient.ExecuteRequestAsync<IEnumerable<Core.Models.Notifications.NotificationWithPayload>>(Argument);
 
             return new Response<IEnumerable<INotificationWithPayload>>()
             {

@@ -34,7 +34,7 @@ namespace Express.Services.Data.Impl.Queries
         protected override async Task<FileResponse> GetLiveDataCore(IRestClient restClient, Stream targetStream)
         {
             // Streams the response body straight into targetStream instead of buffering a model.
-            return await restClient.ExecuteRequestAsync((MobileApi.Dto.Parameters.IEndpointDefinition)Argument, targetStream);
+            return await restClient.ExecuteRequestAsync(Argument, targetStream);
         }
 
         /// <summary>

@@ -24,9 +24,8 @@ namespace Express.Services.Data.Impl.Queries
 			{
 				using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.ReadWrite))
 				{
-					// The cast exposes JobIds from the shared base type; the false flag marks a
-					// confirmed save, unlike the cache path.
-					await context.DatabaseService.TrackJobs((Argument as TrackedJobsParamsBase).JobIds, TrackedJobStatus.Saved, false);
+					// The false flag marks a confirmed save, unlike the cache path.
+					await context.DatabaseService.TrackJobs(Argument.JobIds, TrackedJobStatus.Saved, false);
 				}
 			}
 
@@ -39,7 +38,7 @@ namespace Express.Services.Data.Impl.Queries
 		/// </summary>
 		protected override async Task UpdateRequestCacheCore(SaveTrackedJobsParams data, IDatabaseContext databaseContext)
 		{
-			await databaseContext.DatabaseService.TrackJobs((data as TrackedJobsParamsBase).JobIds, TrackedJobStatus.Saved, true);
+			await databaseContext.DatabaseService.TrackJobs(data.JobIds, TrackedJobStatus.Saved, true);
 		}
 	}
 }

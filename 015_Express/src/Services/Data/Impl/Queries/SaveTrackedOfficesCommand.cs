@@ -25,7 +25,7 @@ namespace Express.Services.Data.Impl.Queries
 				{
 					// The false flag marks a confirmed save; the cache path passes true for a
 					// change not yet sent.
-					await context.DatabaseService.TrackOffices((Argument as TrackedOfficesParamsBase).SiteCtlnums, TrackedOfficeStatus.Saved, false);
+					await context.DatabaseService.TrackOffices(Argument.SiteCtlnums, TrackedOfficeStatus.Saved, false);
 				}
 			}
 
@@ -37,7 +37,7 @@ namespace Express.Services.Data.Impl.Queries
 		/// </summary>
 		protected override async Task UpdateRequestCacheCore(SaveTrackedOfficesParams data, IDatabaseContext databaseContext)
 		{
-			await databaseContext.DatabaseService.TrackOffices((data as TrackedOfficesParamsBase).SiteCtlnums, TrackedOfficeStatus.Saved, true);
+			await databaseContext.DatabaseService.TrackOffices(data.SiteCtlnums, TrackedOfficeStatus.Saved, true);
 		}
 
 	}
