@@ -131,8 +131,7 @@ namespace Express
                 JobIds = jobs
             };
 
-            var response = await ExecuteRequestAsync(new ViewTrackedJobsCommand(parameters));
-            return response;
+            return await ExecuteRequestAsync(new ViewTrackedJobsCommand(parameters));
         }
 
         public async Task<Response> RemoveTrackedJobs(List<int> jobs)
@@ -142,8 +141,7 @@ namespace Express
                 JobIds = jobs
             };
 
-            var response = await ExecuteRequestAsync(new RemoveTrackedJobsCommand(parameters));
-            return response;
+            return await ExecuteRequestAsync(new RemoveTrackedJobsCommand(parameters));
         }
 
         /// <summary>

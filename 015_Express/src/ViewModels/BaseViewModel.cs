@@ -597,8 +597,7 @@ namespace Express.ViewModels
             if ((IsInSecuredFlow && IsDeviceAuthVisible == AuthVisibilityEnum.Hide) || IsDeviceAuthVisible == AuthVisibilityEnum.Undefined)
             {
                 UserIdleService.OnUserIdleCallback = OnUserIdleActionResult;
-                var onUserIdleActionResult = await OnUserIdleActionResult();
-                return onUserIdleActionResult;
+                return await OnUserIdleActionResult();
             }
 
             return true;

@@ -646,8 +646,7 @@ namespace Express.ViewModels
         {
             var officeViewModels = selectedApplications.OfType<OfficeResponseViewModel>();
             // Offices are applied by their SiteCtlNum, not by an Id.
-            var totalAppliesResult = await DataContext.OfficesService.ApplyToOfficesAsync(officeViewModels.Select(o => o.Response.SiteCtlNum));
-            return totalAppliesResult;
+            return await DataContext.OfficesService.ApplyToOfficesAsync(officeViewModels.Select(o => o.Response.SiteCtlNum));
         }
 
     }

@@ -56,9 +56,7 @@ namespace Express.Services.Data.Impl
 			if (limit != null)
 				queryOptions.Limit = (int) limit;
 			
-			var requestResult = await ExecuteRequestAsync(new GetAutoCompletionSkillsQuery(queryOptions));
-
-			return requestResult;
+			return await ExecuteRequestAsync(new GetAutoCompletionSkillsQuery(queryOptions));
 		}
 
 		/// <summary>
@@ -75,9 +73,7 @@ namespace Express.Services.Data.Impl
 			if (limit != null)
 				queryOptions.Limit = (int)limit;
 
-			var requestResult = await ExecuteRequestAsync(new GetAutoCompletionSuggestionsQuery(queryOptions));
-
-			return requestResult;
+			return await ExecuteRequestAsync(new GetAutoCompletionSuggestionsQuery(queryOptions));
 		}
 
 		/// <summary>
@@ -103,9 +99,7 @@ namespace Express.Services.Data.Impl
 		{
 			using (var context = DatabaseContextFactory.CreateContext(DatabaseAccess.Read))
 			{
-				var keywords = await context.DatabaseService.GetRecentKeywords(10);
-
-				return keywords;
+				return await context.DatabaseService.GetRecentKeywords(10);
 			}
 		}
 

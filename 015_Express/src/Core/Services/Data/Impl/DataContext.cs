@@ -78,9 +78,7 @@ namespace Express.Core.Services.Data.Impl
                 _services.Add(serviceType, cancellableDataService);
             }
 
-            var service = cancellableDataService as TAbstract;
-
-            return service;
+            return cancellableDataService as TAbstract;
         }
 
         private void ValidateDataContextUsage()

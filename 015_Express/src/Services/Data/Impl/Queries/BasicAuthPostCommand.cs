@@ -19,8 +19,7 @@ namespace Express.Services.Data.Impl.Queries
         {
             // The response is returned as is, including failures, so the caller must check
             // Succeed.
-            var response = await restClient.ExecuteRequestAsync(Argument);
-            return response;
+            return await restClient.ExecuteRequestAsync(Argument);
         }
     }
 }
