@@ -44,7 +44,7 @@ namespace Express.ViewModels.Profile.Education
             CloseCommand = new MvxCommand(DoClose);
             YesCommand = new MvxCommand(DoYes);
             NoCommand = new MvxCommand(DoNo);
-            GedCommand = new MvxCommand(DoGDE);
+            GedCommand = new MvxCommand(DoGED);
             SaveEducationCommand = new MvxAsyncCommand(DoSaveEducation);
         }
 
@@ -201,7 +201,7 @@ namespace Express.ViewModels.Profile.Education
                 : HighSchoolGraducateTypes.No;
         }
 
-        private void DoGDE()
+        private void DoGED()
         {
             HighSchoolState = _highSchoolState == HighSchoolGraducateTypes.GED 
                 ? HighSchoolGraducateTypes.Undefined 
