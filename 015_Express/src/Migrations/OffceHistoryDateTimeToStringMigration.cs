@@ -60,10 +60,10 @@ namespace Express.Migrations
             {
                 // Rows are loaded into memory before the table is dropped; the queried table name
                 // must stay the same.
-                var x = connect.Query<SQLiteTemporaryWorkHistory>("Select * from SQLiteWorkHistory");
+                var temporaryWorkHistories = connect.Query<SQLiteTemporaryWorkHistory>("Select * from SQLiteWorkHistory");
 
                 // With no rows the table is left as it is and nothing is rebuilt.
-                if (!x.Any())
+                if (!temporaryWorkHistories.Any())
                 {
                     return;
                 }
@@ -72,12 +72,12 @@ namespace Express.Migrations
                 // columns.
                 connect.DropTable<SQLiteWorkHistory>();
 
-                var v = x.Select(temporaryWorkHistory => WorkHistoryMapper(temporaryWorkHistory)).ToList();
+                var workHistories = temporaryWorkHistories.Select(temporaryWorkHistory => WorkHistoryMapper(temporaryWorkHistory)).ToList();
 
                 connect.CreateTable<SQLiteWorkHistory>();
                 // runInTransaction is false because the outer transaction already covers this
                 // insert.
-                connect.InsertAll(v, runInTransaction: false);
+                connect.InsertAll(workHistories, runInTransaction: false);
             });
         }
 

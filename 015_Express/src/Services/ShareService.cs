@@ -84,9 +84,9 @@ namespace Express.Services
             // same items without enumerating a lazy source several times.
             var jobResponses = offers as IList<IJobResponse> ?? offers.ToList();
             var shareTitle = GetJobsShareTitleString(jobResponses);
-            var sb = await GetJobsShareString(jobResponses, dataContext);
+            var jobsShareText = await GetJobsShareString(jobResponses, dataContext);
 
-            _textShareService.Share(shareTitle, sb, Resources.General.ShareThisJob);
+            _textShareService.Share(shareTitle, jobsShareText, Resources.General.ShareThisJob);
 
             // One analytics event per job id is sent after the share sheet is requested, whether
             // or not the user completes the share.

@@ -173,13 +173,13 @@ namespace Express.Services
                 Response<IAppVersionResponse> response = null;
                 try
                 {
-                    var tmp = await restClient.ExecuteRequestAsync<AppVersionResponse>(request);
+                    var appVersionResponse = await restClient.ExecuteRequestAsync<AppVersionResponse>(request);
                     response = new Response<IAppVersionResponse>()
                     {
-                        Error = tmp.Error,
-                        Succeed = tmp.Succeed,
-                        Type = tmp.Type,
-                        Value = tmp.Value
+                        Error = appVersionResponse.Error,
+                        Succeed = appVersionResponse.Succeed,
+                        Type = appVersionResponse.Type,
+                        Value = appVersionResponse.Value
                     };
                 }
                 catch (Exception e)

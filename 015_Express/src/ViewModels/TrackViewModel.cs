@@ -386,8 +386,8 @@ namespace Express.ViewModels
             var enabled = await _locationService.IsEnabledAsync();
             if (enabled)
             {
-                var location2 = await _locationService.GetCurrentLocationAsync();
-                location = location2?.ToCoordinates();
+                var currentLocation = await _locationService.GetCurrentLocationAsync();
+                location = currentLocation?.ToCoordinates();
             }
             return location;
         }

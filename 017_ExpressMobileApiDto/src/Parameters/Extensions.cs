@@ -38,10 +38,10 @@ namespace Express.MobileApi.Dto.Parameters
         private static object GetDefault(Type t)
         {
             // The lookup is by name and only finds public methods. Renaming GetDefaultGeneric or
-            // making it non-public makes m null, and the next line then throws.
-            var m = typeof(Extensions).GetRuntimeMethod("GetDefaultGeneric", new Type[] { });
-            var m2 = m.MakeGenericMethod(t);
-            return m2.Invoke(null, null);
+            // making it non-public makes genericMethod null, and the next line then throws.
+            var genericMethod = typeof(Extensions).GetRuntimeMethod("GetDefaultGeneric", new Type[] { });
+            var methodForType = genericMethod.MakeGenericMethod(t);
+            return methodForType.Invoke(null, null);
         }
 
         /// <summary>

@@ -100,9 +100,9 @@ namespace Express.Models.Helpers
                 return false;
             }
 
-            var v = Math.Abs(c1.Latitude - c2.Latitude) < double.Epsilon;
-            var v1 = Math.Abs(c1.Longitude - c2.Longitude) < double.Epsilon;
-            return v && v1;
+            var sameLatitude = Math.Abs(c1.Latitude - c2.Latitude) < double.Epsilon;
+            var sameLongitude = Math.Abs(c1.Longitude - c2.Longitude) < double.Epsilon;
+            return sameLatitude && sameLongitude;
         }
     }
 }

@@ -121,10 +121,10 @@ namespace Express.ViewModels.MyJobs
             }
 
             // To simplify things, zero out the seconds out.
-            var temp = new DateTime(dateTime.Value.Year, dateTime.Value.Month, dateTime.Value.Day, dateTime.Value.Hour, dateTime.Value.Minute, 0);
+            var withoutSeconds = new DateTime(dateTime.Value.Year, dateTime.Value.Month, dateTime.Value.Day, dateTime.Value.Hour, dateTime.Value.Minute, 0);
             RaisePropertyChanged(() => ValidationError);
 
-            return temp;
+            return withoutSeconds;
         }
     }
 }

@@ -1209,9 +1209,9 @@ namespace Express.ViewModels.Profile
                 {
                     case ProfileSectionStatus.Adding:
                         {
-                            var params1 = GetCreateWorkParamsFromFields();
+                            var createWorkParams = GetCreateWorkParamsFromFields();
                             Response<IWorkHistoryResponse> response = await DataContext.ProfileService
-                                .SaveWorkHistoryMethod(params1);
+                                .SaveWorkHistoryMethod(createWorkParams);
 
                             ProcessHUDService.HideDialog(progressDialog);
 
@@ -1232,9 +1232,9 @@ namespace Express.ViewModels.Profile
 
                     case ProfileSectionStatus.Editing:
                         {
-                            var params1 = GetUpdateWorkParamsFromFields();
+                            var updateWorkParams = GetUpdateWorkParamsFromFields();
                             Response<IWorkHistoryResponse> response = await DataContext.ProfileService
-                                .UpdateWorkHistoryMethod(params1);
+                                .UpdateWorkHistoryMethod(updateWorkParams);
 
                             ProcessHUDService.HideDialog(progressDialog);
 

@@ -756,8 +756,8 @@ namespace Express.ViewModels.Profile
             RaisePropertyChanged("ProcessNotFinished");
             RaisePropertyChanged(() => DisableFieldBecauseOfCreatingAccountProcess);
 
-            var error2 = InstabugErrorHelper.CreateInstabugErrorData(GetScreenName(), error);
-            var parameters = new AsyncErrorDialogParametersBuilder().AddError(error).AddInstabugErrorData(error2);
+            var instabugErrorData = InstabugErrorHelper.CreateInstabugErrorData(GetScreenName(), error);
+            var parameters = new AsyncErrorDialogParametersBuilder().AddError(error).AddInstabugErrorData(instabugErrorData);
             await ProcessHUDService.ShowDialogAsync(parameters.Build());
 
             // A failure while reading the error message is logged as exception text instead of

@@ -490,9 +490,9 @@ namespace Express.ViewModels.Search
 
                 // Read again after the first await, so the related-titles request uses whatever
                 // the last keyword holds now rather than the value sent for autocompletion.
-                var keywordQuery2 = lastKeyword.Value;
+                var relatedTitlesQuery = lastKeyword.Value;
 
-                var suggestionsResponse = await DataContext.KeywordsService.GetSuggestions(keywordQuery2, 
+                var suggestionsResponse = await DataContext.KeywordsService.GetSuggestions(relatedTitlesQuery, 
                     new List<SuggestionFilter> { SuggestionFilter.PSC });
                 // Validation to prevent from responses changing the suggestions panel 
                 // while the user hasnt typed any word (keywords suggestion panel is open)

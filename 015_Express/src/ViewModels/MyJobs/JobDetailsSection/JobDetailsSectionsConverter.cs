@@ -22,8 +22,8 @@ namespace Express.ViewModels.MyJobs.JobDetailsSection
         {
             var sectionList = new List<MvxViewModel>();
             
-            var caheckerDetailsSection = CreateShiftDetailsSection(jobDetails);
-            sectionList.Add(caheckerDetailsSection);
+            var shiftDetailsSection = CreateShiftDetailsSection(jobDetails);
+            sectionList.Add(shiftDetailsSection);
 
             AddJobDetailSections(sectionList, jobDetails.AssignmentDetails.OrderBy(item => item.Order));
 

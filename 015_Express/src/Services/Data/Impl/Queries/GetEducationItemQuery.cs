@@ -19,7 +19,7 @@ namespace Express.Services.Data.Impl.Queries
         /// <summary>
         /// Education history is cached locally and refreshed through the cache validation service.
         /// </summary>
-        public GetEducationItemQuery(GetEducationHistoryItemParams searchParam, ICacheValidationService chaCacheValidationServics) : base(searchParam, chaCacheValidationServics) { }
+        public GetEducationItemQuery(GetEducationHistoryItemParams searchParam, ICacheValidationService cacheValidationService) : base(searchParam, cacheValidationService) { }
 
         /// <summary>
         /// Live fetch of the full education history list, rewrapped to the interface element type.
