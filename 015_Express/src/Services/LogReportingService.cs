@@ -2,6 +2,7 @@ namespace Express.Services
 {
     using System.Linq;
     using System.Threading.Tasks;
+    using Express.Configuration;
     using Express.Extensions;
     using Express.Models;
     using Express.Services.Data;
@@ -29,7 +30,7 @@ namespace Express.Services
         {
             // Only the 50 newest entries are read, so the report never covers older logs even when
             // the character budget allows more.
-            var appLog = await _dataLoggerService.GetLatestAppLogs(50);
+            var appLog = await _dataLoggerService.GetLatestAppLogs(LogReportingConfigurationConstants.MaximumNumberOfLogEntries);
             var logs = appLog.Select(al => al.ToString());
             var logReport = string.Join("\n", logs);
 
@@ -54,7 +55,7 @@ namespace Express.Services
         public void DeleteOldLogs()
         {
             // 86,400 seconds is 24 hours; logs older than one day are removed.
-            var maxAgeSeconds = 60 * 60 * 24;
+            var maxAgeSeconds = LogReportingConfigurationConstants.DiscardedLogAgeInSeconds;
             var maxAge = new System.TimeSpan(0, 0, maxAgeSeconds);
             _dataLoggerService.DeleteAppLogs(maxAge);
         }

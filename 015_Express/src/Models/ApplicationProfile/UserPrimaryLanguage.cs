@@ -1,3 +1,4 @@
+using Express.Configuration;
 using Express.MobileApi.Dto.Parameters.ApplicationProfile.Enums;
 
 namespace Express.Models.ApplicationProfile
@@ -24,8 +25,8 @@ namespace Express.Models.ApplicationProfile
         {
             switch (userLanguage.PrimaryLanguage)
             {
-                case PrimaryLanguage.French: return 70;
-                default: return 1;
+                case PrimaryLanguage.French: return AddressConstants.CanadaId;
+                default: return AddressConstants.UnitedStatesId;
             }
         }
     }

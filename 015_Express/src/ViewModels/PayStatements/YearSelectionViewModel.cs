@@ -178,7 +178,7 @@ namespace Express.ViewModels.PayStatements
         {
             Years = new List<ListItemViewModel>();
             // Example: Years {2019..2024} with MaxW2Year 2023 yields 2023, 2022, 2021, 2020, 2019.
-            var yearTake = yearPaid.Years.Where(y => y <= yearPaid.MaxW2Year).OrderByDescending(y => y).Take(5);
+            var yearTake = yearPaid.Years.Where(y => y <= yearPaid.MaxW2Year).OrderByDescending(y => y).Take(PayStatementsConfiguration.W2YearsPaidLimit);
             foreach (var year in yearTake)
             {
                 Years.Add(new ListItemViewModel
@@ -198,7 +198,7 @@ namespace Express.ViewModels.PayStatements
         {
             Years = new List<ListItemViewModel>();
             // Example: Years {2016..2024} yields 2024 down to 2020.
-            var yearTake = yearPaid.Years.OrderByDescending(y => y).Take(5);
+            var yearTake = yearPaid.Years.OrderByDescending(y => y).Take(PayStatementsConfiguration.YearsPaidLimit);
             foreach (var year in yearTake)
             {
                 Years.Add(new ListItemViewModel

@@ -138,7 +138,7 @@ namespace Express.ViewModels.Profile
 
 
             // Pay fields are hidden only when the country Id equals 1. Every other Id shows them.
-            IsJobPayVisible = addPastJobParameter.CountrySeekingWorkIn.Id != 1;
+            IsJobPayVisible = addPastJobParameter.CountrySeekingWorkIn.Id != AddressConstants.UnitedStatesId;
 
             _profileSectionStatus = addPastJobParameter.ProfileSectionStatus;
             if (_profileSectionStatus == ProfileSectionStatus.Adding)

@@ -72,7 +72,7 @@ namespace Express.ViewModels.Profile
 		/// The province wording appears only for the Canada id. Every other country uses the state
 		/// wording.
 		/// </summary>
-		public string StateOrProvinceLabelText => Country?.Id == 70 ? GetTranslation("Province") : GetTranslation("State");
+		public string StateOrProvinceLabelText => Country?.Id == AddressConstants.CanadaId ? GetTranslation("Province") : GetTranslation("State");
 
 		public string ZipCodeLabelText => IsLivingInCanada ? GetTranslation("PostalCode") : GetTranslation("ZipCode");
 
@@ -98,7 +98,7 @@ namespace Express.ViewModels.Profile
 			{
 				// Names are capped at 20 characters as they are typed. The cap is applied in the
 				// setter, so pasted text is truncated too.
-				_firstName = value.LimitLength(20);
+				_firstName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
 				RaisePropertyChanged(() => FirstName);
 			    RaisePropertyChanged(() => SaveEnabled);
 			}
@@ -129,7 +129,7 @@ namespace Express.ViewModels.Profile
 			get => _middleName;
 			set
 			{
-				_middleName = value.LimitLength(20);
+				_middleName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
 				RaisePropertyChanged(() => MiddleName);
 			}
 		}
@@ -157,7 +157,7 @@ namespace Express.ViewModels.Profile
 			get => _lastName;
 			set
 			{
-				_lastName = value.LimitLength(20);
+				_lastName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
 				RaisePropertyChanged(() => LastName);
 			    RaisePropertyChanged(() => SaveEnabled);
 			}
@@ -516,7 +516,7 @@ namespace Express.ViewModels.Profile
 			get => _addressLine1;
 	        set
 	        {
-				_addressLine1 = value.LimitLength(40);
+				_addressLine1 = value.LimitLength(ValidationConfiguration.AddressLinePatternMaxLength);
 	            RaisePropertyChanged(() => AddressLine1);
 	            RaisePropertyChanged(() => SaveEnabled);
 	            RaiseAddressPropertiesChanged();
@@ -528,7 +528,7 @@ namespace Express.ViewModels.Profile
 			get => _addressLine2;
 			set
 			{
-				_addressLine2 = value.LimitLength(40);
+				_addressLine2 = value.LimitLength(ValidationConfiguration.AddressLinePatternMaxLength);
 	            RaisePropertyChanged(() => AddressLine2);
 	            RaiseAddressPropertiesChanged();
 	        }
@@ -541,7 +541,7 @@ namespace Express.ViewModels.Profile
 	        {
 				// These caps (30 for city, 40 for address lines, 10 for zip) are enforced on
 				// input, not during validation.
-				_cityName = value.LimitLength(30);
+				_cityName = value.LimitLength(ValidationConfiguration.CityPatternMaxLength);
 	            RaisePropertyChanged(() => CityName);
 	            RaiseAddressPropertiesChanged();
 	        }
@@ -559,7 +559,7 @@ namespace Express.ViewModels.Profile
 				State = null;
 				// Id 70 is the country this view model treats as Canada, both here and in the
 				// label, header and list-title logic.
-				IsLivingInCanada = _country?.Id == 70;
+				IsLivingInCanada = _country?.Id == AddressConstants.CanadaId;
 				RaisePropertyChanged(() => Country);
 				RaisePropertyChanged(() => StateOrProvinceLabelText);
 				RaisePropertyChanged(() => StateSelectEnabled);
@@ -591,7 +591,7 @@ namespace Express.ViewModels.Profile
 			get => _zipCode;
 			set
 			{
-				_zipCode = value.LimitLength(10);
+				_zipCode = value.LimitLength(ValidationConfiguration.ZipPatternMaxLength);
 				RaisePropertyChanged(() => ZipCode);
 				RaiseAddressPropertiesChanged();
 			}
@@ -692,12 +692,12 @@ namespace Express.ViewModels.Profile
 			{
 				// The state title is shown for id 1 and the province title for the Canada id.
 				// Every other case falls back to the country title.
-				if (_displayListType == DisplayList.States && Country?.Id == 1)
+				if (_displayListType == DisplayList.States && Country?.Id == AddressConstants.UnitedStatesId)
 				{
 					return GetTranslation("SelectAState");
 				}
 
-				if (_displayListType == DisplayList.States && Country?.Id == 70)
+				if (_displayListType == DisplayList.States && Country?.Id == AddressConstants.CanadaId)
 				{
 					return GetTranslation("SelectAProvince");
 				}
@@ -1116,7 +1116,7 @@ namespace Express.ViewModels.Profile
 		{
             // _countrySeekingWorkIn is dereferenced without a null check, so the navigation
             // parameters must always carry it.
-            if (_countrySeekingWorkIn.Id == 70)
+            if (_countrySeekingWorkIn.Id == AddressConstants.CanadaId)
             {
                 CountrySpecificHeaderText = GetTranslation("CountrySeekingWorkInCanadaInformationText");
             }

@@ -579,7 +579,7 @@ namespace Express.ViewModels.Search
                 }
             }
 
-            var suggestions = await _locationService.GetLatestSavedLocationsAsync(10);
+            var suggestions = await _locationService.GetLatestSavedLocationsAsync(LocationServiceConfiguration.SavedLocationsLimit);
 
             var recentLocations = new SuggestionGroupViewModel
             {
