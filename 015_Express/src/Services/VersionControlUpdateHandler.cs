@@ -81,12 +81,12 @@ namespace Express.Services
             // clears the previous prompt.
             switch (versionCompatibility)
             {
-                // zlm-281 Require the user to update the app
+                // Require the user to update the app
                 case AppVersion.UpdateRequired:
                     await CancelOperationsAndDisplayUpdateRequiredDialog(appStoreUrl);
                     break;
                 
-                // zlm-270 Recommended versions of mobile apps prompt the user to update the app
+                // Recommended versions of mobile apps prompt the user to update the app
                 case AppVersion.UpdateRecommended:
                     DisplayUpdateRecommendedDialog(appStoreUrl);
                     break;
@@ -125,11 +125,11 @@ namespace Express.Services
         /// </summary>
         private async Task CancelOperationsAndDisplayUpdateRequiredDialog(string appStoreUrl)
         {
-            // zlm-281 Stop any requests against backend
+            // Stop any requests against backend
             _logger.Warning("VersionControlService - Stopping ICacheUpdateHelperService to prevent further calls to incompatible API");
             _cacheUpdateHelperService.Stop();
 
-            // zlm-281 Disable any other interactions with storage or backend DataContext
+            // Disable any other interactions with storage or backend DataContext
             _logger.Warning("VersionControlService - Cancelling all DataContext-related network requests");
             await _dataContextManager.CancelAll();
 

@@ -149,7 +149,7 @@ namespace Express.Services.Synchronization
                             // Invoke the service endpoints with the synchronization requests
                             await ProcessSynchronizationRequests(synchronizationRequests);
 
-                            // Fixup pending requests for the synchronization #1
+                            // Fixup pending requests for the synchronization
                             await syncRequestProvider.FinalizeSynchronizationRequests(databaseContext);
                         }
                     }
