@@ -124,7 +124,7 @@ namespace Express.ViewModels
             {
                 // Names are cut to at most 20 characters on every assignment, including the
                 // initial load.
-                _firstName = value.LimitLength(20);
+                _firstName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
                 RaisePropertyChanged(() => FirstName);
             }
         }
@@ -150,7 +150,7 @@ namespace Express.ViewModels
             get => _lastName;
             set
             {
-                _lastName = value.LimitLength(20);
+                _lastName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
                 RaisePropertyChanged(() => LastName);
             }
         }

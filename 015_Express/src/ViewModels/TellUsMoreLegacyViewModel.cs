@@ -86,7 +86,7 @@ namespace Express.ViewModels
             // empty name disables the button.
             set
             {
-                _firstName = StringExtensions.LimitLength(value, 20);
+                _firstName = StringExtensions.LimitLength(value, ValidationConfiguration.NamePatternMaxLength);
                 RaisePropertyChanged(() => FirstName);
                 RaisePropertyChanged(() => NextEnabled);
             }
@@ -114,7 +114,7 @@ namespace Express.ViewModels
             get => _lastName;
             set
             {
-                _lastName = StringExtensions.LimitLength(value, 20);
+                _lastName = StringExtensions.LimitLength(value, ValidationConfiguration.NamePatternMaxLength);
                 RaisePropertyChanged(() => LastName);
                 RaisePropertyChanged(() => NextEnabled);
             }

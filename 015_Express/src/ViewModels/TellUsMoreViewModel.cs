@@ -91,7 +91,7 @@ namespace Express.ViewModels
                 // Each set is capped at 20 characters, including values loaded by FillData, so a
                 // 25-character name keeps its first 20. NextEnabled is raised because it requires
                 // a non-empty name.
-                _firstName = value.LimitLength(20);
+                _firstName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
                 RaisePropertyChanged(() => FirstName);
                 RaisePropertyChanged(() => NextEnabled);
             }
@@ -119,7 +119,7 @@ namespace Express.ViewModels
             get => _lastName;
             set
             {
-                _lastName = value.LimitLength(20);
+                _lastName = value.LimitLength(ValidationConfiguration.NamePatternMaxLength);
                 RaisePropertyChanged(() => LastName);
                 RaisePropertyChanged(() => NextEnabled);
             }

@@ -275,7 +275,7 @@ namespace Express.ViewModels.Profile
             get => _cityNameValue;
             set
             {
-                _cityNameValue = value.LimitLength(30);
+                _cityNameValue = value.LimitLength(ValidationConfiguration.CityPatternMaxLength);
                 RaisePropertyChanged(() => CityValue);
             }
         }
@@ -470,7 +470,7 @@ namespace Express.ViewModels.Profile
             get => _dutiesNameValue;
             set
             {
-                _dutiesNameValue = value.LimitLength(255);
+                _dutiesNameValue = value.LimitLength(ValidationConfiguration.DutiesPatternMaxLength);
                 RaisePropertyChanged(() => DutiesValue);
                 RaisePropertyChanged(() => SaveEnabled);
             }
@@ -490,7 +490,7 @@ namespace Express.ViewModels.Profile
         }
 
         public string DutiesMaxLengthInformation =>
-            TextHelper.TextCharLimitInformation(255);
+            TextHelper.TextCharLimitInformation(ValidationConfiguration.DutiesPatternMaxLength);
 
 
         public string ReasonForLeavingValue
