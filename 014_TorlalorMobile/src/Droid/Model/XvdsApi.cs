@@ -503,9 +503,9 @@ namespace Torlalor.Mobile.Droid.Model
             return XvdsApiMono.WI_GetFaultGroupFaultCodeCount(ModHandle, VehicleIndex, ComponentIndex, FaultGroupIndex, out Count);
         }
 
-        public short WI_GetFaultNotifySupport(int ModHandle, FaultNotifySupport SupportStatus)
+        public short WI_GetFaultNotifySupport(int ModHandle, out FaultNotifySupport SupportStatus)
         {
-            return XvdsApiMono.WI_GetFaultNotifySupport(ModHandle, SupportStatus);
+            return XvdsApiMono.WI_GetFaultNotifySupport(ModHandle, out SupportStatus);
         }
 
         public short WI_GetFaultRelatedVDSIDs(int ModHandle, long BinNumber, short MaxBufSize, uint[] Vdsids, out short VdsidCount)

@@ -123,7 +123,7 @@ namespace Torlalor.Mobile.Droid.Model
         public static extern Int16 WI_GetModuleNameFromHandle(Int32 ModHandle, StringBuilder ModName, Int32 ModNameSize);
 
         [DllImport(LibraryName, EntryPoint = "WI_GetFaultNotifySupport", CharSet = CharSet.Unicode)]
-        public static extern Int16 WI_GetFaultNotifySupport(Int32 ModHandle, FaultNotifySupport SupportStatus);
+        public static extern Int16 WI_GetFaultNotifySupport(Int32 ModHandle, out FaultNotifySupport SupportStatus);
 
         [DllImport(LibraryName, EntryPoint = "WI_CategorySelectionNotify", CharSet = CharSet.Unicode)]
         public static extern Int16 WI_CategorySelectionNotify(Int32 ModHandle, String CategoryName);
