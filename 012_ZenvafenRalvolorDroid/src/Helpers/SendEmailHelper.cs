@@ -54,7 +54,7 @@ namespace Zenvafen.Ralvolor.Droid.Helpers
                 //SET SERVER AND ACCOUNT
                 SmtpServer.Port = SmtpPort;
                 SmtpServer.Credentials = new System.Net.NetworkCredential(
-                   SenderAddress.Length > 0 ? SenderAddress : string.Empty, "<SMTP_PASSWORD>", "mail.example");
+                   SenderAddress.Length > 0 ? SenderAddress : string.Empty, Environment.GetEnvironmentVariable("RALVOLOR_SMTP_PASSWORD"), "mail.example");
                 SmtpServer.EnableSsl = true;
 
                 // Send is synchronous and blocks the calling thread until the SMTP exchange
