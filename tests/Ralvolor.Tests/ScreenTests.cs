@@ -308,6 +308,19 @@ namespace Ralvolor.Tests
         }
 
         [Fact]
+        public void TheDualSwitch_BothAfterRight_ActivatesTheLeftSide()
+        {
+            // No layout holds the switch: it is made as the inflater makes it, in dual mode.
+            var d = Start();
+            var control = new Zenvafen.Ralvolor.Droid.Controls.SwitchControl(d.Current,
+                new Android.Util.XmlAttributeSet(System.Xml.Linq.XElement.Parse("<SwitchControl isSelectedOnlyOne=\"false\"/>")));
+            control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Right;
+            control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both;
+            Assert.Equal(Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both, control.State);
+            Assert.Equal("ToggleSwitchLeftStateActive", control.GetChildAt(0).Background.ResourceName);
+        }
+
+        [Fact]
         public void Export_WritesCsvAndPdf_InvalidAddressAndRefusingSmtpShowTheErrors()
         {
             var simulator = FeedDevice();

@@ -253,7 +253,7 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                             {
                                 return _switchControlState;
                             }
-                            ActivateRight();
+                            ActivateLeft();
                             return value;
                         // This mirrors the LeftActive branch: single mode moves the selection,
                         // dual mode adds the left side.
