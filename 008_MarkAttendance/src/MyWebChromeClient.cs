@@ -41,7 +41,7 @@ namespace Mark_Attendance
                         //2.Do a http post and get that data into local variable
 
                         WebClient WC = new WebClient();
-                        string retData = WC.GetDataFromRestService("MarkAttendanceBackend.aspx?MethodName=markattendanceuser&Empmailid=" + Uri.EscapeDataString(Arguments[1]) + "&Password=" + Uri.EscapeDataString(Arguments[2]));
+                        string retData = WC.PostDataToRestService("MarkAttendanceBackend.aspx?MethodName=markattendanceuser&Empmailid=" + Uri.EscapeDataString(Arguments[1]), Encoding.UTF8.GetBytes("Password=" + Uri.EscapeDataString(Arguments[2])));
                         string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
                         SQLiteDB<UserModel> sq = new SQLiteDB<UserModel>();
                         datauploaded = sq.CreateAndSingleInsert(response);
