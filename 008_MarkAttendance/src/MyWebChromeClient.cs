@@ -70,7 +70,8 @@ namespace Mark_Attendance
                         {
                             foreach (DailyAttendanceModel attendance in allread)
                             {
-                                if (attendance.Tag == "0")
+                                // an entry not checked out has no OutTime and is not sent; rows go once they are checked out
+                                if (attendance.Tag == "0" && attendance.OutTime != null)
                                 {
                                     attendance.Tag = "1";
 

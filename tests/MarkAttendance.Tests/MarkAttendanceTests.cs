@@ -76,6 +76,22 @@ namespace MarkAttendance.Tests
         }
 
         [Fact]
+        public void ExportData_PassesOverAnEarlierDayLeftOpen_AndSendsTheClosedEntry()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                // yesterday's check-in was never checked out
+                app.CheckIn("Office", System.DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                app.CheckIn("Office");
+                app.CheckOut("Home");
+                app.Send("ExportData,Home", "GotoHome");
+
+                Assert.Equal("Home", Assert.Single(app.Server.Attendance)["LocationRemarksOut"]);
+            }
+        }
+
+        [Fact]
         public void DownloadAttendance_WritesTheMonthlyPdf()
         {
             using (AttendanceApp app = new AttendanceApp())
