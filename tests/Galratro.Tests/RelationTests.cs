@@ -26,5 +26,19 @@ namespace Galratro.Tests
             Assert.True(core.hasRelatedUser(mother.Hid));
             Assert.NotNull(Run.Failure(h => core.addRelation("no-such-user", "1", h)));
         }
+
+        [Fact]
+        public void TheHomeOfAMemberNotFollowingFamilyEndsLoadingOnceTheMessagesArrive()
+        {
+            var core = Run.SignedIn();
+            var home = new HomeViewModel(core) { Owner = core.CurrentUser };
+            var loaded = false;
+            var updated = new System.Threading.ManualResetEventSlim();
+            home.Loaded += (s, e) => loaded = true;
+            home.MessageUpdated += (s, e) => updated.Set();
+            home.getLatestMessage();
+            Assert.True(updated.Wait(20000));
+            Assert.True(loaded);
+        }
     }
 }

@@ -191,12 +191,7 @@ namespace galratro.application
                     // A whole new list each time: the refresh's and the resume's fetches overlap, and a
                     // shared list refilled by both could end with each message twice.
                     this.Messages = new List<HealthMessage>((IList<HealthMessage>)result);
-                    // Loading is cleared here only for Family users; for other purposes IsLoading
-                    // stays true after success.
-                    if (core.CurrentUser.purpose == UserPurpose.Family)
-                    {
-                        this.IsLoading = false;
-                    }
+                    this.IsLoading = false;
                     MessageUpdated.on();
                 },
                 Fail = (Exception e) =>
