@@ -58,5 +58,22 @@ namespace Galratro.Tests
             Run.Call(h => core.setTimeSlot(local.id, "PC_B", h));
             Assert.Equal("PC_B", (string)TestServer.Store.Get("readings." + core.CurrentUser.Hid + ".bg[0].timeSlot"));
         }
+
+        [Fact]
+        public void TheWeightFigureIsDrawnTintedWithItsGradientNotPlain()
+        {
+            var core = Run.SignedIn();
+            var figure = Android.Graphics.Bitmap.CreateBitmap(60, 120, Android.Graphics.Bitmap.Config.Argb8888);
+            var model = new WeightHumanoidGradientViewModel(core)
+            {
+                Owner = core.CurrentUser,
+                Value = new BMI { bmi = 22, weight = 65, height = 172 },
+                Images = new Dictionary<string, object> { { "HUMANOID", figure } },
+            };
+            var canvas = new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(200, 200, Android.Graphics.Bitmap.Config.Argb8888));
+            model.draw(new galratro.droid.AndroidCanvasHelper(canvas));
+            var drawn = canvas.DrawnBitmaps.Single().Bitmap;
+            Assert.NotSame(figure, drawn);
+        }
     }
 }

@@ -70,7 +70,7 @@ namespace galratro.application
 			// Without a HUMANOID image nothing is drawn.
 			if (!Images.ContainsKey("HUMANOID"))
 				return;
-			canvas.drawImage(new Point(), Images["HUMANOID"], false);
+			canvas.drawImage(new Point(), canvas.getImageWithGradient(Images["HUMANOID"], gradientColorOfHumanoid), false);
 		}
 	}
 }
