@@ -280,12 +280,16 @@ namespace galratro.droid
 			sn_userClient.Text = itemValue.connect_code;
 
 			var deleteButotn = itemView.FindViewById<ImageButton>(Resource.Id.btnDelete);
-			// The delete handler is added on each bind; if the adapter reuses item views, one view
-			// can collect several handlers.
-			deleteButotn.Click += (object sender, EventArgs e) =>
-			{
-				model.removeDevice(itemValue);
-			};
+			// A recycled row is bound again, so the button keeps one handler, which removes the
+			// device at the position the button is tagged with.
+			deleteButotn.Tag = position;
+			deleteButotn.Click -= onDeleteButtonClick;
+			deleteButotn.Click += onDeleteButtonClick;
+		}
+
+		private void onDeleteButtonClick(object sender, EventArgs e)
+		{
+			model.removeDevice(listAdapter[(int)((View)sender).Tag]);
 		}
 	}
 }

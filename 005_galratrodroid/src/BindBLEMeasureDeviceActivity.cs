@@ -51,8 +51,8 @@ namespace galratro.droid
 			// 綁定Model事件
 			model.DevicesUpdated += (object s, EventArgs e) =>
 			{
-				// Device updates only trigger NotifyDataSetChanged; rows already inflated are not
-				// rebound by the adapter.
+				// Device updates only trigger NotifyDataSetChanged; the adapter binds each row it
+				// hands out again.
 				updateView();
 			};
 

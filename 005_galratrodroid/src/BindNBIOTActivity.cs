@@ -115,7 +115,17 @@ namespace galratro.droid
 		void OnItemViewBinding(int position, View itemView, Device itemValue)
 		{
 			itemView.FindViewById<TextView>(Resource.Id.txt_sn_userclient).Text = itemValue.connect_code;
-			itemView.FindViewById<ImageButton>(Resource.Id.btnDelete).Click += (sender, e) => model.removeDevice(itemValue);
+			// A recycled row is bound again, so the button keeps one handler, which removes the
+			// device at the position the button is tagged with.
+			var btnDelete = itemView.FindViewById<ImageButton>(Resource.Id.btnDelete);
+			btnDelete.Tag = position;
+			btnDelete.Click -= onDeleteButtonClick;
+			btnDelete.Click += onDeleteButtonClick;
+		}
+
+		void onDeleteButtonClick(object sender, EventArgs e)
+		{
+			model.removeDevice(listAdapter[(int)((View)sender).Tag]);
 		}
 
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)

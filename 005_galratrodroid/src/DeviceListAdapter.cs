@@ -49,19 +49,19 @@ namespace galratro.droid
 		}
 
 		/// <summary>
-		/// The binder runs only when a row is first inflated; a recycled convertView is returned as
-		/// is, so it keeps the content it was bound with.
+		/// A row is inflated only when no recycled convertView is given; either way the binder runs,
+		/// so a recycled row shows the device at its new position.
 		/// </summary>
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
 			if (null == convertView)
 			{
 				convertView = context.LayoutInflater.Inflate(layout, parent, false);
-				convertView.Tag = position;
-
-				Device value = this.devices[position];
-				binder(position, convertView, value);
 			}
+			convertView.Tag = position;
+
+			Device value = this.devices[position];
+			binder(position, convertView, value);
 			return convertView;
 		}
 

@@ -52,6 +52,40 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void ARowRecycledForAnotherNbIotMeterShowsAndDeletesThatMeter()
+        {
+            var m = Run.Member();
+            foreach (var n in new[] { "7", "8" })
+            {
+                TestServer.Store.Put("sims.IMEI-" + n, "\"091200000" + n + "\"");
+                TestServer.Store.Put("cards.091200000" + n, "{ \"info\": { \"MSISDN\": \"091200000" + n + "\", \"LIFECYCLE\": 3 }, \"gprs\": { \"MSISDN\": \"091200000" + n + "\", \"FLOW_USAGE\": 1.5, \"OFFER_FLOW\": 30 } }");
+            }
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            d.Select("TabHost", 4);
+            d.WaitFor(() => d.Find("btnDeviceMeasure") != null, 20000);
+            d.Tap("btnDeviceMeasure");
+            Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity && d.Find<ListView>("listDevices").Count == 3, 20000), d.Show());
+            d.Select("listDevices", 1);
+            Assert.True(d.WaitFor(() => d.Current is BindNBIOTActivity, 20000), d.Show());
+            foreach (var serial in new[] { "IMEI-7", "IMEI-8" })
+            {
+                d.Type("edtSerialNo", serial);
+                d.Tap("btnBind");
+                Assert.True(d.WaitFor(() => d.Dialog != null && d.Show().Contains("剩餘流量"), 20000), d.Show());
+                d.Tap("positive");
+            }
+            var list = d.Find<ListView>("listBindDevice");
+            Assert.Equal(2, list.Count);
+
+            // scrolled, the list hands the first row's view to the second meter
+            var row = list.RawAdapter.GetView(1, list.RowAt(0), list);
+            Assert.Equal("IMEI-8", row.FindViewById<TextView>(Resource.Id.txt_sn_userclient).Text);
+            row.FindViewById<ImageButton>(Resource.Id.btnDelete).PerformClick();
+            Assert.True(d.WaitFor(() => list.Count == 1 && d.Show().Contains("\"IMEI-7\""), 20000), d.Show());
+        }
+
+        [Fact]
         public void AMessageLinkingToTheMeasuringScreenOpensTheMeasuringDevices()
         {
             var m = Run.Member();
