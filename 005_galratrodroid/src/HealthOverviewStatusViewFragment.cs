@@ -249,11 +249,11 @@ namespace galratro.droid
         
         /// <summary>
         /// Step count pairs with a sports device, and every other type pairs with a measuring
-        /// device. An unknown tag opens nothing.
+        /// device. An unknown tag, or none (an empty slot), opens nothing.
         /// </summary>
         void OnNotMeasureClick(object sender, EventArgs e)
         {
-            var tag = ((TextView)sender).Tag.ToString();
+            var tag = ((TextView)sender).Tag?.ToString();
 
             switch (tag)
             {

@@ -151,6 +151,9 @@ namespace Galratro.Tests
             d.Select("TabHost", 1);
             // the tenth is on the footer's third line
             Assert.True(d.WaitFor(() => (d.Find("labOverView10") as TextView)?.Text == "體溫", 20000), d.Show());
+            // the line's two slots after the tenth hold no type: a tap on one opens nothing
+            d.Tap("labOverView11");
+            Assert.IsType<HomeTabActivity>(d.Current);
         }
 
         [Fact]
