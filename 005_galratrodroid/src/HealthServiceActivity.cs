@@ -56,13 +56,12 @@ namespace galratro.droid
             {
                 Success = (result) =>
                 {
-                    // The list is filled in the callback's thread, but the adapter is notified on
-                    // the UI thread.
-                    lst.Clear();
-                    lst.AddRange((List<HealthService>)result);
-
+                    // The list is refilled and the adapter notified on the UI thread, so the list
+                    // view never reads it half filled.
                     RunOnUiThread(() =>
                     {
+                        lst.Clear();
+                        lst.AddRange((List<HealthService>)result);
                         adapter.NotifyDataSetChanged();
                     });
                 },
