@@ -201,9 +201,8 @@ namespace galratro.droid
 		public override void OnStart()
 		{
 			base.OnStart();
-			// Handlers are added on every start, but only MessageUpdated is removed in OnPause, so
-			// WidgetUpdated can gain a duplicate handler each time the fragment starts again.
-			_model.MessageUpdated += messageUpdated;
+			// WidgetUpdated is added on every start and never removed, so it can gain a duplicate
+			// handler each time the fragment starts again; MessageUpdated follows OnResume/OnPause.
 			_model.WidgetUpdated += updateWidget;
 		}
 
@@ -251,6 +250,7 @@ namespace galratro.droid
 		public override void OnResume()
 		{
 			base.OnResume();
+			_model.MessageUpdated += messageUpdated;
 			if(core.CurrentUser != null)
 			    _model.getLatestMessage();
 		}

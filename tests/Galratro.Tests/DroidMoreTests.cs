@@ -144,6 +144,20 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void HomeListsAMessageThatArrivedWhileItWasPausedWithoutBeingStopped()
+        {
+            var m = Run.Member();
+            TestServer.Store.Add("messages." + m.Hid, "{ \"id\": \"m1\", \"date_time\": \"2026-12-01T08:00:00Z\", \"fromName\": \"Mum\", \"header\": \"Walk more\", \"body\": \"see you\", \"link\": \"\" }");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            Assert.True(d.WaitFor(() => d.Show().Contains("Walk more"), 20000), d.Show());
+            TestServer.Store.Add("messages." + m.Hid, "{ \"id\": \"m2\", \"date_time\": \"2026-12-02T08:00:00Z\", \"fromName\": \"Mum\", \"header\": \"Drink water\", \"body\": \"see you\", \"link\": \"\" }");
+            // a new intent pauses and resumes home without stopping it, as a screen partly over it does
+            d.Current.DeliverNewIntent(new Android.Content.Intent());
+            Assert.True(d.WaitFor(() => d.Show().Contains("Drink water"), 20000), d.Show());
+        }
+
+        [Fact]
         public void AnArticleFoundThroughItsCategoryIsFavouritedAndListedAmongTheFavourites()
         {
             TestServer.Store.Put("article_types.DM", "{ \"7\": \"Diet\" }");
