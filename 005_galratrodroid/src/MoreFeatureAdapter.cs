@@ -93,12 +93,14 @@ namespace galratro.droid
                 {
                     fontColor = _core.check(values[position] as BMR) != BMRCondition.Normal ? _core.color(values[position] as BMR) : "#333333";
 
+                    txtValue.Text = AppCore.format((item as BMR).bmr, "0.#");
                     icon.Visibility = ViewStates.Gone;
                 }
                 if (typeof(T) == typeof(MuscleRatio))
                 {
                     fontColor = _core.check(values[position] as MuscleRatio) != MuscleRatioCondition.Normal ? _core.color(values[position] as MuscleRatio) : "#333333";
 
+                    txtValue.Text = AppCore.format((item as MuscleRatio).muscle_ratio, "0.#");
                     icon.Visibility = ViewStates.Gone;
                 }
 

@@ -91,6 +91,15 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheMuscleRatioHistorysDayListsTheReadingWithItsValue()
+        {
+            var d = OverviewOfMemberWithReadings();
+            SelectOverviewRow(d, "31.5");
+            Assert.True(d.WaitFor(() => d.Current is MuscleRatioHistoryActivity && (d.Find("lvBMR") as ListView)?.Count == 1, 20000), d.Show());
+            Assert.Matches(@"\[0\] ""[0-9/: ]+"" ""31.5""", d.Show());
+        }
+
+        [Fact]
         public void TheTemperatureHistorysMenuOffersStepsOnlyToAMemberWithSteps()
         {
             var m = Run.Member();
