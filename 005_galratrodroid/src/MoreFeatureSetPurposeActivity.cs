@@ -287,6 +287,11 @@ namespace galratro.droid
                             {
                                 btnNext.Text = ApplicationCore.instance.lang("FINISH");
                             }
+                            else
+                            {
+                                // No condition chosen yet: nothing to advance to.
+                                btnNext.Enabled = false;
+                            }
                         }
                         else
                         {

@@ -132,6 +132,24 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheConditionPageKeepsNextDisabledUntilAConditionIsChosen()
+        {
+            var m = Run.Member(purpose: "1");
+            // a family member with no condition of their own
+            TestServer.Store.Put("accounts." + m.Account + ".profile.targetdisease", "\"0\"");
+            var d = OpenMoreRow(m.Account, 1);
+            Assert.True(d.WaitFor(() => d.Current is MoreFeatureProfileActivity), d.Show());
+            d.Tap("btnTargetdisease");
+            Assert.True(d.WaitFor(() => d.Current is MoreFeatureSetPurposeActivity && d.Find("radioButtonFollowSelf") != null), d.Show());
+            d.Check("radioButtonFollowSelf");
+            d.Tap("btnNext");
+            Assert.True(d.WaitFor(() => d.Find("radioButtonBloodPressure") != null), d.Show());
+            Assert.False(d.Find("btnNext").Enabled);
+            d.Check("radioButtonBloodPressure");
+            Assert.True(d.Find("btnNext").Enabled);
+        }
+
+        [Fact]
         public void TheInteractionGroundOpensFromHomeWithTheMessagesFamilySent()
         {
             var m = Run.Member();
