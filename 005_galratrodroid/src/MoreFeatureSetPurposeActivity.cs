@@ -255,10 +255,11 @@ namespace galratro.droid
                 btnNext.Enabled = true;
                 btnNext.Text = ApplicationCore.instance.lang("NextQues");
                 // Only the first page has no pre, so its back button reads "Back" and leaves the
-                // wizard.
+                // wizard; its Next waits for a purpose that leads to another page.
                 if (currFragment.pre == null)
                 {
                     btnPre.Text = ApplicationCore.instance.lang("Back");
+                    btnNext.Enabled = currFragment.next != null;
                 }
                 else
                 {

@@ -150,6 +150,19 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void ThePurposePageOfAWeightMemberKeepsNextDisabledUntilAPurposeIsChosen()
+        {
+            var m = Run.Member(purpose: "3");
+            var d = OpenMoreRow(m.Account, 1);
+            Assert.True(d.WaitFor(() => d.Current is MoreFeatureProfileActivity), d.Show());
+            d.Tap("btnTargetdisease");
+            Assert.True(d.WaitFor(() => d.Current is MoreFeatureSetPurposeActivity && d.Find("radioButtonFollowSelf") != null), d.Show());
+            Assert.False(d.Find("btnNext").Enabled);
+            d.Check("radioButtonFollowSelf");
+            Assert.True(d.Find("btnNext").Enabled);
+        }
+
+        [Fact]
         public void TheInteractionGroundOpensFromHomeWithTheMessagesFamilySent()
         {
             var m = Run.Member();
