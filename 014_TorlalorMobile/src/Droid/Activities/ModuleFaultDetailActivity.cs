@@ -92,8 +92,8 @@ namespace Torlalor.Mobile.Droid.Activities
             }));
         }
         /// <summary>
-        /// Adapters and subscriptions are set up in OnStart and removed again in OnPause, so each
-        /// pause and restart pair keeps exactly one handler attached.
+        /// Adapters and subscriptions are set up in OnStart (the subscriptions again in OnResume after
+        /// a pause without a stop) and removed in OnPause, so each handler stays attached once.
         /// </summary>
         protected override void OnStart()
         {
