@@ -35,6 +35,22 @@ namespace Express.Tests
         }
 
         [Fact]
+        public void WithTheServerGoneMyJobsShowsOneErrorAtATime()
+        {
+            using (var host = new DroidTestHost(s => Seeds.WithJob(s)))
+            {
+                host.SignInToTabs();
+                host.Server.Dispose();
+                host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(2).Select();
+                Assert.True(host.App.WaitFor(() => host.App.Find("dialog_confirm_btn")?.IsShown == true, 15000), host.App.Show());
+                // both of the tab's reads have failed by now; one dismiss clears the screen
+                host.App.Wait(3000);
+                host.App.Tap("dialog_confirm_btn");
+                Assert.True(host.App.Dialog == null, host.App.Show());
+            }
+        }
+
+        [Fact]
         public void ASubmittedTimeCardIsOnlyOfferedToView()
         {
             using (var host = new DroidTestHost(s => Seeds.WithTimeCard(s).TimeCards[Seeds.JobKey]["Days"][0]["Status"] = 2))

@@ -32,8 +32,8 @@ namespace Express.Services.Dialog
         /// </summary>
         private bool _waitForExternalService;
         /// <summary>
-        /// Holds the id of the error dialog on screen; while it is non-blank, further error dialogs
-        /// are dropped rather than stacked.
+        /// Holds the id of the error dialog on screen; while that dialog is listed, further error
+        /// dialogs are dropped rather than stacked.
         /// </summary>
         private string _activeErrorTaskId;
 
@@ -193,20 +193,20 @@ namespace Express.Services.Dialog
         public async Task ShowDialogAsync(AsyncErrorDialogParameters parameters, string id = "")
         {
             await WaitForExternalService();
-            if (IsDialogUp(id) || !_activeErrorTaskId.IsNullOrWhiteSpace())
+            if (IsDialogUp(id) || IsDialogUp(_activeErrorTaskId))
             {
                 return;
             }
 
             // Claimed before the awaits below so a second error arriving meanwhile is rejected;
             // cleared only on each completion path.
-            _activeErrorTaskId = id;
+            _activeErrorTaskId = string.IsNullOrWhiteSpace(id) ? Guid.NewGuid().ToString() : id;
             // Hides everything except dialogs flagged as dismissible only by the user, so the
             // error is not hidden behind a spinner.
             HideAllDialogs();
             _logger.Information($"ShowErrorAsync {parameters.Title} {parameters.Type}");
             var dialog = CreateStandardDialog();
-            var dialogTask = CreateDialogTask<bool>(id, dialog);
+            var dialogTask = CreateDialogTask<bool>(_activeErrorTaskId, dialog);
             Action dismissAction = null;
             // A caller handler runs before the dialog is closed and replaces the default action;
             // Error type also gets a dismiss action here, unlike ShowStandardDialog.
