@@ -31,7 +31,8 @@ namespace MarkAttendanceServer
             switch (method)
             {
                 case "markattendanceuser":
-                    ServerUser user = Users.FirstOrDefault(u => string.Equals(u.Empmailid, query["Empmailid"], StringComparison.OrdinalIgnoreCase) && u.Password == System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body))["Password"]);
+                    string password = System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body))["Password"];
+                    ServerUser user = Users.FirstOrDefault(u => string.Equals(u.Empmailid, query["Empmailid"], StringComparison.OrdinalIgnoreCase) && u.Password == password);
                     return Page(user == null ? "" : "[" + JsonSerializer.Serialize(user) + "]");
                 case "insertattendance":
                     Dictionary<string, string> row = new Dictionary<string, string>();
