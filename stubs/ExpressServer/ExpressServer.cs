@@ -19,8 +19,8 @@ namespace ExpressServer
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly CancellationTokenSource _stop = new CancellationTokenSource();
-        private readonly object _lock = new object();
 
+        /// <summary>The data; each request is served under a lock on it, so read it under that lock while the app may write.</summary>
         public ExpressStore Store { get; }
 
         /// <summary>Address to give the app, e.g. http://127.0.0.1:50123 (no trailing slash).</summary>
@@ -83,7 +83,8 @@ namespace ExpressServer
                 var query = ParseQuery(request.Url.Query);
                 var token = (request.Headers["Authorization"] ?? string.Empty).Replace("Bearer", string.Empty).Trim();
                 Reply reply;
-                lock (_lock)
+                JToken json;
+                lock (Store)
                 {
                     var line = $"{request.HttpMethod} {path}{request.Url.Query} DeviceId={request.Headers["DeviceId"]} Auth={(token.Length > 0 ? "yes" : "no")} {body}";
                     Store.RequestLog.Add(line);
@@ -98,11 +99,13 @@ namespace ExpressServer
                     var call = new Call(request.HttpMethod.ToUpperInvariant(), path, query,
                         string.IsNullOrWhiteSpace(body) ? null : JToken.Parse(body), account) { DeviceId = request.Headers["DeviceId"], HasToken = token.Length > 0 };
                     reply = Route(call);
+                    // the stored data is copied while the lock is held: another request may change it
+                    json = WithPictureAddresses(reply.Json);
                 }
 
                 response.StatusCode = reply.Status;
                 response.ContentType = reply.ContentType;
-                var bytes = reply.Bytes ?? Encoding.UTF8.GetBytes(WithPictureAddresses(reply.Json)?.ToString(Formatting.None) ?? string.Empty);
+                var bytes = reply.Bytes ?? Encoding.UTF8.GetBytes(json?.ToString(Formatting.None) ?? string.Empty);
                 response.ContentLength64 = bytes.Length;
                 response.OutputStream.Write(bytes, 0, bytes.Length);
             }

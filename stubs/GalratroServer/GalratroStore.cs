@@ -98,11 +98,14 @@ namespace GalratroServer
             }
         }
 
+        /// <summary>
+        /// A copy of the JSON value at a path of Data, so that reading it races no request that changes Data.
+        /// </summary>
         public JToken Get(string path)
         {
             lock (_lock)
             {
-                return Data.SelectToken(path);
+                return Data.SelectToken(path)?.DeepClone();
             }
         }
 

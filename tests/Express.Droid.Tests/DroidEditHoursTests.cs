@@ -25,7 +25,7 @@ namespace Express.Tests
                 host.TapWhenReady("save_btn");
 
                 // the saved card replaces the stored one
-                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"].Any(e => (int)e["EventType"] == 1
+                Assert.True(host.WaitForServer(() => host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"].Any(e => (int)e["EventType"] == 1
                     && e.Value<DateTime>("EndTime") == Seeds.BeginningOfWeek.AddHours(17).AddMinutes(15)), 15000), host.App.Show());
 
                 // submit hours shows the week's new total (8:00-17:15 less the 30 minutes' break) and closes its HUD

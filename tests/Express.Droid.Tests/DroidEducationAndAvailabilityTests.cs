@@ -37,7 +37,7 @@ namespace Express.Tests
                 host.TapWhenReady("saveTrainingProgramButton");
 
                 JToken Items() => host.Server.Store.Accounts[Seeds.User].Profile.TryGetValue("api/profile/educationhistoryitem", out var list) ? list : new JArray();
-                Assert.True(host.App.WaitFor(() => Items().Any(i => (string)i["Institution"] == "City Tech" && (string)i["Subject"]["Name"] == "Welding"), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => Items().Any(i => (string)i["Institution"] == "City Tech" && (string)i["Subject"]["Name"] == "Welding"), 15000), host.App.Show());
                 // the list shows the new record in place of the add button
                 Assert.True(host.App.WaitFor(() => (host.App.Find("education_institution") as Android.Widget.TextView)?.Text == "City Tech", 15000), host.App.Show());
             }
@@ -101,7 +101,7 @@ namespace Express.Tests
                 host.TapWhenReady("saveButton");
 
                 var profile = host.Server.Store.Accounts[Seeds.User].Profile;
-                Assert.True(host.App.WaitFor(() => profile.TryGetValue("api/profile/availability", out var a) && (bool)a["Monday"] && (bool)a["EmploymentTypePartTime"] && !(bool)a["Tuesday"], 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => profile.TryGetValue("api/profile/availability", out var a) && (bool)a["Monday"] && (bool)a["EmploymentTypePartTime"] && !(bool)a["Tuesday"], 15000), host.App.Show());
             }
         }
 
@@ -122,7 +122,7 @@ namespace Express.Tests
                 host.TapWhenReady("availability_status_save");
 
                 var profile = host.Server.Store.Accounts[Seeds.User].Profile;
-                Assert.True(host.App.WaitFor(() => profile["api/profile/datesavailable"].Single() is JToken d && (bool?)d["Today"] == true && (bool?)d["Tomorrow"] == false, 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => profile["api/profile/datesavailable"].Single() is JToken d && (bool?)d["Today"] == true && (bool?)d["Tomorrow"] == false, 15000), host.App.Show());
                 // back on the profile, the summary tells the user is available
                 Assert.True(host.App.WaitFor(() => (host.App.Find("availability_summary_title") as Android.Widget.TextView)?.Text == "Available", 15000), host.App.Show());
             }

@@ -26,7 +26,7 @@ namespace Express.Tests
                 host.TapWhenReady("saveNewPastJobButton");
 
                 var jobs = (JArray)host.Server.Store.Accounts[Seeds.User].Profile["api/profile/workhistories"];
-                Assert.True(host.App.WaitFor(() => jobs.Any(j => (string)j["CompanyName"] == "Globex" && (string)j["Duties"] == "Welding frames"), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => jobs.Any(j => (string)j["CompanyName"] == "Globex" && (string)j["Duties"] == "Welding frames"), 15000), host.App.Show());
                 // back on the list, reloaded from the server
                 Assert.True(host.App.WaitFor(() => host.App.Find("employment_history_list")?.IsShown == true && host.App.Show().Contains("\"Globex\""), 15000), host.App.Show());
             }
@@ -46,7 +46,7 @@ namespace Express.Tests
                 host.TapWhenReady("saveNewPastJobButton");
 
                 var jobs = (JArray)host.Server.Store.Accounts[Seeds.User].Profile["api/profile/workhistories"];
-                Assert.True(host.App.WaitFor(() => jobs.Count == 1 && (string)jobs[0]["Duties"] == "Typing" && (string)jobs[0]["ToDate"] == "Feb 2020", 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => jobs.Count == 1 && (string)jobs[0]["Duties"] == "Typing" && (string)jobs[0]["ToDate"] == "Feb 2020", 15000), host.App.Show());
             }
         }
 
@@ -86,7 +86,7 @@ namespace Express.Tests
 
                 host.TapWhenReady("delete_past_job");
                 var jobs = host.Server.Store.Accounts[Seeds.User].Profile;
-                Assert.True(host.App.WaitFor(() => !((JArray)jobs["api/profile/workhistories"]).Any(), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => !((JArray)jobs["api/profile/workhistories"]).Any(), 15000), host.App.Show());
             }
         }
 
@@ -104,7 +104,7 @@ namespace Express.Tests
                 host.TapWhenReady("save");
 
                 var account = host.Server.Store.Accounts[Seeds.User];
-                Assert.True(host.App.WaitFor(() => account.Profile.TryGetValue("api/profile/references", out var refs) && refs.Any(r => (string)r["Name"] == "John Smith"), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => account.Profile.TryGetValue("api/profile/references", out var refs) && refs.Any(r => (string)r["Name"] == "John Smith"), 15000), host.App.Show());
                 Assert.True(host.App.WaitFor(() => host.App.Find("references_list")?.IsShown == true && host.App.Show().Contains("\"John Smith\""), 15000), host.App.Show());
             }
         }
@@ -119,7 +119,7 @@ namespace Express.Tests
                 host.TapText("John Smith");
                 host.TapWhenReady("delete_reference");
                 var profile = host.Server.Store.Accounts[Seeds.User].Profile;
-                Assert.True(host.App.WaitFor(() => !((JArray)profile["api/profile/references"]).Any(), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => !((JArray)profile["api/profile/references"]).Any(), 15000), host.App.Show());
                 Assert.True(host.App.WaitFor(() => host.App.Find("references_empty")?.IsShown == true, 15000), host.App.Show());
             }
         }

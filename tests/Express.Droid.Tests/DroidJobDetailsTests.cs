@@ -38,7 +38,7 @@ namespace Express.Tests
                 Assert.Contains("job_item_title_text TextView \"Forklift Operator\"", host.App.Show());
                 Assert.Matches("posting_date_text TextView \"Posted [23] days ago\"", host.App.Show());
                 var account = host.Server.Store.Accounts[Seeds.User];
-                Assert.True(host.App.WaitFor(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 2) != 0));
+                Assert.True(host.WaitForServer(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 2) != 0));
                 host.TapWhenReady("one_click_apply_button");
                 // the form lists the job once it has loaded the application
                 Assert.True(host.App.WaitFor(() => host.App.Find("jobs_applying_for_text")?.IsShown == true, 15000), host.App.Show());
@@ -46,7 +46,7 @@ namespace Express.Tests
                 host.TapWhenReady("confirmButton");
                 Assert.True(host.App.WaitFor(() => host.App.Find("done_button")?.IsShown == true, 20000), host.App.Show());
                 host.TapWhenReady("done_button");
-                Assert.True(host.App.WaitFor(() => account.AppliedJobs.Contains(1)), host.App.Show());
+                Assert.True(host.WaitForServer(() => account.AppliedJobs.Contains(1)), host.App.Show());
             }
         }
 
@@ -58,7 +58,7 @@ namespace Express.Tests
                 OpenFirstForkliftJob(host);
                 host.TapWhenReady("save_text");
                 var account = host.Server.Store.Accounts[Seeds.User];
-                Assert.True(host.App.WaitFor(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 1) != 0), host.App.Show());
+                Assert.True(host.WaitForServer(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 1) != 0), host.App.Show());
 
                 host.App.Find<TabLayout>("tab_bar_tabs").GetTabAt(1).Select();
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("cell_job_title TextView \"Forklift Operator\"")

@@ -72,7 +72,7 @@ namespace Express.Tests
                 host.TapText("Use current location");
                 host.TapWhenReady("btn_done");
 
-                Assert.True(host.App.WaitFor(() => host.Server.Store.RequestLog.ToList().Any(l => l.StartsWith("POST api/jobs/search")
+                Assert.True(host.WaitForServer(() => host.Server.Store.RequestLog.ToList().Any(l => l.StartsWith("POST api/jobs/search")
                     && l.Contains("\"Coordinates\":{\"Latitude\":35.5,\"Longitude\":-97.5}")), 15000), string.Join("\n", host.Server.Store.RequestLog));
             }
         }

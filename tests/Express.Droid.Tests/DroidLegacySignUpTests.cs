@@ -41,7 +41,7 @@ namespace Express.Tests
                 Assert.True(host.App.WaitFor(() => (host.App.Find("setup_account_eula") as Android.Widget.CheckBox)?.Checked == true), host.App.Show());
                 host.TapWhenReady("btnOk");
 
-                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts.ContainsKey("sam.roe"), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => host.Server.Store.Accounts.ContainsKey("sam.roe"), 15000), host.App.Show());
                 var person = host.Server.Store.Accounts["sam.roe"].PersonalInformation;
                 Assert.Equal("Sam", (string)person["FirstName"]);
                 Assert.Equal(70, (int)person["CountryCode"]);

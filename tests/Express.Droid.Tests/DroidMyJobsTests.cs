@@ -86,7 +86,7 @@ namespace Express.Tests
                 // the time card the app sent last: the day's work and its break both ended
                 Func<int, bool> ended = type => ((JArray)host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Events"])
                     .Count(e => (int)e["EventType"] == type && e["EndTime"]?.Type == JTokenType.Date) == 1;
-                Assert.True(host.App.WaitFor(() => ended(1) && ended(2)), host.App.Show());
+                Assert.True(host.WaitForServer(() => ended(1) && ended(2)), host.App.Show());
                 // the day page reads back what clock in wrote
                 Assert.True(host.App.WaitFor(() => host.App.Show().Contains("timeline_item_title TextView \"Clock out\"")), host.App.Show());
             }

@@ -48,7 +48,7 @@ namespace Express.Tests
             {
                 Assert.True(host.App.WaitFor(() => host.App.Find("No")?.IsShown == true), host.App.Show());
                 host.App.Tap("No");
-                Assert.False(host.App.WaitFor(() => host.Server.Store.RequestLog.ToList().Any(l => l.StartsWith("GET api/statements/pdf")), 3000), host.App.Show());
+                Assert.False(host.WaitForServer(() => host.Server.Store.RequestLog.ToList().Any(l => l.StartsWith("GET api/statements/pdf")), 3000), host.App.Show());
             }
         }
 

@@ -36,7 +36,7 @@ namespace Express.Tests
                 host.TapWhenReady("save");
 
                 var info = host.Server.Store.Accounts[Seeds.User].PersonalInformation;
-                Assert.True(host.App.WaitFor(() => (int?)info["StateCode"] == 36), host.App.Show());
+                Assert.True(host.WaitForServer(() => (int?)info["StateCode"] == 36), host.App.Show());
             }
         }
 

@@ -25,7 +25,7 @@ namespace Express.Tests
                 host.TapWhenReady("save");
 
                 var info = host.Server.Store.Accounts[Seeds.User].PersonalInformation;
-                Assert.True(host.App.WaitFor(() => (string)info["FirstName"] == "Janet"), host.App.Show());
+                Assert.True(host.WaitForServer(() => (string)info["FirstName"] == "Janet"), host.App.Show());
             }
         }
 

@@ -81,7 +81,7 @@ namespace Express.Tests
                 host.App.Find<FormFieldView>("field_new_password").EditText.Text = "Newer456!";
                 host.App.Find<FormFieldView>("field_password_confirm").EditText.Text = "Newer456!";
                 host.TapWhenReady("change_password_button");
-                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].Password == "Newer456!"), host.App.Show());
+                Assert.True(host.WaitForServer(() => host.Server.Store.Accounts[Seeds.User].Password == "Newer456!"), host.App.Show());
                 // the confirmation shows over the form until it closes itself (after 3 s)
                 Assert.True(host.App.WaitFor(() => host.App.Find("confirmation_label")?.IsShown == true), host.App.Show());
             }
@@ -141,7 +141,7 @@ namespace Express.Tests
                 host.TapWhenReady("contact_method_email");
                 host.TapWhenReady("contact_method_done");
                 var profile = host.Server.Store.Accounts[Seeds.User].Profile;
-                Assert.True(host.App.WaitFor(() => profile.TryGetValue("api/profile/preferredcommunicationchannel", out var c) && (int)c["PreferredContactMethod"] == 3), host.App.Show());
+                Assert.True(host.WaitForServer(() => profile.TryGetValue("api/profile/preferredcommunicationchannel", out var c) && (int)c["PreferredContactMethod"] == 3), host.App.Show());
             }
         }
 
@@ -164,7 +164,7 @@ namespace Express.Tests
                 host.TapWhenReady("feedback_submit");
 
                 var message = host.Server.Store.Accounts[Seeds.User].Notifications[0];
-                Assert.True(host.App.WaitFor(() => message["PayloadValue"] != null), host.App.Show());
+                Assert.True(host.WaitForServer(() => message["PayloadValue"] != null), host.App.Show());
                 Assert.Equal("{\"Liked\":true,\"FeedbackMessage\":\"Great team\"}", (string)message["PayloadValue"]);
             }
         }

@@ -25,7 +25,7 @@ namespace Express.Tests
                 host.TapWhenReady("agreement_save");
 
                 var account = host.Server.Store.Accounts[Seeds.User];
-                Assert.True(host.App.WaitFor(() => account.Profile.ContainsKey("api/profile/agreements")), host.App.Show());
+                Assert.True(host.WaitForServer(() => account.Profile.ContainsKey("api/profile/agreements")), host.App.Show());
                 Assert.True((bool)account.Profile["api/profile/agreements"]["IsAuthorized"]);
                 Assert.True((bool)account.Profile["api/profile/agreements"]["MeetsAgeRequirement"]);
             }

@@ -36,7 +36,7 @@ namespace Express.Tests
                 host.App.Check("cell_job_checkbox");
                 host.TapWhenReady("bottom_actions_action");
                 var account = host.Server.Store.Accounts[Seeds.User];
-                Assert.True(host.App.WaitFor(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 1) != 0, 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => account.TrackedJobs.TryGetValue(1, out var s) && (s & 1) != 0, 15000), host.App.Show());
                 // the saved row is unchecked and the bar goes
                 Assert.True(host.App.WaitFor(() => host.App.Find("bottom_actions_container")?.IsShown == false, 15000), host.App.Show());
             }
@@ -71,7 +71,7 @@ namespace Express.Tests
                 // the watchlist shows offices once the search is in offices mode
                 DroidOfficeDetailsTests.SearchOffices(host);
                 RemoveTheWatchlistsOnlyRow(host, "cell_office_checkbox");
-                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts[Seeds.User].TrackedOffices[101] == 0, 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => host.Server.Store.Accounts[Seeds.User].TrackedOffices[101] == 0, 15000), host.App.Show());
             }
         }
 
@@ -122,7 +122,7 @@ namespace Express.Tests
                     host.App.Check(box);
                 host.TapWhenReady("confirmButton");
                 var profile = host.Server.Store.Accounts[Seeds.User].Profile;
-                Assert.True(host.App.WaitFor(() => profile.TryGetValue("api/profile/agreements", out var a) && (bool)a["MeetsAgeRequirement"], 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => profile.TryGetValue("api/profile/agreements", out var a) && (bool)a["MeetsAgeRequirement"], 15000), host.App.Show());
                 host.TapWhenReady("build_profile_button");
                 Assert.True(host.App.WaitFor(() => host.App.Find("profile_completion_percent")?.IsShown == true, 15000), host.App.Show());
             }

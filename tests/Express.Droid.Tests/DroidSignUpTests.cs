@@ -47,7 +47,7 @@ namespace Express.Tests
                 host.App.Check("setup_account_eula");
                 host.TapWhenReady("bSave");
 
-                Assert.True(host.App.WaitFor(() => host.Server.Store.Accounts.ContainsKey("sam@mail.example"), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => host.Server.Store.Accounts.ContainsKey("sam@mail.example"), 15000), host.App.Show());
                 var person = host.Server.Store.Accounts["sam@mail.example"].PersonalInformation;
                 Assert.Equal("Sam", (string)person["FirstName"]);
                 Assert.Equal(70, (int)person["CountryCode"]);

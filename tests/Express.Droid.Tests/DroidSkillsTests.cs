@@ -23,10 +23,10 @@ namespace Express.Tests
                 host.TapWhenReady("skill_save");
 
                 JToken Skills() => host.Server.Store.Accounts[Seeds.User].Profile.TryGetValue("api/profile/skills", out var list) ? list : new JArray();
-                Assert.True(host.App.WaitFor(() => Skills().Any(s => (string)s["Description"] == "Welding"), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => Skills().Any(s => (string)s["Description"] == "Welding"), 15000), host.App.Show());
                 // the "Saved" notice closes by itself, then my skills are listed again
                 host.TapWhenReady("saved_skill_remove");
-                Assert.True(host.App.WaitFor(() => !Skills().Any(), 15000), host.App.Show());
+                Assert.True(host.WaitForServer(() => !Skills().Any(), 15000), host.App.Show());
             }
         }
     }

@@ -55,6 +55,9 @@ namespace Express.Tests
                 new Android.Locations.Location(Android.Locations.LocationManager.GpsProvider) { Latitude = latitude, Longitude = longitude };
         }
 
+        /// <summary>Runs the UI queue until the condition on the server's data holds, read under the lock the server writes it under.</summary>
+        public bool WaitForServer(Func<bool> condition, int timeoutMillis = 10000) => App.WaitFor(() => { lock (Server.Store) return condition(); }, timeoutMillis);
+
         /// <summary>Waits (pumping the UI queue) until an activity of this type is on top.</summary>
         public T WaitForActivity<T>(int timeoutMillis = 15000) where T : class
         {

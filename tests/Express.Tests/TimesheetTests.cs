@@ -29,7 +29,7 @@ namespace Express.Tests
 
                 EssentialsHost.NetworkOverride = NetworkAccess.Internet;
                 host.Run(host.Resolve<ISynchronizationService>().SynchronizeDataIfNeededAsync());
-                Assert.True(host.App.WaitFor(() => (int)host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Hours"] == 7, 15000));
+                Assert.True(host.WaitForServer(() => (int)host.Server.Store.Accounts[Seeds.User].TimeCards[Seeds.JobKey]["Days"][0]["Hours"] == 7, 15000));
             }
         }
 
@@ -64,7 +64,7 @@ namespace Express.Tests
                 host.Run(host.Resolve<ISynchronizationService>().SynchronizeDataIfNeededAsync());
 
                 var stored = host.Server.Store.Accounts[Seeds.User].TimeCards;
-                Assert.True(host.App.WaitFor(() => (int)stored[Seeds.JobKey]["Days"][0]["Hours"] == 7
+                Assert.True(host.WaitForServer(() => (int)stored[Seeds.JobKey]["Days"][0]["Hours"] == 7
                     && stored.TryGetValue(Seeds.JobKey + "@" + lastWeek.BeginningOfWeek.ToString("yyyy-MM-dd"), out var last) && (int)last["Days"][0]["Hours"] == 6, 15000));
             }
         }
