@@ -143,7 +143,7 @@ namespace Dorvodor.AutoId.Lite
 			// holds only this scan's items.
 			AutoIdItems.Clear();
 			// ScanMode is set before the scan, but clients were built for the mode used at connect
-			// time, so a J1587 scan after a J1939-only connect finds j1587 null.
+			// time, so a J1587 scan after a J1939-only connect scans the J1939 link alone.
 			ScanMode = scanMode;
 			return ScanThread();
 		}
@@ -276,7 +276,7 @@ namespace Dorvodor.AutoId.Lite
 			// The J1939 query starts first so it runs alongside the J1587 query instead of waiting
 			// for it.
 			var j1939Task = j1939.Query(scanMode);
-			if (scanMode != AutoIdScanMode.J1939)
+			if (scanMode != AutoIdScanMode.J1939 && j1587 != null)
 				await j1587.Query(scanMode);
 
 			// Wait for the J1939 scan thread to complete
@@ -285,9 +285,8 @@ namespace Dorvodor.AutoId.Lite
 			if (j1939.FoundItems != null)
 				AutoIdItems.AddRange(j1939.FoundItems);
 
-			// The check uses the property ScanMode, not the parameter, because j1587 exists only
-			// when ScanMode was not J1939 at connect time.
-			if (ScanMode != AutoIdScanMode.J1939 && j1587.FoundItems != null)
+			// j1587 exists only when ScanMode was not J1939 at connect time.
+			if (ScanMode != AutoIdScanMode.J1939 && j1587 != null && j1587.FoundItems != null)
 				AutoIdItems.AddRange(j1587.FoundItems);
 
 			// Set the found vin value

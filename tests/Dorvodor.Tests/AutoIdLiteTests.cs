@@ -72,13 +72,13 @@ namespace Dorvodor.Tests
             return new byte[] { 0, 0, 0, 1, mid, pid }.Concat(data).ToArray();
         }
 
-        private static AutoIdLite Connect(Rp1210Folder folder, SimulatedRp1210Api truck)
+        private static AutoIdLite Connect(Rp1210Folder folder, SimulatedRp1210Api truck, AutoIdScanMode scanMode = AutoIdScanMode.J1587AndJ1939)
         {
             folder.Write("rp121032.ini", "[RP1210Support]\r\nAPIImplementations=TESTLINK\r\n");
             folder.Write("testlink.ini", Rp1210Folder.VendorIni);
             var vendor = new Rp1210Api.Rp1210(truck, folder).Vendors[0];
 
-            var autoId = new AutoIdLite { Vendor = vendor, Device = vendor.SupportedDevices[0], DiscoveryString = "127.0.0.1" };
+            var autoId = new AutoIdLite { Vendor = vendor, Device = vendor.SupportedDevices[0], DiscoveryString = "127.0.0.1", ScanMode = scanMode };
             autoId.Connect();
             return autoId;
         }
@@ -111,6 +111,23 @@ namespace Dorvodor.Tests
                 Assert.Equal("Transmission #1", items[1].EcuShortName);
                 Assert.Equal("Brakes, Power Unit", items[2].EcuLongName);
                 Assert.Equal(0x1188, items[2].FamilyIndex);
+            }
+        }
+
+        /// <summary>A connect for the J1939 link alone opens only that link, and a scan of both links then scans it.</summary>
+        [Fact]
+        public void AScanOfBothLinksAfterAJ1939ConnectScansTheConnectedLink()
+        {
+            var truck = Truck("PACCR", j1939Vin: true);
+            using (var folder = new Rp1210Folder())
+            {
+                var autoId = Connect(folder, truck, AutoIdScanMode.J1939);
+
+                var items = autoId.Scan(AutoIdScanMode.J1587AndJ1939);
+
+                Assert.Equal(new[] { "J1939:DiscoveryString=127.0.0.1" }, truck.ConnectedProtocols);
+                Assert.Equal(new[] { "J1939:0", "J1939:3" }, items.Select(i => i.Protocol + ":" + i.EcuId));
+                Assert.Equal(EngineVin, autoId.Vin);
             }
         }
 
