@@ -688,19 +688,26 @@ namespace Dorvodor.Rp1210Api
                 }
             }
 
-            // The buffer is not cleared between reads, and a successful read is never stored.
-            // MessageString, ErrorString and their values stay at the reset defaults of "" and 0
-            // on every path.
+            // A read MessageString or ErrorString is stored; their window message values stay at
+            // the reset default of 0, as no window messages are registered here.
             if (IniFileReaderWriter.GetPrivateProfileString("VendorInformation", "MessageString", "0", iniName, iniName.Capacity, ini) == 0)
             {
                 this.messageString = "";
                 this.messageStringValue = 0;
+            }
+            else
+            {
+                this.messageString = iniName.ToString();
             }
 
             if (IniFileReaderWriter.GetPrivateProfileString("VendorInformation", "ErrorString", "0", iniName, iniName.Capacity, ini) == 0)
             {
                 this.errorString = "";
                 this.errorStringValue = 0;
+            }
+            else
+            {
+                this.errorString = iniName.ToString();
             }
 
             this.initialized = true;

@@ -35,6 +35,22 @@ namespace Dorvodor.Tests
         }
 
         [Fact]
+        public void InitializeReadsTheMessageAndErrorStrings()
+        {
+            using (var folder = new Rp1210Folder())
+            {
+                folder.Write("rp121032.ini", "[RP1210Support]\r\nAPIImplementations=TESTLINK\r\n");
+                folder.Write("testlink.ini", Rp1210Folder.VendorIni.Replace("TimeStampWeight=1000\n", "TimeStampWeight=1000\nMessageString=testlink\nErrorString=testlinkerror\n"));
+                var vendor = Assert.Single(new Rp1210Api.Rp1210(new SimulatedRp1210Api(), folder).Vendors);
+
+                Assert.Equal(RP1210ErrorCodes.NO_ERRORS, vendor.Initialize());
+
+                Assert.Equal("testlink", vendor.MessageString);
+                Assert.Equal("testlinkerror", vendor.ErrorString);
+            }
+        }
+
+        [Fact]
         public void MissingIniGivesNoVendors()
         {
             using (var folder = new Rp1210Folder())
