@@ -122,13 +122,13 @@ namespace Sense
             if (Text[0] >= '0' && Text[0] <= '9' && Text[1] == '.'
                 & (Text[2] >= '0' && Text[2] <= '9')) return;
 
-            // Text that is not an integer throws and is swallowed, so the base handler is not
-            // called.
+            // Text that is not an integer, such as a decimal value, goes to the base handler
+            // unsplit.
             try
             {
                 // Uses integer division. For "2345", After 1 gives the length 230 and After 2
                 // gives 2300, while this field keeps 45.
-                if (int.Parse(Text) > 199)
+                if (int.TryParse(Text, out int whole) && whole > 199)
                 {
                     if (lengthfield.DbField.After == 1) lengthfield.SetValue(int.Parse(Text) / 100 * 10);
                     if (lengthfield.DbField.After == 2) lengthfield.SetValue(Int32.Parse(Text) / 100 * 100);

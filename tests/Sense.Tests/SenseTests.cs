@@ -179,6 +179,31 @@ namespace Sense.Tests
         }
 
         [Fact]
+        public void RemainderField_CommitsAnEditedDecimalValueWhenLeft()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                ClassDbField length = new ClassDbField("Length", ValidationType.Numeric, 3, 1, 0), rest = new ClassDbField("Rest", ValidationType.Numeric, 2, 1, 0);
+                TextBoxDb tbLength = new TextBoxDb(run.App, run.Form) { Name = "tbLength", Bounds = new Rectangle(230, 160, 200, 40) };
+                TextBoxFi tbRest = new TextBoxFi(run.App, run.Form) { Name = "tbRest", Bounds = new Rectangle(230, 210, 200, 40) };
+                tbLength.SetProperties(length, 1, run.Form.keyboard, null, tbRest, 2);
+                tbRest.SetProperties(rest, 1, run.Form.keyboard, null, null, tbLength, 3);
+                run.Form.AddView(tbLength);
+                run.Form.AddView(tbRest);
+                run.Form.ShowPage();
+                rest.lVal = 125;
+                tbRest.Text = rest.GetNoSpacesValue();
+                tbRest.Focus();
+                run.Driver.Pump();
+                tbRest.Text = "12.7";   // the shown 12.5 edited
+                tbLength.Focus();
+                run.Driver.Pump();
+
+                Assert.Equal(127, rest.lVal);
+            }
+        }
+
+        [Fact]
         public void Keyboard_PagesThroughAListOfValues()
         {
             using (ExampleRun run = new ExampleRun())
