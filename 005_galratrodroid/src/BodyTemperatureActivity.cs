@@ -110,6 +110,7 @@ namespace galratro.droid
                 var vm = new HealthOverviewStatusViewModel(core, hid);
                 vm.updateMeasureList();
                 noMeasureValueList = vm.NotMeasureValues;
+                vm.Dispose();
             }
                       
             initToolbar();

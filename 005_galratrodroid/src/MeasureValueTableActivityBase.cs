@@ -88,6 +88,7 @@ namespace galratro.droid
             statusModel.updateMeasureList();
 
             noMeasureValueList = statusModel.NotMeasureValues;
+            statusModel.Dispose();
 
             initUI();
         }

@@ -42,6 +42,18 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void AStatusViewModelLetGoNoLongerHandlesItsOwnersOverviewUpdates()
+        {
+            var core = Run.SignedIn();
+            var model = new HealthOverviewStatusViewModel(core, core.CurrentUser.Hid);
+            var changes = 0;
+            model.MeasureValuesChanged += (s, e) => changes++;
+            model.Dispose();
+            core.CurrentUser.notifyOverviewUpdated();
+            Assert.Equal(0, changes);
+        }
+
+        [Fact]
         public void ReadingsEditedAfterAMeasurementAreSynced()
         {
             var core = Run.SignedIn();

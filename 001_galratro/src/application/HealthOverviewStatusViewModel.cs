@@ -22,6 +22,16 @@ namespace galratro.application
         }
 
         /// <summary>
+        /// The owner outlives this view model, so Dispose must run to unsubscribe, or the owner
+        /// keeps it alive.
+        /// </summary>
+        public override void Dispose()
+        {
+            base.Dispose();
+            Owner.OverviewUpdated -= OnViewStateChanged;
+        }
+
+        /// <summary>
         /// Compared by Account, not by reference.
         /// </summary>
         public bool IsCurrentUser { get { return Owner.Account == ApplicationCore.CurrentUser.Account; } }
