@@ -70,7 +70,8 @@ namespace Mark_Attendance
                 }
                 foreach (var item in deserializedmsg)
                 {
-                    Insert(item);
+                    if (!Insert(item))
+                        return false;
                 }
                 return true;
             }

@@ -24,6 +24,18 @@ namespace MarkAttendance.Tests
         }
 
         [Fact]
+        public void StoringRows_ReportsARowThatWasNotStored()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                Mark_Attendance.SQLiteDB<Mark_Attendance.UserModel> users = new Mark_Attendance.SQLiteDB<Mark_Attendance.UserModel>();
+                // srno is the key: a second row with the same srno is refused by the database
+                Assert.False(users.CreateAndBulkInsert("[{\"srno\":7,\"EmpName\":\"Ann Rao\"},{\"srno\":7,\"EmpName\":\"Bob Roy\"}]"));
+            }
+        }
+
+        [Fact]
         public void CheckGps_WithoutGpsAsksToTurnOnLocation_WithAPositionSendsItAndTheAddress()
         {
             using (AttendanceApp app = new AttendanceApp())
