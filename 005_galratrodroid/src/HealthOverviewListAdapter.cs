@@ -275,13 +275,12 @@ namespace galratro.droid
             double baseline = model.Owner.StepBaseline,
                 todaySteps = value.step,
                 stepsLeft = (baseline - todaySteps) > 0 ? (baseline - todaySteps) : 0;
-            // With no baseline (NaN) the hint is empty. If the reading's local time is less than
-            // one whole day before now, the hint shows the steps left. Otherwise it shows the full
-            // baseline, as the goal for a new day. TimeSpan.Days truncates, so 23 hours ago still
-            // counts as 0 days.
+            // With no baseline (NaN) the hint is empty. If the reading's local date is today, the
+            // hint shows the steps left. Otherwise it shows the full baseline, as the goal for a new
+            // day, even for a reading of late yesterday taken less than 24 hours ago.
             labUnit.Text = double.IsNaN(baseline) ? 
                 string.Empty : string.Format(core.lang("LEFT_TODAY") + "{0}" + core.lang("LEFT_STEP"), 
-                                             ((DateTime.Now - value.local_date_time).Days.Equals(0) ? stepsLeft : baseline));
+                                             ((DateTime.Now.Date - value.local_date_time.Date).Days.Equals(0) ? stepsLeft : baseline));
             labUnit.Visibility = double.IsNaN(value.step) ? ViewStates.Gone : ViewStates.Visible;
             labValueFirst.Text = AppCore.format(value.step, "N0");
             labValueFirst.SetTextColor(Android.Graphics.Color.ParseColor(color));

@@ -100,6 +100,21 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void AStepReadingOfLateYesterdayLeavesTheWholeGoalForToday()
+        {
+            var m = Run.Member();
+            TestServer.Store.Put("accounts." + m.Account + ".profile.step_goal", "\"8000\"");
+            // yesterday's total of 6500, taken a minute before midnight: less than a day ago
+            seed(m.Hid, "step", DateTime.Today.AddMinutes(-1).ToUniversalTime(), "\"step\": \"6500\"");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            d.Select("TabHost", 1);
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"6,500\""), 20000), d.Show());
+            // today has no steps yet: the whole goal is left, not the 1500 yesterday left
+            Assert.Contains("\"本日還剩8000步\"", d.Show());
+        }
+
+        [Fact]
         public void TheTemperatureHistorysMenuOffersStepsOnlyToAMemberWithSteps()
         {
             var m = Run.Member();
