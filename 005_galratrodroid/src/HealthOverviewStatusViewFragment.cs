@@ -112,6 +112,9 @@ namespace galratro.droid
             };
             
             lvFooterView = Activity.LayoutInflater.Inflate(Resource.Layout.HealthOverViewStatusControllerFooter, lvValues, false);
+            // A view made again (back from the back stack) has a new footer, whose labels
+            // setFooterView must look up again.
+            footerViewHolder = null;
 
             // Only the signed-in user gets the footer, since it leads to pairing devices on this
             // phone.
@@ -190,9 +193,9 @@ namespace galratro.droid
         
         private void setFooterView(IList<string> lstNullValues)
         {
-            // The label views are looked up and the click handlers attached only once. Running
-            // this again would add the handler a second time to each label and open the screen
-            // twice per tap.
+            // The label views are looked up and the click handlers attached only once per footer
+            // view. Running this again would add the handler a second time to each label and open
+            // the screen twice per tap.
             if (footerViewHolder == null)
             {
                 footerViewHolder = new Holder();

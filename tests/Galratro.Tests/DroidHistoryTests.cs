@@ -181,6 +181,25 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheOverviewsFooterIsFilledAgainWhenItsViewComesBackFromTheBackStack()
+        {
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, Run.Member().Account, "secret123");
+            d.Select("TabHost", 1);
+            Assert.True(d.WaitFor(() => (d.Find("labOverView10") as TextView)?.Text == "體溫", 20000), d.Show());
+            // the member's status page goes to the back stack under another page and comes back, its view made anew
+            Func<Android.Support.V4.App.FragmentManager, System.Collections.Generic.IEnumerable<Android.Support.V4.App.Fragment>> all = null;
+            all = fm => fm.Fragments.SelectMany(f => new[] { f }.Concat(all(f.ChildFragmentManager)));
+            var status = all(((HomeTabActivity)d.Current).SupportFragmentManager).OfType<HealthOverviewStatusViewFragment>().Single();
+            var footer = d.Find("labOverView10");
+            status.FragmentManager.BeginTransaction().Replace(status.Id, new Android.Support.V4.App.Fragment()).AddToBackStack(null).Commit();
+            d.Wait(500);
+            status.FragmentManager.PopBackStack();
+            Assert.True(d.WaitFor(() => status.IsResumed && d.Find("labOverView10") != footer, 20000), d.Show());
+            Assert.True(d.WaitFor(() => (d.Find("labOverView10") as TextView)?.Text == "體溫", 20000), d.Show());
+        }
+
+        [Fact]
         public void HealthAnalysisDrawsTheMonthsGradedSystolicWithItsLastDayAndAnEmptyAfterMealPageAndSharesTheDiaries()
         {
             var m = Run.Member(purpose: "3");
