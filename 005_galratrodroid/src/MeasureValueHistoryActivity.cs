@@ -40,6 +40,7 @@ namespace galratro.droid
         private IList<string> noMeasureValueList;
 
         private bool isShowNetWorkFailMsg;
+        private Action _netwokLosted;
 
 		abstract protected MeasureValueHistoryViewModel<T> NewHistoryViewModel(AppCore core);
 		abstract protected Type DailyFragment();
@@ -101,8 +102,7 @@ namespace galratro.droid
 			this.model.Loaded += (b, d) => hideLoading ();
 
 			// The handler removes itself after the first NetworkLosted, so the failure message
-			// shows at most once per activity.
-			Action _netwokLosted=null;
+			// shows at most once per activity. OnDestroy removes it from the core if no loss came.
 			_netwokLosted = () => {
 				if (!isShowNetWorkFailMsg) {
 					showMessage (core.lang ("MSG"), core.lang ("NETWORK_FAIL"));
@@ -565,6 +565,7 @@ namespace galratro.droid
 			// The static deviceId is shared by every instance; it is cleared when any instance is
 			// destroyed.
 			MeasureValueHistoryActivity<T>.deviceId = null;
+			core.NetworkLosted -= _netwokLosted;
 			base.OnDestroy ();
 			GC.Collect ();
 		}

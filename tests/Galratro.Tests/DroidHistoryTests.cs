@@ -100,6 +100,19 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void AHistoryScreenClosedWithNoNetworkLossLeavesNoListenerOnTheCore()
+        {
+            var d = OverviewOfMemberWithReadings();
+            SelectOverviewRow(d, "31.5");
+            Assert.True(d.WaitFor(() => d.Current is MuscleRatioHistoryActivity && (d.Find("lvBMR") as ListView)?.Count == 1, 20000), d.Show());
+            d.Back();
+            Assert.True(d.WaitFor(() => d.Current is HomeTabActivity, 20000), d.Show());
+            // the history screen was the core's only listener for a network loss: a closed one must not be held
+            var lost = typeof(galratro.application.AppCore).GetField("NetworkLosted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ApplicationCore.instance);
+            Assert.Null(lost);
+        }
+
+        [Fact]
         public void AStepReadingOfLateYesterdayLeavesTheWholeGoalForToday()
         {
             var m = Run.Member();
