@@ -224,6 +224,8 @@ namespace galratro.droid
                 
             }
             
+            // Every label is emptied first, so a slot past a list that has shrunk keeps no type.
+            footerViewHolder.lstLblOverView.ForEach(v => { v.Text = string.Empty; v.Tag = null; v.SetCompoundDrawables(null, null, null, null); });
             foreach(string val in lstNullValues)
             {
                 // Each type is placed in the label at its own index in the list, so the list order
@@ -382,10 +384,9 @@ namespace galratro.droid
                     _notMeasureValues.Add(NotMeasure);
                 }
                 
-                // The footer is only updated when something is still unmeasured. When the list
-                // becomes empty the footer keeps its last labels and visibility, because the
-                // hiding branch in setFooterView is never reached from here.
-                if(model.IsCurrentUser && _notMeasureValues.Count != 0)
+                // The footer is updated for the signed-in user only. When the list becomes empty,
+                // setFooterView hides it.
+                if(model.IsCurrentUser)
                 {
                     setFooterView(_notMeasureValues);
                 }

@@ -194,6 +194,34 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void TheOverviewsFooterDropsEachTypeOnceItIsMeasuredAndGoesWithTheLast()
+        {
+            var m = Run.Member();
+            var now = DateTime.UtcNow.AddMinutes(-5);
+            // all but body fat and temperature
+            seed(m.Hid, "bp", now, "\"sys\": \"120\", \"dia\": \"80\"");
+            seed(m.Hid, "bg", now, "\"bg\": \"95\", \"timeSlot\": \"AC_B\"");
+            seed(m.Hid, "pulse", now, "\"pulse\": \"72\"");
+            seed(m.Hid, "step", now, "\"step\": \"6500\"");
+            seed(m.Hid, "bmi", now, "\"bmi\": \"24.2\", \"weight\": \"70\"");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            d.Select("TabHost", 1);
+            Assert.True(d.WaitFor(() => (d.Find("labOverView02") as TextView)?.Text == "體溫", 20000), d.Show());
+            // a temperature is measured on the pairing screen the footer opens, then the overview is back
+            seed(m.Hid, "temperature", now, "\"temperature\": \"36.8\"");
+            d.Tap("labOverView02");
+            d.Back();
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"36.8\"") && d.Find<TextView>("labOverView02").Text == "", 20000), d.Show());
+            Assert.Equal("體脂率", d.Find<TextView>("labOverView01").Text);
+            // then the body fat, the last one never measured: the footer goes
+            seed(m.Hid, "body_fat", now, "\"body_fat\": \"21.5\", \"weight\": \"70\"");
+            d.Tap("labOverView01");
+            d.Back();
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"21.5\"") && d.Find("linearContent").Visibility == Android.Views.ViewStates.Gone, 20000), d.Show());
+        }
+
+        [Fact]
         public void TheOverviewsFooterIsFilledAgainWhenItsViewComesBackFromTheBackStack()
         {
             var d = DroidHost.Start();
