@@ -42,6 +42,52 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void AHistoryWhoseFullRefreshFailsIsAnsweredOnceAsThatFailure()
+        {
+            var core = Run.SignedIn();
+            // a server that answers the week asked for and fails the full history asked for next
+            var week = "{ \"data\": [ { \"id\": \"bp02\", \"guid\": \"g-bp02\", \"date_time\": \"2024-01-02T08:00:00Z\", \"sys\": \"120\", \"dia\": \"80\" } ] }";
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var address = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (var listener = new System.Net.HttpListener())
+            {
+                listener.Prefixes.Add(address + "/");
+                listener.Start();
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var context = listener.GetContext();
+                            var body = new System.IO.StreamReader(context.Request.InputStream).ReadToEnd();
+                            var reply = System.Text.Encoding.UTF8.GetBytes(body.Contains("start_date=2024") ? week : "{ \"err_code\": \"500\", \"detail\": \"busy\" }");
+                            context.Response.OutputStream.Write(reply, 0, reply.Length);
+                            context.Response.Close();
+                        }
+                    }
+                    catch (Exception) { }
+                });
+                var outcomes = new System.Collections.Concurrent.BlockingCollection<string>();
+                var saved = RemoteServiceRepository.BASE_ADDRESS;
+                RemoteServiceRepository.BASE_ADDRESS = address;
+                try
+                {
+                    core.values<BloodPressure>(core.CurrentUser, Begin, Begin.AddDays(7), true, new AppResultHandler { Success = r => outcomes.Add("success"), Fail = e => outcomes.Add("fail") });
+                    Assert.True(outcomes.TryTake(out var first, 20000));
+                    Assert.Equal("fail", first);
+                    Assert.False(outcomes.TryTake(out var second, 1000), second);
+                }
+                finally
+                {
+                    RemoteServiceRepository.BASE_ADDRESS = saved;
+                }
+            }
+        }
+
+        [Fact]
         public void AStatusViewModelLetGoNoLongerHandlesItsOwnersOverviewUpdates()
         {
             var core = Run.SignedIn();

@@ -116,6 +116,7 @@ namespace galratro.application
                         }catch(AppException appEx){
                             appException = true;
                             handler.Fail(appEx);
+                            return;
                         }
 
                         // The requested range is stored only when the full refresh did not raise
