@@ -91,8 +91,7 @@ namespace Mark_Attendance
             {
                 Create();
                 T deserializedmsg = JsonConvert.DeserializeObject<T>(str);
-                Insert(deserializedmsg);
-                return true;
+                return Insert(deserializedmsg);
             }
             catch (SQLite.SQLiteException ex)
             {

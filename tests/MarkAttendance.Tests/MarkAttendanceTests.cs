@@ -31,6 +31,7 @@ namespace MarkAttendance.Tests
                 app.SignIn();
                 Mark_Attendance.SQLiteDB<Mark_Attendance.UserModel> users = new Mark_Attendance.SQLiteDB<Mark_Attendance.UserModel>();
                 // srno is the key: a second row with the same srno is refused by the database
+                Assert.False(users.CreateAndSingleInsert("{\"srno\":7,\"EmpName\":\"Bob Roy\"}"));
                 Assert.False(users.CreateAndBulkInsert("[{\"srno\":7,\"EmpName\":\"Ann Rao\"},{\"srno\":7,\"EmpName\":\"Bob Roy\"}]"));
             }
         }
