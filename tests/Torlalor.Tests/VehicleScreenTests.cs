@@ -87,6 +87,33 @@ namespace Torlalor.Tests
         }
 
         [Fact]
+        public void LeavingTheFaultDetailWhileItsDatapointsAreReadLeavesThemUnsubscribed()
+        {
+            var d = OpenOverview();
+            var read = new ManualResetEventSlim();
+            // The fault's datapoints (UDIs 1942, 10 and 28) are the live engine speed and coolant
+            // temperature (100 + 4 and 5), answered once the test lets the read go on.
+            vehicle.Engine.Handlers["WI_GetVdsIdsFromUdiList"] = a =>
+            {
+                read.Wait(10000);
+                new uint[] { 104, 105, 0 }.CopyTo((uint[])a[3], 0);
+                return 0;
+            };
+            d.Select("ModuleSelection", 1);
+            Assert.True(d.WaitFor(() => d.Show().Contains("Engine Coolant Temperature")), d.Show());
+            d.Select("list_view", 0);
+            Assert.IsType<ModuleFaultDetailActivity>(d.Current);
+            var detail = SimpleIoc.Default.GetInstance<ModuleFaultDetailViewModel>();
+
+            d.Back();
+            read.Set();
+
+            Assert.True(d.WaitFor(() => { lock (vehicle.Commands) return vehicle.Commands.Contains(VehicleAppCommand.GetFreezeFrameCategoryIdByIndex); }), d.Show());
+            Assert.True(d.WaitFor(() => detail.Datapoints.Count == 2 && !detail.ReadingFreezeFrame), d.Show());
+            Assert.Empty(detail.Fault.XvdsFault.Module.SubscribedDatapoints);
+        }
+
+        [Fact]
         public void ClearingFaultsAsksTheModuleToClearThem()
         {
             var d = OpenOverview();

@@ -27,6 +27,12 @@ namespace Torlalor.Mobile.ViewModel
 		private bool readingFreezeFrame;
 
 		/// <summary>
+		/// True from the appear handler to the disappear handler, so reads that end after the view
+		/// is hidden subscribe nothing.
+		/// </summary>
+		private bool shown;
+
+		/// <summary>
 		/// Array of UDIs associated with any fault.
 		/// </summary>
 		private static int[] associatedUdis =
@@ -99,6 +105,7 @@ namespace Torlalor.Mobile.ViewModel
 		protected override async void OnViewWillAppear()
 		{
 			base.OnViewWillAppear();
+			this.shown = true;
 
 			// Returning from a page pushed on top of this one leaves the page key unchanged, so
 			// the datapoints and freeze frames already loaded are kept instead of being read
@@ -130,8 +137,16 @@ namespace Torlalor.Mobile.ViewModel
 				this.ReadingFreezeFrame = false;
 			}
 
-			// Runs after the awaits, on every appearance, so subscription covers whatever
-			// Datapoints holds at that moment; the disappear handler must undo exactly this.
+			// Runs after the awaits, on every appearance whose view is still shown, so subscription
+			// covers whatever Datapoints holds at that moment; the disappear handler must undo
+			// exactly this. A view shown again while the reads were awaited was subscribed already,
+			// so the handler is detached first and attached once.
+			if (!this.shown)
+			{
+				return;
+			}
+
+			this.Fault.XvdsFault.Module.DatapointReceived -= XvdsModule_DatapointReceived;
 			this.Fault.XvdsFault.Module.DatapointReceived += XvdsModule_DatapointReceived;
 			this.SubscribeDatapoints();
 		}
@@ -142,6 +157,7 @@ namespace Torlalor.Mobile.ViewModel
 		protected override void OnViewWillDisappear()
 		{
 			base.OnViewWillDisappear();
+			this.shown = false;
 
 			this.UnsubscribeDatapoints();
 			this.Fault.XvdsFault.Module.DatapointReceived -= XvdsModule_DatapointReceived;
