@@ -151,6 +151,13 @@ namespace galratro.droid
         {
             base.OnDestroyView();
         }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            // The model outlives the view, so it is let go only when the fragment itself goes.
+            model?.Dispose();
+        }
         
         private class Holder
         {

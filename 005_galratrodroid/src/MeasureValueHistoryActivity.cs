@@ -96,6 +96,7 @@ namespace galratro.droid
                 var overviewStatus = new HealthOverviewStatusViewModel(core, hid);
                 overviewStatus.updateMeasureList();
                 noMeasureValueList = overviewStatus.NotMeasureValues;
+                overviewStatus.Dispose();
             }
 
 			this.model.Loading += (b, d) => showLoading ();

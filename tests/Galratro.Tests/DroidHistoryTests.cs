@@ -113,6 +113,18 @@ namespace Galratro.Tests
         }
 
         [Fact]
+        public void AnOverviewPageLeftAndOpenedAgainLeavesOneListenerOnItsMember()
+        {
+            var d = OverviewOfMemberWithReadings();
+            d.Select("TabHost", 0);
+            d.Select("TabHost", 1);
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"150\""), 20000), d.Show());
+            // the page made anew listens for its member's overview; the one it replaced must not be held
+            var updated = typeof(galratro.domain.User).GetField("OverviewUpdated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ApplicationCore.instance.CurrentUser) as Delegate;
+            Assert.Single(updated.GetInvocationList());
+        }
+
+        [Fact]
         public void AStepReadingOfLateYesterdayLeavesTheWholeGoalForToday()
         {
             var m = Run.Member();
