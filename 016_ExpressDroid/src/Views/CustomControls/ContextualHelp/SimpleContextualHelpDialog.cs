@@ -28,17 +28,14 @@ namespace Express.Droid.Views.CustomControls.ContextualHelp
 
         public SimpleContextualHelpDialog(Context context) : base(context)
         {
-            Initialize();
         }
 
         public SimpleContextualHelpDialog(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            Initialize();
         }
 
         public SimpleContextualHelpDialog(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
-            Initialize();
         }
 
         #endregion Constructors

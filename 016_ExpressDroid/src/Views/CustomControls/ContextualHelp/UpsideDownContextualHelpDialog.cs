@@ -24,19 +24,14 @@ namespace Express.Droid.Views.CustomControls.ContextualHelp
 
         public UpsideDownContextualHelpDialog(Context context) : base(context)
         {
-            // Base constructors already call Initialize, so layout inflation and handler
-            // registration happen twice.
-            Initialize();
         }
 
         public UpsideDownContextualHelpDialog(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            Initialize();
         }
 
         public UpsideDownContextualHelpDialog(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
-            Initialize();
         }
 
         void SetMarginValue(int value)
