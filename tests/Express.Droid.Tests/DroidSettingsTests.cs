@@ -56,6 +56,13 @@ namespace Express.Tests
                 Assert.Null(host.App.Find("confirmButton#1"));
                 host.App.Tap("confirmButton");
                 Assert.True(upsideDown.IsCompletedSuccessfully && upsideDown.Result, host.App.Show());
+
+                var arrows = presenter.PresentSideArrowsContextualHelpDialog(parent, 100, "Swipe to see the other shifts");
+                host.App.Pump();
+                Assert.NotNull(host.App.Find("button_ok"));
+                Assert.Null(host.App.Find("button_ok#1"));
+                host.App.Tap("button_ok");
+                Assert.True(arrows.IsCompletedSuccessfully, host.App.Show());
             }
         }
     }

@@ -23,17 +23,14 @@ namespace Express.Droid.Views.CustomControls.ContextualHelp
 
         public ArrowsContextualHelpDialog(Context context) : base(context)
         {
-            Initialize();
         }
 
         public ArrowsContextualHelpDialog(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            Initialize();
         }
 
         public ArrowsContextualHelpDialog(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
-            Initialize();
         }
 
         #endregion Constructors
