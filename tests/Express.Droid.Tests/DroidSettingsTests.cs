@@ -61,6 +61,7 @@ namespace Express.Tests
                 host.App.Pump();
                 Assert.NotNull(host.App.Find("button_ok"));
                 Assert.Null(host.App.Find("button_ok#1"));
+                Assert.Equal("Swipe to see the other shifts", host.App.Find<TextView>("textview_content").Text);
                 host.App.Tap("button_ok");
                 Assert.True(arrows.IsCompletedSuccessfully, host.App.Show());
             }

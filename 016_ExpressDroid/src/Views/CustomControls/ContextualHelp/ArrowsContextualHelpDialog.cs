@@ -35,6 +35,12 @@ namespace Express.Droid.Views.CustomControls.ContextualHelp
 
         #endregion Constructors
 
+        public override string Text
+        {
+            get { return _textView.Text; }
+            set { _textView.Text = value; }
+        }
+
         /// <summary>
         /// Vertical offset of the content block, kept as its top margin; the layout must give it
         /// margin-capable layout parameters or the cast throws.
