@@ -1,3 +1,4 @@
+using System.Linq;
 using Express.Droid.CustomControls;
 using Express.Droid.Views;
 using Express.Resources;
@@ -51,6 +52,8 @@ namespace Express.Tests
                 var person = host.Server.Store.Accounts["sam@mail.example"].PersonalInformation;
                 Assert.Equal("Sam", (string)person["FirstName"]);
                 Assert.Equal(70, (int)person["CountryCode"]);
+                // signed up from the start (not to apply for a job), the set-up has the profile reload for the new account
+                Assert.True(host.WaitForServer(() => host.Server.Store.RequestLog.Any(l => l.StartsWith("GET api/profile/sections") && l.Contains("Auth=yes")), 15000), host.App.Show());
             }
         }
 

@@ -475,10 +475,10 @@ namespace Express.ViewModels
 
                 if (CheckIfThereIsCreateProcess())
                 {
-                    // CreatePersonalInformation maps to ApplyForJob, and any other create mode
-                    // maps to Register.
+                    // CreateForApplyForJob maps to ApplyForJob, and any other create mode
+                    // maps to Create.
                     var setupAccountParameters = new SetupAccountParameters(
-                        TellUsMoreInformationType == TellUsMoreInformationType.CreatePersonalInformation
+                        TellUsMoreInformationType == TellUsMoreInformationType.CreateForApplyForJob
                             ? SetupAccountCode.ApplyForJob
                             : SetupAccountCode.Create, personalInformationParams, _countrySeekingWorkIn);
                     var result = await ShowViewModelWithResultAndCustomParameters<SetupAccountViewModel, bool>(
