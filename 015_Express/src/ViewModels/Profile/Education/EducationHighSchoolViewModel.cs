@@ -5,6 +5,7 @@ using Express.Core.Services.Data;
 using Express.CustomAttributes;
 using Express.Interfaces;
 using Express.Interfaces.Dialog;
+using Express.MobileApi.Dto.Interfaces.ApplicationProfile.EducationHistory;
 using Express.MobileApi.Dto.Interfaces.ApplicationProfile.Sections;
 using Express.MobileApi.Dto.Parameters.ApplicationProfile;
 using Express.MobileApi.Dto.Parameters.ApplicationProfile.Enums;
@@ -118,10 +119,17 @@ namespace Express.ViewModels.Profile.Education
             var id = ProcessHUDService
                 .ShowDialog(new SpinnerDialogParameters(GetTranslation(key: "Loading")));
 
-            var item = await DataContext.ProfileService.GetHighSchoolCompletionStatus(
-                live ? CachedRequestMode.Live : CachedRequestMode.Cached);
-
-            ProcessHUDService.HideDialog(id);
+            Response<ICompletedHighSchool> item;
+            try
+            {
+                item = await DataContext.ProfileService.GetHighSchoolCompletionStatus(
+                    live ? CachedRequestMode.Live : CachedRequestMode.Cached);
+            }
+            finally
+            {
+                // Also hidden when the fetch throws, before the caller's handler runs.
+                ProcessHUDService.HideDialog(id);
+            }
 
             // On failure the state keeps its previous value.
             if (item.Succeed)
@@ -142,6 +150,7 @@ namespace Express.ViewModels.Profile.Education
 
         private async Task DoSaveEducation()
         {
+            string id = null;
             try
             {
                 // When credentials are not confirmed, the screen closes without saving or
@@ -152,7 +161,7 @@ namespace Express.ViewModels.Profile.Education
                     return;
                 }
 
-                var id = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation(key: "Saving")));
+                id = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation(key: "Saving")));
 
                 var response = await DataContext.ProfileService.SaveHighSchoolCompletionMethod(new CompletedHighSchoolParams
                 {
@@ -179,6 +188,8 @@ namespace Express.ViewModels.Profile.Education
             }
             catch (Exception ex)
             {
+                // A save that throws leaves no saving spinner open.
+                ProcessHUDService.HideDialog(id);
                 HandleUnhandledServiceException(ex);
             }
         }
