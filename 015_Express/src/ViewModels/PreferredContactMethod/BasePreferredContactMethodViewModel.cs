@@ -243,15 +243,20 @@ namespace Express.ViewModels.PreferredContactMethod
 				PreferredContactMethod = PreferredContactType
 			};
 			string dialogId = ProcessHUDService.ShowDialog(new SpinnerDialogParameters(GetTranslation("Saving")));
-			var response = await _profileFacade.SavePreferredContactMethod(parameters);
-			if (!DtoExtensions.ResponsesContainValue(out Error e, response))
-				await ProcessHUDService.ShowDialogAsync(InstabugErrorHelper.CreateInstabugErrorParameter(e, GetScreenName()));
-			else
-				_fetchedContactType = PreferredContactType;
-
-			// The spinner is hidden after the error dialog is awaited; if the save call throws,
-			// this line is skipped and the spinner stays open.
-			ProcessHUDService.HideDialog(dialogId);
+			try
+			{
+				var response = await _profileFacade.SavePreferredContactMethod(parameters);
+				if (!DtoExtensions.ResponsesContainValue(out Error e, response))
+					await ProcessHUDService.ShowDialogAsync(InstabugErrorHelper.CreateInstabugErrorParameter(e, GetScreenName()));
+				else
+					_fetchedContactType = PreferredContactType;
+			}
+			finally
+			{
+				// The spinner is hidden after the error dialog is awaited, and also when the save
+				// call throws.
+				ProcessHUDService.HideDialog(dialogId);
+			}
 		}
 
 		private async Task DoBuildProfile()
@@ -324,10 +329,17 @@ namespace Express.ViewModels.PreferredContactMethod
 			// when the live request fails.
 			CachedRequestMode cacheRequestMode = live ? CachedRequestMode.Auto : CachedRequestMode.Auto;
 
-			var response = await _profileFacade.GetPreferredContactMethod(cacheRequestMode);
-			// The spinner is hidden before the response is checked, so it closes on both success
-			// and failure.
-			ProcessHUDService.HideDialog(dialogId);
+			Response<IPreferredCommunicationChannel> response;
+			try
+			{
+				response = await _profileFacade.GetPreferredContactMethod(cacheRequestMode);
+			}
+			finally
+			{
+				// The spinner is hidden before the response is checked, so it closes on success,
+				// failure and a fetch that throws.
+				ProcessHUDService.HideDialog(dialogId);
+			}
 
 			if (response.Succeed)
 			{
