@@ -199,7 +199,7 @@ namespace Express.Services.Dialog
             }
 
             // Claimed before the awaits below so a second error arriving meanwhile is rejected;
-            // cleared only on each completion path.
+            // cleared on each completion path, and when showing the dialog throws.
             _activeErrorTaskId = string.IsNullOrWhiteSpace(id) ? Guid.NewGuid().ToString() : id;
             // Hides everything except dialogs flagged as dismissible only by the user, so the
             // error is not hidden behind a spinner.
@@ -223,15 +223,26 @@ namespace Express.Services.Dialog
             {
                 dismissAction = () => HideDialog(dialogTask.Id, true);
             }
-            var settingsResponse = await _webSettingsService.GetCachedSettings();
-            // A missing setting or text that is not a boolean leaves the state false, which picks
-            // the "reporting off" message.
-            bool.TryParse(settingsResponse?.TryGetValue(SettingType.AutomatedReportingOfSystemError), out var automatedReportingState);
-            // Must run before ShowError, since it fills an empty title and message from the
-            // reporting state.
-            parameters.UpdateTitleAndMessage(automatedReportingState);
-            await _instabugService.ReportError(parameters.InstabugErrorData);
-            dialog.ShowError(parameters.Title, dismissAction, parameters.Message, parameters.ReportErrorButton, automatedReportingState);
+            try
+            {
+                var settingsResponse = await _webSettingsService.GetCachedSettings();
+                // A missing setting or text that is not a boolean leaves the state false, which picks
+                // the "reporting off" message.
+                bool.TryParse(settingsResponse?.TryGetValue(SettingType.AutomatedReportingOfSystemError), out var automatedReportingState);
+                // Must run before ShowError, since it fills an empty title and message from the
+                // reporting state.
+                parameters.UpdateTitleAndMessage(automatedReportingState);
+                await _instabugService.ReportError(parameters.InstabugErrorData);
+                dialog.ShowError(parameters.Title, dismissAction, parameters.Message, parameters.ReportErrorButton, automatedReportingState);
+            }
+            catch
+            {
+                // A settings read, report or show that throws leaves no dialog on screen: its task
+                // is dropped and the claim freed, so later errors are not all suppressed.
+                HideDialog(dialogTask.Id, true);
+                _activeErrorTaskId = "";
+                throw;
+            }
             if (parameters.Duration > 0)
             {
                 await CloseDialogAfterTime(parameters.Duration, dialogTask.Id, true);
