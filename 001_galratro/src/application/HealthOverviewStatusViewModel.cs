@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using galratro.domain;
 
 namespace galratro.application
@@ -53,8 +54,17 @@ namespace galratro.application
         }
 
         public event EventHandler MeasureValuesChanged;
+        /// <summary>The thread that made this view model (the UI's), where the adapter reads MeasureValues.</summary>
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
         private void OnViewStateChanged(object sender, EventArgs e)
         {
+            // The owner raises this on the overview sync's thread; the list is rebuilt on the UI
+            // thread instead, so a list being read there is never changed under it.
+            if (context != null && SynchronizationContext.Current != context)
+            {
+                context.Post(_ => { updateMeasureList(); on(MeasureValuesChanged); }, null);
+                return;
+            }
             updateMeasureList();
             on(MeasureValuesChanged);
         }
