@@ -96,7 +96,6 @@ namespace galratro.application
 					var res = service.values<T>(token, owner, start, end);
 
                     if(isSaveLocal){
-                        var appException = false;
                         try{
                             // This fetches the full history since 2000 so the local copy can be
                             // rebuilt, not just the requested range.
@@ -114,16 +113,13 @@ namespace galratro.application
                                 localService.setMeasureValues<T>(allValues);    
                             }
                         }catch(AppException appEx){
-                            appException = true;
                             handler.Fail(appEx);
                             return;
                         }
 
                         // The requested range is stored only when the full refresh did not raise
                         // an AppException.
-                        if(!appException){
-                            localService.setMeasureValues<T>(res);    
-                        }
+                        localService.setMeasureValues<T>(res);    
                     }
                     handler.Success(res);
                 }catch(Exception ex){
