@@ -116,6 +116,23 @@ namespace Zalrorex.Tests
         }
 
         [Fact]
+        public void GraphAndDataPagesMadeAgainByTheSystemOpen()
+        {
+            var d = OpenSavedFile();
+            var graph = (GraphActivity)d.Current;
+            // as after a restore: the system makes each page again by its parameterless constructor, without the device
+            foreach (var type in new[] { typeof(Fragments.FragmentTemp_Graph), typeof(Fragments.FrmShowData) })
+            {
+                var page = (Android.Support.V4.App.Fragment)Java.Lang.Object.CreateInstance(type);
+                graph.SupportFragmentManager.BeginTransaction().Replace(d.IdOf("contentFrame"), page).Commit();
+                d.Pump();
+                Assert.NotNull(page.View);
+            }
+            d.Menu("nav_showData");
+            Assert.Equal(34, d.Find<ListView>("listdatafromDevice").Count);
+        }
+
+        [Fact]
         public void SummaryMedianIsTheMiddleOfTheSortedReadings()
         {
             var d = ZalrorexHost.Start(nfc: true);

@@ -26,12 +26,17 @@ namespace Zalrorex.Fragments
       USBDevice dev;
       /// <summary>
       /// Static, so the latest created plot view is reachable from other classes. Each new view
-      /// replaces it.
+      /// made with a device replaces it.
       /// </summary>
       public static PlotView plotViewModel { get; private set; }
       public FragmentTemp_Graph( USBDevice dev)
       {
          this.dev = dev;
+      }
+
+      public FragmentTemp_Graph()
+      {
+
       }
 
       public override void OnCreate(Bundle savedInstanceState)
@@ -47,6 +52,10 @@ namespace Zalrorex.Fragments
       public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
       {
          View v = inflater.Inflate(Resource.Layout.plotviewlayout, container, false);
+         if (dev == null)
+         {
+            return v;
+         }
          plotViewModel = v.FindViewById<OxyPlot.Xamarin.Android.PlotView>(Resource.Id.plotViewModel);
          plotViewModel.Model = CreatePlotModel();
          return v;

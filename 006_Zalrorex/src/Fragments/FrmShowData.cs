@@ -31,6 +31,11 @@ namespace Zalrorex.Fragments
       {
          this.dev = dev;
       }
+
+      public FrmShowData()
+      {
+
+      }
       public override void OnCreate(Bundle savedInstanceState)
       {
          base.OnCreate(savedInstanceState);
@@ -41,6 +46,10 @@ namespace Zalrorex.Fragments
       public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
       {
          View v = inflater.Inflate(Resource.Layout.DatafromDevice, container, false);
+         if (dev == null)
+         {
+            return v;
+         }
 
          mLinearScroll = v.FindViewById<LinearLayout>(Resource.Id.lnScroll);
          mListView = v.FindViewById<ListView>(Resource.Id.listdatafromDevice);
