@@ -321,6 +321,19 @@ namespace Ralvolor.Tests
         }
 
         [Fact]
+        public void TheDualSwitch_BothAgain_StaysBoth()
+        {
+            var d = Start();
+            var control = new Zenvafen.Ralvolor.Droid.Controls.SwitchControl(d.Current,
+                new Android.Util.XmlAttributeSet(System.Xml.Linq.XElement.Parse("<SwitchControl isSelectedOnlyOne=\"false\"/>")));
+            control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both;
+            control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both;
+            // both buttons still show as active, so the state says both
+            Assert.Equal(Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both, control.State);
+            Assert.Equal("ToggleSwitchRightStateActive", control.GetChildAt(1).Background.ResourceName);
+        }
+
+        [Fact]
         public void Export_WritesCsvAndPdf_InvalidAddressAndRefusingSmtpShowTheErrors()
         {
             var simulator = FeedDevice();

@@ -276,9 +276,9 @@ namespace Zenvafen.Ralvolor.Droid.Controls
                     }
                     break;
             }
-            // Any request not handled above, such as repeating BothActive, ends up here as
-            // BothInactive without changing any visuals.
-            return SwitchToggleState.None;
+            // Any request not handled above, such as repeating BothActive, ends up here and
+            // keeps the current state, as the visuals are not changed.
+            return _switchControlState;
         }
 
         /// <summary>
