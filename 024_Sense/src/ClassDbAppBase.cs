@@ -49,12 +49,12 @@ namespace Sense
             // existence check.
             string conn = "Data Source = " + dbfile + ".db3";
 
-            // The file is created beforehand so that opening it finds an existing database file.
-            if (!File.Exists(dbfile + ".db3"))
-                SqliteConnection.CreateFile(dbfile + ".db3");
-
             try
             {
+                // The file is created beforehand so that opening it finds an existing database file.
+                if (!File.Exists(dbfile + ".db3"))
+                    SqliteConnection.CreateFile(dbfile + ".db3");
+
                 GlobalsDb.conn = new SqliteConnection(conn);
                 GlobalsDb.conn.Open();
             }

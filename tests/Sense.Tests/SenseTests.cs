@@ -28,6 +28,25 @@ namespace Sense.Tests
         }
 
         [Fact]
+        public void Start_ReportsAStorageFolderItCannotCreate()
+        {
+            string storage = Path.Combine(Path.GetTempPath(), "sense-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(storage, "sdcard"));
+            File.WriteAllText(Path.Combine(storage, "sdcard", "Ixrira"), "");   // a file where the folder goes
+            try
+            {
+                AndroidHost.AppDriver driver = AndroidHost.AppDriver.Start(typeof(ExampleApp).Assembly, storage);
+
+                Assert.False(((ExampleApp)driver.Current).DbOk);
+                Assert.Contains("Ixrira", driver.Show());
+            }
+            finally
+            {
+                Directory.Delete(storage, true);
+            }
+        }
+
+        [Fact]
         public void MessageBoxes_ReturnThePressedButton()
         {
             using (ExampleRun run = new ExampleRun())
