@@ -775,12 +775,16 @@ namespace Sense
 
             // The rename to TempInsert followed by Reset(null) makes TestTable recreate an empty
             // table under the old name, so rows are copied back from TempInsert into it.
-            ExecuteNonQuery("INSERT INTO " + TableName + " SELECT * FROM TempInsert WHERE identity_id <= " + ident.ToString());
+            bool copied = ExecuteNonQuery("INSERT INTO " + TableName + " SELECT * FROM TempInsert WHERE identity_id <= " + ident.ToString());
             // Rows at or after the saved identity are copied with identity_id shifted up by one,
             // which leaves the saved position's id to be reused for the row saved next.
-            ExecuteNonQuery("INSERT INTO " + TableName + " SELECT " + fields + " FROM TempInsert WHERE identity_id >= " + ident.ToString());
+            copied = ExecuteNonQuery("INSERT INTO " + TableName + " SELECT " + fields + " FROM TempInsert WHERE identity_id >= " + ident.ToString()) && copied;
             ExecuteNonQuery("SET IDENTITY_INSERT " + TableName + " OFF");
-            ExecuteNonQuery("DROP TABLE TempInsert");
+            if (copied)
+                ExecuteNonQuery("DROP TABLE TempInsert");
+            // A failed copy puts the old table back under its name, so no row is lost.
+            else if (ExecuteNonQuery("DROP TABLE " + TableName))
+                ExecuteNonQuery("ALTER TABLE TempInsert RENAME TO " + TableName);
             Reset(null);
 
             // identity neu setzen
@@ -1028,7 +1032,7 @@ namespace Sense
             if (GlobalsDb.mydataset.Tables[TableName] != null)
                 GlobalsDb.mydataset.Tables[TableName].Clear();
         }
-        public void ExecuteNonQuery(string sqlCommand)
+        public bool ExecuteNonQuery(string sqlCommand)
         {
             using (SqliteCommand command = GlobalsDb.conn.CreateCommand())
             {
@@ -1039,8 +1043,10 @@ namespace Sense
                 }
                 catch (Exception exc)
                 {
+                    return false;
                 }
             }
+            return true;
         }
     }
 }

@@ -142,6 +142,32 @@ namespace Sense.Tests
         }
 
         [Fact]
+        public void Dataset_InsertDsKeepsTheRowsWhenCopyingThemBackFails()
+        {
+            using (ExampleRun run = new ExampleRun())
+            {
+                ClassDbField part = new ClassDbField("Part", ValidationType.Text, 10, 0);
+                ClassDbDataset ds = new ClassDbDataset { TableName = "Stock", Fields = new[] { part } };
+                ds.Reset(null);
+                foreach (string name in new[] { "Valve", "Bolt" })
+                {
+                    ds.Index = ds.RecordCount;
+                    part.strVal = name;
+                    ds.SaveDs();
+                }
+                // a column this dataset does not list makes the copy back fail
+                Assert.True(ClassDbAppBase.AddColumn("Stock", "Note", "NVARCHAR(30)"));
+                ds.Reset(null);
+                ds.Index = 1;   // before Bolt
+
+                ds.InsertDs();
+
+                ds.Reset("Part = 'Valve'");
+                Assert.Equal(1, ds.RecordCount);
+            }
+        }
+
+        [Fact]
         public void Keyboard_TypesIntoTheFields_NumericFieldRefusesLetters()
         {
             using (ExampleRun run = new ExampleRun())
