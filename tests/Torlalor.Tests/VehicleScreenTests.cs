@@ -242,5 +242,18 @@ namespace Torlalor.Tests
             Assert.Single(reports);
             Assert.StartsWith("%PDF", File.ReadAllText(reports[0]).Substring(0, 4));
         }
+
+        [Fact]
+        public void TheReportMenuTellsTheUserWhenThePdfCannotBeWritten()
+        {
+            var d = TorlalorHost.Start();
+            vehicle.Connect();
+            d.Open<EquipmentSummaryActivity>();
+            File.WriteAllText(Path.Combine(d.Current.CacheDir.Path, "Reports"), "");   // a file where the reports folder goes
+
+            d.Menu("menu_report");
+
+            Assert.True(d.WaitFor(() => d.Dialog != null && d.Show().Contains("Reports"), 20000), d.Show());
+        }
     }
 }

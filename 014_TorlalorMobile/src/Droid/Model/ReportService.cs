@@ -81,9 +81,9 @@ namespace Torlalor.Mobile.Droid.Model
                 {
                     logService.WriteLine(ex.ToString());
                     dispatcher.Invoke(() => progressService.Hide());
-                    // The rethrow ends the task faulted, but nothing awaits it, so the failure
-                    // reaches only the log; the spinner is hidden first so it is not left showing.
-                    throw;
+                    // Nothing awaits this task, so the failure is shown to the user here, after the
+                    // spinner is hidden so it is not left showing.
+                    dispatcher.Invoke(() => dialogService.ShowMessage(ex.Message, null));
                 }
             });
         }
