@@ -82,7 +82,7 @@ namespace Mark_Attendance
                                     //http post data and get response in to retDate variable
                                     string[] dateParts = attendance.AttendDate.Split("-");
                                     string AttendanceDateOther = dateParts[2] + "-" + dateParts[1] + "-" + dateParts[0];
-                                    string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + attendance.StaffCode.ToString() + "&AttendDate=" + AttendanceDateOther + "&OrginasationID=" + attendance.OrginasationID + "&Intime=" + attendance.Intime.Replace(attendance.AttendDate, AttendanceDateOther) + "&OutTime=" + attendance.OutTime.Replace(attendance.AttendDate, AttendanceDateOther) + "&StartTime=" + attendance.StartTime.Replace(attendance.AttendDate, AttendanceDateOther) + "&EndTime=" + attendance.EndTime.Replace(attendance.AttendDate, AttendanceDateOther) + "&LocationRemarksIn=" + attendance.LocationRemarksIn + "&LocationRemarksOut=" + attendance.LocationRemarksOut + "&AddressIn=" + attendance.AddressIn + "&AddressOut=" + attendance.AddressOut + "&LongIn=" + attendance.LongIn + "&LongOut=" + attendance.LongOut + "&LatIn=" + attendance.LatIn + "&LatOut=" + attendance.LatOut + "&Tag=" + attendance.Tag + "&UnqiueId=" + attendance.UnqiueId;
+                                    string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + attendance.StaffCode.ToString() + "&AttendDate=" + WebUtility.UrlEncode(AttendanceDateOther) + "&OrginasationID=" + WebUtility.UrlEncode(attendance.OrginasationID) + "&Intime=" + WebUtility.UrlEncode(attendance.Intime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&OutTime=" + WebUtility.UrlEncode(attendance.OutTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&StartTime=" + WebUtility.UrlEncode(attendance.StartTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&EndTime=" + WebUtility.UrlEncode(attendance.EndTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&LocationRemarksIn=" + WebUtility.UrlEncode(attendance.LocationRemarksIn) + "&LocationRemarksOut=" + WebUtility.UrlEncode(attendance.LocationRemarksOut) + "&AddressIn=" + WebUtility.UrlEncode(attendance.AddressIn) + "&AddressOut=" + WebUtility.UrlEncode(attendance.AddressOut) + "&LongIn=" + WebUtility.UrlEncode(attendance.LongIn) + "&LongOut=" + WebUtility.UrlEncode(attendance.LongOut) + "&LatIn=" + WebUtility.UrlEncode(attendance.LatIn) + "&LatOut=" + WebUtility.UrlEncode(attendance.LatOut) + "&Tag=" + WebUtility.UrlEncode(attendance.Tag) + "&UnqiueId=" + WebUtility.UrlEncode(attendance.UnqiueId);
                                     WebClient WC = new WebClient();
                                     retData = WC.PostDataToRestService(loginAPIUrl, bytes);
                                     sq.UpdateTag(attendance);
@@ -172,7 +172,13 @@ namespace Mark_Attendance
                         string data = message.Replace("SaveAttendanceData,", string.Empty).Trim();
                         bool success = false;
                         SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
-                        DailyAttendanceModel postedEntry = JsonConvert.DeserializeObject<DailyAttendanceModel>(data.Replace("&", "\",\"").Replace("=", "\":\""));
+                        // the page sends {"Name=value&Name=value"}: each pair splits at its first '=', and the serializer writes the JSON
+                        Dictionary<string, string> fields = new Dictionary<string, string>();
+                        foreach (string field in data.Substring(2, data.Length - 4).Split("&"))
+                        {
+                            fields[field.Split("=")[0]] = field.Substring(field.IndexOf("=") + 1);
+                        }
+                        DailyAttendanceModel postedEntry = JsonConvert.DeserializeObject<DailyAttendanceModel>(JsonConvert.SerializeObject(fields));
                         DailyAttendanceModel openEntry = SQL.GetDailyAttendanceByAttendDate(Convert.ToInt32(postedEntry.StaffCode), DateTime.Now.Day.ToString().Length == 1 ? "0" + DateTime.Now.Day.ToString() : DateTime.Now.Day.ToString(), DateTime.Now.Month.ToString().Length == 1 ? "0" + DateTime.Now.Month.ToString() : DateTime.Now.Month.ToString(), DateTime.Now.Year.ToString());
                         if (openEntry == null)
                         {

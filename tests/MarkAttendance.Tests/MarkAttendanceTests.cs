@@ -89,6 +89,21 @@ namespace MarkAttendance.Tests
         }
 
         [Fact]
+        public void Remarks_AreStoredAndExportedAsTyped()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            {
+                app.SignIn();
+                Assert.Equal("SaveAttendanceDataTab1('True');", app.CheckIn("Gate 3+4"));
+                Assert.Equal("SaveAttendanceDataTab1('True');", app.CheckOut("North\\South"));
+                app.Send("ExportData,Home", "GotoHome");
+
+                Assert.Equal("Gate 3+4", Assert.Single(app.Server.Attendance)["LocationRemarksIn"]);
+                Assert.Equal("North\\South", app.Server.Attendance[0]["LocationRemarksOut"]);
+            }
+        }
+
+        [Fact]
         public void ExportData_PassesOverAnEarlierDayLeftOpen_AndSendsTheClosedEntry()
         {
             using (AttendanceApp app = new AttendanceApp())
