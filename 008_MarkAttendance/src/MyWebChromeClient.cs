@@ -34,17 +34,18 @@ namespace Mark_Attendance
                 ProgressBar.Show();
                 new Thread(new ThreadStart(() =>
                 {
+                    string[] Arguments = message.Split(",");
+                    bool datauploaded = false;
+                    //2.Do a http post and get that data into local variable
+
+                    WebClient WC = new WebClient();
+                    string retData = WC.PostDataToRestService("MarkAttendanceBackend.aspx?MethodName=markattendanceuser&Empmailid=" + Uri.EscapeDataString(Arguments[1]), Encoding.UTF8.GetBytes("Password=" + Uri.EscapeDataString(Arguments[2])));
+                    string response = retData.Substring(Math.Max(retData.IndexOf("div_DisplayData"), 0)).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
+                    SQLiteDB<UserModel> sq = new SQLiteDB<UserModel>();
+                    // an error page without the data signs no one in
+                    datauploaded = retData.IndexOf("div_DisplayData") >= 0 && sq.CreateAndSingleInsert(response);
                     ((MainActivity)view.Context).RunOnUiThread(() =>
                     {
-                        string[] Arguments = message.Split(",");
-                        bool datauploaded = false;
-                        //2.Do a http post and get that data into local variable
-
-                        WebClient WC = new WebClient();
-                        string retData = WC.PostDataToRestService("MarkAttendanceBackend.aspx?MethodName=markattendanceuser&Empmailid=" + Uri.EscapeDataString(Arguments[1]), Encoding.UTF8.GetBytes("Password=" + Uri.EscapeDataString(Arguments[2])));
-                        string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
-                        SQLiteDB<UserModel> sq = new SQLiteDB<UserModel>();
-                        datauploaded = sq.CreateAndSingleInsert(response);
                         // send alert to js with true or false
                         view.LoadUrl("javascript:ValidatedSignIn('" + datauploaded.ToString() + "');");
                         ProgressBar.Hide();
@@ -61,36 +62,41 @@ namespace Mark_Attendance
                 ProgressBar.Show();
                 new Thread(new ThreadStart(() =>
                 {
-                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    SQLiteDB<DailyAttendanceModel> sq = new SQLiteDB<DailyAttendanceModel>();
+                    List<DailyAttendanceModel> allread = sq.GetList();
+                    string retData = string.Empty;
+                    if (allread != null)
                     {
-                        SQLiteDB<DailyAttendanceModel> sq = new SQLiteDB<DailyAttendanceModel>();
-                        List<DailyAttendanceModel> allread = sq.GetList();
-                        string retData = string.Empty;
-                        if (allread != null)
+                        foreach (DailyAttendanceModel attendance in allread)
                         {
-                            foreach (DailyAttendanceModel attendance in allread)
+                            // an entry not checked out has no OutTime and is not sent; rows go once they are checked out
+                            if (attendance.Tag == "0" && attendance.OutTime != null)
                             {
-                                // an entry not checked out has no OutTime and is not sent; rows go once they are checked out
-                                if (attendance.Tag == "0" && attendance.OutTime != null)
-                                {
-                                    attendance.Tag = "1";
+                                attendance.Tag = "1";
 
-                                    string json = JsonConvert.SerializeObject(attendance);
-                                    //Replaceing Json sreialization additional charcaters which those not required
-                                    string normaldata = json.Substring(1, json.Length - 2).Replace(",", "&").Replace(":", "=").Replace("\"", "");
-                                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(normaldata);
-                                    //http post data and get response in to retDate variable
-                                    string[] dateParts = attendance.AttendDate.Split("-");
-                                    string AttendanceDateOther = dateParts[2] + "-" + dateParts[1] + "-" + dateParts[0];
-                                    string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + attendance.StaffCode.ToString() + "&AttendDate=" + WebUtility.UrlEncode(AttendanceDateOther) + "&OrginasationID=" + WebUtility.UrlEncode(attendance.OrginasationID) + "&Intime=" + WebUtility.UrlEncode(attendance.Intime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&OutTime=" + WebUtility.UrlEncode(attendance.OutTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&StartTime=" + WebUtility.UrlEncode(attendance.StartTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&EndTime=" + WebUtility.UrlEncode(attendance.EndTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&LocationRemarksIn=" + WebUtility.UrlEncode(attendance.LocationRemarksIn) + "&LocationRemarksOut=" + WebUtility.UrlEncode(attendance.LocationRemarksOut) + "&AddressIn=" + WebUtility.UrlEncode(attendance.AddressIn) + "&AddressOut=" + WebUtility.UrlEncode(attendance.AddressOut) + "&LongIn=" + WebUtility.UrlEncode(attendance.LongIn) + "&LongOut=" + WebUtility.UrlEncode(attendance.LongOut) + "&LatIn=" + WebUtility.UrlEncode(attendance.LatIn) + "&LatOut=" + WebUtility.UrlEncode(attendance.LatOut) + "&Tag=" + WebUtility.UrlEncode(attendance.Tag) + "&UnqiueId=" + WebUtility.UrlEncode(attendance.UnqiueId);
-                                    WebClient WC = new WebClient();
-                                    retData = WC.PostDataToRestService(loginAPIUrl, bytes);
-                                    sq.UpdateTag(attendance);
-                                    string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
+                                string json = JsonConvert.SerializeObject(attendance);
+                                //Replaceing Json sreialization additional charcaters which those not required
+                                string normaldata = json.Substring(1, json.Length - 2).Replace(",", "&").Replace(":", "=").Replace("\"", "");
+                                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(normaldata);
+                                //http post data and get response in to retDate variable
+                                string[] dateParts = attendance.AttendDate.Split("-");
+                                string AttendanceDateOther = dateParts[2] + "-" + dateParts[1] + "-" + dateParts[0];
+                                string loginAPIUrl = "MarkAttendanceBackend.aspx?MethodName=insertattendance&StaffCode=" + attendance.StaffCode.ToString() + "&AttendDate=" + WebUtility.UrlEncode(AttendanceDateOther) + "&OrginasationID=" + WebUtility.UrlEncode(attendance.OrginasationID) + "&Intime=" + WebUtility.UrlEncode(attendance.Intime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&OutTime=" + WebUtility.UrlEncode(attendance.OutTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&StartTime=" + WebUtility.UrlEncode(attendance.StartTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&EndTime=" + WebUtility.UrlEncode(attendance.EndTime.Replace(attendance.AttendDate, AttendanceDateOther)) + "&LocationRemarksIn=" + WebUtility.UrlEncode(attendance.LocationRemarksIn) + "&LocationRemarksOut=" + WebUtility.UrlEncode(attendance.LocationRemarksOut) + "&AddressIn=" + WebUtility.UrlEncode(attendance.AddressIn) + "&AddressOut=" + WebUtility.UrlEncode(attendance.AddressOut) + "&LongIn=" + WebUtility.UrlEncode(attendance.LongIn) + "&LongOut=" + WebUtility.UrlEncode(attendance.LongOut) + "&LatIn=" + WebUtility.UrlEncode(attendance.LatIn) + "&LatOut=" + WebUtility.UrlEncode(attendance.LatOut) + "&Tag=" + WebUtility.UrlEncode(attendance.Tag) + "&UnqiueId=" + WebUtility.UrlEncode(attendance.UnqiueId);
+                                WebClient WC = new WebClient();
+                                retData = WC.PostDataToRestService(loginAPIUrl, bytes);
+                                if (retData.IndexOf("div_DisplayData") < 0)
+                                {
+                                    // an error page: the row is not marked sent and goes with the next export
+                                    continue;
                                 }
+                                sq.UpdateTag(attendance);
+                                string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
                             }
                         }
+                    }
 
+                    ((MainActivity)view.Context).RunOnUiThread(() =>
+                    {
                         string[] Arguments = message.Split(",");
                         if (Arguments[1] == "SignOut")
                         {
@@ -263,34 +269,35 @@ namespace Mark_Attendance
                 ProgressBar.Show();
                 new Thread(new ThreadStart(() =>
                 {
+                    string[] Arguments = message.Split(",");
+                    bool success = false;
+                    SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
+                    List<DisplayDataModel> olist = SQL.GetDailyAttendanceByMonthAndYear(Convert.ToInt32(Arguments[1]), Arguments[2], Arguments[3]);
+
+                    string html = "<table border='1'><tr><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
+                    if (olist != null)
+                    {
+                        foreach (DisplayDataModel d in olist)
+                        {
+                            html = html + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
+                        }
+                    }
+                    html = html + "</table>";
+                    MainActivity ma = ((MainActivity)view.Context);
+                    string retpath = ma.GeneratePDFForAttachment(Arguments[6], html, Arguments[3], Arguments[4]);
+
+                    //get senders mail ids
+                    WebClient WC = new WebClient();
+                    string retData = WC.GetDataFromRestService("MarkAttendanceBackend.aspx?MethodName=getdetailsforsendmail");
+                    string response = retData.Substring(Math.Max(retData.IndexOf("div_DisplayData"), 0)).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
+                    string[] mailsenderDetials = response.Split(",");
+
+
+                    // an error page without the sender's details sends no mail
+                    success = retData.IndexOf("div_DisplayData") >= 0 && ma.Sendmail(mailsenderDetials[1], Convert.ToInt32(mailsenderDetials[7]), mailsenderDetials[3], mailsenderDetials[5], Arguments[5], Arguments[3], Arguments[4], retpath, Arguments[7]);
+
                     ((MainActivity)view.Context).RunOnUiThread(() =>
                     {
-                        string[] Arguments = message.Split(",");
-                        bool success = false;
-                        SQLiteDB<DailyAttendanceModel> SQL = new SQLiteDB<DailyAttendanceModel>();
-                        List<DisplayDataModel> olist = SQL.GetDailyAttendanceByMonthAndYear(Convert.ToInt32(Arguments[1]), Arguments[2], Arguments[3]);
-
-                        string html = "<table border='1'><tr><th>Attend Date</th><th>Name</th><th>Designation</th><th>In time</th><th>In Time Location,Remarks</th><th>OutTime</th><th>Out Time Location,Remarks</th></tr>";
-                        if (olist != null)
-                        {
-                            foreach (DisplayDataModel d in olist)
-                            {
-                                html = html + "<tr><td>" + d.AttendDate + "</td><td>" + d.EmpName + "</td><td>" + d.Designation + "</td><td>" + Convert.ToDateTime(d.Intime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksIn + "</td><td>" + Convert.ToDateTime(d.OutTime, StoredDates).ToString("HH:mm:ss") + "</td><td>" + d.LocationRemarksOut + "</td></tr>";
-                            }
-                        }
-                        html = html + "</table>";
-                        MainActivity ma = ((MainActivity)view.Context);
-                        string retpath = ma.GeneratePDFForAttachment(Arguments[6], html, Arguments[3], Arguments[4]);
-
-                        //get senders mail ids
-                        WebClient WC = new WebClient();
-                        string retData = WC.GetDataFromRestService("MarkAttendanceBackend.aspx?MethodName=getdetailsforsendmail");
-                        string response = retData.Substring(retData.IndexOf("div_DisplayData")).Replace("div_DisplayData\">[", "").Replace("]", "").Replace("</div>", "").Replace("</form>", "").Replace("</body>", "").Replace("</html>", "").Trim();
-                        string[] mailsenderDetials = response.Split(",");
-
-
-                        success = ma.Sendmail(mailsenderDetials[1], Convert.ToInt32(mailsenderDetials[7]), mailsenderDetials[3], mailsenderDetials[5], Arguments[5], Arguments[3], Arguments[4], retpath, Arguments[7]);
-
                         view.LoadUrl("javascript:SendmailStatus('" + success.ToString() + "');");
 
 
@@ -314,19 +321,28 @@ namespace Mark_Attendance
                 {
                     var locator = CrossGeolocator.Current;
                     locator.DesiredAccuracy = 50;
-                    var position = locator.GetPositionAsync(TimeSpan.FromMilliseconds(5000)).GetAwaiter();
+                    var fix = locator.GetPositionAsync(TimeSpan.FromMilliseconds(5000));
+                    var position = fix.GetAwaiter();
                     position.OnCompleted(() =>
                     {
+                        if (!fix.IsCompletedSuccessfully)
+                        {
+                            // no fix within the timeout: the page is told there is no position
+                            view.LoadUrl("javascript:GPSStatus('False','','','');");
+                            return;
+                        }
                         var latitude = position.GetResult().Latitude.ToString();
                         var longitude = position.GetResult().Longitude.ToString();
                         using (Geocoder geocoder = new Geocoder(Application.Context))
                         {
                             var addresses = geocoder.GetFromLocation(position.GetResult().Latitude, position.GetResult().Longitude, 1);
+                            // no address found: the position goes without one
+                            var address = string.Empty;
                             if (addresses.Count > 0)
                             {
-                                var address = addresses[0].GetAddressLine(0).ToString();
-                                view.LoadUrl("javascript:GPSStatus('" + chk.ToString() + "','" + JsString(latitude) + "','" + JsString(longitude) + "','" + JsString(address) + "');");
+                                address = addresses[0].GetAddressLine(0).ToString();
                             }
+                            view.LoadUrl("javascript:GPSStatus('" + chk.ToString() + "','" + JsString(latitude) + "','" + JsString(longitude) + "','" + JsString(address) + "');");
                         }
                        
                     });

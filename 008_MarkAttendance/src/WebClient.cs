@@ -14,7 +14,8 @@ namespace Mark_Attendance
 
         public string GetDataFromRestService(string url)
         {
-            return client.GetStringAsync(new Uri(new Uri(BaseAddress), url)).GetAwaiter().GetResult();
+            // an error page comes back as it is, as from a post
+            return client.GetAsync(new Uri(new Uri(BaseAddress), url)).GetAwaiter().GetResult().Content.ReadAsStringAsync().GetAwaiter().GetResult();
         }
 
         public string PostDataToRestService(string url, byte[] data)

@@ -46,6 +46,8 @@ namespace MarkAttendance.Tests
                 Assert.DoesNotContain(app.Page.JavaScriptCalls, c => c.StartsWith("GPSStatus("));
 
                 ((GeolocatorImplementation)CrossGeolocator.Current).DeviceFix = new Position(12.97, 77.59);
+                // a position with no address known for it still reaches the page
+                Assert.Equal("GPSStatus('True','12.97','77.59','');", app.Send("checkgps", "GPSStatus"));
                 Address place = new Address(new Java.Util.Locale("en", "IN")) { Latitude = 12.9701, Longitude = 77.5901 };
                 place.SetAddressLine(0, "MG Road, Bengaluru");
                 lock (Geocoder.KnownPlaces) Geocoder.KnownPlaces.Add(place);
@@ -100,6 +102,40 @@ namespace MarkAttendance.Tests
 
                 Assert.Equal("Gate 3+4", Assert.Single(app.Server.Attendance)["LocationRemarksIn"]);
                 Assert.Equal("North\\South", app.Server.Attendance[0]["LocationRemarksOut"]);
+            }
+        }
+
+        [Fact]
+        public void ServerErrorPage_SignInFailsWithoutHoldingThePage_ExportKeepsTheRow_NoMailIsSent()
+        {
+            using (AttendanceApp app = new AttendanceApp())
+            using (ErrorPageServer down = new ErrorPageServer())
+            {
+                Mark_Attendance.WebClient.BaseAddress = down.BaseAddress;
+                down.Released.Reset();
+                app.Driver.Alert("ValidatingSignIn,ann@example.com,secret");
+                // while the answer is on its way the page still takes its alerts, under the Please wait dialog
+                Assert.Equal("UserExists('False');", app.Send("CheckUser", "UserExists"));
+                Assert.DoesNotContain(app.Page.JavaScriptCalls, c => c.StartsWith("ValidatedSignIn("));
+                Assert.NotNull(app.Driver.Dialog);
+                down.Released.Set();
+                Assert.True(app.Driver.WaitFor(() => app.Page.JavaScriptCalls.Any(c => c.StartsWith("ValidatedSignIn("))));
+                Assert.Equal("ValidatedSignIn('False');", app.Page.JavaScriptCalls.Last(c => c.StartsWith("ValidatedSignIn(")));
+                Assert.Null(app.Driver.Dialog);
+
+                Mark_Attendance.WebClient.BaseAddress = app.Server.BaseAddress;
+                app.SignIn();
+                app.CheckIn("Office");
+                app.CheckOut("Home");
+                Mark_Attendance.WebClient.BaseAddress = down.BaseAddress;
+                app.Send("ExportData,Home", "GotoHome");
+                Assert.Equal("SendmailStatus('False');", app.Send("SendMailAttendance,7,12,2026,December,boss@example.com,E7,Ann Rao", "SendmailStatus"));
+                Assert.Null(app.Driver.Dialog);
+
+                Mark_Attendance.WebClient.BaseAddress = app.Server.BaseAddress;
+                app.Send("ExportData,Home", "GotoHome");
+                Assert.Equal("Home", Assert.Single(app.Server.Attendance)["LocationRemarksOut"]);
+                Assert.Empty(app.Smtp.Mails);
             }
         }
 
