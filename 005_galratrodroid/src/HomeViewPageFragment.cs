@@ -118,6 +118,7 @@ namespace galratro.droid
 				pageIndicator.Init(count, currentItem);
 				fab = _view.FindViewById<FloatingActionButton>(Resource.Id.fab);
                 fab.SetOnTouchListener(this);
+                slop = ViewConfiguration.Get(Activity).ScaledTouchSlop;
 
 				_viewpage.Adapter = _adapter;
 				_viewpage.AddOnPageChangeListener(this);
@@ -277,8 +278,8 @@ namespace galratro.droid
 			lvInteractGround.Visibility = _users.Count == 0 ? ViewStates.Gone : ViewStates.Visible;
 
 			// The indicator is hidden for individual-purpose users or when there are no pages;
-			// CurrentUser must not be null here.
-			pageIndicator.Visibility = ApplicationCore.instance.CurrentUser.purpose == UserPurpose.Self || _users.Count == 0 ? ViewStates.Gone : ViewStates.Visible;
+			// with no user logged in it follows the page count alone.
+			pageIndicator.Visibility = ApplicationCore.instance.CurrentUser?.purpose == UserPurpose.Self || _users.Count == 0 ? ViewStates.Gone : ViewStates.Visible;
 		}
 
 		void OnSportDeviceRequest()
@@ -457,7 +458,7 @@ namespace galratro.droid
 			// Each page change shows the loading overlay; it is cleared by the page fragment or by
 			// the delayed hide below.
 			showLoading();
-			(_adapter.GetItem(position) as HomeContainerFragment).RefreshView();
+			(_adapter.InstantiateItem(_viewpage, position) as HomeContainerFragment).RefreshView();
 
             // position must be in range of _users, which the adapter count keeps true.
             showTutorial(_users[position]);
@@ -474,8 +475,8 @@ namespace galratro.droid
         }
 
 		/// <summary>
-		/// Handles both dragging and tapping the floating button. A tap is an Up event at exactly
-		/// the Down coordinates; returning true consumes every event.
+		/// Handles both dragging and tapping the floating button. A tap is an Up event within the
+		/// touch slop of the Down coordinates; returning true consumes every event.
 		/// </summary>
 		public bool OnTouch(View v, MotionEvent e)
 		{
@@ -570,8 +571,8 @@ namespace galratro.droid
 
                     welt(v, currentX);
 
-                    // Any movement at all, even within the drag filter, cancels the tap.
-                    if (currentX == firstFabX && currentY == firstFabY && _model.FloatWidget?.FirstOrDefault() != null)
+                    // Movement within the drag filter still counts as a tap.
+                    if (System.Math.Abs(currentX - firstFabX) <= slop && System.Math.Abs(currentY - firstFabY) <= slop && _model.FloatWidget?.FirstOrDefault() != null)
                     {
                         var floatWidget = _model.FloatWidget?.FirstOrDefault();
                         Intent intent = new Intent(Context, typeof(WebViewActivity));
