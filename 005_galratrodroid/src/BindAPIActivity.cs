@@ -237,10 +237,11 @@ namespace galratro.droid
 				{
 					var userId = AppCore.parseQueryPart(device.connect_code)["userId"];
 					var _txtView = (EditText)sender;
-					// The field and oldUserIndex change only when a different slot is picked.
+					// The field always takes the picked slot, as it may have been reset to the saved
+					// one; oldUserIndex changes only when a different slot is picked.
+					_txtView.Text = userId;
 					if (!oldUserIndex.Equals(userId))
 					{
-						_txtView.Text = userId;
 						oldUserIndex = userId;
 					}
 					_txtView.Touch -= TxtUser_Touch;

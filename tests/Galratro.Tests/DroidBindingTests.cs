@@ -96,5 +96,35 @@ namespace Galratro.Tests
             d.Select("lv_interactGround", 0);
             Assert.True(d.WaitFor(() => d.Current is MeasureDevicesActivity, 20000), d.Show());
         }
+
+        [Fact]
+        public void ASlotPickedAgainInTheReopenedAddDialogIsTheSlotTheMeterIsAddedWith()
+        {
+            var m = Run.Member();
+            var devices = TestServer.Store.Get("initial.devices");
+            TestServer.Store.Add("initial.devices", "{ \"id\": \"FORA_IR40\", \"protocol\": \"BLE\", \"connect_code\": \"BLE_DEVICE\", \"name\": \"FORA\", \"desc\": \"IR40\", \"model\": \"IR40\", \"type\": \"1\" }");
+            var d = DroidHost.Start();
+            DroidHost.LogInHome(d, m.Account, "secret123");
+            TestServer.Store.Put("initial.devices", devices.ToString());
+            d.Current.StartActivity(new Android.Content.Intent(d.Current, typeof(BindAPIActivity)).PutExtra(BindAPIActivity.INT_DEVICE_MODEL, (int)galratro.domain.DeviceIdentifier.FORA_IR40));
+            Assert.True(d.WaitFor(() => d.Current is BindAPIActivity && d.Dialog != null, 20000), d.Show());
+            // the server has no intro for the model
+            d.Tap("positive");
+
+            // slot 3 picked, the dialog cancelled; reopened, the field shows the saved slot 1 and slot 3 is confirmed again
+            d.Tap("新增其他裝置");
+            d.Tap("EditText#1");
+            d.Check("rbUser3");
+            d.Tap("btnConfirm");
+            Assert.Equal("3", d.Find<EditText>("EditText#1").Text);
+            d.Tap("negative");
+            d.Tap("新增其他裝置");
+            Assert.Equal("1", d.Find<EditText>("EditText#1").Text);
+            d.Tap("EditText#1");
+            d.Tap("btnConfirm");
+            d.Type("EditText#0", "udid=AB123");
+            d.Tap("positive");
+            Assert.True(d.WaitFor(() => d.Show().Contains("\"udid=AB123/3\"")), d.Show());
+        }
     }
 }
