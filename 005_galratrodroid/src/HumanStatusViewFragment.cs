@@ -28,9 +28,30 @@ namespace galratro.droid
 		TextView txtBgDetail;
 		TextView txtBpDetail;
 		User owner;
+		public HumanStatusViewFragment()
+		{
+		}
 		public HumanStatusViewFragment(User owner)
 		{
 			this.owner = owner;
+		}
+
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			// A fragment the system recreates comes through the parameterless constructor, so its
+			// owner is found again from the hid saved with its state.
+			if (savedInstanceState != null)
+			{
+				owner = ApplicationCore.instance.userWithHID(savedInstanceState.GetString("hid"));
+			}
+
+			base.OnCreate(savedInstanceState);
+		}
+
+		public override void OnSaveInstanceState(Bundle outState)
+		{
+			outState.PutString("hid", owner.Hid);
+			base.OnSaveInstanceState(outState);
 		}
 		public override void OnResume()
 		{
