@@ -1,5 +1,9 @@
+using System;
+using System.Threading.Tasks;
 using Express.Droid.Views;
 using Express.Interfaces;
+using Express.Interfaces.Dialog;
+using Express.Services.Dialog.Parameters;
 using Express.ViewModels;
 using MvvmCross.Navigation;
 using Xunit;
@@ -19,6 +23,23 @@ namespace Express.Tests
                 _ = host.Resolve<IMvxNavigationService>().Navigate<ExtraSplashScreenViewModel>();
 
                 host.WaitForActivity<TabBarView>();
+            }
+        }
+
+        [Fact]
+        public void ADialogShowsAfterABlockRunUnderFadedDialogsFailed()
+        {
+            using (var host = new DroidTestHost())
+            {
+                host.WaitForActivity<TourGetStartedView>();
+                var hud = host.Resolve<IProcessHUDService>();
+                var failing = hud.FadeOutUntilBlockExecutionAsync(false, () => Task.FromException(new InvalidOperationException("navigation failed")));
+                Assert.Throws<InvalidOperationException>(() => host.Run(failing));
+
+                var showing = hud.ShowDialogAsync(new AsyncOkDialogParameters("Saved") { Duration = 500 });
+
+                Assert.True(host.App.WaitFor(() => host.App.Show().Contains("\"Saved\""), 5000), host.App.Show());
+                host.Run(showing);
             }
         }
 

@@ -385,15 +385,21 @@ namespace Express.Services.Dialog
 
         /// <summary>
         /// Dialogs are faded out and async shows held back while the block runs. If the block
-        /// throws, Release and fade-in are skipped and waiting shows keep polling.
+        /// throws, the service is still released and the dialogs faded in before the failure goes on.
         /// </summary>
         public async System.Threading.Tasks.Task FadeOutUntilBlockExecutionAsync(bool animated, Func<System.Threading.Tasks.Task> block)
         {
             FadeOutAllDialogs(animated);
             Wait();
-            await block();
-            Release();
-            FadeInAllDialogs(animated);
+            try
+            {
+                await block();
+            }
+            finally
+            {
+                Release();
+                FadeInAllDialogs(animated);
+            }
         }
 
         /// <summary>
