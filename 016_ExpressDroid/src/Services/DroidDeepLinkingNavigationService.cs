@@ -53,12 +53,13 @@ namespace Express.Droid.Services
         }
 
         /// <summary>
-        /// Only stores the link; it runs later when HandleDeepLink() is called on tab bar
-        /// readiness.
+        /// Runs the link at once when the tab bar is there; else it stays stored and runs when
+        /// HandleDeepLink() is called on tab bar readiness.
         /// </summary>
         public void HandleDeepLink(DeepLinkBase deepLink)
         {
             _deepLinkToHandle = deepLink;
+            HandleDeepLink();
         }
 
         private void HandleDeepLink()
