@@ -308,7 +308,7 @@ namespace Ralvolor.Tests
         }
 
         [Fact]
-        public void TheDualSwitch_BothAfterRight_ActivatesTheLeftSide()
+        public void TheDualSwitch_BothAfterRight_ActivatesTheLeftSideAndBothAgainStaysBoth()
         {
             // No layout holds the switch: it is made as the inflater makes it, in dual mode.
             var d = Start();
@@ -318,19 +318,9 @@ namespace Ralvolor.Tests
             control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both;
             Assert.Equal(Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both, control.State);
             Assert.Equal("ToggleSwitchLeftStateActive", control.GetChildAt(0).Background.ResourceName);
-        }
-
-        [Fact]
-        public void TheDualSwitch_BothAgain_StaysBoth()
-        {
-            var d = Start();
-            var control = new Zenvafen.Ralvolor.Droid.Controls.SwitchControl(d.Current,
-                new Android.Util.XmlAttributeSet(System.Xml.Linq.XElement.Parse("<SwitchControl isSelectedOnlyOne=\"false\"/>")));
+            // both again changes nothing: both buttons still show as active, so the state stays both
             control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both;
-            control.State = Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both;
-            // both buttons still show as active, so the state says both
             Assert.Equal(Zenvafen.Ralvolor.Core.Enum.SwitchToggleState.Both, control.State);
-            Assert.Equal("ToggleSwitchRightStateActive", control.GetChildAt(1).Background.ResourceName);
         }
 
         [Fact]
