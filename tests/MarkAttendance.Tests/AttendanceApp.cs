@@ -1,14 +1,14 @@
 using System;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Android.Webkit;
 using AndroidHost;
 using MarkAttendanceServer;
+using StandInServers;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -84,38 +84,15 @@ namespace MarkAttendance.Tests
     }
 
     // A web site that answers every request with its error page (status 500, no div_DisplayData), each once Released is set.
-    public sealed class ErrorPageServer : IDisposable
+    public sealed class ErrorPageServer : LocalHttpServer<ErrorPageServer>
     {
-        private readonly HttpListener listener = new HttpListener();
         public readonly ManualResetEventSlim Released = new ManualResetEventSlim(true);
-        public readonly string BaseAddress;
 
-        public ErrorPageServer()
+        protected override byte[] Answer(string verb, string path, NameValueCollection query, byte[] body, out int status)
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-            free.Stop();
-            listener.Prefixes.Add(BaseAddress);
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch (Exception) { return; }
-                    Released.Wait(10000);
-                    context.Response.StatusCode = 500;
-                    byte[] page = Encoding.UTF8.GetBytes("<html><body><h1>Server Error in '/' Application.</h1></body></html>");
-                    context.Response.OutputStream.Write(page, 0, page.Length);
-                    context.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        public void Dispose()
-        {
-            listener.Close();
+            Released.Wait(10000);
+            status = 500;
+            return Encoding.UTF8.GetBytes("<html><body><h1>Server Error in '/' Application.</h1></body></html>");
         }
     }
 }

@@ -109,7 +109,7 @@ namespace MarkAttendance.Tests
         public void ServerErrorPage_SignInFailsWithoutHoldingThePage_ExportKeepsTheRow_NoMailIsSent()
         {
             using (AttendanceApp app = new AttendanceApp())
-            using (ErrorPageServer down = new ErrorPageServer())
+            using (ErrorPageServer down = new ErrorPageServer().Start())
             {
                 Mark_Attendance.WebClient.BaseAddress = down.BaseAddress;
                 down.Released.Reset();
